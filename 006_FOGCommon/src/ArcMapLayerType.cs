@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+
+namespace FOG.Common
+{
+  /// <summary>
+  /// Enumeration defining layer types in ArcMap
+  /// </summary>
+  public enum ArcMapLayerType
+  {
+    Any,
+    DataLayer,
+    FeatureLayer,
+    GeoFeatureLayer,
+    GraphicsLayer,
+    GroupLayer
+  }
+}

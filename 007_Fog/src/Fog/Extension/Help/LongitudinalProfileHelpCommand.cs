@@ -1,0 +1,55 @@
+namespace FOG.Extension.Help
+{
+    #region INCLUDES
+
+    // FOG Libraries
+    using FOG.Extension.Properties;
+    using FOG.Interfaces;
+
+    #endregion
+
+    /// <summary>
+    /// This class provides information to the Command Manager to be
+    /// accessed via ArcMap's customize dialog.
+    /// </summary>
+    [System.Runtime.InteropServices.ComVisible(true)]
+    [System.Runtime.InteropServices.Guid("A2BEDA8C-59CA-419f-92AD-353804F23A9D")]
+    [System.Runtime.InteropServices.ProgId("FOG.Extension.Help.LongitudinalProfileHelpCommand")]
+    [System.Runtime.InteropServices.ClassInterface(
+        System.Runtime.InteropServices.ClassInterfaceType.None)]
+    public class LongitudinalProfileHelpCommand : HelpCommand
+    {
+        #region MEMBERS
+
+        /// <summary>
+        /// Construction
+        /// </summary>
+        public LongitudinalProfileHelpCommand()
+        {
+            // The caption, message and tooltip are set when the command is built, so the customize
+            // dialog shows the text before any click.
+            ResetCaptionMessageTooltip();
+        }
+
+        /// <see cref="FOG.Common.FOGBaseMxCommandItem.ResetCaptionMessageTooltip()"/>
+        public override void ResetCaptionMessageTooltip()
+        {
+            // ProjectTypes.All gives every project type the same text; a project type left out
+            // would have no caption for this command.
+            SetCaptionMessageTooltip(ProjectTypes.All,
+                Resources.LONGITUDINAL_PROFILE_HELP_COMMAND);
+        }
+        #endregion
+
+        #region HELP COMMAND
+
+        /// <see cref="HelpCommand.HelpCode"/>
+        protected override FogHelpCodes HelpCode
+        {
+            // The longitudinal profile help opens the topic for FogHelpCodes.Plot; the code and
+            // the command name differ, so keep them matched by hand.
+            get { return FogHelpCodes.Plot; }
+        }
+        #endregion
+    }
+}

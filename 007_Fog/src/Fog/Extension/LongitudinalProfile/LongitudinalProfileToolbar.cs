@@ -1,0 +1,73 @@
+using System;
+using System.Runtime.InteropServices;
+using FOG.Common;
+using FOG.Common.Classes;
+using FOG.Extension.Base;
+using FOG.Extension.Properties;
+using FOG.Interfaces;
+using FOG.Project.GraphicManagement.Files;
+using CalveNia.GraphicManagement.LongitudinalProfile;
+using CalveNia.GraphicManagement.Options;
+using System.Windows.Forms;
+
+
+using stdole;
+
+namespace FOG.Extension.LongitudinalProfile
+{
+    /// <summary>
+    /// Toolbar of profile commands; items are added by ProgId, in the order and groups in which
+    /// they appear.
+    /// </summary>
+    [GuidAttribute("8184DDBF-D0F2-4d50-B20F-FB954906E7CF")]
+    [ProgId("FOG.Extension.LongitudinalProfile.LongitudinalToolbar")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComVisible(true)]
+    public sealed class LongitudinalProfileToolbar : FogApplicationToolbar
+    {
+        /// <summary>
+        /// Must stay equal to the ProgId attribute above, since other code may refer to the toolbar
+        /// through this constant.
+        /// </summary>
+        public const String PROG_ID = "FOG.Extension.LongitudinalProfile.LongitudinalToolbar";
+        /// <summary>
+        /// Must stay equal to the Guid attribute above.
+        /// </summary>
+        public const String GUID = "8184DDBF-D0F2-4d50-B20F-FB954906E7CF";
+
+        public LongitudinalProfileToolbar()
+        {
+            AddItem("FOG.Extension.LongitudinalProfile.LoadToProfileCommand");
+            AddItem("FOG.Extension.LongitudinalProfile.LoadToProfileManagerCommand");
+            AddItem("FOG.Extension.LongitudinalProfile.LoadProfileManagerCommand");
+            // Each BeginGroup puts a separator before the next item added.
+            BeginGroup();
+            AddItem("FOG.Extension.LongitudinalProfile.InsertProfileToLayoutViewCommand");
+            AddItem("FOG.Extension.LongitudinalProfile.ConvertProfileLayoutViewToGraphicsCommand");
+            AddItem("FOG.Extension.LongitudinalProfile.LongitudinalProfileBatchPrinterCommand");
+            BeginGroup();
+            AddItem("FOG.Extension.LongitudinalProfile.ZoomToProfileCommand");
+            AddItem("FOG.Extension.LongitudinalProfile.CloseProfileCommand");
+            AddItem("FOG.Extension.LongitudinalProfile.OptionProfileCommand");
+            BeginGroup();
+            AddItem("FOG.Extension.Help.LongitudinalProfileHelpCommand");
+        }
+
+        public override string Caption
+        {
+            get
+            {
+                return MakeFullToolbarCaption(Resources.LONGITUDINAL_PROFILE_TOOLBAR);
+            }
+        }
+
+        public override string Name
+        {
+            get
+            {
+                // Internal toolbar name, kept apart from the localized caption.
+                return "LongitudinalProfile";
+            }
+        }
+    }
+}

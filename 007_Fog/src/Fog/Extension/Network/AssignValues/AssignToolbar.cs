@@ -1,0 +1,62 @@
+using System;
+using System.Runtime.InteropServices;
+
+using System.Windows.Forms;
+
+using FOG.Common;
+using FOG.Extension.Base;
+using FOG.Extension.Properties;
+using FOG.Interfaces;
+
+using stdole;
+
+namespace FOG.Extension.Network.AssignValues
+{
+    /// <summary>
+    /// Toolbar of level-assignment commands, followed by a help button in its own group.
+    /// </summary>
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComVisible(true)]
+    [ProgId(PROG_ID)]
+    [Guid(GUID)]
+    public class AssignToolbar : FogApplicationToolbar
+    {
+        /// <summary>
+        /// Attributes read these constants, so ProgId and GUID stay in step.
+        /// </summary>
+        public const String PROG_ID = "FOG.Extension.Network.AssignToolbar";
+        public const String GUID = "E4B82ACE-8A26-48fc-BF92-3997097645BF";
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public AssignToolbar() : base()
+        {
+            this.AddItem("FOG.Extension.Network.TopLevelEqualToTerrainLevelCommand");
+            this.AddItem("FOG.Extension.Network.LowestLevelFromTerrainCommand");
+            this.AddItem("FOG.Extension.Network.TopLevelFromLowestLevelCommand");
+            this.AddItem("FOG.Extension.Network.LowestLevelFromTopLevelCommand");
+            this.AddItem("FOG.Extension.Network.ManholeLevelEqualToPipeLevelCommand");
+            this.AddItem("FOG.Extension.Network.PipeLevelEqualToManholeLevelCommand");
+            BeginGroup();
+            this.AddItem("FOG.Extension.Help.AssignHelpCommand");
+        }
+
+        public override string Caption
+        {
+            get
+            {
+                return MakeFullToolbarCaption(Resources.ASSIGN_TOOLBAR_CAPTION);
+            }
+        }
+
+        public override string Name
+        {
+            get
+            {
+                // Internal name, distinct from the localized caption.
+                return "FOGAssignToolbar";
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using Fog.Common;
+using Fog.Extension.Impl;
+using Fog.HystemExtran.Extension.Properties;
+using Fog.Interfaces.DrainageSystems;
+using CalveNia.ModelControl.DataBaseImplementation;
+using CalveNia.ModelControl.Entities;
+using CalveNia.ModelControl.Entities.ControlInformation;
+using CalveNia.ModelControl.Entities.ControlInformation.Catchment;
+using CalveNia.ModelControl.Entities.DataObject.Generator;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using System.Runtime.InteropServices;
+using Fog.Extension.Errorlogging;
+
+namespace Fog.HystemExtran.Extension.Catchment {
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComVisible(true), ProgId("Fog.HystemExtran.Extension.Catchment.CatchmentCalculationCommand")]
+    [Guid("69502a01-57f0-456d-8f81-2e4129efa03a")]
+    public sealed class CatchmentCalculationCommand : Fog.Extension.Catchment.CatchmentCalculationCommand {
+
+        /// <summary>
+        /// Uses the shared catchment calculation unchanged and only sets this add-in's command
+        /// name; keep the GUID stable for COM registration.
+        /// </summary>
+        public CatchmentCalculationCommand()
+            : base() {
+            CommandName = "Fog_HystemExtran_Extension_Catchment_CatchmentCalculationCommand";
+        }
+
+    }
+}

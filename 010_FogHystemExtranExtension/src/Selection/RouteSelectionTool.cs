@@ -1,0 +1,36 @@
+using System;
+using Fog.Common;
+using Fog.HystemExtran.Extension.Base;
+using Fog.HystemExtran.Extension.Database;
+using Fog.HystemExtran.Extension.Editor;
+using Fog.HystemExtran.Extension.Properties;
+using Fog.Extension.Impl;
+using Fog.Interfaces;
+using Fog.QSWrapper.Interfaces;
+using Microsoft.Win32;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.SystemUI;
+using ESRI.ArcGIS.SystemUI.Internal;
+using System.Runtime.InteropServices;
+using Fog.HystemExtran.Extension.Time;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geodatabase;
+using Fog.HystemExtran.Extension.ObjectGroups;
+using Fog.HystemExtran.Extension.Projects;
+using System.Windows.Forms;
+
+namespace Fog.HystemExtran.Extension.Selection {
+    /// <summary>
+    /// COM-registered wrapper that only gives the shared route tool this add-in's command name; the
+    /// GUID and ProgId must stay stable for the registration to hold.
+    /// </summary>
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComVisible(true), ProgId("Fog.HystemExtran.Extension.Selection.RouteSelectionTool")]
+    [Guid("d44cd234-e6c5-45fa-a2ee-b799263527f7")]
+    public sealed class RouteSelectionTool : Fog.Extension.Selection.RouteSelectionTool {
+        public RouteSelectionTool() {
+            CommandName = "Fog_HystemExtran_Extension_Selection_RouteSelectionTool";
+        }
+    }
+}

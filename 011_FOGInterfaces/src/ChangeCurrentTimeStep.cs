@@ -1,0 +1,7 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Raised with the new time step index as a long.
+    /// </summary>
+    public delegate void ChangeCurrentTimeStep(long currentTimeStep);
+}

@@ -1,0 +1,11 @@
+namespace FOG.Interfaces
+{
+	/// <summary>
+	/// Whether generated time series values relate to the base as a ratio or as a difference.
+	/// </summary>
+	public enum fogTimeSeriesGeneratingMode
+	{
+		AsRatio,
+		AsDifference
+	}
+}

@@ -1,0 +1,7 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Raised with no arguments once a simulation finishes.
+    /// </summary>
+    public delegate void FinishSimulationEventHandler();
+}

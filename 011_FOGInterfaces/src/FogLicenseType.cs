@@ -1,0 +1,12 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Invalid is zero, so a default or uninitialised value counts as no license.
+    /// </summary>
+    public enum FogLicenseType : int
+    {
+        Invalid = 0,
+        Demo = 1,
+        Full = 2,
+    }
+}

@@ -1,0 +1,12 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Table associations indexed by table name.
+    /// </summary>
+    public interface IAssociationsFactory
+    {
+        ITableAssociations this[string fogTableName]{get; set;}
+
+        void Add(string tableName, ITableAssociations assotiations);
+    }
+}

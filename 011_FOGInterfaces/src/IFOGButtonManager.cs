@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using ESRI.ArcGIS.Framework;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Handler for the periodic timer of the button manager.
+    /// </summary>
+    public delegate void IFOGButtonManager_SmartTimerEventHandler();
+
+}

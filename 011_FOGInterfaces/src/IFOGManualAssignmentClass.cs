@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using ESRI.ArcGIS.Geometry;
+
+namespace FOG.Interfaces
+{
+  /// <summary>
+  /// Designed for manual assignment of abstract names to names on a layer and a field. It
+  /// includes strategy (assigment mechanism), update query support, correspondent field or
+  /// fields (geometry).
+  /// </summary>
+  public interface IFogManualAssignmentClass
+  {
+    IFogElement Element { get; }
+
+    /// <summary>
+    /// Reads the ID for this class from a connection table row.
+    /// </summary>
+    string GetIdFrom(IFogConnectionTableRow connectionRow);
+
+    /// <summary>
+    /// Names of features that fall inside the query geometry.
+    /// </summary>
+    IFogManualAssignmentNames GetFeatureData(IGeometry queryGeometry, CursorOptions options);
+
+    /// <summary>
+    /// Builds a row linking the source ID to the target ID, ready to insert.
+    /// </summary>
+    IFogConnectionTableRow CreateConnectionTableRowToInsert(string sourceId, string targetId);
+
+    /// <summary>
+    /// Selects the rows in the collection that refer to the given id.
+    /// </summary>
+    IFogConnectionTableRowCollection FindAmong(IFogConnectionTableRowCollection rows, string id);
+
+    /// <summary>
+    /// Checks the rows and returns the assignment errors found.
+    /// </summary>
+    IList<IAreaAssignmentError> Check(IFogConnectionTableRowCollection rows);
+  }
+}

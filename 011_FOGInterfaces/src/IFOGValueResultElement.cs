@@ -1,0 +1,10 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Result element that wraps a single piece of content.
+    /// </summary>
+    public interface IFOGValueResultElement
+    {
+        IFOGBaseResultContent Content { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using ESRI.ArcGIS.Geometry;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Creates a disjoint catchment from geometry.
+    /// </summary>
+    public interface IFogDisjointCatchmentCreator
+    {
+        IFogStructure Structure { get; set; }
+
+        bool AutoAssignCatchmentsAfterCreating { get; set; }
+
+        void CreateDisjointCatchment(IGeometry geometry);
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Per-group hooks that table-style group editing calls before and after saving, while a field
+    /// changes, and for validation.
+    /// </summary>
+    public interface IFogObjectGroupEditing
+    {
+        IFogStructure Structure { get; set; }
+        string GroupName { get; set; }
+        void DoPostSavingActions(IFogElementGroupEditing groupDescription);
+        void DoGroupPreSavingActions(IFogElementGroupEditing groupDescription);
+        /// <summary>
+        /// Recomputes dependent values in rowValues after fieldName changes; changedFieldIndices
+        /// collects the field indices touched.
+        /// </summary>
+        void PerformCalculation(
+            string fieldName,
+            IDictionary<int, object> rowValues,
+            IList<int> changedFieldIndices
+            );
+        IFogObjectValidationResult ValidateItemFromGroupEditing(IDictionary<int, object> rowValues);
+        /// <summary>
+        /// Fixes values that raised warnings; like PerformCalculation, it records which fields it
+        /// changed.
+        /// </summary>
+        void RepairWarnings(IDictionary<int, object> iDictionary, IList<int> changedFieldIndices);
+    }
+}

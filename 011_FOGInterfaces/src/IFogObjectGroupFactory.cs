@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.esriSystem;
+using FOG.Interfaces.FOGManager;
+using FOG.Interfaces.Map;
+using ESRI.ArcGIS.Geodatabase;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Owns all object groups of one project and forwards geodatabase row and feature edit events
+    /// to them. Dispose when the project closes.
+    /// </summary>
+    public interface IFogObjectGroupFactory : IDisposable
+    {
+        ICalveNia Project { get; }
+        IList<IFogObjectGroup> Groups { get; }
+
+        /// <summary>
+        /// Looks a group up by its name.
+        /// </summary>
+        IFogObjectGroup GetGroup(string sGroupName);
+        /// <summary>
+        /// Walks parents upward to the topmost object of the chain.
+        /// </summary>
+        IFogObject GetTopObject(IFogObject obj);
+        void EditAllSelectedObjects();
+        IFogGroupObjectControl GetGroupControl(string groupName);
+
+        /// <summary>
+        /// Edit event entry points; each is raised for a row or feature that is being created,
+        /// changed or deleted.
+        /// </summary>
+        void OnCreatingRow(IRowBuffer rowBuffer, ITable table);
+        void OnChangingRow(IRow row);
+        void OnDeletingRow(IRow row);
+        void OnCreatingFeature(IFeatureBuffer featureBuffer, IFeatureClass featureClass);
+        void OnChangingFeature(IFeature feature);
+        void OnDeletingFeature(IFeature feature);
+        void AddGraphicsToMap(IFogObject objectToRepresentWithGraphics);
+        void RemoveGraphicsFromMap(IFogObject objectHavingGraphicRepresentation);
+        void DisposeAllFogObjects();
+        IFogRoutingSelectionOids RoutingSelection { get; }
+        IFogDatasetChangeEventsPump DatasetEvents { get; }
+    }
+}

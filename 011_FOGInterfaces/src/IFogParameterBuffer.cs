@@ -1,0 +1,16 @@
+using System;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// A row provider that reports edits through PropertyChanged.
+    /// </summary>
+    public interface IFogParameterBuffer:IFogRowProvider
+    {
+        event EventHandler PropertyChanged;
+        /// <summary>
+        /// Marks the buffer as changed without setting any value.
+        /// </summary>
+        void SetModified();
+    }
+}

@@ -1,0 +1,10 @@
+namespace FOG.Interfaces
+{
+    public interface IFogRowProvider
+    {
+        /// <summary>
+        /// The database row behind this object.
+        /// </summary>
+        IFogRow Row { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace FOG.Interfaces
+{
+    public interface IFogTabularDataDatasetType
+    {
+        /// <summary>
+        /// Type as a number.
+        /// </summary>
+        int NummericCode { get; }
+        bool IsEditable { get; set; }
+        IFogTabularDataFormat TableLayout { get; set; }
+    }
+}

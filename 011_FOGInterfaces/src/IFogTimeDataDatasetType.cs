@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    public interface IFogTimeDataDatasetType
+    {
+        int NummericCode { get; }
+        bool IsEditable { get; set; }
+        IFogTimeSeriesFormat TableLayout { get; set; }
+    }
+}

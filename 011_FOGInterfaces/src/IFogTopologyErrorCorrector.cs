@@ -1,0 +1,14 @@
+namespace FOG.Interfaces
+{
+    public interface IFogTopologyErrorCorrector
+    {
+        IFogProgressBar ProgressDialog { get; set; }
+
+        IFogTopology Topology { get; set; }
+
+        /// <summary>
+        /// Returns false if the error could not be fixed.
+        /// </summary>
+        bool FixTopologyError(IFogTopologyError error);
+    }
+}

@@ -1,0 +1,12 @@
+namespace FOG.Interfaces
+{
+  /// <summary>
+  /// Draws an area; CanDrawArea tells whether drawing is possible now.
+  /// </summary>
+  public interface IProfileAreaDrawer
+  {
+    void DrawDirect(ISimpleDrawer simpleDrawer);
+
+    bool CanDrawArea();
+  }
+}

@@ -1,0 +1,10 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// TopCurve tells whether the outline curve marks the upper or the lower edge of the profile.
+    /// </summary>
+    public interface IProfileOutlineCurve
+    {
+        bool TopCurve { set; get; }
+    }
+}

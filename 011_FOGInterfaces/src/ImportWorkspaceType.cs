@@ -1,0 +1,33 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Тип рабочей области импорта БД формата Mouse 2005
+    /// </summary>
+    public enum ImportWorkspaceType
+    {
+        /// <summary>
+        /// Тип неизвестен
+        /// </summary>
+        Unknown,
+        /// <summary>
+        /// Географическая база данных
+        /// </summary>
+        GDB,
+        /// <summary>
+        /// Персональная база данных MS Access
+        /// </summary>
+        MDB,
+        /// <summary>
+        /// База данных формата AutoCAD
+        /// </summary>
+        CAD,
+        /// <summary>
+        /// База данных в формате shp Shape File
+        /// </summary>
+        Shapefile,
+        /// <summary>
+        /// Иной формат
+        /// </summary>
+        Other,
+    }
+}

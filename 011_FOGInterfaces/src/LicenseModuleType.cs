@@ -1,0 +1,29 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Типы модулей лицензии
+    /// </summary>
+    public enum LicenseModuleType
+    {
+        /// <summary>
+        /// Гидравлический расчет
+        /// </summary>
+        HystemExtran = 1,
+        /// <summary>
+        /// Нормативные расчеты
+        /// </summary>
+        Mouse = 2,
+        /// <summary>
+        /// Порезервуарный расчет
+        /// </summary>
+        Epanet = 3,
+        /// <summary>
+        /// Базовые модули
+        /// </summary>
+        Core = 4,
+        /// <summary>
+        /// Порезервуарный расчет
+        /// </summary>
+        MouseRunoff = 5
+    }
+}

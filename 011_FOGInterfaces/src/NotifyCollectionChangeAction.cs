@@ -1,0 +1,14 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Kind of change made to a collection.
+    /// </summary>
+    public enum NotifyCollectionChangeAction
+    {
+        AddSingle,
+        AddRange,
+        Remove,
+        Replace,
+        Reset
+    }
+}

@@ -1,0 +1,12 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Layout of row data; the explicit values may be stored, so keep them fixed.
+    /// </summary>
+    public enum RowDataRepresentationMode : short
+    {
+        Horizontal = 0,
+        Vertical = 1,
+        TwoSideVertical = 2
+    }
+}

@@ -1,0 +1,14 @@
+namespace FOG.Interfaces.Settings
+{
+    #region ICrossSectionEditorFormSetting
+
+    /// <summary>
+    /// Top of the cross-section editor form settings.
+    /// </summary>
+    public interface ICrossSectionEditorFormSetting
+    {
+        ICSEditorControlSetting CSEditor { get; set; }
+    }
+
+    #endregion
+}

@@ -1,0 +1,13 @@
+using System.Drawing;
+
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Color is the current colour and DefaultColor the colour it is reset to.
+    /// </summary>
+    public interface IFOGColorSetting
+    {
+        Color DefaultColor { get; set; }
+        Color Color { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Read-only line and point styles of a section.
+    /// </summary>
+    public interface IFOGCrossingSectionSetting
+    {
+        IFOGLineSetting SectionLine { get; }
+
+        IFOGAreaSetting SectionPoint { get; }
+    }
+}

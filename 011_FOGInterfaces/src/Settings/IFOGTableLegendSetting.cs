@@ -1,0 +1,10 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Holds the set of table rows shown in the legend.
+    /// </summary>
+    public interface IFOGTableLegendSetting
+    {
+        ITableSetSetting TableSet { get; set; }
+    }
+}

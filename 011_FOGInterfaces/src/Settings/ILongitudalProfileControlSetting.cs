@@ -1,0 +1,10 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Work area settings of the longitudinal profile control.
+    /// </summary>
+    public interface ILongitudalProfileControlSetting
+    {
+        IProfileWorkAreaSetting WorkArea { get; set; }
+    }
+}

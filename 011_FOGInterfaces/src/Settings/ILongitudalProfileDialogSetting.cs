@@ -1,0 +1,10 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Control settings of the longitudinal profile dialog.
+    /// </summary>
+    public interface ILongitudalProfileDialogSetting
+    {
+        ILongitudalProfileControlSetting ControlSettings { get; set; }
+    }
+}

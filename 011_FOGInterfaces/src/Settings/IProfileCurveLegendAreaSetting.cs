@@ -1,0 +1,14 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// IsDraw has no setter; change its Value instead.
+    /// </summary>
+    public interface IProfileCurveLegendAreaSetting
+    {
+        IFOGBoolSetting IsDraw { get; }
+        
+        IFOGAreaSetting Area { get; set; }
+        
+        IFOGTextSetting Text { get; set; }
+    }
+}

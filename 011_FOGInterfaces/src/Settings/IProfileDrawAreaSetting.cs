@@ -1,0 +1,10 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Area style of the profile draw area.
+    /// </summary>
+    public interface IProfileDrawAreaSetting
+    {
+        IFOGAreaSetting Area { get; set; }
+    }
+}

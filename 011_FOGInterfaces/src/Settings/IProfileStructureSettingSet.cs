@@ -1,0 +1,9 @@
+namespace FOG.Interfaces.Settings
+{
+    public interface IProfileStructureSettingSet
+    {
+        IProfileStructureSetting PumpSetting { get; set; }
+        IProfileStructureSetting WeirSetting { get; set; }
+        IProfileStructureSetting RegulationSetting { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// The contract name and namespace fix the wire identity; changing either breaks data already
+    /// exchanged.
+    /// </summary>
+    [DataContractAttribute(Name="StructureFieldType", Namespace="http://www.galrovel.no")]
+    public enum StructureFieldType : short
+    {
+        /// <summary>
+        /// Only members marked with EnumMember take part in data contract serialization, so a new
+        /// member needs the attribute too.
+        /// </summary>
+        [EnumMember]
+        None,
+        [EnumMember]
+        Boolean,
+        [EnumMember]
+        Short,
+        [EnumMember]
+        Integer,
+        [EnumMember]
+        Double,
+        [EnumMember]
+        Date,
+        [EnumMember]
+        String,
+        [EnumMember]
+        Blob,
+    }
+}

@@ -1,0 +1,12 @@
+namespace FOG.Interfaces
+{
+	/// <summary>
+	/// Stored as a short; asNone (0) is the default, meaning no editing is applied.
+	/// </summary>
+	public enum tsEditingType : short
+	{
+		asNone,
+		asCoefficient,
+		asValue
+	}
+}

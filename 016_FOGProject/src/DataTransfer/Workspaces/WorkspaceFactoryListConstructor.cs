@@ -1,0 +1,60 @@
+namespace FOG.Project.DataTransfer.Workspaces {
+    using System;
+    using System.Collections.Generic;
+    using ESRI.ArcGIS.Geodatabase;
+    using FOG.Interfaces;
+
+    /// <summary>
+    /// Creates workspace factories for the import source types through COM ProgIDs.
+    /// </summary>
+    public class WorkspaceFactoryListConstructor {
+        #region Public methods
+        public Dictionary<ImportWorkspaceType, IWorkspaceFactory> CreateWorkspacesFor(params ImportWorkspaceType[] workspaceTypes) {
+            var result = new Dictionary<ImportWorkspaceType, IWorkspaceFactory>();
+            foreach (var type in workspaceTypes) {
+                // A repeated type yields one factory, the last one created.
+                result[type] = this.CreateWorkspaceFactory(type);
+            }
+            return result;
+        }
+
+        public Dictionary<ImportWorkspaceType, IWorkspaceFactory> CreateWorkspacesForAllSupportedTypes() {
+            return this.CreateWorkspacesFor(
+                ImportWorkspaceType.ShapeFile,
+                ImportWorkspaceType.AccessDatabase,
+                ImportWorkspaceType.FileGeodatabase,
+                ImportWorkspaceType.Autocad,
+                ImportWorkspaceType.Spreadsheet);
+        }
+
+        public Dictionary<ImportWorkspaceType, IWorkspaceFactory> CreateWorkspacesForAllButCad() {
+            return this.CreateWorkspacesFor(new[] {
+                                               ImportWorkspaceType.ShapeFile,
+                                               ImportWorkspaceType.AccessDatabase,
+                                               ImportWorkspaceType.FileGeodatabase,
+                                               ImportWorkspaceType.Spreadsheet
+                                           });
+        }
+
+        public IWorkspaceFactory CreateWorkspaceFactory(ImportWorkspaceType workspaceType) {
+            switch (workspaceType) {
+            case ImportWorkspaceType.FileGeodatabase:
+                // Factories are created from ProgIDs at run time, so creation fails if the data
+                // source component is not registered on the machine.
+                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory"));
+            case ImportWorkspaceType.AccessDatabase:
+                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory"));
+            case ImportWorkspaceType.Autocad:
+                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesFile.CadWorkspaceFactory"));
+            case ImportWorkspaceType.ShapeFile:
+                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesFile.ShapefileWorkspaceFactory"));
+            case ImportWorkspaceType.Spreadsheet:
+                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesOleDB.ExcelWorkspaceFactory"));
+            default:
+                // Any type without a case here is rejected.
+                throw new ArgumentOutOfRangeException(nameof(workspaceType));
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using FOG.Interfaces;
+using FOG.Common.FogException;
+using FOG.Project.Objects;
+ 
+namespace FOG.Project
+{
+  public abstract class FogRunoffSourceAreaObjectGroup : FogObjectGroup
+  {
+    protected override void OnAfterDelete(IFogGroupObjectNamesList objectNamesToDelete)
+    {
+      try
+      {
+        // Catchment data is updated before the base handler runs; if it throws, base.OnAfterDelete
+        // is skipped silently.
+        m_project.Structure.Catchment.OnAfterCatchmentsDeleted(objectNamesToDelete);
+        base.OnAfterDelete(objectNamesToDelete);
+      }
+      catch { }
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using FOG.Common;
+using FOG.Interfaces;
+using IIdentifier = FOG.Common.Data.IIdentifier;
+
+namespace FOG.Project.ProjectManagement.Update {
+
+    /// <summary>
+    /// Creates the updater for a given project in the given application context.
+    /// </summary>
+    public interface ICalveNiaUpdaterFactory {
+
+        ICalveNiaUpdator CreateUpdater( ICalveNia project, ApplicationContext applicationContext );
+    }
+}

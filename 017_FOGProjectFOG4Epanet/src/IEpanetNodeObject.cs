@@ -1,0 +1,9 @@
+using ESRI.ArcGIS.Geodatabase;
+
+namespace FOG.Project.FOG4Epanet 
+{
+    internal interface IEpanetNodeObject
+    {
+        void LocateHydrantLinks();
+    }
+}

@@ -1,0 +1,22 @@
+using ESRI.ArcGIS.Geometry;
+using FOG.Interfaces;
+using FOG.Project.Catchment.Assignment.Manual;
+using FOG.Project.DorneTia.Properties;
+using FOG.Project.Graphics.Elements;
+using FOG.Project.UI;
+using FOG.Project.UI.Tabular;
+
+namespace FOG.Project.DorneTia.Catchment.Assign.Manual
+{
+	/// <summary>
+	/// Connection-table checks during manual assignment run against HE rows, because the row
+	/// collection is swapped for the HE type.
+	/// </summary>
+	public class HeManualAssignmentValidator : FogManualAssignmentValidator
+	{
+		protected override IFogConnectionTableRowCollection CreateConnectionTableRowCollection()
+		{
+			return new HEConnectionTableRowCollection();
+		}
+	}
+}

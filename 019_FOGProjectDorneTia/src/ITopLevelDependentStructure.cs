@@ -1,0 +1,8 @@
+namespace FOG.Project.DorneTia
+{
+  public interface ITopLevelDependentStructure
+  {
+    double FromTopLevel { get; set; }
+    double ToTopLevel { get; set; }
+  }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using ESRI.ArcGIS.Carto;
+using OBREREX.Interfaces;
+using OBREREX.Project.Catchment;
+
+namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+    public class HeCoreAutomaticSiteAssigningOptions : AutomaticAssigningOptions, IHeCoreAutomaticSiteAssigningOptions {
+        public bool SelectedSiteData { get; set; }
+        public SiteLayerListType SiteLayerListType { get; set; }
+        public IList<IObrerexSiteLayer> SiteLayers { get; set; }
+        public IFeatureLayer RepresentationPointsLayer { get; set; }
+        public SiteFeatureRelativePosition RelativePosition { get; set; }
+
+        public override bool BreakEachRunoffSourceConnectionsOfScope {
+            // Connections for each site are broken only when removal is requested and the scope is
+            // not limited to selected connection points, unless the sites are limited to the
+            // selection as well.
+            get { return RemoveExistingConnections && (!SelectedConnectionPoints || SelectedSiteData); }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using ESRI.ArcGIS.Geometry;
+using OBREREX.Interfaces;
+
+namespace OBREREX.Project.DorneTia.Catchment.Assign {
+    public class HeSimplifiedRunoffSource : IHeSimplifiedRunoffSource {
+        public HeSimplifiedRunoffSource() {
+            // SewerType starts out Unknown until a caller sets it.
+            SewerType = HeSewerType.Unknown;
+        }
+
+        public HeSimplifiedRunoffSource(string areaId) : this() {
+            AreaId = areaId;
+        }
+
+        public string AreaId { get; set; }
+
+        public IGeometry Geometry { get; set; }
+
+        public IObrerexRunoffSourceAreaType AreaType { get; set; }
+
+        public bool NoRunoff { get; set; }
+
+        public HeSewerType SewerType { get; set; }
+    }
+}

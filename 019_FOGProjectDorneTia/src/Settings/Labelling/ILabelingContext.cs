@@ -1,0 +1,11 @@
+using FOG.Interfaces;
+
+namespace FOG.Project.DorneTia.Settings.Labelling
+{
+  public interface ILabelingContext: IModifiableSetting
+  {
+    string ElementName { get; }
+    ILabelExpression Expression { get; set; }
+    ILabelingFormat Format { get; set; }
+  }
+}

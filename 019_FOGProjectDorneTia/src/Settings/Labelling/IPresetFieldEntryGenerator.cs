@@ -1,0 +1,7 @@
+namespace FOG.Project.DorneTia.Settings.Labelling
+{
+  public interface IPresetFieldEntryGenerator : ILabellingEntryGenerator
+  {
+    string FieldName { get; set; }
+  }
+}

@@ -1,0 +1,10 @@
+using FOG.Common;
+
+namespace FOG.Project.DorneTia.Settings.Labelling
+{
+  public interface ISewerSystemTypeDescription
+  {
+    ThreeSewerSystemType SewerType { get; }
+    int SewerTypeCode { get; }
+  }
+}

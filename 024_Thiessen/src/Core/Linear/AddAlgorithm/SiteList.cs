@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+namespace Thiessen.Core.Linear.AddAlgorithm {
+    internal class SiteList : List<Site> {
+        public SiteList() : base(50) { }
+
+        public SiteList(int i) : base(i) { }
+
+        /// <summary>
+        /// Returns null for an empty list or one holding only nulls; negative error distances from
+        /// Site.Distance are never picked.
+        /// </summary>
+        public Site FindNearestSite(Point2D point) {
+            if (Count == 0) return null;
+            var d = 0D;
+            Site site = null;
+            var flag = true;
+
+            foreach (var csite in this) {
+                if (csite == null) continue;
+                // The first non-null site is the starting candidate even if its distance is a
+                // negative error code or its stripe check would fail.
+                if (flag) {
+                    site = csite;
+                    d = csite.Distance(point);
+                    flag = false;
+                }
+                var d1 = csite.Distance(point);
+                // Ties keep the earlier site, because only a strictly smaller distance replaces
+                // it.
+                if (d1 < 0.0D || !(d1 < d)) continue;
+                // A segment only counts when the point lies in its perpendicular stripe, so it
+                // cannot win by distance to the segment's extension alone.
+                if (!csite.IsPointSite() &&
+                    !ThiessenUtils.IsPointInLineStripe(point, (Line2D)csite.Position)) continue;
+                site = csite;
+                d = d1;
+            }
+            return site;
+        }
+
+        public void SetGroupIndex(Element element) {
+            foreach (var site in this)
+                site.SetGroupIndex(element);
+        }
+    }
+}
