@@ -1,4 +1,5 @@
 using FOG.Interfaces;
+using FOG.License;
 
 namespace Fog.Application
 {

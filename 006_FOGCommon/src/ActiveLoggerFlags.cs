@@ -40,7 +40,37 @@ namespace FOG.Common
     /// <summary>
     /// A message that should be used to log localization issues during product development.
     /// </summary>
-    LocalizationLogging = 5
+    LocalizationLogging = 5,
+
+    /// <summary>
+    /// A message about ESRI events, e.g. loading and saving of persisted components.
+    /// </summary>
+    ESRIEvents = 6,
+
+    /// <summary>
+    /// A message that reports a caught exception.
+    /// </summary>
+    Exception = 7,
+
+    /// <summary>
+    /// A message about file operations.
+    /// </summary>
+    FILE = 8,
+
+    /// <summary>
+    /// A message about the custom renderers.
+    /// </summary>
+    FOGRENDERING = 9,
+
+    /// <summary>
+    /// Alias of UsualLogging, as callers name it.
+    /// </summary>
+    Default = UsualLogging,
+
+    /// <summary>
+    /// Alias of ExtensionStartup, as callers name it.
+    /// </summary>
+    Extension = ExtensionStartup
   }
 
 

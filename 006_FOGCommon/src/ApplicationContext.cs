@@ -16,7 +16,7 @@ namespace FOG.Common
     /// <summary>
     /// The facade for ArcObjects application elements (e.g. IApplication, IDocument, IMap, ...)
     /// </summary>
-    public class ApplicationContext
+    public partial class ApplicationContext
     {
         #region Constructor, static field and property
 
@@ -46,7 +46,7 @@ namespace FOG.Common
             // AppRef is the COM object that hands back the running host application. Outside a
             // host process the cast yields null, and the constructor then throws
             // ArgumentNullException.
-            return Activator.CreateInstance(Type.GetTypeFromCLSID(typeof (AppRefClass).GUID)) as IApplication;
+            return new AppRefClass() as IApplication;
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ESRI.ArcGIS.ADF.Connection.Local;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;

@@ -14,7 +14,7 @@ using FOG.Interfaces;
 /// initializes the events for the ActiveView of a document and forwards them to its
 /// own listeners.
 /// </summary>
-public sealed partial class FOGActiveViewEvents : IFOGActiveViewEvents
+public sealed partial class FOGActiveViewEvents : IFogActiveViewEvents
 {
     private IActiveView m_activeView;
 
@@ -23,7 +23,7 @@ public sealed partial class FOGActiveViewEvents : IFOGActiveViewEvents
         this.ChangeDocument(document);
     }
 
-    #region IFOGActiveViewEvents Members
+    #region IFogActiveViewEvents Members
 
     /// <summary>
     /// Event generated after the view has drawn a phase.

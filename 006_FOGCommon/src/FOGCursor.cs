@@ -4,7 +4,7 @@ using System.Diagnostics;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common.ArcGisSystem;
-using FOG.Common.ArcGisSystem.SimpleQueryFilterPool;
+using static FOG.Common.ArcGisSystem.SimpleQueryFilterPool;
 using FOG.Interfaces;
 
 namespace FOG.Common {

@@ -1,6 +1,5 @@
 using System;
 using ESRI.ArcGIS.SystemUI;
-using FOG.Common.Gui;
 using FOG.Interfaces;
 
 namespace FOG.Common

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.ADF.CATIDs;
 using System.Xml.Serialization;
 using FOG.Interfaces;
-using FOG.Interfaces.Utils;
 
 namespace FOG.Common
 {

@@ -13,7 +13,7 @@ namespace FOG.Common
     /// list has been added yet.
     /// </summary>
     [DebuggerDisplay("Count = {Count} | Current index = {CurrentIndex}")]
-    public sealed class FOGNamedListsContainer<T> : Interfaces.IFogNamedListsContainer<T>
+    public sealed class FOGNamedListsContainer<T> : Interfaces.IFOGNamedListsContainer<T>
     {
         private sealed class Group : IGrouping<string, T>
         {

@@ -6,12 +6,12 @@ namespace FOG.Common
     /// <summary>
     /// Relays create, change and delete notifications for feature-class objects to subscribers.
     /// </summary>
-    public sealed class FOGObjectClassEvents : IFOGObjectClassEvents
+    public sealed class FOGObjectClassEvents : IFogObjectClassEvents
     {
 
         private IObjectClass m_objectClass;
 
-        #region IFOGObjectClassEvents Members
+        #region IFogObjectClassEvents Members
 
         public event IFOGObjectClassEvents_OnChangeEventHandler OnChange;
         /// <summary>

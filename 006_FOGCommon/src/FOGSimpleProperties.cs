@@ -84,7 +84,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="property"></param>
         /// <returns></returns>
-        public bool AddProperty(IFogSimpleProperty property)
+        public bool AddProperty(IFOGSimpleProperty property)
         {
             // A duplicate name or a non-FogSimpleProperty is rejected with false; a null argument
             // throws.
@@ -96,7 +96,7 @@ namespace FOG.Common
             return false;
         }
 
-        public IFogSimpleProperty GetPropertyByName(string propName)
+        public IFOGSimpleProperty GetPropertyByName(string propName)
         {
             return Properties.FirstOrDefault(p => p != null && p.Name == propName);
         }

@@ -16,7 +16,7 @@ namespace FOG.Common
         private IList<IFOGWindow> m_windows = new List<IFOGWindow>();
         private IFOGWindow m_currentWindow;
 
-        #region IFogWindowCollection Members
+        #region IFOGWindowCollection Members
 
         public IFOGWindow MainWindow
         {

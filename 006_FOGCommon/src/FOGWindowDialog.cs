@@ -10,7 +10,7 @@ namespace FOG.Common
 	/// <summary>
 	/// A modeless form hosting one control that fills its placeholder panel.
 	/// </summary>
-	public class FOGWindowDialog : Form, IFogWindow
+	public class FOGWindowDialog : Form, IFOGWindow
 	{
 		#region Private properties
 
@@ -44,7 +44,7 @@ namespace FOG.Common
 		}
 		#endregion
 
-		#region IFogWindow Members
+		#region IFOGWindow Members
 
 		public bool IsVisible()
 		{

@@ -395,7 +395,7 @@ namespace FOG.Common
 
 		private void UpdateArrowButtonBySymbol()
 		{
-			ISymbol sym = ArrowSymbol; // Cast!
+			ISymbol sym = (ISymbol)ArrowSymbol; // Cast!
 			if (sym == null)
 			{
 				ArrowButton.BackgroundImage = null;

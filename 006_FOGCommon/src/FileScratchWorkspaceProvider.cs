@@ -12,7 +12,7 @@ namespace FOG.Common
 		public FileScratchWorkspaceProvider()
 		{
       // FileGDB
-      m_scratchWorkspaceFactory = (IScratchWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBScratchWorkspaceFactory"));
+      m_scratchWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.FileGDBScratchWorkspaceFactoryClass();
 		}
 	}
 }

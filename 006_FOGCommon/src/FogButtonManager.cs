@@ -10,7 +10,7 @@ namespace FOG.Common
   /// Keeps ArcGIS command items and hosted .NET controls in step. Buttons and tools each sit in a
   /// list for full sweeps and in a by-ProgID index, since several infos can share one ProgID.
   /// </summary>
-  public sealed class FogButtonManager : IFogButtonManager
+  public sealed partial class FogButtonManager : IFogButtonManager
   {
     private readonly ApplicationContext m_appContext;
     private readonly IFogConfigurationManager m_configurationManager;

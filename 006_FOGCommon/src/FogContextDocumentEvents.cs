@@ -4,7 +4,7 @@ using FOG.Common.ArcGisSystem.Events;
 namespace FOG.Common
 {
 
-  public sealed class FogContextDocumentEvents : FogDocumentEvents, FOG.Interfaces.IFogDocumentEvents
+  public sealed partial class FogContextDocumentEvents : FogDocumentEvents, FOG.Interfaces.IFogDocumentEvents
   {
     #region Members
 

@@ -350,7 +350,7 @@ namespace FOG.Common {
       }
     }
 
-    public IFogDirectedLineSymbol DirectedSymbol {get; set;}
+    public IFOGDirectedLineSymbol DirectedSymbol {get; set;}
 
     #endregion
 

@@ -12,10 +12,10 @@ namespace FOG.Common
 	/// Adapts a dockable window to IFogWindow. ShowWindow and CloseWindow accept a null window, but
 	/// the other members need one.
 	/// </summary>
-	public class FogDockableWindowWrapper : IFogWindow
+	public class FogDockableWindowWrapper : IFOGWindow
 	{
 		private IDockableWindow m_dockableWindow;
-		#region IFogWindow Members
+		#region IFOGWindow Members
 
 		public FogDockableWindowWrapper( IDockableWindow dockableWindow )
 		{

@@ -10,7 +10,7 @@ namespace FOG.Common
   /// Forwards editor notifications to add-in subscribers. Each notification passes on only while
   /// the extension is enabled and the workspace being edited is the current project's workspace.
   /// </summary>
-  public sealed class FogEditorEvents : IFogEditorEvents
+  public sealed partial class FogEditorEvents : IFogEditorEvents
   {
     private void FOGEditorEvents_OnUndo()
     {

@@ -9,7 +9,7 @@ namespace FOG.Common
     /// Relays create, change and delete notifications for one object class to subscribers of this
     /// wrapper's own events.
     /// </summary>
-    public sealed class FogObjectClassEvents : IFogObjectClassEvents
+    public sealed partial class FogObjectClassEvents : IFogObjectClassEvents
     {
         private IObjectClass m_objectClass;
 

@@ -6,7 +6,7 @@ using FOG.Interfaces;
 namespace FOG.Common
 {
     [Serializable]
-    public sealed class FogSimpleProperty : IFogSimpleProperty
+    public sealed class FogSimpleProperty : IFOGSimpleProperty
     {
 
         [XmlAttribute("name")]

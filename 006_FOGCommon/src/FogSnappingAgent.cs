@@ -2,6 +2,7 @@ using System;
 using ESRI.ArcGIS.Editor;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
+using FOG.Common.ArcGisSystem;
 
 namespace FOG.Common
 {

@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.ADF.CATIDs;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.SystemUI;
-using FOG.Common.Gui;
 using FOG.Interfaces;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
-using FOG.Interfaces.Xml;
 
 namespace FOG.Common
 {

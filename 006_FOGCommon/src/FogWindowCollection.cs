@@ -10,16 +10,16 @@ namespace FOG.Common
 	/// Abstract class for working with collections of windows
 	/// Contains basic Functionality needed by most windows
 	/// </summary>
-	public abstract class FogWindowCollection : IFogWindowCollection, IDisposable
+	public abstract class FogWindowCollection : IFOGWindowCollection, IDisposable
 	{
 		#region Private Properties
 
 		/// <summary>
 		/// List of all (visible and not) windows
 		/// </summary>
-		private IList<IFogWindow> m_windows = new List<IFogWindow>();
-		private IFogWindow m_mainWindow;
-		private IFogWindow m_currentWindow;
+		private IList<IFOGWindow> m_windows = new List<IFOGWindow>();
+		private IFOGWindow m_mainWindow;
+		private IFOGWindow m_currentWindow;
 
 		#endregion
 
@@ -28,7 +28,7 @@ namespace FOG.Common
 		/// <summary>
 		/// if main window is not defined then create new one
 		/// </summary>
-		public IFogWindow MainWindow
+		public IFOGWindow MainWindow
 		{
 			get
 			{
@@ -53,7 +53,7 @@ namespace FOG.Common
 		/// <summary>
 		/// List of all windows
 		/// </summary>
-		public IList<IFogWindow> AvailableWindows
+		public IList<IFOGWindow> AvailableWindows
 		{
 			get { return m_windows; }
 		}
@@ -62,7 +62,7 @@ namespace FOG.Common
 		/// The base returns null, so subclasses that need lazily created windows must override
 		/// this.
 		/// </summary>
-		public virtual IFogWindow CreateNewWindow()
+		public virtual IFOGWindow CreateNewWindow()
 		{
 			return null;
 		}
@@ -70,7 +70,7 @@ namespace FOG.Common
 		/// <summary>
 		/// If no current then return main window
 		/// </summary>
-		public IFogWindow CurrentWindow
+		public IFOGWindow CurrentWindow
 		{
 			// Falls back to MainWindow, which may create a window.
 			get { return m_currentWindow ?? MainWindow; }
@@ -88,7 +88,7 @@ namespace FOG.Common
 
 		public void HideAllWindows()
 		{
-			foreach ( IFogWindow window in m_windows )
+			foreach ( IFOGWindow window in m_windows )
 			{
 				if ( window.IsVisible() )
 				{
@@ -102,7 +102,7 @@ namespace FOG.Common
 		/// </summary>
 		public void HideAllWindowsButNotMain()
 		{
-			foreach ( IFogWindow window in m_windows )
+			foreach ( IFOGWindow window in m_windows )
 			{
 				// Compares by Equals with the main window, so the main window stays visible.
 				if ( !( window.Equals( MainWindow ) ) && window.IsVisible() )
@@ -184,7 +184,7 @@ namespace FOG.Common
 			// Windows are hidden before they are disposed. Clearing the references means a later
 			// MainWindow access creates a new window.
 			HideAllWindows();
-			foreach ( IFogWindow window in m_windows )
+			foreach ( IFOGWindow window in m_windows )
 			{
 				window.DisposeWindow();
 			}
@@ -201,7 +201,7 @@ namespace FOG.Common
 		/// Initializes the collection with its main window
 		/// </summary>
 		/// <param name="mainWindow">Dockable or Dialog Window</param>
-		protected void Init( IFogWindow mainWindow )
+		protected void Init( IFOGWindow mainWindow )
 		{
 			// Each call appends, so calling this more than once lists more than one window.
 			m_mainWindow = mainWindow;

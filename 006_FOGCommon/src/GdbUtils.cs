@@ -23,6 +23,7 @@ namespace FOG.Common
     using FOG.Interfaces;
 
     using IRow = ESRI.ArcGIS.Geodatabase.IRow;
+    using Path = System.IO.Path;
 
     #endregion
 

@@ -86,10 +86,7 @@ namespace FOG.Common
         /// <returns>The instance of the geometry environment</returns>
         public static IGeometryEnvironment GetGeometryEnvironment()
         {
-            // GetTypeFromProgID returns null when the prog id is not registered. Activator then
-            // throws, and the Environment.Instance getter falls back on that exception.
-            var type = Type.GetTypeFromProgID(GEOMETRY_ENVIRONMENT_PROG_ID);
-            var fact = (IGeometryEnvironment)Activator.CreateInstance(type);
+            var fact = (IGeometryEnvironment)new GeometryEnvironmentClass();
             return fact;
         }
 
@@ -2396,8 +2393,7 @@ namespace FOG.Common
         /// </returns>
         public static ISpatialReferenceFactory GetSpatialReferenceFactory()
         {
-            var type = Type.GetTypeFromProgID(SPATIAL_REFERENCE_ENVIRONMENT_PROG_ID);
-            var fact = (ISpatialReferenceFactory)Activator.CreateInstance(type);
+            var fact = (ISpatialReferenceFactory)new SpatialReferenceEnvironmentClass();
             return fact;
         }
 

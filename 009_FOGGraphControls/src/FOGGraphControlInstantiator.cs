@@ -39,7 +39,7 @@ namespace FOG.GraphControls
         {
             // Every call returns a new, separate collection bound to the given application, so
             // callers wanting one shared set of viewer windows must keep the returned instance.
-            return new FOGTimeViewerWindowCollection(application);
+            return new FogTimeViewerWindowCollection(application);
         }
         #endregion
 

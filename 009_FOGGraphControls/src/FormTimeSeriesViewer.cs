@@ -12,7 +12,7 @@ namespace FOG.GraphControls
     /// Window Form for the FOG time series viewer.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public partial class FormTimeSeriesViewer : IndependentLocalizableControl, IFogTimeSeriesViewer
+    public partial class FormTimeSeriesViewer : IndependentLocalizableControl, IFOGTimeSeriesViewer
     {
         IFOGTimeSeriesSet m_timeSeriesSet;
         IFogExtension m_fogExtension;

@@ -13,7 +13,7 @@ namespace FOG.GraphControls
         private const string PIPE_ID_FORMAT = "P: {0}";
         private const string ManholeIDFormat = "M: {0}";
 
-        public delegate void OnLoadSection(IFogLongitudinalSection sectionObject);
+        public delegate void OnLoadSection(IFOGLongitudinalSection sectionObject);
 
         public event OnLoadSection OnLoadCurrentSection;
 
@@ -28,9 +28,9 @@ namespace FOG.GraphControls
 
         public ProfileConverter ProfileConverter { get; set; }
 
-        public IFogLongitudinalSectionCollection Sections { get; set; }
+        public IFOGLongitudinalSectionCollection Sections { get; set; }
 
-        public void Initialize(IFogLongitudinalSection selectedSection)
+        public void Initialize(IFOGLongitudinalSection selectedSection)
         {
             FillSectionList(selectedSection);
 
@@ -41,7 +41,7 @@ namespace FOG.GraphControls
 
             if (anyData)
             {
-                foreach (IFogLongitudinalSection section in Sections)
+                foreach (IFOGLongitudinalSection section in Sections)
                 {
                     if (section.IsAdded || section.IsDeleted || section.IsUpdated)
                     {
@@ -53,18 +53,18 @@ namespace FOG.GraphControls
             btnSave.Enabled = false;
         }
 
-        private IFogLongitudinalSection m_currentSection;
+        private IFOGLongitudinalSection m_currentSection;
 
         #region ï¿½ ï¿½ï¿½ï¿½ï¿½ï¿½ ï¿½ï¿½ï¿½ï¿½ï¿½ï¿½ï¿½ï¿½
 
-        private void FillSectionList(IFogLongitudinalSection selectedSection)
+        private void FillSectionList(IFOGLongitudinalSection selectedSection)
         {
             cmbLongitudinalSections.BeginUpdate();
             cmbLongitudinalSections.Items.Clear();
 
             if (Sections != null)
             {
-                foreach (IFogLongitudinalSection section in Sections)
+                foreach (IFOGLongitudinalSection section in Sections)
                 {
                     cmbLongitudinalSections.Items.Add(section);
                 }
@@ -104,7 +104,7 @@ namespace FOG.GraphControls
             txtReferenceHeight.Enabled = anyData && chkReferenceHeight.Checked;
         }
 
-        private void FireOnLoadCurrentSectionEvent(IFogLongitudinalSection sectionObject)
+        private void FireOnLoadCurrentSectionEvent(IFOGLongitudinalSection sectionObject)
         {
             if (OnLoadCurrentSection != null)
                 OnLoadCurrentSection(sectionObject);
@@ -125,14 +125,14 @@ namespace FOG.GraphControls
             {
                 m_currentSection.Start = numSectionStart.DoubleValue;
 
-                IFogLongitudinalSection backSection = cmbLongitudinalBackSections.SelectedItem as IFogLongitudinalSection;
+                IFOGLongitudinalSection backSection = cmbLongitudinalBackSections.SelectedItem as IFOGLongitudinalSection;
                 m_currentSection.BackgroundSectionID = (backSection != null) ? backSection.ID : null;
 
                 m_currentSection.BackgroundStart = numBackSectionStart.DoubleValue;
                 m_currentSection.BackgroundBase = numBackSectionBase.DoubleValue;
             }
 
-            m_currentSection = cmbLongitudinalSections.SelectedItem as IFogLongitudinalSection;
+            m_currentSection = cmbLongitudinalSections.SelectedItem as IFOGLongitudinalSection;
 
             if (m_currentSection == null)
             {
@@ -154,7 +154,7 @@ namespace FOG.GraphControls
                 // Sorted, it is not guaranteed to stay at index 0.
                 cmbLongitudinalBackSections.Items.Add(noneValue);
 
-                foreach (IFogLongitudinalSection section in Sections)
+                foreach (IFOGLongitudinalSection section in Sections)
                 {
                     cmbLongitudinalBackSections.Items.Add(section);
                 }
@@ -168,7 +168,7 @@ namespace FOG.GraphControls
                 {
                     // Sections are looked up by the stored background ID. An ID with no matching
                     // section falls back to the none entry.
-                    IFogLongitudinalSection backSection = Sections[m_currentSection.BackgroundSectionID];
+                    IFOGLongitudinalSection backSection = Sections[m_currentSection.BackgroundSectionID];
                     cmbLongitudinalBackSections.SelectedItem = (backSection != null) ? backSection : noneValue;
                 }
 
@@ -192,7 +192,7 @@ namespace FOG.GraphControls
                 dlg.EmptyErrorMessage = Resources.ERROR_NAME_CANT_BE_EMPTY;
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    IFogLongitudinalSection newSection = Sections.Add();
+                    IFOGLongitudinalSection newSection = Sections.Add();
                     newSection.Name = dlg.InputString;
                     FillSectionList(newSection);
                     EnableControlsIfPossible();
@@ -299,7 +299,7 @@ namespace FOG.GraphControls
         {
             if (m_currentSection != null)
             {
-                IFogLongitudinalSection backSection = cmbLongitudinalBackSections.SelectedItem as IFogLongitudinalSection;
+                IFOGLongitudinalSection backSection = cmbLongitudinalBackSections.SelectedItem as IFOGLongitudinalSection;
                 m_currentSection.BackgroundSectionID = (backSection != null) ? backSection.ID : null;
                 btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
@@ -370,7 +370,7 @@ namespace FOG.GraphControls
                 {
                     bool anyDataChanged = false;
 
-                    foreach (IFogLongitudinalSection section in Sections)
+                    foreach (IFOGLongitudinalSection section in Sections)
                     {
                         if (section.IsAdded || section.IsDeleted || section.IsUpdated)
                         {

@@ -259,7 +259,7 @@ namespace FOG.GraphControls
 		/// </summary>
 		/// <param name="longitudinalSection">current activated <see cref="IFogLongitudinalSection"/></param>
 		/// <remarks>Changes nothing on the logic project.</remarks>
-		public void LoadSectionToLongitudinalProfile(IFogLongitudinalSection longitudinalSection)
+		public void LoadSectionToLongitudinalProfile(IFOGLongitudinalSection longitudinalSection)
 		{
 			this.InitProfileConverter();
 			this.m_profileDataset = this.GetProfileDatasetForLongitudinalSection(longitudinalSection);
@@ -906,7 +906,7 @@ namespace FOG.GraphControls
 			{
 				InitProfileConverter();
 
-				IFogLongitudinalSection currentLongitudinalSection = null;
+				IFOGLongitudinalSection currentLongitudinalSection = null;
 				try
 				{
 					currentLongitudinalSection = this.LoadLongitudinalSections(loadMapSelectionAsNewSection);
@@ -937,7 +937,7 @@ namespace FOG.GraphControls
 		/// <param name="longSection">curren longitudinal section</param>
 		/// <returns>ILongitudinalProfileDataset if netElementList has elements.<br />null if netElementList has no elements.</returns>
 		/// <exception cref="ProfileDatasetConstructionException">Is throws when no profile can be created.</exception>
-		private ILongitudinalProfileDataset GetProfileDatasetForLongitudinalSection(IFogLongitudinalSection longSection)
+		private ILongitudinalProfileDataset GetProfileDatasetForLongitudinalSection(IFOGLongitudinalSection longSection)
 		{
 			ILongitudinalProfileDataset profileDataset = null;
 
@@ -964,14 +964,14 @@ namespace FOG.GraphControls
 			return profileDataset;
 		}
 
-		private ILongitudinalProfileDataset GetBackgroundProfileDatasetForLongitudinalSection(IFogLongitudinalSection longSection)
+		private ILongitudinalProfileDataset GetBackgroundProfileDatasetForLongitudinalSection(IFOGLongitudinalSection longSection)
 		{
 			ILongitudinalProfileDataset profile = null;
 
 			try
 			{
-				IFogLongitudinalSectionCollection sections = this.m_currentProject.Structure.LongitudinalSections;
-				IFogLongitudinalSection backgroundSection = sections[longSection.BackgroundSectionID];
+				IFOGLongitudinalSectionCollection sections = this.m_currentProject.Structure.LongitudinalSections;
+				IFOGLongitudinalSection backgroundSection = sections[longSection.BackgroundSectionID];
 
 				// A background needs at least two manholes and one pipe; anything smaller leaves
 				// the background null.
@@ -1172,11 +1172,11 @@ namespace FOG.GraphControls
 		/// <returns>
 		/// current longitudinal section
 		/// </returns>
-		private IFogLongitudinalSection LoadLongitudinalSections(bool loadMapSelectionAsNewSection)
+		private IFOGLongitudinalSection LoadLongitudinalSections(bool loadMapSelectionAsNewSection)
 		{
 			this.m_currentProject.Structure.LongitudinalSections.Load();
 
-			IFogLongitudinalSection currentLongitudinalSection = null;
+			IFOGLongitudinalSection currentLongitudinalSection = null;
 
 			if(loadMapSelectionAsNewSection)
 			{
@@ -1193,7 +1193,7 @@ namespace FOG.GraphControls
 		/// Displays the longitudinal section manager (non modal dialog).
 		/// </summary>
 		/// <param name="currentLongitudinalSection">The current longitudinal section.</param>
-		private void ShowLongitudinalSectionManager(IFogLongitudinalSection currentLongitudinalSection)
+		private void ShowLongitudinalSectionManager(IFOGLongitudinalSection currentLongitudinalSection)
 		{
 			// A disposed manager form cannot be shown again, so a new one is created; a living one
 			// is reused and only re-initialised.

@@ -22,7 +22,7 @@ namespace FOG.GraphControls
         /// </summary>
         protected class VirtualTimeSeriesTable
         {
-            public delegate IFogTimeSeries TimeSerieSelector();
+            public delegate IFOGTimeSeries TimeSerieSelector();
 
             #region Constructor
             public VirtualTimeSeriesTable(DataGridView valuesGrid, DataGridViewTextBoxColumn timeColumn, DataGridViewTextBoxColumn valueColumn)
@@ -64,7 +64,7 @@ namespace FOG.GraphControls
             #endregion
 
             #region Methods
-            public void AdjustRowCount(IFogTimeSeries timeSeriesToShowInTable)
+            public void AdjustRowCount(IFOGTimeSeries timeSeriesToShowInTable)
             {
                 // A null series empties the grid.
                 int rowcount = timeSeriesToShowInTable != null ? timeSeriesToShowInTable.Table.RowCount : 0;
@@ -125,7 +125,7 @@ namespace FOG.GraphControls
                 {
                     // Any exception here, e.g. an unset selector or converter, or a precision
                     // above 15 in Math.Round, leaves the cell blank instead of breaking painting.
-                    IFogTimeSeries timeSeriesToShowInTable = SelectTimeSerieToShowInTable();
+                    IFOGTimeSeries timeSeriesToShowInTable = SelectTimeSerieToShowInTable();
 
                     if (timeSeriesToShowInTable != null)
                     {
@@ -253,7 +253,7 @@ namespace FOG.GraphControls
                 ListControl.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
             }
 
-            IEnumerable<IFogTimeSeries> VisualizableTimeSeries
+            IEnumerable<IFOGTimeSeries> VisualizableTimeSeries
             {
                 get { return ListControl.CheckedItems.Cast<ListViewItem>().Select(item => GetAssociatedTimeSerie(item)); }
             }
@@ -267,7 +267,7 @@ namespace FOG.GraphControls
                 // series' description as caption and its line setting, so all its tabs draw alike.
                 IFOGSetOfTabData2D visualizableSetOfTabData2D = m_timeSeriesDataset.GetEmptySetOfTabData2D();
 
-                foreach (IFogTimeSeries targetTS in VisualizableTimeSeries)
+                foreach (IFOGTimeSeries targetTS in VisualizableTimeSeries)
                 {
                     IFOGSetOfTabData2D originSetOfTabData2D = targetTS.SetOfTabData2D;
                     for (int i = 0; i < originSetOfTabData2D.Count; i++)
@@ -285,7 +285,7 @@ namespace FOG.GraphControls
             /// <summary>
             /// Collects the checked times series from the list
             /// </summary>
-            public List<IFogTimeSeries> CollectVisualizableTimeSeries()
+            public List<IFOGTimeSeries> CollectVisualizableTimeSeries()
             {
                 return VisualizableTimeSeries.ToList(); ;
             }
@@ -318,7 +318,7 @@ namespace FOG.GraphControls
                     return -1;
                 }
             }
-            public IFogTimeSeries GetFirstSelectedTimeSerie()
+            public IFOGTimeSeries GetFirstSelectedTimeSerie()
             {
                 if (m_timeSeriesDataset == null)
                     return null;
@@ -390,7 +390,7 @@ namespace FOG.GraphControls
                 ListControl.Items[index].Checked = selected;
             }
 
-            public IFogTimeSeries this[int index]
+            public IFOGTimeSeries this[int index]
             {
                 get
                 {
@@ -398,7 +398,7 @@ namespace FOG.GraphControls
                 }
             }
 
-            IFogTimeSeries GetAssociatedTimeSerie(ListViewItem item)
+            IFOGTimeSeries GetAssociatedTimeSerie(ListViewItem item)
             {
                 var oid = (int)item.Tag;
                 if (m_timeSeriesDataset == null)
@@ -488,7 +488,7 @@ namespace FOG.GraphControls
             /// </summary>
             public void UpdateTimeSerieLineSettings()
             {
-                IFogTimeSeries targetTS = GetFirstSelectedTimeSerie();
+                IFOGTimeSeries targetTS = GetFirstSelectedTimeSerie();
                 if (targetTS != null)
                 {
                     var settingDialog = new LineSettingForm()

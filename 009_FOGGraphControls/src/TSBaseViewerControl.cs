@@ -8,7 +8,6 @@ using FOG.Common.Controls;
 using FOG.Common.Properties;
 using FOG.Common.Utils;
 using FOG.GraphControls;
-using FOG.GraphControls.Controls.TS.Properties;
 using FOG.GraphControls.Settings;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;
@@ -131,7 +130,7 @@ namespace FOG.GraphControls
 
             try
             {
-                foreach (IFogTimeSeries item in timeSeriesSet.GetItems())
+                foreach (IFOGTimeSeries item in timeSeriesSet.GetItems())
                 {
                     return item.Converter;
                 }
@@ -154,7 +153,7 @@ namespace FOG.GraphControls
         protected void AssignLineSettingsToTimeSeries()
         {
             int index = 0;
-            foreach (IFogTimeSeries item in TimeSeriesDataSet.GetItems())
+            foreach (IFOGTimeSeries item in TimeSeriesDataSet.GetItems())
             {
                 item.LineSetting = item.LineSetting ?? GraphViewerControl.GetNextLineSettings(index);
                 index++;

@@ -28,7 +28,7 @@ namespace FOG.GraphControls
 
         #region Fields
 
-        private IFogTimeSeries m_timeSeries;
+        private IFOGTimeSeries m_timeSeries;
 
         private FOG.Interfaces.Settings.ITSGraphControlSetting m_settings;
         private IFOGSetOfTabData2D m_setOfTabData2D;
@@ -96,7 +96,7 @@ namespace FOG.GraphControls
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
-        public IFogTimeSeries TimeSeries
+        public IFOGTimeSeries TimeSeries
         {
             // Replaces the work-area data with the series' table set (null for a null series),
             // then fits the view and redraws.

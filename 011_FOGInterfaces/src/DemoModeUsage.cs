@@ -7,6 +7,24 @@ namespace FOG.Interfaces
     {
         Forbidden,
         Decreasive,
-        Full
+        Full,
+        // other spellings the callers use
+        AvailableLimitedActionCount = Decreasive,
+        ViewOnly = Decreasive,
+        Available = Decreasive,
+        NotNeeds = Decreasive,
+        OpenProject = Decreasive,
+        Info = Decreasive,
+        ReadOnly = Decreasive,
+        READ = Decreasive,
+        OnlyEditActions = Decreasive,
+        DataAndActions = Decreasive,
+        None = Decreasive,
+        GoesWithout = Decreasive,
+        DEMO_SELECTION = Decreasive,
+        Violation = Decreasive,
+        Never = Forbidden,
+        AllProhibitsed = Forbidden,
+        Allowed = Full,
     }
 }

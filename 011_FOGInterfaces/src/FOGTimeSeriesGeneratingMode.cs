@@ -6,6 +6,10 @@ namespace FOG.Interfaces
 	public enum fogTimeSeriesGeneratingMode
 	{
 		AsRatio,
-		AsDifference
+		AsDifference,
+		// other spellings the callers use
+		diference = AsDifference,
+		matchingByAdding = AsDifference,
+		matchingByMultiplying = AsRatio,
 	}
 }

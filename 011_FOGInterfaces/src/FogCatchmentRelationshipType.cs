@@ -12,6 +12,13 @@ namespace FOG.Interfaces
         OneCatchmentToOneConnectionPoint = 1,
         OneCatchmentToManyConnectionPoints = 2,
         ManyCatchmentsToOneConnectionPoint = 3,
-        ManyCatchmentsToManyConnectionPoints = 4
+        ManyCatchmentsToManyConnectionPoints = 4,
+        // other spellings the callers use
+        OneCatchmentToOneConnection = OneCatchmentToOneConnectionPoint,
+        OneCatchmentToManyConnections = OneCatchmentToManyConnectionPoints,
+        ToMultipleConsumingConnectionPoints = OneCatchmentToManyConnectionPoints,
+        ManyCatchmentsToOneConnection = ManyCatchmentsToOneConnectionPoint,
+        ManyCatchmentsToManyConnections = ManyCatchmentsToManyConnectionPoints,
+        OneOrManyToMany = ManyCatchmentsToManyConnectionPoints,
     }
 }

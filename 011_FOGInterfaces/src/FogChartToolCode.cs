@@ -17,5 +17,7 @@ namespace FOG.Interfaces
         Add = 5,
         Modify = 6,
         Delete = 7,
+        // other spellings the callers use
+        NONE = None,
     }
 }

@@ -12,5 +12,11 @@ namespace FOG.Interfaces
 		fogDialogTypeElementCategory,
 		fogDialogTypeElementSubCategory,
 		fogDialogTypeElementTable,
+		// other spellings the callers use
+		fogDialogTypeField = fogDialogTypeElementField,
+		fogDialogTypeColumn = fogDialogTypeElementColumn,
+		FOGDialogCategory = fogDialogTypeElementCategory,
+		FOGDialogSubCategory = fogDialogTypeElementSubCategory,
+		FOGDialogTable = fogDialogTypeElementTable,
 	}
 }

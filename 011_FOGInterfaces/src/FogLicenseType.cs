@@ -8,5 +8,8 @@ namespace FOG.Interfaces
         Invalid = 0,
         Demo = 1,
         Full = 2,
+        // other spellings the callers use
+        None = Invalid,
+        Production = Full,
     }
 }

@@ -8,6 +8,19 @@ namespace FOG.Interfaces
         None = 0,
         New = 1,
         Existent = 2,
-        Deleted = 3
+        Deleted = 3,
+        // other spellings the callers use
+        Default = None,
+        Dummy = None,
+        Void = None,
+        NonDataStoreResident = New,
+        Cached = Existent,
+        OK = Existent,
+        Active = Existent,
+        Modified = Existent,
+        DataStoreResident = Existent,
+        FOG_STATUS_EXISTING = Existent,
+        ToDelete = Deleted,
+        PendingDelete = Deleted,
     }
 }

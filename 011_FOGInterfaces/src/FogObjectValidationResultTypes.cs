@@ -10,6 +10,10 @@ namespace FOG.Interfaces
     {
          None = 0,
          Error = 1,
-         Warning = 2
+         Warning = 2,
+         // flag: a valid result was added
+         ObjectValid = 4,
+         // other spellings the callers use
+         NoChanges = None,
     }
 }

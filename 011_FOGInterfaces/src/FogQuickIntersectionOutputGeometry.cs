@@ -6,7 +6,16 @@ namespace FOG.Interfaces
     public enum QuickIntersectionAttributes : short
     {
         All = 0,
-        OnlyOid = 1
+        OnlyOid = 1,
+        // other spellings the callers use
+        AllAttributes = All,
+        ALL = All,
+        CombineFields = All,
+        BothClassesAttributes = All,
+        NoAttributes = OnlyOid,
+        OnlyFid = OnlyOid,
+        OnlyFeatureIds = OnlyOid,
+        ONLY_FID = OnlyOid,
     }
 
     /// <summary>
@@ -17,5 +26,13 @@ namespace FOG.Interfaces
         SameAsInput = 0,
         Lines = 1,
         Points = 2,
+        // other spellings the callers use
+        Input = SameAsInput,
+        InputFeatures = SameAsInput,
+        ContainerGeometry = SameAsInput,
+        Polygons = SameAsInput,
+        PolygonType = SameAsInput,
+        Line = Lines,
+        Point = Points,
     }
 }

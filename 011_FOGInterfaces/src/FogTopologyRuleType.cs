@@ -11,5 +11,11 @@ namespace FOG.Interfaces
         None = 0,
         AreaNoGaps,
         AreaNoOverlap,
+        // other spellings the callers use
+        Unspecified = None,
+        AREA_NO_GAPS = AreaNoGaps,
+        Gap = AreaNoGaps,
+        AREA_NO_OVERLAP = AreaNoOverlap,
+        ZeroAreaOverlay = AreaNoOverlap,
     }
 }

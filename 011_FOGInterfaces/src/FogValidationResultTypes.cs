@@ -17,6 +17,14 @@ namespace FOG.Interfaces
         /// </summary>
         YesNoQuestion = 2,
 
-        Warning = 3
+        Warning = 3,
+        // other spellings the callers use
+        Nothing = None,
+        OK = None,
+        Valid = None,
+        Error = Critical,
+        ERROR = Critical,
+        Notification = YesNoQuestion,
+        WARNING = Warning,
     }
 }

@@ -31,6 +31,9 @@ namespace FOG.Interfaces
 
         [XmlEnum(Name = "Polygon")]
         [EnumMember(Value = "Polygon")]
-        Polygon
+        Polygon,
+        // other spellings the callers use
+        Line = Polyline,
+        MultiPoint = Multipoint,
     }
 }

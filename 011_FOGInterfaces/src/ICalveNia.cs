@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
-using FOG.Interfaces.diagrams;
 
 namespace FOG.Interfaces
 {
@@ -65,6 +64,16 @@ namespace FOG.Interfaces
         /// Set when the project is too old; see CheckIfProjectIsTooOld.
         /// </summary>
         bool IsTooOld { get; }
+
+        /// <summary>
+        /// Dockable window implementations this project type registers.
+        /// </summary>
+        IDockableWindowImplementations DockableWindowImplementations { get; }
+
+        /// <summary>
+        /// Opens the project's properties for editing.
+        /// </summary>
+        void Edit(ICalveNiaRepository projectRepository);
     }
 
     /// <summary>
@@ -213,6 +222,11 @@ namespace FOG.Interfaces
     public interface ICalveNiaFactory : ICalveNiaTypeConfiguration
     {
         ICalveNia InstantiateProject();
+
+        /// <summary>
+        /// The manager of the project type's sample data, or null when it has none.
+        /// </summary>
+        IExampleDataManager InitializeSampleDataManager();
     }
 
     /// <summary>
@@ -334,6 +348,12 @@ namespace FOG.Interfaces
         /// Reads the values again from storage.
         /// </summary>
         void Reload();
+
+        /// <summary>
+        /// Workspace and name of the project's raster dataset.
+        /// </summary>
+        string RasterDatasetWorkspacePath { get; }
+        string RasterDatasetName { get; }
     }
 
     /// <summary>
@@ -393,6 +413,12 @@ namespace FOG.Interfaces
         /// Raised when the current project changes.
         /// </summary>
         event ICalveNiaRepository_CurrentProjectChangedEventHandler OnCurrentProjectChanged;
+
+        /// <summary>
+        /// The model template folder for a new project of the type and spatial reference,
+        /// created when it does not exist yet.
+        /// </summary>
+        DirectoryInfo GetCreateModelTemplate(ProjectTypes projectType, ISpatialReference mapSpatialReference, float recommendedSpatialIndexSize);
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FOG.Classes;
 
 namespace FOG.Interfaces
 {

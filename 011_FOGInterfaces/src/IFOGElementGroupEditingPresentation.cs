@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FOG.Modules.Database;
 using System.Windows.Forms;
 
 namespace FOG.Interfaces

@@ -235,5 +235,26 @@ namespace FOG.Interfaces
 		/// Отменить действия по созданию каталога
 		/// </summary>
 		void UndoDirectoryCreation();
+
+		/// <summary>
+		/// Creates the city directory under the root and returns its full path.
+		/// </summary>
+		string CreateCityDirectory(string rootDirectoryFullPath, string newDirectoryName);
+
+		/// <summary>
+		/// Creates the model database directory at the given location.
+		/// </summary>
+		DirectoryInfo CreateNewModelDatabaseDirectory(string rootLocation);
+
+		/// <summary>
+		/// Path of the project at its workspace location under the root.
+		/// </summary>
+		string ConstructProjectPath(string rootLocation, ICalveNiaWorkspaceLocation workspaceLocation);
+
+		/// <summary>
+		/// Checks the project folder structure, from its folder or from its map document path.
+		/// </summary>
+		bool IsProjectDirectoryStructureConsistent(DirectoryInfo rootFolder);
+		bool IsProjectDirectoryStructureConsistent(string mxdFilePath);
 	}
 }

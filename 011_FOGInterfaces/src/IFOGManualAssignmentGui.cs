@@ -63,5 +63,12 @@ namespace FOG.Interfaces
     void Assign();
 
     IFogManualAssignmentStrategy CurrentAssignmentStrategy { get; }
+
+    /// <summary>
+    /// Called when the assignment tool starts and stops; OnStoped returns false to keep the tool.
+    /// </summary>
+    void OnStarted();
+
+    bool OnStoped();
   }
 }

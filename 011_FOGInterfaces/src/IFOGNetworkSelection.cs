@@ -21,5 +21,10 @@ namespace FOG.Interfaces
     /// Selects pipes and manholes at the network ends.
     /// </summary>
     void SelectEndPipesAndManholes();
+
+    /// <summary>
+    /// Shows the dialog to find a network structure by its id.
+    /// </summary>
+    void ShowFindDialog();
   }
 }

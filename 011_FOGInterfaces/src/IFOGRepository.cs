@@ -59,6 +59,11 @@ namespace FOG.Interfaces
     /// </summary>
     /// <param name="project"></param>
     void DeleteProject(ICalveNia project);
+
+    /// <summary>
+    /// Removes the project from the list of known projects.
+    /// </summary>
+    void RemoveProjectFromProjectList(ICalveNia project);
   }
 
   /// <summary>

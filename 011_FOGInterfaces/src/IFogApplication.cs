@@ -8,15 +8,30 @@ namespace FOG.Interfaces
     public interface IFogApplication
     {
         IFogApplicationDescription Description { get; }
-        void ShowAbout(IFogExtension extension);
-        void CheckForApplicationUpdates();
-
-        Version ApplicationVersion { get; }
-        Version ArcMapVersion { get; }
 
         /// <summary>
-        /// When true, project version checks are strict.
+        /// Versions of the application and of ArcMap, and the update check.
         /// </summary>
-        bool IsStrictProjectVersionValidation { get; }
+        IFogApplicationVersion Version { get; }
+
+        IFogApplicationLicensing Licensing { get; }
+
+        /// <summary>
+        /// The open session, or null between logoff and logon.
+        /// </summary>
+        IFogApplicationSession Session { get; }
+
+        IFogExtensionEnvironment ExtensionEnvironment { get; }
+
+        ICalveNiaSettingsFilter SettingsFilter { get; }
+
+        void ShowAbout();
+
+        void RegisterExtensionEnvironment(IFogExtensionEnvironment extensionEnvironment);
+
+        /// <summary>
+        /// Opens the application session of the logged on user.
+        /// </summary>
+        void OnLogon();
     }
 }

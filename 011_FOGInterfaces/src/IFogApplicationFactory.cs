@@ -1,10 +1,10 @@
 namespace FOG.Interfaces
 {
     /// <summary>
-    /// Builds the application object for an extension.
+    /// Finds the installed application (one per process).
     /// </summary>
     public interface IFogApplicationFactory
     {
-        IFogApplication CreateApplication(IFogExtension extension);
+        IFogApplication CreateApplication();
     }
 }

@@ -25,7 +25,7 @@ namespace FOG.Interfaces
         /// Parent row, connections and extra parameters are stored with the new area.
         /// </summary>
         IFogRow ParentRow { get; set; }
-        IFogConnectionTableRowCollection Connections { get; set; }
+        IFogRunoffAreaAssignment Connections { get; set; }
         ISimpleParametersDictionary OtherParameters { get; set; }
     }
 }

@@ -10,5 +10,10 @@ namespace FOG.Interfaces
         bool AutoAssignCatchmentsAfterCreating { get; set; }
 
         int CreateCatchment(IGeometry geometry, IFogAreaConstructionParameters parameters);
+
+        /// <summary>
+        /// Largest distance at which new areas are assigned automatically.
+        /// </summary>
+        double AutoAssignDistance { get; set; }
     }
 }

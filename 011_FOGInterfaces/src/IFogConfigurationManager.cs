@@ -130,5 +130,20 @@ namespace FOG.Interfaces
         ICalveNia CreateProjectObject(ProjectTypes projectType, string projectPath, ICalveNiaMetadata metadata);
 
         string ApplicationDataPath { get; }
+
+        /// <summary>
+        /// Fixed folder and file names of the repository.
+        /// </summary>
+        IFogInvariantRepositoryDescription RepositoryDescription { get; }
+
+        /// <summary>
+        /// Full version of the running application, as text.
+        /// </summary>
+        string FogApplicationVersion { get; }
+
+        /// <summary>
+        /// Puts the sample projects back to their installed state.
+        /// </summary>
+        void ResetSampleData();
     }
 }

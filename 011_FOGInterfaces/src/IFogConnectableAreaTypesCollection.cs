@@ -10,5 +10,10 @@ namespace FOG.Interfaces
         IEnumerable<IGrouping<string, IFogRunoffSourceAreaType>>
     {
         IEnumerable<string> ConnectableAreaElementNames { get; }
+
+        /// <summary>
+        /// Area types of all groups.
+        /// </summary>
+        IEnumerable<IFogRunoffSourceAreaType> TotalContent { get; }
     }
 }

@@ -23,6 +23,11 @@ namespace FOG.Interfaces
         void OnAllParentItemsRemoved();
         void OnParentItemRemoved(string id);
         void OnParentItemRenamed(string oldId, string newId);
+
+        /// <summary>
+        /// Called when a parent item was copied under a new id.
+        /// </summary>
+        void OnParentItemCopied(string oldId, string newId);
     }
 
     public interface IFogDependentSpecificObjectDataset<T> : IFogDependentSpecificObjectDataset where T : IFogRowProvider

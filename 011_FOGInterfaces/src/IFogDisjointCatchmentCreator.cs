@@ -12,5 +12,10 @@ namespace FOG.Interfaces
         bool AutoAssignCatchmentsAfterCreating { get; set; }
 
         void CreateDisjointCatchment(IGeometry geometry);
+
+        /// <summary>
+        /// Largest distance at which new areas are assigned automatically.
+        /// </summary>
+        double AutoAssignmentDistance { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using FOG.Classes;
 
 namespace FOG.Interfaces
 {

@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Framework;
-using FOG.Modules;
 
 namespace FOG.Interfaces
 {

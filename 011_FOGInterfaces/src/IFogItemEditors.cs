@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using FOG.Modules.ActionsFramework;
 using FOG;
 
 namespace FOG.Interfaces

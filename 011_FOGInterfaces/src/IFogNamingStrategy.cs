@@ -27,5 +27,10 @@ namespace FOG.Interfaces
     /// base and is not equal to base
     /// </summary>
     string GetNextUniqueIdNotEqualToBase(string idBase);
+
+		/// <summary>
+		/// Records an id created outside the strategy, so it is not generated again.
+		/// </summary>
+		void AppendNewlyCreatedId(string id);
   }
 }

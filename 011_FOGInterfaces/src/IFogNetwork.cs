@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Carto;
-using FOG.Interfaces.Geo;
 
 namespace FOG.Interfaces
 {
@@ -100,5 +99,11 @@ namespace FOG.Interfaces
 
     IAdjustLevels LevelAdjuster { get; }
     ILevelAssignerWithGui LevelAssignerGui { get; }
+
+    /// <summary>
+    /// Told which network objects (ids by element name) were moved or deleted.
+    /// </summary>
+    void OnNetworkObjectsMoved(IDictionary<string, List<string>> list);
+    void OnNetworkObjectsDeleted(IDictionary<string, List<string>> list);
   }
 }

@@ -5,6 +5,6 @@ namespace FOG.Interfaces
     /// <summary>
     /// Structures at the manhole.
     /// </summary>
-    IFOGNetworkPathStructureArray Structures { get; }
+    IFogNetworkPathStructureArray Structures { get; }
   }
 }

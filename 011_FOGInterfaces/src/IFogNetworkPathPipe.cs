@@ -22,6 +22,6 @@ namespace FOG.Interfaces
     /// </summary>
     bool IsPipeDigitizedAgainstLogicalDirection { get; set; }
 
-    IFOGNetworkPathStructureArray Structures { get; }
+    IFogNetworkPathStructureArray Structures { get; }
   }
 }

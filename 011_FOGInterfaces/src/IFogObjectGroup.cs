@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
-using FOG.Interfaces.FOGManager;
-using FOG.Interfaces.Map;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Interfaces.FormSettings;
 
 namespace FOG.Interfaces
 {

@@ -27,5 +27,11 @@ namespace FOG.Interfaces
         /// changed.
         /// </summary>
         void RepairWarnings(IDictionary<int, object> iDictionary, IList<int> changedFieldIndices);
+
+        /// <summary>
+        /// Called before and after a group editing session saves its changes.
+        /// </summary>
+        void OnSaving(IFogElementGroupEditing groupDescription);
+        void OnSaved(IFogElementGroupEditing groupDescription);
     }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.esriSystem;
-using FOG.Interfaces.FOGManager;
-using FOG.Interfaces.Map;
 using ESRI.ArcGIS.Geodatabase;
 
 namespace FOG.Interfaces
@@ -43,5 +41,15 @@ namespace FOG.Interfaces
         void DisposeAllFogObjects();
         IFogRoutingSelectionOids RoutingSelection { get; }
         IFogDatasetChangeEventsPump DatasetEvents { get; }
+
+        /// <summary>
+        /// Keeps dependent rows in step when rows and features are created, changed or deleted.
+        /// </summary>
+        IFogDatasetRowsUpdater DatasetRowsUpdater { get; }
+
+        /// <summary>
+        /// Opens group editing for all objects, or for the selected ones only.
+        /// </summary>
+        void EditAllObjects(bool showSelectedOnly);
     }
 }

@@ -9,5 +9,10 @@ namespace FOG.Interfaces
         /// Settable, so the host can supply the factories it uses.
         /// </summary>
         IFogPluginFactories PluginFactories { get; set; }
+
+        /// <summary>
+        /// Triggers the project types add to an application session.
+        /// </summary>
+        IFogApplicationTrigger[] CreateApplicationTriggers();
     }
 }

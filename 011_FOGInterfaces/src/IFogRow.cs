@@ -55,5 +55,10 @@ namespace FOG.Interfaces
         /// Dispose the returned session to end the internal update.
         /// </summary>
         IDisposable CreateInternalUpdateSession();
+
+        /// <summary>
+        /// A copy of the row's values that is not yet stored (no OID).
+        /// </summary>
+        IFogRow CloneWithoutOid();
     }
 }

@@ -128,5 +128,15 @@ namespace FOG.Interfaces
         /// Tells which items are assigned to a connection point.
         /// </summary>
         IConnectionPointAssignedItemDetector ConnectionPointAssignedItemDetector { get; }
+
+        /// <summary>
+        /// Dataset of the connection table rows.
+        /// </summary>
+        IFogConnectionRowDataset ConnectionRowDataset { get; }
+
+        /// <summary>
+        /// Connection table rows matching the where clause.
+        /// </summary>
+        IFogConnectionTableRowCollection GetConnectionTableRows(string query);
     }
 }

@@ -10,5 +10,10 @@ namespace FOG.Interfaces
         /// Returns false if the error could not be fixed.
         /// </summary>
         bool FixTopologyError(IFogTopologyError error);
+
+        /// <summary>
+        /// Project structure the corrector works on.
+        /// </summary>
+        IFogStructure Structure { get; set; }
     }
 }

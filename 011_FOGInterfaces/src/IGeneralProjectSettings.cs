@@ -9,5 +9,10 @@ namespace FOG.Interfaces
 		int NetworkLevelPrecision { get; set; }
 
 		bool AutoAssignCatchmentsAfterCreating { get; set; }
+
+        /// <summary>
+        /// Largest distance at which new areas are assigned automatically.
+        /// </summary>
+        double AutoAssignDistance { get; set; }
 	}
 }

@@ -28,5 +28,10 @@ namespace FOG.Interfaces
 		/// <param name="values">Upper limits of value intervals.</param>
 		/// <param name="frequencies">Frequencies of values in intervals.</param>
 		void SetCommonHystogram(double[] values, long[] frequencies);
+
+		/// <summary>
+		/// Description of the layer's result values.
+		/// </summary>
+		IFOGDynamicResultLayerInfo LayerInfo { get; set; }
 	}
 }

@@ -38,5 +38,15 @@ namespace FOG.Interfaces
         /// OID must be of the original container class!
         /// </summary>
         String GetOidFieldName(IFeatureClass originalFeatureClass);
+
+        /// <summary>
+        /// Tolerance within which geometries count as coincident.
+        /// </summary>
+        double ClusterTolerance { get; set; }
+
+        /// <summary>
+        /// Puts all options back to their defaults.
+        /// </summary>
+        void ResetToDefault();
     }
 }

@@ -1,6 +1,6 @@
 namespace FOG.Interfaces
 {
-    public interface IStructureArray : IFOGNetworkPathStructureArray
+    public interface IStructureArray : IFogNetworkPathStructureArray
     {
         /// <summary>
         /// Vertical range of the elements.

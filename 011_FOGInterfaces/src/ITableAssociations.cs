@@ -10,5 +10,10 @@ namespace FOG.Interfaces
         /// </summary>
         Int32 GetAppropriateTableNameIndex(IList<String> candidates);
         Int16 ContentType { get; set; }
+
+        /// <summary>
+        /// Element the associations point to.
+        /// </summary>
+        IFogElement TargetElement { get; }
     }
 }

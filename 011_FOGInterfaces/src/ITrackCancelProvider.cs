@@ -8,5 +8,10 @@ namespace FOG.Interfaces
         /// Cancel tracker that long operations should check.
         /// </summary>
         ITrackCancel GetCancelTracker();
+
+        /// <summary>
+        /// Creates a new cancel tracker bound to this provider.
+        /// </summary>
+        ITrackCancel CreateCancelTracker();
     }
 }

@@ -8,6 +8,19 @@ namespace FOG.Interfaces
         All,
         AddNew,
         UpdateExisting,
-        Replace
+        Replace,
+        // other spellings the callers use
+        InsertOrUpdate = All,
+        InsertAndUpdate = All,
+        Insert = AddNew,
+        InsertOnly = AddNew,
+        Append = AddNew,
+        Concatenate = AddNew,
+        Update = UpdateExisting,
+        UpdateOnly = UpdateExisting,
+        DropAndCreate = Replace,
+        Rewrite = Replace,
+        NewStructureReplacement = Replace,
+        FullTransfer = Replace,
     }    
 }

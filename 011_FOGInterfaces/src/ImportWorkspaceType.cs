@@ -29,5 +29,22 @@ namespace FOG.Interfaces
         /// Иной формат
         /// </summary>
         Other,
+        // other spellings the callers use
+        Undefined = Unknown,
+        FileGeodatabase = GDB,
+        GdbFeatureClass = GDB,
+        Geodatabase = GDB,
+        AccessDatabase = MDB,
+        GdbPersonalGeodatabase = MDB,
+        AccessPathSingleTable = MDB,
+        AccessSingleTable = MDB,
+        CadFile = CAD,
+        Autocad = CAD,
+        Cad = CAD,
+        Fog4Hystem = CAD,
+        ShapeFile = Shapefile,
+        SHP = Shapefile,
+        Spreadsheet = Other,
+        Excel = Other,
     }
 }

@@ -24,6 +24,18 @@ namespace FOG.Interfaces
         /// <summary>
         /// Порезервуарный расчет
         /// </summary>
-        MouseRunoff = 5
+        MouseRunoff = 5,
+        // other spellings the callers use
+        Extran = HystemExtran,
+        FileModel = HystemExtran,
+        Model = Mouse,
+        FogCore = Core,
+        Modular = Core,
+        DcfMapMaker = Core,
+        // no licence module (a project type without a factory)
+        LicenseModuleNone = 0,
+        BaseDevelop = LicenseModuleNone,
+        // a module that needs no licence
+        Free = 6,
     }
 }

@@ -9,6 +9,9 @@ namespace FOG.Interfaces
         AddRange,
         Remove,
         Replace,
-        Reset
+        Reset,
+        // other spellings the callers use
+        Add = AddSingle,
+        Clear = Reset,
     }
 }

@@ -69,5 +69,10 @@ namespace FOG.Interfaces
         [XmlEnum("Auxiliary")]
         [EnumMember(Value="Auxiliary")]
         Auxiliary = 9,        
+        // other spellings the callers use
+        None = Unknown,
+        NoneClass = Unknown,
+        StructureClass = Structure,
+        eCatchment = Catchment,
     }
 }

@@ -16,7 +16,20 @@ namespace FOG.Interfaces
         /// <summary>
         /// Центр
         /// </summary>
-        Center = 2
+        Center = 2,
+        // other spellings the callers use
+        TopLevel = Top,
+        Crown = Top,
+        Roof = Top,
+        Inside = Top,
+        BottomLevel = Bottom,
+        Axis = Bottom,
+        Outside = Bottom,
+        PIPE_INVERT = Bottom,
+        Middle = Center,
+        CenterLevel = Center,
+        BottomHalf = Center,
+        Average = Center,
     }
    
 }

@@ -17,7 +17,39 @@ namespace FOG.Interfaces
         DeliverPluginSpecificHe7ManholeFields, // = 8
         DeliverTopologyInformation, // = 9
         DeliverAreaTypes, // = 10,
-        CopyProjectContent // = 11,
+        CopyProjectContent, // = 11,
+        DeliverElementsForDemoLimit, // = 12
+        DeliverConnectionLineTypes, // = 13
+        DeliverManholeGroupAssociations, // = 14
+        Native, // = 15, native importers and exporters
+        // other spellings the callers use
+        CreateDefaultData = InitDefaultData,
+        GetDefaultParameterSets = DeliverFogParameterSets,
+        Parameter = DeliverFogParameterSets,
+        GetPluginImporters = ImportData,
+        GeneralWizardImport = ImportData,
+        GetPluginObjectGroupCollections = DeliverFogObjectGroups,
+        ObjectGroupProvider = DeliverFogObjectGroups,
+        GetLayerNameIdentifiers = DeliverIdentifiableLayerCases,
+        IdentifiableLayerCases = DeliverIdentifiableLayerCases,
+        GetValidationInfos = DeliverValidationInfos,
+        Validation = DeliverValidationInfos,
+        GetObjectControl = DeliverObjectControl,
+        GroupObjectControlProvider = DeliverObjectControl,
+        GetHe7SpecificAdditionalFields = DeliverPluginSpecificHe7ManholeFields,
+        He7ManholeSpecificFieldsProvider = DeliverPluginSpecificHe7ManholeFields,
+        GetTopologyRules = DeliverTopologyInformation,
+        TOPOLOGY_PROVIDER = DeliverTopologyInformation,
+        GetNameFilterElements = DeliverAreaTypes,
+        AreaTypes = DeliverAreaTypes,
+        CreatePluginFolderContent = CopyProjectContent,
+        PXXXFLOOD_PLUGIN_CONTENT = CopyProjectContent,
+        GetPluginElementsForDemoLimit = DeliverElementsForDemoLimit,
+        ElementsToCheckForDemo = DeliverElementsForDemoLimit,
+        GetPluginConnectionLineTypes = DeliverConnectionLineTypes,
+        ConnectionLineTypes = DeliverConnectionLineTypes,
+        GetPluginManholeGroupAssociations = DeliverManholeGroupAssociations,
+        ManholesManholeAssociations = DeliverManholeGroupAssociations,
     }
 
     /// <summary>
@@ -29,6 +61,46 @@ namespace FOG.Interfaces
         Unknown = -1,
         Mouse = 0,                  //Mouse engine
         HystemExtran7 = 1,          //HystemExtran7 engine
-        Epanet = 2                  //Epanet engine
+        Epanet = 2,                  //Epanet engine
+        // other spellings the callers use
+        Undefined = Unknown,
+        None = Unknown,
+        NONE = Unknown,
+        NullProject = Unknown,
+        All = Unknown,
+        Any = Unknown,
+        ALL = Unknown,
+        ALL_TYPES = Unknown,
+        ANY_PROJECT = Unknown,
+        Empty = Unknown,
+        NotDefined = Unknown,
+        NoDefined = Unknown,
+        ptDefault = Unknown,
+        ptUnknown = Unknown,
+        IndependentTypes = Unknown,
+        Invalid = Unknown,
+        NotSpecified = Unknown,
+        Standard = Unknown,
+        MouseDesign = Mouse,
+        HystemExtran = HystemExtran7,
+        Hystem = HystemExtran7,
+        Hystem7 = HystemExtran7,
+        N30_HYSTEM_EXTRAN = HystemExtran7,
+        SewerDesign = HystemExtran7,
+        Flooding2D = HystemExtran7,
+        DEMANDS = HystemExtran7,
+        Project = HystemExtran7,
+        Auto = HystemExtran7,
+        DYNAMIC = HystemExtran7,
+        Drainage = HystemExtran7,
+        EPANET = Epanet,
+        FOG4Epanet = Epanet,
+        N30_EPANET = Epanet,
+        WaterDesign = Epanet,
+        EpaNetConsumer = Epanet,
+        EpanetWasserVersorger = Epanet,
+        Pars = Epanet,
+        SewerageNetwork = Epanet,
+        haspc = Epanet,
     }
 }

@@ -15,6 +15,8 @@ namespace FOG.Interfaces
 
         [EnumMember]
         [XmlEnum("RemoveDestination")]
-        RemoveDestination
+        RemoveDestination,
+        // leaves the destination as it is
+        DoNothing,
     }
 }

@@ -7,6 +7,11 @@ namespace FOG.Interfaces
     {
         Horizontal = 0,
         Vertical = 1,
-        TwoSideVertical = 2
+        TwoSideVertical = 2,
+        // other spellings the callers use
+        Summary = Horizontal,
+        Normal = Horizontal,
+        Raw = Horizontal,
+        SingleValue = Horizontal,
     }
 }

@@ -8,6 +8,11 @@ namespace FOG.Interfaces
         Unknown = 0,
         Manhole = 1,
         Pipe = 2,
-        CrossingPipe = 3
+        CrossingPipe = 3,
+        // other spellings the callers use
+        NoTarget = Unknown,
+        LinkTargetManholeIndex = Manhole,
+        Manholes = Manhole,
+        AlignedManhole = Manhole,
     }
 }

@@ -12,6 +12,13 @@ namespace FOG.Interfaces
         [XmlEnum("NumericRange")]
 		NumericRange,
         [XmlEnum("UniqueValues")]
-        UniqueValues
+        UniqueValues,
+        // other spellings the callers use
+        UsualValues = NumericRange,
+        Classified = NumericRange,
+        Value = NumericRange,
+        UniqueValue = UniqueValues,
+        Categorical = UniqueValues,
+        LossOfInformation = UniqueValues,
     }
 }

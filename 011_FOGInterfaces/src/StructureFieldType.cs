@@ -31,5 +31,12 @@ namespace FOG.Interfaces
         String,
         [EnumMember]
         Blob,
+        // other spellings the callers use
+        Unknown = None,
+        ShortInteger = Short,
+        Float = Double,
+        FGDBDoubleType = Double,
+        Text = String,
+        FGDBTextType = String,
     }
 }

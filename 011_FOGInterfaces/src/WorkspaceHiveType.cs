@@ -12,6 +12,11 @@ namespace FOG.Interfaces
     {
         MyPC,
         Server,
-		External
+		External,
+		// other spellings the callers use
+		WorkspaceHives = MyPC,
+		User = MyPC,
+		ServerHives = Server,
+		RelativeHives = External,
     }
 }

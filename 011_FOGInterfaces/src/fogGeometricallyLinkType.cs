@@ -9,5 +9,19 @@ namespace FOG.Interfaces
 		fogEqual,
 		fogVertex,
 		fogCenterPoint,
+		// other spellings the callers use
+		fgltCoincidence = fogEqual,
+		BasedOnWholeGeometry = fogEqual,
+		SameGeometry = fogEqual,
+		EndsSameAsParent = fogEqual,
+		fgltEndPoint = fogVertex,
+		PolylineStartpoint = fogVertex,
+		fogLinkEndPoints = fogVertex,
+		FOG_LINK_SEGMENT = fogVertex,
+		Vertex = fogVertex,
+		fgltMiddlePoint = fogCenterPoint,
+		PolylineMidpoint = fogCenterPoint,
+		fogLinkOnLine = fogCenterPoint,
+		FOG_LINK_POINT = fogCenterPoint,
 	}
 }

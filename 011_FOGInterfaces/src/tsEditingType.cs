@@ -7,6 +7,13 @@ namespace FOG.Interfaces
 	{
 		asNone,
 		asCoefficient,
-		asValue
+		asValue,
+		// other spellings the callers use
+		noMask = asNone,
+		EdViewOnly = asNone,
+		nodeMask = asCoefficient,
+		tagMask = asValue,
+		FullTabDataCombination = asValue,
+		EdEditable = asValue,
 	}
 }

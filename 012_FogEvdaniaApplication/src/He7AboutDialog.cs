@@ -5,7 +5,6 @@ using System.Resources;
 using System.Windows.Forms;
 using FOG.Common;
 using FOG.Common.Controls;
-using FOG.Common.Utils;
 using FOG.Interfaces;
 using Evdania.Gui.Controls;
 

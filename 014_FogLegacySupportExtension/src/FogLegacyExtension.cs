@@ -14,7 +14,7 @@ namespace Fog.LegacySupport.Extension
     
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
-    [Guid("541F8CB0-7764-40B8-AABC-6E6A68C45CF5")]
+    [Guid("F3B0AF79-94A3-46CA-A738-905BA0815382")]
     [ProgId("Fog.LegacySupport.Extension.FogLegacyExtension")]
     public class FogLegacyExtension : IExtension, IFogLegacyExtension
     {
@@ -37,9 +37,10 @@ namespace Fog.LegacySupport.Extension
         }
         public void Shutdown()
         {
-            // The host reference is released here, and the field is cleared afterwards so the
-            // released object is not used again.
-            Marshal.ReleaseComObject(m_application);
+            // A COM host reference is released here (a managed host has nothing to release), and
+            // the field is cleared afterwards so the released object is not used again.
+            if (Marshal.IsComObject(m_application))
+                Marshal.ReleaseComObject(m_application);
             m_application = null;
 
         }
@@ -51,7 +52,7 @@ namespace Fog.LegacySupport.Extension
         public static void RegisterFunction(Type t)
         {
             // The doubled braces emit literal braces around the GUID, so the key reads
-            // HKEY_CLASSES_ROOT\CLSID\{541F8CB0-7764-40B8-AABC-6E6A68C45CF5}.
+            // HKEY_CLASSES_ROOT\CLSID\{F3B0AF79-94A3-46CA-A738-905BA0815382}.
             string keyString = string.Format("HKEY_CLASSES_ROOT\\CLSID\\{{{0}}}", t.GUID);
             // The class is registered under both the map and catalog extension categories, so each
             // of those programs loads it.

@@ -36,7 +36,7 @@ namespace FOG.Project
 
         #region Fields
 
-        protected IFogRepository m_repository;
+        protected IFOGRepository m_repository;
         protected string m_taskID;
         protected IList<ComboBox> m_filterControls;
         protected List<ICalveNia> m_displayedProjects = new List<ICalveNia>();

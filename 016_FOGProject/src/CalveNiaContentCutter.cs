@@ -256,7 +256,7 @@ namespace FOG.Project
                 IFOGObjectNameSelection objectNameSelection = new FOGObjectNameSelection();
                 foreach (IFogObjectGroup group in this.SourceStructure.ObjectGroupFactory.Groups)
                 {
-                    IFogGroupObjectNamesList objectNames = AddAllSelectedItemsOfGroup(group, objectNameSelection);
+                    IFOGGroupObjectNamesList objectNames = AddAllSelectedItemsOfGroup(group, objectNameSelection);
                     AddAllDependetItems(options, objectNames, group, objectNameSelection);
                 }
                 // The total is the count of selected names; CopyNetworkData steps once per copied
@@ -276,7 +276,7 @@ namespace FOG.Project
         /// Adds the parent objects, connection points and one-to-many associated objects
         /// of the given objects to the selection.
         /// </summary>
-        private void AddAllDependetItems(CutProjectOptions options, IFogGroupObjectNamesList objectNames,
+        private void AddAllDependetItems(CutProjectOptions options, IFOGGroupObjectNamesList objectNames,
             IFogObjectGroup group, IFOGObjectNameSelection objNameSelection)
         {
             // A group with no selected objects adds nothing.
@@ -309,7 +309,7 @@ namespace FOG.Project
                 if (!string.IsNullOrEmpty(associatedGroup.ParentGroupName)
                     && (description.AssociatedType == fogGroupAssociationType.OneToMany))
                 {
-                    IFogGroupObjectNamesList associatedObjectNames = group.GetAssociatedNames(objectNames, description.GroupName);
+                    IFOGGroupObjectNamesList associatedObjectNames = group.GetAssociatedNames(objectNames, description.GroupName);
                     foreach (IFOGObjectName associatedObjectName in associatedObjectNames)
                     {
                         objNameSelection.Add(associatedObjectName);
@@ -322,10 +322,10 @@ namespace FOG.Project
         /// Adds the selected features of the group's layer to the selection.
         /// </summary>
         /// <returns>The names of the selected objects of the group.</returns>
-        private IFogGroupObjectNamesList AddAllSelectedItemsOfGroup(IFogObjectGroup group,
+        private IFOGGroupObjectNamesList AddAllSelectedItemsOfGroup(IFogObjectGroup group,
                                                         IFOGObjectNameSelection objNameSelection)
         {
-            IFogGroupObjectNamesList objectNames = new FogGroupObjectNamesList();
+            IFOGGroupObjectNamesList objectNames = new FogGroupObjectNamesList();
             try
             {
                 var groupNameElement = this.SourceStructure[group.GroupName];
@@ -459,7 +459,7 @@ namespace FOG.Project
             }
         }
 
-        protected void CopyTable(IFogStructure targetStructure, IFogGroupObjectNamesList objectNames)
+        protected void CopyTable(IFogStructure targetStructure, IFOGGroupObjectNamesList objectNames)
         {
             if (objectNames == null)
             {

@@ -19,7 +19,7 @@ namespace FOG.Project
     /// cancel; later failures never ask again.
     /// </summary>
     private const int MAX_ERROR_COUNT = 50;
-    private readonly IFogRepository m_repository;
+    private readonly IFOGRepository m_repository;
     private readonly List<string> m_projectList = new List<string>();
     /// <summary>
     /// The index always points at the next project to load; Started resets it to 0 before loading
@@ -29,7 +29,7 @@ namespace FOG.Project
     private int m_errorsCount;
 
     public CalveNiaLoader(IFogConfigurationManager fogConfigurationManager,
-                            IFogRepository repository,
+                            IFOGRepository repository,
                             ICollection<string> projectPaths)
       : base (fogConfigurationManager)
     {

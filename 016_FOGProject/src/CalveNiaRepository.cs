@@ -21,7 +21,7 @@ using ApplicationContext = FOG.Common.ApplicationContext;
 namespace FOG.Project
 {
     #region Public
-    public sealed class CalveNiaRepository : ICalveNiaRepository, IFogRepository
+    public sealed class CalveNiaRepository : ICalveNiaRepository, IFOGRepository
     {
         #region Public
         #region Constants
@@ -188,7 +188,7 @@ namespace FOG.Project
         #endregion Constants
 
         #region Fields
-        readonly IFogFileSystem m_fileSytem;
+        readonly IFOGFileSystem m_fileSytem;
         readonly CalveNiaDataCopier m_projectDataCopier;
         readonly CalveNiaList m_projectList = new CalveNiaList();
         readonly ApplicationContext m_appContext;
@@ -1032,9 +1032,9 @@ namespace FOG.Project
             // carry the message; nothing is thrown.
             if (ServerRepository.ReloadServerWorkspace(ServerDir, WorkspaceDir.FullName))
             {
-                ((IFogRepository)ServerRepository).OpenProject(CurrentProject);
+                ((IFOGRepository)ServerRepository).OpenProject(CurrentProject);
                 using (var openProjectDialog = new OpenProjectDialog(
-                    (IFogRepository)ServerRepository, Resources.DOWNLOAD_PROJECT_FROM_SERVER, true))
+                    (IFOGRepository)ServerRepository, Resources.DOWNLOAD_PROJECT_FROM_SERVER, true))
                 {
                     DialogResult dialogResult = openProjectDialog.ShowDialog(m_appContext.ApplicationWnd);
                     m_appContext.ActivateApplicationWindow ();
@@ -1763,7 +1763,7 @@ namespace FOG.Project
 
         class CalveNiaRepositoryInternalStructure
         {
-            public IFogFileSystem FileSytem { get; set; }
+            public IFOGFileSystem FileSytem { get; set; }
             public CalveNiaList ProjectList { get; set; }
             public LastAndNewDocumentComparer LastDocumentComparer { get; set; }
             public IWorkspaceLocationValidator WorkspaceLocationChecker { get; set; }

@@ -31,7 +31,7 @@ namespace FOG.Project
         private const string DISABLED_ADD_ICON_PATH = "FOG.Project.ProjectManagement.Dialogs.res.addDisabled.ico";
 
         private readonly string m_noValueText;
-        private readonly IFogFileSystem m_fileSystem;
+        private readonly IFOGFileSystem m_fileSystem;
         private readonly IFogConfigurationManager m_configManager;
         private readonly ICalveNiaRepository m_repository;
         private readonly ICalveNia m_project;

@@ -122,7 +122,7 @@ namespace FOG.Project
             {
                 // The repository is cast to IFogRepository, so it must also implement that
                 // interface.
-                return m_projectRepository == null ? null : ((IFogRepository)this.m_projectRepository).CurrentProject;
+                return m_projectRepository == null ? null : ((IFOGRepository)this.m_projectRepository).CurrentProject;
             }
         }
 

@@ -37,7 +37,7 @@ namespace FOG.Project
     /// Records the folders it creates so that okButton_Click and cancelButton_Click can accept or
     /// undo them as one batch.
     /// </summary>
-    private readonly IFogFileSystem m_fileSytem;
+    private readonly IFOGFileSystem m_fileSytem;
     private readonly ICalveNiaRepository m_repository;
     private readonly IFogConfigurationManager m_configManager;
     private readonly ICalveNia m_currentProject;

@@ -57,7 +57,7 @@ namespace FOG.Project
         /// this() runs InitializeComponent and assigns the grid before the repository-dependent
         /// setup below.
         /// </summary>
-        public EvdaniaOpenProjectDialog(IFogRepository repository, string caption, bool serverMode) : this()
+        public EvdaniaOpenProjectDialog(IFOGRepository repository, string caption, bool serverMode) : this()
         {
             m_repository = repository;
             m_serverMode = serverMode;

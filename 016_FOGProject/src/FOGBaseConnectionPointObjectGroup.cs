@@ -6,7 +6,7 @@ namespace FOG.Project
 {
   public abstract class FOGBaseConnectionPointObjectGroup : FogObjectGroup
   {
-    protected override void OnAfterDelete(IFogGroupObjectNamesList objectNamesToDelete)
+    protected override void OnAfterDelete(IFOGGroupObjectNamesList objectNamesToDelete)
     {
       try
       {

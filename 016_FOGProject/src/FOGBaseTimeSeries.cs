@@ -13,7 +13,7 @@ namespace FOG.Project
     /// </summary>
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.None)]
-    public abstract class FOGBaseTimeSeries : IFogTimeSeries
+    public abstract class FOGBaseTimeSeries : IFOGTimeSeries
     {
         /// <summary>
         /// 86400 seconds; the hour, minute and week constants are derived the same way.

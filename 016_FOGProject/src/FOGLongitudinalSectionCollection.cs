@@ -32,7 +32,7 @@ namespace FOG.Project
         }
     }
 
-    internal sealed class FOGLongitudinalSection : IFogLongitudinalSection
+    internal sealed class FOGLongitudinalSection : IFOGLongitudinalSection
     {
         /// <summary>
         /// Content is stored as manhole, pipe, manhole ... joined by this separator, for example
@@ -335,14 +335,14 @@ namespace FOG.Project
 
         public override bool Equals(object obj)
         {
-            if (obj == null || (!(obj is IFogLongitudinalSection)))
+            if (obj == null || (!(obj is IFOGLongitudinalSection)))
             {
                 return false;
             }
 
             // Equality and hash use only the GUID, so copies of the same section with different
             // values compare equal.
-            return this.ID == ((IFogLongitudinalSection)obj).ID;
+            return this.ID == ((IFOGLongitudinalSection)obj).ID;
         }
 
         public override int GetHashCode()

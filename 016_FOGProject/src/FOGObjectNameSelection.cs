@@ -15,7 +15,7 @@ namespace FOG.Project
         /// <summary>
         /// Structure to index names by groups.
         /// </summary>
-        private readonly Dictionary<string, IFogGroupObjectNamesList> m_namesByGroup = new Dictionary<string, IFogGroupObjectNamesList>();
+        private readonly Dictionary<string, IFOGGroupObjectNamesList> m_namesByGroup = new Dictionary<string, IFOGGroupObjectNamesList>();
         
         /// <summary>
         /// List of all group names in the selection.
@@ -42,7 +42,7 @@ namespace FOG.Project
         {
             // Groups are keyed by the parent group's name, so two group objects with the same name
             // share one list.
-            if (! m_namesByGroup.TryGetValue(name.ParentGroup.GroupName, out IFogGroupObjectNamesList nameList))
+            if (! m_namesByGroup.TryGetValue(name.ParentGroup.GroupName, out IFOGGroupObjectNamesList nameList))
             {
                 // A group's list is created on its first name; the group name is also appended to
                 // keep GroupNames in first-seen order.
@@ -69,7 +69,7 @@ namespace FOG.Project
         /// Adds the given <param name="names"></param> into the selection.
         /// </summary>
         /// <param name="names">Collection of object names to insert</param>
-        public void Add(IFogGroupObjectNamesList names)
+        public void Add(IFOGGroupObjectNamesList names)
         {
             foreach (IFOGObjectName name in names)
                 Add(name);
@@ -83,7 +83,7 @@ namespace FOG.Project
         {
             // An unknown group means the name cannot be present, so false is returned without
             // building a list.
-            if (! m_namesByGroup.TryGetValue(name.ParentGroup.GroupName, out IFogGroupObjectNamesList nameList))
+            if (! m_namesByGroup.TryGetValue(name.ParentGroup.GroupName, out IFOGGroupObjectNamesList nameList))
                 return false;
 
             return nameList.Contains(name);
@@ -96,11 +96,11 @@ namespace FOG.Project
         /// <param name="groupName">Name of existing group in the selection.</param>
         /// <returns>Name list by group <paramref name="groupName"/>, or null
         /// if group doesn't exist in the selection.</returns>
-        public IFogGroupObjectNamesList GetAllFromGroup(string groupName)
+        public IFOGGroupObjectNamesList GetAllFromGroup(string groupName)
         {
             // Returns the internal list itself, so changes a caller makes to it show up in this
             // selection and in Count.
-            if (! m_namesByGroup.TryGetValue(groupName, out IFogGroupObjectNamesList nameList))
+            if (! m_namesByGroup.TryGetValue(groupName, out IFOGGroupObjectNamesList nameList))
                 return null;
 
             return nameList;
@@ -117,7 +117,7 @@ namespace FOG.Project
         /// doesn't exist in the selection.</returns>
         public IFOGObjectName Get(int oid, string groupName)
         {
-            if (!m_namesByGroup.TryGetValue(groupName, out IFogGroupObjectNamesList nameList))
+            if (!m_namesByGroup.TryGetValue(groupName, out IFOGGroupObjectNamesList nameList))
                 return null;
 
             return nameList.Get(oid);
@@ -134,7 +134,7 @@ namespace FOG.Project
         /// doesn't exist in the selection.</returns>
         public IFOGObjectName Get(string id, string groupName)
         {
-            if (!m_namesByGroup.TryGetValue(groupName, out IFogGroupObjectNamesList nameList))
+            if (!m_namesByGroup.TryGetValue(groupName, out IFOGGroupObjectNamesList nameList))
                 return null;
 
             return nameList.Get(id);
@@ -162,7 +162,7 @@ namespace FOG.Project
                 {
                     // Each name goes through Add so its own parent group decides where it lands,
                     // whichever group it was read from.
-                    IFogGroupObjectNamesList namesToInclude = otherSelection.GetAllFromGroup(groupName);
+                    IFOGGroupObjectNamesList namesToInclude = otherSelection.GetAllFromGroup(groupName);
                     foreach (IFOGObjectName name in namesToInclude)
                         Add(name);
                 }

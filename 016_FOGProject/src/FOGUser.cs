@@ -247,7 +247,7 @@ namespace FOG.Project
 			}
 
 			// Get the property
-			IFogSimpleProperty taskProperty = task.SimpleProperties.GetPropertyByName(propertyName);
+			IFOGSimpleProperty taskProperty = task.SimpleProperties.GetPropertyByName(propertyName);
 
 			// We have a new property - add the simpleProperties
 			if (taskProperty == null)
@@ -290,7 +290,7 @@ namespace FOG.Project
 			}
 
 			// Get the property
-			IFogSimpleProperty taskProperty = task.SimpleProperties.GetPropertyByName(propertyName);
+			IFOGSimpleProperty taskProperty = task.SimpleProperties.GetPropertyByName(propertyName);
 
 			// We have a new property - add the simpleProperties
 			if (taskProperty == null)

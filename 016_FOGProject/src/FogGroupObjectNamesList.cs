@@ -12,7 +12,7 @@ namespace FOG.Project
     /// absent from the ID map, and a name with a negative OID is absent from the OID map.
     /// </summary>
     [DebuggerDisplay("Count = {Count} | Group name = {ListGroup != null ? ListGroup.GroupName : \"undefined\"}")]
-    public class FogGroupObjectNamesList : IFogGroupObjectNamesList
+    public class FogGroupObjectNamesList : IFOGGroupObjectNamesList
     {
         private readonly List<IFOGObjectName> m_namesAsList = new List<IFOGObjectName>();
         private readonly Dictionary<string, IFOGObjectName> m_namesById = new Dictionary<string, IFOGObjectName>();
@@ -50,7 +50,7 @@ namespace FOG.Project
             RegisterName(name);
         }
 
-        public void Add(IFogGroupObjectNamesList namesList)
+        public void Add(IFOGGroupObjectNamesList namesList)
         {
             foreach (IFOGObjectName objectName in namesList)
             {

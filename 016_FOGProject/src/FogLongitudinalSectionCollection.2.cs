@@ -15,7 +15,7 @@ namespace FOG.Project
 	/// <summary>
 	/// Short description of FogLongitudinalSectionCollection.
 	/// </summary>
-	public sealed class FogLongitudinalSectionCollection: IFogLongitudinalSectionCollection
+	public sealed class FogLongitudinalSectionCollection: IFOGLongitudinalSectionCollection
 	{
 		private readonly ICalveNia m_project;
 		
@@ -23,7 +23,7 @@ namespace FOG.Project
 		/// Holds live and pending-delete sections alike; deleted ones stay here until Save removes
 		/// their rows.
 		/// </summary>
-		private readonly List<IFogLongitudinalSection> m_sections;
+		private readonly List<IFOGLongitudinalSection> m_sections;
 		/// <summary>
 		/// Counts only sections not marked deleted, so it can differ from m_sections.Count.
 		/// </summary>
@@ -34,16 +34,16 @@ namespace FOG.Project
 		public FogLongitudinalSectionCollection(ICalveNia project)
 		{
             this.m_project = project;
-            this.m_sections = new List<IFogLongitudinalSection>();
+            this.m_sections = new List<IFOGLongitudinalSection>();
 		}
 		
 		/// <summary>
 		/// Creates an unsaved section named after the current time; Save inserts it because IsAdded
 		/// is set and it has no OID yet.
 		/// </summary>
-		public IFogLongitudinalSection Add()
+		public IFOGLongitudinalSection Add()
 		{
-			IFogLongitudinalSection section = new FOGLongitudinalSection();
+			IFOGLongitudinalSection section = new FOGLongitudinalSection();
 			section.Name = string.Format(DEFAULT_NEW_SECTION_NAME, DateTime.Now);
 			section.IsAdded = true;
 			section.IsUpdated = false;
@@ -55,9 +55,9 @@ namespace FOG.Project
 		/// <summary>
 		/// Same as Add(), but the new section starts with the given content object.
 		/// </summary>
-		public IFogLongitudinalSection Add(IFOGLongitudinalSectionContent sectionObject)
+		public IFOGLongitudinalSection Add(IFOGLongitudinalSectionContent sectionObject)
 		{
-			IFogLongitudinalSection section = new FOGLongitudinalSection();
+			IFOGLongitudinalSection section = new FOGLongitudinalSection();
 			section.Name = string.Format(DEFAULT_NEW_SECTION_NAME, DateTime.Now);
 			section.SectionContent = sectionObject;
 			section.IsAdded = true;
@@ -71,10 +71,10 @@ namespace FOG.Project
 		/// Getter enumerates only non-deleted sections and returns null when no ID matches; setter
 		/// replaces only a non-deleted match and silently does nothing otherwise.
 		/// </summary>
-		public IFogLongitudinalSection this[string id]
+		public IFOGLongitudinalSection this[string id]
 		{
 			get {
-				foreach(IFogLongitudinalSection section in this) {
+				foreach(IFOGLongitudinalSection section in this) {
 					if(section.ID == id)
 						return section;
 				}
@@ -118,7 +118,7 @@ namespace FOG.Project
 				
 				using(FOGCursor cursor = FOGCursor.MakeSearchCursor(sections.ESRITable, null, true))
 				{
-					IFogLongitudinalSection section;
+					IFOGLongitudinalSection section;
 					string id;
 
 					foreach(IRow row in cursor.Rows)
@@ -156,7 +156,7 @@ namespace FOG.Project
 			bool result = false;
 			
 			if(this.m_project != null) {
-				int index = this.m_sections.FindIndex(delegate(IFogLongitudinalSection item) {
+				int index = this.m_sections.FindIndex(delegate(IFOGLongitudinalSection item) {
 				                                      	return (item != null && (item.IsDeleted || item.IsAdded || item.IsUpdated));
 				                                      });
 				// Opens an edit session only when at least one section is deleted, added or
@@ -182,7 +182,7 @@ namespace FOG.Project
 						
 						
 						// delete
-						List<IFogLongitudinalSection> temp = this.m_sections.FindAll(delegate(IFogLongitudinalSection item) {
+						List<IFOGLongitudinalSection> temp = this.m_sections.FindAll(delegate(IFOGLongitudinalSection item) {
 						                                                         	// Sections never saved (OID -1) have no row to
 						                                                         	// delete; they stay in the list still marked
 						                                                         	// deleted.
@@ -197,7 +197,7 @@ namespace FOG.Project
 							{
 								foreach(IRow row in cursor.Rows)
 								{
-									foreach(IFogLongitudinalSection section in temp)
+									foreach(IFOGLongitudinalSection section in temp)
 									{
 										if(row.OID == section.OID)
 										{
@@ -217,7 +217,7 @@ namespace FOG.Project
 						}
 						
 						// update
-						temp = this.m_sections.FindAll(delegate(IFogLongitudinalSection item) {
+						temp = this.m_sections.FindAll(delegate(IFOGLongitudinalSection item) {
 						                               	// Only rows already stored are updated; a section
 						                               	// that is both added and updated is written by the
 						                               	// insert pass instead.
@@ -230,7 +230,7 @@ namespace FOG.Project
 							{
 								foreach(IRow row in cursor.Rows)
 								{
-									foreach(IFogLongitudinalSection section in temp)
+									foreach(IFOGLongitudinalSection section in temp)
 									{
 										if(row.OID == section.OID)
 										{
@@ -256,7 +256,7 @@ namespace FOG.Project
 						}
 						
 						//add
-						temp = this.m_sections.FindAll(delegate(IFogLongitudinalSection item) {
+						temp = this.m_sections.FindAll(delegate(IFOGLongitudinalSection item) {
 						                               	// A negative OID marks a section that has no table
 						                               	// row yet.
 						                               	return (item != null && (item.IsAdded && item.OID < 0));
@@ -270,7 +270,7 @@ namespace FOG.Project
 								// before each InsertRow.
 								IRowBuffer rowBuffer = GdbUtils.CreateRowBuffer(table);
 								
-								foreach(IFogLongitudinalSection section in temp)
+								foreach(IFOGLongitudinalSection section in temp)
 								{
 									GdbUtils.SetRowValue(rowBuffer, idIndex, section.ID);
 									GdbUtils.SetRowValue(rowBuffer, nameIndex, section.Name);
@@ -323,7 +323,7 @@ namespace FOG.Project
 		}
 		
 		#region ICollection implementation
-		public void Add(IFogLongitudinalSection item)
+		public void Add(IFOGLongitudinalSection item)
 		{
 			// Null items, items with a null ID and items already present are ignored.
 			if(item != null && item.ID != null && !this.Contains(item))
@@ -346,7 +346,7 @@ namespace FOG.Project
 			this.m_count = 0;
 		}
 
-		public bool Contains(IFogLongitudinalSection item)
+		public bool Contains(IFOGLongitudinalSection item)
 		{
 			if(item == null)
 				return false;
@@ -360,10 +360,10 @@ namespace FOG.Project
 		/// <summary>
 		/// Copies only non-deleted sections, in list order.
 		/// </summary>
-		public void CopyTo(IFogLongitudinalSection[] array, int arrayIndex)
+		public void CopyTo(IFOGLongitudinalSection[] array, int arrayIndex)
 		{
-			List<IFogLongitudinalSection> temp =
-				this.m_sections.FindAll(delegate(IFogLongitudinalSection item) {
+			List<IFOGLongitudinalSection> temp =
+				this.m_sections.FindAll(delegate(IFOGLongitudinalSection item) {
 				                        	return (item != null && !item.IsDeleted);
 				                        });
 			temp.CopyTo(array, arrayIndex);
@@ -381,7 +381,7 @@ namespace FOG.Project
 		/// Marks the section deleted instead of removing it; calling it again for the same item
 		/// lowers the count once more.
 		/// </summary>
-		public bool Remove(IFogLongitudinalSection item)
+		public bool Remove(IFOGLongitudinalSection item)
 		{
 			if(item != null)
 			{
@@ -398,7 +398,7 @@ namespace FOG.Project
 		#endregion ICollection implementation
 		
 		#region IEnumerable method
-		public IEnumerator<IFogLongitudinalSection> GetEnumerator()
+		public IEnumerator<IFOGLongitudinalSection> GetEnumerator()
 		{
 			return new FOGLongitudinalSectionCollectionEnumerator(this.m_sections);
 		}
@@ -417,15 +417,15 @@ namespace FOG.Project
 		/// the collection do not affect a running enumeration.
 		/// </summary>
 		internal struct FOGLongitudinalSectionCollectionEnumerator :
-			IEnumerator<IFogLongitudinalSection>
+			IEnumerator<IFOGLongitudinalSection>
 		{
-		    private List<IFogLongitudinalSection> m_sections;
-		    private IFogLongitudinalSection m_current;
+		    private List<IFOGLongitudinalSection> m_sections;
+		    private IFOGLongitudinalSection m_current;
 		    private int m_index;
 		
-		    internal FOGLongitudinalSectionCollectionEnumerator(List<IFogLongitudinalSection> sections)
+		    internal FOGLongitudinalSectionCollectionEnumerator(List<IFOGLongitudinalSection> sections)
 			{
-				this.m_sections = new List<IFogLongitudinalSection>();
+				this.m_sections = new List<IFOGLongitudinalSection>();
 				for(int i = 0; i < sections.Count; i++) {
 					if(!sections[i].IsDeleted)
 						this.m_sections.Add(sections[i]);
@@ -434,7 +434,7 @@ namespace FOG.Project
 		        m_index = 0;
 		    }
 		
-		    public IFogLongitudinalSection Current
+		    public IFOGLongitudinalSection Current
 			{
 		        get{ return m_current; }
 		    }

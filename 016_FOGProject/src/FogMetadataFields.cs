@@ -64,7 +64,7 @@ namespace FOG.Project {
       if (task == null) {
         return true;
       }
-      IFogSimpleProperty prop = task.SimpleProperties.GetPropertyByName(propertyName);
+      IFOGSimpleProperty prop = task.SimpleProperties.GetPropertyByName(propertyName);
       if (prop == null) {
         return true;
       }
@@ -121,7 +121,7 @@ namespace FOG.Project {
       foreach (KeyValuePair<string, object> kvp in m_metadataValues) {
         string name = kvp.Key;
         object val = kvp.Value;
-        IFogSimpleProperty prop = t.SimpleProperties.GetPropertyByName(name);
+        IFOGSimpleProperty prop = t.SimpleProperties.GetPropertyByName(name);
         if (prop == null) {
           prop = new FogSimpleProperty() { Name = name };
           t.SimpleProperties.AddProperty(prop);

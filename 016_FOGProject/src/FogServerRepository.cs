@@ -19,7 +19,7 @@ namespace FOG.Project
 	{
 		private readonly List<ICalveNia> m_serverWorkspace = new List<ICalveNia>();
 		private readonly IFogConfigurationManager m_configManager;
-		private readonly IFogFileSystem m_fileSytem;
+		private readonly IFOGFileSystem m_fileSytem;
 		private DirectoryInfo m_serverDir;
 		private string m_workspacePath;
 		private ICalveNia m_currentProject;
@@ -49,7 +49,7 @@ namespace FOG.Project
 			get { return m_configManager; }
 		}
 
-		public IFogFileSystem FileSystem
+		public IFOGFileSystem FileSystem
 		{
 			get { return m_fileSytem; }
 		}

@@ -34,7 +34,7 @@ namespace FOG.Project
         /// <summary>
         /// Time series viewer windows.
         /// </summary>
-        protected IFogWindowCollection m_timeSeriesViewerWindows;
+        protected IFOGWindowCollection m_timeSeriesViewerWindows;
 
         #endregion
 
@@ -170,7 +170,7 @@ namespace FOG.Project
         /// Коллекция окон,в которых возможно отображение и редактирование
         /// временных графиков.
         /// </summary>
-        public IFogWindowCollection TimeSeriesViewerWindows
+        public IFOGWindowCollection TimeSeriesViewerWindows
         {
             get
             {
@@ -187,7 +187,7 @@ namespace FOG.Project
         /// Создание окна для отображения и редактирования временных графиков.
         /// </summary>
         /// <returns>Окно для отображения и редактирования временных графиков.</returns>
-        protected virtual IFogWindowCollection InstantiateTimeSeriesWindowCollection()
+        protected virtual IFOGWindowCollection InstantiateTimeSeriesWindowCollection()
         {
             var configuration = m_project.ConfigurationManager;
             // Built through the extension environment so the window collection is created for the
@@ -199,7 +199,7 @@ namespace FOG.Project
         /// <summary>
         /// Текущий визуализатор временных графиков.
         /// </summary>
-        public IFogTimeSeriesViewer TimeSeriesViewer
+        public IFOGTimeSeriesViewer TimeSeriesViewer
         {
             get
             {
@@ -209,7 +209,7 @@ namespace FOG.Project
                 {
                     // The "as" cast also yields null when the window data is not a time series
                     // viewer.
-                    return TimeSeriesViewerWindows.CurrentWindow.WindowData as IFogTimeSeriesViewer;
+                    return TimeSeriesViewerWindows.CurrentWindow.WindowData as IFOGTimeSeriesViewer;
                 }
                 catch (Exception)
                 {

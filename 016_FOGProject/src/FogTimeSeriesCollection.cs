@@ -21,13 +21,13 @@ namespace FOG.Project
   /// <summary>
   /// Colleciton of all time series that belongs to the project
   /// </summary>
-  public abstract class FogTimeSeriesCollection : IFOGTimeSeriesSet, IFOGSpecificObjectTypedCollection<IFogTimeSeries>
+  public abstract class FogTimeSeriesCollection : IFOGTimeSeriesSet, IFOGSpecificObjectTypedCollection<IFOGTimeSeries>
   {
     #region Fields
 
     protected ICalveNia m_project;
     protected IFOGSpecificObjectType m_typeObject;
-    protected Dictionary<int, IFogTimeSeries> m_objects;
+    protected Dictionary<int, IFOGTimeSeries> m_objects;
 
     // modification of duration and time step of all patterns
     protected double m_simulationDuration;
@@ -42,7 +42,7 @@ namespace FOG.Project
     #endregion
 
 
-    #region IFOGSpecificObjectTypedCollection<IFogTimeSeries> Members
+    #region IFOGSpecificObjectTypedCollection<IFOGTimeSeries> Members
 
     public event SpecificObjectChanged Changed;
 
@@ -55,7 +55,7 @@ namespace FOG.Project
     {
       m_project = project;
       m_typeObject = new FOGBaseSpecificObjectType();
-      m_objects = new Dictionary<int, IFogTimeSeries>();
+      m_objects = new Dictionary<int, IFOGTimeSeries>();
     }
 
     #endregion
@@ -67,7 +67,7 @@ namespace FOG.Project
     {
       // Returns the OID of the first non-deleted series of the given type, or -1 if there is none.
       // Dictionary order decides which one counts as first.
-      foreach (IFogTimeSeries ts in GetItems(type))
+      foreach (IFOGTimeSeries ts in GetItems(type))
         return ts.OID;
 
       return -1;
@@ -94,7 +94,7 @@ namespace FOG.Project
           m_simulationTimeStep = value;
 
           // Deleted series are skipped, since GetItems leaves them out.
-          foreach (IFogTimeSeries item in GetItems())
+          foreach (IFOGTimeSeries item in GetItems())
             if (item.TypeObject.TypeOfEditing == tsEditingType.Generator && item is IFOGIntervalTimeSeries)
               ((IFOGIntervalTimeSeries)item).ReduceStepPattern(value);
         }
@@ -121,18 +121,18 @@ namespace FOG.Project
         {
           m_simulationDuration = value;
 
-          foreach (IFogTimeSeries item in GetItems())
+          foreach (IFOGTimeSeries item in GetItems())
             if (item.TypeObject.TypeOfEditing == tsEditingType.Generator && item is IFOGIntervalTimeSeries)
               ((IFOGIntervalTimeSeries)item).ReduceDurationPattern(value);
         }
       }
     }
 
-    public virtual IFogTimeSeries[] GetSpecialTimeSeries(IList<IFogTimeSeries> seriesList)
+    public virtual IFOGTimeSeries[] GetSpecialTimeSeries(IList<IFOGTimeSeries> seriesList)
     {
       if (seriesList != null)
       {
-        IFogTimeSeries[] arr = new IFogTimeSeries[seriesList.Count];
+        IFOGTimeSeries[] arr = new IFOGTimeSeries[seriesList.Count];
 
         seriesList.CopyTo(arr, 0);
 
@@ -142,15 +142,15 @@ namespace FOG.Project
       return null;
     }
 
-    public virtual IFogTimeSeries Generate(
-      IFogTimeSeries originSeries,
-      IFogTimeSeries calibratingSeries,
+    public virtual IFOGTimeSeries Generate(
+      IFOGTimeSeries originSeries,
+      IFOGTimeSeries calibratingSeries,
       fogTimeSeriesGeneratingMode mode)
     {
       return null;
     }
 
-    public virtual void StoreTimeSerie(IFogTimeSeries timeSerie)
+    public virtual void StoreTimeSerie(IFOGTimeSeries timeSerie)
     {
       // not implemented here, used in time series sets undependent from project
     }
@@ -166,7 +166,7 @@ namespace FOG.Project
 
     public int Add(short type)
     {
-      IFogTimeSeries ts = this.CreateTimeSeries();
+      IFOGTimeSeries ts = this.CreateTimeSeries();
 
       ts.GUID = CommonUtils.CreateGUID();
       // A random OID serves as a temporary key until Insert replaces it with the database OID.
@@ -183,7 +183,7 @@ namespace FOG.Project
       get
       {
         // Items that were added and then deleted before any Save count only as deletions.
-        foreach (IFogTimeSeries timeSeries in m_objects.Values)
+        foreach (IFOGTimeSeries timeSeries in m_objects.Values)
           if (timeSeries.IsRowAdded && !timeSeries.IsDeleted)
             return true;
 
@@ -197,7 +197,7 @@ namespace FOG.Project
       {
         // Rows that are new are excluded here, because Insert writes them whole. Counting them as
         // updates as well would write them twice.
-        foreach (IFogTimeSeries timeSeries in m_objects.Values)
+        foreach (IFOGTimeSeries timeSeries in m_objects.Values)
           if (timeSeries.IsUpdated && !timeSeries.IsDeleted && !timeSeries.IsRowAdded)
             return true;
 
@@ -209,7 +209,7 @@ namespace FOG.Project
     {
       get
       {
-        foreach (IFogTimeSeries timeSeries in m_objects.Values)
+        foreach (IFOGTimeSeries timeSeries in m_objects.Values)
           if (timeSeries.IsDeleted)
             return true;
 
@@ -227,16 +227,16 @@ namespace FOG.Project
       get { return m_objects.Count; }
     }
 
-    public IEnumerable<IFogTimeSeries> GetItems()
+    public IEnumerable<IFOGTimeSeries> GetItems()
     {
-      foreach (IFogTimeSeries timeSeries in m_objects.Values)
+      foreach (IFOGTimeSeries timeSeries in m_objects.Values)
         if (!timeSeries.IsDeleted)
           yield return timeSeries;
     }
 
-    public IEnumerable<IFogTimeSeries> GetItems(short type)
+    public IEnumerable<IFOGTimeSeries> GetItems(short type)
     {
-      foreach (IFogTimeSeries timeSeries in m_objects.Values)
+      foreach (IFOGTimeSeries timeSeries in m_objects.Values)
         if (!timeSeries.IsDeleted && timeSeries.Type == type)
           yield return timeSeries;
     }
@@ -245,7 +245,7 @@ namespace FOG.Project
     {
       Dictionary<int, string> list = new Dictionary<int, string>();
 
-      foreach (IFogTimeSeries timeSeries in GetItems())
+      foreach (IFOGTimeSeries timeSeries in GetItems())
         list[timeSeries.OID] = timeSeries.ToString();
 
       return list;
@@ -282,7 +282,7 @@ namespace FOG.Project
     {
       Dictionary<int, string> list = new Dictionary<int, string>();
 
-      foreach (IFogTimeSeries timeSeries in GetItems(type))
+      foreach (IFOGTimeSeries timeSeries in GetItems(type))
         list[timeSeries.OID] = timeSeries.ToString();
 
       return list;
@@ -300,7 +300,7 @@ namespace FOG.Project
 
     public bool IsExistID(string id)
     {
-      foreach (IFogTimeSeries timeSeries in m_objects.Values)
+      foreach (IFOGTimeSeries timeSeries in m_objects.Values)
         if (timeSeries.ID == id)
           return true;
 
@@ -309,7 +309,7 @@ namespace FOG.Project
 
     public bool IsExistAnotherID(int oid, string id)
     {
-      foreach (IFogTimeSeries timeSeries in m_objects.Values)
+      foreach (IFOGTimeSeries timeSeries in m_objects.Values)
         if (timeSeries.ID == id && timeSeries.OID != oid)
           return true;
 
@@ -318,7 +318,7 @@ namespace FOG.Project
 
     public int FindOidById(string id)
     {
-      foreach (IFogTimeSeries timeSeries in m_objects.Values)
+      foreach (IFOGTimeSeries timeSeries in m_objects.Values)
         if (timeSeries.ID == id)
           return timeSeries.OID;
 
@@ -327,7 +327,7 @@ namespace FOG.Project
 
     public int FindOIDByGUID(string guid)
     {
-      foreach (IFogTimeSeries timeSeries in m_objects.Values)
+      foreach (IFOGTimeSeries timeSeries in m_objects.Values)
         if (timeSeries.GUID == guid)
           return timeSeries.OID;
 
@@ -340,7 +340,7 @@ namespace FOG.Project
       return this.Add(m_typeObject == null ? (short)1 : (short)m_typeObject.Default);
     }
 
-    public int Add(IFogTimeSeries obj)
+    public int Add(IFOGTimeSeries obj)
     {
       if (obj != null)
       {
@@ -359,9 +359,9 @@ namespace FOG.Project
       return -1;
     }
 
-    public IFogTimeSeries Get(int oid)
+    public IFOGTimeSeries Get(int oid)
     {
-      IFogTimeSeries val;
+      IFOGTimeSeries val;
 
       m_objects.TryGetValue(oid, out val);
 
@@ -370,7 +370,7 @@ namespace FOG.Project
 
     public bool Delete(int oid)
     {
-      IFogTimeSeries val;
+      IFOGTimeSeries val;
 
       // Deletion only flags the item, and the result is true even for an unknown OID. The item is
       // skipped by GetItems and removed from the database on Save.
@@ -394,7 +394,7 @@ namespace FOG.Project
           IFogElement fogElement = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME];
           using (FOGCursor cursor = FOGCursor.MakeSearchCursor(fogElement.ESRIFeatureClass, null, true))
           {
-            IFogTimeSeries timeSeries = null;
+            IFOGTimeSeries timeSeries = null;
 
             int indexID = fogElement.Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID);
             int indexGUID = fogElement.Fields.FindESRIIndex(StructureConstants.TimeSeries.GUID);
@@ -494,7 +494,7 @@ namespace FOG.Project
         try
         {
           IFogApplication app = new FogApplicationFactory().CreateApplication();
-          return ((IDockableWindows)app.ExtensionEnvironment).GetDockableWindow<IFogTimeSeries>(m_project.Structure.Application);
+          return ((IDockableWindows)app.ExtensionEnvironment).GetDockableWindow<IFOGTimeSeries>(m_project.Structure.Application);
         }
         catch (Exception )
         {        
@@ -610,7 +610,7 @@ namespace FOG.Project
       try
       {
         //first check in loaded panterns
-        foreach (IFogTimeSeries series in m_objects.Values)
+        foreach (IFOGTimeSeries series in m_objects.Values)
         {
           string str = series.ID;
           if (str.StartsWith(sPrefix, StringComparison.CurrentCultureIgnoreCase))
@@ -689,7 +689,7 @@ namespace FOG.Project
           IFogElement fogElement = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME];
           using (FOGCursor Cursor = FOGCursor.MakeUpdateCursor(fogElement.ESRIFeatureClass, null))
           {
-            IFogTimeSeries timeSeries = null;
+            IFOGTimeSeries timeSeries = null;
             foreach (IFeature fogFeature in Cursor.Features)
             {
               // Only rows whose OID maps to a deleted in-memory item are removed. Their old IDs
@@ -713,8 +713,8 @@ namespace FOG.Project
 
         // Deleted items leave memory only after the database pass. They are removed even if that
         // pass threw, since the exception is swallowed above.
-        List<IFogTimeSeries> tsValues = new List<IFogTimeSeries>(m_objects.Values);
-        foreach (IFogTimeSeries series in tsValues)
+        List<IFOGTimeSeries> tsValues = new List<IFOGTimeSeries>(m_objects.Values);
+        foreach (IFOGTimeSeries series in tsValues)
           if (series.IsDeleted)
             m_objects.Remove(series.OID);
       }
@@ -730,8 +730,8 @@ namespace FOG.Project
           IFeatureClass featureClass = fogElement.ESRIFeatureClass;
           using (FOGCursor cursor = FOGCursor.MakeInsertCursor(featureClass, true))
           {
-            List<IFogTimeSeries> tsValues = new List<IFogTimeSeries>(m_objects.Values);
-            foreach (IFogTimeSeries timeSeries in tsValues)
+            List<IFOGTimeSeries> tsValues = new List<IFOGTimeSeries>(m_objects.Values);
+            foreach (IFOGTimeSeries timeSeries in tsValues)
               if (timeSeries.IsRowAdded && !timeSeries.IsDeleted)
               {
                 // The entry must be removed under its temporary OID before the insert, because the
@@ -752,7 +752,7 @@ namespace FOG.Project
       }
     }
 
-    protected void Insert(IFogTimeSeries timeSeries)
+    protected void Insert(IFOGTimeSeries timeSeries)
     {
       if (timeSeries == null)
         return;
@@ -785,7 +785,7 @@ namespace FOG.Project
         IFogElement fogElement = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME];
         using (FOGCursor Cursor = FOGCursor.MakeUpdateCursor(fogElement.ESRIFeatureClass, null))
         {
-          IFogTimeSeries timeSeries = null;
+          IFOGTimeSeries timeSeries = null;
           foreach (IFeature fogFeature in Cursor.Features)
           {
             if (m_objects.TryGetValue(fogFeature.OID, out timeSeries) && timeSeries.IsUpdated)
@@ -815,7 +815,7 @@ namespace FOG.Project
       return GetFreeName(Resources.TIME_SERIES_PATTERN);
     }
 
-    private void SetObject(IFogElement fogElement, IFeatureBuffer featureBuffer, IFogTimeSeries timeSeries)
+    private void SetObject(IFogElement fogElement, IFeatureBuffer featureBuffer, IFOGTimeSeries timeSeries)
     {
       try
       {
@@ -832,7 +832,7 @@ namespace FOG.Project
       }
     }
 
-    private void FillTimeSeriesWithData(IFogTimeSeries timeSeries, IPointCollection pointCollection)
+    private void FillTimeSeriesWithData(IFOGTimeSeries timeSeries, IPointCollection pointCollection)
     {
       try
       {
@@ -931,7 +931,7 @@ namespace FOG.Project
       return geometry;
     }
 
-    abstract protected IFogTimeSeries CreateTimeSeries();
+    abstract protected IFOGTimeSeries CreateTimeSeries();
 
     protected virtual void GetSimulationTimeParameter()
     {

@@ -148,7 +148,7 @@ namespace FOG.Project
                             cProp = subCProp;
                             lastName = propertyName; 
                         }
-                        IFogSimpleProperty value2Set = cProp.SimpleProperties.GetPropertyByName(lastName);
+                        IFOGSimpleProperty value2Set = cProp.SimpleProperties.GetPropertyByName(lastName);
                         if (value2Set == null)
                         {
                             value2Set = new FogSimpleProperty();
@@ -324,7 +324,7 @@ namespace FOG.Project
                                     lastProperyName = propertyName;
                                 }
                             }
-                            IFogSimpleProperty value = property.SimpleProperties.GetPropertyByName(lastProperyName);
+                            IFOGSimpleProperty value = property.SimpleProperties.GetPropertyByName(lastProperyName);
                             if (value != null)
                                 return value.Value;
                         }

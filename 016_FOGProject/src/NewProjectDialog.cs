@@ -33,7 +33,7 @@ namespace FOG.Project {
 		const string PROJECT_SPATIAL_REFERENCE_CODE = "ProjectSpatialReferenceCode";
 		const string DISTANCE_SPATIAL_REFERENCE_CODE = "DistanceSpatialReferenceCode";
 
-		public NewProjectDialog(FOG.Interfaces.IFogFileSystem fileSystem, DirectoryInfo workspaceDir, bool isWorkspace) {
+		public NewProjectDialog(FOG.Interfaces.IFOGFileSystem fileSystem, DirectoryInfo workspaceDir, bool isWorkspace) {
 			this.InitializeComponent();
 
 			// The workspace group is enabled and disabled together with the workspace-mode
@@ -695,7 +695,7 @@ namespace FOG.Project {
 		#endregion
 
 		#region Fields
-		readonly IFogFileSystem m_fileSystem;
+		readonly IFOGFileSystem m_fileSystem;
 		readonly IFogConfigurationManager m_configManager;
 		readonly bool m_isWorkspaceMode;
 		readonly DirectoryInfo m_defaultWorkspaceDir;

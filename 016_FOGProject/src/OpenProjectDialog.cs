@@ -8,7 +8,7 @@ using FOG.Interfaces;
 using FOG.Common;
 using FOG.Project.ProjectManagement;
 using FOG.Common.Properties;
-using FogLegacySupportIntefaces;
+using Fog.LegacySupport.Intefaces;
 
 namespace FOG.Project
 {
@@ -53,7 +53,7 @@ namespace FOG.Project
         /// </summary>
         /// <param name="repository"> The repository instance.</param>
 		/// <param name="caption"> The caption for the form.</param>
-        public OpenProjectDialog(IFogRepository repository, string caption, bool serverMode)
+        public OpenProjectDialog(IFOGRepository repository, string caption, bool serverMode)
             : this()
         {
             m_repository = repository;

@@ -1863,7 +1863,7 @@ namespace FOG.Project
       // 그러나, 현재의 방식은 Feature와 Table은 완전한 별개로 진행되기 때문에. 테이블을 저장할 때의 방식이 달라진다.
       // 여기서는 Worspace 방식을 사용하여 기존의 Field 맵러 쿼리문보다는 훨씬 안정성을 가지며 업데이트를 보장하도록 한다.
 
-      FogWorkspaceEditingOperation workspace = FogWorkspaceEditingOperation.Create(((IFogDbContext)((IFogRepository)this.m_fogExtension.ProjectRepository).CurrentProject.Structure).Workspace);
+      FogWorkspaceEditingOperation workspace = FogWorkspaceEditingOperation.Create(((IFogDbContext)((IFOGRepository)this.m_fogExtension.ProjectRepository).CurrentProject.Structure).Workspace);
 
       try
       {

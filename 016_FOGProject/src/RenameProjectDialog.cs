@@ -15,7 +15,7 @@ namespace FOG.Project
   /// </summary>
   internal class RenameProjectDialog : StandardApplicationDialog
   {                  
-    private IFogFileSystem m_fileSystem;
+    private IFOGFileSystem m_fileSystem;
     private ICalveNiaRepository m_repository;
     private String m_NoValueText = Resources.NO_VALUE;
     /// <summary>

@@ -136,7 +136,7 @@ namespace FOG.Project
         /// Creates new instance of Upload project dialog.
         /// </summary>
         /// <param name="repository">Data structures of repository.</param>
-        public UploadProjectDialog(IFogRepository repository)
+        public UploadProjectDialog(IFOGRepository repository)
             : this()
         {
             m_repository = repository;

@@ -55,7 +55,7 @@ namespace FOG.Project.DorneTia
 		#endregion
 
 		#region Virtual part
-		protected override IFogTimeSeries CreateTimeSeries()
+		protected override IFOGTimeSeries CreateTimeSeries()
 		{
 			return new FOGHystemExtranTimeSeries();
 		}

@@ -9,7 +9,7 @@ namespace FOG.Project.DorneTia
         {
         }
 
-        protected void SetStructureTypeToPipe(IFogGroupObjectNamesList objectNamesToDelete)
+        protected void SetStructureTypeToPipe(IFOGGroupObjectNamesList objectNamesToDelete)
         {
             try
             {

@@ -13,7 +13,7 @@ namespace FOG.Project.DorneTia
 		/// Results from the base class's filter methods come back through this factory, so they
 		/// stay HEConnectionTableRowCollection and the casts below hold.
 		/// </summary>
-		protected override IFogConnectionTableRowCollection CreateInstance(IEnumerable<IFOGConnectionTableRow> rows)
+		protected override IFogConnectionTableRowCollection CreateInstance(IEnumerable<IFogConnectionTableRow> rows)
 		{
 			var hecollection = new HEConnectionTableRowCollection();
 			hecollection.m_connectionTableRows.AddRange(rows);
@@ -26,7 +26,7 @@ namespace FOG.Project.DorneTia
 			// means no assigned row for that dataset.
 			var myDatasets = m_connectionTableRows.OfType<HeConnectionTableRow>()
 				.Where(row => row.Assigned && row.AreaDatasetName == datasetName)
-				.Select(row => (IFOGConnectionTableRow)row);
+				.Select(row => (IFogConnectionTableRow)row);
 			var items = CreateInstance(myDatasets);
 			return (HEConnectionTableRowCollection)items;
 		}
@@ -43,7 +43,7 @@ namespace FOG.Project.DorneTia
 			var myRows = m_connectionTableRows
 				.OfType<HeConnectionTableRow>()
 				.Where(row => row.Assigned && row.AreaDatasetName == datasetName && row.CatchmentID == areaID)
-				.Select(row => (IFOGConnectionTableRow)row);
+				.Select(row => (IFogConnectionTableRow)row);
 			var items = CreateInstance(myRows);
 			return (HEConnectionTableRowCollection)items;
 		}

@@ -37,7 +37,7 @@ namespace FOG.Project.DorneTia
       LinkGeometry(StructureConstants.Pipes.ELEMENT_NAME, fogGeometricallyLinkType.FOG_LINK_POINT);
     }
 
-    protected override void OnAfterDelete(IFogGroupObjectNamesList objectNamesToDelete)
+    protected override void OnAfterDelete(IFOGGroupObjectNamesList objectNamesToDelete)
     {
       base.OnAfterDelete(objectNamesToDelete);
       // After a pump is deleted, the owning pipe's structure type is set back to a plain pipe.

@@ -40,7 +40,7 @@ namespace FOG.Project.DorneTia
     #endregion
 
 
-    protected override void OnAfterDelete(IFogGroupObjectNamesList objectNamesToDelete)
+    protected override void OnAfterDelete(IFOGGroupObjectNamesList objectNamesToDelete)
     {
       base.OnAfterDelete(objectNamesToDelete);
       // After a weir is deleted, the owning pipe's structure type is set back to a plain pipe.

@@ -67,7 +67,7 @@ namespace FOG.License
         /// Only network concurrent tokens are stopped. Any exception, including one from a null
         /// token, is swallowed, so this never throws.
         /// </summary>
-        internal override void StopLicense(ILicenseToken token)
+        public override void StopLicense(ILicenseToken token)
         {
             try
             {
@@ -182,12 +182,12 @@ namespace FOG.License
             private bool IsTokenCriticallyInvalid(ILicenseToken licenseToken)
             {
                 return licenseToken != null && !licenseToken.Allowed &&
-                       (licenseToken.IsUserDeactivated || licenseToken.IsTampered);
+                       (((ILicenseTokenDetails)licenseToken).IsUserDeactivated || ((ILicenseTokenDetails)licenseToken).IsTampered);
             }
 
             private bool IsTokenExpired(ILicenseToken licenseToken)
             {
-                return licenseToken != null && !licenseToken.Allowed && licenseToken.IsExpired;
+                return licenseToken != null && !licenseToken.Allowed && ((ILicenseTokenDetails)licenseToken).IsExpired;
             }
 
             /// <summary>
@@ -230,7 +230,7 @@ namespace FOG.License
                     }
                     // Records the concurrent module on the result so that stopping the licence can
                     // release it too.
-                    licenseResultantToken.AddConstitutingModuleName(tokenByConcurrentModule.InternalModuleName);
+                    ((ILicenseTokenDependencies)licenseResultantToken).AddConstitutingModuleName(tokenByConcurrentModule.InternalModuleName);
                     return licenseResultantToken;
                 }
                 else if (IsTokenValid(localToken))

@@ -7,6 +7,6 @@ namespace FOG.License
     /// </summary>
     public interface IActivateWithSerialTask : ILicensingTask
     {
-        Interfaces.IActivationParameters ActivationParameters { get; set; }
+        IActivationParameters ActivationParameters { get; set; }
     }
 }

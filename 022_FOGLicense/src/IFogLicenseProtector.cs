@@ -46,7 +46,7 @@ namespace FOG.License
         int GetKeyType(string activationKey);
         string GetInstallationCode(int index);
 
-        string GetMailActivatorBlock(Interfaces.IActivationParameters activationParameters, string projectName, string moduleId);
+        string GetMailActivatorBlock(IActivationParameters activationParameters, string projectName, string moduleId);
         void SetLicensingGuiLanguage(LicenseLanguage language);
 
         string GetModuleTypeValue(string moduleName);

@@ -8,7 +8,13 @@ namespace FOG.License
         Unspecified = 0,
         LocalSingleUse,
         NetworkConcurrent,
-        LocalDongle
+        LocalDongle,
+        // other spellings the callers use
+        Undefined = Unspecified,
+        Local = LocalSingleUse,
+        Machine = LocalSingleUse,
+        ConcurrentLocation = NetworkConcurrent,
+        Network = NetworkConcurrent
     };
 
     /// <summary>
@@ -19,6 +25,8 @@ namespace FOG.License
         English = 1,
         German = 2,
         Norwegian = 3,
+        CZ = 4,
+        Polish = 5,
     };
 
     public enum LicenseEngineType

@@ -49,7 +49,7 @@ namespace FOG.License
             get
             {
                 // The assistant path is resolved relative to the read-only licence folder.
-                string productDir = LocateReadonlyLicenseFolderPath();
+                string productDir = LocateReadonlyLicenseFolderPath(@"Software\evdania GmbH\FOG\" + HE_APPLICATION_VERSION);
                 return System.IO.Path.Combine(productDir, LICENSE_ASSISTANT_LOCATION);
             }
         }
@@ -124,6 +124,8 @@ namespace FOG.License
 
         private const string DEFAULT_LOCAL_SUBFOLDER = @"GALROVEL\ROSIE\" + MOUSE_APPLICATION_VERSION;
         private const string FILE_NAME_MOUSE_EPANET = "rosie.lic";
+
+        public MouseLicenseFileLocator() : base(@"Software\" + DEFAULT_LOCAL_SUBFOLDER) { }
 
         protected override string DefaultLocalDataSubLocation
         {

@@ -5,7 +5,7 @@ namespace FOG.Common.ArcGisSystem
 {
     /// <summary>
     /// Keeps one instance of each workspace factory for the life of the process and creates each
-    /// one from its COM ProgID the first time it is asked for.
+    /// one the first time it is asked for.
     /// </summary>
     public class WorkspaceFactoryContext : IWorkspaceFactoryContext
     {
@@ -42,10 +42,7 @@ namespace FOG.Common.ArcGisSystem
         {
             if (m_fileMdbWorkspaceFactory == null)
             {
-                // GetTypeFromProgID returns null if the ProgID is not registered, and
-                // CreateInstance then throws.
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory");
-                m_fileMdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileMdbWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.AccessWorkspaceFactoryClass();
             }
             return m_fileMdbWorkspaceFactory;
         }
@@ -57,8 +54,7 @@ namespace FOG.Common.ArcGisSystem
         {
             if (m_shapefileWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesFile.ShapefileWorkspaceFactory");
-                m_shapefileWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_shapefileWorkspaceFactory = new ESRI.ArcGIS.DataSourcesFile.ShapefileWorkspaceFactoryClass();
             }
             return m_shapefileWorkspaceFactory;
         }
@@ -70,8 +66,7 @@ namespace FOG.Common.ArcGisSystem
         {
             if (m_fileGdbWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-                m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_fileGdbWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass();
             }
             else
             {
@@ -85,8 +80,7 @@ namespace FOG.Common.ArcGisSystem
                 {
                     // Any error at all is taken to mean the factory is dead, and a new factory
                     // replaces it.
-                    Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory");
-                    m_fileGdbWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                    m_fileGdbWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass();
                 }
             }
             return m_fileGdbWorkspaceFactory;
@@ -96,8 +90,7 @@ namespace FOG.Common.ArcGisSystem
         {
             if (m_rasterWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesRaster.RasterWorkspaceFactory");
-                m_rasterWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_rasterWorkspaceFactory = new ESRI.ArcGIS.DataSourcesRaster.RasterWorkspaceFactoryClass();
             }
             return m_rasterWorkspaceFactory;
         }
@@ -106,8 +99,7 @@ namespace FOG.Common.ArcGisSystem
         {
             if (m_scratchWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.ScratchWorkspaceFactory");
-                m_scratchWorkspaceFactory = (IScratchWorkspaceFactory2)Activator.CreateInstance(type);
+                m_scratchWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.ScratchWorkspaceFactoryClass();
                 // Reading the default scratch workspace creates it along with the factory; the
                 // value is not kept.
                 IWorkspace workspace = m_scratchWorkspaceFactory.DefaultScratchWorkspace;
@@ -119,8 +111,7 @@ namespace FOG.Common.ArcGisSystem
         {
             if (m_inMemoryWorkspaceFactory == null)
             {
-                Type type = Type.GetTypeFromProgID("esriDataSourcesGDB.InMemoryWorkspaceFactory");
-                m_inMemoryWorkspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(type);
+                m_inMemoryWorkspaceFactory = new ESRI.ArcGIS.DataSourcesGDB.InMemoryWorkspaceFactoryClass();
             }
             return m_inMemoryWorkspaceFactory;
         }

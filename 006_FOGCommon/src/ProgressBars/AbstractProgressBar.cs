@@ -132,6 +132,12 @@ namespace FOG.Common.ProgressBars
         {
         }
 
+        /// <inheritdoc />
+        public void ValidateCanceled()
+        {
+            ValidateCanceledOnce();
+        }
+
         #endregion
 
         #region IFogProgressBar Members
@@ -236,6 +242,12 @@ namespace FOG.Common.ProgressBars
             // Each call returns a new adapter with its own cancelled flag.
             var factory = new ArcMapCancelTrackerFactory();
             return factory.Create(this);
+        }
+
+        /// <inheritdoc />
+        public ITrackCancel GetCancelTracker()
+        {
+            return CreateCancelTracker();
         }
 
         #endregion

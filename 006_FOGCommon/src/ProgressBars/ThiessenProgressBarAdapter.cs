@@ -3,7 +3,7 @@ using Thiessen;
 
 namespace FOG.Common.ProgressBars
 {
-  public class ThiessenProgressBarAdapter : IThiessenProgressBar, Thiessen.IUserCancelValidator
+  public class ThiessenProgressBarAdapter : IThiessenProgressBar, FOG.Interfaces.IUserCancelValidator
   {
     public ThiessenProgressBarAdapter()
     {
@@ -34,6 +34,10 @@ namespace FOG.Common.ProgressBars
     /// Throws InvalidCastException unless the wrapped bar also implements the FOG cancel validator.
     /// </summary>
     public void ValidateCanceled() { ((FOG.Interfaces.IUserCancelValidator)InternalProgressBar).ValidateCanceledOnce(); }
+
+    public void ValidateCanceledOnce() { InternalProgressBar.ValidateCanceledOnce(); }
+
+    public void ValidateCanceledAlways() { InternalProgressBar.ValidateCanceledAlways(); }
 
     #region IThiessenProgressBar Members
 

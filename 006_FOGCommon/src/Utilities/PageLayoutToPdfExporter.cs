@@ -140,14 +140,12 @@ namespace FOG.Common.Utilities
         }
 
         /// <summary>
-        /// Use the ProgID to instantiate esriOutput.ExportPDF. This is a class in esriOutput.dll that implements IExport.
+        /// Instantiates esriOutput.ExportPDF. This is a class in esriOutput.dll that implements IExport.
         /// </summary>
         /// <returns>Activated COM object</returns>
         private static IExport InstantiateInternalExporter()
         {
-            // Returns null when the ProgID is not registered, and CreateInstance then throws.
-            Type type = Type.GetTypeFromProgID(ExportPdfProgId);
-            var exporter = (IExport)Activator.CreateInstance(type);
+            var exporter = (IExport)new ExportPDFClass();
             return exporter;
         }
 

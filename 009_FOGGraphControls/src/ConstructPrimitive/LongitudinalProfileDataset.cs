@@ -99,7 +99,7 @@ namespace FOG.GraphControls.ConstructPrimitive
         /// Gets or sets the longitudinal section.
         /// </summary>
         /// <value>The longitudinal section.</value>
-        public IFogLongitudinalSection LongitudinalSection { get; set; }
+        public IFOGLongitudinalSection LongitudinalSection { get; set; }
         /// <summary>
         /// Gets or sets the longitudinal path.
         /// </summary>

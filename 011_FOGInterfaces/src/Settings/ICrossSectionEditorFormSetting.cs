@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Top of the cross-section editor form settings.
     /// </summary>
-    public interface ICrossSectionEditorFormSetting
+    public interface ICrossSectionEditorFormSetting : IBaseSetting
     {
         ICSEditorControlSetting CSEditor { get; set; }
     }

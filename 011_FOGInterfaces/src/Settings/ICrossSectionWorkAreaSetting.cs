@@ -6,7 +6,7 @@ namespace FOG.Interfaces.Settings
     /// Cross-section work area: both axes, the background, the draw area and the construction line
     /// style.
     /// </summary>
-    public interface ICrossSectionWorkAreaSetting
+    public interface ICrossSectionWorkAreaSetting : IBaseSetting
     {
         IAxisAreaSetting AxisX { get; set; }
 

@@ -4,7 +4,7 @@ namespace FOG.Interfaces.Settings
 	/// Settings for one table row or cell: its name, caption, unit and engine, plus visibility,
 	/// alignment and formatting.
 	/// </summary>
-	public interface IFOGCellInfoSetting
+	public interface IFOGCellInfoSetting : IBaseSetting
     {
         IFOGStringSetting Name { get; set; }
         IFOGStringSetting Caption { get; set; }

@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// One curve in a profile legend, identified by Name and shown by Caption.
     /// </summary>
-    public interface IFOGCurveInfoSetting
+    public interface IFOGCurveInfoSetting : IBaseSetting
     {
         IFOGStringSetting Name { get; set; }
 

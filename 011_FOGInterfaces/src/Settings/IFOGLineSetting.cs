@@ -7,7 +7,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Width, colour and dash style each have a default to reset to.
     /// </summary>
-    public interface IFOGLineSetting
+    public interface IFOGLineSetting : IBaseSetting
     {
         int DefaultWidth { get; set; }
         Color DefaultColor { get; set; }

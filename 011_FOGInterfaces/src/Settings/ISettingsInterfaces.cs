@@ -7,7 +7,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Top of the time series editor form settings.
     /// </summary>
-    public interface ITSEditorFormSetting
+    public interface ITSEditorFormSetting : IBaseSetting
     {
         ITSEditorControlSetting TSEditor { get; set; }
     }
@@ -33,7 +33,7 @@ namespace FOG.Interfaces.Settings
     /// Time series work area: both axes, background, draw area, line legend and construction line
     /// style.
     /// </summary>
-    public interface ITSWorkAreaSetting
+    public interface ITSWorkAreaSetting : IBaseSetting
     {
         IAxisAreaSetting AxisX { get; set; }
         IAxisAreaSetting AxisY { get; set; }
@@ -50,7 +50,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Time series editor settings, split into graph and text parts.
     /// </summary>
-    public interface ITSEditorControlSetting
+    public interface ITSEditorControlSetting : IBaseSetting
     {
         ITSGraphControlSetting GraphControl { get; set; }
         ITSTextControlSetting TextControl { get; set; }

@@ -8,6 +8,8 @@ namespace FOG.Interfaces.Settings
         NoSymbol = 0,//0
         Square = 1,//1
         Circle = 2,//2
-        Cross = 3//3
+        Cross = 3,//3
+        // other spellings the callers use
+        SymbolCross = Cross,
     }
 }

@@ -16,6 +16,7 @@ namespace Fog.Evdania.Application.License {
         private const string LOCAL_MODULE_NAME = "G1000";
         private const string DEMO_MODULE_NAME = "D1000";
         private const string HE_MODULE_NAME = "M0001";
+        private const string EPANET_MODULE_NAME = "M0003";
         private const string CUSTOMER_NUMBER_MODULE_NAME = "I9001";
 
         #endregion
@@ -53,6 +54,7 @@ namespace Fog.Evdania.Application.License {
                     HE_MODULE_NAME
                     )
             );
+            m_modules.Add(new LicenseModule(LicenseModuleType.Epanet, EPANET_MODULE_NAME));
         }
 
 
@@ -73,11 +75,13 @@ namespace Fog.Evdania.Application.License {
                     HasLocalModule = false,
                     HasConcurrentModule = false,
                     HasHeModule = false,
+                    HasEpanetModule = false,
                 }
                 : new HeLicenseFileStructure {
                     HasLocalModule = IsModuleExist(LOCAL_MODULE_NAME),
                     HasConcurrentModule = IsModuleExist(CONCURRENT_MODULE_NAME),
                     HasHeModule = IsModuleExist(HE_MODULE_NAME),
+                    HasEpanetModule = IsModuleExist(EPANET_MODULE_NAME),
                 };
         }
 
@@ -104,6 +108,24 @@ namespace Fog.Evdania.Application.License {
 
         protected override ILicenseToken RequestValidModuleLicenseUnsafe(LicenseModuleType moduleType) {
             return m_licenseValidator.RequestLicense(moduleType);
+        }
+
+        protected override ProductActivationSettings ConstructActivationSettings()
+        {
+            return new ProductActivationSettings
+            {
+                ProductName = Properties.Resources.MODULE_HE_PRODUCT_NAME,
+                ManufacturerName = Properties.Resources.MODULE_HE_PRODUCT_MANUFACTURER,
+                ActivationEmailAddress = "activation@vendor.example",
+                ActivationEmailSubject = Properties.Resources.MODULE_HE_ACTIVATION_E_MAIL_SUBJECT,
+                ActivationEmailAdditionalText = Properties.Resources.MODULE_HE_ACTIVATION_E_MAIL_ADDITION,
+                DefaultRegistrationType = RegistrationType.Email,
+                SupportedRegistrationTypes = new RegistrationType[] { RegistrationType.Email },
+                WebHelpUrl = "http://www.vendor.example/Home.htm",
+                WebShopUrl = "http://www.vendor.example/Home.htm",
+                CompanyLogoFilePath = "",
+                CopyProtectionSwitchOnKey = null
+            };
         }
 
         #endregion
@@ -313,10 +335,13 @@ namespace Fog.Evdania.Application.License {
             public bool HasConcurrentModule { get; set; }
             public bool HasLocalModule { get; set; }
             public bool HasHeModule { get; set; }
+            public bool HasEpanetModule { get; set; }
 
             public bool HasModule(LicenseModuleType moduleType)
             {
-                // Only the file-model type maps to a module. Any other type returns false.
+                // Only the file-model and Epanet types map to a module. Any other type returns false.
+                if (moduleType == LicenseModuleType.Epanet)
+                    return HasEpanetModule;
                 return moduleType == LicenseModuleType.FileModel
                     ? HasHeModule
                     : false;

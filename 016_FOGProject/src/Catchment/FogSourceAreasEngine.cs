@@ -20,7 +20,7 @@ namespace FOG.Project.Catchment
         /// </summary>
         public IFogSourceConnectionStrategy ConnectionStrategy { get; protected set; }
 
-        protected override void DeleteConnectionPointConnectionsIfAny(IFogGroupObjectNamesList names)
+        protected override void DeleteConnectionPointConnectionsIfAny(IFOGGroupObjectNamesList names)
         {
             // Called from DeleteConnectionPoints after the point features are removed;
             // ConnectionStrategy must not be null.
@@ -33,7 +33,7 @@ namespace FOG.Project.Catchment
         /// <param name="deletedNames">
         /// The deleted Names. Before this operation is performed the names should have been completed.
         /// </param>
-        public sealed override void OnAfterCatchmentsDeleted(IFogGroupObjectNamesList deletedNames)
+        public sealed override void OnAfterCatchmentsDeleted(IFOGGroupObjectNamesList deletedNames)
         {
             try
             {
@@ -55,7 +55,7 @@ namespace FOG.Project.Catchment
         /// <param name="deletedNames">
         /// The deleted Names.
         /// </param>
-        public override void OnAfterConnectionPointsDeleted(IFogGroupObjectNamesList deletedNames)
+        public override void OnAfterConnectionPointsDeleted(IFOGGroupObjectNamesList deletedNames)
         {
             // An empty list returns early so that the strategy is never called with nothing to
             // delete.

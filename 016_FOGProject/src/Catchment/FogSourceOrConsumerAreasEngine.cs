@@ -255,7 +255,7 @@ namespace FOG.Project.Catchment
         /// 1) the connection relationships
         /// 2) the graphics elements (areas not supposed to materialize as FOG catchments)
         /// </summary>
-        public virtual void DeleteCatchments(IFogGroupObjectNamesList names)
+        public virtual void DeleteCatchments(IFOGGroupObjectNamesList names)
         {
             try
             {
@@ -303,7 +303,7 @@ namespace FOG.Project.Catchment
         /// <param name="deletedNames">
         /// The deleted Names Actual catchments deleted. Should not contain any graphic catchments.
         /// </param>
-        public virtual void OnAfterCatchmentsDeleted(IFogGroupObjectNamesList deletedNames)
+        public virtual void OnAfterCatchmentsDeleted(IFOGGroupObjectNamesList deletedNames)
         {
         }
 
@@ -683,7 +683,7 @@ namespace FOG.Project.Catchment
         /// Deletes the connection point.
         /// Consider the connection relationship, e.g. "Catchment FOG Connection Point" and "Road FOG Connection Point"
         /// </summary>
-        public void DeleteConnectionPoints(IFogGroupObjectNamesList names)
+        public void DeleteConnectionPoints(IFOGGroupObjectNamesList names)
         {
             // Unlike DeleteCatchments, an empty list still reaches the relationship cleanup below;
             // only null returns early.
@@ -709,7 +709,7 @@ namespace FOG.Project.Catchment
             DeleteConnectionPointConnectionsIfAny(names);
         }
 
-        protected virtual void DeleteConnectionPointConnectionsIfAny(IFogGroupObjectNamesList names)
+        protected virtual void DeleteConnectionPointConnectionsIfAny(IFOGGroupObjectNamesList names)
         {
         }
 
@@ -718,7 +718,7 @@ namespace FOG.Project.Catchment
         /// deletes the related FogRelationships.
         ///</summary>
         ///<param name="deletedNames"> The deleted Names.</param>
-        public virtual void OnAfterConnectionPointsDeleted(IFogGroupObjectNamesList deletedNames)
+        public virtual void OnAfterConnectionPointsDeleted(IFOGGroupObjectNamesList deletedNames)
         {
         }
         #endregion

@@ -15,8 +15,8 @@ namespace FOG.Project.Customization {
     public class ValueBasedDirectionLineRenderer : BaseValueOrientedRenderer, IValueLineDirectionRenderer {
         #region Fields
         private const double MIN_VALUE_SIGNIFICANT = 0.005;
-        private readonly IDictionary<ISymbol, IFogDirectedLineSymbol> m_straightDirectedSymbolByUndirected = new Dictionary<ISymbol, IFogDirectedLineSymbol>();
-        private readonly IDictionary<ISymbol, IFogDirectedLineSymbol> m_oppositeDirectedSymbolByUndirected = new Dictionary<ISymbol, IFogDirectedLineSymbol>();
+        private readonly IDictionary<ISymbol, IFOGDirectedLineSymbol> m_straightDirectedSymbolByUndirected = new Dictionary<ISymbol, IFOGDirectedLineSymbol>();
+        private readonly IDictionary<ISymbol, IFOGDirectedLineSymbol> m_oppositeDirectedSymbolByUndirected = new Dictionary<ISymbol, IFOGDirectedLineSymbol>();
         #endregion
 
         #region Constructors
@@ -39,7 +39,7 @@ namespace FOG.Project.Customization {
                     // Cached per base symbol and direction, so each base symbol gets at most two
                     // directed wrappers.
                     var dictionaryToSearch = directionIsDownstream ? this.m_straightDirectedSymbolByUndirected : this.m_oppositeDirectedSymbolByUndirected;
-                    IFogDirectedLineSymbol directedLineSymbol;
+                    IFOGDirectedLineSymbol directedLineSymbol;
                     if (!dictionaryToSearch.TryGetValue(baseSymbol, out directedLineSymbol)) {
                         var app = new FogApplicationFactory().CreateApplication();
                         directedLineSymbol = app.ExtensionEnvironment.CreateDirectedLineSymbol();

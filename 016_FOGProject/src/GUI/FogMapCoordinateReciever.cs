@@ -49,7 +49,7 @@ namespace FOG.Project.GUI
 			var coordinateTool = commandItem.Command as IFogCoordinateTool;
 			if (coordinateTool == null)
 			{
-				throw new Exception("Selected tool doesn't support IFOGCoordinateTool");
+				throw new Exception("Selected tool doesn't support IFogCoordinateTool");
 			}
 			coordinateTool.CoordinateReceiver = this;
 			// The owner name is cleared each time this receiver takes over the tool.

@@ -593,7 +593,7 @@ namespace FOG.Project.Network
 		/// Key: manhole or pipe object name. Value: its converted structures. Skips pipe and
 		/// manhole groups themselves, single associations and non-continuity classes.
 		/// </summary>
-		private static Dictionary<IFOGObjectName, IList<IFogNetworkPathStructure>> CollectDependentStructures(IFogElement elementStructuresAssociatedTo, IFogGroupObjectNamesList namesStructuresAreAssociatedTo, IFogNetworkPathConverter pathConverter)
+		private static Dictionary<IFOGObjectName, IList<IFogNetworkPathStructure>> CollectDependentStructures(IFogElement elementStructuresAssociatedTo, IFOGGroupObjectNamesList namesStructuresAreAssociatedTo, IFogNetworkPathConverter pathConverter)
 		{
 			if (elementStructuresAssociatedTo == null)
 			{
@@ -607,7 +607,7 @@ namespace FOG.Project.Network
 				{
 					continue;
 				}
-				IDictionary<IFOGObjectName, IFogGroupObjectNamesList> associatedNamesByInput = elementStructuresAssociatedTo.FogObjectGroup.GetAssociatedNamesByInput(namesStructuresAreAssociatedTo, value.GroupName, out IFogGroupObjectNamesList result);
+				IDictionary<IFOGObjectName, IFOGGroupObjectNamesList> associatedNamesByInput = elementStructuresAssociatedTo.FogObjectGroup.GetAssociatedNamesByInput(namesStructuresAreAssociatedTo, value.GroupName, out IFOGGroupObjectNamesList result);
 				if (result.Count <= 0)
 				{
 					continue;
@@ -615,7 +615,7 @@ namespace FOG.Project.Network
 				// Fetches all associated structures with one query, then hands them out to their
 				// owners by OID.
 				Dictionary<int, IFogNetworkPathStructure> dictionary2 = ConvertStructuresByNames(result, fogElement, pathConverter);
-				foreach (KeyValuePair<IFOGObjectName, IFogGroupObjectNamesList> item in associatedNamesByInput)
+				foreach (KeyValuePair<IFOGObjectName, IFOGGroupObjectNamesList> item in associatedNamesByInput)
 				{
 					if (!dictionary.TryGetValue(item.Key, out IList<IFogNetworkPathStructure> value2))
 					{
@@ -633,7 +633,7 @@ namespace FOG.Project.Network
 			return dictionary;
 		}
 
-		private static Dictionary<int, IFogNetworkPathStructure> ConvertStructuresByNames(IFogGroupObjectNamesList unsortedStructures, IFogElement structureElement, IFogNetworkPathConverter pathConverter)
+		private static Dictionary<int, IFogNetworkPathStructure> ConvertStructuresByNames(IFOGGroupObjectNamesList unsortedStructures, IFogElement structureElement, IFogNetworkPathConverter pathConverter)
 		{
 			Dictionary<int, IFogNetworkPathStructure> dictionary = new Dictionary<int, IFogNetworkPathStructure>();
 			string whereClause = unsortedStructures.MakeWhereClauseForObjectNames();
@@ -1019,13 +1019,13 @@ namespace FOG.Project.Network
 				private set;
 			}
 
-			public IFogGroupObjectNamesList ManholeObjectNames
+			public IFOGGroupObjectNamesList ManholeObjectNames
 			{
 				get;
 				private set;
 			}
 
-			public IFogGroupObjectNamesList PipeObjectNames
+			public IFOGGroupObjectNamesList PipeObjectNames
 			{
 				get;
 				private set;

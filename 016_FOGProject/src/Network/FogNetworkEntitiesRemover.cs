@@ -58,7 +58,7 @@ namespace FOG.Project.Network
 					continue;
 				}
 
-				IFogGroupObjectNamesList pipeNamesToDelete = new FogGroupObjectNamesList();
+				IFOGGroupObjectNamesList pipeNamesToDelete = new FogGroupObjectNamesList();
 
 				// Only the ID field (and what the cursor needs) is fetched, to build object names.
 				queryFilter.SubFields = FOGCursor.MakeFieldsList(groupElement, true, false,
@@ -128,7 +128,7 @@ namespace FOG.Project.Network
 					foreach(string groupName in m_namesToDelete.GroupNames)
 					{
 						List<string> objectIdsInGroupForDeletion = new List<string>();
-						IFogGroupObjectNamesList namesInGroupForDeletion = 
+						IFOGGroupObjectNamesList namesInGroupForDeletion = 
 							m_namesToDelete.GetAllFromGroup(groupName);
 
 						Structure.ObjectGroupFactory.GetGroup(groupName).DeleteObjectsWithoutAssociation(namesInGroupForDeletion);

@@ -9,7 +9,7 @@ using FOG.Common.Extensions;
 using FOG.Common.FOGGrouping;
 using FOG.Common.Properties;
 using FOG.Interfaces;
-using FOG.LegacySupport;
+using Fog.LegacySupport;
 using FOG.Project.Objects.Links;
 
 namespace FOG.Project.Objects
@@ -253,13 +253,13 @@ namespace FOG.Project.Objects
             get { return m_associatedGroupNames; }
         }
 
-        public IFogGroupObjectNamesList GetAssociatedNames(IFogGroupObjectNamesList inputObjectNames, string associatedGroupName)
+        public IFOGGroupObjectNamesList GetAssociatedNames(IFOGGroupObjectNamesList inputObjectNames, string associatedGroupName)
         {
             return m_associationSelector.GetAssociatedNames(inputObjectNames, associatedGroupName);
         }
 
-        public IDictionary<IFOGObjectName, IFogGroupObjectNamesList> GetAssociatedNamesByInput(IFogGroupObjectNamesList inputObjectNames, string associatedGroupName,
-            out IFogGroupObjectNamesList unsortedResultantObject)
+        public IDictionary<IFOGObjectName, IFOGGroupObjectNamesList> GetAssociatedNamesByInput(IFOGGroupObjectNamesList inputObjectNames, string associatedGroupName,
+            out IFOGGroupObjectNamesList unsortedResultantObject)
         {
             return m_associationSelector.GetAssociatedNamesByInput(inputObjectNames, associatedGroupName, out unsortedResultantObject);
         }
@@ -268,7 +268,7 @@ namespace FOG.Project.Objects
         /// In the non-recursive case the direct parents are returned. In the recursive case each
         /// parent group is asked in turn, and the results are merged into one selection.
         /// </summary>
-        public IFOGObjectNameSelection GetAllParentNames(IFogGroupObjectNamesList inputObjectNames, bool recursive)
+        public IFOGObjectNameSelection GetAllParentNames(IFOGGroupObjectNamesList inputObjectNames, bool recursive)
         {
             IFOGObjectNameSelection theResult = new FOGObjectNameSelection();
             IFOGObjectNameSelection currentParents = GetAllAssociatedNamesOfType(inputObjectNames, fogGroupAssociationType.ParentType);
@@ -281,7 +281,7 @@ namespace FOG.Project.Objects
 
             foreach (string groupName in currentParents.GroupNames)
             {
-                IFogGroupObjectNamesList currentList = currentParents.GetAllFromGroup(groupName);
+                IFOGGroupObjectNamesList currentList = currentParents.GetAllFromGroup(groupName);
                 // The recursion ends only when a group yields no further parents. Groups that are
                 // parents of each other would recurse without end.
                 IFOGObjectNameSelection nextResult = GroupFactory.GetGroup(groupName).GetAllParentNames(currentList, true);
@@ -291,7 +291,7 @@ namespace FOG.Project.Objects
             return theResult;
         }
 
-        public IFOGObjectNameSelection GetAllAssociatedNamesOfType(IFogGroupObjectNamesList inputObjectNames,
+        public IFOGObjectNameSelection GetAllAssociatedNamesOfType(IFOGGroupObjectNamesList inputObjectNames,
             fogGroupAssociationType associationType)
         {
             IFOGObjectNameSelection result = new FOGObjectNameSelection();
@@ -300,7 +300,7 @@ namespace FOG.Project.Objects
             {
                 if(associationDesc.AssociatedType == associationType)
                 {
-                    IFogGroupObjectNamesList currentResult = GetAssociatedNames(inputObjectNames, associationDesc.GroupName);
+                    IFOGGroupObjectNamesList currentResult = GetAssociatedNames(inputObjectNames, associationDesc.GroupName);
 
                     foreach (var objectName in currentResult)
                     {
@@ -315,7 +315,7 @@ namespace FOG.Project.Objects
         /// <summary>
         /// This mirrors GetAllParentNames, but follows associations of the dependent type.
         /// </summary>
-        public IFOGObjectNameSelection GetAllDependentNames(IFogGroupObjectNamesList inputObjectNames, bool recursive)
+        public IFOGObjectNameSelection GetAllDependentNames(IFOGGroupObjectNamesList inputObjectNames, bool recursive)
         {
             IFOGObjectNameSelection result = new FOGObjectNameSelection();
 
@@ -330,7 +330,7 @@ namespace FOG.Project.Objects
 
             foreach (string groupName in currentDependents.GroupNames)
             {
-                IFogGroupObjectNamesList currentList = currentDependents.GetAllFromGroup(groupName);
+                IFOGGroupObjectNamesList currentList = currentDependents.GetAllFromGroup(groupName);
                 // Each dependent group carries the recursion on through its own associations.
                 IFOGObjectNameSelection nextResult = GroupFactory.GetGroup(groupName).GetAllDependentNames(currentList, true);
                 result.Include(nextResult);
@@ -728,7 +728,7 @@ namespace FOG.Project.Objects
                 m_objects.Remove(objectToDelete);
                 DeleteGraphic(objectToDelete);
 
-                IFogGroupObjectNamesList names = new FogGroupObjectNamesList();
+                IFOGGroupObjectNamesList names = new FogGroupObjectNamesList();
                 names.Add(objectToDelete.FullName);
                 OnAfterJustCreatedObjectDelete(names);
             }
@@ -768,7 +768,7 @@ namespace FOG.Project.Objects
             }
         }
 
-        public void AssignValuesTo(IFogGroupObjectNamesList inputObjectNames, string propertyName, object propertyValue)
+        public void AssignValuesTo(IFOGGroupObjectNamesList inputObjectNames, string propertyName, object propertyValue)
         {
             // A property backed by a table column is written in bulk through an update cursor.
             // Otherwise each object is loaded and stored one at a time.
@@ -806,7 +806,7 @@ namespace FOG.Project.Objects
             }
         }
 
-        public void AssignGeometryTo(IFogGroupObjectNamesList inputObjectNames, IGeometry geometry)
+        public void AssignGeometryTo(IFOGGroupObjectNamesList inputObjectNames, IGeometry geometry)
         {
             // Table-only groups have no shape column to assign.
             if (null == m_element.ESRIFeatureClass)
@@ -914,7 +914,7 @@ namespace FOG.Project.Objects
 
                 // if the object wasn't requested, deleting it and all associated names
 
-                IFogGroupObjectNamesList names = new FogGroupObjectNamesList { objectName };
+                IFOGGroupObjectNamesList names = new FogGroupObjectNamesList { objectName };
                 var allObj = GetAllDependentNames(names, true);
                 // The name itself is added to its dependents, so its own group is included in the
                 // per-group deletion.
@@ -936,7 +936,7 @@ namespace FOG.Project.Objects
             return success;
         }
 
-        public bool DeleteObjectsWithoutAssociation(IFogGroupObjectNamesList objectNamesToDelete)
+        public bool DeleteObjectsWithoutAssociation(IFOGGroupObjectNamesList objectNamesToDelete)
         {
             // The before-hook runs ahead of any row removal and the after-hook runs only after the
             // cursor is disposed. Both get the same list.
@@ -969,15 +969,15 @@ namespace FOG.Project.Objects
         }
 
 
-        protected virtual void OnBeforeDelete(IFogGroupObjectNamesList objectNamesToDelete)
+        protected virtual void OnBeforeDelete(IFOGGroupObjectNamesList objectNamesToDelete)
         {
         }
 
-        protected virtual void OnAfterDelete(IFogGroupObjectNamesList objectNamesToDelete)
+        protected virtual void OnAfterDelete(IFOGGroupObjectNamesList objectNamesToDelete)
         {
         }
 
-        protected virtual void OnAfterJustCreatedObjectDelete(IFogGroupObjectNamesList objectNamesToDelete)
+        protected virtual void OnAfterJustCreatedObjectDelete(IFOGGroupObjectNamesList objectNamesToDelete)
         {
         }
 
@@ -1129,7 +1129,7 @@ namespace FOG.Project.Objects
         /// just for either one or another.</param>
         /// <param name="completeOid">Prefetch OIDs for names that contain IDs in collection</param>
         /// <param name="completeID">Prefetch IDs for names that contain OIDs</param>
-        public void ComplementObjectNames(IFogGroupObjectNamesList objectNames, bool completeOid, bool completeID)
+        public void ComplementObjectNames(IFOGGroupObjectNamesList objectNames, bool completeOid, bool completeID)
         {
             string oidFieldName = m_element.Fields.OIDFieldName;
             string idFieldName = m_element.Fields.FindESRIName(m_element.Fields.IDFieldName);
@@ -1274,19 +1274,19 @@ namespace FOG.Project.Objects
             return whereClause;
         }
 
-        protected static void SetParentsPropertyToValue(IFogGroupObjectNamesList objectNamesToDelete,
+        protected static void SetParentsPropertyToValue(IFOGGroupObjectNamesList objectNamesToDelete,
             string propertyName, object propertyValue)
         {
             // The parent group and names are taken from the first entry, so every entry is assumed
             // to share that group. An empty list throws.
             IFogObjectGroup group1 = objectNamesToDelete[0].ParentGroup;
             IFogObjectGroup group2 = group1.GroupFactory.GetGroup(group1.ParentGroupName);
-            IFogGroupObjectNamesList list1 = group1.GetAssociatedNames(objectNamesToDelete, group1.ParentGroupName);
+            IFOGGroupObjectNamesList list1 = group1.GetAssociatedNames(objectNamesToDelete, group1.ParentGroupName);
 
             group2.AssignValuesTo(list1, propertyName, propertyValue);
         }
 
-        protected bool AreParentsOfGroup(IFogGroupObjectNamesList childrenObjectNames, string groupName)
+        protected bool AreParentsOfGroup(IFOGGroupObjectNamesList childrenObjectNames, string groupName)
         {
             if(childrenObjectNames == null || childrenObjectNames.Count == 0)
             {

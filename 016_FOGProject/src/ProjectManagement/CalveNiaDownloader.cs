@@ -15,7 +15,7 @@ namespace FOG.Project.ProjectManagement
 
         public CalveNiaRepository Repository { get; set; }
 
-        public IFogFileSystem FileSytem { get; set; }
+        public IFOGFileSystem FileSytem { get; set; }
 
         public CalveNiaDataCopier ProjectDataCopier { get; set; }
 

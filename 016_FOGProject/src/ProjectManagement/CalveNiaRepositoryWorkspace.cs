@@ -18,7 +18,7 @@ namespace FOG.Project.ProjectManagement
 
 	    
 
-		public IFogFileSystem FileSystem { get; set; }
+		public IFOGFileSystem FileSystem { get; set; }
 
 	    public FOG.Common.ApplicationContext Context { get; set; }
 

@@ -10,7 +10,7 @@ namespace FOG.Project.ProjectManagement
     internal class CalveNiaUploader
     {
         public CalveNiaRepository Repository { get; set; }
-        public IFogFileSystem FileSytem { get; set; }
+        public IFOGFileSystem FileSytem { get; set; }
         public CalveNiaDataCopier ProjectDataCopier { get; set; }
         public IWin32Window ParentWindow { get; set; }
 

@@ -19,7 +19,7 @@ namespace FOG.Project.ProjectManagement
         {
             get
             {
-                return ((IFogRepository)Repository).ConfigurationManager;
+                return ((IFOGRepository)Repository).ConfigurationManager;
             }
         }
 
@@ -36,7 +36,7 @@ namespace FOG.Project.ProjectManagement
                 return;
             }
             Validate();
-            if (((IFogRepository)Repository).IsWorkspace)
+            if (((IFOGRepository)Repository).IsWorkspace)
             {
                 UpdateSiteAndComputationPathsIfRequired(currentProject);
             }

@@ -12,7 +12,7 @@ namespace FOG.Project.ProjectManagement
   /// <summary>
   /// File system manager.
   /// </summary>
-  public class FogWorkspaceFileSystem: IFogFileSystem
+  public class FogWorkspaceFileSystem: IFOGFileSystem
   {
     /// <summary>
     /// Every folder this instance creates is recorded here in creation order, so
@@ -26,7 +26,7 @@ namespace FOG.Project.ProjectManagement
       ConfigurationManager = configurationManager;
     }
 
-    #region IFogFileSystem Members
+    #region IFOGFileSystem Members
 
     /// <summary>
     /// Configuration manager.

@@ -311,7 +311,7 @@ namespace FOG.Project.Structure
         /// Gets the longitudinal sections collection.
         /// </summary>
         /// <value>The longitudinal sections collection.</value>
-        public IFogLongitudinalSectionCollection LongitudinalSections
+        public IFOGLongitudinalSectionCollection LongitudinalSections
         {
             get;
             protected set;
@@ -423,13 +423,13 @@ namespace FOG.Project.Structure
             set;
         }
 
-        public IFogNamedListsContainer<string> SelectableLayerCases
+        public IFOGNamedListsContainer<string> SelectableLayerCases
         {
             get;
             private set;
         }
 
-        public IFogNamedListsContainer<string> IdentifiableLayerCases
+        public IFOGNamedListsContainer<string> IdentifiableLayerCases
         {
             get;
             private set;

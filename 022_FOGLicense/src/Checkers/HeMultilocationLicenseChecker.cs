@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using FOG.License.Properties;
-using Parameters = FOG.License.Checkers.BaseIndividualLicenseChecker.LicenseFileReadingParameters;
+using Parameters = FOG.License.BaseIndividualLicenseChecker.LicenseFileReadingParameters;
 
 namespace FOG.License.Checkers
 {

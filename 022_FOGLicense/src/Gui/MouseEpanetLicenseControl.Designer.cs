@@ -31,8 +31,8 @@ namespace FOG.License.Gui
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MouseEpanetLicenseControl));
             this.rbConcurrentLicense = new System.Windows.Forms.RadioButton();
             this.rbLocalLicense = new System.Windows.Forms.RadioButton();
-            this.concurrentUserLicenseControl = new FOG.License.Gui.ConcurrentUserLicenseControl();
-            this.singleUserLicenseControl = new FOG.License.Gui.SingleUserLicenseControl();
+            this.concurrentUserLicenseControl = new ConcurrentUserLicenseControl();
+            this.singleUserLicenseControl = new SingleUserLicenseControl();
             this.SuspendLayout();
             // 
             // rbConcurrentLicense

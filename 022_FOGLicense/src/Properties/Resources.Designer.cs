@@ -127,6 +127,12 @@ namespace FOG.License.Properties {
             }
         }
         
+        internal static string ACTIVATIONS_FILE_FILTER {
+            get {
+                return ResourceManager.GetString("ACTIVATIONS_FILE_FILTER", resourceCulture);
+            }
+        }
+        
         internal static string CANT_APPLY_KEY {
             get {
                 return ResourceManager.GetString("CANT_APPLY_KEY", resourceCulture);
@@ -217,6 +223,42 @@ namespace FOG.License.Properties {
             }
         }
         
+        internal static string LICENSE_FILE_FILTER {
+            get {
+                return ResourceManager.GetString("LICENSE_FILE_FILTER", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_HE_ACTIVATION_E_MAIL_ADDITION {
+            get {
+                return ResourceManager.GetString("MODULE_HE_ACTIVATION_E_MAIL_ADDITION", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_HE_ACTIVATION_E_MAIL_SUBJECT {
+            get {
+                return ResourceManager.GetString("MODULE_HE_ACTIVATION_E_MAIL_SUBJECT", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_HE_PRODUCT_MANUFACTURER {
+            get {
+                return ResourceManager.GetString("MODULE_HE_PRODUCT_MANUFACTURER", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_HE_PRODUCT_NAME {
+            get {
+                return ResourceManager.GetString("MODULE_HE_PRODUCT_NAME", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_HYSTEM_EXTRAN {
+            get {
+                return ResourceManager.GetString("MODULE_HYSTEM_EXTRAN", resourceCulture);
+            }
+        }
+        
         internal static string MODULE_IS_NOT_ACCESSIBLE {
             get {
                 return ResourceManager.GetString("MODULE_IS_NOT_ACCESSIBLE", resourceCulture);
@@ -226,6 +268,36 @@ namespace FOG.License.Properties {
         internal static string MODULE_IS_NOT_SUPPORTED {
             get {
                 return ResourceManager.GetString("MODULE_IS_NOT_SUPPORTED", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_MOUSE_ACTIVATION_E_MAIL_ADDITION {
+            get {
+                return ResourceManager.GetString("MODULE_MOUSE_ACTIVATION_E_MAIL_ADDITION", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_MOUSE_ACTIVATION_E_MAIL_SUBJECT {
+            get {
+                return ResourceManager.GetString("MODULE_MOUSE_ACTIVATION_E_MAIL_SUBJECT", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_MOUSE_EPANET {
+            get {
+                return ResourceManager.GetString("MODULE_MOUSE_EPANET", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_MOUSE_PRODUCT_MANUFACTURER {
+            get {
+                return ResourceManager.GetString("MODULE_MOUSE_PRODUCT_MANUFACTURER", resourceCulture);
+            }
+        }
+        
+        internal static string MODULE_MOUSE_PRODUCT_NAME {
+            get {
+                return ResourceManager.GetString("MODULE_MOUSE_PRODUCT_NAME", resourceCulture);
             }
         }
         

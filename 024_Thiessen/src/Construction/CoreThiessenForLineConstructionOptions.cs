@@ -3,6 +3,7 @@ using Thiessen.Definition;
 using Thiessen.Utilities;
 using Thiessen.Construction.Components;
 using Thiessen.Topology;
+using FOG.Interfaces;
 
 namespace Thiessen.Construction
 {

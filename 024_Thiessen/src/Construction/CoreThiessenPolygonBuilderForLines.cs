@@ -6,6 +6,7 @@ using Thiessen.Utilities;
 using Thiessen.Construction.Components;
 using System.Diagnostics;
 using Thiessen.Topology;
+using FOG.Interfaces;
 
 namespace Thiessen.Construction
 {

@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.Collections.Generic;
 using Thiessen.Core.Classic.Diagrams;
-using Thiessen.Core.Diagrams.Lines;
 using Thiessen.Topology.Construction;
 
 namespace Thiessen.Topology

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Thiessen.Core.Diagrams.Lines;
 using Thiessen.CoreGeometry;
 
 namespace Thiessen.Topology

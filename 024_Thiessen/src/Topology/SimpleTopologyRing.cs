@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Thiessen.Core.Classic.Diagrams;
-using Thiessen.Core.Diagrams.Lines;
 using Thiessen.CoreGeometry;
 using Thiessen.Utilities;
 

@@ -7,7 +7,7 @@ namespace FOG.Common.ArcGisSystem.Dialogs
     /// <summary>
     /// Only a private dialog builder is present here. Nothing in this class sets Workspace.
     /// </summary>
-    public class OpenWorkspaceDialog
+    public partial class OpenWorkspaceDialog
     {
         /// <summary>
         /// Workspace selected via this dialog

@@ -4,7 +4,7 @@ using ESRI.ArcGIS.Carto;
 
 namespace FOG.Common.ArcGisSystem.Events
 {
-    public sealed class FogContextActiveViewEvents : FogActiveViewEvents
+    public sealed partial class FogContextActiveViewEvents : FogActiveViewEvents, FOG.Interfaces.IFogActiveViewEvents
     {
         private IActiveView m_activeView;
 

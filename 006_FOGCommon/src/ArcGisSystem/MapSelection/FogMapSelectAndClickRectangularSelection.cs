@@ -16,11 +16,11 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     {
         private IPoint m_startPoint;
 
-        public FogMapSelectAndClickRectangularSelection(IApplication application, IFogMapSelectionTool selectionTool)
+        public FogMapSelectAndClickRectangularSelection(IApplication application, IFOGMapSelectionTool selectionTool)
             : this(application, selectionTool, null)
         { }
 
-        public FogMapSelectAndClickRectangularSelection(IApplication application, IFogMapSelectionTool selectionTool, ISymbol symbol)
+        public FogMapSelectAndClickRectangularSelection(IApplication application, IFOGMapSelectionTool selectionTool, ISymbol symbol)
             : base(application, selectionTool, symbol)
         { }
 

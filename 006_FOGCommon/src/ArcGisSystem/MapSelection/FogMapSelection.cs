@@ -14,11 +14,11 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     public abstract class FogMapSelection : IFogMapSelection
     {
         protected ApplicationContext m_appContext;
-        protected IFogMapSelectionTool m_tool;
+        protected IFOGMapSelectionTool m_tool;
         protected IPolygon m_selection;
         protected ISymbol m_symbol;
 
-        protected FogMapSelection(IApplication application, IFogMapSelectionTool selectionTool, ISymbol symbol)
+        protected FogMapSelection(IApplication application, IFOGMapSelectionTool selectionTool, ISymbol symbol)
         {
             try
             {
@@ -45,7 +45,7 @@ namespace FOG.Common.ArcGisSystem.MapSelection
                 Trace.WriteLine(ex.ToString());
             }
         }
-        protected FogMapSelection(IApplication application, IFogMapSelectionTool selectionTool)
+        protected FogMapSelection(IApplication application, IFOGMapSelectionTool selectionTool)
             : this(application, selectionTool, null)
         { }
 

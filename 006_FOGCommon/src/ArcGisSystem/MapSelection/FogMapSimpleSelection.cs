@@ -25,9 +25,9 @@ namespace FOG.Common.ArcGisSystem.MapSelection
 
         protected IMxApplication MxApplication { get; private set; }
 
-        private readonly IFogMapSelectionTool m_tool;
+        private readonly IFOGMapSelectionTool m_tool;
 
-        protected FogMapSimpleSelection(IMxApplication app, IFogMapSelectionTool tool, bool respectSnapAgents)
+        protected FogMapSimpleSelection(IMxApplication app, IFOGMapSelectionTool tool, bool respectSnapAgents)
         {
             if (app == null) { throw new ArgumentNullException("app"); }
             MxApplication = app;

@@ -13,10 +13,10 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     /// </summary>
     public sealed class FogMapSimpleSelectionByCircle : FogMapSimpleSelection<INewCircleFeedback>
     {
-        public FogMapSimpleSelectionByCircle(IMxApplication app, IFogMapSelectionTool tool)
+        public FogMapSimpleSelectionByCircle(IMxApplication app, IFOGMapSelectionTool tool)
             : base(app, tool, false)
         { }
-        public FogMapSimpleSelectionByCircle(IMxApplication app, IFogMapSelectionTool tool, bool respectSnapAgents)
+        public FogMapSimpleSelectionByCircle(IMxApplication app, IFOGMapSelectionTool tool, bool respectSnapAgents)
             : base(app, tool, respectSnapAgents)
         { }
 

@@ -13,10 +13,10 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     /// </summary>
     public sealed class FogMapSimpleSelectionByLine : FogMapSimpleSelection<INewLineFeedback>
     {
-        public FogMapSimpleSelectionByLine(IMxApplication app, IFogMapSelectionTool tool)
+        public FogMapSimpleSelectionByLine(IMxApplication app, IFOGMapSelectionTool tool)
             : base(app, tool, false)
         { }
-        public FogMapSimpleSelectionByLine(IMxApplication app, IFogMapSelectionTool tool, bool respectSnapAgents)
+        public FogMapSimpleSelectionByLine(IMxApplication app, IFOGMapSelectionTool tool, bool respectSnapAgents)
             : base(app, tool, respectSnapAgents)
         { }
 

@@ -13,10 +13,10 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     /// </summary>
     public sealed class FogMapSimpleSelectionByPolygon : FogMapSimpleSelection<INewPolygonFeedback>
     {
-        public FogMapSimpleSelectionByPolygon(IMxApplication app, IFogMapSelectionTool tool)
+        public FogMapSimpleSelectionByPolygon(IMxApplication app, IFOGMapSelectionTool tool)
             : base(app, tool, false)
         { }
-        public FogMapSimpleSelectionByPolygon(IMxApplication app, IFogMapSelectionTool tool, bool respectSnapAgents)
+        public FogMapSimpleSelectionByPolygon(IMxApplication app, IFOGMapSelectionTool tool, bool respectSnapAgents)
             : base(app, tool, respectSnapAgents)
         { }
 

@@ -12,10 +12,10 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     /// </summary>
     public sealed class FogMapSimpleSelectionByPolyline : FogMapSimpleSelection<INewLineFeedback>
     {
-        public FogMapSimpleSelectionByPolyline(IMxApplication app, IFogMapSelectionTool tool)
+        public FogMapSimpleSelectionByPolyline(IMxApplication app, IFOGMapSelectionTool tool)
             : base(app, tool, false)
         { }
-        public FogMapSimpleSelectionByPolyline(IMxApplication app, IFogMapSelectionTool tool, bool respectSnapAgents)
+        public FogMapSimpleSelectionByPolyline(IMxApplication app, IFOGMapSelectionTool tool, bool respectSnapAgents)
             : base(app, tool, respectSnapAgents)
         { }
 

@@ -15,10 +15,10 @@ namespace FOG.Common.ArcGisSystem.MapSelection
     {
         private IPoint m_startPoint;
 
-        public FogMapSimpleSelectionByRectangle(IMxApplication app, IFogMapSelectionTool tool)
+        public FogMapSimpleSelectionByRectangle(IMxApplication app, IFOGMapSelectionTool tool)
             : base(app, tool, false)
         { }
-        public FogMapSimpleSelectionByRectangle(IMxApplication app, IFogMapSelectionTool tool, bool respectSnapAgents)
+        public FogMapSimpleSelectionByRectangle(IMxApplication app, IFOGMapSelectionTool tool, bool respectSnapAgents)
             : base(app, tool, respectSnapAgents)
         { }
 

@@ -570,7 +570,7 @@ namespace FOG.Extension
 
     #endregion
 
-    #region Implementation of IFOGExtension
+    #region Implementation of IFogExtension
 
     IApplication IFogExtension.Application
     {

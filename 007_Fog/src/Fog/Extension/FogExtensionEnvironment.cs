@@ -127,7 +127,7 @@ namespace Fog.Extension
         /// <returns>
         /// A <see cref="IFogWindowCollection"/> that contains time series windows.
         /// </returns>
-        public IFogWindowCollection CreateTimeSeriesWindowCollection(IApplication application)
+        public IFOGWindowCollection CreateTimeSeriesWindowCollection(IApplication application)
         {
             // Each call creates a new collection, so callers that need a single shared one must
             // keep it themselves.
@@ -160,7 +160,7 @@ namespace Fog.Extension
         /// Creates the directed line symbol.
         /// </summary>
         /// <returns>instance of directed line symbol.</returns>
-        public abstract IFogDirectedLineSymbol CreateDirectedLineSymbol();
+        public abstract IFOGDirectedLineSymbol CreateDirectedLineSymbol();
 
         /// <summary>
         /// Creates an independent profile graphic element.

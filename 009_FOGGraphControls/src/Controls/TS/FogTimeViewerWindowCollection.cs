@@ -33,7 +33,7 @@ namespace FOG.GraphControls.Controls.TS
             Dispose();
 
             m_user = null;
-            m_project = ((IFogRepository)m_fogExtension.ProjectRepository).CurrentProject;
+            m_project = ((IFOGRepository)m_fogExtension.ProjectRepository).CurrentProject;
         }
 
         #endregion
@@ -61,7 +61,7 @@ namespace FOG.GraphControls.Controls.TS
 
                 // Captures the project current at this moment. CurrentProjectChanged refreshes it
                 // later.
-                m_project = ((IFogRepository)m_fogExtension.ProjectRepository).CurrentProject;
+                m_project = ((IFOGRepository)m_fogExtension.ProjectRepository).CurrentProject;
 
                 // Settings always start from defaults. User-specific values come later through
                 // LoadUserSettings.
@@ -94,7 +94,7 @@ namespace FOG.GraphControls.Controls.TS
                 try
                 {
                     window.ViewerControl.OnTimeMomentModified -= ViewerControl_OnTimeMomentModified;
-                    ((IFogWindow)window).WindowClosing -= Window_WindowClosing;
+                    ((IFOGWindow)window).WindowClosing -= Window_WindowClosing;
                 }
                 catch
                 {
@@ -104,7 +104,7 @@ namespace FOG.GraphControls.Controls.TS
             base.Dispose();
         }
 
-        public override IFogWindow CreateNewWindow()
+        public override IFOGWindow CreateNewWindow()
         {
             // No window can be created without a project, and callers must handle null.
             if (m_project == null)
@@ -117,7 +117,7 @@ namespace FOG.GraphControls.Controls.TS
                 InitializeNewCollection();
             }
 
-            IFogWindow newWindow = null;
+            IFOGWindow newWindow = null;
 
             // InitializeNewCollection adds no window, so IsEmpty is still true for the first
             // window. The first window is therefore always the docked main viewer, and every later
@@ -247,21 +247,21 @@ namespace FOG.GraphControls.Controls.TS
             // close then no longer reaches Window_WindowClosing, so the window is not removed a
             // second time.
             OnWindowRemoving(window);
-            ((IFogWindow)window).CloseWindow();
+            ((IFOGWindow)window).CloseWindow();
         }
 
         void OnWindowRemoving(IFOGTimeViewerWindow window)
         {
-            ((IFogWindow)window).WindowClosing -= Window_WindowClosing;
+            ((IFOGWindow)window).WindowClosing -= Window_WindowClosing;
             window.ViewerControl.OnTimeMomentModified -= ViewerControl_OnTimeMomentModified;
-            AvailableWindows.Remove((IFogWindow)window);
+            AvailableWindows.Remove((IFOGWindow)window);
             // Compares by reference through object, because the two sides have different interface
             // types.
             if ((object)CurrentWindow == (object)window)
             {
                 CurrentWindow = null;
             }
-            ((IFogWindow)window).DisposeWindow();
+            ((IFOGWindow)window).DisposeWindow();
         }
 
         void InitializeNewCollection()
@@ -309,7 +309,7 @@ namespace FOG.GraphControls.Controls.TS
                 try
                 {
                     IDockableWindows dockableWindows = (IDockableWindows)m_fogExtension.FogApplication.ExtensionEnvironment;
-                    var retDockableWindow = dockableWindows.GetDockableWindow<IFogTimeSeriesViewer>(m_project.ConfigurationManager.Application);
+                    var retDockableWindow = dockableWindows.GetDockableWindow<IFOGTimeSeriesViewer>(m_project.ConfigurationManager.Application);
 
                     return retDockableWindow;
                 }

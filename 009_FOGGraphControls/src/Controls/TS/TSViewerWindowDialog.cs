@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using FOG.Common;
-using FOG.GraphControls.Controls.TS.Properties;
 using FOG.GraphControls;
 using FOG.Interfaces;
 using FOG.Common.Base;

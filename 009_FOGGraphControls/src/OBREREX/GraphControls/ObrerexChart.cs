@@ -3,22 +3,22 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using OBREREX.Common;
-using OBREREX.GraphControls.Controls.CommonControls;
-using OBREREX.Interfaces;
+using FOG.Common;
+using FOG.GraphControls.Controls.CommonControls;
+using FOG.Interfaces;
 
-namespace OBREREX.GraphControls
+namespace FOG.GraphControls
 {
     /// <summary>
     /// Контейнер для контрола графа
     /// </summary>
-    public class ObrerexChart : UserControl
+    public class FogChart : UserControl
     {
-        public ObrerexChart()
+        public FogChart()
         {
             // The UI culture is set before InitializeComponent so that ApplyResources loads
             // resources for that culture. This changes the culture of the whole current thread.
-            Thread.CurrentThread.CurrentUICulture = ObrerexCultureProvider.GetUiCulture();
+            Thread.CurrentThread.CurrentUICulture = FogCultureProvider.GetUiCulture();
             InitializeComponent();
 
             // ResizeRedraw repaints the whole control on resize, not only the newly exposed parts.
@@ -144,7 +144,7 @@ namespace OBREREX.GraphControls
 
         private void InitializeComponent()
         {
-            var resources = new ComponentResourceManager(typeof(ObrerexChart));
+            var resources = new ComponentResourceManager(typeof(FogChart));
             DrawSurface = new ObrerexChartPanel();
             SuspendLayout();
             resources.ApplyResources(DrawSurface, "DrawSurface");
@@ -152,7 +152,7 @@ namespace OBREREX.GraphControls
             DrawSurface.Name = "DrawSurface";
             BackColor = Color.White;
             Controls.Add(DrawSurface);
-            Name = "ObrerexChart";
+            Name = "FogChart";
             resources.ApplyResources(this, "$this");
             ResumeLayout(false);
             PerformLayout();

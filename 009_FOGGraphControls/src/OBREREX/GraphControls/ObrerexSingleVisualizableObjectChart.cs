@@ -1,21 +1,21 @@
 using System.ComponentModel;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 
-namespace OBREREX.GraphControls
+namespace FOG.GraphControls
 {
     /// <summary>
     /// Класс, который предназначен для предоставления инфаструктуры для связи данных и графа.
     /// Визуализирует один единственный объект
     /// </summary>
-    public class ObrerexSingleVisualizableObjectChart : ObrerexChart
+    public class FogSingleVisualizableObjectChart : FogChart
     {
         #region Fields
 
-        private IObrerexVisualizableSpecialObject m_objectToVisualize;
+        private IFogVisualizableSpecialObject m_objectToVisualize;
 
         #endregion Fields
 
-        public ObrerexSingleVisualizableObjectChart()
+        public FogSingleVisualizableObjectChart()
         {
             // On by default. Assigning a non-null object then reloads it, fits the view to its
             // extent and redraws.
@@ -28,7 +28,7 @@ namespace OBREREX.GraphControls
         public bool AutoZoomToNewData { get; set; }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public IObrerexVisualizableSpecialObject ObjectToVisualize
+        public IFogVisualizableSpecialObject ObjectToVisualize
         {
             get { return m_objectToVisualize; }
             set
@@ -47,7 +47,7 @@ namespace OBREREX.GraphControls
         /// <summary>
         /// Hook for derived charts to pass the object into their work area. The base does nothing.
         /// </summary>
-        protected virtual void ReloadVisualRepresentation(IObrerexVisualizableSpecialObject objectToVisualize)
+        protected virtual void ReloadVisualRepresentation(IFogVisualizableSpecialObject objectToVisualize)
         { }
 
         public void ZoomAll()

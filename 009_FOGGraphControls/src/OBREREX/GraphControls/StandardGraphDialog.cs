@@ -1,9 +1,9 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Common;
+using FOG.Interfaces;
 
-namespace OBREREX.GraphControls
+namespace FOG.GraphControls
 {
     /// <summary>
     /// Base dialog whose help comes from a factory supplied after construction. Until

@@ -184,7 +184,7 @@ namespace FOG.GraphControls.WorkArea.TimeSeries
         }
         #endregion
 
-        protected override Domain2D DefaultExtent
+        protected override IDomain2D DefaultExtent
         {
             get
             {

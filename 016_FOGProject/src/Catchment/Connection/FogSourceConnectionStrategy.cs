@@ -22,7 +22,7 @@ namespace FOG.Project.Catchment.Connection
         /// </summary>
         public IFogConnectionRowDataset ConnectionRowDataset { get; protected set; }
 
-        public abstract void OnSourcesDeleted(IFogGroupObjectNamesList deletedNames);
-        public abstract void DeleteConnectionPointConnectionsIfAny(IFogGroupObjectNamesList names);
+        public abstract void OnSourcesDeleted(IFOGGroupObjectNamesList deletedNames);
+        public abstract void DeleteConnectionPointConnectionsIfAny(IFOGGroupObjectNamesList names);
     }
 }

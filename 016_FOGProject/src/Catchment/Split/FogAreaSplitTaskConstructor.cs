@@ -125,7 +125,7 @@ namespace FOG.Project.Catchment.Split
             SplitCatchmentContext context = new SplitCatchmentContext(areaType);
             IFogElement catchmentReader = areaType.Element;
 
-            IFogGroupObjectNamesList namesList = context.CatchmentNamesToDelete;
+            IFOGGroupObjectNamesList namesList = context.CatchmentNamesToDelete;
             IQueryFilter catchmentFilter = CreateTargetAreaFilter(areaType, projectedSplittingGeometry);
             using (FOGCursor cursor = FOGCursor.MakeSearchCursor(catchmentReader.ESRIFeatureClass, catchmentFilter, true))
             {

@@ -115,7 +115,7 @@ namespace FOG.Project.Catchment.Split
             }
         }
 
-        private void DeleteCatchments(IFogGroupObjectNamesList names)
+        private void DeleteCatchments(IFOGGroupObjectNamesList names)
         {
             Structure.Catchment.DeleteCatchments(names);
         }

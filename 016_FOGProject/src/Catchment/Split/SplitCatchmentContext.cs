@@ -129,7 +129,7 @@ namespace FOG.Project.Catchment.Split
         /// <summary>
         /// Representation of names of areas to be deleted
         /// </summary>
-        public IFogGroupObjectNamesList CatchmentNamesToDelete { get; private set; }
+        public IFOGGroupObjectNamesList CatchmentNamesToDelete { get; private set; }
 
         public IFogRunoffSourceAreaType AreaType { get; private set; }
 

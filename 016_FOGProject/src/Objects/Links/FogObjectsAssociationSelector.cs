@@ -36,9 +36,9 @@ namespace FOG.Project.Objects.Links
         /// input list returns an empty result, and a path step that is not linked from this group
         /// also returns an empty result.
         /// </summary>
-        public IFogGroupObjectNamesList GetAssociatedNames(IFogGroupObjectNamesList inputObjectNames, string associatedGroupName)
+        public IFOGGroupObjectNamesList GetAssociatedNames(IFOGGroupObjectNamesList inputObjectNames, string associatedGroupName)
         {
-            IFogGroupObjectNamesList resultantObjects = new FogGroupObjectNamesList();
+            IFOGGroupObjectNamesList resultantObjects = new FogGroupObjectNamesList();
             var resultantRegistryById = new Dictionary<int, int>();
             if (!ValidateInputNameList(inputObjectNames))
                 return resultantObjects;
@@ -86,9 +86,9 @@ namespace FOG.Project.Objects.Links
         /// de-duplicated union of all results, and when a tail is followed it holds the final
         /// group's union.
         /// </summary>
-        public IDictionary<IFOGObjectName, IFogGroupObjectNamesList> GetAssociatedNamesByInput(IFogGroupObjectNamesList inputObjectNames, string associatedGroupName, out IFogGroupObjectNamesList unsortedResultantObject)
+        public IDictionary<IFOGObjectName, IFOGGroupObjectNamesList> GetAssociatedNamesByInput(IFOGGroupObjectNamesList inputObjectNames, string associatedGroupName, out IFOGGroupObjectNamesList unsortedResultantObject)
         {
-            var resultantObjectsByInput = new Dictionary<IFOGObjectName, IFogGroupObjectNamesList>();
+            var resultantObjectsByInput = new Dictionary<IFOGObjectName, IFOGGroupObjectNamesList>();
             unsortedResultantObject = new FogGroupObjectNamesList();
             var resultantRegistryById = new Dictionary<int, int>();
             if (!ValidateInputNameList(inputObjectNames))
@@ -133,7 +133,7 @@ namespace FOG.Project.Objects.Links
                 // maps each link value to the records holding it. Joining the two gives the
                 // records reached per input.
                 var fromIdsByNames = new Dictionary<IFOGObjectName, List<string>>();
-                var associatedNamesByLinkId = new Dictionary<string, IFogGroupObjectNamesList>();
+                var associatedNamesByLinkId = new Dictionary<string, IFOGGroupObjectNamesList>();
                 for (int associationIndex = 0; associationIndex < association.FieldAssociationsCount; associationIndex++)
                 {
                     var associationFromFieldName = association.GetField(associationIndex);
@@ -145,13 +145,13 @@ namespace FOG.Project.Objects.Links
                     }
                 }
 
-                var associatedObjectsByInput = new Dictionary<IFOGObjectName, IFogGroupObjectNamesList>();
+                var associatedObjectsByInput = new Dictionary<IFOGObjectName, IFOGGroupObjectNamesList>();
                 foreach (IFOGObjectName inputName in fromIdsByNames.Keys)
                 {
-                    IFogGroupObjectNamesList associatedNames = new FogGroupObjectNamesList();
+                    IFOGGroupObjectNamesList associatedNames = new FogGroupObjectNamesList();
                     foreach (string fromId in fromIdsByNames[inputName])
                     {
-                        IFogGroupObjectNamesList idAssociatedNames;
+                        IFOGGroupObjectNamesList idAssociatedNames;
                         if (associatedNamesByLinkId.TryGetValue(fromId, out idAssociatedNames))
                             associatedNames.Add(idAssociatedNames);
                     }
@@ -170,7 +170,7 @@ namespace FOG.Project.Objects.Links
                     foreach (var kvp in associatedObjectsByInput)
                     {
                         var inputAssociations = new FogGroupObjectNamesList();
-                        IFogGroupObjectNamesList unsortedAssociations = kvp.Value;
+                        IFOGGroupObjectNamesList unsortedAssociations = kvp.Value;
                         foreach (var unsortedObject in unsortedAssociations)
                         {
                             if (sortedAssociatedObjectsByInput.TryGetValue(unsortedObject, out var sortedAssociations))
@@ -192,7 +192,7 @@ namespace FOG.Project.Objects.Links
         /// Returns false for an empty list. Every name must belong to this group, because the id
         /// and OID lookups run against this group's table.
         /// </summary>
-        bool ValidateInputNameList(IFogGroupObjectNamesList inputObjectNames)
+        bool ValidateInputNameList(IFOGGroupObjectNamesList inputObjectNames)
         {
             if (inputObjectNames.Count == 0)
                 return false;
@@ -209,8 +209,8 @@ namespace FOG.Project.Objects.Links
         /// each row to resultantObjects once, keyed by OID through resultantRegistryById. Only
         /// string, integer and small-integer link fields are accepted.
         /// </summary>
-        static void CollectAssociatedNames(IFogGroupObjectNamesList resultantObjects, IEnumerable<string> currentLinkIds, IFogElement associatedElement,
-                                                      string associationToFieldName, IDictionary<int, int> resultantRegistryById, IDictionary<string, IFogGroupObjectNamesList> associatedNamesByLinkId)
+        static void CollectAssociatedNames(IFOGGroupObjectNamesList resultantObjects, IEnumerable<string> currentLinkIds, IFogElement associatedElement,
+                                                      string associationToFieldName, IDictionary<int, int> resultantRegistryById, IDictionary<string, IFOGGroupObjectNamesList> associatedNamesByLinkId)
         {
             var idList = currentLinkIds as string[] ?? currentLinkIds.ToArray();
             if (!idList.Any()) return;
@@ -252,7 +252,7 @@ namespace FOG.Project.Objects.Links
 
                     if (associatedNamesByLinkId != null)
                     {
-                        IFogGroupObjectNamesList associatedByLinkId;
+                        IFOGGroupObjectNamesList associatedByLinkId;
                         if (!associatedNamesByLinkId.TryGetValue(associationLinkId, out associatedByLinkId))
                             associatedNamesByLinkId[associationLinkId] = associatedByLinkId = new FogGroupObjectNamesList();
                         // A single record can carry several link values, so it may appear under
@@ -267,7 +267,7 @@ namespace FOG.Project.Objects.Links
         /// Gathers the values of associationFromFieldName for the input records. When
         /// fromIdsByNames is given, it also records which input each value came from.
         /// </summary>
-        static IEnumerable<string> CollectFromIdsForAssociation(IFogGroupObjectNamesList inputObjectNames, IFogElement currentElement, string associationFromFieldName, IDictionary<IFOGObjectName, List<string>> fromIdsByNames)
+        static IEnumerable<string> CollectFromIdsForAssociation(IFOGGroupObjectNamesList inputObjectNames, IFogElement currentElement, string associationFromFieldName, IDictionary<IFOGObjectName, List<string>> fromIdsByNames)
         {
             IList<string> result = new List<string>();
             var idFieldIndex = currentElement.Fields.FindESRIIndex(associationFromFieldName);

@@ -158,7 +158,7 @@ namespace FOG.Project.Objects.Row
             return GetEnumerator();
         }
 
-        public IFogGroupObjectNamesList ToObjectGroupNames()
+        public IFOGGroupObjectNamesList ToObjectGroupNames()
         {
             // Elements without an object group yield null rather than an empty list.
             if (Element.FogObjectGroup == null)

@@ -330,7 +330,7 @@ namespace FOG.Project.Objects.Synchronization
                     IFogElementRowNames affectedNamesInElement = deletedRows.GetAllFromGroup(element);
                     if (affectedNamesInElement.Any())
                     {
-                        IFogGroupObjectNamesList groupedNames = affectedNamesInElement.ToObjectGroupNames();
+                        IFOGGroupObjectNamesList groupedNames = affectedNamesInElement.ToObjectGroupNames();
 
                         var dependentObjects = element.FogObjectGroup.GetAllDependentNames(groupedNames, includeDeep: true);
                         if (objectsToDelete == null)
@@ -355,7 +355,7 @@ namespace FOG.Project.Objects.Synchronization
             {
                 foreach (string groupName in objectsToDelete.GroupNames)
                 {
-                    IFogGroupObjectNamesList namesInGroup = objectsToDelete.GetAllFromGroup(groupName);
+                    IFOGGroupObjectNamesList namesInGroup = objectsToDelete.GetAllFromGroup(groupName);
                     Structure.ObjectGroupFactory.GetGroup(groupName).DeleteObjectsWithoutAssociation(namesInGroup);
                 }
             }

@@ -370,7 +370,7 @@ namespace FOG.Project.ProjectCore.Events
 
         #endregion IFogEditorEventsConsumer Members
 
-        #region IFOGEditorEvents Members
+        #region IFogEditorEvents Members
 
         /// <summary>
         /// Occurs when [on undo].
@@ -452,7 +452,7 @@ namespace FOG.Project.ProjectCore.Events
             this.Dispose();
         }
 
-        #endregion IFOGEditorEvents Members
+        #endregion IFogEditorEvents Members
 
         #region Init
 

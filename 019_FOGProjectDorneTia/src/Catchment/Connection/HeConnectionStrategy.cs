@@ -30,7 +30,7 @@ namespace FOG.Project.DorneTia.Catchment.Connection
         /// <summary>
         /// Resets the inlet IDs of the given areas through the catchment engine's resetter.
         /// </summary>
-        protected void DeleteConnectionPointConnectionsInSourcesIfAny(IFogGroupObjectNamesList names)
+        protected void DeleteConnectionPointConnectionsInSourcesIfAny(IFOGGroupObjectNamesList names)
         {
             IncompatibleInletIdResetter.ResetInletIdsForAreas(names.Select(n => n.ID));
         }

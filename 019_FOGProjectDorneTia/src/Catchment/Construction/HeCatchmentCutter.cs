@@ -253,7 +253,7 @@ namespace FOG.Project.DorneTia.Catchment.Construction {
             /// <value>
             ///     The names of the to delete.
             /// </value>
-            public IFogGroupObjectNamesList NamesToDelete { get; private set; }
+            public IFOGGroupObjectNamesList NamesToDelete { get; private set; }
 
             /// <summary>
             ///     Gets the areas to create.

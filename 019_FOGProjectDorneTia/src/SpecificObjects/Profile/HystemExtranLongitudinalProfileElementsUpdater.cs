@@ -165,7 +165,7 @@ namespace FOG.Project.DorneTia.SpecificObjects.Profile
 				return;     // nothing to do at all
 
             IFogElement pipesElement = PipeElement;
-            IFogGroupObjectNamesList crossingPipesNames = CollectCrossingPipeObjectNames(profileDataset);
+            IFOGGroupObjectNamesList crossingPipesNames = CollectCrossingPipeObjectNames(profileDataset);
             Dictionary<IFOGObjectName, IList<IFOGObjectName>> structuresOnCrossingPipes =
 				CollectDependentStructures(pipesElement, crossingPipesNames);
 
@@ -205,9 +205,9 @@ namespace FOG.Project.DorneTia.SpecificObjects.Profile
 			} // foreach structuresOnCrossingPipes
 		}
 
-		private IFogGroupObjectNamesList CollectCrossingPipeObjectNames(ILongitudinalProfileDataset profileDataset)
+		private IFOGGroupObjectNamesList CollectCrossingPipeObjectNames(ILongitudinalProfileDataset profileDataset)
 		{
-            IFogGroupObjectNamesList crossingPipesNames = new FogGroupObjectNamesList();
+            IFOGGroupObjectNamesList crossingPipesNames = new FogGroupObjectNamesList();
 
 			foreach (ICrossingPipeObject crossingPipe in profileDataset.CrossingPipes)
 			{
@@ -226,13 +226,13 @@ namespace FOG.Project.DorneTia.SpecificObjects.Profile
 		/// </summary>
 		private static Dictionary<IFOGObjectName, IList<IFOGObjectName>> CollectDependentStructures(
 			IFogElement elementStructuresAssociatedTo,
-			IFogGroupObjectNamesList namesStructuresAreAssociatedTo)
+			IFOGGroupObjectNamesList namesStructuresAreAssociatedTo)
 		{
 			Dictionary<IFOGObjectName, IList<IFOGObjectName>> structuresOnCrossingPipes =
 				new Dictionary<IFOGObjectName, IList<IFOGObjectName>>();
 
 			var elementsAssociatedStructures = elementStructuresAssociatedTo.Structure;
-			IFogGroupObjectNamesList structureNames = null;
+			IFOGGroupObjectNamesList structureNames = null;
 
 			foreach (var assocDescr in elementStructuresAssociatedTo.FogObjectGroup.AssociatedGroupDescriptions.Values)
 			{

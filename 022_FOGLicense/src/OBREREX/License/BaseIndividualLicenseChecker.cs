@@ -7,10 +7,11 @@ using System.Security;
 using System.Text;
 using System.Windows.Forms;
 using LicProtector;
-using OBREREX.Interfaces;
-using OBREREX.License.Checkers;
-using OBREREX.License.Properties;
-namespace OBREREX.License
+using FOG.Interfaces;
+using FOG.License.Checkers;
+using FOG.License.Properties;
+using FOGMainExtensionLib;
+namespace FOG.License
 {
     /// <summary>
     /// Base for checkers that read one licence file. Initialize must run before any licence
@@ -166,13 +167,13 @@ namespace OBREREX.License
         /// <summary>
         /// Provides interface for the license function-calls
         /// </summary>
-        protected IObrerexLicenseProtector m_licenseProtector;
+        protected IFogLicenseProtector m_licenseProtector;
 
         protected ProductActivationSettings m_activationSettings;
         /// <summary>
         /// Contains result of license file opening
         /// </summary>
-        private LicProtector.LPStatusEXE312 m_licenseFileOpeningResult;
+        protected LicProtector.LPStatusEXE312 m_licenseFileOpeningResult;
 
         /// <summary>
         /// Never assigned in this class. LocateModuleDescription indexes it, so a derived class
@@ -190,7 +191,7 @@ namespace OBREREX.License
         protected BaseIndividualLicenseChecker(LicenseLocation location)
         {
             LicenseLocation = location;
-            m_licenseProtector = new ObrerexLicenseProtector();
+            m_licenseProtector = new FogLicenseProtector();
             TokenFactory = new LicenseTokenFactory(this);
         }
         protected BaseIndividualLicenseChecker()
@@ -335,7 +336,7 @@ namespace OBREREX.License
             keyholder.ApplyKey(readingParameters);
             // Both a null key and an empty key stop the file from being opened.
             if (readingParameters.ReadKey == null || readingParameters.ReadKey.Length == 0)
-                throw new LicenseException(OBREREX.License.Properties.Resources.READ_KEY_IS_NOT_AVAILABLE);
+                throw new LicenseException(FOG.License.Properties.Resources.READ_KEY_IS_NOT_AVAILABLE);
 
             return readingParameters;
         }

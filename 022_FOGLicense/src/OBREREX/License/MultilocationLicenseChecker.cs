@@ -1,10 +1,10 @@
 using System;
 using System.Windows.Forms;
 using LicProtector;
-using OBREREX.Interfaces;
-using OBREREX.License.Properties;
-using OBREREX.License.Checkers;
-namespace OBREREX.License
+using FOG.Interfaces;
+using FOG.License.Properties;
+using FOG.License.Checkers;
+namespace FOG.License
 {
     /// <summary>
     /// Forwards every call to the single individual checker set by SetLicenseChecker. That must be

@@ -256,7 +256,7 @@ namespace Thiessen.Construction.Components
 
             var segments = new List<IThiessenSegment>();
             IEnginePolyline polyline = existingThiessenLine.Polyline;
-            IEngineSegment[] engineSegments = polyline.ToSegments();
+            IEngineSegment[] engineSegments = polyline.ToSegments().ToArray();
             foreach (IEngineSegment segment in engineSegments)
             {
                 // Curves and empty parts are left out; only straight segments become Thiessen

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Thiessen.Core.Classic.Fortune;
 
-namespace Thiessen.Core.Classic
+namespace Thiessen.Core.Classic.Diagrams
 {
     /// <summary>
     /// Represents an extent composed by the minimum and maximum (x,y) coordinates

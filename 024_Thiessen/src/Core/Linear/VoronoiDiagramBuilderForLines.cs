@@ -17,7 +17,7 @@ namespace Thiessen.Core.Linear
 
     #region Fixed boundaries
 
-    const double MULTIPLIER = 10;
+    const double MULTIPLIER = 100;
 
     /// <summary>
     /// Returns an empty dictionary for null input, a null or degenerated extent, or no segments.
@@ -134,7 +134,7 @@ namespace Thiessen.Core.Linear
         for (int j = 0; j < value.Count; j++)
         {
           SimpleVector p = value[j];
-          // Divides by MULTIPLIER and adds the centroid back. For example, p.X = 250 with
+          // Divides by MULTIPLIER and adds the centroid back. For example, p.X = 2500 with
           // centroid.X = 1000 gives 25 + 1000 = 1025.
           var newPoint = new FortuneVector(p.X / MULTIPLIER + centroid.X, p.Y / MULTIPLIER + centroid.Y);
           points.Add(newPoint);

@@ -1,8 +1,4 @@
 using Thiessen.CommonCore.Components;
-using Thiessen.CommonCore.Diagrams;
-using Thiessen.CommonCore.Managers;
-using Thiessen.Constructor.Diagrams;
-using Thiessen.Constructor.Managers;
 using Thiessen.Definition;
 using Thiessen.Topology.TopologyTools;
 

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Thiessen.CommonCore.Components;
-using Thiessen.CommonCore.Diagrams;
-using Thiessen.CommonCore.Managers;
-using Thiessen.Constructor.Diagrams;
-using Thiessen.Constructor.Managers;
 using Thiessen.Topology.TopologyTools;
 
 namespace Thiessen.Topology.Construction

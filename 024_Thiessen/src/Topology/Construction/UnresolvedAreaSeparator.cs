@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Thiessen.CommonCore.Components;
-using Thiessen.CommonCore.Diagrams;
-using Thiessen.CommonCore.Managers;
-using Thiessen.CommonCore.Commands;
-using Thiessen.Constructor.Diagrams;
-using Thiessen.Constructor.Managers;
-using Thiessen.Constructor.ThiessenPolygonConstructors;
 using Thiessen.Definition;
 using Thiessen.Topology.TopologyTools;
 

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace OBREREX.Common.Properties {
+namespace FOG.Common.Properties {
     
     
     /// <summary>

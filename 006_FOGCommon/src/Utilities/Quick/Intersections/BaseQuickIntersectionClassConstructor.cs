@@ -7,7 +7,7 @@ namespace FOG.Common.Utilities.Quick.Intersections
 	/// Holds the settings shared by intersection builders; ResetToDefault restores the same values
 	/// the constructor sets.
 	/// </summary>
-	public abstract class BaseQuickIntersectionClassConstructor
+	public abstract partial class BaseQuickIntersectionClassConstructor
 	{
 		/// <summary>
 		/// Name of the output feature class that subclasses create.

@@ -1,5 +1,6 @@
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
+using FOG.Interfaces;
 using System;
 using System.Runtime.InteropServices;
 

@@ -27,7 +27,7 @@ namespace Fog.Extension.Dockables
         {
             // Looks up the project's own time series editor implementation by the IFogTimeSeries
             // interface.
-            return project.DockableWindowImplementations.GetImplementation<IFogTimeSeries>();
+            return project.DockableWindowImplementations.GetImplementation<IFOGTimeSeries>();
         }
 
 

@@ -31,7 +31,7 @@ namespace Fog.Extension.Dockables
         {
             // Looks up the project's own time series viewer implementation by the
             // IFogTimeSeriesViewer interface.
-            return project.DockableWindowImplementations.GetImplementation<IFogTimeSeriesViewer>();
+            return project.DockableWindowImplementations.GetImplementation<IFOGTimeSeriesViewer>();
         }
 
         //{endregion}

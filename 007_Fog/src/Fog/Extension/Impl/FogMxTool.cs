@@ -249,7 +249,7 @@ namespace Fog.Extension.Impl
 
 		#endregion
 
-		#region IFogMapSelectionTool Members
+		#region IFOGMapSelectionTool Members
 
 		public virtual void OnStartSelect()
 		{

@@ -10,7 +10,7 @@ using FOG.Common.ArcGisSystem.MapSelection;
 using FOG.Project;
 
 using FOGObjectNames = FOG.Project.FogGroupObjectNamesList;
-using IFOGObjectNames = FOG.Interfaces.IFogGroupObjectNamesList;
+using IFOGObjectNames = FOG.Interfaces.IFOGGroupObjectNamesList;
 
 namespace Fog.Extension.Network
 {

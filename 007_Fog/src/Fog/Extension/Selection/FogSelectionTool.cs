@@ -13,7 +13,7 @@ namespace Fog.Extension.Selection
 	/// </summary>
 	public abstract class FogSelectionTool : FogMxTool, IHiddenMapSelectionTool
 	{
-	    private IFogMapSelectionTool m_tool;
+	    private IFOGMapSelectionTool m_tool;
 		private IFogMapSelectionToolReceiver m_receiver;
 		private string m_key;
 
@@ -80,7 +80,7 @@ namespace Fog.Extension.Selection
             set { this.m_mapSelection = value; }
         }
 
-        IFogMapSelectionTool IHiddenMapSelectionTool.SelectionTool
+        IFOGMapSelectionTool IHiddenMapSelectionTool.SelectionTool
         {
             get { return this.m_tool; }
             set { this.m_tool = value; }
@@ -100,9 +100,9 @@ namespace Fog.Extension.Selection
 
         #endregion
         
-        #region IFogMapSelectionTool Members
+        #region IFOGMapSelectionTool Members
 
-        void IFogMapSelectionTool.OnStartSelect()
+        void IFOGMapSelectionTool.OnStartSelect()
         {
             try
             {
@@ -114,7 +114,7 @@ namespace Fog.Extension.Selection
             }
         }
 
-        void IFogMapSelectionTool.OnStopSelect(IGeometry selection)
+        void IFOGMapSelectionTool.OnStopSelect(IGeometry selection)
         {
             try
             {
@@ -130,7 +130,7 @@ namespace Fog.Extension.Selection
             }
         }
 
-        void IFogMapSelectionTool.OnBreakSelect()
+        void IFOGMapSelectionTool.OnBreakSelect()
         {
             try
             {

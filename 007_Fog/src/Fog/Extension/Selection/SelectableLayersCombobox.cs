@@ -16,7 +16,7 @@ namespace Fog.Extension.Selection
     /// Cached by reference so the list is rebuilt only when the project supplies a different cases
     /// object.
     /// </summary>
-    private IFogNamedListsContainer<string> m_selectableLayerCases;
+    private IFOGNamedListsContainer<string> m_selectableLayerCases;
         
     protected SelectableLayersCombobox()
     {

@@ -1,8 +1,8 @@
 using System.Windows.Forms;
-using OBREREX.GraphControls.CoordinatePrimitive;
-using OBREREX.Interfaces;
+using FOG.GraphControls.CoordinatePrimitive;
+using FOG.Interfaces;
 
-namespace OBREREX.GraphControls.Controls
+namespace FOG.GraphControls.Controls
 {
     /// <summary>
     /// Mouse arguments in surface pixels, plus the same position in physical chart coordinates.

@@ -206,7 +206,7 @@ namespace FOG.Project.Catchment.Construction.Merge
 		/// </summary>
 		protected void DeleteAreasToMerge(FogAreaMergeTaskDefinition mergeDefinition)
 		{
-			IFogGroupObjectNamesList idList;
+			IFOGGroupObjectNamesList idList;
 			foreach (IFogRunoffSourceAreaType areaType in mergeDefinition.Components.AreaTypes)
 			{
 				#region Delete every selected area except those in maximum area type

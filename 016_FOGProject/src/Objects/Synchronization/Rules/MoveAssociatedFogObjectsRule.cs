@@ -66,7 +66,7 @@ namespace FOG.Project.Objects.Synchronization.Rules
         /// </summary>
         private void Apply(IFogElement element, params ParentObject[] parentObjects)
         {
-            IFogGroupObjectNamesList parentIds = new FogGroupObjectNamesList();
+            IFOGGroupObjectNamesList parentIds = new FogGroupObjectNamesList();
             foreach (var parentObject in parentObjects)
                 parentIds.Add(new FOGObjectName(parentObject.Id, parentObject.Oid, element.FogObjectGroup));
 
@@ -79,17 +79,17 @@ namespace FOG.Project.Objects.Synchronization.Rules
 
                 IFogObjectGroup group = element.Structure.ObjectGroupFactory.GetGroup(description.GroupName);
 
-                IFogGroupObjectNamesList childrenIds;
-                IDictionary<IFOGObjectName, IFogGroupObjectNamesList> childrenByParents =
+                IFOGGroupObjectNamesList childrenIds;
+                IDictionary<IFOGObjectName, IFOGGroupObjectNamesList> childrenByParents =
                     element.FogObjectGroup.GetAssociatedNamesByInput(parentIds, description.GroupName, out childrenIds);
                 // No children for any parent in this group, so no geometry is built.
                 if (childrenIds.Count == 0)
                     continue;
 
-                foreach (KeyValuePair<IFOGObjectName, IFogGroupObjectNamesList> kvp in childrenByParents)
+                foreach (KeyValuePair<IFOGObjectName, IFOGGroupObjectNamesList> kvp in childrenByParents)
                 {
                     IFOGObjectName parentName = kvp.Key;
-                    IFogGroupObjectNamesList children = kvp.Value;
+                    IFOGGroupObjectNamesList children = kvp.Value;
 
                     // Every parent name returned must be one of the inputs, or this lookup throws
                     // KeyNotFoundException.

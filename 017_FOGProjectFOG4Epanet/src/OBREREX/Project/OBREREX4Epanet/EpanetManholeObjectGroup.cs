@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.OBREREX4Epanet.Properties;
 using OBREREX.Project.Objects;
 
@@ -11,11 +11,11 @@ namespace OBREREX.Project.OBREREX4Epanet
     {
         #region Constructors
 
-        public EpanetManholeObjectGroup(ICalveNia project, IObrerexObjectGroupFactory groupFactory)
+        public EpanetManholeObjectGroup(ICalveNia project, IFogObjectGroupFactory groupFactory)
         {
             Init(project, groupFactory, this, StructureConstants.Manholes.ELEMENT_NAME, Resources.MANHOLE_GROUP_NAME, Resources.MANHOLE_EDITOR_NAME, StructureConstants.Manholes.MANHOLE_ID);
-            (this as IObrerexObjectGroup).CanSimpleCreate = false;
-            (this as IObrerexObjectGroup).NeedTabs = false;
+            (this as IFogObjectGroup).CanSimpleCreate = false;
+            (this as IFogObjectGroup).NeedTabs = false;
 
             // The group lists its own element among the associated group names, alongside the ones
             // added below.
@@ -44,14 +44,14 @@ namespace OBREREX.Project.OBREREX4Epanet
 
         #region Utilities
 
-        protected override IObrerexObject CreateObjectAsExisting(string parentGroup, IFeature feature, IObrerexObjectGroup objectGroup, ICalveNia project)
+        protected override IFogObject CreateObjectAsExisting(string parentGroup, IFeature feature, IFogObjectGroup objectGroup, ICalveNia project)
         {
             // The new object is bound to this group and the stored project, not the group and
             // project arguments.
             return new EpanetManholeObject(parentGroup, feature, this, m_project);
         }
 
-        protected override IObrerexObjectGroupEditing InstantiateGroupEditingManager()
+        protected override IFogObjectGroupEditing InstantiateGroupEditingManager()
         {
             return new Objects.Manhole.EpanetManholeGroupEditing();
         }

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.OBREREX4Epanet.Catchment;
 using OBREREX.Project.OBREREX4Epanet.Properties;
 using IQueryFilter = ESRI.ArcGIS.Geodatabase.IQueryFilter;

@@ -1,6 +1,6 @@
 using OBREREX.Project.Objects;
 using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.DorneTia.Properties;
 
 namespace OBREREX.Project.DorneTia
@@ -15,7 +15,7 @@ namespace OBREREX.Project.DorneTia
         /// </summary>
         /// <param name="project">Проект по которому создается группа.</param>
         /// <param name="groupFactory">Фабрика объектов-групп.</param>
-        protected HystemExtranBasinObjectGroup(ICalveNia project, IObrerexObjectGroupFactory groupFactory)
+        protected HystemExtranBasinObjectGroup(ICalveNia project, IFogObjectGroupFactory groupFactory)
         {
             // Basins are keyed by BASIN_ID, which also links each basin to its representative
             // object.
@@ -53,7 +53,7 @@ namespace OBREREX.Project.DorneTia
         /// Обработка события, после успешного удаления.
         /// </summary>
         /// <param name="objectNamesToDelete">The object names to delete.</param>
-        protected override void OnAfterDelete(IObrerexGroupObjectNamesList objectNamesToDelete)
+        protected override void OnAfterDelete(IFOGGroupObjectNamesList objectNamesToDelete)
         {
             base.OnAfterDelete(objectNamesToDelete);
             if (objectNamesToDelete == null || objectNamesToDelete.Count == 0)

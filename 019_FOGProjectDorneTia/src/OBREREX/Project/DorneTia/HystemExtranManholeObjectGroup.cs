@@ -1,4 +1,4 @@
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.DorneTia.Properties;
 
 namespace OBREREX.Project.DorneTia
@@ -13,7 +13,7 @@ namespace OBREREX.Project.DorneTia
         /// </summary>
         /// <param name="project">Проект по которому создается группа.</param>
         /// <param name="groupFactory">Фабрика объектов-групп.</param>
-        protected HystemExtranManholeObjectGroup(ICalveNia project, IObrerexObjectGroupFactory groupFactory)
+        protected HystemExtranManholeObjectGroup(ICalveNia project, IFogObjectGroupFactory groupFactory)
         {
             // Manholes are the parent group with no link to a representative object, so the last
             // Init argument is null.

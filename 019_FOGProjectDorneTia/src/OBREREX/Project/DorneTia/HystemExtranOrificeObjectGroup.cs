@@ -1,6 +1,6 @@
 using OBREREX.Project.Objects;
 using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.DorneTia.Properties;
 
 namespace OBREREX.Project.DorneTia
@@ -16,7 +16,7 @@ namespace OBREREX.Project.DorneTia
         /// </summary>
         /// <param name="project">Проект по которому создается группа.</param>
         /// <param name="groupFactory">Фабрика объектов-групп.</param>
-        protected HystemExtranOrificeObjectGroup(ICalveNia project, IObrerexObjectGroupFactory groupFactory)
+        protected HystemExtranOrificeObjectGroup(ICalveNia project, IFogObjectGroupFactory groupFactory)
         {
             this.Init(project, groupFactory, this,
                       // имя группы
@@ -53,7 +53,7 @@ namespace OBREREX.Project.DorneTia
         /// Обработка события, после успешного удаления.
         /// </summary>
         /// <param name="objectNamesToDelete">The object names to delete.</param>
-        protected override void OnAfterDelete(IObrerexGroupObjectNamesList objectNamesToDelete)
+        protected override void OnAfterDelete(IFOGGroupObjectNamesList objectNamesToDelete)
         {
             // After the orifice is removed, the section data type is set back to pipe.
             base.OnAfterDelete(objectNamesToDelete);

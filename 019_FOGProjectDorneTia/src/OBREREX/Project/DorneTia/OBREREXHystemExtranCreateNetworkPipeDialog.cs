@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.DorneTia.Properties;
 
 namespace OBREREX.Project.DorneTia

@@ -1,8 +1,8 @@
 using LicProtector;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using System;
 using System.Collections.Generic;
-namespace OBREREX.License.Checkers
+namespace FOG.License.Checkers
 {
     /// <summary>
     /// Input for the token factory. The defaults are an empty description, no tracking and an
@@ -225,8 +225,8 @@ namespace OBREREX.License.Checkers
             LicenseToken token = new LicenseToken(definition);
             token.Allowed = false;
             token.IsDemoMode = true;
-            token.LicenseDescription = LicenseOwner.DecodeStandardReturnCode((LPStatusEXE312)OBREREX.License.Checkers.LicenseTokenFactory.CUSTOM_ERROR_INVALID_LICENSE_LOCATION);
-            token.ErrorCode = (LPStatusEXE312)OBREREX.License.Checkers.LicenseTokenFactory.CUSTOM_ERROR_INVALID_LICENSE_LOCATION;
+            token.LicenseDescription = LicenseOwner.DecodeStandardReturnCode((LPStatusEXE312)FOG.License.Checkers.LicenseTokenFactory.CUSTOM_ERROR_INVALID_LICENSE_LOCATION);
+            token.ErrorCode = (LPStatusEXE312)FOG.License.Checkers.LicenseTokenFactory.CUSTOM_ERROR_INVALID_LICENSE_LOCATION;
             return token;
         }
     }

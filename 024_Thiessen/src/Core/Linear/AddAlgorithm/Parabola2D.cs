@@ -1243,5 +1243,22 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             return u * n - m * v <= 0;
         }
+
+        /// <summary>
+        /// Tests the arc through the pieces of its line approximation.
+        /// </summary>
+        public bool IntersectsRectangle(double x, double y, double w, double h)
+        {
+            Point2D[] points = ApproximateWithLines();
+            for (int i = 1; i < points.Length; i++)
+            {
+                if (new Line2D(points[i - 1], points[i]).IntersectsRectangle(x, y, w, h))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
     }
 }

@@ -136,13 +136,13 @@ namespace Fog.Extension.Catchment.ToolBarCatchmentConstruction
                 }
             }
 
-            private static IFogGroupObjectNamesList CollectSelectedItemNames(IFogElement areaElement)
+            private static IFOGGroupObjectNamesList CollectSelectedItemNames(IFogElement areaElement)
             {
                 IFeatureLayer featureLayer = areaElement.ESRIFeatureLayer;
 
                 IFogObjectGroup searchGroup = areaElement.FogObjectGroup;
 
-                IFogGroupObjectNamesList groupObjectNamesList = new FogGroupObjectNamesList();
+                IFOGGroupObjectNamesList groupObjectNamesList = new FogGroupObjectNamesList();
                 IFogField currentField = areaElement.Fields.IDField;
                 // Empty where clause with a selection-based cursor: reads only the selected rows,
                 // fetching just the ID field.

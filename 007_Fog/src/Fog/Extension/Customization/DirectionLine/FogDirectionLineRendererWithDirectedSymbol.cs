@@ -34,7 +34,7 @@ namespace Fog.Extension.Customization.DirectionLine
             // still load, but the error is swallowed.
             try
             {
-                DirectedSymbol = stream.Read() as IFogDirectedLineSymbol;
+                DirectedSymbol = stream.Read() as IFOGDirectedLineSymbol;
             }
             catch (Exception)
             {

@@ -16,7 +16,7 @@ namespace Fog.Extension.Customization.DirectionLine
     /// Line symbol that draws a base line and then one arrow marker at the midpoint of the curve,
     /// turned to the tangent there.
     /// </summary>
-    public abstract class FogDirectionLineSymbol : IFogDirectedLineSymbol, ISymbol, ILineSymbol, IPersistVariant, IClone, IDisplayName, IMapLevel, IXMLSerialize, IPropertySupport
+    public abstract class FogDirectionLineSymbol : IFOGDirectedLineSymbol, ISymbol, ILineSymbol, IPersistVariant, IClone, IDisplayName, IMapLevel, IXMLSerialize, IPropertySupport
     {
         protected ILineSymbol m_baseSymbol = null;
         protected int m_hDC;
@@ -38,7 +38,7 @@ namespace Fog.Extension.Customization.DirectionLine
         protected IPoint m_outPoint = new PointClass();
         protected IPolygon m_arrowBoundary = new PolygonClass();
         
-        #region IFogDirectedLineSymbol Members
+        #region IFOGDirectedLineSymbol Members
 
         public bool FromToDirection { get; set; }
         
@@ -184,23 +184,23 @@ namespace Fog.Extension.Customization.DirectionLine
         {
             // Nothing is copied when BaseSymbol is null, because the copy assigns into the
             // existing base and arrow instances.
-            if (src is IFogDirectedLineSymbol && BaseSymbol != null)
+            if (src is IFOGDirectedLineSymbol && BaseSymbol != null)
             {
-                ((IClone)ArrowSymbol).Assign((IClone)((IFogDirectedLineSymbol)src).ArrowSymbol);
-                ((IClone)BaseSymbol).Assign((IClone)((IFogDirectedLineSymbol)src).BaseSymbol);
-                this.FromToDirection = ((IFogDirectedLineSymbol)src).FromToDirection;
+                ((IClone)ArrowSymbol).Assign((IClone)((IFOGDirectedLineSymbol)src).ArrowSymbol);
+                ((IClone)BaseSymbol).Assign((IClone)((IFOGDirectedLineSymbol)src).BaseSymbol);
+                this.FromToDirection = ((IFOGDirectedLineSymbol)src).FromToDirection;
             }
         }
 
         public virtual bool IsEqual(IClone other)
         {
-            if (other is IFogDirectedLineSymbol)
+            if (other is IFOGDirectedLineSymbol)
             {
                 IClone cloneBase1 = (IClone)this.BaseSymbol;
                 IClone cloneArrow1 = (IClone)this.ArrowSymbol;
-                return ( (cloneBase1.IsEqual((IClone)((IFogDirectedLineSymbol)other).BaseSymbol)) &&
-                        cloneArrow1.IsEqual((IClone)((IFogDirectedLineSymbol)other).ArrowSymbol) &&
-                        ((IFogDirectedLineSymbol)other).FromToDirection == this.FromToDirection);
+                return ( (cloneBase1.IsEqual((IClone)((IFOGDirectedLineSymbol)other).BaseSymbol)) &&
+                        cloneArrow1.IsEqual((IClone)((IFOGDirectedLineSymbol)other).ArrowSymbol) &&
+                        ((IFOGDirectedLineSymbol)other).FromToDirection == this.FromToDirection);
             }
             return false;
         }

@@ -12,7 +12,7 @@ namespace Fog.Extension.Network.Identify
   /// </summary>
 	public abstract class IdentifiableLayersCombobox : FogMxCombobox
 	{
-    private IFogNamedListsContainer<string> m_identifiableLayerCases;
+    private IFOGNamedListsContainer<string> m_identifiableLayerCases;
 
 		protected IdentifiableLayersCombobox()
 		{

@@ -185,7 +185,7 @@ namespace Fog.Extension.Network.Identify
 							// для MainD бассейнов формируем OID из FaceID.
 							if(CurrentProject.ProjectType == ProjectTypes.MainD && objectNameSelection.GroupNames.Count == 0)
 							{
-								IFogGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(catchmentElementName);
+								IFOGGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(catchmentElementName);
 								if(curObjectNamesList == null || curObjectNamesList.Get("MainD") == null)
 								{
 									IFogElement curFogElement = CurrentProject.Structure[catchmentElementName];
@@ -214,7 +214,7 @@ namespace Fog.Extension.Network.Identify
 						if(objectNameSelection.GroupNames.Count == 1)
 						{
 							string groupNameToSelect = objectNameSelection.GroupNames[0];
-							IFogGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(groupNameToSelect);
+							IFOGGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(groupNameToSelect);
 							// Exactly one object in one group goes straight to its editor with no
 							// chooser.
 							if(curObjectNamesList.Count == 1)
@@ -231,14 +231,14 @@ namespace Fog.Extension.Network.Identify
 						if(manholeIndex == 1)
 						{
 							// Либо простая колодец, либо несколько колодцев, но никакие другие объекты
-							IFogGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(StructureConstants.Manholes.ELEMENT_NAME);
+							IFOGGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(StructureConstants.Manholes.ELEMENT_NAME);
 							IFOGObjectName objectName = curObjectNamesList[0];
 							CurrentProject.Structure.Editors.Show(null, StructureConstants.Manholes.ELEMENT_NAME, objectName.OID);
 						}
 						else if(pipeIndex == 1)
 						{
 							// Либо простая труба, либо несколько труб, но никакие другие объекты
-							IFogGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(StructureConstants.Pipes.ELEMENT_NAME);
+							IFOGGroupObjectNamesList curObjectNamesList = objectNameSelection.GetAllFromGroup(StructureConstants.Pipes.ELEMENT_NAME);
 							IFOGObjectName objectName = curObjectNamesList[0];
 							CurrentProject.Structure.Editors.Show(null, StructureConstants.Pipes.ELEMENT_NAME, objectName.OID);
 						}

@@ -9,8 +9,8 @@ using OBREREX.Common.GraphicalControls;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Display;
-using OBREREX.Interfaces;
-using STRUCTURE_CONSTANTS = OBREREXInterfaces::OBREREX.Interfaces.StructureConstants;
+using FOG.Interfaces;
+using STRUCTURE_CONSTANTS = OBREREXInterfaces::FOG.Interfaces.StructureConstants;
 using OBREREX.Project.Network.Construction;
 
 namespace OBREREX.Extension.Network.Design {
@@ -44,7 +44,7 @@ namespace OBREREX.Extension.Network.Design {
 		#endregion
 		public override void ResetCaptionMessageTooltip() {
 			base.SetCaptionMessageTooltip(
-				OBREREX.Interfaces.ProjectTypes.None,
+				FOG.Interfaces.ProjectTypes.None,
 				OBREREX.Extension.Properties.Resources.NEW_MANHOLES_TOOL);
 		}
 		protected override void OnClicked() {
@@ -60,7 +60,7 @@ namespace OBREREX.Extension.Network.Design {
 		/// </summary>
 		protected override bool IsEnabled() {
 			if (base.IsEnabled()) {
-				IObrerexElement obrerexManholes = CurrentProject.Structure[STRUCTURE_CONSTANTS.Manholes.ELEMENT_NAME];
+				IFogElement obrerexManholes = CurrentProject.Structure[STRUCTURE_CONSTANTS.Manholes.ELEMENT_NAME];
 				if (obrerexManholes != null && obrerexManholes.IsFeatureClass && obrerexManholes.ESRIFeatureLayer != null) {
 					return Extension.Editor.IsEditingCurrentProject;
 				}

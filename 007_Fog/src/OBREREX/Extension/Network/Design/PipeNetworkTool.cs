@@ -10,8 +10,8 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using System.Collections.Generic;
 using System.Linq;
-using OBREREX.Interfaces;
-using STRUCTURE_CONSTANTS = OBREREXInterfaces::OBREREX.Interfaces.StructureConstants;
+using FOG.Interfaces;
+using STRUCTURE_CONSTANTS = OBREREXInterfaces::FOG.Interfaces.StructureConstants;
 using OBREREX.Project.Network.Construction;
 
 namespace OBREREX.Extension.Network.Design {
@@ -48,7 +48,7 @@ namespace OBREREX.Extension.Network.Design {
 		#endregion
 		public override void ResetCaptionMessageTooltip() {
 			base.SetCaptionMessageTooltip(
-				OBREREX.Interfaces.ProjectTypes.None,
+				FOG.Interfaces.ProjectTypes.None,
 				OBREREX.Extension.Properties.Resources.NEW_PIPE_NETWORK_TOOL);
 		}
 		/// <summary>
@@ -75,8 +75,8 @@ namespace OBREREX.Extension.Network.Design {
 		}
 		protected override bool IsEnabled() {
 			if(base.IsEnabled()) {
-				OBREREX.Interfaces.IObrerexElement obrerexManholes = CurrentProject.Structure[STRUCTURE_CONSTANTS.Manholes.ELEMENT_NAME];
-				OBREREX.Interfaces.IObrerexElement obrerexPipes = CurrentProject.Structure[STRUCTURE_CONSTANTS.Pipes.ELEMENT_NAME];
+				FOG.Interfaces.IFogElement obrerexManholes = CurrentProject.Structure[STRUCTURE_CONSTANTS.Manholes.ELEMENT_NAME];
+				FOG.Interfaces.IFogElement obrerexPipes = CurrentProject.Structure[STRUCTURE_CONSTANTS.Pipes.ELEMENT_NAME];
 				if(obrerexManholes != null && obrerexPipes != null &&
 					obrerexManholes.IsFeatureClass && obrerexPipes.IsFeatureClass &&
 					obrerexManholes.ESRIFeatureLayer != null && obrerexPipes.ESRIFeatureLayer != null) {

@@ -2,9 +2,9 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using OBREREX.Common;
+using FOG.Common;
 
-namespace OBREREX.GraphControls.Controls.CommonControls
+namespace FOG.GraphControls.Controls.CommonControls
 {
     /// <summary>
     /// Drawing surface that keeps the chart in an off-screen bitmap. Drawing goes into that bitmap,
@@ -16,7 +16,7 @@ namespace OBREREX.GraphControls.Controls.CommonControls
         /// Starts at 1x1 so that a paint before the first DrawIntoControl still has a bitmap to
         /// copy.
         /// </summary>
-        private readonly ObrerexBitmap m_bitmap = new ObrerexBitmap(new Bitmap(1, 1));
+        private readonly FogBitmap m_bitmap = new FogBitmap(new Bitmap(1, 1));
 
         public ObrerexChartPanel()
         {

@@ -2,22 +2,22 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using OBREREX.GraphControls.Controls;
-using OBREREX.GraphControls.CoordinatePrimitive;
-using OBREREX.GraphControls.Interfaces;
-using OBREREX.GraphControls.Settings;
-using OBREREX.GraphControls.WorkArea.CrossSections;
-using OBREREX.GraphControls.Controls.Utilities.Tools;
-using OBREREX.GraphControls.Controls.CommonControls;
-using OBREREX.Interfaces;
-using OBREREX.Interfaces.Settings;
+using FOG.GraphControls.Controls;
+using FOG.GraphControls.CoordinatePrimitive;
+using FOG.GraphControls.Interfaces;
+using FOG.GraphControls.Settings;
+using FOG.GraphControls.WorkArea.CrossSections;
+using FOG.GraphControls.Controls.Utilities.Tools;
+using FOG.GraphControls.Controls.CommonControls;
+using FOG.Interfaces;
+using FOG.Interfaces.Settings;
 
-namespace OBREREX.GraphControls.Controls.CommonControls
+namespace FOG.GraphControls.Controls.CommonControls
 {
     /// <summary>
     /// Контрол, предназначенный для визуализации данных в виде простого XY графа.
     /// </summary>
-    public class SimpleXyChart : ObrerexSingleVisualizableObjectChart, ISingleViewPortChartEvents
+    public class SimpleXyChart : FogSingleVisualizableObjectChart, ISingleViewPortChartEvents
     {
         #region Constants
 
@@ -157,7 +157,7 @@ namespace OBREREX.GraphControls.Controls.CommonControls
             Settings = new CrossSectionGraphControlSetting(SETTING_NAME);
         }
 
-        protected override void ReloadVisualRepresentation(IObrerexVisualizableSpecialObject objectToVisualize)
+        protected override void ReloadVisualRepresentation(IFogVisualizableSpecialObject objectToVisualize)
         {
             if (WorkArea != null)
                 WorkArea.ObjectToVisualize = objectToVisualize;
@@ -284,9 +284,9 @@ namespace OBREREX.GraphControls.Controls.CommonControls
                 return;
             // The selection arrives in screen coordinates and is converted to surface client
             // coordinates. Tools in other modes cause only a redraw.
-            if (sender.Mode == ObrerexChartToolCode.ZoomIn)
+            if (sender.Mode == FogChartToolCode.ZoomIn)
                 WorkArea.ZoomIn(ScreenToLocalRect(screenRectange));
-            else if (sender.Mode == ObrerexChartToolCode.ZoomOut)
+            else if (sender.Mode == FogChartToolCode.ZoomOut)
                 WorkArea.ZoomOut(ScreenToLocalRect(screenRectange));
             ResizeAndRedrawContent();
             DrawBitmap();

@@ -4,7 +4,7 @@ namespace OBREREX.Project.DorneTia.Network
 
 	using OBREREX.Common;
 	using OBREREX.Common.Gui;
-	using OBREREX.Interfaces;
+	using FOG.Interfaces;
 	using OBREREX.Project.Network;
 	using OBREREX.Project.DorneTia.Properties;
 
@@ -179,7 +179,7 @@ namespace OBREREX.Project.DorneTia.Network
     protected override int AddManholesCount(bool isSelectionStatistics)
     {
       int manholesCount = 0;
-      IObrerexElement manholesElement 
+      IFogElement manholesElement 
         = Structure[StructureConstants.Manholes.ELEMENT_NAME];
 
       if (manholesElement != null && manholesElement.IsFeatureLayer)
@@ -240,12 +240,12 @@ namespace OBREREX.Project.DorneTia.Network
       Dictionary<string, object> manholeChildrenIDs
       )
     {
-      IObrerexElement basinsElement 
+      IFogElement basinsElement 
         = Structure[HeStructureConstants.Basins.ELEMENT_NAME];
 
       if (basinsElement != null && basinsElement.IsFeatureLayer)
       {
-        IObrerexField basinIdField 
+        IFogField basinIdField 
           = basinsElement.Fields[HeStructureConstants.Basins.BASIN_ID];       
 
         IQueryFilter statsQueryFilter
@@ -306,12 +306,12 @@ namespace OBREREX.Project.DorneTia.Network
       Dictionary<string, object> manholeChildrenIDs
       )
     {
-      IObrerexElement outletsElement 
+      IFogElement outletsElement 
         = Structure[HeStructureConstants.Outlets.ELEMENT_NAME];
 
       if (outletsElement != null && outletsElement.IsFeatureLayer)
       {
-        IObrerexField outletIdField 
+        IFogField outletIdField 
           = outletsElement.Fields[HeStructureConstants.Outlets.OUTLET_ID];
 
         IQueryFilter statsQueryFilter
@@ -368,12 +368,12 @@ namespace OBREREX.Project.DorneTia.Network
     protected override int AddPipesCount(bool isSelectionStatistics)
     {
       int pipesCount = 0;
-      IObrerexElement pipesElement
+      IFogElement pipesElement
         = Structure[StructureConstants.Pipes.ELEMENT_NAME];
 
       if (pipesElement != null && pipesElement.IsFeatureLayer)
       {
-        IObrerexField structureTypeField 
+        IFogField structureTypeField 
           = pipesElement.Fields[HeStructureConstants.Pipes.STRUCTURE_TYPE];
 
         // Only rows whose structure type is null or 1 count as ordinary pipes. Rows with any other
@@ -417,7 +417,7 @@ namespace OBREREX.Project.DorneTia.Network
       return pipesCount;
     }
 
-    protected override int AddElementCount(IObrerexElement element, bool isSelectionStatistics)
+    protected override int AddElementCount(IFogElement element, bool isSelectionStatistics)
     {
       if (isSelectionStatistics)
       {
@@ -445,7 +445,7 @@ namespace OBREREX.Project.DorneTia.Network
       Dictionary<string, object> areasStatisticsGroup
         = new Dictionary<string,object>();
 
-      IObrerexElement pipesElement 
+      IFogElement pipesElement 
         = Structure[StructureConstants.Pipes.ELEMENT_NAME];
 
       // For the whole network, each area count is the feature count of its layer. A missing
@@ -457,7 +457,7 @@ namespace OBREREX.Project.DorneTia.Network
             in m_areasNumberGroupItemsMapping
             )
         {
-          IObrerexElement element =
+          IFogElement element =
             Structure[statisticItem.Key];
 
           double featureCount = 0;
@@ -478,10 +478,10 @@ namespace OBREREX.Project.DorneTia.Network
         Dictionary<string, object> pipesIds
           = new Dictionary<string, object>();
 
-        IObrerexElement connectionTableElement
+        IFogElement connectionTableElement
           = Structure[StructureConstants.ConnectionTable.ELEMENT_NAME];
 
-        IObrerexField faceIdField
+        IFogField faceIdField
           = pipesElement.Fields.FaceIDField;
 
         IQueryFilter queryFilter
@@ -534,7 +534,7 @@ namespace OBREREX.Project.DorneTia.Network
           // The indexer result is used without a null check. Every key in
           // m_areasNumberGroupItemsMapping must resolve to an element here, unlike the
           // non-selection branch, which checks for null.
-          IObrerexElement element =
+          IFogElement element =
             Structure[statisticItem.Key];
 
           // DBName is the key because the connection table identifies the area dataset by name.
@@ -634,20 +634,20 @@ namespace OBREREX.Project.DorneTia.Network
     /// pipe IDs plus 2 element rows, one of which shares a pipe ID, give 4.
     /// </summary>
     private int GetSelectedPipeStructureCount(
-      IObrerexElement element,
+      IFogElement element,
       HePipeStructureType structureType
       )
     {
       int count = 0;
       HashSet<string> pipesIds = new HashSet<string>();
 
-      IObrerexElement pipesElement
+      IFogElement pipesElement
         = Structure[StructureConstants.Pipes.ELEMENT_NAME];
 
-      IObrerexField pipeIdField
+      IFogField pipeIdField
         = pipesElement.Fields.IDField;
 
-      IObrerexField structureTypeField
+      IFogField structureTypeField
         = pipesElement.Fields[HeStructureConstants.Pipes.STRUCTURE_TYPE];
 
       IQueryFilter statsQueryFilter
@@ -663,7 +663,7 @@ namespace OBREREX.Project.DorneTia.Network
             structureType)
           );
 
-      IObrerexField elementIdField
+      IFogField elementIdField
         = element.Fields.IDField;
 
       using (
@@ -744,10 +744,10 @@ namespace OBREREX.Project.DorneTia.Network
     /// the element whose ID is not among those names is then added.
     /// </summary>
     private int GetSelectedManholeStructureCount(
-      IObrerexElement element
+      IFogElement element
       )
     {
-      IObrerexElement manholesElement
+      IFogElement manholesElement
         = Structure[StructureConstants.Manholes.ELEMENT_NAME];
             
 
@@ -836,7 +836,7 @@ namespace OBREREX.Project.DorneTia.Network
           double? minTopLevel = null;
           double? maxTopLevel = null;
 
-          IObrerexElement manholesElement
+          IFogElement manholesElement
               = Structure[StructureConstants.Manholes.ELEMENT_NAME];
 
           using (

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 using Obrerex.Extension.Impl;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using CalveNia.HE7Flooding2D.Properties;
 using CalveNia.HE7Flooding2D.TopologyTools;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Common;
 using ESRI.ArcGIS.Geodatabase;
 
@@ -20,7 +20,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// <summary>
         /// Структура расчетной схемы, в которой находятся разрываемые элементы
         /// </summary>
-        public IObrerexStructure Structure { get; set; }
+        public IFogStructure Structure { get; set; }
 
         /// <summary>
         /// Разрывать связи только для выделенных объектов в коллекции точек присоединения
@@ -51,12 +51,12 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// Разорвать связи в коллекции
         /// </summary>
         /// <param name="connectionTableRowCollection"></param>
-        public void BreakConnections(IObrerexConnectionTableRowCollection connectionTableRowCollection) {
+        public void BreakConnections(IFogConnectionTableRowCollection connectionTableRowCollection) {
             // A dummy progress bar is used, so progress is divided into shares but never shown.
-            IObrerexProgressBar progressBar = new OBREREX.Common.ProgressBars.DummyProgressBar();
+            IFogProgressBar progressBar = new OBREREX.Common.ProgressBars.DummyProgressBar();
             // Materialised with ToList so the generator runs once and the same element list drives
             // both the marking step and the clean-up loop.
-            IEnumerable<IObrerexElement> elementsRequishingConnectionClean =
+            IEnumerable<IFogElement> elementsRequishingConnectionClean =
                 ElementsRequiringConnectionCleaning().Where(e => !e.IsEmpty).ToList();
             // One share for marking connections as broken plus one for each element whose
             // references are cleared; for 3 elements that is 4 shares.
@@ -71,7 +71,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
                     .Cast<HeConnectionTableRow>().ToList();
             }
 
-            foreach(IObrerexElement element in elementsRequishingConnectionClean) {
+            foreach(IFogElement element in elementsRequishingConnectionClean) {
                 using(var sharedProgressBar = progressBar.CreateShareCoverer()) {
                     var assignableDataset = (IHeAssignableDataset)
                         Structure.Catchment.CatchmentModel.CreateRunoffSourceDataset(element);
@@ -81,9 +81,9 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
             }
         }
 
-        private IEnumerable<IObrerexConnectionTableRow> MarkConnectionsInvolvedAsBroken(
-            IObrerexConnectionTableRowCollection connectionTableRowCollection,
-            IEnumerable<IObrerexElement> elementsToCleanReferencesIn) {
+        private IEnumerable<IFogConnectionTableRow> MarkConnectionsInvolvedAsBroken(
+            IFogConnectionTableRowCollection connectionTableRowCollection,
+            IEnumerable<IFogElement> elementsToCleanReferencesIn) {
             var isBreakable = CreateIsBreakableExpression(elementsToCleanReferencesIn).Compile();
             if(OverrideLockedConnections) {
                 return connectionTableRowCollection
@@ -97,7 +97,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// A row qualifies only when both its connection point and its area pass the selection
         /// rules; an element left unregistered matches no rows.
         /// </summary>
-        private Expression<Predicate<HeConnectionTableRow>> CreateIsBreakableExpression(IEnumerable<IObrerexElement> elementsToCleanReferencesIn) {
+        private Expression<Predicate<HeConnectionTableRow>> CreateIsBreakableExpression(IEnumerable<IFogElement> elementsToCleanReferencesIn) {
             m_targetSelection = new TargetSelection {
                 ConnectionPointElement = Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME],
             };
@@ -108,7 +108,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
             }
 
             var catchmentElementsSet = new HashSet<string>(Structure.Catchment.OBREREXCatchmentElementNames);
-            foreach(IObrerexElement element in elementsToCleanReferencesIn) {
+            foreach(IFogElement element in elementsToCleanReferencesIn) {
                 bool isCatchmentDataset = catchmentElementsSet.Contains(element.InternalName);
                 // An element counts as a catchment when its internal name is among the catchment
                 // element names; every other element is treated as a runoff area.
@@ -135,13 +135,13 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
             private readonly Dictionary<string, HashSet<string>> m_selectedIdsByDatasetName = new Dictionary<string, HashSet<string>>();
             private readonly HashSet<string> m_allElementDatasetNames = new HashSet<string>();
 
-            public IObrerexElement ConnectionPointElement { get; set; }
+            public IFogElement ConnectionPointElement { get; set; }
 
-            public void AddAreaElementSelection(IObrerexElement element) {
+            public void AddAreaElementSelection(IFogElement element) {
                 AddElementSelection(element);
             }
 
-            public void AddAllElementItems(IObrerexElement element) {
+            public void AddAllElementItems(IFogElement element) {
                 m_allElementDatasetNames.Add(element.DBName);
             }
 
@@ -153,7 +153,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
                 m_allElementDatasetNames.Add(ConnectionPointElement.DBName);
             }
 
-            private void AddElementSelection(IObrerexElement element) {
+            private void AddElementSelection(IFogElement element) {
                 var selectedIds = CollectSelectedIds(element);
                 // A second call for the same dataset replaces the earlier ID set instead of
                 // merging with it.
@@ -164,7 +164,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
             /// An element with no feature layer yields an empty set, so none of its items match as
             /// selected.
             /// </summary>
-            private static HashSet<string> CollectSelectedIds(IObrerexElement element) {
+            private static HashSet<string> CollectSelectedIds(IFogElement element) {
                 var selectedIds = new HashSet<string>();
                 if(element.ESRIFeatureLayer == null) {
                     return selectedIds;
@@ -214,7 +214,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// Lazily yields catchment elements first, then site layer elements; with both flags off it
         /// yields nothing.
         /// </summary>
-        private IEnumerable<IObrerexElement> ElementsRequiringConnectionCleaning() {
+        private IEnumerable<IFogElement> ElementsRequiringConnectionCleaning() {
             if(BreakCatchments) {
                 foreach(var catchmentElementName in Structure.Catchment.OBREREXCatchmentElementNames) {
                     yield return Structure[catchmentElementName];

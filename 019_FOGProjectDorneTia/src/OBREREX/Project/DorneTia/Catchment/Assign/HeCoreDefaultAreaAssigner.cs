@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;
 using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 
 namespace OBREREX.Project.DorneTia.Catchment.Assign {
     public abstract class HeCoreDefaultAreaAssigner {
@@ -11,21 +11,21 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// </summary>
         protected const int ONE_HUNDRED_METERS = 100;
 
-        protected IObrerexElement m_connectionPointElement;
+        protected IFogElement m_connectionPointElement;
 
-        protected abstract IObrerexRunoffAreaAssignment AddConnectionIfRequired(HeSimplifiedRunoffSource runoffSource,
+        protected abstract IFogRunoffAreaAssignment AddConnectionIfRequired(HeSimplifiedRunoffSource runoffSource,
             Dictionary<string, IHeSimplifiedConnectionPointDistance> connectionPointIds);
 
         protected abstract Dictionary<string, IHeSimplifiedConnectionPointDistance> GetNearestConnectionPointIds(
             HeSimplifiedRunoffSource runoffSource);
 
         protected abstract void BreakConflictingDirectConnections(IGeometry geometry,
-            IObrerexRunoffSourceAreaType areaType);
+            IFogRunoffSourceAreaType areaType);
 
-        protected abstract bool IsSiteForIntersectingWithSomeCatchment(IObrerexElement siteAreaElement,
+        protected abstract bool IsSiteForIntersectingWithSomeCatchment(IFogElement siteAreaElement,
             IGeometry siteGeometry);
 
-        public IObrerexStructure Structure { get; set; }
+        public IFogStructure Structure { get; set; }
 
         protected HeCoreCatchmentEngine Catchment {
             get { return ((HeCoreCatchmentEngine)Structure.Catchment); }
@@ -35,9 +35,9 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// Returns null when the source has no runoff, is neither a catchment nor a site, is a site
         /// that intersects a catchment, or has no nearby connection points.
         /// </summary>
-        public IObrerexRunoffAreaAssignment AssignAreaToConnectionPoint(HeSimplifiedRunoffSource runoffSource) {
+        public IFogRunoffAreaAssignment AssignAreaToConnectionPoint(HeSimplifiedRunoffSource runoffSource) {
             m_connectionPointElement = Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
-            IObrerexRunoffSourceAreaType areaType = runoffSource.AreaType;
+            IFogRunoffSourceAreaType areaType = runoffSource.AreaType;
             IGeometry geometry = runoffSource.Geometry;
 
             if(runoffSource.NoRunoff || ((!areaType.IsCatchment) && (!areaType.IsSite))) {
@@ -65,7 +65,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
             return AddConnectionIfRequired(runoffSource, connectionPointIds);
         }
 
-        protected static bool HasIntersectionWithCatchmentElement(IGeometry siteGeometry, IObrerexElement catchmentElement) {
+        protected static bool HasIntersectionWithCatchmentElement(IGeometry siteGeometry, IFogElement catchmentElement) {
             // A copy is projected so the caller's geometry keeps its own spatial reference.
             IGeometry localGeometry = siteGeometry.CreateCopy();
             localGeometry.Project(catchmentElement.ESRISpatialReference);

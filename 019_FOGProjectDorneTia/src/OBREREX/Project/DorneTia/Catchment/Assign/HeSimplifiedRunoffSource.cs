@@ -1,5 +1,5 @@
 using ESRI.ArcGIS.Geometry;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 
 namespace OBREREX.Project.DorneTia.Catchment.Assign {
     public class HeSimplifiedRunoffSource : IHeSimplifiedRunoffSource {
@@ -16,7 +16,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
 
         public IGeometry Geometry { get; set; }
 
-        public IObrerexRunoffSourceAreaType AreaType { get; set; }
+        public IFogRunoffSourceAreaType AreaType { get; set; }
 
         public bool NoRunoff { get; set; }
 

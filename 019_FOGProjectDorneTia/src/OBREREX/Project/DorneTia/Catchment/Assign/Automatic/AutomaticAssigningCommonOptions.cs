@@ -1,4 +1,4 @@
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 
 namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
     public abstract class AutomaticAssigningCommonOptions : IAutomaticAssigningCommonOptions {

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using ESRI.ArcGIS.Carto;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.Catchment;
 
 namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
     public class HeCoreAutomaticSiteAssigningOptions : AutomaticAssigningOptions, IHeCoreAutomaticSiteAssigningOptions {
         public bool SelectedSiteData { get; set; }
         public SiteLayerListType SiteLayerListType { get; set; }
-        public IList<IObrerexSiteLayer> SiteLayers { get; set; }
+        public IList<IFogSiteLayer> SiteLayers { get; set; }
         public IFeatureLayer RepresentationPointsLayer { get; set; }
         public SiteFeatureRelativePosition RelativePosition { get; set; }
 

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using OBREREX.Common;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 using OBREREX.Project.Catchment;
 
 namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
@@ -14,25 +14,25 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
     public abstract class HeCoreCatchmentClassAssigner : IHeCatchmentClassAssigner {
         protected IHeCoreAssignableConnectionPoints m_connectionPoints;
 
-        protected abstract IHeSingleCatchmentAssigner CreateAssigner(IObrerexConnectionTableRowCollection connectionTableRowCollection);
+        protected abstract IHeSingleCatchmentAssigner CreateAssigner(IFogConnectionTableRowCollection connectionTableRowCollection);
 
-        protected HeCoreCatchmentClassAssigner(IObrerexProgressBar progressBar) {
+        protected HeCoreCatchmentClassAssigner(IFogProgressBar progressBar) {
             ProgressDialog = progressBar;
         }
 
-        public IObrerexElement CatchmentElement { get; set; }
+        public IFogElement CatchmentElement { get; set; }
         public bool IsSanitaryCatchment { get; set; }
-        public IObrerexElement ConnectionPointElement { get; set; }
+        public IFogElement ConnectionPointElement { get; set; }
         public IAutomaticCatchmentAssigningOptions Options { get; set; }
-        public IObrerexStructure Structure { get; set; }
+        public IFogStructure Structure { get; set; }
         
         public double MaxDistance { get; set; }
 
         public IHeRunoffSourceClassAssignerResults Results { get; private set; }
 
-        protected IObrerexProgressBar ProgressDialog { get; private set; }
+        protected IFogProgressBar ProgressDialog { get; private set; }
 
-        public IObrerexProgressBar AuxiliaryProgressBar { get; set; }
+        public IFogProgressBar AuxiliaryProgressBar { get; set; }
 
         protected IHeCatchmentAssignmentDatasetFactory CatchmentAssignmentDatasetFactory { get; set; }
 
@@ -42,7 +42,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
         /// A subclass must set m_connectionPoints and CatchmentAssignmentDatasetFactory before this
         /// is called.
         /// </summary>
-        public virtual void AssignCatchments(IObrerexConnectionTableRowCollection connectionTableRowCollection) {
+        public virtual void AssignCatchments(IFogConnectionTableRowCollection connectionTableRowCollection) {
             var stopwatch = new Stopwatch();
             stopwatch.Start();
 
@@ -94,7 +94,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
                     if(string.IsNullOrEmpty(catchmentID)) {
                         Results.WereSourcesWithEmptyNamesFoundAndIgnored = true;
                     } else {
-                        IObrerexConnectionTableRowCollection conflictingConnections = allConnectionsFromSituation.FindItemsByRunoffAreaID(catchmentID);
+                        IFogConnectionTableRowCollection conflictingConnections = allConnectionsFromSituation.FindItemsByRunoffAreaID(catchmentID);
                         // The feature's existing connections are broken before the possibility
                         // check, so that check sees them already broken.
                         if(Options.BreakEachRunoffSourceConnectionsOfScope) {
@@ -126,7 +126,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
             CatchmentDataset = CatchmentAssignmentDatasetFactory.CreateDataset(CatchmentElement);
         }
 
-        protected void BreakConnections(IObrerexConnectionTableRowCollection rows) {
+        protected void BreakConnections(IFogConnectionTableRowCollection rows) {
             if(Options.OverrideLockedConnections) {
                 rows.BreakAllConnections();
             } else {

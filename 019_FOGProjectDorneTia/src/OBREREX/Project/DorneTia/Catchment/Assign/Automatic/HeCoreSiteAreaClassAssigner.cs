@@ -1,5 +1,5 @@
 using System;
-using OBREREX.Interfaces;
+using FOG.Interfaces;
 
 namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
     /// <summary>
@@ -14,7 +14,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
         /// </summary>
         protected abstract IHeRunoffSourceAssignmentDatasetFactory InstantiateRunoffSourceDatasetFactory();
 
-        public IObrerexSiteLayer SiteLayer { get; set; }
+        public IFogSiteLayer SiteLayer { get; set; }
 
         protected IHeRunoffSourceAssignmentDataset SourceDataset { get; private set; }
 
@@ -22,9 +22,9 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
         
         public HeConnectionTableRowCollection ConnectionTableRows { get; set; }
 
-        public IObrerexProgressBar ProgressBar { get; set; }
+        public IFogProgressBar ProgressBar { get; set; }
 
-        public IObrerexProgressBar AuxiliaryProgressBar { get; set; }
+        public IFogProgressBar AuxiliaryProgressBar { get; set; }
 
         public IObrerexAreaIntersectingCatchmentIndicator CatchmentIntersectionIndicator { get; set; }
 
@@ -67,7 +67,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
         /// Locked connections are broken only when Options.OverrideLockedConnections is set;
         /// otherwise they stay.
         /// </summary>
-        protected void BreakConnections(IObrerexConnectionTableRowCollection rows) {
+        protected void BreakConnections(IFogConnectionTableRowCollection rows) {
             if(Options.OverrideLockedConnections) {
                 rows.BreakAllConnections();
             } else {

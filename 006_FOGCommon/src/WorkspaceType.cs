@@ -1,0 +1,17 @@
+namespace FOG.Common
+{
+    /// <summary>
+    /// The kind of workspace GdbUtils opens or creates.
+    /// </summary>
+    public enum WorkspaceType
+    {
+        /// <summary>A file geodatabase.</summary>
+        FileBased,
+
+        /// <summary>An in-memory workspace.</summary>
+        InMemory,
+
+        /// <summary>Alias of FileBased, as some callers name it.</summary>
+        Geodatabase = FileBased,
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// An axis of a graph area.
+    /// </summary>
+    public interface IAxisArea : IResizableArea, IVerticalArea
+    {
+    }
+}

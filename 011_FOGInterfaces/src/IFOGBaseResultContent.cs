@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Marker of the content held by a result value.
+    /// </summary>
+    public interface IFOGBaseResultContent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// A command that becomes the current tool.
+    /// </summary>
+    public interface IFOGTool : IFogCommand
+    {
+    }
+}

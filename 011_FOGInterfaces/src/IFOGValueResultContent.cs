@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Result content holding value(s).
+    /// </summary>
+    public interface IFOGValueResultContent : IFOGBaseResultContent
+    {
+    }
+}

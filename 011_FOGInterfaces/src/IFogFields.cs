@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Fields of a structure element.
+    /// </summary>
+    public interface IFogFields : IDbSetFields<IFogField>
+    {
+    }
+}

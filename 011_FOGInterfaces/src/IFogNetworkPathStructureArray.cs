@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Structures along a network path element.
+    /// </summary>
+    public interface IFogNetworkPathStructureArray : IList<IFogNetworkPathStructure>
+    {
+    }
+}

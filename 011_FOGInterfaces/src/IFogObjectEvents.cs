@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Events of a project object.
+    /// </summary>
+    public interface IFogObjectEvents
+    {
+    }
+}

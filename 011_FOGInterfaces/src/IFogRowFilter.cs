@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Filter of rows.
+    /// </summary>
+    public interface IFogRowFilter
+    {
+    }
+}

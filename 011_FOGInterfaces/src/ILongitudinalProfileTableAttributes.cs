@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Row descriptions of the longitudinal profile table.
+    /// </summary>
+    public interface ILongitudinalProfileTableAttributes
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// A named parameter held in a plain object (not a row).
+    /// </summary>
+    public interface IPocoParameter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// A longitudinal profile shown as a graphic element of the layout.
+    /// </summary>
+    public interface IProfileGraphicElement
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Table body area of the longitudinal profile.
+    /// </summary>
+    public interface IProfileTableBodyArea : IProfileTableArea
+    {
+    }
+}

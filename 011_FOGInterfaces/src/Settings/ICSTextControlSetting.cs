@@ -1,0 +1,9 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Text part of the cross-section editor.
+    /// </summary>
+    public interface ICSTextControlSetting
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Interfaces.Settings
+{
+    /// <summary>
+    /// Draw area of the time series editor.
+    /// </summary>
+    public interface ITSDrawAreaSetting : IBaseSetting
+    {
+    }
+}

@@ -1,0 +1,221 @@
+// Plain stand-in for the ArcMap host: the document's command bars (ICommandBars). It builds the toolbars and
+// menus from the plug-ins' item lists (IToolBarDef, IMenuDef), creates each command once (OnCreate with the
+// application), finds items by UID or name and creates bars on request.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.SystemUI;
+
+namespace ArcMap
+{
+    /// <summary>All command bars of the document, and the command items they share.</summary>
+    public class CommandBars : ICommandBars
+    {
+        private readonly MxApplication m_application;
+        private readonly Dictionary<string, CommandItem> m_commands = new Dictionary<string, CommandItem>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<string> m_menusBeingBuilt = new List<string>();
+
+        public CommandBars(MxApplication application)
+        {
+            m_application = application;
+        }
+
+        /// <summary>The bars in the order they were loaded or created.</summary>
+        public List<CommandBar> Bars { get; } = new List<CommandBar>();
+
+        /// <summary>The commands created so far, on a bar or not.</summary>
+        public IEnumerable<CommandItem> Commands => m_commands.Values;
+
+        /// <summary>Raised when a bar is added.</summary>
+        public event EventHandler<CommandBar> BarAdded;
+
+        /// <summary>Raised when a menu asks to be shown as a popup at a screen point.</summary>
+        public event Action<CommandBar, int, int> PopupRequested;
+
+        /// <summary>Builds a bar from a toolbar or menu class of the MxCommandBars category.</summary>
+        public CommandBar Load(Type definitionType)
+        {
+            object definition = Activator.CreateInstance(definitionType);
+            CommandBar bar = Build(definitionType, definition);
+            if (bar != null)
+            {
+                Add(bar);
+            }
+            return bar;
+        }
+
+        private CommandBar Build(Type type, object definition)
+        {
+            string id = "{" + type.GUID.ToString().ToUpperInvariant() + "}";
+            var toolbar = definition as IToolBarDef;
+            var menu = definition as IMenuDef;
+            if (toolbar == null && menu == null)
+            {
+                return null;
+            }
+            CommandBar bar = toolbar != null
+                ? new CommandBar(this, id, toolbar.Name, toolbar.Caption, esriCmdBarType.esriCmdBarTypeToolbar)
+                : new CommandBar(this, id, menu.Name, menu.Caption, definition is IShortcutMenu ? esriCmdBarType.esriCmdBarTypeShortcutMenu : esriCmdBarType.esriCmdBarTypeMenu)
+                {
+                    RootLevel = definition is IRootLevelMenu
+                };
+            m_menusBeingBuilt.Add(id);
+            try
+            {
+                int count = toolbar != null ? toolbar.ItemCount : menu.ItemCount;
+                for (int i = 0; i < count; i++)
+                {
+                    var itemDef = new ItemDef();
+                    if (toolbar != null)
+                    {
+                        toolbar.GetItemInfo(i, itemDef);
+                    }
+                    else
+                    {
+                        menu.GetItemInfo(i, itemDef);
+                    }
+                    ICommandItem item = CreateItem(itemDef.ID, itemDef.SubType);
+                    if (item != null)
+                    {
+                        item.Group = itemDef.Group;
+                        bar.Insert(item, bar.Items.Count);
+                    }
+                }
+            }
+            finally
+            {
+                m_menusBeingBuilt.Remove(id);
+            }
+            return bar;
+        }
+
+        private void Add(CommandBar bar)
+        {
+            Bars.Add(bar);
+            BarAdded?.Invoke(this, bar);
+        }
+
+        /// <summary>The item for an id: a sub-menu for a menu class, else the (shared) command; a command
+        /// whose class is not found stays as an item without command.</summary>
+        internal ICommandItem CreateItem(string id, int subType)
+        {
+            id = (id ?? "").Trim();
+            string key = id + "|" + subType;
+            CommandItem existing;
+            if (m_commands.TryGetValue(key, out existing))
+            {
+                return existing;
+            }
+            Type type = m_application.Host.Registrar.FindClass(id);
+            ICommand command = null;
+            if (type != null)
+            {
+                object instance;
+                try
+                {
+                    if (typeof(IMenuDef).IsAssignableFrom(type))
+                    {
+                        if (m_menusBeingBuilt.Contains("{" + type.GUID.ToString().ToUpperInvariant() + "}"))
+                        {
+                            return null;
+                        }
+                        return Build(type, Activator.CreateInstance(type));
+                    }
+                    instance = Activator.CreateInstance(type);
+                    command = instance as ICommand;
+                    var subTyped = instance as ICommandSubType;
+                    if (subTyped != null && subType > 0)
+                    {
+                        subTyped.SetSubType(subType);
+                    }
+                    command?.OnCreate(m_application);
+                }
+                catch (Exception e)
+                {
+                    Registrar.Log($"command {id} failed to start: {(e.InnerException ?? e).Message}");
+                    command = null;
+                }
+            }
+            else
+            {
+                Registrar.Log($"command {id} is not registered");
+            }
+            var item = new CommandItem(m_application, id, subType, command);
+            m_commands[key] = item;
+            return item;
+        }
+
+        /// <summary>The item named by a UID (ProgID or "{guid}", sub-type) or a name, on any bar; with noCreate
+        /// false a registered command on no bar is created.</summary>
+        public ICommandItem Find(object identifier, bool noRecurse, bool noCreate)
+        {
+            foreach (CommandBar bar in Bars)
+            {
+                if (Matches(bar, identifier))
+                {
+                    return bar;
+                }
+                ICommandItem found = bar.Find(identifier, noRecurse);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            foreach (CommandItem item in m_commands.Values)
+            {
+                if (Matches(item, identifier))
+                {
+                    return item;
+                }
+            }
+            var uid = identifier as IUID;
+            if (!noCreate && uid != null && m_application.Host.Registrar.FindClass(Convert.ToString(uid.Value)?.Trim()) != null)
+            {
+                return CreateItem(Convert.ToString(uid.Value), uid.SubType);
+            }
+            return null;
+        }
+
+        /// <summary>Creates an empty bar of the given kind.</summary>
+        public ICommandBar Create(string name, esriCmdBarType barType)
+        {
+            var bar = new CommandBar(this, name, name, name, barType);
+            Add(bar);
+            return bar;
+        }
+
+        internal void RaisePopup(CommandBar bar, int x, int y)
+        {
+            PopupRequested?.Invoke(bar, x, y);
+        }
+
+        /// <summary>True when the item is the one a UID (by GUID or ProgID, and sub-type) or a name names.</summary>
+        internal static bool Matches(ICommandItem item, object identifier)
+        {
+            var uid = identifier as IUID;
+            if (uid == null)
+            {
+                string name = identifier as string;
+                return name != null && (item.Name == name || string.Equals(Convert.ToString(item.ID.Value), name, StringComparison.OrdinalIgnoreCase));
+            }
+            string id = Convert.ToString(uid.Value)?.Trim() ?? "";
+            if (uid.SubType > 0 && uid.SubType != item.ID.SubType)
+            {
+                return false;
+            }
+            if (string.Equals(Convert.ToString(item.ID.Value), id, StringComparison.OrdinalIgnoreCase))
+            {
+                return true;
+            }
+            Type type = (item as CommandItem)?.Command?.GetType();
+            Guid guid;
+            if (type == null)
+            {
+                return false;
+            }
+            return Guid.TryParse(id.Trim('{', '}'), out guid) ? type.GUID == guid : string.Equals(Registrar.ProgIdOf(type), id, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

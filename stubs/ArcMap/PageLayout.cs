@@ -1,0 +1,50 @@
+// Plain stand-in for the ArcMap host: the document's page layout (IPageLayout, IActiveView): the layout view
+// over the same screen display, with its own graphics; it draws nothing.
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.Geometry;
+
+namespace ArcMap
+{
+    /// <summary>The layout view of the document's map.</summary>
+    public class PageLayout : IPageLayout, IActiveView
+    {
+        private readonly ScreenDisplay m_screenDisplay;
+        private readonly HostMap m_map;
+
+        public PageLayout(ScreenDisplay screenDisplay, HostMap map)
+        {
+            m_screenDisplay = screenDisplay;
+            m_map = map;
+            GraphicsContainer = new GraphicsContainer(this);
+        }
+
+        public IMap FocusMap => m_map;
+
+        public IScreenDisplay ScreenDisplay => m_screenDisplay;
+
+        public IGraphicsContainer GraphicsContainer { get; }
+
+        public IEnvelope Extent
+        {
+            get { return m_map.Extent; }
+            set { m_map.Extent = value; }
+        }
+
+        public IEnvelope FullExtent
+        {
+            get { return m_map.FullExtent; }
+            set { m_map.FullExtent = value; }
+        }
+
+        public void Refresh()
+        {
+            m_map.Refresh();
+        }
+
+        public void PartialRefresh(esriViewDrawPhase phase, object data, IEnvelope envelope)
+        {
+            m_map.PartialRefresh(phase, data, envelope);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.ArcMapUI.IContentsView.
+
+Namespace ESRI.ArcGIS.ArcMapUI
+    <ComImport, Guid("9f16cc6f-c3f5-f0a0-ae9c-51ac987703e1"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IContentsView
+    End Interface
+End Namespace

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Carto.IClassBreaksUIProperties.
+
+Namespace ESRI.ArcGIS.Carto
+    <ComImport, Guid("95601020-0a6e-cd3b-fd0e-b0c2c2a330d5"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IClassBreaksUIProperties
+    End Interface
+End Namespace

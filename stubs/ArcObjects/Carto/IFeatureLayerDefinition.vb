@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Carto.IFeatureLayerDefinition.
+
+Namespace ESRI.ArcGIS.Carto
+    <ComImport, Guid("7baf517c-77d7-246c-7feb-3a4456b99e74"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IFeatureLayerDefinition
+    End Interface
+End Namespace

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Carto.IMapCache.
+
+Namespace ESRI.ArcGIS.Carto
+    <ComImport, Guid("3c4e390c-7593-9def-9bf0-c498fe72d298"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IMapCache
+    End Interface
+End Namespace

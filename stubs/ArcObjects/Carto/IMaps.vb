@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Carto.IMaps.
+
+Namespace ESRI.ArcGIS.Carto
+    <ComImport, Guid("9496376b-7947-a919-52b3-3fcc3749fa34"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IMaps
+    End Interface
+End Namespace

@@ -1,0 +1,15 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Carto.IUniqueValueRenderer.
+
+Namespace ESRI.ArcGIS.Carto
+    <ComImport, Guid("39c8a4ff-bb69-4685-50ce-57f5ff628ceb"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IUniqueValueRenderer
+        Property FieldCount As Integer
+        Property Field(Index As Integer) As String
+        Property DefaultSymbol As ISymbol
+        ReadOnly Property ValueCount As Integer
+        ReadOnly Property Value(Index As Integer) As String
+        Property Label(Val As String) As String
+        Property Symbol(Val As String) As ISymbol
+        Sub AddValue(Value As String, Heading As String, Symbol As ISymbol)
+    End Interface
+End Namespace

@@ -1,0 +1,8 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Catalog.GxFilterPersonalGeodatabasesClass.
+
+Namespace ESRI.ArcGIS.Catalog
+    Public Class GxFilterPersonalGeodatabasesClass
+        Implements GxFilterPersonalGeodatabases, IGxObjectFilter
+
+    End Class
+End Namespace

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.CatalogUI.ISpatialReferenceDialog.
+
+Namespace ESRI.ArcGIS.CatalogUI
+    <ComImport, Guid("ff72a524-f282-566c-4af0-52e92ca46220"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface ISpatialReferenceDialog
+    End Interface
+End Namespace

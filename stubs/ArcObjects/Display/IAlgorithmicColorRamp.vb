@@ -1,0 +1,8 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Display.IAlgorithmicColorRamp.
+
+Namespace ESRI.ArcGIS.Display
+    <ComImport, Guid("97a7d98b-418a-6f57-2032-48a65a105e75"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IAlgorithmicColorRamp
+        Inherits IColorRamp
+    End Interface
+End Namespace

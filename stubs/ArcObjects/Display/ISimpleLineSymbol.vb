@@ -1,0 +1,8 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Display.ISimpleLineSymbol.
+
+Namespace ESRI.ArcGIS.Display
+    <ComImport, Guid("8d5bb157-ad8d-29a1-77cb-dc8a3624562b"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface ISimpleLineSymbol
+        Inherits ILineSymbol
+    End Interface
+End Namespace

@@ -1,0 +1,13 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Display.NewCircleFeedbackClass.
+
+Namespace ESRI.ArcGIS.Display
+    Public Class NewCircleFeedbackClass
+        Implements NewCircleFeedback, INewCircleFeedback
+
+        Public Sub Start(Point As IPoint) Implements INewCircleFeedback.Start
+        End Sub
+        Public Function [Stop]() As ICircularArc Implements INewCircleFeedback.Stop
+            Return Nothing
+        End Function
+    End Class
+End Namespace

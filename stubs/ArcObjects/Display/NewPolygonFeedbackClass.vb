@@ -1,0 +1,15 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Display.NewPolygonFeedbackClass.
+
+Namespace ESRI.ArcGIS.Display
+    Public Class NewPolygonFeedbackClass
+        Implements NewPolygonFeedback, INewPolygonFeedback
+
+        Public Sub Start(Point As IPoint) Implements INewPolygonFeedback.Start
+        End Sub
+        Public Sub AddPoint(Point As IPoint) Implements INewPolygonFeedback.AddPoint
+        End Sub
+        Public Function [Stop]() As IPolygon Implements INewPolygonFeedback.Stop
+            Return Nothing
+        End Function
+    End Class
+End Namespace

@@ -1,0 +1,17 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Display.SimpleMarkerSymbolClass.
+
+Namespace ESRI.ArcGIS.Display
+    Public Class SimpleMarkerSymbolClass
+        Implements SimpleMarkerSymbol, ISimpleMarkerSymbol, IMarkerSymbol, ISymbol
+
+        Public Property Angle As Double Implements IMarkerSymbol.Angle
+        Public Property Color As IColor Implements IMarkerSymbol.Color
+        Public Property Size As Double Implements IMarkerSymbol.Size
+        Public Sub Draw(Geometry As IGeometry) Implements ISymbol.Draw
+        End Sub
+        Public Sub SetupDC(hDC As Integer, Transformation As ITransformation) Implements ISymbol.SetupDC
+        End Sub
+        Public Sub ResetDC() Implements ISymbol.ResetDC
+        End Sub
+    End Class
+End Namespace

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Framework.ICommandBars.
+
+Namespace ESRI.ArcGIS.Framework
+    <ComImport, Guid("049a7bf2-65f3-c00f-00b5-94cfc62e0a7c"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface ICommandBars
+    End Interface
+End Namespace

@@ -1,0 +1,8 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Framework.IDocument.
+
+Namespace ESRI.ArcGIS.Framework
+    <ComImport, Guid("41d92e94-50fe-2a5c-1b0f-bdca204a5cc6"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IDocument
+        ReadOnly Property CommandBars As ICommandBars
+    End Interface
+End Namespace

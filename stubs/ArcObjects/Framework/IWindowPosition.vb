@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Framework.IWindowPosition.
+
+Namespace ESRI.ArcGIS.Framework
+    <ComImport, Guid("cdc4379c-3137-6e61-3200-68f49f0cb7c9"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IWindowPosition
+    End Interface
+End Namespace

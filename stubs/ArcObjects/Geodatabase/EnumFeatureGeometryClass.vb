@@ -1,0 +1,14 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geodatabase.EnumFeatureGeometryClass.
+
+Namespace ESRI.ArcGIS.Geodatabase
+    Public Class EnumFeatureGeometryClass
+        Implements EnumFeatureGeometry, IEnumGeometry, IEnumGeometryBind
+
+        Public Function [Next]() As IGeometry Implements IEnumGeometry.Next
+            Return Nothing
+        End Function
+        Public Sub Reset() Implements IEnumGeometry.Reset
+        End Sub
+        Public Property Count As Integer Implements IEnumGeometry.Count
+    End Class
+End Namespace

@@ -1,0 +1,8 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geodatabase.ICodedValueDomain.
+
+Namespace ESRI.ArcGIS.Geodatabase
+    <ComImport, Guid("161cdc26-eb8d-00ab-7d4f-2a71eb2903cf"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface ICodedValueDomain
+        Inherits IDomain
+    End Interface
+End Namespace

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geodatabase.IEnumSchemaLockInfo.
+
+Namespace ESRI.ArcGIS.Geodatabase
+    <ComImport, Guid("ec8c933b-45af-0ef7-de28-2cfb02686ec8"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IEnumSchemaLockInfo
+    End Interface
+End Namespace

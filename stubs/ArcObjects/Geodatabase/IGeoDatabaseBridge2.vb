@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geodatabase.IGeoDatabaseBridge2.
+
+Namespace ESRI.ArcGIS.Geodatabase
+    <ComImport, Guid("eac534a3-4c3d-483b-54f9-5c43510b7495"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IGeoDatabaseBridge2
+    End Interface
+End Namespace

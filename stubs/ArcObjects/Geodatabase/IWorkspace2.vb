@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geodatabase.IWorkspace2.
+
+Namespace ESRI.ArcGIS.Geodatabase
+    <ComImport, Guid("93b77b4a-a793-968b-7d47-13cd5950f047"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IWorkspace2
+    End Interface
+End Namespace

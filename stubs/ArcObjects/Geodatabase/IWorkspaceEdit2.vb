@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geodatabase.IWorkspaceEdit2.
+
+Namespace ESRI.ArcGIS.Geodatabase
+    <ComImport, Guid("566148ec-4bb5-2c8a-650d-0a5b441c6ebf"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IWorkspaceEdit2
+    End Interface
+End Namespace

@@ -1,0 +1,35 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.CircularArcClass.
+
+Namespace ESRI.ArcGIS.Geometry
+    Public Class CircularArcClass
+        Implements CircularArc, ICircularArc, IConstructCircularArc2, ISegment, ICurve, IGeometry
+
+        Public Sub SplitAtDistance(distances As Double, asRatio As Boolean, <Out> ByRef fromSegment As ISegment, <Out> ByRef toSegment As ISegment) Implements ISegment.SplitAtDistance
+        End Sub
+        Public Property Length As Double Implements ICurve.Length
+        Public Property FromPoint As IPoint Implements ICurve.FromPoint
+        Public Property ToPoint As IPoint Implements ICurve.ToPoint
+        Public Property IsClosed As Boolean Implements ICurve.IsClosed
+        Public Sub QueryPoint(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, outPoint As IPoint) Implements ICurve.QueryPoint
+        End Sub
+        Public Sub QueryPointAndDistance(extension As esriSegmentExtension, inPoint As IPoint, asRatio As Boolean, outPoint As IPoint, ByRef DistanceAlongCurve As Double, ByRef distanceFromCurve As Double, ByRef bRightSide As Boolean) Implements ICurve.QueryPointAndDistance
+        End Sub
+        Public Sub QueryTangent(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, tangent As ILine) Implements ICurve.QueryTangent
+        End Sub
+        Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
+        End Sub
+        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
+        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
+        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
+        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
+        Public Sub SetEmpty() Implements IGeometry.SetEmpty
+        End Sub
+        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
+        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
+        End Sub
+        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
+        End Sub
+        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+        End Sub
+    End Class
+End Namespace

@@ -1,0 +1,39 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.EnvelopeClass.
+
+Namespace ESRI.ArcGIS.Geometry
+    Public Class EnvelopeClass
+        Implements Envelope, IEnvelope, IGeometry
+
+        Public Property XMin As Double Implements IEnvelope.XMin
+        Public Property YMin As Double Implements IEnvelope.YMin
+        Public Property XMax As Double Implements IEnvelope.XMax
+        Public Property YMax As Double Implements IEnvelope.YMax
+        Public Property Width As Double Implements IEnvelope.Width
+        Public Property Height As Double Implements IEnvelope.Height
+        Public Sub PutCoords(XMin As Double, YMin As Double, XMax As Double, YMax As Double) Implements IEnvelope.PutCoords
+        End Sub
+        Public Sub QueryCoords(<Out> ByRef XMin As Double, <Out> ByRef YMin As Double, <Out> ByRef XMax As Double, <Out> ByRef YMax As Double) Implements IEnvelope.QueryCoords
+        End Sub
+        Public Sub CenterAt(p As IPoint) Implements IEnvelope.CenterAt
+        End Sub
+        Public Sub Expand(dx As Double, dy As Double, asRatio As Boolean) Implements IEnvelope.Expand
+        End Sub
+        Public Sub Union(inEnvelope As IEnvelope) Implements IEnvelope.Union
+        End Sub
+        Public Sub Intersect(inEnvelope As IEnvelope) Implements IEnvelope.Intersect
+        End Sub
+        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
+        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
+        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
+        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
+        Public Sub SetEmpty() Implements IGeometry.SetEmpty
+        End Sub
+        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
+        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
+        End Sub
+        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
+        End Sub
+        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+        End Sub
+    End Class
+End Namespace

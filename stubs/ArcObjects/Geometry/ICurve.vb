@@ -1,0 +1,16 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.ICurve.
+
+Namespace ESRI.ArcGIS.Geometry
+    <ComImport, Guid("ec8776d9-fbaa-773a-ac35-234072191178"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface ICurve
+        Inherits IGeometry
+        ReadOnly Property Length As Double
+        Property FromPoint As IPoint
+        Property ToPoint As IPoint
+        ReadOnly Property IsClosed As Boolean
+        Sub QueryPoint(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, outPoint As IPoint)
+        Sub QueryPointAndDistance(extension As esriSegmentExtension, inPoint As IPoint, asRatio As Boolean, outPoint As IPoint, ByRef DistanceAlongCurve As Double, ByRef distanceFromCurve As Double, ByRef bRightSide As Boolean)
+        Sub QueryTangent(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, tangent As ILine)
+        Sub ReverseOrientation()
+    End Interface
+End Namespace

@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.IEnumGeometryBind.
+
+Namespace ESRI.ArcGIS.Geometry
+    <ComImport, Guid("45a62607-86fc-a33b-3e3d-68df491b43a0"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IEnumGeometryBind
+    End Interface
+End Namespace

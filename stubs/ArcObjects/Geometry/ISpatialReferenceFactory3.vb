@@ -1,0 +1,8 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.ISpatialReferenceFactory3.
+
+Namespace ESRI.ArcGIS.Geometry
+    <ComImport, Guid("7c8ef7f4-511b-68be-acec-5c8e31c42fcc"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface ISpatialReferenceFactory3
+        Inherits ISpatialReferenceFactory2
+    End Interface
+End Namespace

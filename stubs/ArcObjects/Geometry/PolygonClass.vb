@@ -1,0 +1,131 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.PolygonClass.
+
+Namespace ESRI.ArcGIS.Geometry
+    Public Class PolygonClass
+        Implements Polygon, IPolygon, IPolygon4, IPointCollection, IPointCollection4, ISegmentCollection, IGeometryCollection, ITopologicalOperator, ITopologicalOperator2, IRelationalOperator, IArea, IPolycurve, ICurve, IGeometry
+
+        Private ReadOnly _bag As New Dictionary(Of String, Object)
+        Public Sub Close() Implements IPolygon.Close
+        End Sub
+        Public Property ExteriorRingCount As Integer Implements IPolygon.ExteriorRingCount
+        Public Sub Generalize(maxAllowableOffset As Double) Implements IPolycurve.Generalize
+        End Sub
+        Public Sub SplitAtPoint(splitPoint As IPoint, projectOnto As Boolean, createPart As Boolean, <Out> ByRef SplitHappened As Boolean, <Out> ByRef newPartIndex As Integer, <Out> ByRef newSegmentIndex As Integer) Implements IPolycurve.SplitAtPoint
+        End Sub
+        Public Property Length As Double Implements ICurve.Length
+        Public Property FromPoint As IPoint Implements ICurve.FromPoint
+        Public Property ToPoint As IPoint Implements ICurve.ToPoint
+        Public Property IsClosed As Boolean Implements ICurve.IsClosed
+        Public Sub QueryPoint(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, outPoint As IPoint) Implements ICurve.QueryPoint
+        End Sub
+        Public Sub QueryPointAndDistance(extension As esriSegmentExtension, inPoint As IPoint, asRatio As Boolean, outPoint As IPoint, ByRef DistanceAlongCurve As Double, ByRef distanceFromCurve As Double, ByRef bRightSide As Boolean) Implements ICurve.QueryPointAndDistance
+        End Sub
+        Public Sub QueryTangent(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, tangent As ILine) Implements ICurve.QueryTangent
+        End Sub
+        Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
+        End Sub
+        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
+        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
+        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
+        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
+        Public Sub SetEmpty() Implements IGeometry.SetEmpty
+        End Sub
+        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
+        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
+        End Sub
+        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
+        End Sub
+        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+        End Sub
+        Public Property ExteriorRingBag As IGeometryBag Implements IPolygon4.ExteriorRingBag
+        Public ReadOnly Property InteriorRingBag(exteriorRing As IRing) As IGeometryBag Implements IPolygon4.InteriorRingBag
+            Get
+                Return StandInBag.GetValue(Of IGeometryBag)(_bag, "InteriorRingBag", exteriorRing)
+            End Get
+        End Property
+        Public ReadOnly Property InteriorRingCount(exteriorRing As IRing) As Integer Implements IPolygon4.InteriorRingCount
+            Get
+                Return StandInBag.GetValue(Of Integer)(_bag, "InteriorRingCount", exteriorRing)
+            End Get
+        End Property
+        Public Sub SimplifyEx(allowRingsWithHoles As Boolean, removeIntersections As Boolean, allowMultipleParts As Boolean) Implements IPolygon4.SimplifyEx
+        End Sub
+        Public Property PointCount As Integer Implements IPointCollection.PointCount
+        Public ReadOnly Property Point(i As Integer) As IPoint Implements IPointCollection.Point
+            Get
+                Return StandInBag.GetValue(Of IPoint)(_bag, "Point", i)
+            End Get
+        End Property
+        Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
+        End Sub
+        Public Property SegmentCount As Integer Implements ISegmentCollection.SegmentCount
+        Public ReadOnly Property Segment(i As Integer) As ISegment Implements ISegmentCollection.Segment
+            Get
+                Return StandInBag.GetValue(Of ISegment)(_bag, "Segment", i)
+            End Get
+        End Property
+        Public Sub AddSegment(inSegment As ISegment, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements ISegmentCollection.AddSegment
+        End Sub
+        Public Sub AddSegmentCollection(Segments As ISegmentCollection) Implements ISegmentCollection.AddSegmentCollection
+        End Sub
+        Public Sub InsertSegmentCollection(Index As Integer, newSegments As ISegmentCollection) Implements ISegmentCollection.InsertSegmentCollection
+        End Sub
+        Public Sub SetCircle(cPoint As IPoint, circleRadius As Double) Implements ISegmentCollection.SetCircle
+        End Sub
+        Public Sub SetRectangle(inEnvelope As IEnvelope) Implements ISegmentCollection.SetRectangle
+        End Sub
+        Public Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
+        Public ReadOnly Property Geometry(Index As Integer) As IGeometry Implements IGeometryCollection.Geometry
+            Get
+                Return StandInBag.GetValue(Of IGeometry)(_bag, "Geometry", Index)
+            End Get
+        End Property
+        Public Sub AddGeometry(inGeometry As IGeometry, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IGeometryCollection.AddGeometry
+        End Sub
+        Public Sub AddGeometryCollection(newGeometries As IGeometryCollection) Implements IGeometryCollection.AddGeometryCollection
+        End Sub
+        Public Sub RemoveGeometries(Index As Integer, count As Integer) Implements IGeometryCollection.RemoveGeometries
+        End Sub
+        Public Property Boundary As IGeometry Implements ITopologicalOperator.Boundary
+        Public Function Buffer(distance As Double) As IGeometry Implements ITopologicalOperator.Buffer
+            Return Nothing
+        End Function
+        Public Sub ConstructUnion(geometries As IEnumGeometry) Implements ITopologicalOperator.ConstructUnion
+        End Sub
+        Public Function Difference(other As IGeometry) As IGeometry Implements ITopologicalOperator.Difference
+            Return Nothing
+        End Function
+        Public Function Intersect(other As IGeometry, resultDimension As esriGeometryDimension) As IGeometry Implements ITopologicalOperator.Intersect
+            Return Nothing
+        End Function
+        Public Function Union(other As IGeometry) As IGeometry Implements ITopologicalOperator.Union
+            Return Nothing
+        End Function
+        Public Sub Simplify() Implements ITopologicalOperator.Simplify
+        End Sub
+        Public Function Contains(other As IGeometry) As Boolean Implements IRelationalOperator.Contains
+            Return Nothing
+        End Function
+        Public Function Crosses(other As IGeometry) As Boolean Implements IRelationalOperator.Crosses
+            Return Nothing
+        End Function
+        Public Function Disjoint(other As IGeometry) As Boolean Implements IRelationalOperator.Disjoint
+            Return Nothing
+        End Function
+        Public Function Equals(other As IGeometry) As Boolean Implements IRelationalOperator.Equals
+            Return Nothing
+        End Function
+        Public Function Overlaps(other As IGeometry) As Boolean Implements IRelationalOperator.Overlaps
+            Return Nothing
+        End Function
+        Public Function Touches(other As IGeometry) As Boolean Implements IRelationalOperator.Touches
+            Return Nothing
+        End Function
+        Public Function Within(other As IGeometry) As Boolean Implements IRelationalOperator.Within
+            Return Nothing
+        End Function
+        Public Property Area As Double Implements IArea.Area
+        Public Property Centroid As IPoint Implements IArea.Centroid
+        Public Property LabelPoint As IPoint Implements IArea.LabelPoint
+    End Class
+End Namespace

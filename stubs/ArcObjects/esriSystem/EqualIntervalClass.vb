@@ -1,0 +1,11 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.esriSystem.EqualIntervalClass.
+
+Namespace ESRI.ArcGIS.esriSystem
+    Public Class EqualIntervalClass
+        Implements EqualInterval, IClassifyGEN, IClassify
+
+        Public Property ClassBreaks As Object Implements IClassifyGEN.ClassBreaks
+        Public Sub Classify(doubleArrayValues As Object, longArrayFrequencies As Object, ByRef numClasses As Integer) Implements IClassifyGEN.Classify
+        End Sub
+    End Class
+End Namespace

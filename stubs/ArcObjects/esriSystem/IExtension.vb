@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.esriSystem.IExtension.
+
+Namespace ESRI.ArcGIS.esriSystem
+    <ComImport, Guid("a4595aa2-1f77-ae13-7746-36406bd1484e"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IExtension
+    End Interface
+End Namespace

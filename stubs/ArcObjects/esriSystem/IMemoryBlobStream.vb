@@ -1,0 +1,7 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.esriSystem.IMemoryBlobStream.
+
+Namespace ESRI.ArcGIS.esriSystem
+    <ComImport, Guid("86e16a58-a34a-e888-1f4e-4246d1afa748"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
+    Public Interface IMemoryBlobStream
+    End Interface
+End Namespace
