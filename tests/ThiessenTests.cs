@@ -60,19 +60,8 @@ namespace FOG.Tests
         [Fact]
         public void LinesInASquareGetOnePolygonEachThatTogetherCoverTheSquare()
         {
-            var constructor = new ExternalThiessenTaskDefinitionConstructor
-            {
-                CatchmentPolygon = Square(),
-                Options = new ExtendedThiessenForLineConstructionOptions
-                {
-                    Tolerance = 1,
-                    ProgressTemplateMessage = "{0}/{1}",
-                    CalculationSpatialReference = Reference,
-                    OutputSpatialReference = Reference
-                }
-            };
             var lines = new[] { Line(11, 10, 20, 90, 20), Line(12, 10, 50, 90, 50), Line(13, 10, 80, 90, 80) };
-            var builder = new ThiessenPolygonBuilderForLines { TaskDefinition = constructor.Construct(lines) };
+            var builder = new ThiessenPolygonBuilderForLines { TaskDefinition = LinesTask(lines) };
 
             IThiessenResultPolygonsCollection result = builder.BuildPolygons();
 
@@ -85,19 +74,8 @@ namespace FOG.Tests
         [Fact]
         public void ALineNoLongerThanTwiceTheToleranceIsLeftOutAndTheOthersShareTheSquare()
         {
-            var constructor = new ExternalThiessenTaskDefinitionConstructor
-            {
-                CatchmentPolygon = Square(),
-                Options = new ExtendedThiessenForLineConstructionOptions
-                {
-                    Tolerance = 1,
-                    ProgressTemplateMessage = "{0}/{1}",
-                    CalculationSpatialReference = Reference,
-                    OutputSpatialReference = Reference
-                }
-            };
             var lines = new[] { Line(21, 10, 20, 90, 20), Line(22, 40, 50, 41.5, 50), Line(23, 10, 80, 90, 80) };
-            var builder = new ThiessenPolygonBuilderForLines { TaskDefinition = constructor.Construct(lines) };
+            var builder = new ThiessenPolygonBuilderForLines { TaskDefinition = LinesTask(lines) };
 
             IThiessenResultPolygonsCollection result = builder.BuildPolygons();
 
@@ -113,6 +91,22 @@ namespace FOG.Tests
         private static IEnginePolygon Square()
         {
             return new PlaneShape(PlaneKind.Polygon, new[] { P(0, 0), P(100, 0), P(100, 100), P(0, 100) });
+        }
+
+        private static ExternalThiessenTaskDefinition LinesTask(ExternalThiessenTaskDefinitionConstructor.InputLine[] lines)
+        {
+            var constructor = new ExternalThiessenTaskDefinitionConstructor
+            {
+                CatchmentPolygon = Square(),
+                Options = new ExtendedThiessenForLineConstructionOptions
+                {
+                    Tolerance = 1,
+                    ProgressTemplateMessage = "{0}/{1}",
+                    CalculationSpatialReference = Reference,
+                    OutputSpatialReference = Reference
+                }
+            };
+            return constructor.Construct(lines);
         }
 
         private static ExternalThiessenTaskDefinitionConstructor.InputLine Line(int oid, double x1, double y1, double x2, double y2)

@@ -63,11 +63,6 @@ namespace Thiessen.CommonCore
         {
             return Math.Round(X, RoundingDigits).GetHashCode() ^ (Math.Round(Y, RoundingDigits).GetHashCode() * 31);
         }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0}; {1})", X, Y);
-        }
     }
 
     /// <summary>

@@ -33,7 +33,6 @@ namespace Thiessen.Definition
             return new ExternalThiessenTaskDefinition
             {
                 Options = Options,
-                CatchmentPolygon = CatchmentPolygon,
                 CatchmentPolygonForCalculations = polygonForCalculations
             };
         }

@@ -11,8 +11,6 @@ namespace Thiessen.Definition
     /// </summary>
     public class ExternalThiessenTaskDefinition : SimplifiedThiessenTaskDefinition
     {
-        public IEnginePolygon CatchmentPolygon { get; set; }
-
         /// <summary>
         /// The catchment polygon in the calculation spatial reference.
         /// </summary>

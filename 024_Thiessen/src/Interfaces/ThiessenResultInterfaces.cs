@@ -62,8 +62,6 @@ namespace Thiessen
 
     public interface IThiessenResultPolygonRawDataCollection : IEnumerable<IThiessenResultPolygonRawData>
     {
-        int Count { get; }
-
         void Add(IThiessenResultPolygonRawData rawData);
     }
 

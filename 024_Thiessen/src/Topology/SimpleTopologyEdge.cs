@@ -221,7 +221,7 @@ namespace Thiessen.Topology
                 // A segment pair also passes when its ends match crossed, so c1 to c4 and c2 to
                 // c3.
                 if((!c1.EqualWithTopologyPrecision(c3) || !c2.EqualWithTopologyPrecision(c4))
-                    && (!c1.EqualWithTopologyPrecision(c4) || c2.EqualWithTopologyPrecision(c3)))
+                    && (!c1.EqualWithTopologyPrecision(c4) || !c2.EqualWithTopologyPrecision(c3)))
                 {
                     return false;
                 }

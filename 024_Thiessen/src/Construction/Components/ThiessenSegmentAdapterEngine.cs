@@ -1,8 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
-using Thiessen.Core.Classic.Diagrams;
 using Thiessen.CoreGeometry;
-using Thiessen.Utilities;
 
 namespace Thiessen.Construction.Components
 {
@@ -28,7 +25,7 @@ namespace Thiessen.Construction.Components
 
         /// <summary>
         /// Registers the parts of the segment that lie inside the boundary, each as a segment of
-        /// the same line with the same local id. Parts no longer than the tolerance are dropped.
+        /// the same line with the same local id.
         /// </summary>
         public bool SplitByBoundaryAndRegister(IThiessenSegment segment)
         {
@@ -41,7 +38,7 @@ namespace Thiessen.Construction.Components
             bool registered = false;
             foreach (IEngineSegment part in insideParts.ToSegments().ToList())
             {
-                if (part.IsEmpty || !part.IsLineSegment || part.Length <= Adapter.Tolerance)
+                if (part.IsEmpty || !part.IsLineSegment || part.Length == 0)
                 {
                     continue;
                 }
@@ -51,75 +48,6 @@ namespace Thiessen.Construction.Components
             }
 
             return registered;
-        }
-    }
-
-    /// <summary>
-    /// Turns an engine polyline into plain line pieces with its extent.
-    /// </summary>
-    public class SimplifiedPolylineConverter
-    {
-        private static readonly SimplifiedPolylineConverter s_default = new SimplifiedPolylineConverter();
-
-        public static SimplifiedPolylineConverter Default
-        {
-            get { return s_default; }
-        }
-
-        public SimplifiedPolyline ConvertToSimplifiedPolyline(IEnginePolyline polyline)
-        {
-            var result = new SimplifiedPolyline();
-            Extent extent = polyline.ShapeExtent;
-            if (extent != null)
-            {
-                result.PolylineExtent = new Extent(extent.XMin, extent.YMin, extent.XMax, extent.YMax);
-            }
-
-            foreach (IEngineSegment segment in polyline.ToSegments())
-            {
-                IEnginePoint from = segment.FromPoint;
-                double fromX = from.X;
-                double fromY = from.Y;
-                IEnginePoint to = segment.ToPoint;
-                result.Segments.Add(new GeometryLine(fromX, fromY, to.X, to.Y));
-            }
-
-            return result;
-        }
-    }
-
-    /// <summary>
-    /// Raw data of one line: the rings of its merged cells as point lists.
-    /// </summary>
-    public class ThiessenResultPolygonNodesRawData : IThiessenResultPolygonRawData
-    {
-        public int PolygonId { get; set; }
-
-        public List<IList<Core.Classic.Fortune.FortuneVector>> Nodes { get; set; }
-    }
-
-    public class ThiessenResultPolygonRawDataCollection : IThiessenResultPolygonRawDataCollection
-    {
-        private readonly List<IThiessenResultPolygonRawData> m_items = new List<IThiessenResultPolygonRawData>();
-
-        public int Count
-        {
-            get { return m_items.Count; }
-        }
-
-        public void Add(IThiessenResultPolygonRawData rawData)
-        {
-            m_items.Add(rawData);
-        }
-
-        public IEnumerator<IThiessenResultPolygonRawData> GetEnumerator()
-        {
-            return m_items.GetEnumerator();
-        }
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }

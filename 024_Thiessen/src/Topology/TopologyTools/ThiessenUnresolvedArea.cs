@@ -60,11 +60,6 @@ namespace Thiessen.Topology.TopologyTools
     {
         private readonly List<ThiessenUnresolvedArea> m_areas = new List<ThiessenUnresolvedArea>();
 
-        public int Count
-        {
-            get { return m_areas.Count; }
-        }
-
         public void Add(ThiessenUnresolvedArea area)
         {
             m_areas.Add(area);

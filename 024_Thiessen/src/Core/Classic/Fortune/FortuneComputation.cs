@@ -28,6 +28,11 @@ namespace Thiessen.Core.Classic.Fortune
         /// </summary>
         public static readonly FortuneVector InfiniteVector = new FortuneVector(double.PositiveInfinity, double.PositiveInfinity);
 
+        /// <summary>
+        /// Vertices farther from the sites than this many times their spread count as far.
+        /// </summary>
+        private const double FAR_VERTEX_FACTOR = 1e8;
+
         private BinaryPriorityQueue<FortuneEvent> m_queue;
         private VoronoiGraph m_graph;
         private FortuneFrontNode m_root;
@@ -79,6 +84,7 @@ namespace Thiessen.Core.Classic.Fortune
             }
 
             RemoveZeroLengthEdges();
+            OpenFarVertices(distinctPoints);
             VoronoiGraph result = m_graph;
             m_graph = null;
             m_queue = null;
@@ -175,6 +181,77 @@ namespace Thiessen.Core.Classic.Fortune
             InvalidateCircleEvent(rightArc);
             CheckCircleEvent(leftArc, circleEvent.Y);
             CheckCircleEvent(rightArc, circleEvent.Y);
+        }
+
+        /// <summary>
+        /// Sites that are collinear up to rounding meet in vertices far out, which carry no useful
+        /// precision. Such an end is opened to infinity, so the edge follows the exact bisector of
+        /// its sites; a far edge that passes the sites becomes a whole line.
+        /// </summary>
+        private void OpenFarVertices(ICollection<FortuneVector> sites)
+        {
+            if (sites.Count < 2)
+            {
+                return;
+            }
+
+            double minX = sites.Min(p => p.X), maxX = sites.Max(p => p.X);
+            double minY = sites.Min(p => p.Y), maxY = sites.Max(p => p.Y);
+            double centerX = (minX + maxX) / 2, centerY = (minY + maxY) / 2;
+            double farDistance = FAR_VERTEX_FACTOR * Math.Max(Math.Max(maxX - minX, maxY - minY), PRECISION);
+            Func<FortuneVector, bool> isFar = v => v != InfiniteVector
+                && (Math.Abs(v.X - centerX) > farDistance || Math.Abs(v.Y - centerY) > farDistance);
+
+            foreach (FortuneVoronoiEdge edge in m_graph.Edges)
+            {
+                bool fromIsFar = isFar(edge.FromVertex);
+                bool toIsFar = isFar(edge.ToVertex);
+                if (!fromIsFar && !toIsFar)
+                {
+                    continue;
+                }
+
+                if (fromIsFar != toIsFar && !edge.IsPartlyInfinite)
+                {
+                    if (fromIsFar)
+                    {
+                        edge.FromVertex = InfiniteVector;
+                    }
+                    else
+                    {
+                        edge.ToVertex = InfiniteVector;
+                    }
+
+                    continue;
+                }
+
+                // Both ends are far (or one far, one infinite): the edge matters only when it
+                // runs past the sites, and then it is the whole bisector.
+                var middleX = (edge.LeftData.X + edge.RightData.X) / 2;
+                var middleY = (edge.LeftData.Y + edge.RightData.Y) / 2;
+                var direction = new FortuneVector(edge.RightData.Y - edge.LeftData.Y, edge.LeftData.X - edge.RightData.X);
+                double fromPlace = PlaceAlong(edge.FromVertex, middleX, middleY, direction, double.NegativeInfinity);
+                double toPlace = PlaceAlong(edge.ToVertex, middleX, middleY, direction, double.PositiveInfinity);
+                if (fromPlace < 0 && toPlace > 0)
+                {
+                    edge.FromVertex = InfiniteVector;
+                    edge.ToVertex = InfiniteVector;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Place of a vertex along the edge direction, measured from the middle of the sites; an
+        /// infinite end lies at the given infinity.
+        /// </summary>
+        private static double PlaceAlong(FortuneVector vertex, double middleX, double middleY, FortuneVector direction, double infinitePlace)
+        {
+            if (vertex == InfiniteVector)
+            {
+                return infinitePlace;
+            }
+
+            return (vertex.X - middleX) * direction.X + (vertex.Y - middleY) * direction.Y;
         }
 
         private FortuneFrontDataNode FindArcAbove(FortuneVector dataPoint)

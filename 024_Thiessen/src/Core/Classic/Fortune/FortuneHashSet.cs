@@ -12,11 +12,6 @@ namespace Thiessen.Core.Classic.Fortune
         private readonly Dictionary<T, LinkedListNode<T>> m_nodes = new Dictionary<T, LinkedListNode<T>>();
         private readonly LinkedList<T> m_items = new LinkedList<T>();
 
-        public int Count
-        {
-            get { return m_items.Count; }
-        }
-
         /// <summary>
         /// Returns false when an equal item is already held.
         /// </summary>
@@ -42,11 +37,6 @@ namespace Thiessen.Core.Classic.Fortune
             m_nodes.Remove(item);
             m_items.Remove(node);
             return true;
-        }
-
-        public bool Contains(T item)
-        {
-            return m_nodes.ContainsKey(item);
         }
 
         public IEnumerator<T> GetEnumerator()
