@@ -16,7 +16,7 @@ namespace FOG.Common
         /// </summary>
         public static string AllFilesFilter
         {
-            get { return MakeFilter(Resources.ALL_FILES_FILTER_NAME, "*"); }
+            get { return string.Format("{0} (*.*)|*.*", Resources.ALL_FILES_FILTER_NAME); }
         }
 
         /// <summary>

@@ -2757,7 +2757,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="IWorkspace"/>.
         /// </returns>
-        public static IWorkspace GetWorkspaceByFeatureClass(IFeatureClass featureClass)
+        public static IWorkspace GetWorkspaceByFeatureClass(this IFeatureClass featureClass)
         {
             return GetWorkspaceByTable((ITable)featureClass);
         }
@@ -2771,7 +2771,7 @@ namespace FOG.Common
         /// <returns>
         /// Returns the workspace of the specified table.
         /// </returns>
-        public static IWorkspace GetWorkspaceByTable(ITable table)
+        public static IWorkspace GetWorkspaceByTable(this ITable table)
         {
             if (table == null)
             {

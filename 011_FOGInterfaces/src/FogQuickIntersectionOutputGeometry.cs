@@ -16,6 +16,7 @@ namespace FOG.Interfaces
         OnlyFid = OnlyOid,
         OnlyFeatureIds = OnlyOid,
         ONLY_FID = OnlyOid,
+        MaximalAttributes = All,
     }
 
     /// <summary>

@@ -35,5 +35,6 @@ namespace FOG.Interfaces
         // other spellings the callers use
         Line = Polyline,
         MultiPoint = Multipoint,
+        Null = None,
     }
 }

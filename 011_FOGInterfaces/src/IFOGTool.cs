@@ -1,9 +1,9 @@
 namespace FOG.Interfaces
 {
     /// <summary>
-    /// A command that becomes the current tool.
+    /// A command that becomes the current tool and receives map selection events.
     /// </summary>
-    public interface IFOGTool : IFogCommand
+    public interface IFOGTool : IFogCommand, IFOGMapSelectionTool
     {
     }
 }

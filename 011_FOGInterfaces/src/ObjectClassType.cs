@@ -70,9 +70,9 @@ namespace FOG.Interfaces
         [EnumMember(Value="Auxiliary")]
         Auxiliary = 9,        
         // other spellings the callers use
-        None = Unknown,
-        NoneClass = Unknown,
-        StructureClass = Structure,
-        eCatchment = Catchment,
+        [XmlIgnore] None = Unknown,
+        [XmlIgnore] NoneClass = Unknown,
+        [XmlIgnore] StructureClass = Structure,
+        [XmlIgnore] eCatchment = Catchment,
     }
 }

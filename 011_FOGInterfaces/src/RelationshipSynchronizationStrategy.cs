@@ -17,6 +17,8 @@ namespace FOG.Interfaces
         [XmlEnum("RemoveDestination")]
         RemoveDestination,
         // leaves the destination as it is
+        [EnumMember]
+        [XmlEnum("DoNothing")]
         DoNothing,
     }
 }

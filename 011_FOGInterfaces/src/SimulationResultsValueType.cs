@@ -14,11 +14,11 @@ namespace FOG.Interfaces
         [XmlEnum("UniqueValues")]
         UniqueValues,
         // other spellings the callers use
-        UsualValues = NumericRange,
-        Classified = NumericRange,
-        Value = NumericRange,
-        UniqueValue = UniqueValues,
-        Categorical = UniqueValues,
-        LossOfInformation = UniqueValues,
+        [XmlIgnore] UsualValues = NumericRange,
+        [XmlIgnore] Classified = NumericRange,
+        [XmlIgnore] Value = NumericRange,
+        [XmlIgnore] UniqueValue = UniqueValues,
+        [XmlIgnore] Categorical = UniqueValues,
+        [XmlIgnore] LossOfInformation = UniqueValues,
     }
 }

@@ -38,5 +38,11 @@ namespace FOG.Interfaces
         FGDBDoubleType = Double,
         Text = String,
         FGDBTextType = String,
+        UKNOWN = None,
+        Bit = Boolean,
+        Long = Integer,
+        DateTime = Date,
+        SpecificText = String,
+        Binary = Blob,
     }
 }

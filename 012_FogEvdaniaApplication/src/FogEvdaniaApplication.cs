@@ -40,7 +40,7 @@ namespace Fog.Evdania.Application
             using (var aboutDialog = new He7AboutDialog(FogExtension))
             {
                 // The dialog is modal and owned by the main application window.
-                aboutDialog.ShowDialog(ApplicationContext.Current.ApplicationWnd);
+                aboutDialog.ShowDialog(FOG.Common.ApplicationContext.Current.ApplicationWnd);
             }
         }
     }

@@ -10,7 +10,7 @@ using ESRI.ArcGIS.SystemUI;
 namespace ArcMap
 {
     /// <summary>An ordered list of items (commands or sub-menus) with a name, caption, kind and visibility.</summary>
-    public class CommandBar : ICommandBar, ICommandItem
+    public class CommandBar : ICommandBar, IHostCommandItem
     {
         private readonly CommandBars m_commandBars;
 
@@ -25,12 +25,12 @@ namespace ArcMap
         }
 
         /// <summary>The items: CommandItem or (sub-menu) CommandBar.</summary>
-        public List<ICommandItem> Items { get; } = new List<ICommandItem>();
+        public List<IHostCommandItem> Items { get; } = new List<IHostCommandItem>();
 
         public esriCmdBarType BarType { get; }
 
-        /// <summary>True for a menu shown on the main menu bar (IRootLevelMenu).</summary>
-        public bool RootLevel { get; set; }
+        /// <summary>The ProgID of the toolbar or menu class the bar was built from (null for a created bar).</summary>
+        public string ProgId { get; internal set; }
 
         public bool Visible { get; private set; }
 
@@ -45,7 +45,9 @@ namespace ArcMap
 
         public ICommand Command => null;
 
-        public ICommandBar Parent { get; internal set; }
+        public CommandBar Bar { get; set; }
+
+        public ICommandBar Parent => Bar;
 
         public bool Group { get; set; }
 
@@ -53,18 +55,24 @@ namespace ArcMap
 
         public string Category => "";
 
-        public string Message => "";
+        public string Message { get; set; } = "";
 
-        public string Tooltip => Caption;
+        public string Tooltip { get; set; }
 
-        public esriCommandTypes Type => BarType == esriCmdBarType.esriCmdBarTypeToolbar ? esriCommandTypes.esriCmdTypeToolbar : esriCommandTypes.esriCmdTypeMenu;
+        public esriCommandTypes Type => esriCommandTypes.esriCmdTypeMenu;
 
         public int Count => Items.Count;
 
-        /// <summary>Adds the command the UID names at the index (the end when the index is missing or out of range).</summary>
-        public ICommandItem Add(UID uid, ref object index)
+        /// <summary>The item at a position (an int) or named by a UID or name.</summary>
+        public ICommandItem this[object index] => index is int ? Items[(int)index] : Find(index, true);
+
+        /// <summary>Adds the command a UID (or ProgID) names at the index (the end when the index is missing or out of range).</summary>
+        public ICommandItem Add(object identifier, ref object index)
         {
-            ICommandItem item = m_commandBars.CreateItem(Convert.ToString(uid.Value), uid.SubType);
+            var uid = identifier as IUID;
+            IHostCommandItem item = uid != null
+                ? m_commandBars.CreateItem(Convert.ToString(uid.Value), uid.SubType)
+                : m_commandBars.CreateItem(Convert.ToString(identifier), 0);
             if (item == null)
             {
                 return null;
@@ -74,26 +82,17 @@ namespace ArcMap
             return item;
         }
 
-        internal void Insert(ICommandItem item, int at)
+        internal void Insert(IHostCommandItem item, int at)
         {
             Items.Insert(at, item);
-            var command = item as CommandItem;
-            if (command != null)
-            {
-                command.Parent = this;
-            }
-            var bar = item as CommandBar;
-            if (bar != null)
-            {
-                bar.Parent = this;
-            }
+            item.Bar = this;
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>The item named by a UID or a name, on this bar or (unless noRecurse) its sub-menus.</summary>
         public ICommandItem Find(object identifier, bool noRecurse)
         {
-            foreach (ICommandItem item in Items)
+            foreach (IHostCommandItem item in Items)
             {
                 if (CommandBars.Matches(item, identifier))
                 {

@@ -1,9 +1,10 @@
 // Plain stand-in for the ArcMap host: the document's command bars (ICommandBars). It builds the toolbars and
-// menus from the plug-ins' item lists (IToolBarDef, IMenuDef), creates each command once (OnCreate with the
+// menus from the plug-ins' item lists (BaseToolbar, BaseMenu), creates each command once (OnCreate with the
 // application), finds items by UID or name and creates bars on request.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ESRI.ArcGIS.ADF.BaseClasses;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.SystemUI;
@@ -14,7 +15,8 @@ namespace ArcMap
     public class CommandBars : ICommandBars
     {
         private readonly MxApplication m_application;
-        private readonly Dictionary<string, CommandItem> m_commands = new Dictionary<string, CommandItem>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, ICommand> m_commands = new Dictionary<string, ICommand>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<CommandItem> m_items = new List<CommandItem>();
         private readonly List<string> m_menusBeingBuilt = new List<string>();
 
         public CommandBars(MxApplication application)
@@ -25,8 +27,8 @@ namespace ArcMap
         /// <summary>The bars in the order they were loaded or created.</summary>
         public List<CommandBar> Bars { get; } = new List<CommandBar>();
 
-        /// <summary>The commands created so far, on a bar or not.</summary>
-        public IEnumerable<CommandItem> Commands => m_commands.Values;
+        /// <summary>The command items created so far, on a bar or not.</summary>
+        public IEnumerable<CommandItem> Items => m_items;
 
         /// <summary>Raised when a bar is added.</summary>
         public event EventHandler<CommandBar> BarAdded;
@@ -49,37 +51,25 @@ namespace ArcMap
         private CommandBar Build(Type type, object definition)
         {
             string id = "{" + type.GUID.ToString().ToUpperInvariant() + "}";
-            var toolbar = definition as IToolBarDef;
-            var menu = definition as IMenuDef;
+            var toolbar = definition as BaseToolbar;
+            var menu = definition as BaseMenu;
             if (toolbar == null && menu == null)
             {
                 return null;
             }
             CommandBar bar = toolbar != null
                 ? new CommandBar(this, id, toolbar.Name, toolbar.Caption, esriCmdBarType.esriCmdBarTypeToolbar)
-                : new CommandBar(this, id, menu.Name, menu.Caption, definition is IShortcutMenu ? esriCmdBarType.esriCmdBarTypeShortcutMenu : esriCmdBarType.esriCmdBarTypeMenu)
-                {
-                    RootLevel = definition is IRootLevelMenu
-                };
+                : new CommandBar(this, id, menu.Name, menu.Caption, esriCmdBarType.esriCmdBarTypeMenu);
+            bar.ProgId = Registrar.ProgIdOf(type);
             m_menusBeingBuilt.Add(id);
             try
             {
-                int count = toolbar != null ? toolbar.ItemCount : menu.ItemCount;
-                for (int i = 0; i < count; i++)
+                foreach (CommandBarItem itemDef in toolbar != null ? toolbar.Items : menu.Items)
                 {
-                    var itemDef = new ItemDef();
-                    if (toolbar != null)
-                    {
-                        toolbar.GetItemInfo(i, itemDef);
-                    }
-                    else
-                    {
-                        menu.GetItemInfo(i, itemDef);
-                    }
-                    ICommandItem item = CreateItem(itemDef.ID, itemDef.SubType);
+                    IHostCommandItem item = CreateItem(itemDef.ProgID, itemDef.SubType, itemDef.ItemType);
                     if (item != null)
                     {
-                        item.Group = itemDef.Group;
+                        item.Group = itemDef.BeginGroup;
                         bar.Insert(item, bar.Items.Count);
                     }
                 }
@@ -97,25 +87,20 @@ namespace ArcMap
             BarAdded?.Invoke(this, bar);
         }
 
-        /// <summary>The item for an id: a sub-menu for a menu class, else the (shared) command; a command
-        /// whose class is not found stays as an item without command.</summary>
-        internal ICommandItem CreateItem(string id, int subType)
+        /// <summary>A new item for an id: a sub-menu for a menu class, else an item of the command (created once
+        /// per class and sub-type and shared by its items); a command whose class is not found stays as an item without command.</summary>
+        internal IHostCommandItem CreateItem(string id, int subType, Type type = null)
         {
             id = (id ?? "").Trim();
-            string key = id + "|" + subType;
-            CommandItem existing;
-            if (m_commands.TryGetValue(key, out existing))
-            {
-                return existing;
-            }
-            Type type = m_application.Host.Registrar.FindClass(id);
-            ICommand command = null;
-            if (type != null)
+            type = type ?? m_application.Host.Registrar.FindClass(id);
+            string key = (type != null ? type.GUID.ToString() : id) + "|" + subType;
+            ICommand command;
+            if (!m_commands.TryGetValue(key, out command) && type != null)
             {
                 object instance;
                 try
                 {
-                    if (typeof(IMenuDef).IsAssignableFrom(type))
+                    if (typeof(BaseMenu).IsAssignableFrom(type))
                     {
                         if (m_menusBeingBuilt.Contains("{" + type.GUID.ToString().ToUpperInvariant() + "}"))
                         {
@@ -125,11 +110,6 @@ namespace ArcMap
                     }
                     instance = Activator.CreateInstance(type);
                     command = instance as ICommand;
-                    var subTyped = instance as ICommandSubType;
-                    if (subTyped != null && subType > 0)
-                    {
-                        subTyped.SetSubType(subType);
-                    }
                     command?.OnCreate(m_application);
                 }
                 catch (Exception e)
@@ -138,12 +118,13 @@ namespace ArcMap
                     command = null;
                 }
             }
-            else
+            else if (type == null && !m_commands.ContainsKey(key))
             {
                 Registrar.Log($"command {id} is not registered");
             }
+            m_commands[key] = command;
             var item = new CommandItem(m_application, id, subType, command);
-            m_commands[key] = item;
+            m_items.Add(item);
             return item;
         }
 
@@ -163,7 +144,7 @@ namespace ArcMap
                     return found;
                 }
             }
-            foreach (CommandItem item in m_commands.Values)
+            foreach (CommandItem item in m_items)
             {
                 if (Matches(item, identifier))
                 {
@@ -192,7 +173,7 @@ namespace ArcMap
         }
 
         /// <summary>True when the item is the one a UID (by GUID or ProgID, and sub-type) or a name names.</summary>
-        internal static bool Matches(ICommandItem item, object identifier)
+        internal static bool Matches(IHostCommandItem item, object identifier)
         {
             var uid = identifier as IUID;
             if (uid == null)
@@ -205,7 +186,8 @@ namespace ArcMap
             {
                 return false;
             }
-            if (string.Equals(Convert.ToString(item.ID.Value), id, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(Convert.ToString(item.ID.Value), id, StringComparison.OrdinalIgnoreCase)
+                || string.Equals((item as CommandBar)?.ProgId, id, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }

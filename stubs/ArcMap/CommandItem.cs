@@ -8,10 +8,10 @@ using ESRI.ArcGIS.SystemUI;
 namespace ArcMap
 {
     /// <summary>A command item: the plug-in's command, where it sits, and its Execute.</summary>
-    public class CommandItem : ICommandItem
+    public class CommandItem : IHostCommandItem
     {
         private readonly MxApplication m_application;
-        private string m_caption;
+        private string m_caption, m_message, m_tooltip;
 
         public CommandItem(MxApplication application, string id, int subType, ICommand command)
         {
@@ -28,13 +28,16 @@ namespace ArcMap
 
         public UID ID { get; }
 
-        public ICommandBar Parent { get; internal set; }
+        public CommandBar Bar { get; set; }
+
+        public ICommandBar Parent => Bar;
 
         public bool Group { get; set; }
 
         public string Tag { get; set; }
 
-        public esriCommandTypes Type => IsTool ? esriCommandTypes.esriCmdTypeTool : esriCommandTypes.esriCmdTypeCommand;
+        public esriCommandTypes Type => Command is IToolControl ? esriCommandTypes.esriCmdTypeToolControl
+            : IsTool ? esriCommandTypes.esriCmdTypeTool : esriCommandTypes.esriCmdTypeCommand;
 
         public string Name => Read(() => Command?.Name) ?? Convert.ToString(ID.Value);
 
@@ -46,15 +49,23 @@ namespace ArcMap
 
         public string Category => Read(() => Command?.Category) ?? "";
 
-        public string Message => Read(() => Command?.Message) ?? "";
+        public string Message
+        {
+            get { return m_message ?? Read(() => Command?.Message) ?? ""; }
+            set { m_message = value; }
+        }
 
-        public string Tooltip => Read(() => Command?.Tooltip) ?? "";
+        public string Tooltip
+        {
+            get { return m_tooltip ?? Read(() => Command?.Tooltip) ?? ""; }
+            set { m_tooltip = value; }
+        }
 
         /// <summary>The command's Enabled; false when there is no command or it throws.</summary>
         public bool Enabled => Command != null && Read(() => Command.Enabled);
 
         /// <summary>The command's Checked, or for a tool whether it is the current tool.</summary>
-        public bool Checked => Command != null && (ReferenceEquals(m_application.CurrentTool, this) || Read(() => Command.Checked));
+        public bool Checked => Command != null && (ReferenceEquals(m_application.CurrentTool?.Command, Command) || Read(() => Command.Checked));
 
         /// <summary>Runs the command: a tool becomes the current tool; then OnClick, as ArcMap does.</summary>
         public void Execute()

@@ -65,7 +65,7 @@ namespace ArcMap
             {
                 m_centerX = (value.XMin + value.XMax) / 2;
                 m_centerY = (value.YMin + value.YMax) / 2;
-                double upp = Math.Max(value.Width / DeviceWidth, value.Height / DeviceHeight);
+                double upp = Math.Max((value.XMax - value.XMin) / DeviceWidth, (value.YMax - value.YMin) / DeviceHeight);
                 m_unitsPerPixel = upp > 0 ? upp : m_unitsPerPixel;
             }
         }
@@ -97,7 +97,8 @@ namespace ArcMap
         public IPoint ToMapPoint(int x, int y)
         {
             IPoint point = new PointClass();
-            point.PutCoords(m_centerX + (x - DeviceWidth / 2.0) * m_unitsPerPixel, m_centerY - (y - DeviceHeight / 2.0) * m_unitsPerPixel);
+            point.X = m_centerX + (x - DeviceWidth / 2.0) * m_unitsPerPixel;
+            point.Y = m_centerY - (y - DeviceHeight / 2.0) * m_unitsPerPixel;
             point.SpatialReference = SpatialReference;
             return point;
         }
@@ -115,16 +116,13 @@ namespace ArcMap
             return points * Resolution / 72.0 * m_unitsPerPixel;
         }
 
-        /// <summary>Points (1/72 inch) on the screen of a map distance.</summary>
-        public double ToPoints(double mapDistance)
-        {
-            return mapDistance / m_unitsPerPixel * 72.0 / Resolution;
-        }
-
         private static IEnvelope Envelope(double xMin, double yMin, double xMax, double yMax)
         {
             IEnvelope envelope = new EnvelopeClass();
-            envelope.PutCoords(xMin, yMin, xMax, yMax);
+            envelope.XMin = xMin;
+            envelope.YMin = yMin;
+            envelope.XMax = xMax;
+            envelope.YMax = yMax;
             return envelope;
         }
     }

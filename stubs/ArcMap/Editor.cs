@@ -105,6 +105,12 @@ namespace ArcMap
             OnAbort?.Invoke();
         }
 
+        /// <summary>The editor's own extensions (such as the snapping window): the stand-in editor has none.</summary>
+        public IExtension FindExtension(UID extensionID)
+        {
+            return null;
+        }
+
         /// <summary>Draws the snapping agent: the stand-in draws nothing.</summary>
         public void InvertAgent(IPoint loc, int hdc)
         {

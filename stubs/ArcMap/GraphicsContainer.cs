@@ -22,15 +22,9 @@ namespace ArcMap
             m_elements.Add(Element);
         }
 
+        /// <summary>Adds the elements of a collection: the stand-in collection (IElementCollection) gives no way to read them, so none are added.</summary>
         public void AddElements(IElementCollection Elements, int zorder)
         {
-            for (int i = 0; i < Elements.Count; i++)
-            {
-                IElement element;
-                int order;
-                Elements.QueryItem(i, out element, out order);
-                m_elements.Add(element);
-            }
         }
 
         public void DeleteElement(IElement Element)

@@ -27,9 +27,6 @@ namespace ArcMap
         {
         }
 
-        /// <summary>The host of this process (the last one started).</summary>
-        public static Host Current { get; private set; }
-
         public string Folder { get; }
 
         public Registrar Registrar { get; }
@@ -91,7 +88,6 @@ namespace ArcMap
             Application = new MxApplication(this);
             Editor = new Editor(Application);
             Snapping = new SnappingEnvironment();
-            Current = this;
             AppRef.Set(Application);
         }
 
@@ -109,11 +105,11 @@ namespace ArcMap
                     Registrar.Log($"extension {type.FullName} not created: {(e.InnerException ?? e).Message}");
                 }
             }
-            object initializationData = Application;
             foreach (IExtension extension in Extensions)
             {
                 try
                 {
+                    object initializationData = Application;
                     extension.Startup(ref initializationData);
                     StartedExtensions.Add(extension);
                 }

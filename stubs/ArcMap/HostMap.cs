@@ -6,6 +6,7 @@ using System.Linq;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
 namespace ArcMap
@@ -89,21 +90,6 @@ namespace ArcMap
             ContentsChanged();
         }
 
-        public void ClearLayers()
-        {
-            m_layers.Clear();
-            ContentsChanged();
-        }
-
-        public void MoveLayer(ILayer layer, int toIndex)
-        {
-            if (m_layers.Remove(layer))
-            {
-                m_layers.Insert(Math.Max(0, Math.Min(toIndex, m_layers.Count)), layer);
-                ContentsChanged();
-            }
-        }
-
         public ISpatialReference SpatialReference
         {
             get { return m_spatialReference; }
@@ -112,7 +98,7 @@ namespace ArcMap
                 if (!SpatialReferenceLocked)
                 {
                     m_spatialReference = value;
-                    m_screenDisplay.DisplayTransformation.SpatialReference = value;
+                    m_screenDisplay.Transformation.SpatialReference = value;
                 }
             }
         }
@@ -128,11 +114,9 @@ namespace ArcMap
         /// <summary>The scale the display transformation shows.</summary>
         public double MapScale
         {
-            get { return m_screenDisplay.DisplayTransformation.ScaleRatio; }
-            set { m_screenDisplay.DisplayTransformation.ScaleRatio = value; }
+            get { return m_screenDisplay.Transformation.ScaleRatio; }
+            set { m_screenDisplay.Transformation.ScaleRatio = value; }
         }
-
-        public int SelectionCount => 0;
 
         public void ClearSelection()
         {
@@ -143,7 +127,11 @@ namespace ArcMap
 
         #region IActiveView
 
-        public IMap FocusMap => this;
+        public IMap FocusMap
+        {
+            get { return this; }
+            set { }
+        }
 
         public IScreenDisplay ScreenDisplay => m_screenDisplay;
 
@@ -151,14 +139,14 @@ namespace ArcMap
 
         public IEnvelope Extent
         {
-            get { return m_screenDisplay.DisplayTransformation.VisibleBounds; }
-            set { m_screenDisplay.DisplayTransformation.VisibleBounds = value; }
+            get { return m_screenDisplay.Transformation.VisibleBounds; }
+            set { m_screenDisplay.Transformation.VisibleBounds = value; }
         }
 
         public IEnvelope FullExtent
         {
-            get { return m_screenDisplay.DisplayTransformation.Bounds; }
-            set { m_screenDisplay.DisplayTransformation.Bounds = value; }
+            get { return m_screenDisplay.Transformation.Bounds; }
+            set { m_screenDisplay.Transformation.Bounds = value; }
         }
 
         /// <summary>Redraws everything: the pane repaints and every phase's AfterDraw is raised.</summary>
@@ -201,9 +189,21 @@ namespace ArcMap
             }
         }
 
-        private void ContentsChanged()
+        /// <summary>Tells the view its layers changed.</summary>
+        public void ContentsChanged()
         {
             ContentsChangedEvent?.Invoke();
+        }
+
+        public tagRECT ExportFrame
+        {
+            get { return m_screenDisplay.Transformation.DeviceFrame; }
+            set { }
+        }
+
+        /// <summary>Draws the view into a device context: the stand-in draws nothing.</summary>
+        public void Output(int hDC, int Dpi, ref tagRECT pixelBounds, IEnvelope visibleBounds, ITrackCancel trackCancel)
+        {
         }
 
         #endregion

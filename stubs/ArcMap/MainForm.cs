@@ -17,7 +17,7 @@ namespace ArcMap
         private readonly Host m_host;
         private readonly MenuStrip m_menu = new MenuStrip();
         private readonly ToolStripPanel m_toolbars = new ToolStripPanel { Dock = DockStyle.Top };
-        private readonly SplitContainer m_split = new SplitContainer { Dock = DockStyle.Fill };
+        private readonly SplitContainer m_split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel2 };
         private readonly TabControl m_side = new TabControl { Dock = DockStyle.Fill };
         private readonly StatusStrip m_status = new StatusStrip();
         private readonly ToolStripStatusLabel m_message = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
@@ -84,12 +84,18 @@ namespace ArcMap
             m_update.Start();
         }
 
+        /// <summary>The toolbar button or menu item that runs the command item (null when none shows it).</summary>
+        public ToolStripItem ButtonOf(ICommandItem item)
+        {
+            return m_buttons.FirstOrDefault(b => ReferenceEquals(b.Value, item)).Key;
+        }
+
         private void AddBar(CommandBar bar)
         {
             if (bar.BarType == esriCmdBarType.esriCmdBarTypeToolbar)
             {
                 var strip = new ToolStrip { Text = bar.Caption, Visible = bar.IsVisible() };
-                foreach (ICommandItem item in bar.Items)
+                foreach (IHostCommandItem item in bar.Items)
                 {
                     if (item.Group && strip.Items.Count > 0)
                     {
@@ -110,7 +116,7 @@ namespace ArcMap
             }
         }
 
-        private ToolStripItem CreateToolbarItem(ICommandItem item)
+        private ToolStripItem CreateToolbarItem(IHostCommandItem item)
         {
             var command = item as CommandItem;
             var bar = item as CommandBar;
@@ -147,7 +153,7 @@ namespace ArcMap
 
         private void FillMenu(ToolStripItemCollection items, CommandBar bar)
         {
-            foreach (ICommandItem item in bar.Items)
+            foreach (IHostCommandItem item in bar.Items)
             {
                 if (item.Group && items.Count > 0)
                 {
@@ -214,7 +220,12 @@ namespace ArcMap
                 page.Controls.Add(window.Control);
                 m_side.TabPages.Add(page);
             }
+            bool collapsed = m_split.Panel2Collapsed;
             m_split.Panel2Collapsed = m_side.TabPages.Count == 0;
+            if (collapsed && !m_split.Panel2Collapsed)
+            {
+                m_split.SplitterDistance = Math.Max(100, m_split.Width - 320);
+            }
         }
 
         private void ShowStatus(StatusBar statusBar)
@@ -252,6 +263,15 @@ namespace ArcMap
             }
             m_update.Stop();
             m_host.Shutdown();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_update.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private static void Guard(Action action)

@@ -16,10 +16,7 @@ namespace ArcMap
 
         public int Count => 1;
 
-        public IMap get_Item(int index)
-        {
-            return index == 0 ? m_map : null;
-        }
+        public IMap this[int index] => index == 0 ? m_map : null;
 
         public IMap Next()
         {

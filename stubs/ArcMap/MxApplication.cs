@@ -25,6 +25,8 @@ namespace ArcMap
             Visible = true;
             StatusBar = new StatusBar();
             MxDocument = new MxDocument(this);
+            Templates = new Templates(this);
+            SelectionEnvironment = new SelectionEnvironment();
         }
 
         /// <summary>The host that created the application.</summary>
@@ -46,14 +48,19 @@ namespace ArcMap
 
         public IStatusBar StatusBar { get; }
 
+        public ITemplates Templates { get; }
+
+        public ISelectionEnvironment SelectionEnvironment { get; }
+
         /// <summary>The tool that gets the map pane's mouse and key events; setting a new one deactivates the old.</summary>
         public ICommandItem CurrentTool
         {
             get { return m_currentTool; }
             set
             {
-                if (ReferenceEquals(value, m_currentTool))
+                if (ReferenceEquals(value, m_currentTool) || value != null && ReferenceEquals(value.Command, m_currentTool?.Command))
                 {
+                    m_currentTool = value;
                     return;
                 }
                 var oldTool = m_currentTool?.Command as ESRI.ArcGIS.SystemUI.ITool;
@@ -98,7 +105,7 @@ namespace ArcMap
         }
 
         /// <summary>Starts a new document: the open one closes first (unless a handler of BeforeCloseDocument refuses).</summary>
-        public void NewDocument(bool selectTemplate, string templatePath)
+        public void NewDocument(bool selectTemplate, object templatePath = null)
         {
             if (!MxDocument.Close())
             {
@@ -109,8 +116,9 @@ namespace ArcMap
         }
 
         /// <summary>Opens a map document: only its path is kept, the stand-in reads no map from it.</summary>
-        public void OpenDocument(string path)
+        public void OpenDocument(object Path = null)
         {
+            string path = Path as string;
             if (!MxDocument.Close())
             {
                 return;
@@ -119,11 +127,12 @@ namespace ArcMap
             MxDocument.RaiseOpenDocument();
         }
 
-        public void SaveDocument(string saveAsPath)
+        /// <summary>Saves the document: the stand-in writes no map document, a new path is only kept.</summary>
+        public void SaveDocument(object saveAsPath = null)
         {
-            if (!string.IsNullOrEmpty(saveAsPath))
+            if (!string.IsNullOrEmpty(saveAsPath as string))
             {
-                MxDocument.Path = saveAsPath;
+                MxDocument.Path = (string)saveAsPath;
             }
         }
 

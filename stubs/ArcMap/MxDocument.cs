@@ -3,6 +3,7 @@
 using System;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Framework;
 
 namespace ArcMap
@@ -31,13 +32,11 @@ namespace ArcMap
 
         public IApplication Parent => m_application;
 
+        public UID ID { get; } = new UIDClass { Value = "esriArcMapUI.MxDocument" };
+
         public ICommandBars CommandBars { get; }
 
-        public IMap FocusMap
-        {
-            get { return Map; }
-            set { Map = (HostMap)value; }
-        }
+        public IMap FocusMap => Map;
 
         /// <summary>The focus map as the host's class.</summary>
         public HostMap Map { get; private set; }
@@ -57,6 +56,9 @@ namespace ArcMap
         public IActiveView ActivatedView => m_activeView;
 
         public IMaps Maps => new Maps(Map);
+
+        /// <summary>The table of contents' view: the stand-in has no table of contents.</summary>
+        public IContentsView CurrentContentsView => null;
 
         public void UpdateContents()
         {

@@ -2,6 +2,7 @@
 // over the same screen display, with its own graphics; it draws nothing.
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geometry;
 
 namespace ArcMap
@@ -19,7 +20,13 @@ namespace ArcMap
             GraphicsContainer = new GraphicsContainer(this);
         }
 
-        public IMap FocusMap => m_map;
+        public IPage Page { get; } = new Page();
+
+        public IMap FocusMap
+        {
+            get { return m_map; }
+            set { }
+        }
 
         public IScreenDisplay ScreenDisplay => m_screenDisplay;
 
@@ -40,6 +47,21 @@ namespace ArcMap
         public void Refresh()
         {
             m_map.Refresh();
+        }
+
+        public void ContentsChanged()
+        {
+            m_map.ContentsChanged();
+        }
+
+        public tagRECT ExportFrame
+        {
+            get { return m_map.ExportFrame; }
+            set { }
+        }
+
+        public void Output(int hDC, int Dpi, ref tagRECT pixelBounds, IEnvelope visibleBounds, ITrackCancel trackCancel)
+        {
         }
 
         public void PartialRefresh(esriViewDrawPhase phase, object data, IEnvelope envelope)

@@ -75,21 +75,16 @@ namespace ArcMap
             Assemblies.Add(assembly);
             foreach (Type type in PublicClasses(assembly))
             {
-                m_byGuid[type.GUID] = type;
-                m_byProgId[ProgIdOf(type)] = type;
-                if (!type.IsDefined(typeof(GuidAttribute), false))
-                {
-                    continue;
-                }
-                MethodInfo register = FindRegisterFunction(type);
-                if (register == null)
-                {
-                    continue;
-                }
                 try
                 {
-                    register.Invoke(null, new object[] { type });
-                    Registered.Add(type);
+                    m_byGuid[type.GUID] = type;
+                    m_byProgId[ProgIdOf(type)] = type;
+                    MethodInfo register = type.IsDefined(typeof(GuidAttribute), false) && !IsComHidden(type) ? FindRegisterFunction(type) : null;
+                    if (register != null)
+                    {
+                        register.Invoke(null, new object[] { type });
+                        Registered.Add(type);
+                    }
                 }
                 catch (Exception e)
                 {
@@ -110,8 +105,7 @@ namespace ArcMap
                 Log($"{assembly.GetName().Name}: some types fail to load ({e.LoaderExceptions.FirstOrDefault()?.Message})");
                 types = e.Types.Where(t => t != null).ToArray();
             }
-            return types.Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters
-                && (t.IsPublic || t.IsNestedPublic) && !IsComHidden(t));
+            return types.Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && (t.IsPublic || t.IsNestedPublic));
         }
 
         private static bool IsComHidden(Type type)

@@ -5,7 +5,7 @@ using ESRI.ArcGIS.esriSystem;
 
 namespace ArcMap
 {
-    /// <summary>The snapping environment's switch and tolerance.</summary>
+    /// <summary>The snapping environment's switch.</summary>
     public class SnappingEnvironment : ISnappingEnvironment, IExtension
     {
         public string Name => "ESRI Snapping";
@@ -19,7 +19,5 @@ namespace ArcMap
         }
 
         public bool Enabled { get; set; } = true;
-
-        public double Tolerance { get; set; } = 10;
     }
 }

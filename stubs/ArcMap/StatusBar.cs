@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
 
 namespace ArcMap
 {

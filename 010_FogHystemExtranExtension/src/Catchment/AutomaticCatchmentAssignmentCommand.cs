@@ -1,5 +1,5 @@
 using System;
-using Fog.Interfaces;
+using FOG.Interfaces;
 using Fog.Interfaces.DrainageSystems;
 using CalveNia.ModelControl.Entities.ControlInformation;
 using ESRI.ArcGIS.Geodatabase;

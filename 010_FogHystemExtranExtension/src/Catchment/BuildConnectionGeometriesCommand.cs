@@ -8,7 +8,7 @@ using FOG.Common;
 using Fog.Extension.Impl;
 using Fog.HystemExtran.Extension.Catchment;
 using Fog.HystemExtran.Extension.Properties;
-using Fog.Interfaces;
+using FOG.Interfaces;
 using Fog.Common.Communication;
 using Fog.Extension.Errorlogging;
 

@@ -1,7 +1,7 @@
 using System;
 using Fog.Common;
 using Fog.Extension.Impl;
-using Fog.Interfaces;
+using FOG.Interfaces;
 using Fog.Interfaces.DrainageSystems;
 using CalveNia.DataBaseImplementation.Common;
 using CalveNia.ModelControl.Entities.ExtranSimulation;

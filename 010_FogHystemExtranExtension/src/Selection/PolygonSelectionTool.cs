@@ -1,5 +1,5 @@
 using Fog.Extension.Impl;
-using Fog.Interfaces;
+using FOG.Interfaces;
 using System;
 using Fog.HystemExtran.Extension.Base;
 using Fog.Common;

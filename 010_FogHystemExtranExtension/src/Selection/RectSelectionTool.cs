@@ -5,7 +5,7 @@ using Fog.HystemExtran.Extension.Database;
 using Fog.HystemExtran.Extension.Editor;
 using Fog.HystemExtran.Extension.Properties;
 using Fog.Extension.Impl;
-using Fog.Interfaces;
+using FOG.Interfaces;
 using Fog.QSWrapper.Interfaces;
 using Microsoft.Win32;
 using ESRI.ArcGIS.Carto;

@@ -1,4 +1,5 @@
 using FOG.Interfaces;
+using FOG.License;
 using Fog.Application;
 using Fog.Evdania.Application.License;
 

@@ -2,6 +2,7 @@ namespace Fog.Evdania.Application.License {
 
     using FOG.Interfaces;
     using FOG.License;
+    using FOGMainExtensionLib;
 
     /// <summary>
     /// This checks one license location. Demo, local and concurrent modules are checked in that

@@ -1,5 +1,6 @@
 namespace Fog.Evdania.Application.License {
     using FOG.Interfaces;
+    using FOGMainExtensionLib;
 
     internal class HeKeyHolder : IKeyholder {
         #region IKeyholder Members

@@ -6,5 +6,21 @@ Namespace ESRI.ArcGIS.AnalysisTools
     Public Class Clip
         Implements IGPProcess
 
+        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
+            Get
+                Return "Clip"
+            End Get
+        End Property
+
+        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
+            Get
+                Return "analysis_tools.tbx"
+            End Get
+        End Property
+
+        Public Property in_features As Object
+        Public Property clip_features As Object
+        Public Property out_feature_class As Object
+        Public Property cluster_tolerance As Object
     End Class
 End Namespace

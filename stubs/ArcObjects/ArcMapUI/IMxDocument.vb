@@ -8,5 +8,7 @@ Namespace ESRI.ArcGIS.ArcMapUI
         ReadOnly Property Maps As IMaps
         ReadOnly Property PageLayout As IPageLayout
         ReadOnly Property CurrentContentsView As IContentsView
+        Sub UpdateContents()
+        ReadOnly Property ActivatedView As IActiveView
     End Interface
 End Namespace

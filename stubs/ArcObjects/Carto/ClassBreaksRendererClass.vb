@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Carto
     Public Class ClassBreaksRendererClass
-        Implements ClassBreaksRenderer, IClassBreaksRenderer, IFeatureRenderer, ILegendInfo
+        Implements IClassBreaksRenderer, IFeatureRenderer, ILegendInfo, IDataSampling, IClassBreaksUIProperties
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
         Public Property Field As String Implements IClassBreaksRenderer.Field
@@ -62,5 +62,15 @@ Namespace ESRI.ArcGIS.Carto
         End Property
         Public Property LegendItem As ILegendItem Implements ILegendInfo.LegendItem
         Public Property SymbolsAreGraduated As Boolean Implements ILegendInfo.SymbolsAreGraduated
+        Public Property MaxSampleSize As Integer Implements IDataSampling.MaxSampleSize
+        Public Property ColorRamp As String Implements IClassBreaksUIProperties.ColorRamp
+        Public Property LowBreak(Index As Integer) As Double Implements IClassBreaksUIProperties.LowBreak
+            Get
+                Return StandInBag.GetValue(Of Double)(_bag, "LowBreak", Index)
+            End Get
+            Set(value__ As Double)
+                StandInBag.PutValue(_bag, value__, "LowBreak", Index)
+            End Set
+        End Property
     End Class
 End Namespace

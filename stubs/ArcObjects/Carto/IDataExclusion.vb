@@ -5,5 +5,7 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IDataExclusion
         Property ExclusionSymbol As ISymbol
         Property ShowExclusionClass As Boolean
+        Property ExclusionClause As String
+        Property ExclusionLabel As String
     End Interface
 End Namespace

@@ -5,5 +5,6 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IFeatureLayer
         Inherits ILayer
         Property FeatureClass As IFeatureClass
+        Property Selectable As Boolean
     End Interface
 End Namespace

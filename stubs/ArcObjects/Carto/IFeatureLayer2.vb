@@ -4,5 +4,6 @@ Namespace ESRI.ArcGIS.Carto
     <ComImport, Guid("7182a163-182b-abc0-2ec0-2500f7707bc0"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IFeatureLayer2
         Inherits IFeatureLayer
+        Property DisplayField As String
     End Interface
 End Namespace

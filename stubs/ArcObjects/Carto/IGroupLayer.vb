@@ -7,5 +7,6 @@ Namespace ESRI.ArcGIS.Carto
         Sub Add(Layer As ILayer)
         Sub Clear()
         Sub Delete(Layer As ILayer)
+        Property Expanded As Boolean
     End Interface
 End Namespace

@@ -14,5 +14,6 @@ Namespace ESRI.ArcGIS.Carto
         Property DistanceUnits As esriUnits
         Property MapScale As Double
         Property ReferenceScale As Double
+        Property SpatialReferenceLocked As Boolean
     End Interface
 End Namespace

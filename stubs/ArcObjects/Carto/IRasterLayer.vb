@@ -5,5 +5,6 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IRasterLayer
         Inherits ILayer
         ReadOnly Property Raster As IRaster
+        Sub CreateFromDataset(RasterDataset As IRasterDataset)
     End Interface
 End Namespace

@@ -5,11 +5,17 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IUniqueValueRenderer
         Property FieldCount As Integer
         Property Field(Index As Integer) As String
+        Property FieldType(Index As Integer) As Boolean
         Property DefaultSymbol As ISymbol
+        Property DefaultLabel As String
+        Property UseDefaultSymbol As Boolean
+        Property ColorScheme As String
+        Property FieldDelimiter As String
         ReadOnly Property ValueCount As Integer
         ReadOnly Property Value(Index As Integer) As String
         Property Label(Val As String) As String
         Property Symbol(Val As String) As ISymbol
-        Sub AddValue(Value As String, Heading As String, Symbol As ISymbol)
+        Sub AddValue(Val As String, Heading As String, Symbol As ISymbol)
+        Sub RemoveAllValues()
     End Interface
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Carto
     Public Class LegendGroupClass
-        Implements LegendGroup, ILegendGroup
+        Implements ILegendGroup
 
         Public Property Heading As String Implements ILegendGroup.Heading
         Public Sub AddClass(LegendClass As ILegendClass) Implements ILegendGroup.AddClass

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Catalog
     Public Class GxFilterPersonalGeodatabasesClass
-        Implements GxFilterPersonalGeodatabases, IGxObjectFilter
+        Implements IGxObjectFilter
 
     End Class
 End Namespace

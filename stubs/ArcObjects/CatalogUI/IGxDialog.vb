@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.CatalogUI
     Public Interface IGxDialog
         Property AllowMultiSelect As Boolean
         Property Title As String
+        Property ButtonCaption As String
         Function DoModalOpen(parentWindow As Integer, <Out> ByRef Selection As IEnumGxObject) As Boolean
     End Interface
 End Namespace

@@ -2,7 +2,10 @@
 
 Namespace ESRI.ArcGIS.CatalogUI
     Public Class SpatialReferenceDialogClass
-        Implements SpatialReferenceDialog, ISpatialReferenceDialog
+        Implements ISpatialReferenceDialog
 
+        Public Function DoModalEdit(SpatialReference As ISpatialReference, isZOnly As Boolean, hasZ As Boolean, hasM As Boolean, readOnlyCoordSys As Boolean, readOnlyDomain As Boolean, hWnd As Integer) As ISpatialReference Implements ISpatialReferenceDialog.DoModalEdit
+            Return Nothing
+        End Function
     End Class
 End Namespace

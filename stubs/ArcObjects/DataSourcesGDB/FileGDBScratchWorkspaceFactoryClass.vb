@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.DataSourcesGDB
     Public Class FileGDBScratchWorkspaceFactoryClass
-        Implements FileGDBScratchWorkspaceFactory, IScratchWorkspaceFactory2, IScratchWorkspaceFactory
+        Implements IScratchWorkspaceFactory2, IScratchWorkspaceFactory
 
         Public Property DefaultScratchWorkspace As IWorkspace Implements IScratchWorkspaceFactory2.DefaultScratchWorkspace
         Public Function CreateNewScratchWorkspace() As IWorkspace Implements IScratchWorkspaceFactory.CreateNewScratchWorkspace

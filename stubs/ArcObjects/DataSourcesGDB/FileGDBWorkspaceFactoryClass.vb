@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.DataSourcesGDB
     Public Class FileGDBWorkspaceFactoryClass
-        Implements FileGDBWorkspaceFactory, IWorkspaceFactory
+        Implements IWorkspaceFactory
 
         Public Function Create(parentDirectory As String, Name As String, ConnectionProperties As IPropertySet, hWnd As Integer) As IWorkspaceName Implements IWorkspaceFactory.Create
             Return Nothing

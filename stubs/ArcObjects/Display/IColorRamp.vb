@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Display
     Public Interface IColorRamp
         Property Size As Integer
         ReadOnly Property Colors As IEnumColors
+        ReadOnly Property Color(Index As Integer) As IColor
         Sub CreateRamp(<Out> ByRef ok As Boolean)
     End Interface
 End Namespace

@@ -9,6 +9,8 @@ Namespace ESRI.ArcGIS.Display
         Sub DrawPoint(Point As IGeometry)
         Sub DrawPolyline(polylineGeometry As IGeometry)
         Sub DrawPolygon(polygonGeometry As IGeometry)
+        Sub DrawMultipoint(multipointGeometry As IGeometry)
+        Sub DrawText(textGeometry As IGeometry, textString As String)
         Sub StartDrawing(hDC As Integer, cacheID As Short)
         Sub FinishDrawing()
     End Interface

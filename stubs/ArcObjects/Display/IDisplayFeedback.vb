@@ -3,5 +3,7 @@
 Namespace ESRI.ArcGIS.Display
     <ComImport, Guid("baefe753-5ca6-e6b8-3c65-6d8ca5f6e997"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IDisplayFeedback
+        Property Display As IScreenDisplay
+        Property Symbol As ISymbol
     End Interface
 End Namespace

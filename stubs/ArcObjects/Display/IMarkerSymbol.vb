@@ -6,5 +6,7 @@ Namespace ESRI.ArcGIS.Display
         Property Angle As Double
         Property Color As IColor
         Property Size As Double
+        Property XOffset As Double
+        Property YOffset As Double
     End Interface
 End Namespace

@@ -2,12 +2,14 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class NewCircleFeedbackClass
-        Implements NewCircleFeedback, INewCircleFeedback
+        Implements INewCircleFeedback
 
         Public Sub Start(Point As IPoint) Implements INewCircleFeedback.Start
         End Sub
         Public Function [Stop]() As ICircularArc Implements INewCircleFeedback.Stop
             Return Nothing
         End Function
+        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
+        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
     End Class
 End Namespace

@@ -2,12 +2,15 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class NewEnvelopeFeedbackClass
-        Implements NewEnvelopeFeedback, INewEnvelopeFeedback2
+        Implements INewEnvelopeFeedback2
 
+        Public Property Constraint As esriEnvelopeConstraints Implements INewEnvelopeFeedback2.Constraint
         Public Sub Start(Point As IPoint) Implements INewEnvelopeFeedback2.Start
         End Sub
         Public Function [Stop]() As IEnvelope Implements INewEnvelopeFeedback2.Stop
             Return Nothing
         End Function
+        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
+        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
     End Class
 End Namespace

@@ -2,8 +2,9 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class NewLineFeedbackClass
-        Implements NewLineFeedback, INewLineFeedback
+        Implements INewLineFeedback
 
+        Public Property Constraint As esriLineConstraints Implements INewLineFeedback.Constraint
         Public Sub Start(Point As IPoint) Implements INewLineFeedback.Start
         End Sub
         Public Sub AddPoint(Point As IPoint) Implements INewLineFeedback.AddPoint
@@ -11,5 +12,7 @@ Namespace ESRI.ArcGIS.Display
         Public Function [Stop]() As IPolyline Implements INewLineFeedback.Stop
             Return Nothing
         End Function
+        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
+        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
     End Class
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class NewPolygonFeedbackClass
-        Implements NewPolygonFeedback, INewPolygonFeedback
+        Implements INewPolygonFeedback
 
         Public Sub Start(Point As IPoint) Implements INewPolygonFeedback.Start
         End Sub
@@ -11,5 +11,7 @@ Namespace ESRI.ArcGIS.Display
         Public Function [Stop]() As IPolygon Implements INewPolygonFeedback.Stop
             Return Nothing
         End Function
+        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
+        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
     End Class
 End Namespace

@@ -4,5 +4,8 @@ Namespace ESRI.ArcGIS.Display
     Public Class TemplateClass
         Implements Template, ITemplate
 
+        Public Property Interval As Double Implements ITemplate.Interval
+        Public Sub AddPatternElement(mark As Double, gap As Double) Implements ITemplate.AddPatternElement
+        End Sub
     End Class
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.DisplayUI
     Public Class SymbolSelectorClass
-        Implements SymbolSelector, ISymbolSelector
+        Implements ISymbolSelector
 
         Public Function AddSymbol(Symbol As ISymbol) As Boolean Implements ISymbolSelector.AddSymbol
             Return Nothing

@@ -2,9 +2,10 @@
 
 Namespace ESRI.ArcGIS.Editor
     Public Class FeatureSnapClass
-        Implements FeatureSnap, IFeatureSnapAgent, ISnapAgent
+        Implements IFeatureSnapAgent, ISnapAgent
 
         Public Property HitType As esriGeometryHitPartType Implements IFeatureSnapAgent.HitType
+        Public Property FeatureClass As IFeatureClass Implements IFeatureSnapAgent.FeatureClass
         Public Property Name As String Implements ISnapAgent.Name
     End Class
 End Namespace

@@ -5,6 +5,10 @@ Namespace ESRI.ArcGIS.Framework
     Public Interface IApplication
         Function FindExtensionByCLSID(extensionCLSID As UID) As IExtension
         Function FindExtensionByName(extensionName As String) As IExtension
+        Sub NewDocument(selectTemplate As Boolean, Optional templatePath As Object = Nothing)
+        Sub OpenDocument(Optional Path As Object = Nothing)
+        Sub SaveDocument(Optional saveAsPath As Object = Nothing)
+        ReadOnly Property Templates As ITemplates
         ReadOnly Property Document As IDocument
         ReadOnly Property StatusBar As IStatusBar
         Property CurrentTool As ICommandItem

@@ -7,6 +7,9 @@ Namespace ESRI.ArcGIS.Framework
         Property Message As String
         Property Tooltip As String
         ReadOnly Property Command As ICommand
+        ReadOnly Property Parent As ICommandBar
+        ReadOnly Property Type As esriCommandTypes
+        ReadOnly Property ID As UID
         Sub Execute()
     End Interface
 End Namespace

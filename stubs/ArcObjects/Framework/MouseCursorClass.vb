@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Framework
     Public Class MouseCursorClass
-        Implements MouseCursor, IMouseCursor
+        Implements IMouseCursor
 
         Public Sub SetCursor(cursor As Object) Implements IMouseCursor.SetCursor
         End Sub

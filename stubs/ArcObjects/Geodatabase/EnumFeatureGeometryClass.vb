@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class EnumFeatureGeometryClass
-        Implements EnumFeatureGeometry, IEnumGeometry, IEnumGeometryBind
+        Implements IEnumGeometry, IEnumGeometryBind
 
         Public Function [Next]() As IGeometry Implements IEnumGeometry.Next
             Return Nothing
@@ -10,5 +10,7 @@ Namespace ESRI.ArcGIS.Geodatabase
         Public Sub Reset() Implements IEnumGeometry.Reset
         End Sub
         Public Property Count As Integer Implements IEnumGeometry.Count
+        Public Sub BindGeometrySource(outputSpatialReferenceFilter As IQueryFilter, source As Object) Implements IEnumGeometryBind.BindGeometrySource
+        End Sub
     End Class
 End Namespace

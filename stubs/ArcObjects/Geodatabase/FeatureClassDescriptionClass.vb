@@ -2,7 +2,8 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class FeatureClassDescriptionClass
-        Implements FeatureClassDescription, IFeatureClassDescription, IObjectClassDescription
+        Implements IFeatureClassDescription, IObjectClassDescription
 
+        Public Property RequiredFields As IFields Implements IObjectClassDescription.RequiredFields
     End Class
 End Namespace

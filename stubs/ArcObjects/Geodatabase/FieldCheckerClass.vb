@@ -2,7 +2,10 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class FieldCheckerClass
-        Implements FieldChecker, IFieldChecker
+        Implements IFieldChecker
 
+        Public Property ValidateWorkspace As IWorkspace Implements IFieldChecker.ValidateWorkspace
+        Public Sub Validate(Fields As IFields, <Out> ByRef [Error] As IEnumFieldError, <Out> ByRef fixedFields As IFields) Implements IFieldChecker.Validate
+        End Sub
     End Class
 End Namespace

@@ -2,7 +2,38 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class GeometryDefClass
-        Implements GeometryDef, IGeometryDef, IGeometryDefEdit
+        Implements IGeometryDef, IGeometryDefEdit
 
+        Private ReadOnly _bag As New Dictionary(Of String, Object)
+        Public Property GeometryType As esriGeometryType Implements IGeometryDef.GeometryType
+        Public Property SpatialReference As ISpatialReference Implements IGeometryDef.SpatialReference
+        Public Property HasZ As Boolean Implements IGeometryDef.HasZ
+        Public Property HasM As Boolean Implements IGeometryDef.HasM
+        Public Property GridCount As Integer Implements IGeometryDef.GridCount
+        Public ReadOnly Property GridSize(Index As Integer) As Double Implements IGeometryDef.GridSize
+            Get
+                Return StandInBag.GetValue(Of Double)(_bag, "GridSize", Index)
+            End Get
+        End Property
+        Public WriteOnly Property GeometryType_2() As esriGeometryType Implements IGeometryDefEdit.GeometryType_2
+            Set(value__ As esriGeometryType)
+                StandInBag.PutValue(_bag, value__, "GeometryType_2")
+            End Set
+        End Property
+        Public WriteOnly Property SpatialReference_2() As ISpatialReference Implements IGeometryDefEdit.SpatialReference_2
+            Set(value__ As ISpatialReference)
+                StandInBag.PutValue(_bag, value__, "SpatialReference_2")
+            End Set
+        End Property
+        Public WriteOnly Property HasZ_2() As Boolean Implements IGeometryDefEdit.HasZ_2
+            Set(value__ As Boolean)
+                StandInBag.PutValue(_bag, value__, "HasZ_2")
+            End Set
+        End Property
+        Public WriteOnly Property HasM_2() As Boolean Implements IGeometryDefEdit.HasM_2
+            Set(value__ As Boolean)
+                StandInBag.PutValue(_bag, value__, "HasM_2")
+            End Set
+        End Property
     End Class
 End Namespace

@@ -7,6 +7,9 @@ Namespace ESRI.ArcGIS.Geodatabase
         ReadOnly Property ShapeFieldName As String
         ReadOnly Property ShapeType As esriGeometryType
         ReadOnly Property FeatureType As esriFeatureType
+        ReadOnly Property AreaField As IField
+        ReadOnly Property LengthField As IField
+        ReadOnly Property FeatureDataset As IFeatureDataset
         Function CreateFeature() As IFeature
         Function CreateFeatureBuffer() As IFeatureBuffer
         Function GetFeature(ID As Integer) As IFeature
@@ -15,5 +18,6 @@ Namespace ESRI.ArcGIS.Geodatabase
         Function Insert(useBuffering As Boolean) As IFeatureCursor
         Function Search(filter As IQueryFilter, Recycling As Boolean) As IFeatureCursor
         Function Update(filter As IQueryFilter, Recycling As Boolean) As IFeatureCursor
+        Function [Select](QueryFilter As IQueryFilter, selType As esriSelectionType, selOption As esriSelectionOption, selectionContainer As IWorkspace) As ISelectionSet
     End Interface
 End Namespace

@@ -3,5 +3,8 @@
 Namespace ESRI.ArcGIS.Geodatabase
     <ComImport, Guid("e2585f36-aa47-55de-cb90-e0d6016a84d7"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)>
     Public Interface IFeatureIndex
+        Property FeatureClass As IFeatureClass
+        Property FeatureCursor As IFeatureCursor
+        Sub Index(trackCancel As ITrackCancel, pEnvelope As IEnvelope)
     End Interface
 End Namespace

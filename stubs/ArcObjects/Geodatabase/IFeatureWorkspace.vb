@@ -7,5 +7,8 @@ Namespace ESRI.ArcGIS.Geodatabase
         Function CreateTable(Name As String, Fields As IFields, CLSID As UID, EXTCLSID As UID, ConfigKeyword As String) As ITable
         Function OpenFeatureClass(Name As String) As IFeatureClass
         Function OpenTable(Name As String) As ITable
+        Function OpenFeatureDataset(Name As String) As IFeatureDataset
+        Function OpenRelationshipClass(Name As String) As IRelationshipClass
+        Function CreateQueryDef() As IQueryDef
     End Interface
 End Namespace

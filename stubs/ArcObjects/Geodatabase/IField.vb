@@ -10,5 +10,7 @@ Namespace ESRI.ArcGIS.Geodatabase
         ReadOnly Property IsNullable As Boolean
         ReadOnly Property Editable As Boolean
         ReadOnly Property DefaultValue As Object
+        ReadOnly Property Domain As IDomain
+        ReadOnly Property GeometryDef As IGeometryDef
     End Interface
 End Namespace

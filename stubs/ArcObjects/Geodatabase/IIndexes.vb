@@ -5,5 +5,6 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Interface IIndexes
         ReadOnly Property IndexCount As Integer
         ReadOnly Property Index(i As Integer) As IIndex
+        Function FindIndexesByFieldName(FieldName As String) As IEnumIndex
     End Interface
 End Namespace

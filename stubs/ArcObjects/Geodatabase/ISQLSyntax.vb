@@ -6,5 +6,6 @@ Namespace ESRI.ArcGIS.Geodatabase
         Function GetSpecialCharacter(sqlSC As esriSQLSpecialCharacters) As String
         Sub ParseColumnName(FullName As String, <Out> ByRef dbName As String, <Out> ByRef ownerName As String, <Out> ByRef TableName As String, <Out> ByRef columnName As String)
         Function QualifyColumnName(TableName As String, columnName As String) As String
+        Function GetFunctionName(sqlFunc As esriSQLFunctionName) As String
     End Interface
 End Namespace

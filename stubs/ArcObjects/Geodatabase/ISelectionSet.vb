@@ -6,6 +6,9 @@ Namespace ESRI.ArcGIS.Geodatabase
         ReadOnly Property IDs As IEnumIDs
         ReadOnly Property Count As Integer
         Sub Search(QueryFilter As IQueryFilter, Recycling As Boolean, <Out> ByRef Cursor As ICursor)
+        Sub Add(OID As Integer)
+        Sub AddList(count As Integer, ByRef oidList As Integer)
+        Sub RemoveList(count As Integer, ByRef oidList As Integer)
         Sub Combine(otherSet As ISelectionSet, setOp As esriSetOperation, <Out> ByRef resultSet As ISelectionSet)
     End Interface
 End Namespace

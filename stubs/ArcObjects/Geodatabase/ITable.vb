@@ -11,7 +11,9 @@ Namespace ESRI.ArcGIS.Geodatabase
         Function Insert(useBuffering As Boolean) As ICursor
         Function Search(QueryFilter As IQueryFilter, Recycling As Boolean) As ICursor
         Function Update(QueryFilter As IQueryFilter, Recycling As Boolean) As ICursor
+        Sub UpdateSearchedRows(QueryFilter As IQueryFilter, buffer As IRowBuffer)
         Function RowCount(QueryFilter As IQueryFilter) As Integer
         Sub DeleteSearchedRows(QueryFilter As IQueryFilter)
+        Function [Select](QueryFilter As IQueryFilter, selType As esriSelectionType, selOption As esriSelectionOption, selectionContainer As IWorkspace) As ISelectionSet
     End Interface
 End Namespace

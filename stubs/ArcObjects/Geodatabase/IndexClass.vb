@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class IndexClass
-        Implements Index, IIndex, IIndexEdit
+        Implements IIndex, IIndexEdit
 
         Public WriteOnly Property Name_2 As String Implements IIndexEdit.Name_2
             Set(value As String)

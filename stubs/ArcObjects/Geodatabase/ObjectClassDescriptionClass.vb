@@ -2,7 +2,8 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class ObjectClassDescriptionClass
-        Implements ObjectClassDescription, IObjectClassDescription
+        Implements IObjectClassDescription
 
+        Public Property RequiredFields As IFields Implements IObjectClassDescription.RequiredFields
     End Class
 End Namespace

@@ -2,8 +2,12 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class SpatialFilterClass
-        Implements SpatialFilter, ISpatialFilter, IQueryFilter
+        Implements ISpatialFilter, IQueryFilter
 
+        Public Property Geometry As IGeometry Implements ISpatialFilter.Geometry
+        Public Property GeometryField As String Implements ISpatialFilter.GeometryField
+        Public Property SpatialRel As esriSpatialRelEnum Implements ISpatialFilter.SpatialRel
+        Public Property SpatialRelDescription As String Implements ISpatialFilter.SpatialRelDescription
         Public Property WhereClause As String Implements IQueryFilter.WhereClause
         Public Property SubFields As String Implements IQueryFilter.SubFields
         Public Sub AddField(subField As String) Implements IQueryFilter.AddField

@@ -15,5 +15,6 @@ Namespace ESRI.ArcGIS.Geodatabase
         esriFieldTypeGUID = 10
         esriFieldTypeGlobalID = 11
         esriFieldTypeXML = 12
+        esriFieldTypeText = 4
     End Enum
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class CircularArcClass
-        Implements CircularArc, ICircularArc, IConstructCircularArc2, ISegment, ICurve, IGeometry
+        Implements ICircularArc, IConstructCircularArc2, ISegment, ICurve, IGeometry
 
         Public Sub SplitAtDistance(distances As Double, asRatio As Boolean, <Out> ByRef fromSegment As ISegment, <Out> ByRef toSegment As ISegment) Implements ISegment.SplitAtDistance
         End Sub
@@ -18,6 +18,12 @@ Namespace ESRI.ArcGIS.Geometry
         End Sub
         Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
         End Sub
+        Public Sub QueryToPoint(ToPoint As IPoint) Implements ICurve.QueryToPoint
+        End Sub
+        Public Sub QueryNormal(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, normal As ILine) Implements ICurve.QueryNormal
+        End Sub
+        Public Sub GetSubcurve(fromDistance As Double, toDistance As Double, asRatio As Boolean, <Out> ByRef outSubcurve As ICurve) Implements ICurve.GetSubcurve
+        End Sub
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
@@ -30,6 +36,8 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
         End Sub
         Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+        End Sub
+        Public Sub ConstructCircle(centerPoint As IPoint, radius As Double, isCCW As Boolean) Implements IConstructCircularArc2.ConstructCircle
         End Sub
     End Class
 End Namespace

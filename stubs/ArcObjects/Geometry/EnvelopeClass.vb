@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class EnvelopeClass
-        Implements Envelope, IEnvelope, IGeometry
+        Implements IEnvelope, IGeometry
 
         Public Property XMin As Double Implements IEnvelope.XMin
         Public Property YMin As Double Implements IEnvelope.YMin
@@ -22,6 +22,10 @@ Namespace ESRI.ArcGIS.Geometry
         End Sub
         Public Sub Intersect(inEnvelope As IEnvelope) Implements IEnvelope.Intersect
         End Sub
+        Public Property LowerLeft As IPoint Implements IEnvelope.LowerLeft
+        Public Property LowerRight As IPoint Implements IEnvelope.LowerRight
+        Public Property UpperLeft As IPoint Implements IEnvelope.UpperLeft
+        Public Property UpperRight As IPoint Implements IEnvelope.UpperRight
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference

@@ -16,5 +16,9 @@ Namespace ESRI.ArcGIS.Geometry
         Sub Expand(dx As Double, dy As Double, asRatio As Boolean)
         Sub Union(inEnvelope As IEnvelope)
         Sub Intersect(inEnvelope As IEnvelope)
+        Property LowerLeft As IPoint
+        Property LowerRight As IPoint
+        Property UpperLeft As IPoint
+        Property UpperRight As IPoint
     End Interface
 End Namespace

@@ -5,5 +5,6 @@ Namespace ESRI.ArcGIS.Geometry
     Public Interface ILine
         Inherits ISegment
         Sub PutCoords(fromPoint As IPoint, toPoint As IPoint)
+        ReadOnly Property Angle As Double
     End Interface
 End Namespace

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
     Public Interface IPointCollection
         ReadOnly Property PointCount As Integer
         ReadOnly Property Point(i As Integer) As IPoint
+        Sub UpdatePoint(i As Integer, p As IPoint)
         Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing)
     End Interface
 End Namespace

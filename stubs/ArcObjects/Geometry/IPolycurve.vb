@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
     Public Interface IPolycurve
         Inherits ICurve
         Sub Generalize(maxAllowableOffset As Double)
+        Sub Densify(maxSegmentLength As Double, maxDeviation As Double)
         Sub SplitAtPoint(splitPoint As IPoint, projectOnto As Boolean, createPart As Boolean, <Out> ByRef SplitHappened As Boolean, <Out> ByRef newPartIndex As Integer, <Out> ByRef newSegmentIndex As Integer)
     End Interface
 End Namespace

@@ -7,6 +7,7 @@ Namespace ESRI.ArcGIS.Geometry
         ReadOnly Property ExteriorRingBag As IGeometryBag
         ReadOnly Property InteriorRingBag(exteriorRing As IRing) As IGeometryBag
         ReadOnly Property InteriorRingCount(exteriorRing As IRing) As Integer
+        Function FindExteriorRing(interiorRing As IRing) As IRing
         Sub SimplifyEx(allowRingsWithHoles As Boolean, removeIntersections As Boolean, allowMultipleParts As Boolean)
     End Interface
 End Namespace

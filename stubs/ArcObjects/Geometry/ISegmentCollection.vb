@@ -10,5 +10,7 @@ Namespace ESRI.ArcGIS.Geometry
         Sub InsertSegmentCollection(Index As Integer, newSegments As ISegmentCollection)
         Sub SetCircle(cPoint As IPoint, circleRadius As Double)
         Sub SetRectangle(inEnvelope As IEnvelope)
+        Sub SegmentsChanged()
+        Sub RemoveSegments(Index As Integer, count As Integer, closeGap As Boolean)
     End Interface
 End Namespace

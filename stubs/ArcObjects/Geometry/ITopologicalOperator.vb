@@ -5,10 +5,13 @@ Namespace ESRI.ArcGIS.Geometry
     Public Interface ITopologicalOperator
         ReadOnly Property Boundary As IGeometry
         Function Buffer(distance As Double) As IGeometry
+        Function ConvexHull() As IGeometry
         Sub ConstructUnion(geometries As IEnumGeometry)
         Function Difference(other As IGeometry) As IGeometry
         Function Intersect(other As IGeometry, resultDimension As esriGeometryDimension) As IGeometry
         Function Union(other As IGeometry) As IGeometry
         Sub Simplify()
+        Sub Clip(clipperEnvelope As IEnvelope)
+        Sub Cut(cutter As IPolyline, <Out> ByRef leftGeom As IGeometry, <Out> ByRef rightGeom As IGeometry)
     End Interface
 End Namespace

@@ -2,10 +2,11 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class LineClass
-        Implements Line, ILine, ISegment, ICurve, IGeometry
+        Implements Line, ILine, ISegment, ICurve, IGeometry, IConstructLine
 
         Public Sub PutCoords(fromPoint As IPoint, toPoint As IPoint) Implements ILine.PutCoords
         End Sub
+        Public Property Angle As Double Implements ILine.Angle
         Public Sub SplitAtDistance(distances As Double, asRatio As Boolean, <Out> ByRef fromSegment As ISegment, <Out> ByRef toSegment As ISegment) Implements ISegment.SplitAtDistance
         End Sub
         Public Property Length As Double Implements ICurve.Length
@@ -20,6 +21,12 @@ Namespace ESRI.ArcGIS.Geometry
         End Sub
         Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
         End Sub
+        Public Sub QueryToPoint(ToPoint As IPoint) Implements ICurve.QueryToPoint
+        End Sub
+        Public Sub QueryNormal(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, normal As ILine) Implements ICurve.QueryNormal
+        End Sub
+        Public Sub GetSubcurve(fromDistance As Double, toDistance As Double, asRatio As Boolean, <Out> ByRef outSubcurve As ICurve) Implements ICurve.GetSubcurve
+        End Sub
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
@@ -32,6 +39,8 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
         End Sub
         Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+        End Sub
+        Public Sub ConstructAngleBisector(from As IPoint, through As IPoint, [to] As IPoint, Length As Double, useAcuteAngle As Boolean) Implements IConstructLine.ConstructAngleBisector
         End Sub
     End Class
 End Namespace

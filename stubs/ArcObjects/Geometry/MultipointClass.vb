@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class MultipointClass
-        Implements Multipoint, IMultipoint, IPointCollection, IGeometry
+        Implements IMultipoint, IPointCollection, IGeometry, IZAware
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
@@ -24,7 +24,12 @@ Namespace ESRI.ArcGIS.Geometry
                 Return StandInBag.GetValue(Of IPoint)(_bag, "Point", i)
             End Get
         End Property
+        Public Sub UpdatePoint(i As Integer, p As IPoint) Implements IPointCollection.UpdatePoint
+        End Sub
         Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
+        End Sub
+        Public Property ZAware As Boolean Implements IZAware.ZAware
+        Public Sub DropZs() Implements IZAware.DropZs
         End Sub
     End Class
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class PointClass
-        Implements Point, IPoint, IGeometry
+        Implements IPoint, IGeometry, IZAware, IConstructPoint
 
         Public Property X As Double Implements IPoint.X
         Public Property Y As Double Implements IPoint.Y
@@ -25,6 +25,11 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
         End Sub
         Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+        End Sub
+        Public Property ZAware As Boolean Implements IZAware.ZAware
+        Public Sub DropZs() Implements IZAware.DropZs
+        End Sub
+        Public Sub ConstructAlong(curve As ICurve, extension As esriSegmentExtension, distance As Double, asRatio As Boolean) Implements IConstructPoint.ConstructAlong
         End Sub
     End Class
 End Namespace

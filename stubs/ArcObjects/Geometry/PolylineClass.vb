@@ -2,10 +2,12 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class PolylineClass
-        Implements Polyline, IPolyline, IPointCollection, IPointCollection4, ISegmentCollection, IGeometryCollection, ITopologicalOperator, ITopologicalOperator2, IRelationalOperator, IPolycurve, ICurve, IGeometry
+        Implements IPolyline, IPointCollection, IPointCollection4, ISegmentCollection, IGeometryCollection, ITopologicalOperator, ITopologicalOperator2, IRelationalOperator, IPolycurve, ICurve, IGeometry, IZAware
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
         Public Sub Generalize(maxAllowableOffset As Double) Implements IPolycurve.Generalize
+        End Sub
+        Public Sub Densify(maxSegmentLength As Double, maxDeviation As Double) Implements IPolycurve.Densify
         End Sub
         Public Sub SplitAtPoint(splitPoint As IPoint, projectOnto As Boolean, createPart As Boolean, <Out> ByRef SplitHappened As Boolean, <Out> ByRef newPartIndex As Integer, <Out> ByRef newSegmentIndex As Integer) Implements IPolycurve.SplitAtPoint
         End Sub
@@ -20,6 +22,12 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub QueryTangent(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, tangent As ILine) Implements ICurve.QueryTangent
         End Sub
         Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
+        End Sub
+        Public Sub QueryToPoint(ToPoint As IPoint) Implements ICurve.QueryToPoint
+        End Sub
+        Public Sub QueryNormal(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, normal As ILine) Implements ICurve.QueryNormal
+        End Sub
+        Public Sub GetSubcurve(fromDistance As Double, toDistance As Double, asRatio As Boolean, <Out> ByRef outSubcurve As ICurve) Implements ICurve.GetSubcurve
         End Sub
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
@@ -40,6 +48,8 @@ Namespace ESRI.ArcGIS.Geometry
                 Return StandInBag.GetValue(Of IPoint)(_bag, "Point", i)
             End Get
         End Property
+        Public Sub UpdatePoint(i As Integer, p As IPoint) Implements IPointCollection.UpdatePoint
+        End Sub
         Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
         End Sub
         Public Property SegmentCount As Integer Implements ISegmentCollection.SegmentCount
@@ -58,6 +68,10 @@ Namespace ESRI.ArcGIS.Geometry
         End Sub
         Public Sub SetRectangle(inEnvelope As IEnvelope) Implements ISegmentCollection.SetRectangle
         End Sub
+        Public Sub SegmentsChanged() Implements ISegmentCollection.SegmentsChanged
+        End Sub
+        Public Sub RemoveSegments(Index As Integer, count As Integer, closeGap As Boolean) Implements ISegmentCollection.RemoveSegments
+        End Sub
         Public Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
         Public ReadOnly Property Geometry(Index As Integer) As IGeometry Implements IGeometryCollection.Geometry
             Get
@@ -74,6 +88,9 @@ Namespace ESRI.ArcGIS.Geometry
         Public Function Buffer(distance As Double) As IGeometry Implements ITopologicalOperator.Buffer
             Return Nothing
         End Function
+        Public Function ConvexHull() As IGeometry Implements ITopologicalOperator.ConvexHull
+            Return Nothing
+        End Function
         Public Sub ConstructUnion(geometries As IEnumGeometry) Implements ITopologicalOperator.ConstructUnion
         End Sub
         Public Function Difference(other As IGeometry) As IGeometry Implements ITopologicalOperator.Difference
@@ -86,6 +103,13 @@ Namespace ESRI.ArcGIS.Geometry
             Return Nothing
         End Function
         Public Sub Simplify() Implements ITopologicalOperator.Simplify
+        End Sub
+        Public Sub Clip(clipperEnvelope As IEnvelope) Implements ITopologicalOperator.Clip
+        End Sub
+        Public Sub Cut(cutter As IPolyline, <Out> ByRef leftGeom As IGeometry, <Out> ByRef rightGeom As IGeometry) Implements ITopologicalOperator.Cut
+        End Sub
+        Public Property IsKnownSimple As Boolean Implements ITopologicalOperator2.IsKnownSimple
+        Public Sub ClipToDomain() Implements ITopologicalOperator2.ClipToDomain
         End Sub
         Public Function Contains(other As IGeometry) As Boolean Implements IRelationalOperator.Contains
             Return Nothing
@@ -108,5 +132,8 @@ Namespace ESRI.ArcGIS.Geometry
         Public Function Within(other As IGeometry) As Boolean Implements IRelationalOperator.Within
             Return Nothing
         End Function
+        Public Property ZAware As Boolean Implements IZAware.ZAware
+        Public Sub DropZs() Implements IZAware.DropZs
+        End Sub
     End Class
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class RingClass
-        Implements Ring, IRing, IPointCollection, ISegmentCollection, ICurve, IGeometry
+        Implements IRing, IPointCollection, ISegmentCollection, ICurve, IGeometry
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
         Public Sub Close() Implements IRing.Close
@@ -19,6 +19,12 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub QueryTangent(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, tangent As ILine) Implements ICurve.QueryTangent
         End Sub
         Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
+        End Sub
+        Public Sub QueryToPoint(ToPoint As IPoint) Implements ICurve.QueryToPoint
+        End Sub
+        Public Sub QueryNormal(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, normal As ILine) Implements ICurve.QueryNormal
+        End Sub
+        Public Sub GetSubcurve(fromDistance As Double, toDistance As Double, asRatio As Boolean, <Out> ByRef outSubcurve As ICurve) Implements ICurve.GetSubcurve
         End Sub
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
@@ -39,6 +45,8 @@ Namespace ESRI.ArcGIS.Geometry
                 Return StandInBag.GetValue(Of IPoint)(_bag, "Point", i)
             End Get
         End Property
+        Public Sub UpdatePoint(i As Integer, p As IPoint) Implements IPointCollection.UpdatePoint
+        End Sub
         Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
         End Sub
         Public Property SegmentCount As Integer Implements ISegmentCollection.SegmentCount
@@ -56,6 +64,10 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub SetCircle(cPoint As IPoint, circleRadius As Double) Implements ISegmentCollection.SetCircle
         End Sub
         Public Sub SetRectangle(inEnvelope As IEnvelope) Implements ISegmentCollection.SetRectangle
+        End Sub
+        Public Sub SegmentsChanged() Implements ISegmentCollection.SegmentsChanged
+        End Sub
+        Public Sub RemoveSegments(Index As Integer, count As Integer, closeGap As Boolean) Implements ISegmentCollection.RemoveSegments
         End Sub
     End Class
 End Namespace

@@ -6,5 +6,6 @@ Namespace ESRI.ArcGIS.Geoprocessing
         ReadOnly Property Status As esriJobStatus
         ReadOnly Property MaxSeverity As Integer
         Function GetMessages(severity As Integer) As String
+        Sub Cancel()
     End Interface
 End Namespace

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Output
     Public Class ExportPDFClass
-        Implements ExportPDF, IExport, IExportPDF, IExportPDF2
+        Implements IExport, IExportPDF, IExportPDF2
 
         Public Property ExportFileName As String Implements IExport.ExportFileName
         Public Property Resolution As Double Implements IExport.Resolution
@@ -14,5 +14,7 @@ Namespace ESRI.ArcGIS.Output
         End Sub
         Public Sub Cleanup() Implements IExport.Cleanup
         End Sub
+        Public Property EmbedFonts As Boolean Implements IExportPDF.EmbedFonts
+        Public Property ExportPDFLayersAndFeatureAttributes As esriExportPDFLayerOptions Implements IExportPDF2.ExportPDFLayersAndFeatureAttributes
     End Class
 End Namespace

@@ -2,7 +2,12 @@
 
 Namespace ESRI.ArcGIS.esriSystem
     Public Class AoInitializeClass
-        Implements AoInitialize, IAoInitialize
+        Implements IAoInitialize
 
+        Public Function Initialize(ProductCode As esriLicenseProductCode) As esriLicenseStatus Implements IAoInitialize.Initialize
+            Return Nothing
+        End Function
+        Public Sub Shutdown() Implements IAoInitialize.Shutdown
+        End Sub
     End Class
 End Namespace

@@ -6,5 +6,6 @@ Namespace ESRI.ArcGIS.esriSystem
         Property Value As Object
         Property SubType As Integer
         Sub Generate()
+        Function Compare(otherID As IUID) As Boolean
     End Interface
 End Namespace

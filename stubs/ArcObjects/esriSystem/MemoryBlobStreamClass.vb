@@ -2,8 +2,12 @@
 
 Namespace ESRI.ArcGIS.esriSystem
     Public Class MemoryBlobStreamClass
-        Implements MemoryBlobStream, IMemoryBlobStream, IMemoryBlobStreamVariant
+        Implements IMemoryBlobStream, IMemoryBlobStreamVariant
 
+        Public Sub RemoteWrite(ByRef pv As Byte, cb As UInteger, <Out> ByRef pcbWritten As UInteger) Implements IMemoryBlobStream.RemoteWrite
+        End Sub
+        Public Sub Commit(grfCommitFlags As UInteger) Implements IMemoryBlobStream.Commit
+        End Sub
         Public Sub ExportToVariant(<Out> ByRef Value As Object) Implements IMemoryBlobStreamVariant.ExportToVariant
         End Sub
         Public Sub ImportFromVariant(Value As Object) Implements IMemoryBlobStreamVariant.ImportFromVariant

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.esriSystem
     Public Class SetClass
-        Implements [Set], ISet
+        Implements ISet
 
         Public Sub Add(unk As Object) Implements ISet.Add
         End Sub

@@ -58,5 +58,8 @@ Namespace ESRI.ArcGIS.ADF.Connection.Local
                 Return m_isLayerValid
             End Get
         End Property
+
+        Public Overridable Property MaximumScale As Double Implements ILayer.MaximumScale
+        Public Overridable Property MinimumScale As Double Implements ILayer.MinimumScale
     End Class
 End Namespace

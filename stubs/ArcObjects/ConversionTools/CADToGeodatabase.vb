@@ -1,0 +1,37 @@
+' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.ConversionTools.CADToGeodatabase.
+
+Imports ESRI.ArcGIS.Geoprocessor
+
+Namespace ESRI.ArcGIS.ConversionTools
+    Public Class CADToGeodatabase
+        Implements IGPProcess
+
+        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
+            Get
+                Return "CADToGeodatabase"
+            End Get
+        End Property
+
+        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
+            Get
+                Return "conversion.tbx"
+            End Get
+        End Property
+
+        Public Sub New()
+        End Sub
+
+        Public Sub New(input_cad_datasets As Object, out_gdb_path As Object, out_dataset_name As Object, reference_scale As Object)
+            Me.input_cad_datasets = input_cad_datasets
+            Me.out_gdb_path = out_gdb_path
+            Me.out_dataset_name = out_dataset_name
+            Me.reference_scale = reference_scale
+        End Sub
+
+        Public Property input_cad_datasets As Object
+        Public Property out_gdb_path As Object
+        Public Property out_dataset_name As Object
+        Public Property reference_scale As Object
+        Public Property spatial_reference As Object
+    End Class
+End Namespace
