@@ -1,4 +1,3 @@
-using FOG.Common.Utils;
 using FOG.GraphControls.Interfaces;
 using FOG.Interfaces;
 

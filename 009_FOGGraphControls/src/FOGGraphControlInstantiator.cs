@@ -1,7 +1,6 @@
 using System;
 using FOG.Interfaces;
 using ESRI.ArcGIS.Framework;
-using FOG.GraphControls.Controls.Graph;
 using FOG.GraphControls.Controls.TS;
 using System.Runtime.InteropServices;
 

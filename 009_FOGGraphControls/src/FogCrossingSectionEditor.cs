@@ -10,7 +10,7 @@ using ESRI.ArcGIS.ArcMapUI;
 using System.Windows.Forms;
 using System.Globalization;
 using FOG.GraphControls.Settings;
-using FOG.Common.Settings;
+using FOG.GraphControls.Settings;
 using ApplicationContext = FOG.Common.ApplicationContext;
 
 namespace FOG.GraphControls

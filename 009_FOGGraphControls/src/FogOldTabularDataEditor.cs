@@ -6,11 +6,9 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Common.GraphControl;
 using FOG.Common.Properties;
 using FOG.GraphControls.Controls.TabularData;
 using FOG.Interfaces;
-using FOG.Interfaces.Overlies;
 using ESRI.ArcGIS.Geometry;
 using FOG.Interfaces.Settings;
 

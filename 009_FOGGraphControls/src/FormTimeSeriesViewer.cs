@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using FOG.Common;
-using FOG.Common.Base;
 using FOG.Interfaces;
 
 namespace FOG.GraphControls

@@ -8,7 +8,6 @@ using FOG.Interfaces;
 using FOG.Interfaces.Settings;
 using FOG.GraphControls.Controls.Utilities.Tools;
 using FOG.GraphControls.WorkArea;
-using FOG.Interfaces.Drawers;
 using Point = System.Drawing.Point;
 
 namespace FOG.GraphControls

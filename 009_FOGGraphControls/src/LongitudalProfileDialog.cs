@@ -4,23 +4,18 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
+using ESRI.ArcGIS.Framework;
 using FOG.Interfaces;
-using FOG.GraphControls.Drawers.ProfileDrawers;
 using FOG.Common;
-using FOG.Common.Modularity;
-using FOG.Common.GUI;
+using ApplicationContext = FOG.Common.ApplicationContext;
 using FOG.Interfaces.Settings;
-using FOG.Common.SystemUtilities;
 using FOG.GraphControls.Settings;
 using FOG.GraphControls.Drawers;
 using FOG.GraphControls.Controls.Utilities.Tools;
 using FOG.GraphControls.Calculate.Commands;
-using FOG.Common.GUI.HelpSystem;
-using FOG.Common.SystemUtilities.Globalization;
 using FOG.GraphControls.Management.ProfileAdapting;
 using FOG.GraphControls.CoordinatePrimitive;
 using FOG.GraphControls.Controls.Utilities;
-using FOG.Interfaces.GUI.Services;
 
 namespace FOG.GraphControls
 {

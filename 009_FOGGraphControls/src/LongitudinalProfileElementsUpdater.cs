@@ -8,7 +8,6 @@ using FOG.GraphControls.CoordinatePrimitive;
 using FOG.Common;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common.Properties;
-using FOG.Interfaces.Graph;
 
 
 namespace FOG.GraphControls

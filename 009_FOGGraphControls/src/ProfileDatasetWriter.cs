@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FOG.Common;
-using FOG.Common.Extensions;
 using FOG.Common.Properties;
 using FOG.GraphControls.Management;
 using FOG.Interfaces;

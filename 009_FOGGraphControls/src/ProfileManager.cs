@@ -12,6 +12,7 @@ using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geometry;
 
 using FOG.Common;
+using ApplicationContext = FOG.Common.ApplicationContext;
 using FOG.Common.Properties;
 using FOG.GraphControls.Controls.Layout;
 using FOG.GraphControls.Management.ProfileAdapting;

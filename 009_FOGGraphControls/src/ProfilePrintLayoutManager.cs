@@ -17,7 +17,7 @@ using FOG.Interfaces;
 using FOG.Interfaces.Settings;
 using ApplicationContext = FOG.Common.ApplicationContext;
 
-namespace FOG.GraphControls
+namespace FOG.GraphControls.Management
 {
 	/// <summary>
 	/// Keeps the profile chart element on the page layout tied to the on-screen profile and runs

@@ -7,8 +7,6 @@ using FOG.Common;
 using FOG.Common.Controls;
 using FOG.GraphControls.Settings;
 using FOG.Interfaces;
-using FOG.Interfaces.Settings.Common;
-using FOG.Interfaces.Values;
 using System.Linq;
 
 namespace FOG.GraphControls

@@ -4,14 +4,13 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
 using FOG.Common;
+using ApplicationContext = FOG.Common.ApplicationContext;
 using FOG.Common.Controls;
 using FOG.Common.Properties;
-using FOG.Common.Utils;
 using FOG.GraphControls;
 using FOG.GraphControls.Settings;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;
-using FOG.Interfaces.Settings.Common;
 
 namespace FOG.GraphControls
 {

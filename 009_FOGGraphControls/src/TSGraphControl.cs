@@ -7,8 +7,8 @@ namespace FOG.GraphControls
     using System.Windows.Forms;
     using CoordinatePrimitive;
     using Common;
-    using DrawGp;
-    using Interfaces;
+    using static DrawGp;
+    using FOG.Interfaces;
     using Settings;
 
     /// <summary>
@@ -117,7 +117,7 @@ namespace FOG.GraphControls
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
-        public Interfaces.Settings.ITSGraphControlSetting Settings
+        public FOG.Interfaces.Settings.ITSGraphControlSetting Settings
         {
             set
             {

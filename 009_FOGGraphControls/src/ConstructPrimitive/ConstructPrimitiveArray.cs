@@ -6,7 +6,6 @@ namespace FOG.GraphControls.ConstructPrimitive
   using System.Collections.Generic;
   using System.Linq;
   using FOG.GraphControls.CoordinatePrimitive;
-  using FOG.GraphControls.GraphicalElement;
   using FOG.Interfaces;
 
   #endregion
@@ -175,6 +174,64 @@ namespace FOG.GraphControls.ConstructPrimitive
         }
       }
       return result;
+    }
+
+    /// <summary>
+    /// First item with the id, or null.
+    /// </summary>
+    public T FindFirstById(string id)
+    {
+      return m_objects.FirstOrDefault(item => item.ID == id);
+    }
+
+    /// <summary>
+    /// Every item with the id, with its position; a profile can pass the same element twice.
+    /// </summary>
+    public IList<IIndexedConstructObject<T>> FindAllById(string id)
+    {
+      var result = new List<IIndexedConstructObject<T>>();
+      for (int itemIndex = 0; itemIndex < m_objects.Count; itemIndex++)
+      {
+        if (m_objects[itemIndex].ID == id)
+          result.Add(new IndexedConstructObject<T>(itemIndex, m_objects[itemIndex]));
+      }
+      return result;
+    }
+
+    /// <summary>
+    /// The ids of the items, each once, quoted for an SQL IN list: 'a','b'.
+    /// </summary>
+    public string GetObjectString()
+    {
+      return string.Join(",", m_objects.Where(item => item.ID != null).Select(item => item.ID).Distinct()
+        .Select(id => "'" + id.Replace("'", "''") + "'").ToArray());
+    }
+
+    /// <summary>
+    /// Id of the item the domain hits, or an empty string.
+    /// </summary>
+    public string FindIntersectingItemId(IDomain2D domain2D)
+    {
+      if (NeedRecalculateParameters)
+      {
+        RecalculateCollectionParameters();
+      }
+      int index = FindIntersectingItemIndex(domain2D);
+      return index >= 0 ? m_objects[index].ID ?? string.Empty : string.Empty;
+    }
+
+    /// <summary>
+    /// Id of the item at the point, within a hundredth of the collection's width, or an empty
+    /// string.
+    /// </summary>
+    public string FindIntersectingItemId(IPoint2D point2D)
+    {
+      if (point2D == null)
+      {
+        return string.Empty;
+      }
+      double tolerance = m_maxEnvelope != null ? m_maxEnvelope.SizeX / 100 : 0;
+      return FindIntersectingItemId(new Domain2D(point2D.X - tolerance, point2D.Y - tolerance, 2 * tolerance, 2 * tolerance));
     }
 
     public string[] GetIdsAsArray()

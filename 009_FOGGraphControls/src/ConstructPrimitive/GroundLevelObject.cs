@@ -7,7 +7,6 @@ namespace FOG.GraphControls.ConstructPrimitive
     using System.Drawing;
 
     using FOG.Common;
-    using FOG.Common.Utils;
     using FOG.GraphControls.CoordinatePrimitive;
     using FOG.Interfaces;
     #endregion

@@ -5,7 +5,6 @@ namespace FOG.GraphControls.ConstructPrimitive
 
     using ESRI.ArcGIS.Geometry;
 
-    using FOG.Common.Utils;
     using FOG.GraphControls.CoordinatePrimitive;
     using FOG.Interfaces;
     #endregion Using Directives

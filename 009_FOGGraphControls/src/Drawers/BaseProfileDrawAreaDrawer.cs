@@ -6,7 +6,7 @@ using System.Linq;
 using System.Drawing;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;
-using DrawGp;
+using static FOG.GraphControls.DrawGp;
 
 #endregion
 

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using FOG.Interfaces.Settings;
-using FOG.Common.Settings;
+using FOG.GraphControls.Settings;
 using ESRI.ArcGIS.Carto;
 
 namespace FOG.GraphControls.Settings

@@ -13,7 +13,7 @@ namespace FOG.GraphControls.Settings
         /// Null until Settings is assigned. The change handlers below write through this field
         /// without a null check.
         /// </summary>
-        private Interfaces.Settings.IFOGCellInfoSetting m_settings;
+        private FOG.Interfaces.Settings.IFOGCellInfoSetting m_settings;
 
         /// <summary>
         /// Konstruktor
@@ -30,7 +30,7 @@ namespace FOG.GraphControls.Settings
         /// Schnittstelle
         /// </summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Interfaces.Settings.IFOGCellInfoSetting Settings
+        public FOG.Interfaces.Settings.IFOGCellInfoSetting Settings
         {
             get
             {

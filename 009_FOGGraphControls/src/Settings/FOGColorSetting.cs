@@ -77,7 +77,7 @@ namespace FOG.GraphControls.Settings
         /// Schreibt Einstellungen in einen Provider.
         /// </summary>
         /// <param name="settingsProvider">Provider wo die Einstellungen reingeschrieben werden.</param>
-        public override void WriteSettingsToProvider(Interfaces.Settings.ILongitudinalProfileSettingProvider settingsProvider)
+        public override void WriteSettingsToProvider(FOG.Interfaces.Settings.ILongitudinalProfileSettingProvider settingsProvider)
         {
             if (settingsProvider != null)
             {
@@ -92,7 +92,7 @@ namespace FOG.GraphControls.Settings
         /// Liest die Einstellungen aus dem Provider.
         /// </summary>
         /// <param name="settingsProvider">Provider aus dem die Einstellungen gelesen werden.</param>
-        public override void ReadSettingsFromProvider(Interfaces.Settings.ILongitudinalProfileSettingProvider settingsProvider)
+        public override void ReadSettingsFromProvider(FOG.Interfaces.Settings.ILongitudinalProfileSettingProvider settingsProvider)
         {
             if (settingsProvider != null)
             {

@@ -1,6 +1,6 @@
 namespace FOG.GraphControls.Settings
 {
-    using Interfaces.Settings;
+    using FOG.Interfaces.Settings;
 
     /// <summary>
     /// Holds the line and point styles for a time series, stored under the names SectionLine and

@@ -1,6 +1,6 @@
 using FOG.Interfaces.Settings;
 using System.Drawing;
-using FOG.Common.Settings;
+using FOG.GraphControls.Settings;
 
 namespace FOG.GraphControls.Settings
 {

@@ -1,7 +1,7 @@
 using FOG.Interfaces;
 namespace FOG.GraphControls.Settings
 {
-    using Interfaces.Settings;
+    using FOG.Interfaces.Settings;
 
     /// <summary>
     /// Longitudal Profile Structures Setting holder

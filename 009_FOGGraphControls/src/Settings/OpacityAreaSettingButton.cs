@@ -4,18 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-using FOG.Interfaces.Appearance;
-using FOG.Interfaces.DataLayer;
-using FOG.Interfaces.Events;
-using FOG.Interfaces.Geometry;
-using FOG.Interfaces.Layers;
-using FOG.Interfaces.Lines;
-using FOG.Interfaces.Map;
-using FOG.Interfaces.MapOperations;
-using FOG.Interfaces.Munity;
-using FOG.Interfaces.Regions;
 using FOG.Interfaces;
-using FOG.Interfaces.Scale;
 using FOG.Interfaces.Settings;
 
 namespace FOG.GraphControls.Settings

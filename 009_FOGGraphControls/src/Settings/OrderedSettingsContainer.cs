@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FOG.Interfaces.Settings;
-using FOG.Common.Settings;
+using FOG.GraphControls.Settings;
 
 namespace FOG.GraphControls.Settings
 {

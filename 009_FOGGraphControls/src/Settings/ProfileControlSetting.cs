@@ -1,6 +1,6 @@
 namespace FOG.GraphControls.Settings
 {
-    using Interfaces.Settings;
+    using FOG.Interfaces.Settings;
 
     /// <summary>
     /// Longitudal Profile Control Setting holder

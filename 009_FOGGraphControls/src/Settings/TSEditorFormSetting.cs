@@ -2,7 +2,7 @@ using FOG.Interfaces;
 
 namespace FOG.GraphControls.Settings
 {
-    using Interfaces.Settings;
+    using FOG.Interfaces.Settings;
 
     /// <summary>
     /// The Time Series Form Setting holder

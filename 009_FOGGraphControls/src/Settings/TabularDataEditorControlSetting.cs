@@ -1,5 +1,5 @@
 using FOG.Interfaces.Settings;
-using FOGCommon.Settings;
+using FOG.GraphControls.Settings;
 
 namespace FOG.GraphControls.Settings
 {

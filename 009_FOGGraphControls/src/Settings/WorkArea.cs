@@ -2,8 +2,8 @@ using FOG.GraphControls.Settings;
 
 namespace FOG.GraphControls.Settings
 {
-    using Interfaces;
-    using Interfaces.Settings;
+    using FOG.Interfaces;
+    using FOG.Interfaces.Settings;
 
     /// <summary>
     /// Chart area settings

@@ -1,5 +1,4 @@
 using System.Drawing;
-using FOG.Common.Utils;
 using FOG.GraphControls.CoordinatePrimitive;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;

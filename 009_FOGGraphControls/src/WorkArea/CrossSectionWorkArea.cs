@@ -1,5 +1,4 @@
 using System.Drawing;
-using FOG.Common.Utils;
 using FOG.GraphControls.AxisArea;
 using FOG.GraphControls.CoordinatePrimitive;
 using FOG.GraphControls.Interfaces;

@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using FOG.GraphControls.AxisArea;
-using FOG.GraphControls.ViewPort;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;
 

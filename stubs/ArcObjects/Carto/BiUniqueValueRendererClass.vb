@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Carto
         Implements IBivariateRenderer, IFeatureRenderer, ILegendInfo
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub CreateLegend() Implements IBivariateRenderer.CreateLegend
         End Sub
         Public Property MainRenderer As IFeatureRenderer Implements IBivariateRenderer.MainRenderer

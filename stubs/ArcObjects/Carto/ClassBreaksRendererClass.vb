@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Carto
         Implements IClassBreaksRenderer, IFeatureRenderer, ILegendInfo, IDataSampling, IClassBreaksUIProperties
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property Field As String Implements IClassBreaksRenderer.Field
         Public Property BreakCount As Integer Implements IClassBreaksRenderer.BreakCount
         Public Property MinimumBreak As Double Implements IClassBreaksRenderer.MinimumBreak

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Carto
         Implements IGroupElement, IElement
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub AddElement(element As IElement) Implements IGroupElement.AddElement
         End Sub
         Public Property ElementCount As Integer Implements IGroupElement.ElementCount

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Carto
         Implements GroupLayer, IGroupLayer, ICompositeLayer, ILayer
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub Add(Layer As ILayer) Implements IGroupLayer.Add
         End Sub
         Public Sub Clear() Implements IGroupLayer.Clear

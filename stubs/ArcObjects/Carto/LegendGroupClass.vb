@@ -4,8 +4,12 @@ Namespace ESRI.ArcGIS.Carto
     Public Class LegendGroupClass
         Implements ILegendGroup
 
-        Public Property Heading As String Implements ILegendGroup.Heading
+        Private ReadOnly _classes As New List(Of ILegendClass)
+
         Public Sub AddClass(LegendClass As ILegendClass) Implements ILegendGroup.AddClass
+            _classes.Add(LegendClass)
         End Sub
+
+        Public Property Heading As String Implements ILegendGroup.Heading
     End Class
 End Namespace

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Carto
         Implements MapDocument, IMapDocument
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub Open(sDocument As String, Optional bsPassword As String = "") Implements IMapDocument.Open
         End Sub
         Public ReadOnly Property Map(Index As Integer) As IMap Implements IMapDocument.Map

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Carto
         Implements SimpleRenderer, ISimpleRenderer, IFeatureRenderer, ILegendInfo
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property Symbol As ISymbol Implements ISimpleRenderer.Symbol
         Public Property Label As String Implements ISimpleRenderer.Label
         Public Function CanRender(featClass As IFeatureClass, Display As IDisplay) As Boolean Implements IFeatureRenderer.CanRender

@@ -5,6 +5,30 @@ Namespace ESRI.ArcGIS.Carto
         Implements UniqueValueRenderer, IUniqueValueRenderer, IFeatureRenderer, ILegendInfo
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
+        Private ReadOnly _values As New List(Of String)
+
+        Public Sub AddValue(Val As String, Heading As String, Symbol As ISymbol) Implements IUniqueValueRenderer.AddValue
+            _values.Add(Val)
+            StandInBag.PutValue(_bag, Symbol, "Symbol", Val)
+        End Sub
+
+        Public ReadOnly Property ValueCount As Integer Implements IUniqueValueRenderer.ValueCount
+            Get
+                Return _values.Count
+            End Get
+        End Property
+
+        Public ReadOnly Property Value(Index As Integer) As String Implements IUniqueValueRenderer.Value
+            Get
+                Return _values(Index)
+            End Get
+        End Property
+
+        Public Sub RemoveAllValues() Implements IUniqueValueRenderer.RemoveAllValues
+            _values.Clear()
+        End Sub
+
         Public Property FieldCount As Integer Implements IUniqueValueRenderer.FieldCount
         Public Property Field(Index As Integer) As String Implements IUniqueValueRenderer.Field
             Get
@@ -27,12 +51,6 @@ Namespace ESRI.ArcGIS.Carto
         Public Property UseDefaultSymbol As Boolean Implements IUniqueValueRenderer.UseDefaultSymbol
         Public Property ColorScheme As String Implements IUniqueValueRenderer.ColorScheme
         Public Property FieldDelimiter As String Implements IUniqueValueRenderer.FieldDelimiter
-        Public Property ValueCount As Integer Implements IUniqueValueRenderer.ValueCount
-        Public ReadOnly Property Value(Index As Integer) As String Implements IUniqueValueRenderer.Value
-            Get
-                Return StandInBag.GetValue(Of String)(_bag, "Value", Index)
-            End Get
-        End Property
         Public Property Label(Val As String) As String Implements IUniqueValueRenderer.Label
             Get
                 Return StandInBag.GetValue(Of String)(_bag, "Label", Val)
@@ -49,10 +67,6 @@ Namespace ESRI.ArcGIS.Carto
                 StandInBag.PutValue(_bag, value__, "Symbol", Val)
             End Set
         End Property
-        Public Sub AddValue(Val As String, Heading As String, Symbol As ISymbol) Implements IUniqueValueRenderer.AddValue
-        End Sub
-        Public Sub RemoveAllValues() Implements IUniqueValueRenderer.RemoveAllValues
-        End Sub
         Public Function CanRender(featClass As IFeatureClass, Display As IDisplay) As Boolean Implements IFeatureRenderer.CanRender
             Return Nothing
         End Function

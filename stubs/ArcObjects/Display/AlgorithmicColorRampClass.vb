@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Display
         Implements AlgorithmicColorRamp, IAlgorithmicColorRamp
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property FromColor As IColor Implements IAlgorithmicColorRamp.FromColor
         Public Property ToColor As IColor Implements IAlgorithmicColorRamp.ToColor
         Public Property Algorithm As esriColorRampAlgorithm Implements IAlgorithmicColorRamp.Algorithm

@@ -5,5 +5,7 @@ Namespace ESRI.ArcGIS.Display
     Public Interface IDisplayFeedback
         Property Display As IScreenDisplay
         Property Symbol As ISymbol
+        Sub MoveTo(Point As IPoint)
+        Sub Refresh(hDC As Integer)
     End Interface
 End Namespace

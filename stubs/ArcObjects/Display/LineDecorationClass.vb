@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Display
         Implements LineDecoration, ILineDecoration
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub AddElement(element As ILineDecorationElement) Implements ILineDecoration.AddElement
         End Sub
         Public Property ElementCount As Integer Implements ILineDecoration.ElementCount

@@ -11,5 +11,9 @@ Namespace ESRI.ArcGIS.Display
         End Function
         Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
         Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
+        Public Sub MoveTo(Point As IPoint) Implements IDisplayFeedback.MoveTo
+        End Sub
+        Public Sub Refresh(hDC As Integer) Implements IDisplayFeedback.Refresh
+        End Sub
     End Class
 End Namespace

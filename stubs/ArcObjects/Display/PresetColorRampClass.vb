@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Display
         Implements IPresetColorRamp, IColorRamp
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property Size As Integer Implements IColorRamp.Size
         Public Property Colors As IEnumColors Implements IColorRamp.Colors
         Public ReadOnly Property Color(Index As Integer) As IColor Implements IColorRamp.Color

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Display
         Implements SimpleLineDecorationElement, ISimpleLineDecorationElement, ILineDecorationElement
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property MarkerSymbol As IMarkerSymbol Implements ISimpleLineDecorationElement.MarkerSymbol
         Public Sub AddPosition(Position As Double) Implements ISimpleLineDecorationElement.AddPosition
         End Sub

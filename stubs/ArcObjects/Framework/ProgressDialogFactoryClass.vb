@@ -5,7 +5,7 @@ Namespace ESRI.ArcGIS.Framework
         Implements ProgressDialogFactory, IProgressDialogFactory
 
         Public Function Create(trackCancel As ITrackCancel, hWnd As Integer) As IStepProgressor Implements IProgressDialogFactory.Create
-            Return Nothing
+            Return New ESRI.ArcGIS.ArcMapUI.ProgressDialogClass()
         End Function
     End Class
 End Namespace

@@ -4,21 +4,31 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Class CodedValueDomainClass
         Implements ICodedValueDomain, IDomain
 
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
-        Public Property CodeCount As Integer Implements ICodedValueDomain.CodeCount
-        Public ReadOnly Property Name(Index As Integer) As String Implements ICodedValueDomain.Name
+        Private ReadOnly _codes As New List(Of KeyValuePair(Of Object, String))
+
+        Public Sub AddCode(Value As Object, Name As String) Implements ICodedValueDomain.AddCode
+            _codes.Add(New KeyValuePair(Of Object, String)(Value, Name))
+        End Sub
+
+        Public ReadOnly Property CodeCount As Integer Implements ICodedValueDomain.CodeCount
             Get
-                Return StandInBag.GetValue(Of String)(_bag, "Name", Index)
+                Return _codes.Count
             End Get
         End Property
+
+        Public ReadOnly Property ICodedValueDomain_Name(Index As Integer) As String Implements ICodedValueDomain.Name
+            Get
+                Return _codes(Index).Value
+            End Get
+        End Property
+
         Public ReadOnly Property Value(Index As Integer) As Object Implements ICodedValueDomain.Value
             Get
-                Return StandInBag.GetValue(Of Object)(_bag, "Value", Index)
+                Return _codes(Index).Key
             End Get
         End Property
-        Public Sub AddCode(Value As Object, Name As String) Implements ICodedValueDomain.AddCode
-        End Sub
-        Public Property IDomain_Name As String Implements IDomain.Name
+
+        Public Property Name As String Implements IDomain.Name
         Public Property Description As String Implements IDomain.Description
         Public Property FieldType As esriFieldType Implements IDomain.FieldType
         Public Property MergePolicy As esriMergePolicyType Implements IDomain.MergePolicy

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geodatabase
         Implements IFeatureIndex2, IFeatureIndex, IIndexQuery2
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property OutputSpatialReference(FieldName As String) As ISpatialReference Implements IFeatureIndex2.OutputSpatialReference
             Get
                 Return StandInBag.GetValue(Of ISpatialReference)(_bag, "OutputSpatialReference", FieldName)

@@ -5,6 +5,28 @@ Namespace ESRI.ArcGIS.Geodatabase
         Implements IGeometryDef, IGeometryDefEdit
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
+        Public WriteOnly Property GeometryType_2 As esriGeometryType Implements IGeometryDefEdit.GeometryType_2
+            Set(value As esriGeometryType)
+                GeometryType = value
+            End Set
+        End Property
+        Public WriteOnly Property SpatialReference_2 As ISpatialReference Implements IGeometryDefEdit.SpatialReference_2
+            Set(value As ISpatialReference)
+                SpatialReference = value
+            End Set
+        End Property
+        Public WriteOnly Property HasZ_2 As Boolean Implements IGeometryDefEdit.HasZ_2
+            Set(value As Boolean)
+                HasZ = value
+            End Set
+        End Property
+        Public WriteOnly Property HasM_2 As Boolean Implements IGeometryDefEdit.HasM_2
+            Set(value As Boolean)
+                HasM = value
+            End Set
+        End Property
+
         Public Property GeometryType As esriGeometryType Implements IGeometryDef.GeometryType
         Public Property SpatialReference As ISpatialReference Implements IGeometryDef.SpatialReference
         Public Property HasZ As Boolean Implements IGeometryDef.HasZ
@@ -14,26 +36,6 @@ Namespace ESRI.ArcGIS.Geodatabase
             Get
                 Return StandInBag.GetValue(Of Double)(_bag, "GridSize", Index)
             End Get
-        End Property
-        Public WriteOnly Property GeometryType_2() As esriGeometryType Implements IGeometryDefEdit.GeometryType_2
-            Set(value__ As esriGeometryType)
-                StandInBag.PutValue(_bag, value__, "GeometryType_2")
-            End Set
-        End Property
-        Public WriteOnly Property SpatialReference_2() As ISpatialReference Implements IGeometryDefEdit.SpatialReference_2
-            Set(value__ As ISpatialReference)
-                StandInBag.PutValue(_bag, value__, "SpatialReference_2")
-            End Set
-        End Property
-        Public WriteOnly Property HasZ_2() As Boolean Implements IGeometryDefEdit.HasZ_2
-            Set(value__ As Boolean)
-                StandInBag.PutValue(_bag, value__, "HasZ_2")
-            End Set
-        End Property
-        Public WriteOnly Property HasM_2() As Boolean Implements IGeometryDefEdit.HasM_2
-            Set(value__ As Boolean)
-                StandInBag.PutValue(_bag, value__, "HasM_2")
-            End Set
         End Property
     End Class
 End Namespace

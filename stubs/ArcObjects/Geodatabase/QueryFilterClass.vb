@@ -4,9 +4,15 @@ Namespace ESRI.ArcGIS.Geodatabase
     Public Class QueryFilterClass
         Implements QueryFilter, IQueryFilter
 
+        Public Sub New()
+            SubFields = "*"
+        End Sub
+
+        Public Sub AddField(subField As String) Implements IQueryFilter.AddField
+            SubFields = If(String.IsNullOrEmpty(SubFields) OrElse SubFields = "*", subField, SubFields & "," & subField)
+        End Sub
+
         Public Property WhereClause As String Implements IQueryFilter.WhereClause
         Public Property SubFields As String Implements IQueryFilter.SubFields
-        Public Sub AddField(subField As String) Implements IQueryFilter.AddField
-        End Sub
     End Class
 End Namespace

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geodatabase
         Implements ITableSort
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property Table As ITable Implements ITableSort.Table
         Public Property Fields As String Implements ITableSort.Fields
         Public Property QueryFilter As IQueryFilter Implements ITableSort.QueryFilter

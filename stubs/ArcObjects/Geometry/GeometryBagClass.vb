@@ -4,7 +4,34 @@ Namespace ESRI.ArcGIS.Geometry
     Public Class GeometryBagClass
         Implements GeometryBag, IGeometryBag, IGeometryCollection, IGeometry
 
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
+        Private ReadOnly _geometries As New List(Of IGeometry)
+
+        Public ReadOnly Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
+            Get
+                Return _geometries.Count
+            End Get
+        End Property
+
+        Public ReadOnly Property Geometry(Index As Integer) As IGeometry Implements IGeometryCollection.Geometry
+            Get
+                Return _geometries(Index)
+            End Get
+        End Property
+
+        Public Sub AddGeometry(inGeometry As IGeometry, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IGeometryCollection.AddGeometry
+            _geometries.Add(inGeometry)
+        End Sub
+
+        Public Sub AddGeometryCollection(newGeometries As IGeometryCollection) Implements IGeometryCollection.AddGeometryCollection
+            For i = 0 To newGeometries.GeometryCount - 1
+                _geometries.Add(newGeometries.Geometry(i))
+            Next
+        End Sub
+
+        Public Sub RemoveGeometries(Index As Integer, count As Integer) Implements IGeometryCollection.RemoveGeometries
+            _geometries.RemoveRange(Index, count)
+        End Sub
+
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
@@ -17,18 +44,6 @@ Namespace ESRI.ArcGIS.Geometry
         Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
         End Sub
         Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
-        End Sub
-        Public Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
-        Public ReadOnly Property Geometry(Index As Integer) As IGeometry Implements IGeometryCollection.Geometry
-            Get
-                Return StandInBag.GetValue(Of IGeometry)(_bag, "Geometry", Index)
-            End Get
-        End Property
-        Public Sub AddGeometry(inGeometry As IGeometry, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IGeometryCollection.AddGeometry
-        End Sub
-        Public Sub AddGeometryCollection(newGeometries As IGeometryCollection) Implements IGeometryCollection.AddGeometryCollection
-        End Sub
-        Public Sub RemoveGeometries(Index As Integer, count As Integer) Implements IGeometryCollection.RemoveGeometries
         End Sub
     End Class
 End Namespace

@@ -5,11 +5,26 @@ Namespace ESRI.ArcGIS.Geometry
         Implements Line, ILine, ISegment, ICurve, IGeometry, IConstructLine
 
         Public Sub PutCoords(fromPoint As IPoint, toPoint As IPoint) Implements ILine.PutCoords
+            Me.FromPoint = fromPoint
+            Me.ToPoint = toPoint
         End Sub
-        Public Property Angle As Double Implements ILine.Angle
+
+        Public ReadOnly Property Length As Double Implements ICurve.Length
+            Get
+                If FromPoint Is Nothing OrElse ToPoint Is Nothing Then Return 0
+                Return Math.Sqrt((ToPoint.X - FromPoint.X) ^ 2 + (ToPoint.Y - FromPoint.Y) ^ 2)
+            End Get
+        End Property
+
+        Public ReadOnly Property Angle As Double Implements ILine.Angle
+            Get
+                If FromPoint Is Nothing OrElse ToPoint Is Nothing Then Return 0
+                Return Math.Atan2(ToPoint.Y - FromPoint.Y, ToPoint.X - FromPoint.X)
+            End Get
+        End Property
+
         Public Sub SplitAtDistance(distances As Double, asRatio As Boolean, <Out> ByRef fromSegment As ISegment, <Out> ByRef toSegment As ISegment) Implements ISegment.SplitAtDistance
         End Sub
-        Public Property Length As Double Implements ICurve.Length
         Public Property FromPoint As IPoint Implements ICurve.FromPoint
         Public Property ToPoint As IPoint Implements ICurve.ToPoint
         Public Property IsClosed As Boolean Implements ICurve.IsClosed

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
         Implements IMultipoint, IPointCollection, IGeometry, IZAware
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
         Implements IPath, IPointCollection, ISegmentCollection, ICurve, IGeometry
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub Generalize(maxAllowableOffset As Double) Implements IPath.Generalize
         End Sub
         Public Property Length As Double Implements ICurve.Length

@@ -4,15 +4,21 @@ Namespace ESRI.ArcGIS.Geometry
     Public Class PointClass
         Implements IPoint, IGeometry, IZAware, IConstructPoint
 
+        Public Sub PutCoords(X As Double, Y As Double) Implements IPoint.PutCoords
+            Me.X = X
+            Me.Y = Y
+        End Sub
+
+        Public Sub QueryCoords(<Out> ByRef X As Double, <Out> ByRef Y As Double) Implements IPoint.QueryCoords
+            X = Me.X
+            Y = Me.Y
+        End Sub
+
         Public Property X As Double Implements IPoint.X
         Public Property Y As Double Implements IPoint.Y
         Public Property Z As Double Implements IPoint.Z
         Public Property M As Double Implements IPoint.M
         Public Property ID As Integer Implements IPoint.ID
-        Public Sub PutCoords(X As Double, Y As Double) Implements IPoint.PutCoords
-        End Sub
-        Public Sub QueryCoords(<Out> ByRef X As Double, <Out> ByRef Y As Double) Implements IPoint.QueryCoords
-        End Sub
         Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
         Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference

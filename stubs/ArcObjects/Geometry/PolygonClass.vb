@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
         Implements IPolygon, IPolygon4, IPointCollection, IPointCollection4, ISegmentCollection, IGeometryCollection, ITopologicalOperator, ITopologicalOperator2, IRelationalOperator, IArea, IPolycurve, ICurve, IGeometry, IZAware
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub Close() Implements IPolygon.Close
         End Sub
         Public Property ExteriorRingCount As Integer Implements IPolygon.ExteriorRingCount

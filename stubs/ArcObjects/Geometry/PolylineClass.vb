@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
         Implements IPolyline, IPointCollection, IPointCollection4, ISegmentCollection, IGeometryCollection, ITopologicalOperator, ITopologicalOperator2, IRelationalOperator, IPolycurve, ICurve, IGeometry, IZAware
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub Generalize(maxAllowableOffset As Double) Implements IPolycurve.Generalize
         End Sub
         Public Sub Densify(maxSegmentLength As Double, maxDeviation As Double) Implements IPolycurve.Densify

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geometry
         Implements IRing, IPointCollection, ISegmentCollection, ICurve, IGeometry
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
+
         Public Sub Close() Implements IRing.Close
         End Sub
         Public Property IsExterior As Boolean Implements IRing.IsExterior

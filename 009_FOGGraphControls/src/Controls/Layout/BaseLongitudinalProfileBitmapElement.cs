@@ -8,7 +8,7 @@ using stdole;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.esriSystem;
-using FOG.GraphControls.Controls.Layout.BaseInherited;
+using FOG.GraphControls.Controls.Layout.Base;
 using IPoint = ESRI.ArcGIS.Geometry.IPoint;
 using IEnvelope = ESRI.ArcGIS.Geometry.IEnvelope;
 using EnvelopeClass = ESRI.ArcGIS.Geometry.EnvelopeClass;

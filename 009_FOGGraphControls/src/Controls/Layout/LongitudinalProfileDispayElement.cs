@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using FOG.Common;
-using FOG.GraphControls.Controls.Layout.BaseInherited;
+using FOG.GraphControls.Controls.Layout.Base;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;
 

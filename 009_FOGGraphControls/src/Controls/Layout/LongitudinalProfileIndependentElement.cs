@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
-using FOG.GraphControls.Controls.Layout.BaseInherited;
+using FOG.GraphControls.Controls.Layout.Base;
 using FOG.GraphControls.WorkArea;
 using FOG.Interfaces;
 

@@ -10,11 +10,9 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
 
-using FOG.Interfaces.Structures;
 using FOG.Interfaces;
-using FOG.Common.Utils;
 
-using FOG.GraphControls.Controls.Layout.BaseInherited;
+using FOG.GraphControls.Controls.Layout.Base;
 
 namespace FOG.GraphControls.Controls.Layout
 {

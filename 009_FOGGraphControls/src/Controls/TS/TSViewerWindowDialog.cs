@@ -4,7 +4,6 @@ using ESRI.ArcGIS.Framework;
 using FOG.Common;
 using FOG.GraphControls;
 using FOG.Interfaces;
-using FOG.Common.Base;
 
 namespace FOG.GraphControls.Controls.TS
 {

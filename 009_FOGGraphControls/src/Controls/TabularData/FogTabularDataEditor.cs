@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using ESRI.ArcGIS.Framework;
 using FOG.Common.Properties;
-using FOG.GraphControls.Controls.Alignment;
 using FOG.GraphControls.Settings;
 using FOG.Interfaces; 
 using FOG.Interfaces.Settings; 

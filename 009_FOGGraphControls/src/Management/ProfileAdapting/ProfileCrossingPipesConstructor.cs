@@ -4,7 +4,6 @@ using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.ArcGises;
 using FOG.Common.ArcGisSystem;
 using FOG.Common.Controls;
 using FOG.GraphControls.ConstructPrimitive;

@@ -27,7 +27,7 @@ namespace FOG.GraphControls.WorkArea.Common
             }
         }
 
-        protected IFogSpecialObjectTableLayout Format
+        protected IFogTableBasedSpecialObjectFormat Format
         {
             get
             {

@@ -1,6 +1,5 @@
 using System.Drawing;
 using FOG.Common;
-using FOG.Common.Utils;
 using FOG.GraphControls.AxisArea;
 using FOG.GraphControls.CoordinatePrimitive;
 using FOG.GraphControls.WorkArea.Common;

@@ -393,7 +393,7 @@ namespace FOG.GraphControls.Controls.Layout.Base
         /// The read order must match Save exactly: name, type, locked, fixed aspect ratio, then
         /// XMin, YMin, XMax, YMax.
         /// </summary>
-        public void Load(IVariantStream stream)
+        public virtual void Load(IVariantStream stream)
         {
             try
             {
@@ -420,7 +420,7 @@ namespace FOG.GraphControls.Controls.Layout.Base
         /// <summary>
         /// Throws if the element has never had a geometry, since the extent is read unchecked.
         /// </summary>
-        public void Save(IVariantStream stream)
+        public virtual void Save(IVariantStream stream)
         {
             stream.Write(Name);
             stream.Write(Type);
