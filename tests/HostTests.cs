@@ -20,6 +20,7 @@ namespace FOG.Tests
     /// The plain ArcMap stand-in host started in-process over the assemblies in the tests' folder, with the
     /// small plug-in below (an extension, a toolbar and its command) registered by hand.
     /// </summary>
+    [Collection("Host")]
     public class HostTests
     {
         private static Host StartHost(bool withWindow = false)

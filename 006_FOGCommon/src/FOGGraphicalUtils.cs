@@ -141,7 +141,7 @@ namespace FOG.Common
             return ColorTranslator.FromOle(esriColor.RGB);
         }
 
-        public static IRgbColor Convert(Color color)
+        public static IRgbColor Convert(this Color color)
         {
             return CreateColor(GetRGBColor(color));
         }

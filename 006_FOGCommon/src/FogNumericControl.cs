@@ -32,7 +32,8 @@ namespace FOG.Common
             [Description("Single")]
             Single,
             [Description("Double")]
-            Double
+            Double,
+            Float = Single
         }
 
         #endregion

@@ -95,7 +95,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="geometry">The geometry to check</param>
         /// <returns>True if it is null or empty, false - otherwise</returns>
-        public static bool IsNullOrEmpty(IGeometry geometry)
+        public static bool IsNullOrEmpty(this IGeometry geometry)
         {
             try
             {
@@ -1846,7 +1846,7 @@ namespace FOG.Common
         /// <returns>
         /// The created polygon
         /// </returns>
-        public static IPolygon CreateRectanglePolygon(IEnvelope envelope)
+        public static IPolygon CreateRectanglePolygon(this IEnvelope envelope)
         {
             IPolygon polygon = new PolygonClass();
             // The envelope must not be null; it is read before anything is checked.
@@ -2166,7 +2166,7 @@ namespace FOG.Common
         /// <returns>
         /// The distance between two points.
         /// </returns>
-        public static double GetDistanceBetweenTwoPoints(IPoint point1, IPoint point2)
+        public static double GetDistanceBetweenTwoPoints(this IPoint point1, IPoint point2)
         {
             if (point1 != null && point2 != null)
             {

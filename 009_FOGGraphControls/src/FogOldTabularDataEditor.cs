@@ -350,6 +350,9 @@ namespace FOG.GraphControls
 			txtItemName.Validating += txtItemName_Validating;
 		}
 
+        // While the grid is filled from code, cell changes are not written back to the item.
+        private bool m_isNewRowInitializing;
+
         #region properties
 
         [Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]

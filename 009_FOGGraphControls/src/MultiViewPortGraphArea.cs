@@ -11,7 +11,7 @@ namespace FOG.GraphControls
     /// </summary>
     public class MultiViewPortGraphArea : GraphArea, IMultiViewPortGraphArea
     {
-        private IViewPort2DList m_viewPorts;
+        private IViewPort2DList m_viewPorts = new ViewPort2DList();
 
         #region IMultiViewPortGraphArea Members
 
@@ -28,8 +28,6 @@ namespace FOG.GraphControls
 
         public void AddViewPort(IViewPort2D viewPort, string name, bool recalculateViewPort)
         {
-            if (m_viewPorts == null)
-                m_viewPorts = new ViewPort2DList();
             m_viewPorts.AddViewPort(viewPort, name, recalculateViewPort);
             IsNeedResize = true;
             TransferViewPortsToChildren();

@@ -298,6 +298,9 @@ namespace FOG.GraphControls
                     point = binding.Location;
                 }
 
+                // libgdiplus (Mono) spoils the clip at EndContainer when the transform is still
+                // rotated, so the transform is put back first.
+                Matrix transform = Graphics.Transform;
                 Graphics.TranslateTransform(point.X, point.Y);
                 Graphics.RotateTransform(-degreesAngle);
                 Point newLocation = new Point(0, 0);
@@ -307,6 +310,7 @@ namespace FOG.GraphControls
                 var newBinding = new TextBinding(newLocation, binding.VerticalAlignment, binding.HorizontalAlignment);
                 DrawHorizontalString(newBinding, text, setting);
 
+                Graphics.Transform = transform;
                 Graphics.EndContainer(graphicsContainer);
             }
             catch (Exception)

@@ -19,5 +19,6 @@ namespace FOG.Interfaces
         Delete = 7,
         // other spellings the callers use
         NONE = None,
+            EditObject = EditMode, Identify = 8, TimeSlicer = 9,
     }
 }

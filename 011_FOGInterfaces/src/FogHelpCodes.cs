@@ -312,5 +312,6 @@ namespace FOG.Interfaces
         NetzExportAssi = NetExportDialog,
         ErgebnisManager = ResultManagerDialog,
         ErgebnisZRManager = ResultTimeSeriesViewerExtended,
+            UserSetting_GraphSetting_BaseGraphSettingsForm = Unknown,
     }
 }

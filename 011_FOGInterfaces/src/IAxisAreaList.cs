@@ -5,7 +5,7 @@ namespace FOG.Interfaces
     /// <summary>
     /// The vertical axes of the profile work area.
     /// </summary>
-    public interface IAxisAreaList : IEnumerable
+    public interface IAxisAreaList : IEnumerable, IGraphArea
     {
         /// <summary>
         /// Widths the axes need at the left (from) and right (to) sides.

@@ -5,7 +5,7 @@ namespace FOG.Interfaces
     /// <summary>
     /// A typed collection of construct objects with spatial lookups.
     /// </summary>
-    public interface IConstructPrimitiveArray<T> where T : IConstructObject
+    public interface IConstructPrimitiveArray<T> : IEnumerable<T> where T : IConstructObject
     {
         bool IsEmpty { get; }
 

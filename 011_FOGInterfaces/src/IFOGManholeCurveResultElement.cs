@@ -3,7 +3,7 @@ namespace FOG.Interfaces
   /// <summary>
   /// Result values for manholes, keyed by feature name.
   /// </summary>
-  public interface IFOGManholeCurveResultElement
+  public interface IFOGManholeCurveResultElement : IFOGBaseResultElement
   {
     /// <summary>
     /// The indexer does the same as GetResultValue.

@@ -5,7 +5,7 @@ namespace FOG.Interfaces
   /// <summary>
   /// Result values for pipes, keyed by feature name.
   /// </summary>
-  public interface IFOGPipeCurveResultElement
+  public interface IFOGPipeCurveResultElement : IFOGBaseResultElement
   {
     IFOGBaseResultValue this[string featureName] { get; }
     IFOGBaseResultValue GetResultValue(string featureName);
@@ -33,7 +33,7 @@ namespace FOG.Interfaces
   /// <summary>
   /// Pipe results at several distances along each pipe.
   /// </summary>
-  public interface IFOGPipeMultivalueCurveResultElement
+  public interface IFOGPipeMultivalueCurveResultElement : IFOGBaseResultElement
   {
     /// <summary>
     /// Pairs of distance and value for one pipe.

@@ -5,7 +5,7 @@ namespace FOG.Interfaces
     /// <summary>
     /// Values of one result curve along a longitudinal profile.
     /// </summary>
-    public interface IFogProfileCurveResultElement
+    public interface IFogProfileCurveResultElement : IFOGBaseResultElement
     {
         IList<IFOGBaseResultValue> Items { get;}
         /// <summary>

@@ -6,7 +6,7 @@ namespace FOG.Interfaces
   /// <summary>
   /// Fills profile manholes, pipes and structures from map features of the current project.
   /// </summary>
-  public interface ILongitudinalProfileElementsUpdater
+  public interface ILongitudinalProfileElementsUpdater : IFogNetworkPathConverter
   {
     ICalveNia CurrentProject { get; set; }
 

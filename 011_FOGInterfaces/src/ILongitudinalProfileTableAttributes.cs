@@ -3,7 +3,7 @@ namespace FOG.Interfaces
     /// <summary>
     /// Row descriptions of the longitudinal profile table.
     /// </summary>
-    public interface ILongitudinalProfileTableAttributes
+    public interface ILongitudinalProfileTableAttributes : System.Collections.Generic.IEnumerable<IProfileTableRowInfo>
     {
     }
 }

@@ -30,6 +30,8 @@ namespace FOG.Interfaces
         CenterLevel = Center,
         BottomHalf = Center,
         Average = Center,
+            // the callers leave its position open: a location of its own
+            DATUM = 3,
     }
    
 }

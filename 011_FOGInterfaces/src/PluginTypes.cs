@@ -102,5 +102,8 @@ namespace FOG.Interfaces
         Pars = Epanet,
         SewerageNetwork = Epanet,
         haspc = Epanet,
+            Dynamic = HystemExtran7, Simple = Mouse,
+            // names whose project kind the callers leave open: kinds of their own, so no project takes their branches
+            Hydraulic = 10, Engine = 11, Dry = 12, Wet = 13, Combined = 14,
     }
 }

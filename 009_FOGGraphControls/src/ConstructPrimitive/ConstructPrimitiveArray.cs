@@ -236,7 +236,7 @@ namespace FOG.GraphControls.ConstructPrimitive
 
     public string[] GetIdsAsArray()
     {
-      IEnumerable<string> locIds = from item in m_objects.Cast<T>() select item.Id;
+      IEnumerable<string> locIds = from item in m_objects.Cast<T>() select item.ID;
       return locIds.ToArray();
     }
     #endregion

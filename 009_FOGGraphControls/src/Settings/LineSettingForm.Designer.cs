@@ -65,7 +65,7 @@ namespace FOG.GraphControls.Settings
             // 
             resources.ApplyResources(this.WidthStyleControl, "WidthStyleControl");
             this.WidthStyleControl.Name = "WidthStyleControl";
-            this.WidthStyleControl.WidthStyle = FOG.GraphControls.WidthStyle.OnePixel;
+            this.WidthStyleControl.WidthStyle = FOG.GraphControls.Settings.WidthStyle.OnePixel;
             this.WidthStyleControl.ValueChanged += new System.EventHandler(this.WidthStyleControl_ValueChanged);
             // 
             // DashStyleControl

@@ -7,7 +7,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Settings for one chart axis: visibility, ruler and caption text.
     /// </summary>
-    public interface IAxisAreaSetting
+    public interface IAxisAreaSetting : IBaseSetting
     {
         IFOGBoolSetting IsVisible { get; set; }
         
@@ -23,7 +23,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Ruler drawing settings; each IsDraw flag switches one part of the ruler on or off.
     /// </summary>
-    public interface IAxisRulerAreaSetting
+    public interface IAxisRulerAreaSetting : IBaseSetting
     {
         IFOGLineSetting Line { get; set; }
 

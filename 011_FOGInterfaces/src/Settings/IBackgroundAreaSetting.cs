@@ -6,7 +6,7 @@ namespace FOG.Interfaces.Settings
     /// Background settings; the top and bottom colours and the bitmap path are alternative fills
     /// chosen by TypeBackgroundArea.
     /// </summary>
-    public interface IBackgroundAreaSetting
+    public interface IBackgroundAreaSetting : IBaseSetting
     {
         IFOGBoolSetting IsDrawArea { get; set; }
 

@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Draw area of the cross-section editor.
     /// </summary>
-    public interface ICSDrawAreaSetting
+    public interface ICSDrawAreaSetting : IBaseSetting
     {
     }
 }

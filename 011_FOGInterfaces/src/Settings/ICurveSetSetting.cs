@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Curves keyed by name; the same name string is passed as setItem to the lookups.
     /// </summary>
-    public interface ICurveSetSetting
+    public interface ICurveSetSetting : IBaseSetting
     {
         /// <summary>
         /// Check IsExistCurve first if the name may already be present; the behaviour on a

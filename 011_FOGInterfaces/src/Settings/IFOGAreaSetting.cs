@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Read-only members: callers change the returned settings in place and cannot replace them.
     /// </summary>
-    public interface IFOGAreaSetting
+    public interface IFOGAreaSetting : IBaseSetting
     {
         IFOGColorSetting BackColor { get; }
 

@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Value is the current setting and DefaultValue the value it is reset to.
     /// </summary>
-    public interface IFOGBoolSetting
+    public interface IFOGBoolSetting : IBaseSetting
     {
         bool DefaultValue { get; set; }
         bool Value { get; set; }

@@ -4,7 +4,7 @@ namespace FOG.Interfaces.Settings
 	/// Settings for one table row or cell: its name, caption, unit and engine, plus visibility,
 	/// alignment and formatting.
 	/// </summary>
-	public interface IFOGCellInfoSetting : IBaseSetting
+	public interface IFOGCellInfoSetting : IBaseSetting, ISettingContainer
     {
         IFOGStringSetting Name { get; set; }
         IFOGStringSetting Caption { get; set; }

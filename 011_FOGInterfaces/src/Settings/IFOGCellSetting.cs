@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Cell fill colour, border, text and grid line switches.
     /// </summary>
-    public interface IFOGCellSetting
+    public interface IFOGCellSetting : IBaseSetting
     {
         IFOGColorSetting Color { get; set; }
         IFOGLineSetting Border { get; set; }

@@ -4,7 +4,7 @@ namespace FOG.Interfaces.Settings
     /// Crossing pipe drawing: the area, plus an optional legend symbol shown when IsDrawLegend is
     /// set.
     /// </summary>
-    public interface IFOGCrossingPipeSetting
+    public interface IFOGCrossingPipeSetting : IBaseSetting
     {
         IFOGBoolSetting IsDraw { get; set; }
 

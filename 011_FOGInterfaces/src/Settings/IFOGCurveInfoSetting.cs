@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// One curve in a profile legend, identified by Name and shown by Caption.
     /// </summary>
-    public interface IFOGCurveInfoSetting : IBaseSetting
+    public interface IFOGCurveInfoSetting : IBaseSetting, ISettingContainer
     {
         IFOGStringSetting Name { get; set; }
 

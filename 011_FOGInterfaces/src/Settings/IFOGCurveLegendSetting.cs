@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Holds the set of curves shown in the legend.
     /// </summary>
-    public interface IFOGCurveLegendSetting
+    public interface IFOGCurveLegendSetting : IBaseSetting
     {
         ICurveSetSetting CurveSet { get; set; }
     }

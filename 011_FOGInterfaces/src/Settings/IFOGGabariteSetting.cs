@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Linear element with a separate area style for places that have no value.
     /// </summary>
-    public interface IFOGGabariteSetting: IDrawableLinearElementSetting
+    public interface IFOGGabariteSetting: IDrawableLinearElementSetting, IBaseSetting
     {
         IFOGAreaSetting NoValueArea { get; set; }
     }

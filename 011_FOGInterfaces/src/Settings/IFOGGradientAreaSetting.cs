@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Gradient fill from FromColor to ToColor with a border line.
     /// </summary>
-    public interface IFOGGradientAreaSetting
+    public interface IFOGGradientAreaSetting : IBaseSetting
     {
         IFOGColorSetting FromColor { get; set; }
 

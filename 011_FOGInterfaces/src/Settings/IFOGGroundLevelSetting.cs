@@ -7,7 +7,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Type is an int that chooses between the plain area and the gradient area.
     /// </summary>
-    public interface IFOGGroundLevelSetting: IDrawableLinearElementSetting
+    public interface IFOGGroundLevelSetting: IDrawableLinearElementSetting, IBaseSetting
     {
         IFOGIntSetting Type { get; set; }
 

@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Value is the current setting and DefaultValue the value it is reset to.
     /// </summary>
-    public interface IFOGIntSetting
+    public interface IFOGIntSetting : IBaseSetting
     {
         int DefaultValue { get; set; }
         int Value { get; set; }

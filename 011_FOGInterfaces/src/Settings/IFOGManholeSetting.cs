@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Manhole drawing, with legend symbols for the normal, changed and selected states.
     /// </summary>
-    public interface IFOGManholeSetting: IChangableLinearElementSetting
+    public interface IFOGManholeSetting: IChangableLinearElementSetting, IBaseSetting
     {
         IFOGBoolSetting IsDrawLegend { get; set; }
 

@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Pipe drawing, with legend lines for the normal and selected states.
     /// </summary>
-    public interface IFOGPipeSetting: IChangableLinearElementSetting
+    public interface IFOGPipeSetting: IChangableLinearElementSetting, IBaseSetting
     {
         IFOGBoolSetting IsDrawLegend { get; set; }
  

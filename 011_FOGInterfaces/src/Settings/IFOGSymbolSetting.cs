@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Symbol shape with its area style and radius; DefaultSymbol is the shape it is reset to.
     /// </summary>
-    public interface IFOGSymbolSetting
+    public interface IFOGSymbolSetting : IBaseSetting
     {
         TypeSymbol DefaultSymbol { get; set; }
 

@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Read-only font, colour and rotation of text; change the returned settings in place.
     /// </summary>
-    public interface IFOGTextSetting
+    public interface IFOGTextSetting : IBaseSetting
     {
         IFOGFontSetting Font { get; }
         

@@ -4,7 +4,7 @@ namespace FOG.Interfaces.Settings
     /// How each kind of profile content is drawn: clearance outline, ground, manholes, pipes,
     /// crossing pipes, legends and structures.
     /// </summary>
-    public interface IFogContentPresentationSettings
+    public interface IFogContentPresentationSettings : IBaseSetting
     {
         IFOGGabariteSetting Gabarite { get; set; }
         IFOGGroundLevelSetting GroundLevel { get; set; }

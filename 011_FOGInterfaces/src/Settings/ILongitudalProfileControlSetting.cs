@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Work area settings of the longitudinal profile control.
     /// </summary>
-    public interface ILongitudalProfileControlSetting
+    public interface ILongitudalProfileControlSetting : IBaseSetting
     {
         IProfileWorkAreaSetting WorkArea { get; set; }
     }

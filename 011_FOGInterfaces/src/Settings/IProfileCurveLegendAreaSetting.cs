@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// IsDraw has no setter; change its Value instead.
     /// </summary>
-    public interface IProfileCurveLegendAreaSetting
+    public interface IProfileCurveLegendAreaSetting : IBaseSetting
     {
         IFOGBoolSetting IsDraw { get; }
         

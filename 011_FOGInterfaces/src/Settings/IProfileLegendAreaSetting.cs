@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Legend text, indicator width, line width and point radius.
     /// </summary>
-    public interface IProfileLegendAreaSetting
+    public interface IProfileLegendAreaSetting : IBaseSetting
     {
         IFOGBoolSetting IsDrawText { get; set; }
         IFOGTextSetting Text { get; set; }

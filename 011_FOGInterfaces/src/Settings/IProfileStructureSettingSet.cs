@@ -1,6 +1,6 @@
 namespace FOG.Interfaces.Settings
 {
-    public interface IProfileStructureSettingSet
+    public interface IProfileStructureSettingSet : IBaseSetting
     {
         IProfileStructureSetting PumpSetting { get; set; }
         IProfileStructureSetting WeirSetting { get; set; }

@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// All settings of the profile work area, including zoom and extent rules.
     /// </summary>
-    public interface IProfileWorkAreaSetting
+    public interface IProfileWorkAreaSetting : IBaseSetting
     {
         IFOGAreaSetting Area { get; set; }
         IAxisAreaSetting AxisX { get; set; }

@@ -19,7 +19,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Area and text of the time series line legend.
     /// </summary>
-    public interface ITSLineLegendAreaSetting
+    public interface ITSLineLegendAreaSetting : IBaseSetting
     {
         IFOGAreaSetting Area { get; set; }
         IFOGTextSetting Text { get; set; }
@@ -63,7 +63,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Wraps the time series work area settings.
     /// </summary>
-    public interface ITSGraphControlSetting
+    public interface ITSGraphControlSetting : IBaseSetting
     {
         ITSWorkAreaSetting WorkArea { get; set; }
     }

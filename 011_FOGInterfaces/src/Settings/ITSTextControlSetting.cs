@@ -3,7 +3,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Text part of the time series editor.
     /// </summary>
-    public interface ITSTextControlSetting
+    public interface ITSTextControlSetting : IBaseSetting
     {
     }
 }

@@ -6,7 +6,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Table title and cell styles; IsDrawTable is read-only, so change its Value instead.
     /// </summary>
-    public interface ITableAreaSetting
+    public interface ITableAreaSetting : IBaseSetting
     {
         IFOGCellSetting TitleTable { get; set; }
         IFOGCellSetting CellTable { get; set; }

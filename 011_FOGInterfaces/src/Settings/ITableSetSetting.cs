@@ -5,7 +5,7 @@ namespace FOG.Interfaces.Settings
     /// <summary>
     /// Table rows keyed by name; numeric rows carry a precision and text rows a length.
     /// </summary>
-    public interface ITableSetSetting
+    public interface ITableSetSetting : IBaseSetting
     {
         void AddNumericRowSetting(string name, string caption, string unit, bool isVisible, int precision, ProjectTypes engine);
         void AddRowSetting(string name, string caption, string unit, bool isVisible, ProjectTypes engine);

@@ -11,5 +11,6 @@ namespace FOG.Interfaces.Settings
         Cross = 3,//3
         // other spellings the callers use
         SymbolCross = Cross,
+            Line = NoSymbol, Pawn = Circle, SymbolPolygon = Square,
     }
 }

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class CodedValueDomainClass
-        Implements ICodedValueDomain, IDomain
+        Implements ICodedValueDomain, IDomain, IClone
 
         Private ReadOnly _codes As New List(Of KeyValuePair(Of Object, String))
 
@@ -27,6 +27,29 @@ Namespace ESRI.ArcGIS.Geodatabase
                 Return _codes(Index).Key
             End Get
         End Property
+
+        ''' <summary>A copy of the domain with its codes.</summary>
+        Public Function Clone() As IClone Implements IClone.Clone
+            Dim copy As New CodedValueDomainClass With {.Name = Name, .Description = Description, .FieldType = FieldType, .MergePolicy = MergePolicy, .SplitPolicy = SplitPolicy}
+            copy._codes.AddRange(_codes)
+            Return copy
+        End Function
+
+        Public Sub Assign(src As IClone) Implements IClone.Assign
+            Dim d = DirectCast(src, CodedValueDomainClass)
+            Name = d.Name : Description = d.Description : FieldType = d.FieldType : MergePolicy = d.MergePolicy : SplitPolicy = d.SplitPolicy
+            _codes.Clear()
+            _codes.AddRange(d._codes)
+        End Sub
+
+        Public Function IsEqual(other As IClone) As Boolean Implements IClone.IsEqual
+            Dim d = TryCast(other, CodedValueDomainClass)
+            Return d IsNot Nothing AndAlso d.Name = Name AndAlso d.FieldType = FieldType AndAlso d._codes.SequenceEqual(_codes)
+        End Function
+
+        Public Function IsIdentical(other As IClone) As Boolean Implements IClone.IsIdentical
+            Return other Is Me
+        End Function
 
         Public Property Name As String Implements IDomain.Name
         Public Property Description As String Implements IDomain.Description

@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class FieldClass
-        Implements IField, IFieldEdit
+        Implements IField, IFieldEdit, IClone
 
         Public Sub New()
             IsNullable = True
@@ -50,6 +50,27 @@ Namespace ESRI.ArcGIS.Geodatabase
                 Domain = value
             End Set
         End Property
+
+        ''' <summary>A copy of the field (the domain and the geometry definition are shared).</summary>
+        Public Function Clone() As IClone Implements IClone.Clone
+            Return New FieldClass With {.Name = Name, .AliasName = AliasName, .Type = Type, .Length = Length, .IsNullable = IsNullable,
+                                        .Editable = Editable, .DefaultValue = DefaultValue, .Domain = Domain, .GeometryDef = GeometryDef}
+        End Function
+
+        Public Sub Assign(src As IClone) Implements IClone.Assign
+            Dim f = DirectCast(src, IField)
+            Name = f.Name : AliasName = f.AliasName : Type = f.Type : Length = f.Length : IsNullable = f.IsNullable
+            Editable = f.Editable : DefaultValue = f.DefaultValue : Domain = f.Domain : GeometryDef = f.GeometryDef
+        End Sub
+
+        Public Function IsEqual(other As IClone) As Boolean Implements IClone.IsEqual
+            Dim f = TryCast(other, IField)
+            Return f IsNot Nothing AndAlso String.Equals(f.Name, Name, StringComparison.OrdinalIgnoreCase) AndAlso f.Type = Type AndAlso f.Length = Length
+        End Function
+
+        Public Function IsIdentical(other As IClone) As Boolean Implements IClone.IsIdentical
+            Return other Is Me
+        End Function
 
         Public Property Name As String Implements IField.Name
         Public Property AliasName As String Implements IField.AliasName

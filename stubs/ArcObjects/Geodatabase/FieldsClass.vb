@@ -2,7 +2,7 @@
 
 Namespace ESRI.ArcGIS.Geodatabase
     Public Class FieldsClass
-        Implements IFields, IFieldsEdit
+        Implements IFields, IFieldsEdit, IClone
 
         Private ReadOnly _fields As New List(Of IField)
 
@@ -34,6 +34,37 @@ Namespace ESRI.ArcGIS.Geodatabase
                 If _fields.Count > value Then _fields.RemoveRange(value, _fields.Count - value)
             End Set
         End Property
+
+        Friend Sub RemoveAt(index As Integer)
+            _fields.RemoveAt(index)
+        End Sub
+
+        ''' <summary>A copy holding copies of the fields.</summary>
+        Public Function Clone() As IClone Implements IClone.Clone
+            Dim copy As New FieldsClass()
+            For Each f In _fields
+                copy._fields.Add(If(TypeOf f Is IClone, DirectCast(DirectCast(f, IClone).Clone(), IField), f))
+            Next
+            Return copy
+        End Function
+
+        Public Sub Assign(src As IClone) Implements IClone.Assign
+            _fields.Clear()
+            _fields.AddRange(DirectCast(DirectCast(src, IClone).Clone(), FieldsClass)._fields)
+        End Sub
+
+        Public Function IsEqual(other As IClone) As Boolean Implements IClone.IsEqual
+            Dim o = TryCast(other, IFields)
+            If o Is Nothing OrElse o.FieldCount <> _fields.Count Then Return False
+            For i = 0 To _fields.Count - 1
+                If Not String.Equals(o.Field(i).Name, _fields(i).Name, StringComparison.OrdinalIgnoreCase) OrElse o.Field(i).Type <> _fields(i).Type Then Return False
+            Next
+            Return True
+        End Function
+
+        Public Function IsIdentical(other As IClone) As Boolean Implements IClone.IsIdentical
+            Return other Is Me
+        End Function
 
         Public WriteOnly Property Field_2(i As Integer) As IField Implements IFieldsEdit.Field
             Set(value As IField)

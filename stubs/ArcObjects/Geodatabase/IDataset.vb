@@ -10,5 +10,6 @@ Namespace ESRI.ArcGIS.Geodatabase
         ReadOnly Property FullName As IName
         Function CanDelete() As Boolean
         Sub Delete()
+        Sub Rename(Name As String)
     End Interface
 End Namespace

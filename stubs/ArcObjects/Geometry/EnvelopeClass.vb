@@ -2,7 +2,8 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class EnvelopeClass
-        Implements IEnvelope, IGeometry
+        Inherits GeometryBase
+        Implements IEnvelope, IArea
 
         Public Sub PutCoords(XMin As Double, YMin As Double, XMax As Double, YMax As Double) Implements IEnvelope.PutCoords
             Me.XMin = XMin
@@ -48,31 +49,130 @@ Namespace ESRI.ArcGIS.Geometry
         End Sub
 
         Public Sub Union(inEnvelope As IEnvelope) Implements IEnvelope.Union
+            If inEnvelope Is Nothing OrElse inEnvelope.IsEmpty Then Return
+            If IsEmpty Then PutCoords(inEnvelope.XMin, inEnvelope.YMin, inEnvelope.XMax, inEnvelope.YMax) : Return
             PutCoords(Math.Min(XMin, inEnvelope.XMin), Math.Min(YMin, inEnvelope.YMin), Math.Max(XMax, inEnvelope.XMax), Math.Max(YMax, inEnvelope.YMax))
         End Sub
 
-        Public Property XMin As Double Implements IEnvelope.XMin
-        Public Property YMin As Double Implements IEnvelope.YMin
-        Public Property XMax As Double Implements IEnvelope.XMax
-        Public Property YMax As Double Implements IEnvelope.YMax
+        ' A new envelope is empty: its coordinates are NaN until they are set.
+        Public Property XMin As Double = Double.NaN Implements IEnvelope.XMin
+        Public Property YMin As Double = Double.NaN Implements IEnvelope.YMin
+        Public Property XMax As Double = Double.NaN Implements IEnvelope.XMax
+        Public Property YMax As Double = Double.NaN Implements IEnvelope.YMax
+
         Public Sub Intersect(inEnvelope As IEnvelope) Implements IEnvelope.Intersect
+            If IsEmpty OrElse inEnvelope Is Nothing OrElse inEnvelope.IsEmpty OrElse inEnvelope.XMin > XMax OrElse inEnvelope.XMax < XMin OrElse
+               inEnvelope.YMin > YMax OrElse inEnvelope.YMax < YMin Then
+                SetEmpty()
+                Return
+            End If
+            PutCoords(Math.Max(XMin, inEnvelope.XMin), Math.Max(YMin, inEnvelope.YMin), Math.Min(XMax, inEnvelope.XMax), Math.Min(YMax, inEnvelope.YMax))
         End Sub
+
         Public Property LowerLeft As IPoint Implements IEnvelope.LowerLeft
+            Get
+                Return New Vertex(XMin, YMin).ToPoint(SpatialReference)
+            End Get
+            Set(value As IPoint)
+                XMin = value.X : YMin = value.Y
+            End Set
+        End Property
+
         Public Property LowerRight As IPoint Implements IEnvelope.LowerRight
+            Get
+                Return New Vertex(XMax, YMin).ToPoint(SpatialReference)
+            End Get
+            Set(value As IPoint)
+                XMax = value.X : YMin = value.Y
+            End Set
+        End Property
+
         Public Property UpperLeft As IPoint Implements IEnvelope.UpperLeft
+            Get
+                Return New Vertex(XMin, YMax).ToPoint(SpatialReference)
+            End Get
+            Set(value As IPoint)
+                XMin = value.X : YMax = value.Y
+            End Set
+        End Property
+
         Public Property UpperRight As IPoint Implements IEnvelope.UpperRight
-        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
-        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
-        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
-        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
-        Public Sub SetEmpty() Implements IGeometry.SetEmpty
+            Get
+                Return New Vertex(XMax, YMax).ToPoint(SpatialReference)
+            End Get
+            Set(value As IPoint)
+                XMax = value.X : YMax = value.Y
+            End Set
+        End Property
+
+        Public ReadOnly Property Area As Double Implements IArea.Area
+            Get
+                Return If(IsEmpty, 0, Width * Height)
+            End Get
+        End Property
+
+        Public ReadOnly Property Centroid As IPoint Implements IArea.Centroid
+            Get
+                If IsEmpty Then Return New PointClass With {.SpatialReference = SpatialReference}
+                Return New Vertex((XMin + XMax) / 2, (YMin + YMax) / 2).ToPoint(SpatialReference)
+            End Get
+        End Property
+
+        Public ReadOnly Property LabelPoint As IPoint Implements IArea.LabelPoint
+            Get
+                Return Centroid
+            End Get
+        End Property
+
+        Public Overrides ReadOnly Property GeometryType As esriGeometryType
+            Get
+                Return esriGeometryType.esriGeometryEnvelope
+            End Get
+        End Property
+
+        Public Overrides ReadOnly Property IsEmpty As Boolean
+            Get
+                Return Double.IsNaN(XMin) OrElse Double.IsNaN(YMin) OrElse Double.IsNaN(XMax) OrElse Double.IsNaN(YMax)
+            End Get
+        End Property
+
+        Public Overrides Sub SetEmpty()
+            XMin = Double.NaN : YMin = Double.NaN : XMax = Double.NaN : YMax = Double.NaN
         End Sub
-        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
-        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
+
+        ''' <summary>Puts the corners in order (minimum below maximum).</summary>
+        Public Overrides Sub Simplify()
+            If Not IsEmpty Then PutCoords(Math.Min(XMin, XMax), Math.Min(YMin, YMax), Math.Max(XMin, XMax), Math.Max(YMin, YMax))
+            MyBase.Simplify()
         End Sub
-        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
+
+        Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry
+            Return NtsBridge.EnvelopeToNts(Me)
+        End Function
+
+        Friend Overrides Sub SetFromNts(g As NetTopologySuite.Geometries.Geometry)
+            If g.IsEmpty Then SetEmpty() Else PutCoords(g.EnvelopeInternal.MinX, g.EnvelopeInternal.MinY, g.EnvelopeInternal.MaxX, g.EnvelopeInternal.MaxY)
         End Sub
-        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+
+        Friend Overrides Function AllVertices() As IEnumerable(Of Vertex)
+            If IsEmpty Then Return New Vertex() {}
+            Return {New Vertex(XMin, YMin), New Vertex(XMax, YMax)}
+        End Function
+
+        ''' <summary>The corners are moved and the envelope is drawn around them again.</summary>
+        Friend Overrides Sub MapVertices(f As Func(Of Vertex, Vertex))
+            If IsEmpty Then Return
+            Dim c = {f(New Vertex(XMin, YMin)), f(New Vertex(XMin, YMax)), f(New Vertex(XMax, YMax)), f(New Vertex(XMax, YMin))}
+            PutCoords(c.Min(Function(v) v.X), c.Min(Function(v) v.Y), c.Max(Function(v) v.X), c.Max(Function(v) v.Y))
+        End Sub
+
+        Protected Overrides Function NewEmpty() As GeometryBase
+            Return New EnvelopeClass()
+        End Function
+
+        Protected Overrides Sub CopyContentFrom(source As GeometryBase)
+            Dim e = DirectCast(source, EnvelopeClass)
+            PutCoords(e.XMin, e.YMin, e.XMax, e.YMax)
         End Sub
     End Class
 End Namespace

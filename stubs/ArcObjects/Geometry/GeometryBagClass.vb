@@ -1,10 +1,13 @@
 ' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.GeometryBagClass.
 
 Namespace ESRI.ArcGIS.Geometry
+    ''' <summary>A list of geometries kept as they are (by reference), also enumerable as IEnumGeometry.</summary>
     Public Class GeometryBagClass
-        Implements GeometryBag, IGeometryBag, IGeometryCollection, IGeometry
+        Inherits GeometryBase
+        Implements GeometryBag, IGeometryCollection, IEnumGeometry
 
-        Private ReadOnly _geometries As New List(Of IGeometry)
+        Private _geometries As New List(Of IGeometry)
+        Private _next As Integer
 
         Public ReadOnly Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
             Get
@@ -19,7 +22,7 @@ Namespace ESRI.ArcGIS.Geometry
         End Property
 
         Public Sub AddGeometry(inGeometry As IGeometry, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IGeometryCollection.AddGeometry
-            _geometries.Add(inGeometry)
+            _geometries.Insert(GeometryOps.InsertPosition(_geometries.Count, before, after), inGeometry)
         End Sub
 
         Public Sub AddGeometryCollection(newGeometries As IGeometryCollection) Implements IGeometryCollection.AddGeometryCollection
@@ -32,18 +35,82 @@ Namespace ESRI.ArcGIS.Geometry
             _geometries.RemoveRange(Index, count)
         End Sub
 
-        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
-        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
-        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
-        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
-        Public Sub SetEmpty() Implements IGeometry.SetEmpty
+        Public Function [Next]() As IGeometry Implements IEnumGeometry.Next
+            If _next >= _geometries.Count Then Return Nothing
+            _next += 1
+            Return _geometries(_next - 1)
+        End Function
+
+        Public Sub Reset() Implements IEnumGeometry.Reset
+            _next = 0
         End Sub
-        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
-        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
+
+        Public ReadOnly Property Count As Integer Implements IEnumGeometry.Count
+            Get
+                Return _geometries.Count
+            End Get
+        End Property
+
+        Public Overrides ReadOnly Property GeometryType As esriGeometryType
+            Get
+                Return esriGeometryType.esriGeometryBag
+            End Get
+        End Property
+
+        Friend Overrides ReadOnly Property TopoDimension As Integer
+            Get
+                Dim own = _geometries.OfType(Of GeometryBase)()
+                Return If(own.Any(), own.Max(Function(g) g.TopoDimension), 2)
+            End Get
+        End Property
+
+        Public Overrides ReadOnly Property IsEmpty As Boolean
+            Get
+                Return _geometries.All(Function(g) g Is Nothing OrElse g.IsEmpty)
+            End Get
+        End Property
+
+        Public Overrides Sub SetEmpty()
+            _geometries.Clear()
+            _next = 0
         End Sub
-        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
+
+        ''' <summary>Each geometry in the bag takes on the new spatial reference too.</summary>
+        Public Overrides Sub Project(newReferenceSystem As ISpatialReference)
+            For Each g In _geometries
+                g?.Project(newReferenceSystem)
+            Next
+            MyBase.Project(newReferenceSystem)
         End Sub
-        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
+
+        Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry
+            Return NtsBridge.Factory.CreateGeometryCollection(_geometries.Where(Function(g) g IsNot Nothing).Select(Function(g) NtsBridge.ToNts(g)).ToArray())
+        End Function
+
+        Friend Overrides Sub SetFromNts(g As NetTopologySuite.Geometries.Geometry)
+            SetEmpty()
+            For i = 0 To g.NumGeometries - 1
+                _geometries.Add(NtsBridge.FromNts(g.GetGeometryN(i), SpatialReference))
+            Next
+        End Sub
+
+        Friend Overrides Function AllVertices() As IEnumerable(Of Vertex)
+            Return _geometries.OfType(Of GeometryBase)().SelectMany(Function(g) g.AllVertices())
+        End Function
+
+        Friend Overrides Sub MapVertices(f As Func(Of Vertex, Vertex))
+            For Each g In _geometries.OfType(Of GeometryBase)()
+                g.MapVertices(f)
+            Next
+        End Sub
+
+        Protected Overrides Function NewEmpty() As GeometryBase
+            Return New GeometryBagClass()
+        End Function
+
+        Protected Overrides Sub CopyContentFrom(source As GeometryBase)
+            _geometries = DirectCast(source, GeometryBagClass)._geometries.Select(Function(g) If(TypeOf g Is GeometryBase, DirectCast(g, GeometryBase).CloneGeometry(), g)).ToList()
+            _next = 0
         End Sub
     End Class
 End Namespace

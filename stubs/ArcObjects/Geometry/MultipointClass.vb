@@ -2,35 +2,78 @@
 
 Namespace ESRI.ArcGIS.Geometry
     Public Class MultipointClass
-        Implements IMultipoint, IPointCollection, IGeometry, IZAware
+        Inherits GeometryBase
+        Implements IMultipoint, IPointCollection4
 
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
+        Friend Pts As New List(Of Vertex)
 
-        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
-        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
-        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
-        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
-        Public Sub SetEmpty() Implements IGeometry.SetEmpty
-        End Sub
-        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
-        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
-        End Sub
-        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
-        End Sub
-        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
-        End Sub
-        Public Property PointCount As Integer Implements IPointCollection.PointCount
-        Public ReadOnly Property Point(i As Integer) As IPoint Implements IPointCollection.Point
+        Public Overrides ReadOnly Property GeometryType As esriGeometryType
             Get
-                Return StandInBag.GetValue(Of IPoint)(_bag, "Point", i)
+                Return esriGeometryType.esriGeometryMultipoint
             End Get
         End Property
+
+        Public Overrides ReadOnly Property IsEmpty As Boolean
+            Get
+                Return Pts.Count = 0
+            End Get
+        End Property
+
+        Public Overrides Sub SetEmpty()
+            Pts.Clear()
+        End Sub
+
+        ''' <summary>Points standing twice are kept once.</summary>
+        Public Overrides Sub Simplify()
+            Dim seen As New HashSet(Of (Double, Double))
+            Pts = Pts.Where(Function(v) seen.Add((v.X, v.Y))).ToList()
+            MyBase.Simplify()
+        End Sub
+
+        Public ReadOnly Property PointCount As Integer Implements IPointCollection.PointCount
+            Get
+                Return Pts.Count
+            End Get
+        End Property
+
+        Public ReadOnly Property Point(i As Integer) As IPoint Implements IPointCollection.Point
+            Get
+                Return Pts(i).ToPoint(SpatialReference)
+            End Get
+        End Property
+
         Public Sub UpdatePoint(i As Integer, p As IPoint) Implements IPointCollection.UpdatePoint
+            Pts(i) = Vertex.FromPoint(p)
         End Sub
+
         Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
+            Pts.Insert(GeometryOps.InsertPosition(Pts.Count, before, after), Vertex.FromPoint(inPoint))
         End Sub
-        Public Property ZAware As Boolean Implements IZAware.ZAware
-        Public Sub DropZs() Implements IZAware.DropZs
+
+        Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry
+            Return NtsBridge.Factory.CreateMultiPointFromCoords(Pts.Select(Function(v) v.ToCoordinate()).ToArray())
+        End Function
+
+        Friend Overrides Sub SetFromNts(g As NetTopologySuite.Geometries.Geometry)
+            Pts = NtsBridge.PartsOfDimension(g, NetTopologySuite.Geometries.Dimension.Point).Coordinates.Select(Function(c) Vertex.FromCoordinate(c)).ToList()
+        End Sub
+
+        Friend Overrides Function AllVertices() As IEnumerable(Of Vertex)
+            Return Pts
+        End Function
+
+        Friend Overrides Sub MapVertices(f As Func(Of Vertex, Vertex))
+            For i = 0 To Pts.Count - 1
+                Pts(i) = f(Pts(i))
+            Next
+        End Sub
+
+        Protected Overrides Function NewEmpty() As GeometryBase
+            Return New MultipointClass()
+        End Function
+
+        Protected Overrides Sub CopyContentFrom(source As GeometryBase)
+            Pts = New List(Of Vertex)(DirectCast(source, MultipointClass).Pts)
         End Sub
     End Class
 End Namespace

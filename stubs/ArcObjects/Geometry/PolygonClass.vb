@@ -1,162 +1,144 @@
 ' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Geometry.PolygonClass.
 
 Namespace ESRI.ArcGIS.Geometry
+    ''' <summary>Rings as parts: exterior rings run clockwise, interior rings (holes) counter-clockwise.</summary>
     Public Class PolygonClass
-        Implements IPolygon, IPolygon4, IPointCollection, IPointCollection4, ISegmentCollection, IGeometryCollection, ITopologicalOperator, ITopologicalOperator2, IRelationalOperator, IArea, IPolycurve, ICurve, IGeometry, IZAware
-
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
+        Inherits PolycurveBase
+        Implements IPolygon4, IArea
 
         Public Sub Close() Implements IPolygon.Close
+            For Each r In Parts
+                DirectCast(r, RingClass).Close()
+            Next
         End Sub
-        Public Property ExteriorRingCount As Integer Implements IPolygon.ExteriorRingCount
-        Public Sub Generalize(maxAllowableOffset As Double) Implements IPolycurve.Generalize
-        End Sub
-        Public Sub Densify(maxSegmentLength As Double, maxDeviation As Double) Implements IPolycurve.Densify
-        End Sub
-        Public Sub SplitAtPoint(splitPoint As IPoint, projectOnto As Boolean, createPart As Boolean, <Out> ByRef SplitHappened As Boolean, <Out> ByRef newPartIndex As Integer, <Out> ByRef newSegmentIndex As Integer) Implements IPolycurve.SplitAtPoint
-        End Sub
-        Public Property Length As Double Implements ICurve.Length
-        Public Property FromPoint As IPoint Implements ICurve.FromPoint
-        Public Property ToPoint As IPoint Implements ICurve.ToPoint
-        Public Property IsClosed As Boolean Implements ICurve.IsClosed
-        Public Sub QueryPoint(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, outPoint As IPoint) Implements ICurve.QueryPoint
-        End Sub
-        Public Sub QueryPointAndDistance(extension As esriSegmentExtension, inPoint As IPoint, asRatio As Boolean, outPoint As IPoint, ByRef DistanceAlongCurve As Double, ByRef distanceFromCurve As Double, ByRef bRightSide As Boolean) Implements ICurve.QueryPointAndDistance
-        End Sub
-        Public Sub QueryTangent(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, tangent As ILine) Implements ICurve.QueryTangent
-        End Sub
-        Public Sub ReverseOrientation() Implements ICurve.ReverseOrientation
-        End Sub
-        Public Sub QueryToPoint(ToPoint As IPoint) Implements ICurve.QueryToPoint
-        End Sub
-        Public Sub QueryNormal(extension As esriSegmentExtension, DistanceAlongCurve As Double, asRatio As Boolean, Length As Double, normal As ILine) Implements ICurve.QueryNormal
-        End Sub
-        Public Sub GetSubcurve(fromDistance As Double, toDistance As Double, asRatio As Boolean, <Out> ByRef outSubcurve As ICurve) Implements ICurve.GetSubcurve
-        End Sub
-        Public Property GeometryType As esriGeometryType Implements IGeometry.GeometryType
-        Public Property Dimension As esriGeometryDimension Implements IGeometry.Dimension
-        Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
-        Public Property IsEmpty As Boolean Implements IGeometry.IsEmpty
-        Public Sub SetEmpty() Implements IGeometry.SetEmpty
-        End Sub
-        Public Property Envelope As IEnvelope Implements IGeometry.Envelope
-        Public Sub QueryEnvelope(outEnvelope As IEnvelope) Implements IGeometry.QueryEnvelope
-        End Sub
-        Public Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
-        End Sub
-        Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference
-        End Sub
-        Public Property ExteriorRingBag As IGeometryBag Implements IPolygon4.ExteriorRingBag
+
+        Private ReadOnly Property Rings As IEnumerable(Of RingClass)
+            Get
+                Return Parts.Cast(Of RingClass)()
+            End Get
+        End Property
+
+        Public ReadOnly Property ExteriorRingCount As Integer Implements IPolygon.ExteriorRingCount
+            Get
+                Return Rings.Count(Function(r) r.IsExterior)
+            End Get
+        End Property
+
+        Public ReadOnly Property ExteriorRingBag As IGeometryBag Implements IPolygon4.ExteriorRingBag
+            Get
+                Return RingBag(Rings.Where(Function(r) r.IsExterior))
+            End Get
+        End Property
+
         Public ReadOnly Property InteriorRingBag(exteriorRing As IRing) As IGeometryBag Implements IPolygon4.InteriorRingBag
             Get
-                Return StandInBag.GetValue(Of IGeometryBag)(_bag, "InteriorRingBag", exteriorRing)
+                Return RingBag(Holes(exteriorRing))
             End Get
         End Property
+
         Public ReadOnly Property InteriorRingCount(exteriorRing As IRing) As Integer Implements IPolygon4.InteriorRingCount
             Get
-                Return StandInBag.GetValue(Of Integer)(_bag, "InteriorRingCount", exteriorRing)
+                Return Holes(exteriorRing).Count
             End Get
         End Property
+
+        ''' <summary>The smallest exterior ring around the interior ring.</summary>
         Public Function FindExteriorRing(interiorRing As IRing) As IRing Implements IPolygon4.FindExteriorRing
-            Return Nothing
+            Dim inner = DirectCast(interiorRing, RingClass)
+            Dim test = NtsBridge.Factory.CreatePoint(inner.AsPolygon().InteriorPoint.Coordinate)
+            Return Rings.Where(Function(r) r.IsExterior AndAlso r.AsPolygon().Covers(test)).OrderBy(Function(r) r.Area).FirstOrDefault()
         End Function
+
+        Private Function Holes(exteriorRing As IRing) As List(Of RingClass)
+            Return Rings.Where(Function(r) Not r.IsExterior AndAlso r.PointCount > 2 AndAlso FindExteriorRing(r) Is exteriorRing).ToList()
+        End Function
+
+        Private Function RingBag(rings As IEnumerable(Of RingClass)) As IGeometryBag
+            Dim bag As New GeometryBagClass With {.SpatialReference = SpatialReference}
+            For Each r In rings
+                r.SpatialReference = SpatialReference
+                bag.AddGeometry(r)
+            Next
+            Return bag
+        End Function
+
         Public Sub SimplifyEx(allowRingsWithHoles As Boolean, removeIntersections As Boolean, allowMultipleParts As Boolean) Implements IPolygon4.SimplifyEx
+            Simplify()
         End Sub
-        Public Property PointCount As Integer Implements IPointCollection.PointCount
-        Public ReadOnly Property Point(i As Integer) As IPoint Implements IPointCollection.Point
+
+        ''' <summary>Crossing rings are mended and the rings are turned the right way round (exterior clockwise).</summary>
+        Public Overrides Sub Simplify()
+            SetFromNts(GeometryOps.Valid(ToNts()))
+            MyBase.Simplify()
+        End Sub
+
+        ''' <summary>The area: exterior rings add, interior rings subtract (by their orientation).</summary>
+        Public ReadOnly Property Area As Double Implements IArea.Area
             Get
-                Return StandInBag.GetValue(Of IPoint)(_bag, "Point", i)
+                Return Rings.Sum(Function(r) r.Area)
             End Get
         End Property
-        Public Sub UpdatePoint(i As Integer, p As IPoint) Implements IPointCollection.UpdatePoint
-        End Sub
-        Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
-        End Sub
-        Public Property SegmentCount As Integer Implements ISegmentCollection.SegmentCount
-        Public ReadOnly Property Segment(i As Integer) As ISegment Implements ISegmentCollection.Segment
+
+        Public ReadOnly Property Centroid As IPoint Implements IArea.Centroid
             Get
-                Return StandInBag.GetValue(Of ISegment)(_bag, "Segment", i)
+                Return GeometryOps.FromNtsAs(ToNts().Centroid, esriGeometryType.esriGeometryPoint, SpatialReference)
             End Get
         End Property
-        Public Sub AddSegment(inSegment As ISegment, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements ISegmentCollection.AddSegment
-        End Sub
-        Public Sub AddSegmentCollection(Segments As ISegmentCollection) Implements ISegmentCollection.AddSegmentCollection
-        End Sub
-        Public Sub InsertSegmentCollection(Index As Integer, newSegments As ISegmentCollection) Implements ISegmentCollection.InsertSegmentCollection
-        End Sub
-        Public Sub SetCircle(cPoint As IPoint, circleRadius As Double) Implements ISegmentCollection.SetCircle
-        End Sub
-        Public Sub SetRectangle(inEnvelope As IEnvelope) Implements ISegmentCollection.SetRectangle
-        End Sub
-        Public Sub SegmentsChanged() Implements ISegmentCollection.SegmentsChanged
-        End Sub
-        Public Sub RemoveSegments(Index As Integer, count As Integer, closeGap As Boolean) Implements ISegmentCollection.RemoveSegments
-        End Sub
-        Public Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
-        Public ReadOnly Property Geometry(Index As Integer) As IGeometry Implements IGeometryCollection.Geometry
+
+        Public ReadOnly Property LabelPoint As IPoint Implements IArea.LabelPoint
             Get
-                Return StandInBag.GetValue(Of IGeometry)(_bag, "Geometry", Index)
+                Return GeometryOps.FromNtsAs(GeometryOps.Valid(ToNts()).InteriorPoint, esriGeometryType.esriGeometryPoint, SpatialReference)
             End Get
         End Property
-        Public Sub AddGeometry(inGeometry As IGeometry, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IGeometryCollection.AddGeometry
+
+        Public Overrides ReadOnly Property GeometryType As esriGeometryType
+            Get
+                Return esriGeometryType.esriGeometryPolygon
+            End Get
+        End Property
+
+        Friend Overrides ReadOnly Property RingParts As Boolean
+            Get
+                Return True
+            End Get
+        End Property
+
+        Friend Overrides Function NewPart() As PathBase
+            Return New RingClass()
+        End Function
+
+        Friend Overrides Function MakeSubcurve(parts As List(Of List(Of Vertex))) As ICurve
+            Dim p As New PolylineClass()
+            p.SetParts(parts)
+            Return p
+        End Function
+
+        Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry
+            Return NtsBridge.PolygonFromRings(Parts.Select(Function(p) p.Pts.Select(Function(v) v.ToCoordinate()).ToArray()))
+        End Function
+
+        Friend Overrides Sub SetFromNts(g As NetTopologySuite.Geometries.Geometry)
+            Dim areas = NtsBridge.PartsOfDimension(g, NetTopologySuite.Geometries.Dimension.Surface)
+            Dim rings As New List(Of List(Of Vertex))
+            For i = 0 To areas.NumGeometries - 1
+                Dim poly = DirectCast(areas.GetGeometryN(i), NetTopologySuite.Geometries.Polygon)
+                If poly.IsEmpty Then Continue For
+                rings.Add(Oriented(poly.Shell, True))
+                For Each h In poly.Holes
+                    rings.Add(Oriented(h, False))
+                Next
+            Next
+            SetParts(rings)
         End Sub
-        Public Sub AddGeometryCollection(newGeometries As IGeometryCollection) Implements IGeometryCollection.AddGeometryCollection
-        End Sub
-        Public Sub RemoveGeometries(Index As Integer, count As Integer) Implements IGeometryCollection.RemoveGeometries
-        End Sub
-        Public Property Boundary As IGeometry Implements ITopologicalOperator.Boundary
-        Public Function Buffer(distance As Double) As IGeometry Implements ITopologicalOperator.Buffer
-            Return Nothing
+
+        Private Shared Function Oriented(r As NetTopologySuite.Geometries.LineString, exterior As Boolean) As List(Of Vertex)
+            Dim c = r.Coordinates
+            If NetTopologySuite.Algorithm.Orientation.IsCCW(c) = exterior Then c = c.Reverse().ToArray()
+            Return c.Select(Function(v) Vertex.FromCoordinate(v)).ToList()
         End Function
-        Public Function ConvexHull() As IGeometry Implements ITopologicalOperator.ConvexHull
-            Return Nothing
+
+        Protected Overrides Function NewEmpty() As GeometryBase
+            Return New PolygonClass()
         End Function
-        Public Sub ConstructUnion(geometries As IEnumGeometry) Implements ITopologicalOperator.ConstructUnion
-        End Sub
-        Public Function Difference(other As IGeometry) As IGeometry Implements ITopologicalOperator.Difference
-            Return Nothing
-        End Function
-        Public Function Intersect(other As IGeometry, resultDimension As esriGeometryDimension) As IGeometry Implements ITopologicalOperator.Intersect
-            Return Nothing
-        End Function
-        Public Function Union(other As IGeometry) As IGeometry Implements ITopologicalOperator.Union
-            Return Nothing
-        End Function
-        Public Sub Simplify() Implements ITopologicalOperator.Simplify
-        End Sub
-        Public Sub Clip(clipperEnvelope As IEnvelope) Implements ITopologicalOperator.Clip
-        End Sub
-        Public Sub Cut(cutter As IPolyline, <Out> ByRef leftGeom As IGeometry, <Out> ByRef rightGeom As IGeometry) Implements ITopologicalOperator.Cut
-        End Sub
-        Public Property IsKnownSimple As Boolean Implements ITopologicalOperator2.IsKnownSimple
-        Public Sub ClipToDomain() Implements ITopologicalOperator2.ClipToDomain
-        End Sub
-        Public Function Contains(other As IGeometry) As Boolean Implements IRelationalOperator.Contains
-            Return Nothing
-        End Function
-        Public Function Crosses(other As IGeometry) As Boolean Implements IRelationalOperator.Crosses
-            Return Nothing
-        End Function
-        Public Function Disjoint(other As IGeometry) As Boolean Implements IRelationalOperator.Disjoint
-            Return Nothing
-        End Function
-        Public Function Equals(other As IGeometry) As Boolean Implements IRelationalOperator.Equals
-            Return Nothing
-        End Function
-        Public Function Overlaps(other As IGeometry) As Boolean Implements IRelationalOperator.Overlaps
-            Return Nothing
-        End Function
-        Public Function Touches(other As IGeometry) As Boolean Implements IRelationalOperator.Touches
-            Return Nothing
-        End Function
-        Public Function Within(other As IGeometry) As Boolean Implements IRelationalOperator.Within
-            Return Nothing
-        End Function
-        Public Property Area As Double Implements IArea.Area
-        Public Property Centroid As IPoint Implements IArea.Centroid
-        Public Property LabelPoint As IPoint Implements IArea.LabelPoint
-        Public Property ZAware As Boolean Implements IZAware.ZAware
-        Public Sub DropZs() Implements IZAware.DropZs
-        End Sub
     End Class
 End Namespace

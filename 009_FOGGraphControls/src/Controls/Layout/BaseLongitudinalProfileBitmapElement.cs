@@ -129,6 +129,17 @@ namespace FOG.GraphControls.Controls.Layout
         }
 
         /// <summary>
+        /// The element's extent on the display, in device pixels.
+        /// </summary>
+        protected Rectangle GetTargetRectangle(IDisplay display)
+        {
+            int left, top, right, bottom;
+            display.DisplayTransformation.FromMapPoint(m_extent.UpperLeft, out left, out top);
+            display.DisplayTransformation.FromMapPoint(m_extent.LowerRight, out right, out bottom);
+            return Rectangle.FromLTRB(left, top, right, bottom);
+        }
+
+        /// <summary>
         /// Intersection of the target with the device clip bounds, truncated to whole pixels.
         /// Rectangle.Intersect yields an empty rectangle when they do not overlap.
         /// </summary>

@@ -1,0 +1,6 @@
+namespace FOG.Interfaces.Settings
+{
+    public interface IFOGSettingObject : IBaseSetting
+    {
+    }
+}
