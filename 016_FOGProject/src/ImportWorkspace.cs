@@ -550,7 +550,7 @@ namespace FOG.Project
             {
                 // A separate Access workspace is opened only to test for the name. It is not
                 // stored or released here.
-                IWorkspaceFactory workspaceFactory = (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory"));
+                IWorkspaceFactory workspaceFactory = (IWorkspaceFactory)new AccessWorkspaceFactoryClass();
                 IWorkspace2 lWorkspace = (IWorkspace2)workspaceFactory.OpenFromFile(path, Structure.Application.hWnd);
                 if (!string.IsNullOrEmpty(firstMdbTable))
                 {

@@ -42,7 +42,7 @@ namespace FOG.Project.DorneTia
                 // call fails here.
                 Dictionary<ImportWorkspaceType, IWorkspaceFactory> factoryDictTmp = new Dictionary<ImportWorkspaceType, IWorkspaceFactory>
                 {
-                    {ImportWorkspaceType.Fog4Hystem, (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesFile.CadWorkspaceFactory"))}
+                    {ImportWorkspaceType.Fog4Hystem, (IWorkspaceFactory)new CadWorkspaceFactoryClass()}
                 };
 
                 return factoryDictTmp;

@@ -1,5 +1,6 @@
 // Plain stand-in for the ArcMap host: the "ESRI Object Editor" extension (IEditor, IExtension and its edit events).
-// It runs the edit session and operations on the edit workspace (IWorkspaceEdit) and raises the events.
+// It runs the edit session and operations on the edit workspace (IWorkspaceEdit) and raises the events,
+// also OnCreateFeature/OnChangeFeature/OnDeleteFeature when objects of the edit workspace are stored or deleted.
 using System;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Carto;
@@ -58,6 +59,12 @@ namespace ArcMap
             (workspace as IWorkspaceEdit)?.StartEditing(true);
             EditWorkspace = workspace;
             EditState = esriEditState.esriStateEditing;
+            if (workspace is ArcObjectsStandIn.GdbWorkspace gdb)
+            {
+                gdb.ObjectCreated += RaiseCreateFeature;
+                gdb.ObjectChanged += RaiseChangeFeature;
+                gdb.ObjectDeleted += RaiseDeleteFeature;
+            }
             OnStartEditing?.Invoke();
         }
 
@@ -69,6 +76,12 @@ namespace ArcMap
                 return;
             }
             BeforeStopEditing?.Invoke(saveChanges);
+            if (EditWorkspace is ArcObjectsStandIn.GdbWorkspace gdb)
+            {
+                gdb.ObjectCreated -= RaiseCreateFeature;
+                gdb.ObjectChanged -= RaiseChangeFeature;
+                gdb.ObjectDeleted -= RaiseDeleteFeature;
+            }
             (EditWorkspace as IWorkspaceEdit)?.StopEditing(saveChanges);
             if (saveChanges)
             {
@@ -103,6 +116,21 @@ namespace ArcMap
             }
             m_inOperation = false;
             OnAbort?.Invoke();
+        }
+
+        private void RaiseCreateFeature(IObject obj)
+        {
+            OnCreateFeature?.Invoke(obj);
+        }
+
+        private void RaiseChangeFeature(IObject obj)
+        {
+            OnChangeFeature?.Invoke(obj);
+        }
+
+        private void RaiseDeleteFeature(IObject obj)
+        {
+            OnDeleteFeature?.Invoke(obj);
         }
 
         /// <summary>The editor's own extensions (such as the snapping window): the stand-in editor has none.</summary>

@@ -167,7 +167,7 @@ namespace FOG.Project.Validation
                 var featureRelClass = (IDisplayRelationshipClass)featureLayer;
 
                 var memoryRelClassFactory = (IMemoryRelationshipClassFactory)(
-                    Activator.CreateInstance(Type.GetTypeFromProgID("esriGeoDatabase.MemoryRelationshipClassFactory")));
+                    new MemoryRelationshipClassFactoryClass());
 
                 featureLayer.FeatureClass = mainElement.ESRIFeatureClass;
 

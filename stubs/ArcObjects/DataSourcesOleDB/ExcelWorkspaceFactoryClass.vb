@@ -1,6 +1,7 @@
 ' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.DataSourcesOleDB.ExcelWorkspaceFactoryClass.
 
 Namespace ESRI.ArcGIS.DataSourcesOleDB
+    ''' <summary>The stand-in reads no Excel workbooks: no path is a workspace of this kind.</summary>
     Public Class ExcelWorkspaceFactoryClass
         Implements IWorkspaceFactory
 
@@ -8,7 +9,7 @@ Namespace ESRI.ArcGIS.DataSourcesOleDB
             Return Nothing
         End Function
         Public Function GetClassID() As UID Implements IWorkspaceFactory.GetClassID
-            Return Nothing
+            Return New UIDClass With {.Value = "{30F6F271-852B-4EE8-BD2D-099F51D6B238}"}
         End Function
         Public Function IsWorkspace(FileName As String) As Boolean Implements IWorkspaceFactory.IsWorkspace
             Return Nothing

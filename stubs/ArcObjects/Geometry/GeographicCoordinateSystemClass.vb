@@ -7,8 +7,8 @@ Namespace ESRI.ArcGIS.Geometry
 
         Private ReadOnly Property Root As WktNode
             Get
-                Dim node = SpatialReferenceText.Parse(Text)
-                Return If(String.Equals(node.Keyword, "GEOGCS", StringComparison.OrdinalIgnoreCase), node, node.Child("GEOGCS"))
+                Dim wkt = Node()
+                Return If(String.Equals(wkt.Keyword, "GEOGCS", StringComparison.OrdinalIgnoreCase), wkt, wkt.Child("GEOGCS"))
             End Get
         End Property
 

@@ -14,7 +14,7 @@ Namespace ESRI.ArcGIS.Geometry
         ''' <summary>The geographic coordinate system the projection is based on.</summary>
         Public ReadOnly Property GeographicCoordinateSystem As IGeographicCoordinateSystem Implements IProjectedCoordinateSystem.GeographicCoordinateSystem
             Get
-                Dim geo = SpatialReferenceText.Parse(Text).Child("GEOGCS")
+                Dim geo = Node().Child("GEOGCS")
                 If geo Is Nothing Then Return Nothing
                 Dim start = Text.IndexOf("GEOGCS", StringComparison.OrdinalIgnoreCase), depth = 0, i = start
                 Do
@@ -31,7 +31,7 @@ Namespace ESRI.ArcGIS.Geometry
 
         Friend Overrides ReadOnly Property UnitInMeters As Double
             Get
-                Dim unit = SpatialReferenceText.Parse(Text).Items.OfType(Of WktNode)().LastOrDefault(Function(n) String.Equals(n.Keyword, "UNIT", StringComparison.OrdinalIgnoreCase))
+                Dim unit = Node().Items.OfType(Of WktNode)().LastOrDefault(Function(n) String.Equals(n.Keyword, "UNIT", StringComparison.OrdinalIgnoreCase))
                 Return If(unit Is Nothing, 1, unit.Number(1))
             End Get
         End Property

@@ -131,9 +131,25 @@ Namespace ArcObjectsStandIn
         Friend Overrides Function ToRecord() As Object()
             Dim record = MyBase.ToRecord()
             Dim si = FeatureClass.ShapeIndex
-            If _shapeLoaded Then record(si) = If(_shape Is Nothing, CObj(DBNull.Value), NtsBridge.ToNts(_shape))
+            If _shapeLoaded Then record(si) = If(_shape Is Nothing, CObj(DBNull.Value), ShapeInClassSystem(_shape))
             FeatureClass.FillComputed(record)
             Return record
+        End Function
+
+        ''' <summary>The shape as the table keeps it; a shape in another coordinate system is projected to the class's, as
+        ''' the geodatabase does when it stores it.</summary>
+        Private Function ShapeInClassSystem(shape As EsriGeometry) As Geometry
+            Dim g = NtsBridge.ToNts(shape)
+            Dim from = shape.SpatialReference, target = FeatureClass.SpatialReferenceValue
+            If from IsNot Nothing AndAlso target IsNot Nothing AndAlso from.FactoryCode > 0 AndAlso target.FactoryCode > 0 AndAlso from.FactoryCode <> target.FactoryCode Then
+                Try
+                    Dim copy = NtsBridge.FromNts(g, from)
+                    copy.Project(target)
+                    g = NtsBridge.ToNts(copy)
+                Catch ex As Exception
+                End Try
+            End If
+            Return g
         End Function
 
         Friend Overrides Sub Stored(record As Object())

@@ -1,5 +1,4 @@
-' Plain stand-in for ESRI ArcObjects: a folder of shapefiles (and dBASE tables) as a stand-in workspace, read and
-' written through NetTopologySuite.IO.Esri.Shapefile.
+' Plain stand-in for ESRI ArcObjects: a folder of shapefiles as a stand-in workspace, through NetTopologySuite.IO.Esri.Shapefile.
 Imports System.IO
 Imports NetTopologySuite.Geometries
 Imports NetTopologySuite.IO.Esri
@@ -47,7 +46,7 @@ Namespace ArcObjectsStandIn
                 Case DbfType.Date : type = esriFieldType.esriFieldTypeDate
                 Case DbfType.Logical : type = esriFieldType.esriFieldTypeSmallInteger
                 Case DbfType.Numeric
-                    type = If(f.NumericScale = 0 AndAlso f.Length <= 9, esriFieldType.esriFieldTypeInteger, esriFieldType.esriFieldTypeDouble)
+                    type = If(f.NumericScale = 0 AndAlso f.Length <= 10, esriFieldType.esriFieldTypeInteger, esriFieldType.esriFieldTypeDouble)
                 Case Else : type = esriFieldType.esriFieldTypeDouble
             End Select
             Return New FieldClass With {.Name = f.Name, .AliasName = f.Name, .Type = type, .Length = f.Length}

@@ -1,5 +1,4 @@
-' Plain stand-in for ESRI ArcObjects: the selection sets, names, enumerators, spatial filter test and query definitions
-' of the stand-in geodatabase.
+' Plain stand-in for ESRI ArcObjects: selection sets, names, enumerators, spatial filters and query defs of the stand-in geodatabase.
 Imports NetTopologySuite.Geometries
 Imports NetTopologySuite.Geometries.Prepared
 
@@ -82,10 +81,20 @@ Namespace ArcObjectsStandIn
         ''' <summary>The test, or Nothing when the filter is not spatial (or has no geometry).</summary>
         Friend Shared Function Create(filter As ISpatialFilter, table As GdbTable) As GdbSpatialTest
             If filter Is Nothing OrElse filter.Geometry Is Nothing Then Return Nothing
-            Dim q = NtsBridge.ToNts(filter.Geometry)
-            Dim t As New GdbSpatialTest With {._query = q, ._relation = filter.SpatialRel, ._envelope = New Envelope(q.EnvelopeInternal)}
             Dim fc = TryCast(table, GdbFeatureClass)
-            Dim sr = If(fc?.SpatialReferenceValue, filter.Geometry.SpatialReference)
+            Dim q = NtsBridge.ToNts(filter.Geometry)
+            ' a query geometry in another coordinate system is projected to the class's, as the geodatabase does
+            Dim from = filter.Geometry.SpatialReference, target = fc?.SpatialReferenceValue
+            If from IsNot Nothing AndAlso target IsNot Nothing AndAlso from.FactoryCode > 0 AndAlso target.FactoryCode > 0 AndAlso from.FactoryCode <> target.FactoryCode Then
+                Try
+                    Dim copy = NtsBridge.FromNts(q, from)
+                    copy.Project(target)
+                    q = NtsBridge.ToNts(copy)
+                Catch ex As Exception
+                End Try
+            End If
+            Dim t As New GdbSpatialTest With {._query = q, ._relation = filter.SpatialRel, ._envelope = New Envelope(q.EnvelopeInternal)}
+            Dim sr = If(target, filter.Geometry.SpatialReference)
             t._tolerance = Tolerance(sr)
             t._envelope.ExpandBy(t._tolerance)
             If Not q.IsEmpty Then t._prepared = PreparedGeometryFactory.Prepare(q)
@@ -158,22 +167,7 @@ Namespace ArcObjectsStandIn
             If sources.Count = 1 Then
                 Return sources(0).Search(New QueryFilterClass With {.WhereClause = WhereClause}, False)
             End If
-            Dim fields As New FieldsClass()
-            Dim offsets As New List(Of Integer)
-            Dim shapeColumn = -1
-            For Each t In sources
-                offsets.Add(fields.FieldCount)
-                For i = 0 To t.FieldsObj.FieldCount - 1
-                    Dim f = GdbTable.CopyField(t.FieldsObj.Field(i))
-                    f.Name = t.TableName & "." & f.Name
-                    If f.Type = esriFieldType.esriFieldTypeOID Then f.Type = esriFieldType.esriFieldTypeInteger
-                    If f.Type = esriFieldType.esriFieldTypeGeometry Then
-                        If shapeColumn >= 0 Then f.Type = esriFieldType.esriFieldTypeBlob Else shapeColumn = fields.FieldCount
-                    End If
-                    fields.AddField(f)
-                Next
-            Next
-            Dim joined As GdbTable = If(shapeColumn >= 0, New GdbFeatureClass(Nothing, "QueryDef", fields), New GdbTable(Nothing, "QueryDef", fields))
+            Dim joined = GdbJoin.Empty(sources)
             Dim sql = joined.ParseWhere(WhereClause)
             Dim combos As IEnumerable(Of Object()) = {New Object() {}}
             For Each t In sources
@@ -187,6 +181,49 @@ Namespace ArcObjectsStandIn
         End Function
     End Class
 
+    ''' <summary>Joined tables: fields named table.field, the first shape the rows' shape (the others kept as blobs).</summary>
+    Friend Module GdbJoin
+        Friend Function Empty(sources As List(Of GdbTable)) As GdbTable
+            Dim fields As New FieldsClass()
+            Dim shapeColumn = -1
+            For Each t In sources
+                For i = 0 To t.FieldsObj.FieldCount - 1
+                    Dim f = GdbTable.CopyField(t.FieldsObj.Field(i))
+                    f.Name = t.TableName & "." & f.Name
+                    If f.Type = esriFieldType.esriFieldTypeOID Then f.Type = esriFieldType.esriFieldTypeInteger
+                    If f.Type = esriFieldType.esriFieldTypeGeometry Then
+                        If shapeColumn >= 0 Then f.Type = esriFieldType.esriFieldTypeBlob Else shapeColumn = fields.FieldCount
+                    End If
+                    fields.AddField(f)
+                Next
+            Next
+            Dim name = String.Join("_", sources.Select(Function(t) t.TableName))
+            Return If(shapeColumn >= 0, New GdbFeatureClass(Nothing, name, fields), New GdbTable(Nothing, name, fields))
+        End Function
+    End Module
+
+    ''' <summary>A relationship class kept in memory: origin and destination classes and their key fields.</summary>
+    Public Class GdbRelationshipClass
+        Implements IRelationshipClass
+
+        Friend Name As String
+        Friend OriginClassValue, DestinationClassValue As IObjectClass
+        Friend OriginKey, DestinationKey As String
+        Friend Cardinality As esriRelCardinality
+
+        Public ReadOnly Property OriginClass As IObjectClass Implements IRelationshipClass.OriginClass
+            Get
+                Return OriginClassValue
+            End Get
+        End Property
+
+        Public ReadOnly Property DestinationClass As IObjectClass Implements IRelationshipClass.DestinationClass
+            Get
+                Return DestinationClassValue
+            End Get
+        End Property
+    End Class
+
     ''' <summary>The name of a workspace: its path and factory; Open opens it.</summary>
     Public Class GdbWorkspaceName
         Implements IWorkspaceName, IName
@@ -198,7 +235,7 @@ Namespace ArcObjectsStandIn
         Public ReadOnly Property WorkspaceFactory As IWorkspaceFactory Implements IWorkspaceName.WorkspaceFactory
             Get
                 If Factory Is Nothing Then
-                    Select Case If(WorkspaceFactoryProgID, "").ToLowerInvariant()
+                    Select Case If(WorkspaceFactoryProgID, "").ToLowerInvariant().Replace(".1", "")
                         Case "esridatasourcesgdb.accessworkspacefactory" : Factory = New ESRI.ArcGIS.DataSourcesGDB.AccessWorkspaceFactoryClass()
                         Case "esridatasourcesfile.shapefileworkspacefactory" : Factory = New ESRI.ArcGIS.DataSourcesFile.ShapefileWorkspaceFactoryClass()
                         Case "esridatasourcesgdb.inmemoryworkspacefactory" : Factory = New ESRI.ArcGIS.DataSourcesGDB.InMemoryWorkspaceFactoryClass()

@@ -1,5 +1,4 @@
-' Plain stand-in for ESRI ArcObjects: the tables, feature classes and feature datasets of the stand-in geodatabase,
-' their rows kept in memory by object id.
+' Plain stand-in for ESRI ArcObjects: the tables, feature classes and feature datasets of the stand-in geodatabase.
 Imports NetTopologySuite.Geometries
 
 Namespace ArcObjectsStandIn
@@ -113,7 +112,15 @@ Namespace ArcObjectsStandIn
             If i >= 0 Then Return i
             Dim dot = name.LastIndexOf("."c)
             If dot > 0 Then Return FieldsObj.FindField(name.Substring(dot + 1))
-            Return -1
+            ' a plain name in a join: the one field qualified with it
+            Dim found = -1
+            For k = 0 To FieldsObj.FieldCount - 1
+                If FieldsObj.Field(k).Name.EndsWith("." & name, StringComparison.OrdinalIgnoreCase) Then
+                    If found >= 0 Then Return -1
+                    found = k
+                End If
+            Next
+            Return found
         End Function
 
         Friend Function ParseWhere(whereClause As String) As GdbSql

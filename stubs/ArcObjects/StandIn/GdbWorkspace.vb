@@ -1,5 +1,4 @@
-' Plain stand-in for ESRI ArcObjects: a geodatabase workspace (file GDB, personal GDB, scratch, in-memory, shapefile folder)
-' kept in memory and written to its path in a plain XML format.
+' Plain stand-in for ESRI ArcObjects: a geodatabase workspace kept in memory and written to its path in a plain XML format.
 Imports System.IO
 Imports System.Threading
 
@@ -31,8 +30,9 @@ Namespace ArcObjectsStandIn
         Private _schemaDirty As Boolean
         Private _nextClassId As Integer = 1
         Private _saveTimer As Timer
-        Private _saving As Integer
+        Private ReadOnly _saveLock As New Object
         Private _loading As Boolean
+        Private _written As Boolean
 
         ' edit session: the tables' states at the session's and at the operation's start, taken when a table first changes
         Private _editing As Boolean
@@ -48,8 +48,8 @@ Namespace ArcObjectsStandIn
         Public Event ObjectDeleted As Action(Of IObject)
 
         Shared Sub New()
-            AddHandler AppDomain.CurrentDomain.ProcessExit, Sub(s, e) FlushAll()
-            AddHandler AppDomain.CurrentDomain.DomainUnload, Sub(s, e) FlushAll()
+            AddHandler AppDomain.CurrentDomain.ProcessExit, Sub(s, e) FlushAtExit()
+            AddHandler AppDomain.CurrentDomain.DomainUnload, Sub(s, e) FlushAtExit()
         End Sub
 
         Private Sub New(kind As GdbKind, path As String, factory As IWorkspaceFactory)
@@ -65,7 +65,11 @@ Namespace ArcObjectsStandIn
             If String.IsNullOrEmpty(p) Then Return If(p, "")
             If p.StartsWith("in_memory", StringComparison.OrdinalIgnoreCase) Then Return p.Replace("/"c, "\"c)
             Dim s = p
-            If Path.DirectorySeparatorChar = "/"c Then s = s.Replace("\"c, "/"c)
+            If Path.DirectorySeparatorChar = "/"c Then
+                ' as MONO_IOMAP does: backslashes are separators and a drive letter goes
+                s = s.Replace("\"c, "/"c)
+                If s.Length >= 2 AndAlso s(1) = ":"c AndAlso Char.IsLetter(s(0)) Then s = s.Substring(2)
+            End If
             Try
                 s = Path.GetFullPath(s)
             Catch ex As Exception
@@ -86,10 +90,8 @@ Namespace ArcObjectsStandIn
         Public Shared Function IsWorkspacePath(path As String, kind As GdbKind) As Boolean
             If String.IsNullOrEmpty(path) Then Return False
             Dim key = NormalizePath(path)
-            SyncLock Registry
-                Dim ws As GdbWorkspace = Nothing
-                If Registry.TryGetValue(key, ws) Then Return ws.Kind = kind
-            End SyncLock
+            Dim ws = Registered(key)
+            If ws IsNot Nothing Then Return ws.Kind = kind
             Select Case kind
                 Case GdbKind.FileGdb : Return Directory.Exists(key) AndAlso File.Exists(System.IO.Path.Combine(key, GdbXml.FileGdbMarker))
                 Case GdbKind.PersonalGdb : Return File.Exists(key) AndAlso GdbXml.IsWorkspaceDocument(key)
@@ -126,9 +128,9 @@ Namespace ArcObjectsStandIn
         ''' <summary>Opens the workspace at the path: the one already open in the process, or the one kept on disk.</summary>
         Public Shared Function Open(path As String, kind As GdbKind, factory As IWorkspaceFactory) As GdbWorkspace
             Dim key = NormalizePath(path)
+            Dim ws = Registered(key)
+            If ws IsNot Nothing Then Return ws
             SyncLock Registry
-                Dim ws As GdbWorkspace = Nothing
-                If Registry.TryGetValue(key, ws) Then Return ws
                 If Not IsWorkspacePath(key, kind) Then Throw New COMException("Not a workspace of this kind: " & path, &H80040228)
                 ws = New GdbWorkspace(kind, key, factory)
                 ws._loading = True
@@ -142,6 +144,7 @@ Namespace ArcObjectsStandIn
                     ws._loading = False
                 End Try
                 ws._schemaDirty = False
+                ws._written = True
                 Registry(key) = ws
                 Return ws
             End SyncLock
@@ -149,11 +152,7 @@ Namespace ArcObjectsStandIn
 
         ''' <summary>The workspace open in the process at the path, or Nothing.</summary>
         Public Shared Function Find(path As String) As GdbWorkspace
-            Dim ws As GdbWorkspace = Nothing
-            SyncLock Registry
-                Registry.TryGetValue(NormalizePath(path), ws)
-            End SyncLock
-            Return ws
+            Return Registered(NormalizePath(path))
         End Function
 
         ''' <summary>Opens a workspace at the path whatever its kind: an open one, a file GDB folder, a personal GDB file
@@ -194,6 +193,14 @@ Namespace ArcObjectsStandIn
             For Each ws In all
                 ws.SaveNow()
             Next
+        End Sub
+
+        Private Shared Sub FlushAtExit()
+            Try
+                FlushAll()
+            Catch ex As Exception
+                Console.Error.WriteLine("Stand-in geodatabase: pending changes not written: " & ex.Message)
+            End Try
         End Sub
 
         ''' <summary>Forgets the open workspaces (not their files), so the next open reads them from disk again.</summary>
@@ -291,6 +298,47 @@ Namespace ArcObjectsStandIn
             Return ds
         End Function
 
+        ''' <summary>Adds a copy of a table (fields, indexes, rows; the domains it uses, when missing here) under the name.</summary>
+        Friend Function CopyTable(source As GdbTable, name As String, dataset As GdbFeatureDataset) As GdbTable
+            Dim fields As New FieldsClass()
+            For i = 0 To source.FieldsObj.FieldCount - 1
+                Dim f = GdbTable.CopyField(source.FieldsObj.Field(i))
+                If f.Domain IsNot Nothing Then
+                    Dim own = DomainByName(f.Domain.Name)
+                    If own Is Nothing Then
+                        own = If(TypeOf f.Domain Is IClone, DirectCast(DirectCast(f.Domain, IClone).Clone(), IDomain), f.Domain)
+                        AddDomain(own)
+                    End If
+                    f.Domain = own
+                End If
+                fields.AddField(f)
+            Next
+            Dim fc = TryCast(source, GdbFeatureClass)
+            Dim copy = AddTable(name, fields, If(fc Is Nothing, Nothing, fc.ShapeFieldName), If(fc Is Nothing, 0, fc.FeatureTypeValue), dataset)
+            copy.AliasNameValue = source.AliasNameValue
+            For Each index In source.IndexList
+                If copy.IndexList.Any(Function(x) String.Equals(x.Name, index.Name, StringComparison.OrdinalIgnoreCase)) Then Continue For
+                Dim indexFields As New FieldsClass()
+                For k = 0 To index.Fields.FieldCount - 1
+                    Dim j = copy.FieldsObj.FindField(index.Fields.Field(k).Name)
+                    If j >= 0 Then indexFields.AddField(copy.FieldsObj.Field(j))
+                Next
+                copy.IndexList.Add(New IndexClass With {.Name = index.Name, .IsAscending = index.IsAscending, .IsUnique = index.IsUnique, .Fields = indexFields})
+            Next
+            For Each kv In source.Records
+                Dim values = copy.DefaultRecord()
+                For i = 0 To copy.FieldsObj.FieldCount - 1
+                    Dim j = source.FieldsObj.FindField(copy.FieldsObj.Field(i).Name)
+                    If j >= 0 Then values(i) = kv.Value(j)
+                Next
+                copy.Records(kv.Key) = values
+            Next
+            copy.NextOid = source.NextOid
+            copy.Dirty = True
+            ScheduleSave()
+            Return copy
+        End Function
+
         Friend Sub RemoveTable(table As GdbTable)
             Tables.Remove(table)
             If Kind = GdbKind.FileGdb Then
@@ -371,30 +419,73 @@ Namespace ArcObjectsStandIn
         ''' <summary>Writes the changed tables (and the workspace's own file) to the path now.</summary>
         Public Sub SaveNow()
             If Kind = GdbKind.InMemory OrElse _deleted Then Return
-            If Interlocked.Exchange(_saving, 1) = 1 Then
-                ScheduleSave()
+            If Vanished() Then
+                Forget()
                 Return
             End If
-            Try
-                Select Case Kind
-                    Case GdbKind.FileGdb
-                        GdbXml.SaveFileGdb(Me, _schemaDirty)
-                    Case GdbKind.PersonalGdb
-                        If _schemaDirty OrElse Tables.Any(Function(t) t.Dirty) Then GdbXml.SavePersonalGdb(Me)
-                    Case GdbKind.Shapefile
-                        If Not Directory.Exists(_path) Then Directory.CreateDirectory(_path)
-                        For Each t In Tables.ToList()
-                            If t.Dirty Then
-                                t.Dirty = False
-                                GdbShapefile.Save(Me, t)
-                            End If
-                        Next
-                End Select
+            SyncLock _saveLock
+                Dim schema = _schemaDirty
                 _schemaDirty = False
-            Finally
-                Interlocked.Exchange(_saving, 0)
-            End Try
+                Try
+                    SaveFiles(schema)
+                Catch
+                    _schemaDirty = _schemaDirty OrElse schema
+                    Throw
+                End Try
+                _written = True
+            End SyncLock
         End Sub
+
+        Private Sub SaveFiles(schema As Boolean)
+            Select Case Kind
+                Case GdbKind.FileGdb
+                    GdbXml.SaveFileGdb(Me, schema)
+                Case GdbKind.PersonalGdb
+                    If schema OrElse Tables.Any(Function(t) t.Dirty) Then GdbXml.SavePersonalGdb(Me)
+                Case GdbKind.Shapefile
+                    If Not Directory.Exists(_path) Then Directory.CreateDirectory(_path)
+                    For Each t In Tables.ToList()
+                        If t.Dirty Then
+                            t.Dirty = False
+                            Try
+                                GdbShapefile.Save(Me, t)
+                            Catch
+                                t.Dirty = True
+                                Throw
+                            End Try
+                        End If
+                    Next
+            End Select
+        End Sub
+
+        ''' <summary>True when the workspace was on disk and its folder or file has gone (deleted by other means).</summary>
+        Private Function Vanished() As Boolean
+            If Not _written OrElse Kind = GdbKind.InMemory Then Return False
+            Return If(Kind = GdbKind.PersonalGdb, Not File.Exists(_path), Not Directory.Exists(_path))
+        End Function
+
+        ''' <summary>Drops a workspace whose files have gone: it is no longer kept or found.</summary>
+        Private Sub Forget()
+            _deleted = True
+            _saveTimer?.Dispose()
+            SyncLock Registry
+                Dim current As GdbWorkspace = Nothing
+                If Registry.TryGetValue(_path, current) AndAlso current Is Me Then Registry.Remove(_path)
+            End SyncLock
+        End Sub
+
+        ''' <summary>The registered workspace at the key, unless its files have gone.</summary>
+        Private Shared Function Registered(key As String) As GdbWorkspace
+            Dim ws As GdbWorkspace = Nothing
+            SyncLock Registry
+                If Not Registry.TryGetValue(key, ws) Then Return Nothing
+            End SyncLock
+            If ws.Vanished() Then
+                ws.Forget()
+                Return Nothing
+            End If
+            Return ws
+        End Function
 
         Friend ReadOnly Property PathValue As String
             Get
@@ -467,7 +558,7 @@ Namespace ArcObjectsStandIn
                 If t Is Nothing Then Return False
                 Select Case Type
                     Case esriDatasetType.esriDTFeatureClass : Return TypeOf t Is GdbFeatureClass
-                    Case esriDatasetType.esriDTTable : Return True
+                    Case esriDatasetType.esriDTTable : Return Not TypeOf t Is GdbFeatureClass
                     Case esriDatasetType.esriDTFeatureDataset : Return False
                     Case Else : Return True
                 End Select
@@ -647,7 +738,14 @@ Namespace ArcObjectsStandIn
 
         Public ReadOnly Property FullName As IName Implements IDataset.FullName
             Get
-                Return New GdbWorkspaceName With {.PathName = _path, .Factory = Factory}
+                Dim progId As String
+                Select Case Kind
+                    Case GdbKind.PersonalGdb : progId = "esriDataSourcesGDB.AccessWorkspaceFactory.1"
+                    Case GdbKind.InMemory : progId = "esriDataSourcesGDB.InMemoryWorkspaceFactory.1"
+                    Case GdbKind.Shapefile : progId = "esriDataSourcesFile.ShapefileWorkspaceFactory.1"
+                    Case Else : progId = "esriDataSourcesGDB.FileGDBWorkspaceFactory.1"
+                End Select
+                Return New GdbWorkspaceName With {.PathName = _path, .Factory = Factory, .WorkspaceFactoryProgID = progId}
             End Get
         End Property
 

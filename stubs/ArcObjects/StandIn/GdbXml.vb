@@ -1,5 +1,4 @@
-' Plain stand-in for ESRI ArcObjects: the plain XML format the stand-in geodatabase keeps its workspaces in (and exports
-' workspace schemas to): domains, feature datasets, tables with their fields and indexes, rows with shapes as WKT.
+' Plain stand-in for ESRI ArcObjects: the plain XML format the stand-in geodatabase keeps its workspaces and schemas in.
 Imports System.Globalization
 Imports System.IO
 Imports System.Xml
@@ -48,17 +47,30 @@ Namespace ArcObjectsStandIn
             For Each t In ws.Tables.ToList()
                 If Not t.Dirty AndAlso File.Exists(TableFile(ws, t.TableName)) Then Continue For
                 t.Dirty = False
-                WriteDocument(TableFile(ws, t.TableName), ws, New List(Of GdbTable) From {t}, True, False)
+                Try
+                    WriteDocument(TableFile(ws, t.TableName), ws, New List(Of GdbTable) From {t}, True, False)
+                Catch
+                    t.Dirty = True
+                    Throw
+                End Try
             Next
         End Sub
 
         Friend Sub SavePersonalGdb(ws As GdbWorkspace)
             Dim dir = Path.GetDirectoryName(ws.PathValue)
             If Not String.IsNullOrEmpty(dir) Then Directory.CreateDirectory(dir)
-            For Each t In ws.Tables
+            Dim tables = ws.Tables.ToList()
+            For Each t In tables
                 t.Dirty = False
             Next
-            WriteDocument(ws.PathValue, ws, ws.Tables.ToList(), True, True)
+            Try
+                WriteDocument(ws.PathValue, ws, tables, True, True)
+            Catch
+                For Each t In tables
+                    t.Dirty = True
+                Next
+                Throw
+            End Try
         End Sub
 
         ''' <summary>Writes the workspace's schema (domains, feature datasets, every table) to one document, without rows.</summary>

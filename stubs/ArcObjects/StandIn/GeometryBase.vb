@@ -47,7 +47,7 @@ Namespace ArcObjectsStandIn
     ''' <summary>What every stand-in geometry shares: spatial reference, cloning, and the topological, relational,
     ''' proximity and 2D transformation operators, worked out by NetTopologySuite.</summary>
     Public MustInherit Class GeometryBase
-        Implements IGeometry, IClone, ITopologicalOperator4, IRelationalOperator, IProximityOperator, ITransform2D, IZAware, IMAware
+        Implements IGeometry, IClone, ITopologicalOperator4, IRelationalOperator, IProximityOperator, ITransform2D, IZAware, IMAware, ISpatialIndex2
 
         Public Property SpatialReference As ISpatialReference Implements IGeometry.SpatialReference
         Public Property ZAware As Boolean Implements IZAware.ZAware
@@ -279,8 +279,7 @@ Namespace ArcObjectsStandIn
         End Function
 
         Public Function Touches(other As IGeometry) As Boolean Implements IRelationalOperator.Touches
-            Dim tol = Tolerance
-            Return GeometryOps.Predicate(Me, other, Function(a, b) a.Touches(b) OrElse (Not a.Intersects(b) AndAlso a.IsWithinDistance(b, tol)))
+            Return GeometryOps.Touches(Me, other)
         End Function
 
         ' ---- IProximityOperator ----
@@ -315,6 +314,13 @@ Namespace ArcObjectsStandIn
         End Sub
 
         Public Sub Transform(direction As esriTransformDirection, Transformation As ITransformation) Implements ITransform2D.Transform
+        End Sub
+
+        ' ---- ISpatialIndex (nothing to index: the operators work without one) ----
+
+        Public Property AllowIndexing As Boolean Implements ISpatialIndex.AllowIndexing
+
+        Public Sub Invalidate() Implements ISpatialIndex.Invalidate
         End Sub
 
         ' ---- IZAware, IMAware ----

@@ -118,7 +118,7 @@ Namespace ArcObjectsStandIn
             Dim shape = Valid(g.ToNts()), cut = NtsBridge.ToNts(cutter), pieces As New List(Of NtsGeometry)
             Dim cutParts = DirectCast(cutter, CurveBase).MeasuredParts()
             If shape.Dimension = Nts.Dimension.Surface Then
-                Dim noded = OverlayNGRobust.Union(NtsBridge.Factory.BuildGeometry({shape.Boundary, cut}))
+                Dim noded = Overlay(shape.Boundary, cut, SpatialFunction.Union, g.Tolerance)
                 Dim pz As New NetTopologySuite.Operation.Polygonize.Polygonizer()
                 pz.Add(noded)
                 For Each p As NtsGeometry In pz.GetPolygons()
@@ -170,21 +170,39 @@ Namespace ArcObjectsStandIn
             End Try
         End Function
 
-        ''' <summary>IRelationalOperator.Contains. Points count as lying on a curve or on a point within the XY tolerance
-        ''' (a curve's end points are its boundary, not its inside).</summary>
+        ''' <summary>IRelationalOperator.Contains. A point lies on a geometry within the XY tolerance; within the tolerance of
+        ''' its boundary (an area's edge, a curve's end points) it is on the boundary, not inside.</summary>
         Public Function Contains(container As IGeometry, contained As IGeometry) As Boolean
             If container Is Nothing OrElse contained Is Nothing OrElse container.IsEmpty OrElse contained.IsEmpty Then Return False
             Dim a = NtsBridge.ToNts(container), b = NtsBridge.ToNts(contained), tol = ToleranceOf(container.SpatialReference)
-            If b.Dimension = Nts.Dimension.Point AndAlso a.Dimension <> Nts.Dimension.Surface Then
-                Dim ends = a.Boundary
+            If b.Dimension = Nts.Dimension.Point Then
+                Dim edge = a.Boundary
                 For Each c In b.Coordinates
                     Dim p = NtsBridge.Factory.CreatePoint(c)
                     If Not a.IsWithinDistance(p, tol) Then Return False
-                    If a.Dimension = Nts.Dimension.Curve AndAlso Not ends.IsEmpty AndAlso ends.IsWithinDistance(p, tol) Then Return False
+                    If a.Dimension <> Nts.Dimension.Point AndAlso Not edge.IsEmpty AndAlso edge.IsWithinDistance(p, tol) Then Return False
                 Next
                 Return True
             End If
             Return Predicate(container, contained, Function(x, y) x.Contains(y))
+        End Function
+
+        ''' <summary>IRelationalOperator.Touches: the geometries meet only on their boundaries; points count as on a boundary
+        ''' within the XY tolerance, and geometries as meeting when they are apart by no more than it.</summary>
+        Public Function Touches(a As GeometryBase, other As IGeometry) As Boolean
+            Dim tol = a.Tolerance
+            Return Predicate(a, other, Function(x, y)
+                                           If x.Dimension = Nts.Dimension.Point OrElse y.Dimension = Nts.Dimension.Point Then
+                                               Dim pts = If(x.Dimension = Nts.Dimension.Point, x, y), other2 = If(x.Dimension = Nts.Dimension.Point, y, x)
+                                               If other2.Dimension <> Nts.Dimension.Point Then
+                                                   Dim edge = other2.Boundary
+                                                   Dim onEdge = pts.Coordinates.Where(Function(c) Not edge.IsEmpty AndAlso edge.IsWithinDistance(NtsBridge.Factory.CreatePoint(c), tol)).Count()
+                                                   Dim inside = pts.Coordinates.Where(Function(c) other2.IsWithinDistance(NtsBridge.Factory.CreatePoint(c), tol)).Count()
+                                                   Return onEdge > 0 AndAlso onEdge = inside
+                                               End If
+                                           End If
+                                           Return x.Touches(y) OrElse (Not x.Intersects(y) AndAlso x.IsWithinDistance(y, tol))
+                                       End Function)
         End Function
 
         ''' <summary>IRelationalOperator.Equals: the same point set, vertices within the XY tolerance counting as the same.</summary>

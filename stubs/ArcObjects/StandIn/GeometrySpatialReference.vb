@@ -16,6 +16,14 @@ Namespace ArcObjectsStandIn
         Private _resolution As Double = Double.NaN
         Private _tolerance As Double = Double.NaN
 
+        Private _node As WktNode, _nodeText As String
+
+        ''' <summary>The projection text read into nodes (kept until the text changes).</summary>
+        Friend Function Node() As WktNode
+            If _node Is Nothing OrElse _nodeText IsNot Text Then _node = SpatialReferenceText.Parse(Text) : _nodeText = Text
+            Return _node
+        End Function
+
         ''' <summary>The size of a coordinate unit in metres (degrees: about 111 km).</summary>
         Friend MustOverride ReadOnly Property UnitInMeters As Double
 
@@ -129,8 +137,9 @@ Namespace ArcObjectsStandIn
         End Function
 
         Public Sub ExportToESRISpatialReference(<Out> ByRef str As String, <Out> ByRef cBytesWrote As Integer) Implements IESRISpatialReferenceGEN.ExportToESRISpatialReference
-            str = Text
-            cBytesWrote = Text.Length
+            Dim v = TryCast(Vcs, SpatialReferenceBase)
+            str = If(v Is Nothing, Text, Text & "," & v.Text)
+            cBytesWrote = str.Length
         End Sub
     End Class
 
@@ -254,6 +263,11 @@ Namespace ArcObjectsStandIn
         Public Function FromText(text As String) As SpatialReferenceBase
             text = If(text, "").Trim()
             If text = "" OrElse text = UnknownText Then Return New UnknownCoordinateSystemClass()
+            Dim vertical = text.IndexOf("VERTCS[", StringComparison.OrdinalIgnoreCase), vcs As SpatialReferenceBase = Nothing
+            If vertical > 0 Then
+                vcs = FromText(text.Substring(vertical))
+                text = text.Substring(0, vertical).Trim().TrimEnd(","c)
+            End If
             Dim root = Parse(text)
             Dim result As SpatialReferenceBase
             Select Case root.Keyword.ToUpperInvariant()
@@ -266,6 +280,7 @@ Namespace ArcObjectsStandIn
             result.SrName = root.Name
             Dim authority = root.Child("AUTHORITY")
             result.Code = If(authority IsNot Nothing AndAlso authority.Items.Count > 1, CInt(authority.Number(1)), CodeOfName(root.Name))
+            result.Vcs = TryCast(vcs, IVerticalCoordinateSystem)
             Return result
         End Function
 

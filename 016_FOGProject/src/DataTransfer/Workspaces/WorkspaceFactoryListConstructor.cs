@@ -41,15 +41,15 @@ namespace FOG.Project.DataTransfer.Workspaces {
             case ImportWorkspaceType.FileGeodatabase:
                 // Factories are created from ProgIDs at run time, so creation fails if the data
                 // source component is not registered on the machine.
-                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.FileGDBWorkspaceFactory"));
+                return (IWorkspaceFactory)new FileGDBWorkspaceFactoryClass();
             case ImportWorkspaceType.AccessDatabase:
-                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesGDB.AccessWorkspaceFactory"));
+                return (IWorkspaceFactory)new AccessWorkspaceFactoryClass();
             case ImportWorkspaceType.Autocad:
-                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesFile.CadWorkspaceFactory"));
+                return (IWorkspaceFactory)new CadWorkspaceFactoryClass();
             case ImportWorkspaceType.ShapeFile:
-                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesFile.ShapefileWorkspaceFactory"));
+                return (IWorkspaceFactory)new ShapefileWorkspaceFactoryClass();
             case ImportWorkspaceType.Spreadsheet:
-                return (IWorkspaceFactory)Activator.CreateInstance(Type.GetTypeFromProgID("esriDataSourcesOleDB.ExcelWorkspaceFactory"));
+                return (IWorkspaceFactory)new ExcelWorkspaceFactoryClass();
             default:
                 // Any type without a case here is rejected.
                 throw new ArgumentOutOfRangeException(nameof(workspaceType));

@@ -98,10 +98,10 @@ namespace FOG.Project.GUI.EsriStrategies
             {
                 return;
             }
-            // Resolves the COM type from the GUID so that only the selection tool is cleared, and
-            // not any other tool that happens to be current.
-            var type = Type.GetTypeFromCLSID( new Guid( SelectionToolGuid ) );
-            if( Context.CurrentTool.Command == null || type.IsInstanceOfType( Context.CurrentTool.Command ) )
+            // Compares the command's class GUID with the selection tool's, so that only the
+            // selection tool is cleared, and not any other tool that happens to be current.
+            var guid = new Guid( SelectionToolGuid );
+            if( Context.CurrentTool.Command == null || Context.CurrentTool.Command.GetType().GUID == guid )
             {
                 Context.CurrentTool = null;
             }

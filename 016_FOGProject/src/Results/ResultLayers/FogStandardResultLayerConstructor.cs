@@ -143,7 +143,7 @@ namespace FOG.Project.Results.ResultLayers
             }
 
             var displayRelation = featureLayer as IDisplayRelationshipClass;
-            var factory = Activator.CreateInstance(Type.GetTypeFromProgID("esriGeoDatabase.MemoryRelationshipClassFactory"))
+            var factory = new MemoryRelationshipClassFactoryClass()
                 as IMemoryRelationshipClassFactory;
 
             // flag for one to one relationship; 
