@@ -26,7 +26,6 @@ namespace FOG.Interfaces
 		fogMeasurementCalculated = Assigned,
 		fogAssignedValue = Assigned,
 		Manual = Assigned,
-		Inferred = Assigned,
 		fogInterpolated = Assigned,
 		ftDerived = Assigned,
 		Constructive = Assigned,
@@ -41,6 +40,7 @@ namespace FOG.Interfaces
 		Unknown = NoValue,
 		UNKNOWN = NoValue,
 		fogNotMeasured = NoValue,
+		Inferred = NoValue,
 		fogNoValue = NoValue,
 		ftNoMeasurements = NoValue,
 		fMEASURE_MISSED = NoValue,
@@ -53,8 +53,9 @@ namespace FOG.Interfaces
 		TypeCount = NoValue,
 		NotSpecified = NoValue,
 		fogMeasTypeNotDefined = NoValue,
-		fogMeasurementSlope = NoValue,
 		Surface = NoValue,
 		Prediction = NoValue,
+		// names whose meaning the callers leave open: members of their own
+		fogMeasurementSlope = 4,
 	}
 }

@@ -19,6 +19,8 @@ namespace FOG.Interfaces
         Delete = 7,
         // other spellings the callers use
         NONE = None,
-            EditObject = EditMode, Identify = 8, TimeSlicer = 9,
+            EditObject = EditMode, Identify = EditMode,
+        // names whose meaning the callers leave open: members of their own
+        TimeSlicer = 9,
     }
 }

@@ -312,6 +312,7 @@ namespace FOG.Interfaces
         NetzExportAssi = NetExportDialog,
         ErgebnisManager = ResultManagerDialog,
         ErgebnisZRManager = ResultTimeSeriesViewerExtended,
-            UserSetting_GraphSetting_BaseGraphSettingsForm = Unknown,
+        // names whose meaning the callers leave open: members of their own
+        UserSetting_GraphSetting_BaseGraphSettingsForm = -1,
     }
 }

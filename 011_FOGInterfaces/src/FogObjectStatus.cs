@@ -11,16 +11,17 @@ namespace FOG.Interfaces
         Deleted = 3,
         // other spellings the callers use
         Default = None,
-        Dummy = None,
-        Void = None,
         NonDataStoreResident = New,
         Cached = Existent,
         OK = Existent,
         Active = Existent,
-        Modified = Existent,
         DataStoreResident = Existent,
         FOG_STATUS_EXISTING = Existent,
         ToDelete = Deleted,
         PendingDelete = Deleted,
+        Dummy = Deleted,
+        Void = Deleted,
+        // names whose meaning the callers leave open: members of their own
+        Modified = 4,
     }
 }

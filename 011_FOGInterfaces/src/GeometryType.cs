@@ -33,8 +33,8 @@ namespace FOG.Interfaces
         [EnumMember(Value = "Polygon")]
         Polygon,
         // other spellings the callers use
-        Line = Polyline,
-        MultiPoint = Multipoint,
-        Null = None,
+        [XmlIgnore] Line = Polyline,
+        [XmlIgnore] MultiPoint = Multipoint,
+        [XmlIgnore] Null = None,
     }
 }

@@ -32,12 +32,9 @@ namespace FOG.Interfaces
         // other spellings the callers use
         Undefined = Unknown,
         FileGeodatabase = GDB,
-        GdbFeatureClass = GDB,
         Geodatabase = GDB,
         AccessDatabase = MDB,
         GdbPersonalGeodatabase = MDB,
-        AccessPathSingleTable = MDB,
-        AccessSingleTable = MDB,
         CadFile = CAD,
         Autocad = CAD,
         Cad = CAD,
@@ -46,5 +43,9 @@ namespace FOG.Interfaces
         SHP = Shapefile,
         Spreadsheet = Other,
         Excel = Other,
+        // names whose meaning the callers leave open: members of their own
+        GdbFeatureClass = 6,
+        AccessPathSingleTable = 7,
+        AccessSingleTable = 8,
     }
 }

@@ -21,17 +21,17 @@ namespace FOG.Interfaces
         TopLevel = Top,
         Crown = Top,
         Roof = Top,
-        Inside = Top,
+        Outside = Top,
         BottomLevel = Bottom,
         Axis = Bottom,
-        Outside = Bottom,
+        Inside = Bottom,
         PIPE_INVERT = Bottom,
         Middle = Center,
         CenterLevel = Center,
         BottomHalf = Center,
         Average = Center,
-            // the callers leave its position open: a location of its own
-            DATUM = 3,
+        // names whose meaning the callers leave open: members of their own
+        DATUM = 3,
     }
    
 }

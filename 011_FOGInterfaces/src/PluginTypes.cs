@@ -81,6 +81,8 @@ namespace FOG.Interfaces
         Invalid = Unknown,
         NotSpecified = Unknown,
         Standard = Unknown,
+        Auto = Unknown,
+        DYNAMIC = Unknown,
         MouseDesign = Mouse,
         HystemExtran = HystemExtran7,
         Hystem = HystemExtran7,
@@ -89,21 +91,18 @@ namespace FOG.Interfaces
         SewerDesign = HystemExtran7,
         Flooding2D = HystemExtran7,
         DEMANDS = HystemExtran7,
-        Project = HystemExtran7,
-        Auto = HystemExtran7,
-        DYNAMIC = HystemExtran7,
-        Drainage = HystemExtran7,
         EPANET = Epanet,
         FOG4Epanet = Epanet,
         N30_EPANET = Epanet,
         WaterDesign = Epanet,
         EpaNetConsumer = Epanet,
         EpanetWasserVersorger = Epanet,
-        Pars = Epanet,
         SewerageNetwork = Epanet,
         haspc = Epanet,
+        Drainage = Epanet,
             Dynamic = HystemExtran7, Simple = Mouse,
-            // names whose project kind the callers leave open: kinds of their own, so no project takes their branches
+        // names whose meaning the callers leave open: members of their own
             Hydraulic = 10, Engine = 11, Dry = 12, Wet = 13, Combined = 14,
+            Project = 15, Pars = 16,
     }
 }

@@ -1,10 +1,23 @@
 ' Plain stand-in for ESRI ArcObjects: ESRI.ArcGIS.Carto.FeatureLayerClass.
 
 Namespace ESRI.ArcGIS.Carto
+    ''' <summary>A feature layer: its feature class, definition query and selection (drawing is plain).</summary>
     Public Class FeatureLayerClass
-        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer
+        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection
 
+        Private _featureClass As IFeatureClass
+        Private _selection As ISelectionSet
+
+        ''' <summary>The feature class; setting another clears the selection.</summary>
         Public Property FeatureClass As IFeatureClass Implements IFeatureLayer.FeatureClass
+            Get
+                Return _featureClass
+            End Get
+            Set(value As IFeatureClass)
+                If value IsNot _featureClass Then _selection = Nothing
+                _featureClass = value
+            End Set
+        End Property
         Public Property Selectable As Boolean Implements IFeatureLayer.Selectable
         Public Property Name As String Implements ILayer.Name
         Public Property MaximumScale As Double Implements ILayer.MaximumScale
@@ -20,5 +33,53 @@ Namespace ESRI.ArcGIS.Carto
         Public Property DisplayAnnotation As Boolean Implements IGeoFeatureLayer.DisplayAnnotation
         Public Property DefinitionExpression As String Implements IFeatureLayerDefinition.DefinitionExpression
         Public Property RelationshipClass As IRelationshipClass Implements IFeatureLayerDefinition.RelationshipClass
+
+        ' ---- IFeatureSelection ----
+
+        ''' <summary>The selected features (an empty set when none are; Nothing without a feature class).</summary>
+        Public Property SelectionSet As ISelectionSet Implements IFeatureSelection.SelectionSet
+            Get
+                If _selection Is Nothing AndAlso _featureClass IsNot Nothing Then _selection = EmptySelection()
+                Return _selection
+            End Get
+            Set(value As ISelectionSet)
+                _selection = value
+            End Set
+        End Property
+
+        Private Function EmptySelection() As ISelectionSet
+            Return _featureClass.Select(Nothing, esriSelectionType.esriSelectionTypeIDSet, esriSelectionOption.esriSelectionOptionEmpty, Nothing)
+        End Function
+
+        Public Sub Clear() Implements IFeatureSelection.Clear
+            _selection = Nothing
+        End Sub
+
+        ''' <summary>Nothing to redraw in the stand-in.</summary>
+        Public Sub SelectionChanged() Implements IFeatureSelection.SelectionChanged
+        End Sub
+
+        ''' <summary>Selects the features the filter finds within the definition query, combined with the selection by the method.</summary>
+        Public Sub SelectFeatures(filter As IQueryFilter, Method As esriSelectionResultEnum, justOne As Boolean) Implements IFeatureSelection.SelectFeatures
+            If _featureClass Is Nothing Then Return
+            Dim found = _featureClass.Select(filter, esriSelectionType.esriSelectionTypeIDSet, esriSelectionOption.esriSelectionOptionNormal, Nothing)
+            If Not String.IsNullOrEmpty(DefinitionExpression) Then
+                Dim defined = _featureClass.Select(New QueryFilterClass With {.WhereClause = DefinitionExpression}, esriSelectionType.esriSelectionTypeIDSet, esriSelectionOption.esriSelectionOptionNormal, Nothing)
+                found.Combine(defined, esriSetOperation.esriSetIntersection, found)
+            End If
+            If justOne AndAlso found.Count > 1 Then
+                Dim first = found.IDs.Next()
+                found = EmptySelection()
+                found.Add(first)
+            End If
+            Dim current = SelectionSet
+            Select Case Method
+                Case esriSelectionResultEnum.esriSelectionResultAdd : current.Combine(found, esriSetOperation.esriSetUnion, _selection)
+                Case esriSelectionResultEnum.esriSelectionResultSubtract : current.Combine(found, esriSetOperation.esriSetDifference, _selection)
+                Case esriSelectionResultEnum.esriSelectionResultAnd : current.Combine(found, esriSetOperation.esriSetIntersection, _selection)
+                Case esriSelectionResultEnum.esriSelectionResultXOR : current.Combine(found, esriSetOperation.esriSetSymDifference, _selection)
+                Case Else : _selection = found
+            End Select
+        End Sub
     End Class
 End Namespace

@@ -5,6 +5,7 @@ Namespace ESRI.ArcGIS.Geoprocessing
     Public Interface IGeoProcessorResult
         ReadOnly Property Status As esriJobStatus
         ReadOnly Property MaxSeverity As Integer
+        ReadOnly Property ReturnValue As Object
         Function GetMessages(severity As Integer) As String
         Sub Cancel()
     End Interface
