@@ -4,19 +4,12 @@ Imports ESRI.ArcGIS.Geoprocessor
 
 Namespace ESRI.ArcGIS.AnalysisTools
     Public Class Buffer
+        Inherits GPProcessBase
         Implements IGPProcess
 
-        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
-            Get
-                Return "Buffer"
-            End Get
-        End Property
-
-        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
-            Get
-                Return "analysis_tools.tbx"
-            End Get
-        End Property
+        Public Sub New()
+            MyBase.New("Buffer", "analysis_tools.tbx")
+        End Sub
 
         Public Property in_features As Object
         Public Property out_feature_class As Object

@@ -2,43 +2,12 @@
 
 Namespace ESRI.ArcGIS.Carto
     Public Class BiUniqueValueRendererClass
+        Inherits FeatureRendererBase
         Implements IBivariateRenderer, IFeatureRenderer, ILegendInfo
-
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
 
         Public Sub CreateLegend() Implements IBivariateRenderer.CreateLegend
         End Sub
         Public Property MainRenderer As IFeatureRenderer Implements IBivariateRenderer.MainRenderer
         Public Property VariationRenderer As IFeatureRenderer Implements IBivariateRenderer.VariationRenderer
-        Public Function CanRender(featClass As IFeatureClass, Display As IDisplay) As Boolean Implements IFeatureRenderer.CanRender
-            Return Nothing
-        End Function
-        Public Sub Draw(Cursor As IFeatureCursor, DrawPhase As esriDrawPhase, Display As IDisplay, trackCancel As ITrackCancel) Implements IFeatureRenderer.Draw
-        End Sub
-        Public WriteOnly Property ExclusionSet() As IFeatureIDSet Implements IFeatureRenderer.ExclusionSet
-            Set(value__ As IFeatureIDSet)
-                StandInBag.PutValue(_bag, value__, "ExclusionSet")
-            End Set
-        End Property
-        Public Sub PrepareFilter(fc As IFeatureClass, queryFilter As IQueryFilter) Implements IFeatureRenderer.PrepareFilter
-        End Sub
-        Public ReadOnly Property RenderPhase(DrawPhase As esriDrawPhase) As Boolean Implements IFeatureRenderer.RenderPhase
-            Get
-                Return StandInBag.GetValue(Of Boolean)(_bag, "RenderPhase", DrawPhase)
-            End Get
-        End Property
-        Public ReadOnly Property SymbolByFeature(Feature As IFeature) As ISymbol Implements IFeatureRenderer.SymbolByFeature
-            Get
-                Return StandInBag.GetValue(Of ISymbol)(_bag, "SymbolByFeature", Feature)
-            End Get
-        End Property
-        Public Property LegendGroupCount As Integer Implements ILegendInfo.LegendGroupCount
-        Public ReadOnly Property LegendGroup(Index As Integer) As ILegendGroup Implements ILegendInfo.LegendGroup
-            Get
-                Return StandInBag.GetValue(Of ILegendGroup)(_bag, "LegendGroup", Index)
-            End Get
-        End Property
-        Public Property LegendItem As ILegendItem Implements ILegendInfo.LegendItem
-        Public Property SymbolsAreGraduated As Boolean Implements ILegendInfo.SymbolsAreGraduated
     End Class
 End Namespace

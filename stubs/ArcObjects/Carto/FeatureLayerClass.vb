@@ -3,6 +3,7 @@
 Namespace ESRI.ArcGIS.Carto
     ''' <summary>A feature layer: its feature class, definition query and selection (drawing is plain).</summary>
     Public Class FeatureLayerClass
+        Inherits LayerBase
         Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection
 
         Private _featureClass As IFeatureClass
@@ -19,14 +20,6 @@ Namespace ESRI.ArcGIS.Carto
             End Set
         End Property
         Public Property Selectable As Boolean Implements IFeatureLayer.Selectable
-        Public Property Name As String Implements ILayer.Name
-        Public Property MaximumScale As Double Implements ILayer.MaximumScale
-        Public Property MinimumScale As Double Implements ILayer.MinimumScale
-        Public Property Visible As Boolean Implements ILayer.Visible
-        Public Property Cached As Boolean Implements ILayer.Cached
-        Public Property Valid As Boolean Implements ILayer.Valid
-        Public Sub Draw(DrawPhase As esriDrawPhase, Display As IDisplay, trackCancel As ITrackCancel) Implements ILayer.Draw
-        End Sub
         Public Property Renderer As IFeatureRenderer Implements IGeoFeatureLayer.Renderer
         Public Property DisplayFeatureClass As IFeatureClass Implements IGeoFeatureLayer.DisplayFeatureClass
         Public Property AnnotationProperties As IAnnotateLayerPropertiesCollection Implements IGeoFeatureLayer.AnnotationProperties

@@ -2,6 +2,7 @@
 
 Namespace ESRI.ArcGIS.Carto
     Public Class GroupElementClass
+        Inherits ElementBase
         Implements IGroupElement, IElement
 
         Private ReadOnly _bag As New Dictionary(Of String, Object)
@@ -14,21 +15,5 @@ Namespace ESRI.ArcGIS.Carto
                 Return StandInBag.GetValue(Of IElement)(_bag, "Element", Index)
             End Get
         End Property
-        Public Sub Activate(Display As IDisplay) Implements IElement.Activate
-        End Sub
-        Public Sub Deactivate() Implements IElement.Deactivate
-        End Sub
-        Public Sub Draw(Display As IDisplay, trackCancel As ITrackCancel) Implements IElement.Draw
-        End Sub
-        Public Property Geometry As IGeometry Implements IElement.Geometry
-        Public Function HitTest(X As Double, Y As Double, Tolerance As Double) As Boolean Implements IElement.HitTest
-            Return Nothing
-        End Function
-        Public Property Locked As Boolean Implements IElement.Locked
-        Public Sub QueryBounds(Display As IDisplay, Bounds As IEnvelope) Implements IElement.QueryBounds
-        End Sub
-        Public Sub QueryOutline(Display As IDisplay, Outline As IPolygon) Implements IElement.QueryOutline
-        End Sub
-        Public Property SelectionTracker As ISelectionTracker Implements IElement.SelectionTracker
     End Class
 End Namespace

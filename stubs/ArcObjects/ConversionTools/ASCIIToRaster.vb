@@ -4,19 +4,12 @@ Imports ESRI.ArcGIS.Geoprocessor
 
 Namespace ESRI.ArcGIS.ConversionTools
     Public Class ASCIIToRaster
+        Inherits GPProcessBase
         Implements IGPProcess
 
-        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
-            Get
-                Return "ASCIIToRaster"
-            End Get
-        End Property
-
-        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
-            Get
-                Return "conversion.tbx"
-            End Get
-        End Property
+        Public Sub New()
+            MyBase.New("ASCIIToRaster", "conversion.tbx")
+        End Sub
 
         Public Property in_ascii_file As Object
         Public Property out_raster As Object

@@ -4,24 +4,15 @@ Imports ESRI.ArcGIS.Geoprocessor
 
 Namespace ESRI.ArcGIS.ConversionTools
     Public Class CADToGeodatabase
+        Inherits GPProcessBase
         Implements IGPProcess
 
-        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
-            Get
-                Return "CADToGeodatabase"
-            End Get
-        End Property
-
-        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
-            Get
-                Return "conversion.tbx"
-            End Get
-        End Property
-
         Public Sub New()
+            MyBase.New("CADToGeodatabase", "conversion.tbx")
         End Sub
 
         Public Sub New(input_cad_datasets As Object, out_gdb_path As Object, out_dataset_name As Object, reference_scale As Object)
+            Me.New()
             Me.input_cad_datasets = input_cad_datasets
             Me.out_gdb_path = out_gdb_path
             Me.out_dataset_name = out_dataset_name

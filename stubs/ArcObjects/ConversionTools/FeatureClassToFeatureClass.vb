@@ -4,19 +4,12 @@ Imports ESRI.ArcGIS.Geoprocessor
 
 Namespace ESRI.ArcGIS.ConversionTools
     Public Class FeatureClassToFeatureClass
+        Inherits GPProcessBase
         Implements IGPProcess
 
-        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
-            Get
-                Return "FeatureClassToFeatureClass"
-            End Get
-        End Property
-
-        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
-            Get
-                Return "conversion.tbx"
-            End Get
-        End Property
+        Public Sub New()
+            MyBase.New("FeatureClassToFeatureClass", "conversion.tbx")
+        End Sub
 
         Public Property in_features As Object
         Public Property out_path As Object

@@ -4,19 +4,12 @@ Imports ESRI.ArcGIS.Geoprocessor
 
 Namespace ESRI.ArcGIS.DataManagementTools
     Public Class CheckGeometry
+        Inherits GPProcessBase
         Implements IGPProcess
 
-        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
-            Get
-                Return "CheckGeometry"
-            End Get
-        End Property
-
-        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
-            Get
-                Return "management.tbx"
-            End Get
-        End Property
+        Public Sub New()
+            MyBase.New("CheckGeometry", "management.tbx")
+        End Sub
 
         Public Property in_features As Object
         Public Property out_table As Object

@@ -4,19 +4,12 @@ Imports ESRI.ArcGIS.Geoprocessor
 
 Namespace ESRI.ArcGIS.DataManagementTools
     Public Class CopyRaster
+        Inherits GPProcessBase
         Implements IGPProcess
 
-        Public ReadOnly Property ToolName As String Implements IGPProcess.ToolName
-            Get
-                Return "CopyRaster"
-            End Get
-        End Property
-
-        Public ReadOnly Property ToolboxName As String Implements IGPProcess.ToolboxName
-            Get
-                Return "management.tbx"
-            End Get
-        End Property
+        Public Sub New()
+            MyBase.New("CopyRaster", "management.tbx")
+        End Sub
 
         Public Property in_raster As Object
         Public Property out_rasterdataset As Object

@@ -2,19 +2,11 @@
 
 Namespace ESRI.ArcGIS.DataSourcesRaster
     Public Class RasterWorkspaceFactoryClass
+        Inherits EmptyWorkspaceFactoryBase
         Implements IWorkspaceFactory
 
-        Public Function Create(parentDirectory As String, Name As String, ConnectionProperties As IPropertySet, hWnd As Integer) As IWorkspaceName Implements IWorkspaceFactory.Create
-            Return Nothing
-        End Function
-        Public Function GetClassID() As UID Implements IWorkspaceFactory.GetClassID
-            Return Nothing
-        End Function
-        Public Function IsWorkspace(FileName As String) As Boolean Implements IWorkspaceFactory.IsWorkspace
-            Return Nothing
-        End Function
-        Public Function OpenFromFile(FileName As String, hWnd As Integer) As IWorkspace Implements IWorkspaceFactory.OpenFromFile
-            Return Nothing
-        End Function
+        Public Sub New()
+            MyBase.New(Nothing)
+        End Sub
     End Class
 End Namespace

@@ -2,21 +2,11 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class AlgorithmicColorRampClass
+        Inherits ColorRampBase
         Implements AlgorithmicColorRamp, IAlgorithmicColorRamp
-
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
 
         Public Property FromColor As IColor Implements IAlgorithmicColorRamp.FromColor
         Public Property ToColor As IColor Implements IAlgorithmicColorRamp.ToColor
         Public Property Algorithm As esriColorRampAlgorithm Implements IAlgorithmicColorRamp.Algorithm
-        Public Property Size As Integer Implements IColorRamp.Size
-        Public Property Colors As IEnumColors Implements IColorRamp.Colors
-        Public ReadOnly Property Color(Index As Integer) As IColor Implements IColorRamp.Color
-            Get
-                Return StandInBag.GetValue(Of IColor)(_bag, "Color", Index)
-            End Get
-        End Property
-        Public Sub CreateRamp(<Out> ByRef ok As Boolean) Implements IColorRamp.CreateRamp
-        End Sub
     End Class
 End Namespace

@@ -2,21 +2,13 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class CartographicLineSymbolClass
+        Inherits SymbolBase
         Implements CartographicLineSymbol, ICartographicLineSymbol, ILineSymbol, ISymbol, ILineProperties
 
         Public Property Cap As esriLineCapStyle Implements ICartographicLineSymbol.Cap
         Public Property Join As esriLineJoinStyle Implements ICartographicLineSymbol.Join
         Public Property Color As IColor Implements ILineSymbol.Color
         Public Property Width As Double Implements ILineSymbol.Width
-        Public Sub Draw(Geometry As IGeometry) Implements ISymbol.Draw
-        End Sub
-        Public Sub QueryBoundary(hDC As Integer, displayTransform As ITransformation, Geometry As IGeometry, boundary As IPolygon) Implements ISymbol.QueryBoundary
-        End Sub
-        Public Property ROP2 As esriRasterOpCode Implements ISymbol.ROP2
-        Public Sub SetupDC(hDC As Integer, Transformation As ITransformation) Implements ISymbol.SetupDC
-        End Sub
-        Public Sub ResetDC() Implements ISymbol.ResetDC
-        End Sub
         Public Property LineDecoration As ILineDecoration Implements ILineProperties.LineDecoration
         Public Property Template As ITemplate Implements ILineProperties.Template
     End Class

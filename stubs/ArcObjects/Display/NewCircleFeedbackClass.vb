@@ -3,6 +3,7 @@
 Namespace ESRI.ArcGIS.Display
     ''' <summary>The circle around the start point through the last point the mouse moved to (empty if it never moved away).</summary>
     Public Class NewCircleFeedbackClass
+        Inherits DisplayFeedbackBase
         Implements INewCircleFeedback
 
         Private _center, _current As IPoint
@@ -20,12 +21,8 @@ Namespace ESRI.ArcGIS.Display
             _center = Nothing
             Return arc
         End Function
-        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
-        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
-        Public Sub MoveTo(Point As IPoint) Implements IDisplayFeedback.MoveTo
+        Public Overrides Sub MoveTo(Point As IPoint)
             If _center IsNot Nothing Then _current = FeedbackGeometry.Copy(Point, Display)
-        End Sub
-        Public Sub Refresh(hDC As Integer) Implements IDisplayFeedback.Refresh
         End Sub
     End Class
 End Namespace

@@ -3,6 +3,7 @@
 Namespace ESRI.ArcGIS.Display
     ''' <summary>The envelope between the start point and the last point the mouse moved to.</summary>
     Public Class NewEnvelopeFeedbackClass
+        Inherits DisplayFeedbackBase
         Implements INewEnvelopeFeedback2
 
         Private _start, _current As IPoint
@@ -19,12 +20,8 @@ Namespace ESRI.ArcGIS.Display
             _start = Nothing
             Return e
         End Function
-        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
-        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
-        Public Sub MoveTo(Point As IPoint) Implements IDisplayFeedback.MoveTo
+        Public Overrides Sub MoveTo(Point As IPoint)
             If _start IsNot Nothing Then _current = FeedbackGeometry.Copy(Point, Display)
-        End Sub
-        Public Sub Refresh(hDC As Integer) Implements IDisplayFeedback.Refresh
         End Sub
     End Class
 End Namespace

@@ -3,6 +3,7 @@
 Namespace ESRI.ArcGIS.Display
     ''' <summary>Collects the start point and the added points into a polyline (the point the mouse moves to is only drawn).</summary>
     Public Class NewLineFeedbackClass
+        Inherits DisplayFeedbackBase
         Implements INewLineFeedback
 
         Private _line As PolylineClass
@@ -20,11 +21,5 @@ Namespace ESRI.ArcGIS.Display
             _line = Nothing
             Return result
         End Function
-        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
-        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
-        Public Sub MoveTo(Point As IPoint) Implements IDisplayFeedback.MoveTo
-        End Sub
-        Public Sub Refresh(hDC As Integer) Implements IDisplayFeedback.Refresh
-        End Sub
     End Class
 End Namespace

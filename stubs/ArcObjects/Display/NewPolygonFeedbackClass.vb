@@ -3,6 +3,7 @@
 Namespace ESRI.ArcGIS.Display
     ''' <summary>Collects the start point and the added points into a closed polygon (the point the mouse moves to is only drawn).</summary>
     Public Class NewPolygonFeedbackClass
+        Inherits DisplayFeedbackBase
         Implements INewPolygonFeedback
 
         Private _polygon As PolygonClass
@@ -20,11 +21,5 @@ Namespace ESRI.ArcGIS.Display
             result?.Close()
             Return result
         End Function
-        Public Property Display As IScreenDisplay Implements IDisplayFeedback.Display
-        Public Property Symbol As ISymbol Implements IDisplayFeedback.Symbol
-        Public Sub MoveTo(Point As IPoint) Implements IDisplayFeedback.MoveTo
-        End Sub
-        Public Sub Refresh(hDC As Integer) Implements IDisplayFeedback.Refresh
-        End Sub
     End Class
 End Namespace

@@ -2,18 +2,8 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class PresetColorRampClass
+        Inherits ColorRampBase
         Implements IPresetColorRamp, IColorRamp
 
-        Private ReadOnly _bag As New Dictionary(Of String, Object)
-
-        Public Property Size As Integer Implements IColorRamp.Size
-        Public Property Colors As IEnumColors Implements IColorRamp.Colors
-        Public ReadOnly Property Color(Index As Integer) As IColor Implements IColorRamp.Color
-            Get
-                Return StandInBag.GetValue(Of IColor)(_bag, "Color", Index)
-            End Get
-        End Property
-        Public Sub CreateRamp(<Out> ByRef ok As Boolean) Implements IColorRamp.CreateRamp
-        End Sub
     End Class
 End Namespace

@@ -2,19 +2,11 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class SimpleFillSymbolClass
+        Inherits SymbolBase
         Implements SimpleFillSymbol, ISimpleFillSymbol, IFillSymbol, ISymbol
 
         Public Property Style As esriSimpleFillStyle Implements ISimpleFillSymbol.Style
         Public Property Color As IColor Implements IFillSymbol.Color
         Public Property Outline As ILineSymbol Implements IFillSymbol.Outline
-        Public Sub Draw(Geometry As IGeometry) Implements ISymbol.Draw
-        End Sub
-        Public Sub QueryBoundary(hDC As Integer, displayTransform As ITransformation, Geometry As IGeometry, boundary As IPolygon) Implements ISymbol.QueryBoundary
-        End Sub
-        Public Property ROP2 As esriRasterOpCode Implements ISymbol.ROP2
-        Public Sub SetupDC(hDC As Integer, Transformation As ITransformation) Implements ISymbol.SetupDC
-        End Sub
-        Public Sub ResetDC() Implements ISymbol.ResetDC
-        End Sub
     End Class
 End Namespace

@@ -2,6 +2,7 @@
 
 Namespace ESRI.ArcGIS.Display
     Public Class TextSymbolClass
+        Inherits SymbolBase
         Implements TextSymbol, ITextSymbol, ISymbol
 
         Public Property Color As IColor Implements ITextSymbol.Color
@@ -13,14 +14,5 @@ Namespace ESRI.ArcGIS.Display
         End Sub
         Public Property HorizontalAlignment As esriTextHorizontalAlignment Implements ITextSymbol.HorizontalAlignment
         Public Property VerticalAlignment As esriTextVerticalAlignment Implements ITextSymbol.VerticalAlignment
-        Public Sub Draw(Geometry As IGeometry) Implements ISymbol.Draw
-        End Sub
-        Public Sub QueryBoundary(hDC As Integer, displayTransform As ITransformation, Geometry As IGeometry, boundary As IPolygon) Implements ISymbol.QueryBoundary
-        End Sub
-        Public Property ROP2 As esriRasterOpCode Implements ISymbol.ROP2
-        Public Sub SetupDC(hDC As Integer, Transformation As ITransformation) Implements ISymbol.SetupDC
-        End Sub
-        Public Sub ResetDC() Implements ISymbol.ResetDC
-        End Sub
     End Class
 End Namespace

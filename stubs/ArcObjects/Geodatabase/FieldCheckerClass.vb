@@ -41,19 +41,16 @@ Namespace ESRI.ArcGIS.Geodatabase
         End Class
 
         Private Class GdbEnumFieldError
+            Inherits ListEnumerator(Of IFieldError)
             Implements IEnumFieldError
-            Private ReadOnly _items As List(Of IFieldError)
-            Private _pos As Integer
             Public Sub New(items As List(Of IFieldError))
-                _items = items
+                MyBase.New(items)
             End Sub
             Public Function [Next]() As IFieldError Implements IEnumFieldError.Next
-                If _pos >= _items.Count Then Return Nothing
-                _pos += 1
-                Return _items(_pos - 1)
+                Return NextItem()
             End Function
             Public Sub Reset() Implements IEnumFieldError.Reset
-                _pos = 0
+                ResetPosition()
             End Sub
         End Class
     End Class

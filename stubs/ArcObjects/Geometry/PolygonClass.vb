@@ -107,12 +107,6 @@ Namespace ESRI.ArcGIS.Geometry
             Return New RingClass()
         End Function
 
-        Friend Overrides Function MakeSubcurve(parts As List(Of List(Of Vertex))) As ICurve
-            Dim p As New PolylineClass()
-            p.SetParts(parts)
-            Return p
-        End Function
-
         Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry
             Return NtsBridge.PolygonFromRings(Parts.Select(Function(p) p.Pts.Select(Function(v) v.ToCoordinate()).ToArray()))
         End Function

@@ -15,12 +15,6 @@ Namespace ESRI.ArcGIS.Geometry
             Return New PathClass()
         End Function
 
-        Friend Overrides Function MakeSubcurve(parts As List(Of List(Of Vertex))) As ICurve
-            Dim p As New PolylineClass()
-            p.SetParts(parts)
-            Return p
-        End Function
-
         ''' <summary>Repeated vertices are dropped, and so are parts left without length.</summary>
         Public Overrides Sub Simplify()
             For Each p In Parts

@@ -54,10 +54,6 @@ Namespace ESRI.ArcGIS.Geometry
             End Get
         End Property
 
-        Friend Overrides Function MakeSubcurve(parts As List(Of List(Of Vertex))) As ICurve
-            Return New PathClass With {.Pts = If(parts.FirstOrDefault(), New List(Of Vertex))}
-        End Function
-
         Protected Overrides Function NewEmpty() As GeometryBase
             Return New RingClass()
         End Function

@@ -276,71 +276,59 @@ Namespace ArcObjectsStandIn
     End Class
 
     Friend Class GdbEnumDataset
+        Inherits ListEnumerator(Of IDataset)
         Implements IEnumDataset
-        Private ReadOnly _items As List(Of IDataset)
-        Private _pos As Integer
         Public Sub New(items As IEnumerable(Of IDataset))
-            _items = items.ToList()
+            MyBase.New(items.ToList())
         End Sub
         Public Function [Next]() As IDataset Implements IEnumDataset.Next
-            If _pos >= _items.Count Then Return Nothing
-            _pos += 1
-            Return _items(_pos - 1)
+            Return NextItem()
         End Function
         Public Sub Reset() Implements IEnumDataset.Reset
-            _pos = 0
+            ResetPosition()
         End Sub
     End Class
 
     Friend Class GdbEnumDatasetName
+        Inherits ListEnumerator(Of IDatasetName)
         Implements IEnumDatasetName
-        Private ReadOnly _items As List(Of IDatasetName)
-        Private _pos As Integer
         Public Sub New(items As IEnumerable(Of IDatasetName))
-            _items = items.ToList()
+            MyBase.New(items.ToList())
         End Sub
         Public Function [Next]() As IDatasetName Implements IEnumDatasetName.Next
-            If _pos >= _items.Count Then Return Nothing
-            _pos += 1
-            Return _items(_pos - 1)
+            Return NextItem()
         End Function
         Public Sub Reset() Implements IEnumDatasetName.Reset
-            _pos = 0
+            ResetPosition()
         End Sub
     End Class
 
     Friend Class GdbEnumDomain
+        Inherits ListEnumerator(Of IDomain)
         Implements IEnumDomain
-        Private ReadOnly _items As List(Of IDomain)
-        Private _pos As Integer
         Public Sub New(items As List(Of IDomain))
-            _items = items
+            MyBase.New(items)
         End Sub
         Public Function [Next]() As IDomain Implements IEnumDomain.Next
-            If _pos >= _items.Count Then Return Nothing
-            _pos += 1
-            Return _items(_pos - 1)
+            Return NextItem()
         End Function
         Public Sub Reset() Implements IEnumDomain.Reset
-            _pos = 0
+            ResetPosition()
         End Sub
     End Class
 
     ''' <summary>Object ids one by one; -1 after the last.</summary>
     Friend Class GdbEnumIDs
+        Inherits ListEnumerator(Of Integer)
         Implements IEnumIDs
-        Private ReadOnly _items As List(Of Integer)
-        Private _pos As Integer
         Public Sub New(items As List(Of Integer))
-            _items = items
+            MyBase.New(items, -1)
         End Sub
         Public Function [Next]() As Integer Implements IEnumIDs.Next
-            If _pos >= _items.Count Then Return -1
-            _pos += 1
-            Return _items(_pos - 1)
+            Return NextItem()
         End Function
         Public Sub Reset() Implements IEnumIDs.Reset
-            _pos = 0
+            ResetPosition()
         End Sub
     End Class
 
@@ -367,19 +355,16 @@ Namespace ArcObjectsStandIn
     End Class
 
     Friend Class GdbEnumIndex
+        Inherits ListEnumerator(Of IIndex)
         Implements IEnumIndex
-        Private ReadOnly _items As List(Of IIndex)
-        Private _pos As Integer
         Public Sub New(items As List(Of IIndex))
-            _items = items
+            MyBase.New(items)
         End Sub
         Public Function [Next]() As IIndex Implements IEnumIndex.Next
-            If _pos >= _items.Count Then Return Nothing
-            _pos += 1
-            Return _items(_pos - 1)
+            Return NextItem()
         End Function
         Public Sub Reset() Implements IEnumIndex.Reset
-            _pos = 0
+            ResetPosition()
         End Sub
     End Class
 
@@ -389,19 +374,16 @@ Namespace ArcObjectsStandIn
     End Class
 
     Friend Class GdbEnumSchemaLockInfo
+        Inherits ListEnumerator(Of ISchemaLockInfo)
         Implements IEnumSchemaLockInfo
-        Private ReadOnly _items As List(Of ISchemaLockInfo)
-        Private _pos As Integer
         Public Sub New(items As List(Of ISchemaLockInfo))
-            _items = items
+            MyBase.New(items)
         End Sub
         Public Function [Next]() As ISchemaLockInfo Implements IEnumSchemaLockInfo.Next
-            If _pos >= _items.Count Then Return Nothing
-            _pos += 1
-            Return _items(_pos - 1)
+            Return NextItem()
         End Function
         Public Sub Reset() Implements IEnumSchemaLockInfo.Reset
-            _pos = 0
+            ResetPosition()
         End Sub
     End Class
 End Namespace

@@ -622,7 +622,7 @@ Namespace ArcObjectsStandIn
         End Function
 
         Public Function GetFeatures(fids As Object, Recycling As Boolean) As IFeatureCursor Implements IFeatureClass.GetFeatures
-            Return NewCursor(ToIdList(fids), GdbCursorMode.Search)
+            Return DirectCast(GetRows(fids, Recycling), IFeatureCursor)
         End Function
 
         Public Function FeatureCount(QueryFilter As IQueryFilter) As Integer Implements IFeatureClass.FeatureCount
@@ -630,15 +630,15 @@ Namespace ArcObjectsStandIn
         End Function
 
         Public Function InsertFeatures(useBuffering As Boolean) As IFeatureCursor Implements IFeatureClass.Insert
-            Return NewCursor(Nothing, GdbCursorMode.Insert)
+            Return DirectCast(Insert(useBuffering), IFeatureCursor)
         End Function
 
         Public Function SearchFeatures(filter As IQueryFilter, Recycling As Boolean) As IFeatureCursor Implements IFeatureClass.Search
-            Return NewCursor(Matching(filter), GdbCursorMode.Search)
+            Return DirectCast(Search(filter, Recycling), IFeatureCursor)
         End Function
 
         Public Function UpdateFeatures(filter As IQueryFilter, Recycling As Boolean) As IFeatureCursor Implements IFeatureClass.Update
-            Return NewCursor(Matching(filter), GdbCursorMode.Update)
+            Return DirectCast(Update(filter, Recycling), IFeatureCursor)
         End Function
 
         Public Function SelectFeatures(QueryFilter As IQueryFilter, selType As esriSelectionType, selOption As esriSelectionOption, selectionContainer As IWorkspace) As ISelectionSet Implements IFeatureClass.Select

@@ -377,6 +377,11 @@ Namespace ArcObjectsStandIn
             Return Pts
         End Function
 
+        ''' <summary>A part of a path or ring is a path.</summary>
+        Friend Overrides Function MakeSubcurve(parts As List(Of List(Of Vertex))) As ICurve
+            Return New PathClass With {.Pts = If(parts.FirstOrDefault(), New List(Of Vertex))}
+        End Function
+
         Public Overrides ReadOnly Property IsEmpty As Boolean
             Get
                 Return Pts.Count = 0

@@ -20,6 +20,13 @@ Namespace ArcObjectsStandIn
             Return p.Pts
         End Function
 
+        ''' <summary>A part of a polyline or polygon is a polyline.</summary>
+        Friend Overrides Function MakeSubcurve(parts As List(Of List(Of Vertex))) As ICurve
+            Dim p As New PolylineClass()
+            p.SetParts(parts)
+            Return p
+        End Function
+
         Public Overrides ReadOnly Property IsEmpty As Boolean
             Get
                 Return Parts.All(Function(p) p.Pts.Count = 0)

@@ -2,23 +2,19 @@
 
 Namespace ESRI.ArcGIS.esriSystem
     Public Class NamesEnumeratorClass
+        Inherits ListEnumerator(Of IName)
         Implements IEnumName, IEnumNameEdit
 
-        Private ReadOnly _names As New List(Of IName)
-        Private _position As Integer
-
         Public Sub Add(Name As IName) Implements IEnumNameEdit.Add
-            _names.Add(Name)
+            Items.Add(Name)
         End Sub
 
         Public Function [Next]() As IName Implements IEnumName.Next
-            If _position >= _names.Count Then Return Nothing
-            _position += 1
-            Return _names(_position - 1)
+            Return NextItem()
         End Function
 
         Public Sub Reset() Implements IEnumName.Reset
-            _position = 0
+            ResetPosition()
         End Sub
     End Class
 End Namespace

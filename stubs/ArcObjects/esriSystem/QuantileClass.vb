@@ -2,11 +2,7 @@
 
 Namespace ESRI.ArcGIS.esriSystem
     Public Class QuantileClass
+        Inherits ClassifyBase
         Implements IClassifyGEN, IClassify
-
-        Public Property ClassID As UID Implements IClassifyGEN.ClassID
-        Public Property ClassBreaks As Object Implements IClassifyGEN.ClassBreaks
-        Public Sub Classify(doubleArrayValues As Object, longArrayFrequencies As Object, ByRef numClasses As Integer) Implements IClassifyGEN.Classify
-        End Sub
     End Class
 End Namespace

@@ -2,29 +2,25 @@
 
 Namespace ESRI.ArcGIS.esriSystem
     Public Class SetClass
+        Inherits ListEnumerator(Of Object)
         Implements ISet
 
-        Private ReadOnly _items As New List(Of Object)
-        Private _position As Integer
-
         Public Sub Add(unk As Object) Implements ISet.Add
-            _items.Add(unk)
+            Items.Add(unk)
         End Sub
 
         Public ReadOnly Property Count As Integer Implements ISet.Count
             Get
-                Return _items.Count
+                Return Items.Count
             End Get
         End Property
 
         Public Function [Next]() As Object Implements ISet.Next
-            If _position >= _items.Count Then Return Nothing
-            _position += 1
-            Return _items(_position - 1)
+            Return NextItem()
         End Function
 
         Public Sub Reset() Implements ISet.Reset
-            _position = 0
+            ResetPosition()
         End Sub
     End Class
 End Namespace
