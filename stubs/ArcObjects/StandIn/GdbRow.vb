@@ -139,17 +139,7 @@ Namespace ArcObjectsStandIn
         ''' <summary>The shape as the table keeps it; a shape in another coordinate system is projected to the class's, as
         ''' the geodatabase does when it stores it.</summary>
         Private Function ShapeInClassSystem(shape As EsriGeometry) As Geometry
-            Dim g = NtsBridge.ToNts(shape)
-            Dim from = shape.SpatialReference, target = FeatureClass.SpatialReferenceValue
-            If from IsNot Nothing AndAlso target IsNot Nothing AndAlso from.FactoryCode > 0 AndAlso target.FactoryCode > 0 AndAlso from.FactoryCode <> target.FactoryCode Then
-                Try
-                    Dim copy = NtsBridge.FromNts(g, from)
-                    copy.Project(target)
-                    g = NtsBridge.ToNts(copy)
-                Catch ex As Exception
-                End Try
-            End If
-            Return g
+            Return NtsBridge.ProjectedBetween(NtsBridge.ToNts(shape), shape.SpatialReference, FeatureClass.SpatialReferenceValue)
         End Function
 
         Friend Overrides Sub Stored(record As Object())

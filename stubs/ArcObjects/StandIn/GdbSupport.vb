@@ -50,14 +50,7 @@ Namespace ArcObjectsStandIn
 
         Public Sub Combine(otherSet As ISelectionSet, setOp As esriSetOperation, <Out> ByRef resultSet As ISelectionSet) Implements ISelectionSet.Combine
             Dim other As New SortedSet(Of Integer)
-            If otherSet IsNot Nothing Then
-                Dim e = otherSet.IDs
-                Dim id = e.Next()
-                While id >= 0
-                    other.Add(id)
-                    id = e.Next()
-                End While
-            End If
+            If otherSet IsNot Nothing Then other.UnionWith(Gp.IdsOf(otherSet))
             Dim result As New SortedSet(Of Integer)(Ids)
             Select Case setOp
                 Case esriSetOperation.esriSetUnion : result.UnionWith(other)
@@ -82,17 +75,9 @@ Namespace ArcObjectsStandIn
         Friend Shared Function Create(filter As ISpatialFilter, table As GdbTable) As GdbSpatialTest
             If filter Is Nothing OrElse filter.Geometry Is Nothing Then Return Nothing
             Dim fc = TryCast(table, GdbFeatureClass)
-            Dim q = NtsBridge.ToNts(filter.Geometry)
             ' a query geometry in another coordinate system is projected to the class's, as the geodatabase does
-            Dim from = filter.Geometry.SpatialReference, target = fc?.SpatialReferenceValue
-            If from IsNot Nothing AndAlso target IsNot Nothing AndAlso from.FactoryCode > 0 AndAlso target.FactoryCode > 0 AndAlso from.FactoryCode <> target.FactoryCode Then
-                Try
-                    Dim copy = NtsBridge.FromNts(q, from)
-                    copy.Project(target)
-                    q = NtsBridge.ToNts(copy)
-                Catch ex As Exception
-                End Try
-            End If
+            Dim target = fc?.SpatialReferenceValue
+            Dim q = NtsBridge.ProjectedBetween(NtsBridge.ToNts(filter.Geometry), filter.Geometry.SpatialReference, target)
             Dim t As New GdbSpatialTest With {._query = q, ._relation = filter.SpatialRel, ._envelope = New Envelope(q.EnvelopeInternal)}
             Dim sr = If(target, filter.Geometry.SpatialReference)
             t._tolerance = Tolerance(sr)

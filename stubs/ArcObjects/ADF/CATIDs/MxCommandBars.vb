@@ -5,15 +5,11 @@ Namespace ESRI.ArcGIS.ADF.CATIDs
         Public Shared ReadOnly Registered As New List(Of String)
 
         Public Shared Sub Register(regKey As String)
-            SyncLock Registered
-                If Not Registered.Contains(regKey) Then Registered.Add(regKey)
-            End SyncLock
+            CategoryRegistry.Add(Registered, regKey)
         End Sub
 
         Public Shared Sub Unregister(regKey As String)
-            SyncLock Registered
-                Registered.Remove(regKey)
-            End SyncLock
+            CategoryRegistry.Remove(Registered, regKey)
         End Sub
     End Class
 End Namespace
