@@ -6,7 +6,7 @@ namespace Fog.Application
     /// <summary>
     /// This is the abstract class for application-level licensing
     /// </summary>
-    public abstract class FogApplicationLicensing : IFogApplicationLicensing
+    public abstract class FogApplicationLicensing : IFogApplicationLicensing<IManagingLicenseChecker>
     {
         #region Fields
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
@@ -50,7 +51,8 @@ namespace Evdania.Updater
         /// Reads the newest version from the update address and tells the user when it is newer
         /// than the installed one. A check that is not forced is skipped when the last check of this
         /// address is less than the interval ago; a forced check also tells that no newer version exists.
-        /// Throws when the address can't be reached or gives no version.
+        /// When the address can't be reached or gives no version, a forced check throws, while an automatic
+        /// (not forced) check only writes that to the trace, so that an offline start goes on.
         /// </summary>
         public void CheckForUpdates(bool force)
         {
@@ -67,7 +69,17 @@ namespace Evdania.Updater
             }
 
             string details;
-            Version newestVersion = ReadNewestVersion(out details);
+            Version newestVersion;
+            try
+            {
+                newestVersion = ReadNewestVersion(out details);
+            }
+            catch (Exception e) when (!force)
+            {
+                Trace.WriteLine(string.Format(Resources.UPDATE_UNREACHABLE_TEMPLATE, m_url, e.Message));
+                return;
+            }
+
             if (m_currentVersion != null && newestVersion > m_currentVersion)
             {
                 MessageBox.Show(string.Format(Resources.UPDATE_NEWER_VERSION_TEMPLATE, newestVersion, m_currentVersion,
