@@ -166,6 +166,17 @@ Namespace ESRI.ArcGIS.Geometry
             PutCoords(c.Min(Function(v) v.X), c.Min(Function(v) v.Y), c.Max(Function(v) v.X), c.Max(Function(v) v.Y))
         End Sub
 
+        ''' <summary>Projected, the envelope is drawn around its edges (16 points each), as their images bend.</summary>
+        Friend Overrides Sub ProjectVertices(f As Func(Of Vertex, Vertex))
+            Dim c As New List(Of Vertex)
+            For i = 0 To 15
+                Dim t = i / 16
+                c.Add(f(New Vertex(XMin + t * Width, YMin))) : c.Add(f(New Vertex(XMax, YMin + t * Height)))
+                c.Add(f(New Vertex(XMax - t * Width, YMax))) : c.Add(f(New Vertex(XMin, YMax - t * Height)))
+            Next
+            PutCoords(c.Min(Function(v) v.X), c.Min(Function(v) v.Y), c.Max(Function(v) v.X), c.Max(Function(v) v.Y))
+        End Sub
+
         Protected Overrides Function NewEmpty() As GeometryBase
             Return New EnvelopeClass()
         End Function

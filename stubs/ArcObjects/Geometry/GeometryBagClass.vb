@@ -75,12 +75,13 @@ Namespace ESRI.ArcGIS.Geometry
             _next = 0
         End Sub
 
-        ''' <summary>Each geometry in the bag takes on the new spatial reference too.</summary>
+        ''' <summary>Each geometry in the bag is projected too (one without a spatial reference of its own from the bag's).</summary>
         Public Overrides Sub Project(newReferenceSystem As ISpatialReference)
             For Each g In _geometries
+                If g IsNot Nothing AndAlso g.SpatialReference Is Nothing Then g.SpatialReference = SpatialReference
                 g?.Project(newReferenceSystem)
             Next
-            MyBase.Project(newReferenceSystem)
+            SpatialReference = newReferenceSystem
         End Sub
 
         Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry

@@ -109,9 +109,17 @@ Namespace ArcObjectsStandIn
             outEnvelope.SpatialReference = SpatialReference
         End Sub
 
-        ''' <summary>Takes on the new spatial reference. The coordinates stay as they are: the stand-in projects nothing.</summary>
+        ''' <summary>Projects the coordinates into the new spatial reference and takes it on. With the same system, or a missing
+        ''' or unknown one on either side, the coordinates stay as they are (as ESRI does).</summary>
         Public Overridable Sub Project(newReferenceSystem As ISpatialReference) Implements IGeometry.Project
+            Dim f = Projection.Transformer(SpatialReference, newReferenceSystem)
+            If f IsNot Nothing AndAlso Not IsEmpty Then ProjectVertices(f)
             SpatialReference = newReferenceSystem
+        End Sub
+
+        ''' <summary>Changes the vertices by a projection (areas whose shape is not kept by vertices override this).</summary>
+        Friend Overridable Sub ProjectVertices(f As Func(Of Vertex, Vertex))
+            MapVertices(f)
         End Sub
 
         Public Sub SnapToSpatialReference() Implements IGeometry.SnapToSpatialReference

@@ -9,18 +9,19 @@ Namespace ArcObjectsStandIn
         ''' <summary>The factory every NetTopologySuite geometry of the stand-in is made with (floating precision).</summary>
         Public ReadOnly Property Factory As GeometryFactory = New GeometryFactory(New PrecisionModel(), 0)
 
-        ''' <summary>A NetTopologySuite geometry in the coordinate system from, projected to target where both have
-        ''' factory codes and they differ (as the geodatabase does); else, or when projecting fails, as it is.</summary>
+        ''' <summary>A NetTopologySuite geometry in the coordinate system from, projected to target (as the geodatabase does)
+        ''' where both are known and differ; else, or when projecting fails, as it is.</summary>
         Friend Function ProjectedBetween(g As NetTopologySuite.Geometries.Geometry, from As ISpatialReference, target As ISpatialReference) As NetTopologySuite.Geometries.Geometry
-            If from IsNot Nothing AndAlso target IsNot Nothing AndAlso from.FactoryCode > 0 AndAlso target.FactoryCode > 0 AndAlso from.FactoryCode <> target.FactoryCode Then
-                Try
-                    Dim copy = FromNts(g, from)
-                    copy.Project(target)
-                    g = ToNts(copy)
-                Catch ex As Exception
-                End Try
-            End If
-            Return g
+            If g Is Nothing OrElse g.IsEmpty Then Return g
+            Try
+                Dim f = Projection.Transform(from, target)
+                If f Is Nothing Then Return g
+                Dim copy = g.Copy()
+                copy.Apply(New Projection.CoordinateFilter(f))
+                Return copy
+            Catch ex As Exception
+                Return g
+            End Try
         End Function
 
         ''' <summary>The geometry as a NetTopologySuite geometry (Nothing gives Nothing). Polygons are rebuilt from their rings by nesting.</summary>

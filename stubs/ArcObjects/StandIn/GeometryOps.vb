@@ -171,7 +171,9 @@ Namespace ArcObjectsStandIn
         End Function
 
         ''' <summary>IRelationalOperator.Contains. A point lies on a geometry within the XY tolerance; within the tolerance of
-        ''' its boundary (an area's edge, a curve's end points) it is on the boundary, not inside.</summary>
+        ''' its boundary (an area's edge, a curve's end points) it is on the boundary, not inside. A line or an area is
+        ''' contained when it lies within the tolerance of the container and (for an area container) reaches inside it by
+        ''' more than the tolerance: a vertex within the tolerance of an edge counts as on it.</summary>
         Public Function Contains(container As IGeometry, contained As IGeometry) As Boolean
             If container Is Nothing OrElse contained Is Nothing OrElse container.IsEmpty OrElse contained.IsEmpty Then Return False
             Dim a = NtsBridge.ToNts(container), b = NtsBridge.ToNts(contained), tol = ToleranceOf(container.SpatialReference)
@@ -184,7 +186,12 @@ Namespace ArcObjectsStandIn
                 Next
                 Return True
             End If
-            Return Predicate(container, contained, Function(x, y) x.Contains(y))
+            If b.Dimension > a.Dimension Then Return False
+            Return Predicate(container, contained, Function(x, y)
+                                                       If x.Contains(y) Then Return True
+                                                       If Not x.IsWithinDistance(y, tol) OrElse Not x.Buffer(tol).Covers(y) Then Return False
+                                                       Return x.Dimension <> Nts.Dimension.Surface OrElse x.Buffer(-tol).Intersects(y)
+                                                   End Function)
         End Function
 
         ''' <summary>IRelationalOperator.Touches: the geometries meet only on their boundaries; points count as on a boundary
