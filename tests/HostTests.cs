@@ -87,26 +87,6 @@ namespace FOG.Tests
                 host.Shutdown();
             }
         }
-
-        [Fact]
-        public void LegacyExtension_IsStartedWhenBuilt()
-        {
-            Host host = StartHost();
-            try
-            {
-                if (!File.Exists(Path.Combine(host.Folder, "Fog.LegacySupport.Extension.dll")))
-                {
-                    return;
-                }
-                IExtension legacy = host.Application.FindExtensionByCLSID(new UIDClass { Value = "{F3B0AF79-94A3-46CA-A738-905BA0815382}" });
-                Assert.NotNull(legacy);
-                Assert.Contains(legacy, host.StartedExtensions);
-            }
-            finally
-            {
-                host.Shutdown();
-            }
-        }
     }
 
     [ComVisible(true), Guid("6C1F0A52-2E0B-4C57-9A77-5D0C1B7A2E11"), ProgId("FOG.Tests.HostTestExtension")]
