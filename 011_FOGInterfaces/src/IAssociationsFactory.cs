@@ -5,8 +5,6 @@ namespace FOG.Interfaces
     /// </summary>
     public interface IAssociationsFactory
     {
-        ITableAssociations this[string fogTableName]{get; set;}
-
-        void Add(string tableName, ITableAssociations assotiations);
+        ITableAssociations this[string fogTableName]{get;}
     }
 }

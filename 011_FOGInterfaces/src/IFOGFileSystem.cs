@@ -52,8 +52,6 @@ namespace FOG.Interfaces
 		/// <exception cref="SecurityException">У вызывающего объекта отсутствует соответствующее разрешение.</exception>
 		/// <exception cref="UnauthorizedAccessException">У вызывающего объекта отсутствует необходимое разрешение.</exception>
 		/// <returns>Созданный каталог</returns>
-		[SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes")]
-		DirectoryInfo CreateCityFolder(DirectoryInfo pRootDir, string strNewFolderName);
 
 		/// <summary>
 		/// Создать директорию города в указанной директории
@@ -61,8 +59,6 @@ namespace FOG.Interfaces
 		/// <param name="directoryInfo">Каталог, в котором необходимо создать новый подкаталог</param>
 		/// <param name="strNewFolderName">Имя создаваемого подкаталога</param>
 		/// <returns>Созданный каталог</returns>
-		[SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes")]
-		DirectoryInfo CreateExternalCityFolder(DirectoryInfo directoryInfo, string strNewFolderName);
 
 		/// <summary>
 		/// Получить данные о расчётах в каталоге города
@@ -183,13 +179,10 @@ namespace FOG.Interfaces
 		/// </summary>
 		/// <param name="pRootFolder"></param>
 		/// <returns></returns>
-		[SuppressMessage("Microsoft.Design", "CA1059:MembersShouldNotExposeCertainConcreteTypes")]
-		bool IsCalveNiaConsistent(DirectoryInfo pRootFolder);
 
 		/// <summary>
 		/// Checks a project from its map document path instead of from its folder.
 		/// </summary>
-		bool IsCalveNiaConsistent(string mxdFilePath);
 
 		/// <summary>
 		/// Returns true only when the site folder has the expected structure.

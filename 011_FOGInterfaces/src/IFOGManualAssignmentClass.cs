@@ -23,18 +23,8 @@ namespace FOG.Interfaces
     IFogManualAssignmentNames GetFeatureData(IGeometry queryGeometry, CursorOptions options);
 
     /// <summary>
-    /// Builds a row linking the source ID to the target ID, ready to insert.
-    /// </summary>
-    IFogConnectionTableRow CreateConnectionTableRowToInsert(string sourceId, string targetId);
-
-    /// <summary>
     /// Selects the rows in the collection that refer to the given id.
     /// </summary>
     IFogConnectionTableRowCollection FindAmong(IFogConnectionTableRowCollection rows, string id);
-
-    /// <summary>
-    /// Checks the rows and returns the assignment errors found.
-    /// </summary>
-    IList<IAreaAssignmentError> Check(IFogConnectionTableRowCollection rows);
   }
 }

@@ -27,19 +27,5 @@ namespace FOG.Interfaces
     /// Loads the object this name points to.
     /// </summary>
     IFogObject GetObject();
-
-    /// <summary>
-    /// Получить имя объекта в дргуой группе
-    /// </summary>
-    /// <param name="groupName"></param>
-    /// <returns></returns>
-    IFOGGroupObjectNamesList GetAssociatedNames(string groupName);
-
-    /// <summary>
-    /// Получить объект в другой группе под таким же именем или у таким же координатом
-    /// </summary>
-    /// <param name="groupName"></param>
-    /// <returns></returns>
-    IFOGGroupObjectNamesList GetGeometricallyLinkedObjects(string groupName);
   }
 }

@@ -15,6 +15,5 @@ namespace FOG.Interfaces
 
         void ShowArcGISStatusString();
         void ResetCaptionMessageTooltip();
-        void ResetCategory();
     }
 }

@@ -16,27 +16,12 @@ namespace FOG.Interfaces
 
         IFOGGlobalProperies GlobalProperties { get; }
 
-        string FOGVersion { get; }
-
         string UntitledMxdFilePath { get; }
         string GDBModelFolderName { get; }
         string GdbSiteFolderName { get; }
         string DefaultRasterFolderName { get; }
         string DefaultOptionalFolderName { get; }
         string DefaultUrbanFolderName { get; }
-        string TemplatesFolderName { get; }
-        string TemplatesUnknownFolderName { get; }
-        string TemplatesWgsFolderName { get; }
-        string TemplatesModelFolderName { get; }
-        string TemplatesSiteFolderName { get; }
-
-        string DiaryTxtFilename { get; }
-
-        /// <summary>
-        /// The template folder depends on the project type.
-        /// </summary>
-        string GDBTemplatesFolderNames(ProjectTypes projectType);
-
         string ComputationCatalogueFolderName { get; }
         string TimeSeriesCatalogueFolderName { get; }
         string ModelCatalogueFolderName { get; }
@@ -67,10 +52,6 @@ namespace FOG.Interfaces
 
         //returns the all user nemes
         string[] GetAllUserNames();
-        /// <summary>
-        /// Gives the current time as a string.
-        /// </summary>
-        string GetTimeString();
 
         bool ShowUntitledMxd(bool justNewButton);
 

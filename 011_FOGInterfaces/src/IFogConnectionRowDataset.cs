@@ -30,11 +30,8 @@ namespace FOG.Interfaces
         IFogConnectionTableRowCollection CreateNewRowCollection();
 
         /// <summary>
-        /// The delete and edit-session members are marked obsolete.
+        /// The edit-session members are marked obsolete.
         /// </summary>
-        [Obsolete("USE DISTANCE MATRIX")]
-        void DeleteConnections(IFogConnectionTableRowCollection rows);
-
         [Obsolete("USE DISTANCE MATRIX")]
         IFogConnectionRowEditingSession EditConnections(string query);
 

@@ -48,10 +48,5 @@ namespace FOG.Interfaces
     IHelpFactory HelpFactory { get; }
 
     void ShowAbout();
-
-    /// <summary>
-    /// Switches the UI language to the one set for the given project.
-    /// </summary>
-    void UpdateApplicationUiCulture(ICalveNia project);
   }
 }

@@ -10,8 +10,6 @@ namespace FOG.Interfaces
     {
         IFogStructure Structure { get; set; }
         string GroupName { get; set; }
-        void DoPostSavingActions(IFogElementGroupEditing groupDescription);
-        void DoGroupPreSavingActions(IFogElementGroupEditing groupDescription);
         /// <summary>
         /// Recomputes dependent values in rowValues after fieldName changes; changedFieldIndices
         /// collects the field indices touched.

@@ -27,15 +27,10 @@ namespace FOG.Interfaces
         IFogGroupObjectControl GetGroupControl(string groupName);
 
         /// <summary>
-        /// Edit event entry points; each is raised for a row or feature that is being created,
-        /// changed or deleted.
+        /// Edit event entry points; each is raised for a feature that is being created or changed.
         /// </summary>
-        void OnCreatingRow(IRowBuffer rowBuffer, ITable table);
-        void OnChangingRow(IRow row);
-        void OnDeletingRow(IRow row);
         void OnCreatingFeature(IFeatureBuffer featureBuffer, IFeatureClass featureClass);
         void OnChangingFeature(IFeature feature);
-        void OnDeletingFeature(IFeature feature);
         void AddGraphicsToMap(IFogObject objectToRepresentWithGraphics);
         void RemoveGraphicsFromMap(IFogObject objectHavingGraphicRepresentation);
         void DisposeAllFogObjects();

@@ -8,9 +8,5 @@ namespace FOG.Interfaces
     public interface IFogParameterBuffer:IFogRowProvider
     {
         event EventHandler PropertyChanged;
-        /// <summary>
-        /// Marks the buffer as changed without setting any value.
-        /// </summary>
-        void SetModified();
     }
 }

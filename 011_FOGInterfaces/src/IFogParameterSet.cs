@@ -21,17 +21,8 @@ namespace FOG.Interfaces
 
         IFogParameterControl CreateControl();
 
-        /// <summary>
-        /// Sets the order among sets when they are applied.
-        /// </summary>
-        int ApplyingPriority { get; set; }
-
         IEnumerable<string> Ids { get; }
         IFogParameterSets Parent { get; }
-        /// <summary>
-        /// Raised after the set is loaded from or saved to the database.
-        /// </summary>
-        event EventHandler SynchronizedWithDatabase;
 
         /// <summary>
         /// Upper limit for the length of a new ID.

@@ -50,7 +50,6 @@ namespace FOG.Interfaces
         List<KeyValuePair<string, List<IFogValidationDefinition>>> GetValidationInfos();
         IFogGroupObjectControl GetObjectControl(string groupName);
         List<IHe7ManholeSpecificFieldsProvider> GetAdditionalFieldsForHe7Manhole();
-        List<IFogTopologyGroup> GetTopologyGroups();
         List<IFogTopologyRule> GetTopologyRules();
         /// <summary>
         /// Each entry pairs a key with its list of runoff area types.

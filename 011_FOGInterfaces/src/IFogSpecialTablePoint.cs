@@ -19,10 +19,5 @@ namespace FOG.Interfaces
         /// </summary>
         WKSPointZ ToEsriPoint();
         void FromEsriPoint(WKSPointZ point, IFogDoubleFormater formatter);
-
-        /// <summary>
-        /// Raised when the point's values change.
-        /// </summary>
-        event EventHandler Changed;
     }
 }

@@ -41,11 +41,6 @@ namespace FOG.Interfaces
         ILongitudinalProfileValuesProvider ProfileValuesProvider { get; }
 
         /// <summary>
-        /// Single factory for every group edit GUI, so group maps need no copies of it.
-        /// </summary>
-        IFogGroupEditingContent CreateGroupEditingObjectFactory();// works for all group editGUIs, so it is not necessary to create the same methods for all group maps
-
-        /// <summary>
         /// Tables kept when the database is cleared.
         /// </summary>
         IList<string> DefaultPermanentTableNames { get; }

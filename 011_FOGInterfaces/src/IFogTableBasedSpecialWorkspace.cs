@@ -14,10 +14,6 @@ namespace FOG.Interfaces
         void Initialize(IFogStructure structure);
 
         void LoadData();
-        /// <summary>
-        /// Drops failing items and returns each with its exception.
-        /// </summary>
-        IEnumerable<IFogRowProviderLoadingExceptionBinding> LoadDataRemovingFailures();
         void SaveData();
         /// <summary>
         /// Saves, then reloads from the database.

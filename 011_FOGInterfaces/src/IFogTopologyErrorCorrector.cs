@@ -4,8 +4,6 @@ namespace FOG.Interfaces
     {
         IFogProgressBar ProgressDialog { get; set; }
 
-        IFogTopology Topology { get; set; }
-
         /// <summary>
         /// Returns false if the error could not be fixed.
         /// </summary>

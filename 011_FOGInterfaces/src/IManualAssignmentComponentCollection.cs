@@ -10,12 +10,9 @@ namespace FOG.Interfaces
   {
     event EventHandler<ManualAssignmentChangedEventArgs> Changed;
 
-    IManualAssignmentComponent AssignmentSource { get; }
-
     /// <summary>
     /// Matches by element and ID.
     /// </summary>
     bool Contains(IFogElement element, string id);
-    void AddRange(IEnumerable<IManualAssignmentComponent> items);
   }
 }

@@ -5,10 +5,8 @@ namespace FOG.Interfaces
     public interface ITopologyProvider : IPluginMethodProvider
     {
         /// <summary>
-        /// Topology groups and rules that this plugin provides.
+        /// Topology rules that this plugin provides.
         /// </summary>
-        List<IFogTopologyGroup> GetTopologyGroups();
-
         List<IFogTopologyRule> GetTopologyRules();
     }
 }
