@@ -164,6 +164,17 @@ namespace FOG.Tests
             Assert.True(File.Exists(Path.Combine(project, "Results", "run.txt")));
         }
 
+        [Fact]
+        public void MetresBecomeDegreesOnAGeographicSystem()
+        {
+            // one degree of WGS 84 is 6378137 * pi / 180 metres on the equator
+            ISpatialReference wgs84 = GeometryUtils.CreateSpatialReference(4326);
+            double degreesPerMetre = 180 / (6378137 * Math.PI);
+
+            Assert.Equal(100 * degreesPerMetre, CommonUtils.ConvertMetersToSpatialReferenceUnits(100, wgs84), 12);
+            Assert.Equal(0.01 * degreesPerMetre, GeometryUtils.GetFogTolerance(wgs84), 12);
+        }
+
         private static int[] Select(IFeatureClass featureClass, string whereClause)
         {
             return GdbUtils.GetOids(featureClass, GdbUtils.CreateQueryFilter(string.Empty, whereClause)).OrderBy(o => o).ToArray();

@@ -484,7 +484,7 @@ namespace FOG.Common
             }
             else if (spatialReference is IGeographicCoordinateSystem)
             {
-                result = ConvertUnit(meters, esriUnits.esriMeters, esriUnits.esriDecimalDegrees) / (Math.PI * ((IGeographicCoordinateSystem)spatialReference).CoordinateUnit.RadiansPerUnit);
+                result = ConvertUnit(meters, esriUnits.esriMeters, esriUnits.esriDecimalDegrees) / (((IGeographicCoordinateSystem)spatialReference).CoordinateUnit.RadiansPerUnit * 180 / Math.PI);
             }
             return result;
         }

@@ -17,7 +17,6 @@ namespace Fog.Evdania.Application.License {
         private const string LOCAL_MODULE_NAME = "G1000";
         private const string DEMO_MODULE_NAME = "D1000";
         private const string HE_MODULE_NAME = "M0001";
-        private const string EPANET_MODULE_NAME = "M0003";
         private const string CUSTOMER_NUMBER_MODULE_NAME = "I9001";
 
         #endregion
@@ -55,7 +54,6 @@ namespace Fog.Evdania.Application.License {
                     HE_MODULE_NAME
                     )
             );
-            m_modules.Add(new LicenseModule(LicenseModuleType.Epanet, EPANET_MODULE_NAME));
         }
 
 
@@ -76,13 +74,11 @@ namespace Fog.Evdania.Application.License {
                     HasLocalModule = false,
                     HasConcurrentModule = false,
                     HasHeModule = false,
-                    HasEpanetModule = false,
                 }
                 : new HeLicenseFileStructure {
                     HasLocalModule = IsModuleExist(LOCAL_MODULE_NAME),
                     HasConcurrentModule = IsModuleExist(CONCURRENT_MODULE_NAME),
                     HasHeModule = IsModuleExist(HE_MODULE_NAME),
-                    HasEpanetModule = IsModuleExist(EPANET_MODULE_NAME),
                 };
         }
 
@@ -336,13 +332,10 @@ namespace Fog.Evdania.Application.License {
             public bool HasConcurrentModule { get; set; }
             public bool HasLocalModule { get; set; }
             public bool HasHeModule { get; set; }
-            public bool HasEpanetModule { get; set; }
 
             public bool HasModule(LicenseModuleType moduleType)
             {
-                // Only the file-model and Epanet types map to a module. Any other type returns false.
-                if (moduleType == LicenseModuleType.Epanet)
-                    return HasEpanetModule;
+                // Only the file-model type maps to a module. Any other type returns false.
                 return moduleType == LicenseModuleType.FileModel
                     ? HasHeModule
                     : false;

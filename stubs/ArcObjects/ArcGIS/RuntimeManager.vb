@@ -2,11 +2,9 @@
 
 Namespace ESRI.ArcGIS
     Public NotInheritable Class RuntimeManager
-        Public Shared Property BoundProduct As ProductCode?
-
         Public Shared Function Bind(product As ProductCode) As Boolean
-            BoundProduct = If(product = ProductCode.EngineOrDesktop, ProductCode.Desktop, product)
-            Return True
+            ' No ArcGIS runtime or licence stands behind the stand-in: nothing is ever bound.
+            Return False
         End Function
 
         Public Shared Sub BindLicense(product As ProductCode)

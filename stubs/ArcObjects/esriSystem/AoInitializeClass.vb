@@ -5,7 +5,8 @@ Namespace ESRI.ArcGIS.esriSystem
         Implements IAoInitialize
 
         Public Function Initialize(ProductCode As esriLicenseProductCode) As esriLicenseStatus Implements IAoInitialize.Initialize
-            Return Nothing
+            ' No licence server stands behind the stand-in: no product is ever licensed.
+            Return esriLicenseStatus.esriLicenseNotLicensed
         End Function
         Public Sub Shutdown() Implements IAoInitialize.Shutdown
         End Sub

@@ -17,7 +17,7 @@ namespace Thiessen.Core.Linear
 
     #region Fixed boundaries
 
-    const double MULTIPLIER = 100;
+    const double MULTIPLIER = 10;
 
     /// <summary>
     /// Returns an empty dictionary for null input, a null or degenerated extent, or no segments.
@@ -51,7 +51,7 @@ namespace Thiessen.Core.Linear
       var borderPolygon = new Rectangle2D(extent.XMin, extent.YMin, extent.XMax - extent.XMin, extent.YMax - extent.YMin);
       // The border is scaled by the same factor as the segments and rounded to zero decimals, so
       // both sit on the same whole-number grid.
-      borderPolygon.Scale(100);
+      borderPolygon.Scale(MULTIPLIER);
       borderPolygon.Round(0);
 
       // Build diagram by the simple-digital algorithm
@@ -112,7 +112,7 @@ namespace Thiessen.Core.Linear
         IEnginePoint endPoint = line.GetEndPointWithOffset();
         // Uses the offset start and end points, not the raw ones, relative to the centroid.
         var shiftedLine = new Line2D(startPoint.X - centroid.X, startPoint.Y - centroid.Y, endPoint.X - centroid.X, endPoint.Y - centroid.Y);
-        shiftedLine.Scale(100);
+        shiftedLine.Scale(MULTIPLIER);
         shiftedLine.Round(0);
         shiftedLines.Add(shiftedLine);
       }
@@ -134,7 +134,7 @@ namespace Thiessen.Core.Linear
         for (int j = 0; j < value.Count; j++)
         {
           SimpleVector p = value[j];
-          // Divides by MULTIPLIER and adds the centroid back. For example, p.X = 2500 with
+          // Divides by MULTIPLIER and adds the centroid back. For example, p.X = 250 with
           // centroid.X = 1000 gives 25 + 1000 = 1025.
           var newPoint = new FortuneVector(p.X / MULTIPLIER + centroid.X, p.Y / MULTIPLIER + centroid.Y);
           points.Add(newPoint);
