@@ -7,7 +7,6 @@ using Evdania.Extran.Database;
 using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
-using Evdania.Library;
 using Evdania.Business.Framework.Properties;
 using Evdania.Extran.Database.Migration;
 
@@ -2802,7 +2801,7 @@ namespace Evdania.Business.Framework
 
             // Entity types are only searched in these two assemblies by name, and only among
             // assemblies that are already loaded.
-            List<Assembly> tyList = new List<Assembly>(domainassemblies).FindAll(ass => ass.GetName().Name == "Extran.Data.DataObjects" || ass.GetName().Name == "Business.Framework");
+            List<Assembly> tyList = new List<Assembly>(domainassemblies).FindAll(ass => ass.GetName().Name == "Extran.Data.DataObjects" || ass.GetName().Name == "Evdania.Business.Framework");
             return tyList;
         }
 

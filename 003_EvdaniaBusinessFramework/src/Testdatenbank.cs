@@ -128,7 +128,7 @@ namespace Evdania.Business.Framework
             testErgebnis.ReadFromDB<ResultOutputAttribute>(testDB, "DATENBANK", reportDB.DatabaseName);
             // There is no row yet for this report database. The next id is the row count plus one:
             // 3 rows in Tests give Id 4.
-            if (testErgebnis.StateReportDB == BaseEntity.DbState.Unknown)
+            if (testErgebnis.StateReportDB == BaseEntity.ERecordState.Created)
             {
                 testErgebnis.Datenbank = reportDB.DatabaseName;
                 testErgebnis.Id = (int)testDB.ReadSingleValue("SELECT COUNT(*) FROM TESTS");
@@ -396,7 +396,7 @@ namespace Evdania.Business.Framework
         {
             // The SQL definitions come from HE-Test.config.xml in the application base directory.
             // If that file is missing, doc keeps its previous value.
-            string filename = String.Format(@"{0}HE-Test.config.xml", System.AppDomain.CurrentDomain.BaseDirectory);
+            string filename = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "HE-Test.config.xml");
 
             if (File.Exists(filename))
             {

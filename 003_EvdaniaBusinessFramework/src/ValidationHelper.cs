@@ -21,6 +21,7 @@ namespace Evdania.Business.Framework
     {
         UpdateAppend = 0,   // default option!
         AppendOnly = 1,
-        UpdateOnly = 2
+        UpdateOnly = 2,
+        Full = UpdateAppend   // append and update
     }
 }

@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Evdania.Business.Framework;
+using Evdania.Extran.Database;
+using Xunit;
+
+namespace FOG.Tests
+{
+    /// <summary>A model object of the tests: a manhole with its invert level, in table TESTSCHACHT.</summary>
+    [DBModel("TESTSCHACHT")]
+    public class TestSchacht : BusinessEntity
+    {
+        [DBModel("double")]
+        public double Sohlhoehe { get; set; }
+    }
+
+    /// <summary>The object container of the tests; its model also knows the test objects.</summary>
+    public class TestSystem : EvdaniaSystem
+    {
+        protected override List<Type> Typenliste()
+        {
+            List<Type> typen = base.Typenliste();
+            typen.Add(typeof(TestSchacht));
+            return typen;
+        }
+    }
+
+    public class BusinessFrameworkTests
+    {
+        private static string NewFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), "fog-bf-" + Guid.NewGuid().ToString("N") + extension);
+        }
+
+        [Fact]
+        public void CheckIntBoundariesDecideWhetherTheLimitIsValid()
+        {
+            TestSystem system = new TestSystem();
+            TestSchacht schacht = new TestSchacht();
+            system.AddNew(schacht);
+
+            CheckInt including = new CheckInt { Lower = 1, Upper = 10, IncludeBoundaries = true };
+            CheckInt excluding = new CheckInt { Lower = 1, Upper = 10, IncludeBoundaries = false };
+
+            Assert.Null(including.Validate(schacht, 10));
+            ValidateResult result = excluding.Validate(schacht, 10);
+            Assert.Equal(ValidationType.Error, result.Typ);
+            Assert.Contains("10", result.Message);
+        }
+
+        [Fact]
+        public void RuleRecordsTheMostSevereFailureAndClearsItOnceValid()
+        {
+            TestSystem system = new TestSystem();
+            TestSchacht schacht = new TestSchacht();
+            system.AddNew(schacht);
+            schacht.Name = "S1";
+
+            CheckElement[] checks =
+            {
+                new CheckPattern { Pattern = "^[A-Z][0-9]+$", Typ = ValidationType.Warning },
+                new CheckLength { Laenge = 3, Typ = ValidationType.Error }
+            };
+            ValidationRule<TestSchacht> rule = null;
+            rule = new ValidationRule<TestSchacht>(s => rule.Validate(s, s.Name), checks, 4711, "Name");
+
+            schacht.Name = "lower";
+            Assert.False(rule.IsValid(schacht));
+            Assert.True(schacht.HasErrors);
+            Assert.Equal(1, system.Validator.AnzahlFehler);
+            ValidateResult result = Assert.Single(system.Validator.GetListAll());
+            Assert.Equal(ValidationType.Error, result.Typ);
+            Assert.Same(checks[1], result.Check);
+            Assert.Equal("lower", result.Objektname);
+
+            schacht.Name = "S2";
+            Assert.True(rule.IsValid(schacht));
+            Assert.False(schacht.HasErrors);
+            Assert.Empty(system.Validator.GetListAll());
+            Assert.Equal(0, system.Validator.AnzahlFehler);
+        }
+
+        [Fact]
+        public void SystemFindsObjectsAfterRenameAndUndelete()
+        {
+            TestSystem system = new TestSystem();
+            TestSchacht schacht = new TestSchacht();
+            system.AddNew(schacht);
+            schacht.Name = "S1";
+
+            schacht.Name = "S2";
+            Assert.Null(system.GetByName<TestSchacht>("S1"));
+            Assert.Same(schacht, system.GetByName<TestSchacht>("S2"));
+
+            system.Delete(schacht);
+            Assert.True(schacht.IsDeleted());
+            Assert.Null(system.GetById(schacht.Id));
+            Assert.Null(system.GetByName<TestSchacht>("S2"));
+
+            system.UnDelete(schacht);
+            Assert.False(schacht.IsDeleted());
+            Assert.Same(schacht, system.GetById(schacht.Id));
+            Assert.Same(schacht, system.GetByName<TestSchacht>("S2 "));
+        }
+
+        [Fact]
+        public void DirectDatabaseKeepsARowWrittenByTheEntity()
+        {
+            string file = NewFile(".idbf");
+            try
+            {
+                TestSystem system = new TestSystem();
+                TestSchacht schacht = new TestSchacht();
+                system.AddNew(schacht);
+                schacht.Name = "S1";
+                schacht.Sohlhoehe = 12.5;
+
+                DirectDatabase db = new DirectDatabase();
+                db.Create(file);
+                db.CreateTable<DBModelAttribute>(typeof(TestSchacht), "TESTSCHACHT", true);
+                schacht.ExportToModelDB(db);
+                Assert.Equal(BaseEntity.ERecordState.Unchanged, schacht.StateModelDB);
+                db.Commit();
+                db.Close();
+
+                DirectDatabase reopened = new DirectDatabase { AllowNew = false };
+                reopened.Open(file);
+                Assert.Equal(1, reopened.ReadSingleValue("SELECT COUNT(*) FROM TESTSCHACHT"));
+                TestSystem loaded = new TestSystem();
+                loaded.FillFromModelDatabase<TestSchacht>(reopened);
+                reopened.Close();
+
+                TestSchacht read = loaded.GetByName<TestSchacht>("S1");
+                Assert.Equal(schacht.Id, read.Id);
+                Assert.Equal(12.5, read.Sohlhoehe);
+                Assert.Equal(BaseEntity.ERecordState.Unchanged, read.StateModelDB);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ModelDatabaseIsCreatedAndLoadedWithItsProgramInfo()
+        {
+            string file = NewFile(".idbf");
+            try
+            {
+                TestSystem system = new TestSystem { Projektbezeichnung = "Projekt A" };
+                system.NewModelDatabase(file, Guid.NewGuid().ToString());
+
+                TestSystem loaded = new TestSystem();
+                loaded.LoadModelDatabase(file);
+
+                Assert.Equal("Projekt A", loaded.Projektbezeichnung);
+                Assert.False(loaded.ModelDatabase.HasChanged);
+
+                DirectDatabase db = new DirectDatabase();
+                db.Open(file);
+                EvdaniaProgInfo info = db.GetProgInfo("HE-Modell");
+                int version = db.DBVersion;
+                db.Close();
+                Assert.Equal("Projekt A", info.Projekt);
+                Assert.Equal(EvdaniaSystem.InfoDBVersion, version);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TestRunRecordsTheConditionsTheResultDatabaseMisses()
+        {
+            // The conditions file sits beside the result database; its fields name the SQL of
+            // HE-Test.config.xml in the program folder.
+            string report = NewFile(".idbf");
+            string conditions = report.Replace(".idbf", ".test");
+            string testFile = NewFile(".idbf");
+            try
+            {
+                TestSystem system = new TestSystem();
+                system.CreateReportDatabase(report);
+                system.Validator.AddErrorMessage(ValidationType.Error, "S1", "Schacht", "Sohle fehlt");
+                system.Validator.AddErrorMessage(ValidationType.Error, "S2", "Schacht", "Deckel fehlt");
+                Assert.True(system.DoReportDatabase());
+                File.WriteAllLines(conditions, new[] { "Meldungen = 2", "Fehler = 1", "MeldungenTyp:1 = 0" });
+
+                system.RunTest(testFile);
+                system.CloseReportDatabase();
+
+                DirectDatabase db = new DirectDatabase { AllowNew = false };
+                db.Open(testFile);
+                DataTable run = db.GetTable("TESTS");
+                DataTable failures = db.GetTable("FEHLER");
+                db.Close();
+                DataRow row = Assert.Single(run.Rows.Cast<DataRow>());
+                Assert.Equal(3, row["ANZAHLBEDINGUNGEN"]);
+                Assert.Equal(1, row["ANZAHLFEHLER"]);
+                DataRow failure = Assert.Single(failures.Rows.Cast<DataRow>());
+                Assert.Equal("Fehler", failure["FELD"]);
+                Assert.Equal("2", failure["WERT"]);
+            }
+            finally
+            {
+                File.Delete(report);
+                File.Delete(conditions);
+                File.Delete(testFile);
+            }
+        }
+
+        [Fact]
+        public void OpeningAMissingModelDatabaseFails()
+        {
+            TestSystem system = new TestSystem();
+
+            EvdaniaDatabaseException e = Assert.Throws<EvdaniaDatabaseException>(() => system.OpenModelDatabase(NewFile(".idbf")));
+            Assert.Equal((int)EvdaniaDatabaseExceptionCode.DB_NOTFOUND, e.ErrorNumber);
+        }
+    }
+}
