@@ -12,6 +12,9 @@ namespace FOG.Common
     FeatureLayer,
     GeoFeatureLayer,
     GraphicsLayer,
-    GroupLayer
+    GroupLayer,
+    // other spellings the callers use
+    Feature = FeatureLayer,
+    FogMappedFeatureLayer = FeatureLayer
   }
 }

@@ -81,7 +81,7 @@ namespace FOG.Common {
             return result;
         }
 
-        public static FOGCursor MakeSearchCursor(IFeatureClass featureClass, IQueryFilter queryFilter, bool recycling) {
+        public static FOGCursor MakeSearchCursor(IFeatureClass featureClass, IQueryFilter queryFilter, bool recycling = false) {
             if (featureClass == null) {
                 throw new ArgumentException("Feature class can't be null", "featureClass");
             }
@@ -106,7 +106,7 @@ namespace FOG.Common {
             return result;
         }
 
-        public static FOGCursor MakeSearchCursor(ITable table, IQueryFilter queryFilter, bool recycling) {
+        public static FOGCursor MakeSearchCursor(ITable table, IQueryFilter queryFilter = null, bool recycling = false) {
             if (table == null) {
                 throw new ArgumentException("Table can't be null", "table");
             }

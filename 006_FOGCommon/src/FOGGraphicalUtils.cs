@@ -446,7 +446,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="featureLayer">desired feature layer</param>
         /// <returns>default symbol color</returns>
-        public static ISymbol GetDefaultSymbol(IFeatureLayer featureLayer)
+        public static ISymbol GetDefaultSymbol(this IFeatureLayer featureLayer)
         {
             if (featureLayer != null)
             {

@@ -357,12 +357,20 @@ namespace FOG.Common
         }
 
         /// <summary>
+        /// Converts value to a reference type; null when the value is not of that type.
+        /// </summary>
+        public static T ToType<T>(this Object value) where T : class
+        {
+            return ToType<T>(value, default(T));
+        }
+
+        /// <summary>
         /// Converts value to provided Nullable type.
         /// </summary>
         /// <param name="value">Database or other value which should be converted.</param>
         /// <typeparam name="T">Result type of converting.</typeparam>
         /// <returns>Nullable Casted object with defined type initialized by value or null if convertation failed.</returns>
-        public static Nullable<T> ToNullableType<T>(Object value) where T : struct
+        public static Nullable<T> ToNullableType<T>(this Object value) where T : struct
         {
             try
             {

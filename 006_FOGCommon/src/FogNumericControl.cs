@@ -33,7 +33,13 @@ namespace FOG.Common
             Single,
             [Description("Double")]
             Double,
-            Float = Single
+            Float = Single,
+            // other spellings the callers use
+            Integer16 = Short,
+            Integer32 = Integer,
+            SingleFloat = Single,
+            DoubleFloat = Double,
+            type_integer = Integer
         }
 
         #endregion

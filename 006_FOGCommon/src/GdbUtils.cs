@@ -519,7 +519,7 @@ namespace FOG.Common
         /// <returns>
         /// An <paramref name="featureClass"/> containing the Spatial Reference, if it is found. Otherwise it returns null.
         /// </returns>
-        public static ISpatialReference GetSpatialReference(IFeatureClass featureClass)
+        public static ISpatialReference GetSpatialReference(this IFeatureClass featureClass)
         {
             if (featureClass is IGeoDataset)
             {
@@ -1631,7 +1631,7 @@ namespace FOG.Common
         /// <returns>
         /// Returns all values in the given field of the specified table.
         /// </returns>
-        public static IList<T> GetValuesFromTable<T>(ITable table, IQueryFilter queryFilter, int fieldIndex, bool ignoreNullValue)
+        public static IList<T> GetValuesFromTable<T>(this ITable table, IQueryFilter queryFilter, int fieldIndex, bool ignoreNullValue)
         {
             var valuesResult = new List<T>();
             if (table != null)
@@ -2085,7 +2085,7 @@ namespace FOG.Common
         /// <param name="featureClass">
         /// The feature class.
         /// </param>
-        public static void UpdateFeatureClassExtent(IFeatureClass featureClass)
+        public static void UpdateFeatureClassExtent(this IFeatureClass featureClass)
         {
             // The locker is disposed even when UpdateExtent fails. Failures are only traced.
             using (var exclusiveLocker = new FogWeakExclusiveSchemaLocker(featureClass))
@@ -3046,7 +3046,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="int"/>.
         /// </returns>
-        public static int GetFeatureCount(IFeatureClass featureClass)
+        public static int GetFeatureCount(this IFeatureClass featureClass)
         {
             return GetFeatureCount(featureClass, null);
         }
@@ -3063,7 +3063,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="int"/>.
         /// </returns>
-        public static int GetFeatureCount(IFeatureClass featureClass, IQueryFilter queryFilter)
+        public static int GetFeatureCount(this IFeatureClass featureClass, IQueryFilter queryFilter)
         {
             if (featureClass != null)
             {
@@ -3686,7 +3686,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="object"/>.
         /// </returns>
-        public static object GetRowValue(IRowBuffer rowBuffer, IFogDataLayerSet element, string fogFieldName)
+        public static object GetRowValue(this IRowBuffer rowBuffer, IFogDataLayerSet element, string fogFieldName)
         {
             return GetRowValue(rowBuffer, element.Fields.FindESRIIndex(fogFieldName));
         }
@@ -3704,7 +3704,7 @@ namespace FOG.Common
         /// <returns>
         /// Returns the value of the field of the specified row.
         /// </returns>
-        public static object GetRowValue(IRowBuffer rowBuffer, int fieldIndex)
+        public static object GetRowValue(this IRowBuffer rowBuffer, int fieldIndex)
         {
             if (rowBuffer != null && fieldIndex >= 0 && fieldIndex < rowBuffer.Fields.FieldCount)
             {
@@ -3912,7 +3912,7 @@ namespace FOG.Common
         /// <param name="value">
         /// The new value that shall be set to the specified field/column.
         /// </param>
-        public static void SetRowValue(IRowBuffer rowBuffer, int fieldIndex, object value)
+        public static void SetRowValue(this IRowBuffer rowBuffer, int fieldIndex, object value)
         {
             // An out-of-range index or a null buffer makes the call a silent no-op.
             if (rowBuffer != null && fieldIndex >= 0 && fieldIndex < rowBuffer.Fields.FieldCount)

@@ -113,7 +113,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="geometry">The geometry to check</param>
         /// <returns>True if shape is area, and it's area is 0.</returns>
-        public static bool IsEmptyArea(IGeometry geometry)
+        public static bool IsEmptyArea(this IGeometry geometry)
         {
             // Geometries that are not areas (points, lines) always give false here.
             return geometry is IArea && ((IArea)geometry).Area == 0;
@@ -184,7 +184,7 @@ namespace FOG.Common
         /// Snap vertexes or not
         /// </param>
         /// <returns>Simplified geometry.</returns>
-        public static TGeometry Simplify<TGeometry>(TGeometry geometry, bool snap = true)
+        public static TGeometry Simplify<TGeometry>(this TGeometry geometry, bool snap = true)
             where TGeometry : IGeometry
         {
             if (!IsNullOrEmpty(geometry))
@@ -229,7 +229,7 @@ namespace FOG.Common
         /// <returns>
         /// Th created copy of geometry.
         /// </returns>
-        public static TGeometry CreateCopy<TGeometry>(TGeometry geometry)
+        public static TGeometry CreateCopy<TGeometry>(this TGeometry geometry)
             where TGeometry : IGeometry
         {
             var cl = geometry as IClone;
@@ -251,7 +251,7 @@ namespace FOG.Common
         /// - we have to set all this parameters as we want BEFORE calling this function!
         /// </summary>
         /// <param name="geometry">The geometry.</param>
-        public static void BuildSpatialIndex(IGeometry geometry)
+        public static void BuildSpatialIndex(this IGeometry geometry)
         {
             var si = geometry as ISpatialIndex2;
             if (si != null)
@@ -271,7 +271,7 @@ namespace FOG.Common
         /// <returns>
         /// The boundary geometry
         /// </returns>
-        public static IGeometry GetBoundary(IGeometry geometry)
+        public static IGeometry GetBoundary(this IGeometry geometry)
         {
             var top = geometry as ITopologicalOperator;
             if (top != null)
@@ -351,7 +351,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="envelope">The envelope</param>
         /// <returns>Center point</returns>
-        public static IPoint GetCenterPoint(IEnvelope envelope)
+        public static IPoint GetCenterPoint(this IEnvelope envelope)
         {
             // An envelope implements IArea, so the centroid is the midpoint of its extent.
             IArea area = (IArea)envelope;
@@ -405,7 +405,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="geometry">The geometry</param>
         /// <returns>True if geometry has more then one part</returns>
-        public static bool IsMultipart(IGeometry geometry)
+        public static bool IsMultipart(this IGeometry geometry)
         {
             if (geometry == null)
             {
@@ -478,7 +478,7 @@ namespace FOG.Common
         /// <param name="geometry">Geometry to copy</param>
         /// <param name="spatialReference">The spatial reference</param>
         /// <returns>Copied and projected geometry</returns>
-        public static TGeometry CopyAndProject<TGeometry>(TGeometry geometry, ISpatialReference spatialReference)
+        public static TGeometry CopyAndProject<TGeometry>(this TGeometry geometry, ISpatialReference spatialReference)
             where TGeometry : class, IGeometry
         {
             return Project(CreateCopy(geometry), spatialReference);
@@ -505,7 +505,7 @@ namespace FOG.Common
         /// <param name="geometry">Geometry to project</param>
         /// <param name="spatialReference">new spatial reference</param>
         /// <returns>Projected geometry</returns>
-        public static TGeometry Project<TGeometry>(TGeometry geometry, ISpatialReference spatialReference)
+        public static TGeometry Project<TGeometry>(this TGeometry geometry, ISpatialReference spatialReference)
             where TGeometry : class, IGeometry
         {
             if (geometry != null && spatialReference != null)
@@ -607,7 +607,7 @@ namespace FOG.Common
         /// <param name="geometry">Geometry to project</param>
         /// <param name="featureClass">The feature class</param>
         /// <returns>Projected geometry</returns>
-        public static TGeometry Project<TGeometry>(TGeometry geometry, IFeatureClass featureClass)
+        public static TGeometry Project<TGeometry>(this TGeometry geometry, IFeatureClass featureClass)
             where TGeometry : class, IGeometry
         {
             return Project(geometry, GdbUtils.GetSpatialReference(featureClass));
@@ -620,7 +620,7 @@ namespace FOG.Common
         /// <param name="geometry">Geometry to project</param>
         /// <param name="map">The map</param>
         /// <returns>Projected geometry</returns>
-        public static TGeometry Project<TGeometry>(TGeometry geometry, IMap map)
+        public static TGeometry Project<TGeometry>(this TGeometry geometry, IMap map)
             where TGeometry : class, IGeometry
         {
             // A null map yields a null reference, and Project then leaves the geometry as it is.
@@ -2217,7 +2217,7 @@ namespace FOG.Common
         /// <returns>
         /// Whether the polyline direction is from the specified from point to specified to point
         /// </returns>
-        public static bool IsPolylineDirectionFromTo(IPolyline polyline, IPoint fromPoint, IPoint toPoint)
+        public static bool IsPolylineDirectionFromTo(this IPolyline polyline, IPoint fromPoint, IPoint toPoint)
         {
             if (fromPoint == null)
             {
@@ -2260,7 +2260,7 @@ namespace FOG.Common
         /// <returns>
         /// The distance from start of the curve to specified point.
         /// </returns>
-        public static double GetDistanceAlongCurve(ICurve curve, IPoint point, bool asRatio)
+        public static double GetDistanceAlongCurve(this ICurve curve, IPoint point, bool asRatio)
         {
             if (!IsNullOrEmpty(curve) && !IsNullOrEmpty(point))
             {
@@ -2643,7 +2643,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="spatialReference">Spatial reference of the feature class</param>
         /// <returns>Minimum grid size</returns>
-        public static double GetMinimumIndexGridSize(ISpatialReference spatialReference)
+        public static double GetMinimumIndexGridSize(this ISpatialReference spatialReference)
         {
             double minimumIndexGridSize = 0;
 
@@ -2762,7 +2762,7 @@ namespace FOG.Common
         /// <returns>
         /// The spatial reference tolerance.
         /// </returns>
-        public static double GetSpatialReferenceTolerance(ISpatialReference spatialReference)
+        public static double GetSpatialReferenceTolerance(this ISpatialReference spatialReference)
         {
             try
             {
@@ -3069,7 +3069,7 @@ namespace FOG.Common
         /// <returns>
         /// Single part polygons
         /// </returns>
-        public static IEnumerable<IPolygon> ExplodePolygonToSinglePartPolygons(IPolygon4 originalPolygon)
+        public static IEnumerable<IPolygon> ExplodePolygonToSinglePartPolygons(this IPolygon4 originalPolygon)
         {
             // The method is an iterator, so this check and the copy below run only when
             // enumeration starts, not at the call.

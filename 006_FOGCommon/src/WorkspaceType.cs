@@ -13,5 +13,11 @@ namespace FOG.Common
 
         /// <summary>Alias of FileBased, as some callers name it.</summary>
         Geodatabase = FileBased,
+        FileGeodatabase = FileBased,
+        FileGDB = FileBased,
+        Gdb = FileBased,
+        Personal = FileBased,
+        Project = FileBased,
+        FileSystemWorkspace = FileBased,
     }
 }

@@ -14,6 +14,8 @@ namespace FOG.Interfaces
         DEFAULT = All,
         Default = All,
         ReadOnlyOptimization = All,
+        Recycling = All,
+        Sort = All,
         SelectedOnly = Selected,
         UseSelection = Selected,
         SearchSelection = Selected,

@@ -9,5 +9,17 @@ namespace FOG.Interfaces
 		gatIndependentGroups = 0,
 		gatFromGroupDependsOnTo = 1,
 		gatToGroupDependsOnFrom = 2,
+		// other spellings the callers use
+		OneToMany = gatToGroupDependsOnFrom,
+		ParentType = gatFromGroupDependsOnTo,
+		DependentType = gatToGroupDependsOnFrom,
+		Dependence = gatToGroupDependsOnFrom,
+		fgaOneToOne = OneToOne,
+		// names whose meaning the callers leave open: members of their own
+		OneToOne = 3,
+		SingleObject = 4,
+		TransientAssociated = 5,
+		Composition = 6,
+		multiple = 7,
 	}
 }

@@ -287,6 +287,7 @@ namespace FOG.Interfaces
         flcheridentifyfunction = CatchmentCalculation,
         EditingParametersSystemErrorCheckingDialog = NetworkErrorCheckingDialog,
         NetzEditFehlerFinderfunction = NetworkErrorCheckingDialog,
+        FormValidationSettings = NetworkErrorCheckingDialog,
         ObjektInfoAbfrage = IntermediateIdentifyDialog,
         AnimationExportImages = Animation,
         Auswoberunterhalbfunktion = SelectBelowAboveDialog,

@@ -17,11 +17,13 @@ namespace FOG.Interfaces
         Active = Existent,
         DataStoreResident = Existent,
         FOG_STATUS_EXISTING = Existent,
+        fogVisible = Existent,
         ToDelete = Deleted,
         PendingDelete = Deleted,
         Dummy = Deleted,
         Void = Deleted,
         // names whose meaning the callers leave open: members of their own
         Modified = 4,
+        fogHidden = 5,
     }
 }

@@ -17,6 +17,7 @@ namespace FOG.Interfaces
         OnlyFeatureIds = OnlyOid,
         ONLY_FID = OnlyOid,
         MaximalAttributes = All,
+        SmallClassAttributes = All,
     }
 
     /// <summary>
@@ -34,6 +35,7 @@ namespace FOG.Interfaces
         Polygons = SameAsInput,
         PolygonType = SameAsInput,
         Line = Lines,
+        IntersectionGeometryWithFullCoincidences = Lines,
         Point = Points,
     }
 }

@@ -13,6 +13,7 @@ namespace FOG.Interfaces
         AreaNoOverlap,
         // other spellings the callers use
         Unspecified = None,
+        topolgyrule = None,
         AREA_NO_GAPS = AreaNoGaps,
         Gap = AreaNoGaps,
         AREA_NO_OVERLAP = AreaNoOverlap,

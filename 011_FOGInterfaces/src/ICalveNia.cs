@@ -381,7 +381,7 @@ namespace FOG.Interfaces
         bool MultiUserMode { get; }
 
         bool LoadRecentProjects();
-        bool EditProject();
+        void EditProject();
         void OpenProject();
         void CloseProject();
         /// <summary>
@@ -389,10 +389,10 @@ namespace FOG.Interfaces
         /// </summary>
         void CopyProject(ICalveNia sourceProject, out string projectCopyMxdFileName);
         /// <summary>
-        /// Logs on; showWithCurrentMxd keeps the current MXD shown afterward.
+        /// Logs on a user and loads the projects.
         /// </summary>
-        bool Logon(bool showWithCurrentMxd);
-        bool Logoff();
+        void Logon();
+        void Logoff();
         /// <summary>
         /// Returns whether the cut was carried out.
         /// </summary>

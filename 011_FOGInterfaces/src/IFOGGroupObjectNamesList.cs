@@ -43,8 +43,8 @@ namespace FOG.Interfaces
     void CompleteNames(bool completeOID, bool completeID);
 
 		/// <summary>
-		/// Builds an SQL where clause over the names; idSearchOnly matches by ID instead of OID.
+		/// Builds an SQL where clause over the names: by OID where known, else by ID.
 		/// </summary>
-		string MakeWhereClauseForObjectNames(bool idSearchOnly);
+		string MakeWhereClauseForObjectNames();
 	}
 }

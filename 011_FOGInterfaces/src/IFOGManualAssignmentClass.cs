@@ -26,5 +26,25 @@ namespace FOG.Interfaces
     /// Selects the rows in the collection that refer to the given id.
     /// </summary>
     IFogConnectionTableRowCollection FindAmong(IFogConnectionTableRowCollection rows, string id);
+
+    /// <summary>
+    /// Reads the ID for this class from a runoff source assignment.
+    /// </summary>
+    string GetIdFrom(IFogRunoffSourceAssignment assignment);
+
+    /// <summary>
+    /// Checks the assignments and returns the assignment errors found.
+    /// </summary>
+    IEnumerable<IAreaAssignmentError> Check(IEnumerable<IFogRunoffSourceAssignment> assignments);
+
+    /// <summary>
+    /// The assignments that concern this class.
+    /// </summary>
+    IEnumerable<IFogRunoffSourceAssignment> ChooseAssociatedAssignments(IEnumerable<IFogRunoffSourceAssignment> assignments);
+
+    /// <summary>
+    /// Builds the assignment linking the source to the new target, ready to insert.
+    /// </summary>
+    IFogRunoffSourceAssignment CreateNewAssignmentToInsert(IManualAssignmentSource source, IFogManualAssignmentNewTarget target);
   }
 }

@@ -8,13 +8,6 @@ namespace FOG.Interfaces
   /// </summary>
   public interface IFogManualAssignmentGui
   {
-    void OnClicked();
-
-    /// <summary>
-    /// Returns whether the tool may be deactivated.
-    /// </summary>
-    bool OnDeactivate();
-
     bool IsEnabled();
 
     void OnStartSelect();
@@ -49,11 +42,6 @@ namespace FOG.Interfaces
     IFogManualAssignmentToolImpl AssignmentToolImpl { get; }
 
     void Initialize();
-
-    /// <summary>
-    /// Reuses the dialog when one exists.
-    /// </summary>
-    Form GetOrCreateAssignDialog();
 
     void ClearAll();
 

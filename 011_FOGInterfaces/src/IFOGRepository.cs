@@ -52,7 +52,7 @@ namespace FOG.Interfaces
     /// </summary>
     /// <param name="mxdFileName"></param>
     /// <returns></returns>
-    bool LoadProject(string mxdFileName);
+    void LoadProject(string mxdFileName);
     
     /// <summary>
     /// Удалить проект из склада

@@ -12,6 +12,11 @@ namespace FOG.Interfaces
         int CreateCatchment(IGeometry geometry, IFogAreaConstructionParameters parameters);
 
         /// <summary>
+        /// Creates the catchment as an area of the given type.
+        /// </summary>
+        int CreateCatchment(IGeometry geometry, IFogRunoffSourceAreaType areaType, IFogAreaConstructionParameters parameters);
+
+        /// <summary>
         /// Largest distance at which new areas are assigned automatically.
         /// </summary>
         double AutoAssignDistance { get; set; }

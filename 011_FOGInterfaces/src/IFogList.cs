@@ -1,11 +1,12 @@
 using System;
+using System.Collections.Generic;
 
 namespace FOG.Interfaces
 {
 	/// <summary>
 	/// Interface for all lists (string, objects) in FOG
 	/// </summary>
-	public interface IFogList<T>
+	public interface IFogList<T> : IEnumerable<T>
 	{
 		void Add(T item);
 		

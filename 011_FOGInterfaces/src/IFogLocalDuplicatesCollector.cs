@@ -10,6 +10,6 @@ namespace FOG.Interfaces
     /// <summary>
     /// Scans elements locally
     /// </summary>
-    IFogModelDuplicatedIds CollectDuplicates(IEnumerable<IFogElement> elements, IFogProgressBar trackCancel);
+    IFogModelDuplicatedIds CollectDuplicates(IEnumerable<IFogElement> elements, IFogProgressBar trackCancel = null);
   }
 }

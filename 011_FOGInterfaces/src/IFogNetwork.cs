@@ -42,9 +42,9 @@ namespace FOG.Interfaces
     bool CreatePipeNetwork(INewNetworkPathSource pathSource);
 
     /// <summary>
-    /// Splits the pipe at the manhole; isManholeDummy flags a dummy manhole.
+    /// Splits the pipe at the manhole.
     /// </summary>
-    void SplitPipeByManhole(int splitPipeOid, int splittingManholeOid, bool isManholeDummy);
+    void SplitPipeByManhole(int splitPipeOid, int splittingManholeOid);
 
     /// <summary>
     /// Slope from the two levels and the length, in display units.

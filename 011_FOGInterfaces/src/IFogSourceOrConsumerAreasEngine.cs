@@ -61,7 +61,6 @@ namespace FOG.Interfaces
         /// Element name of the parent that holds connection points.
         /// </summary>
         string ConnectionPointParent { get; }
-        void RequestsCreateConnectionEnabled(bool enable);
 
         /// <summary>
         /// Returns false if nothing could be created.
@@ -74,13 +73,7 @@ namespace FOG.Interfaces
         void CreateConnectionPoint(IGeometry geometry, string connectionPointID);
         void CreateConnectionPoint(IGeometry geometry, string connectionPointID, IFogConnectionPointConstructionParameters parameters);
 
-        /// <summary>
-        /// Returns false if the point was not deleted.
-        /// </summary>
-        bool DeleteConnectionPoint(string connectionPointID);
-        bool DeleteConnectionPoint(IFOGObjectName connectionPointName, IFogConnectionPointConstructionParameters parameters);
-        bool DeleteConnectionPoints(IFOGGroupObjectNamesList names);
-        bool DeleteConnectionPoints(IFOGGroupObjectNamesList names, IFogConnectionPointConstructionParameters parameters);
+        void DeleteConnectionPoints(IFOGGroupObjectNamesList names);
 
         /// <summary>
         /// Runs after deletion so dependent data can be updated.
@@ -128,15 +121,5 @@ namespace FOG.Interfaces
         /// Tells which items are assigned to a connection point.
         /// </summary>
         IConnectionPointAssignedItemDetector ConnectionPointAssignedItemDetector { get; }
-
-        /// <summary>
-        /// Dataset of the connection table rows.
-        /// </summary>
-        IFogConnectionRowDataset ConnectionRowDataset { get; }
-
-        /// <summary>
-        /// Connection table rows matching the where clause.
-        /// </summary>
-        IFogConnectionTableRowCollection GetConnectionTableRows(string query);
     }
 }

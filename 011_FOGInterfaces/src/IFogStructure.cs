@@ -24,6 +24,11 @@ namespace FOG.Interfaces
         IFOGMenu GetMenu(string name);
 
         IFogObjectGroupFactory ObjectGroupFactory { get; }
+
+        /// <summary>
+        /// Starts group editing of the elements that allow it.
+        /// </summary>
+        IFogGroupEditingContext StartGroupEditing();
         IFogNetwork Network { get; }
         /// <summary>
         /// Catchment engine for the project.

@@ -7,6 +7,6 @@ namespace FOG.Interfaces
         /// </summary>
         int NummericCode { get; }
         bool IsEditable { get; set; }
-        IFogTabularDataFormat TableLayout { get; set; }
+        IFogTabularDataTableLayout TableLayout { get; set; }
     }
 }

@@ -4,6 +4,6 @@ namespace FOG.Interfaces
     {
         int NummericCode { get; }
         bool IsEditable { get; set; }
-        IFogTimeSeriesFormat TableLayout { get; set; }
+        IFogTimeSeriesTableLayout TableLayout { get; set; }
     }
 }

@@ -16,7 +16,7 @@ namespace FOG.Interfaces
         /// <summary>
         /// Attaches suggested fixes to each error.
         /// </summary>
-        void AddErrorFixingSuggestions(IEnumerable<IFogTopologyError> errors);
+        void AddErrorFixingSuggestions(IFogTopologyErrors errors, IFogProgressBar progressBar);
 
         string Name { get; }
 

@@ -7,7 +7,7 @@ namespace FOG.Interfaces
         /// <summary>
         /// Returns false if the error could not be fixed.
         /// </summary>
-        bool FixTopologyError(IFogTopologyError error);
+        bool FixTopologyError(IFogTopologyErrorDefinition error);
 
         /// <summary>
         /// Project structure the corrector works on.

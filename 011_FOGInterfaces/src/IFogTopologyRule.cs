@@ -16,7 +16,7 @@ namespace FOG.Interfaces
         /// <summary>
         /// New validator for this rule.
         /// </summary>
-        IFogTopologyRuleValidator CreateValidator();
+        IFogTopologyRuleValidator CreateValidator(IFogElementGeometryValidator validator, IQuickIntersectionClassConstructor intersectionClassConstructor);
 
         IFogTopologyRule Clone();
     }

@@ -9,6 +9,6 @@ namespace FOG.Interfaces
     {
         IFogVisualSpecialObject VisualizableObject { get; set; }
         IEnumerable<IVisualizablePoints> VisualRepresentation { get; }
-        IFogTableBasedSpecialObjectFormat DataFormat { get; set; }
+        IFogSpecialObjectTableLayout DataFormat { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace FOG.Interfaces
 {
   /// <summary>
-  /// One row in manual assignment, with its source, its targets and its errors.
+  /// One row in manual assignment (a source or a target), with its errors.
   /// </summary>
   public interface IManualAssignmentComponent
   {
@@ -21,18 +21,6 @@ namespace FOG.Interfaces
 
     ISimplifiedRowName Name { get; }
 
-    /// <summary>
-    /// The component this one is assigned from.
-    /// </summary>
-    IManualAssignmentComponent AssignmentSource { get; set; }
-
-    IFogConnectionTableRow ConnectionRow { get; }
-
     IList<IAreaAssignmentError> Errors { get; }
-
-    /// <summary>
-    /// Components assigned to this one.
-    /// </summary>
-    IManualAssignmentComponentCollection AssignmentTargets { get; }
   }
 }

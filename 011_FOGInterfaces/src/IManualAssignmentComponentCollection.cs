@@ -1,12 +1,12 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 
 namespace FOG.Interfaces
 {
   /// <summary>
   /// List of assignment components that share one source and raise Changed.
   /// </summary>
-  public interface IManualAssignmentComponentCollection : IList<IManualAssignmentComponent>
+  public interface IManualAssignmentComponentCollection : IEnumerable
   {
     event EventHandler<ManualAssignmentChangedEventArgs> Changed;
 
@@ -14,5 +14,10 @@ namespace FOG.Interfaces
     /// Matches by element and ID.
     /// </summary>
     bool Contains(IFogElement element, string id);
+
+    /// <summary>
+    /// Removes the components matching the condition, and from the others their matching children.
+    /// </summary>
+    void RemoveAllWhere(Predicate<IManualAssignmentComponent> condition);
   }
 }

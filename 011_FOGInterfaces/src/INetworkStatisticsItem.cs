@@ -16,16 +16,5 @@ namespace FOG.Interfaces
 		bool NeedRecalculate { get; set; }
 
 		string Message { get; set; }
-
-		/// <summary>
-		/// Name under which the item's result is reported.
-		/// </summary>
-		string ResultName { get; }
-
-		/// <summary>
-		/// Collects the item's statistics for the whole network or for the selection only.
-		/// </summary>
-		IDictionary<string, object> CollectStatisticsData(IFogStructure structure);
-		IDictionary<string, object> CollectStatisticsDataForSelection(IFogStructure structure);
 	}
 }

@@ -3,7 +3,10 @@ namespace FOG.Interfaces
     /// <summary>
     /// A named parameter held in a plain object (not a row).
     /// </summary>
-    public interface IPocoParameter
+    public interface IPocoParameter : IPocoParameterBuffer
     {
+        string ID { get; }
+
+        void AssignId(string newId);
     }
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace FOG.Interfaces
 {
-    public interface IRenamable
+    public interface IRenamable : IDistinguishable
     {
         /// <summary>
         /// Assigns a new identifier to the object.

@@ -8,7 +8,7 @@ namespace FOG.Interfaces
         /// <summary>
         /// Adds suggestions for fixing each given error, using ErrorCorrectionStrategies.
         /// </summary>
-        void AddErrorFixingSuggestions(IFogTopologyErrors errors);
+        void AddErrorFixingSuggestions(IFogTopologyErrors errors, IFogProgressBar progressBar);
         /// <summary>
         /// Reference system used in the fixing calculations.
         /// </summary>

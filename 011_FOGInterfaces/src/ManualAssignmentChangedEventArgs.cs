@@ -22,15 +22,32 @@ namespace FOG.Interfaces
         }
 
         /// <summary>
+        /// A change without items, such as clearing a collection.
+        /// </summary>
+        public ManualAssignmentChangedEventArgs(NotifyCollectionChangeAction action)
+        {
+            Action = action;
+        }
+
+        /// <summary>
         /// NewItems wraps the given list read-only, so later changes to that list show through and
         /// a null list throws.
         /// </summary>
-        public ManualAssignmentChangedEventArgs(NotifyCollectionChangeAction action, IManualAssignmentComponent owner,
-                                                IList<IManualAssignmentComponent> newItems)
+        public ManualAssignmentChangedEventArgs(NotifyCollectionChangeAction action, IList<IManualAssignmentComponent> newItems)
         {
             Action = action;
-            Owner = owner;
             NewItems = new ReadOnlyCollection<IManualAssignmentComponent>(newItems);
+        }
+
+        /// <summary>
+        /// A single item added (old item null) or removed (new item null).
+        /// </summary>
+        public ManualAssignmentChangedEventArgs(NotifyCollectionChangeAction action, IManualAssignmentComponent oldItem,
+                                                IManualAssignmentComponent newItem)
+        {
+            Action = action;
+            OldItem = oldItem;
+            NewItem = newItem;
         }
 
         /// <summary>

@@ -69,10 +69,52 @@ namespace FOG.Interfaces
         [XmlEnum("Auxiliary")]
         [EnumMember(Value="Auxiliary")]
         Auxiliary = 9,        
+        // names whose meaning the callers leave open: members of their own
+        [XmlEnum("Model")]
+        [EnumMember(Value="Model")]
+        Model = 10,
+        [XmlEnum("Misc")]
+        [EnumMember(Value="Misc")]
+        Misc = 11,
+        [XmlEnum("Mo")]
+        [EnumMember(Value="Mo")]
+        Mo = 12,
+        [XmlEnum("Object")]
+        [EnumMember(Value="Object")]
+        Object = 13,
+        [XmlEnum("ConcreteElementClass")]
+        [EnumMember(Value="ConcreteElementClass")]
+        ConcreteElementClass = 14,
+        [XmlEnum("VWSCollections")]
+        [EnumMember(Value="VWSCollections")]
+        VWSCollections = 15,
+        [XmlEnum("Continuity")]
+        [EnumMember(Value="Continuity")]
+        Continuity = 16,
+        [XmlEnum("Special")]
+        [EnumMember(Value="Special")]
+        Special = 17,
+        [XmlEnum("Reference")]
+        [EnumMember(Value="Reference")]
+        Reference = 18,
+        [XmlEnum("FeatureClassType")]
+        [EnumMember(Value="FeatureClassType")]
+        FeatureClassType = 19,
+        [XmlEnum("ConnectionPointClass")]
+        [EnumMember(Value="ConnectionPointClass")]
+        ConnectionPointClass = 20,
+        [XmlEnum("PowerAdditionClass")]
+        [EnumMember(Value="PowerAdditionClass")]
+        PowerAdditionClass = 21,
+        [XmlEnum("BackupPowerGeneratorClass")]
+        [EnumMember(Value="BackupPowerGeneratorClass")]
+        BackupPowerGeneratorClass = 22,
         // other spellings the callers use
+        [XmlIgnore] Catchments = Catchment,
         [XmlIgnore] None = Unknown,
         [XmlIgnore] NoneClass = Unknown,
         [XmlIgnore] StructureClass = Structure,
         [XmlIgnore] eCatchment = Catchment,
+        [XmlIgnore] Table = Simulation,
     }
 }

@@ -32,6 +32,7 @@ namespace FOG.Interfaces
         Average = Center,
         // names whose meaning the callers leave open: members of their own
         DATUM = 3,
+        none = 4,
     }
    
 }

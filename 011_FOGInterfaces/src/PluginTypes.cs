@@ -90,6 +90,7 @@ namespace FOG.Interfaces
         N30_HYSTEM_EXTRAN = HystemExtran7,
         SewerDesign = HystemExtran7,
         Flooding2D = HystemExtran7,
+        Ig2DProject = HystemExtran7,
         DEMANDS = HystemExtran7,
         EPANET = Epanet,
         FOG4Epanet = Epanet,
@@ -100,9 +101,12 @@ namespace FOG.Interfaces
         SewerageNetwork = Epanet,
         haspc = Epanet,
         Drainage = Epanet,
+        Water = Epanet,
             Dynamic = HystemExtran7, Simple = Mouse,
         // names whose meaning the callers leave open: members of their own
             Hydraulic = 10, Engine = 11, Dry = 12, Wet = 13, Combined = 14,
             Project = 15, Pars = 16,
+            CIS = 17, ProjectsGW = 18, ProjectsGIS = 19, BUSINESS_PROJECT = 20, Server = 21, Industrial = 22, Commercial = 23,
+            TransportationProject = 24,
     }
 }

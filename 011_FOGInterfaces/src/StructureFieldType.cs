@@ -31,6 +31,9 @@ namespace FOG.Interfaces
         String,
         [EnumMember]
         Blob,
+        // a small integer holding a category code: a member of its own
+        [EnumMember]
+        Category,
         // other spellings the callers use
         [XmlIgnore] Unknown = None,
         [XmlIgnore] ShortInteger = Short,

@@ -15,5 +15,8 @@ namespace FOG.Interfaces
 		tagMask = asValue,
 		FullTabDataCombination = asValue,
 		EdEditable = asValue,
+		// pattern series of multipliers, kept and drawn per time step
+		Generator = asCoefficient,
+		tsEditingExtended = asCoefficient,
 	}
 }

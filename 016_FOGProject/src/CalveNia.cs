@@ -10,21 +10,14 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geoprocessing;
 using FOG.Common;
 using FOG.Common.Controls;
-using FOG.Common.ProjectUpgrading;
-using FOG.Common.Serialization;
-using FOG.Common.Modernization;
-using FOG.Common.Windows.Forms;
 using FOG.Interfaces;
 using FOG.Project.Dockables;
-using FOG.Project.Metadata;
 using FOG.Project.ProjectManagement;
 using FOG.Project.Structure;
-using FOG.Project.Upgrade.Controllers;
 using ESRI.ArcGIS.Framework;
 using FOG.Project.Settings;
 using FOG.Project.Settings.Manager;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Common.Forms;
 
 namespace FOG.Project
 {

@@ -16,7 +16,6 @@ using FOG.Project.ProjectManagement.Update.Abstract;
 using FOG.Project.ProjectManagement.Update.Backup;
 using ESRI.ArcGIS.Geometry;
 using System.Linq;
-using ApplicationContext = FOG.Common.ApplicationContext;
 
 namespace FOG.Project
 {

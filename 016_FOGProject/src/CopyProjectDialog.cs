@@ -396,7 +396,7 @@ namespace FOG.Project
         {
             try
             {
-                using (EnterCatalogueNameForm enterName = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_MODEL_CATALOGUE_NAME, modelCatalogueAddButton))
+                using (EnterStringValueForm enterName = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_MODEL_CATALOGUE_NAME, modelCatalogueAddButton))
                 {
                     if (enterName.ShowDialog(m_project.OwnerHWnd) == DialogResult.OK)
                     {

@@ -1681,7 +1681,7 @@ namespace FOG.Project
     {
       try
       {
-        using (EnterCatalogueNameForm dlg = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_SITE_CATALOGUE, this.siteCatalogueAddButton))
+        using (EnterStringValueForm dlg = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_SITE_CATALOGUE, this.siteCatalogueAddButton))
         {
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {
@@ -1706,7 +1706,7 @@ namespace FOG.Project
     {
       try
       {
-        using (EnterCatalogueNameForm dlg = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_SITE_SUBCATALOGUE, this.siteCatalogueAddButton))
+        using (EnterStringValueForm dlg = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_SITE_SUBCATALOGUE, this.siteCatalogueAddButton))
         {
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {
@@ -1736,7 +1736,7 @@ namespace FOG.Project
     {
       try
       {
-        using (EnterCatalogueNameForm dlg = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_SITE_FOLDER_NAME, this.siteNameAddButton))
+        using (EnterStringValueForm dlg = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_SITE_FOLDER_NAME, this.siteNameAddButton))
         {
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {
@@ -1767,7 +1767,7 @@ namespace FOG.Project
     {
       try
       {
-        using (EnterCatalogueNameForm dlg = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_COMPUTATION_FOLDER_NAME, this.computationNameAddButton))
+        using (EnterStringValueForm dlg = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_COMPUTATION_FOLDER_NAME, this.computationNameAddButton))
         {
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {
@@ -1825,7 +1825,7 @@ namespace FOG.Project
     {
       try
       {
-        using (EnterCatalogueNameForm dlg = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_COMPUTATION_CATALOGUE, this.computationCatalogueAddButton))
+        using (EnterStringValueForm dlg = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_COMPUTATION_CATALOGUE, this.computationCatalogueAddButton))
         {
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {
@@ -1850,7 +1850,7 @@ namespace FOG.Project
     {
       try
       {
-        using (EnterCatalogueNameForm dlg = new EnterCatalogueNameForm(FOG.Common.Properties.Resources.NEW_COMPUTATION_SUBCATALOGUE, this.computationCatalogueAddButton))
+        using (EnterStringValueForm dlg = new EnterStringValueForm(FOG.Common.Properties.Resources.NEW_COMPUTATION_SUBCATALOGUE, this.computationCatalogueAddButton))
         {
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {

@@ -2,13 +2,7 @@ using FOG.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FOG.Common.ArcGIS;
-using FOG.Common.ArcGIS.UI;
 using FOG.Common;
-using FOG.Interfaces.Site;
-using FOG.Interfaces.Model;
-using FOG.Interfaces.Computation.Outputs;
-using FOG.Interfaces.Visualization;
 using IO = System.IO;
 
 namespace FOG.Project

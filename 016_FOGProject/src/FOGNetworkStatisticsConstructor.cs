@@ -4,6 +4,7 @@ using FOG.Interfaces;
 using System.Windows.Forms;
 using FOG.Common;
 using FOG.Common.Properties;
+using FOG.Project.Network.Statistics;
 
 namespace FOG.Project
 {

@@ -1,4 +1,3 @@
-using FOG.Config;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;

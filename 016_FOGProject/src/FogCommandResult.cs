@@ -24,7 +24,7 @@ namespace FOG.Project
 
         #region ICommandResult
 
-        public void AddIfNotReported(string message, bool error)
+        public void AddIfNotReported(string message, bool error = false)
         {
             if (message == null)
                 throw new ArgumentNullException("message");

@@ -9,7 +9,6 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.Properties;
 using FOG.Interfaces;
-using FOG.Project.Legend;
 using FOG.Project.ProjectManagement;
 using FOG.Project.ProjectManagement.Update;
 

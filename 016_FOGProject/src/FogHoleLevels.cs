@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using FOG.Common.Types;
 using FOG.Interfaces;
-using IIdentifier = FOG.Common.Data.IIdentifier;
 using ISimplifiedRowName = FOG.Interfaces.ISimplifiedRowName;
-using SimplifiedRowName = FOG.Common.SimplifiedRowName;
+using SimplifiedRowName = FOG.Project.Catchment.Assignment.Manual.SimplifiedRowName;
 
 namespace FOG.Project
 {

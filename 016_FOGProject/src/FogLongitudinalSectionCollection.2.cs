@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Project.Extension.Tools.Designer;
 using FOG.Project.Structure;
 using Fog.Application;
 using ESRI.ArcGIS.CatalogUI;

@@ -8,7 +8,6 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.Utilities;
 using FOG.Interfaces;
-using FOG.Project.Dialogs;
 using FOG.Project.Structure;
 
 namespace FOG.Project

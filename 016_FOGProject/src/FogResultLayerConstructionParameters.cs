@@ -1,7 +1,6 @@
 using FOG.Project.ExportImport.ResultLayers;
 using FOG.Interfaces;
 using System.Timers;
-using FOG.Logging;
 using System;
 
 namespace FOG.Project

@@ -1,5 +1,4 @@
 using FOG.Interfaces;
-using FOG.Common.FogException;
 using FOG.Project.Objects;
  
 namespace FOG.Project

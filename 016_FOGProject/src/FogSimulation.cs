@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geometry;
 using FOG.Interfaces;
-using FOG.Interfaces.Events;
 using FOG.Common;
 using FOG.Common.Properties;
-using FOG.Interfaces.Adapters;
-using FOG.Project.Events;
-using FOG.Interfaces.Dispatchers;
 using FOG.Project.Results;
 using FOG.Project.SpecificObjects;
 
@@ -75,7 +71,7 @@ namespace FOG.Project
         /// <summary>
         /// Start the simulation.
         /// </summary>
-        public abstract void StartSimulation();
+        public abstract void StartSimulation(ICalveNia project, int simulationType);
 
         /// <summary>
         /// Does nothing by default; derived simulations override it when they have a group to

@@ -1,5 +1,4 @@
 using FOG.Common;
-using FOG.Project.Versioning;
 using FOG.Interfaces;
 
 namespace FOG.Project

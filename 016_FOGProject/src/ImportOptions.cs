@@ -31,6 +31,7 @@ namespace FOG.Project
         public ISpatialReference OriginalSpatialReference { get; set; }
         public bool ImportAreaValues { get; set; }
         public bool ImportConnectionPoints { get; set; }
+        public bool ImportFromGips { get; set; }
         public string CADPath { get; set; }
         public string Prefix { get; set; }
         public bool AddPrefixForExistingOnly { get; set; }

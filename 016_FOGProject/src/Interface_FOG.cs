@@ -739,7 +739,7 @@ namespace FOG.Project
             if (m_project != null) {
                 try {
                     Interfaces.IFogElement fogElement = m_project.Structure[m_fogFClassName];
-                    using (Common.FOGCursor featureCursor = Common.FOGCursor.MakeUpdateCursor(fogElement.ESRIFeatureClass))
+                    using (Common.FOGCursor featureCursor = Common.FOGCursor.MakeUpdateCursor(fogElement.ESRIFeatureClass, null))
                     {
                         Interfaces.IFOGSpecificObject fOGSpecificObject;
                         string refIdOnDelete;
@@ -816,7 +816,7 @@ namespace FOG.Project
         {
             try {
                 Interfaces.IFogElement fogElement = m_project.Structure[m_fogFClassName];
-                using (Common.FOGCursor featureCursor = Common.FOGCursor.MakeUpdateCursor(fogElement.ESRIFeatureClass))
+                using (Common.FOGCursor featureCursor = Common.FOGCursor.MakeUpdateCursor(fogElement.ESRIFeatureClass, null))
                 {
                     Interfaces.IFOGSpecificObject section;
                     string oldValue;

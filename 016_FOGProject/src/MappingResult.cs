@@ -10,7 +10,10 @@ namespace FOG.Project {
     public enum MappingResult {
         NoErrors                             = 0x0001,
         NotFullMapping                       = 0x0002,
-        NotCompatibleCoordinateSystemExists  = 0x0004
+        NotCompatibleCoordinateSystemExists  = 0x0004,
+        // other spellings the callers use
+        NotAllRequiredFieldsMapped           = NotFullMapping,
+        SpatialReferencesInconsistency       = NotCompatibleCoordinateSystemExists
     }
 
 }

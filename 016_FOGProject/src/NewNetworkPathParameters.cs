@@ -1,5 +1,4 @@
 using FOG.Interfaces;
-using FOG.Interfaces.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

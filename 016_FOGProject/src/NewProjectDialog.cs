@@ -1,4 +1,3 @@
-using FogApplication.Helpers;
 using System.IO;
 #region Using Directives
 using System;
@@ -652,7 +651,7 @@ namespace FOG.Project {
 
 		void btnAddModel_Click(object sender, EventArgs e) {
 			try {
-				using(EnterCatalogueNameForm nameForm = new EnterCatalogueNameForm(Resources.NEW_MODEL_CATALOGUE_NAME, this.btnAddModel)) {
+				using(EnterStringValueForm nameForm = new EnterStringValueForm(Resources.NEW_MODEL_CATALOGUE_NAME, this.btnAddModel)) {
 					if(nameForm.ShowDialog(this) != DialogResult.OK) {
 						return;
 					}
@@ -671,7 +670,7 @@ namespace FOG.Project {
 
 		void btnAddCity_Click(object sender, EventArgs e) {
 			try {
-				using(EnterCatalogueNameForm nameForm = new EnterCatalogueNameForm(Resources.NEW_CITY_NAME, this.btnAddCity)) {
+				using(EnterStringValueForm nameForm = new EnterStringValueForm(Resources.NEW_CITY_NAME, this.btnAddCity)) {
 					if(nameForm.ShowDialog(this) != DialogResult.OK) {
 						return;
 					}

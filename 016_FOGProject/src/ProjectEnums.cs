@@ -41,7 +41,8 @@ namespace FOG.Project {
         fogDialogCheckBox = 2,
         fogDialogButton = 3,
         fogDialogCalendar = 4,
-        fogDialogAdvTextBox = 5
+        fogDialogAdvTextBox = 5,
+        fogDialogViewTypeEmpty = 6
     }
     
     /// <summary>

@@ -5,8 +5,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Common.Geodatabases.Extensions;
-using FOG.Common.Logging;
 using FOG.Common.Utilities;
 using FOG.Interfaces;
 

@@ -55,7 +55,7 @@ namespace FOG.Project.Catchment {
                     // The filter only returns rows whose id is among the keys, so this lookup is
                     // expected to succeed.
                     var parent = parentsMap[parentId];
-                    feature.Shape = parent.Shape.Project(connectionPointsElement.ESRISpatialReference);
+                    feature.Shape = GeometryUtils.Project(parent.Shape, connectionPointsElement.ESRISpatialReference);
                     // Without UpdateCurrent the new shape is not written back through the update
                     // cursor.
                     cursor.UpdateCurrent();

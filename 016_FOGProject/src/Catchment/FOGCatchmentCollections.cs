@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
-using FOG.Common.ArcGisSystem.GeoProcessorApi;
 using FOG.Interfaces;
 
 namespace FOG.Project.Catchment

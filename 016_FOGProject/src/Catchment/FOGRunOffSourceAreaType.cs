@@ -2,7 +2,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.ArcGisSystem;
-using FOG.Common.ArcGisSystem.GeoProcessorApi;
 using FOG.Interfaces;
 
 namespace FOG.Project.Catchment

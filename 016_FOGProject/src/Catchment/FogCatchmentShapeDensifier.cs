@@ -30,7 +30,7 @@ namespace FOG.Project.Catchment
 			// against itself.
 			ISpatialFilter selectionFilter =
 				GdbUtils.CreateSpatialFilter(String.Empty,
-				                   "{0}<>{1}".AsFormat(areaType.Element.Fields.OIDFieldName, excludingFeatureOid),
+				                   string.Format("{0}<>{1}", areaType.Element.Fields.OIDFieldName, excludingFeatureOid),
 				                   geometry,
 				                   areaType.Element.Fields.ShapeFieldName,
 				                   esriSpatialRelEnum.esriSpatialRelIntersects);

@@ -5,7 +5,6 @@ using FOG.Common;
 
 namespace FOG.Project.Catchment
 {
-    using FOG.Common.Messaging;
 
     /// <summary>
     /// Undoable placement of a fixed set of graphic elements. The same array is re-added on redo

@@ -20,6 +20,11 @@ namespace FOG.Project.Catchment
         /// </summary>
         public IFogSourceConnectionStrategy ConnectionStrategy { get; protected set; }
 
+        public IFogConnectionRowDataset ConnectionRowDataset
+        {
+            get { return ConnectionStrategy.ConnectionRowDataset; }
+        }
+
         protected override void DeleteConnectionPointConnectionsIfAny(IFOGGroupObjectNamesList names)
         {
             // Called from DeleteConnectionPoints after the point features are removed;

@@ -721,6 +721,12 @@ namespace FOG.Project.Catchment
         public virtual void OnAfterConnectionPointsDeleted(IFOGGroupObjectNamesList deletedNames)
         {
         }
+
+        public bool MoveConnectionPoint(IFeature parentFeature)
+        {
+            new ConnectionPointGeometrySynchronizer(Structure).MoveConnectionPoint(parentFeature);
+            return true;
+        }
         #endregion
         #region IsAllowCalculate Property
         /// <summary>

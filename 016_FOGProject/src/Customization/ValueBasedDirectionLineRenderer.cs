@@ -54,7 +54,7 @@ namespace FOG.Project.Customization {
                     // changes whenever it is returned again.
                     directedLineSymbol.BaseSymbol = (ILineSymbol)baseSymbol;
                     directedLineSymbol.FromToDirection = directionIsDownstream;
-                    return directedLineSymbol;
+                    return (ISymbol)directedLineSymbol;
                 }
                 return baseSymbol;
             }

@@ -35,7 +35,7 @@ namespace FOG.Project.ExportImport
                 }
 
                 // Ids are quoted because the Id field holds strings.
-                var commaSeparatedList = FOGCursor.CreateCommaSeparatedList(idsToDelete, quotes: true);
+                var commaSeparatedList = FOGCursor.CreateCommaSeparatedList(idsToDelete, quoted: true);
                 var filter =
                     GdbUtils.CreateQueryFilter(
                         string.Empty,

@@ -88,7 +88,7 @@ namespace FOG.Project.GUI
                     TrackBar.Value = (int)(MAX_STEP - currentPercent);
                 }
 
-                if ((MAX_STEP - currentPercent) != ToPercentControl.Value)
+                if (!Equals(MAX_STEP - currentPercent, ToPercentControl.Value))
                 {
                     ToPercentControl.Value = (MAX_STEP - currentPercent);
                 }
@@ -118,7 +118,7 @@ namespace FOG.Project.GUI
                     TrackBar.Value = (int)currentPercent;
                 }
 
-                if ((MAX_STEP - currentPercent) != FromPercentControl.Value)
+                if (!Equals(MAX_STEP - currentPercent, FromPercentControl.Value))
                 {
                     FromPercentControl.Value = (MAX_STEP - currentPercent);
                 }
@@ -142,12 +142,12 @@ namespace FOG.Project.GUI
             {
                 // The track bar position is the To value and From is the rest. Position 25 gives
                 // From 75 and To 25.
-                if ((MAX_STEP - TrackBar.Value) != FromPercentControl.Value)
+                if (!Equals((double)(MAX_STEP - TrackBar.Value), FromPercentControl.Value))
                 {
                     FromPercentControl.Value = (MAX_STEP - TrackBar.Value);
                 }
 
-                if (TrackBar.Value != ToPercentControl.Value)
+                if (!Equals((double)TrackBar.Value, ToPercentControl.Value))
                 {
                     ToPercentControl.Value = TrackBar.Value;
                 }

@@ -118,7 +118,7 @@ namespace FOG.Project.Network
             int createdId;
             // With recycle false, each inserted buffer keeps its own state instead of reusing one
             // shared row object.
-            using (FOGCursor cursor = FOGCursor.MakeInsertCursor(manholesFeatures, recycle: false))
+            using (FOGCursor cursor = FOGCursor.MakeInsertCursor(manholesFeatures, false))
             {
                 IFeatureBuffer buffer = CreateDefaultManholeBuffer(
                     manholeSource: manholeSource,

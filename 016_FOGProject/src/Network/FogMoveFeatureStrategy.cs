@@ -9,12 +9,8 @@ namespace FOG.Project.Network
     using ESRI.ArcGIS.Geometry;
     using FOG.Common;
     using FOG.Common.ArcGisSystem;
-    using FOG.Common.EditOperationHelpers;
     using FOG.Common.ProgressBars;
     using FOG.Interfaces;
-    using FOG.Interfaces.ArcGisSystem;
-    using FOG.Interfaces.Errors;
-    using FOG.Interfaces.Network;
 
     /// <summary>
     /// Drags selected manholes and pipes, with the features geometrically linked to them, from a
@@ -104,7 +100,7 @@ namespace FOG.Project.Network
                 }
 
                 using (var cursor = isLimitedOnObject
-                  ? FOGCursor.MakeSearchCursor(featureLayer, queryFilter)
+                  ? FOGCursor.MakeSearchCursor(featureLayer, queryFilter, true, CursorOptions.All)
                   : FOGCursor.MakeSearchCursor(featureLayer, null, true, CursorOptions.SelectedOnly))
                 {
                    foreach (IFeature pFeature in cursor.Features)

@@ -8,7 +8,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.Controls;
-using FOG.Common.FMA;
 using FOG.Common.ProgressBars;
 using FOG.Common.Properties;
 using FOG.Extension.Network;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FOG.Common;
 using FOG.Common.Properties;
 using FOG.Interfaces;
-using FOG.Project.Elements;
 using ESRI.ArcGIS.Geodatabase;
 
 namespace FOG.Project.Network

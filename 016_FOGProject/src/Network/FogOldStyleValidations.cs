@@ -2,7 +2,6 @@ namespace FOG.Project.Network
 {
    using System.Collections.Generic;
    using FOG.Interfaces;
-   using FOG.Interfaces.DbManagement;
    using FOG.Project.Validation;
 
    public class FogOldStyleValidations : IFogOldStyleValidations, IFogOldStyleValidationsEdit

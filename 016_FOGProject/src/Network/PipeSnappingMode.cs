@@ -6,6 +6,9 @@ namespace FOG.Project.Network
     public enum PipeSnappingMode
     {
         StraightLine,
-        LastSegmentsEnds
+        LastSegmentsEnds,
+        // other spellings the callers use
+        Straight = StraightLine,
+        Ends = LastSegmentsEnds
     }
 }

@@ -7,6 +7,9 @@ namespace FOG.Project.Network {
 
         Logical,
 
-        Spatial
+        Spatial,
+
+        // other spellings the callers use
+        Logic = Logical
     }
 }

@@ -1,7 +1,6 @@
 namespace FOG.Project.Objects
 {
     using FOG.Interfaces;
-	using FOG.Project.Objects.Details;
 	using FOG.Project.Objects.Row;
     using FOG.Project.Objects.Synchronization;
 	

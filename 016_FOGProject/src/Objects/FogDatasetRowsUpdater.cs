@@ -4,7 +4,6 @@ using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.Objects.Row;
 using FOG.Project.Structure;
-using FOG.Project.Structure.ObjectGroups;
 using System;
 using System.Linq;
 namespace FOG.Project.Objects

@@ -3,9 +3,7 @@ namespace FOG.Project.Objects
     using System.Windows.Forms;
     using FOG.Common;
     using FOG.Interfaces;
-    using FOG.Project.Interfaces;
     using FOG.Project.Objects;
-    using FOG.Project.Objects.QueryUI;
     using ESRI.ArcGIS.Carto;
     using ESRI.ArcGIS.Geodatabase;
 

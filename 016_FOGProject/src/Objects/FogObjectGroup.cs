@@ -5,8 +5,6 @@ using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.Extensions;
-using FOG.Common.FOGGrouping;
 using FOG.Common.Properties;
 using FOG.Interfaces;
 using Fog.LegacySupport;

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Windows.Forms;
+using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Interfaces.Events;
 
 
 
@@ -228,6 +228,27 @@ namespace FOG.Project.Objects
         {
             FogGroupEditingForm groupEditingForm = new FogGroupEditingForm(Project, showSelectedOnly);
             groupEditingForm.Show(Project.OwnerHWnd);
+        }
+        /// <summary>
+        /// <see cref="IFogObjectGroupFactory.EditAllSelectedObjects"/>
+        /// </summary>
+        public void EditAllSelectedObjects()
+        {
+            EditAllObjects(true);
+        }
+        /// <summary>
+        /// <see cref="IFogObjectGroupFactory.OnCreatingFeature"/>
+        /// </summary>
+        public void OnCreatingFeature(IFeatureBuffer featureBuffer, IFeatureClass featureClass)
+        {
+            DatasetRowsUpdater.OnCreatingFeature(featureBuffer, featureClass);
+        }
+        /// <summary>
+        /// <see cref="IFogObjectGroupFactory.OnChangingFeature"/>
+        /// </summary>
+        public void OnChangingFeature(IFeature feature)
+        {
+            DatasetRowsUpdater.OnChangingFeature(feature);
         }
         /// <summary>
         /// <see cref="IFogObjectGroupFactory.GetGroupControl"/>

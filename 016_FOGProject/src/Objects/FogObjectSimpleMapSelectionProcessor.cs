@@ -46,7 +46,7 @@ namespace FOG.Project.Objects
             // The selection is projected into the element's spatial reference so the filter
             // compares like coordinates.
             var filter = GdbUtils.CreateSpatialFilter(
-                selection.Project(element.ESRISpatialReference), element.ESRIFeatureClass);
+                GeometryUtils.Project(selection, element.ESRISpatialReference), element.ESRIFeatureClass);
             using (var cursor = FOGCursor.MakeSearchCursor(element.ESRIFeatureClass, filter, true))
             {
                 if (cursor.GetNext())

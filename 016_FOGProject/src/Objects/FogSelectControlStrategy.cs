@@ -2,7 +2,6 @@ namespace FOG.Project.Objects
 {
     using System.Windows.Forms;
     using FOG.Common;
-    using FOG.GenericIterators;
     using FOG.Interfaces;
     using FOG.Project.GUI.EsriStrategies;
 

@@ -310,6 +310,84 @@ namespace FOG.Project.ProjectManagement
 
         public string FogApplicationVersion { get; private set; }
 
+        public string MetadataXmlFileName { get { return m_repositoryDescription.MetadataXmlFileName; } }
+
+        #region FOG Names
+
+        ///<summary>
+        ///Get default optional folder name
+        ///</summary>
+        public string DefaultOptionalFolderName
+        {
+            get { return m_repositoryDescription.DefaultOptionalFolderName; }
+        }
+
+        ///<summary>
+        ///Get raster folder name
+        ///</summary>
+        public string DefaultRasterFolderName
+        {
+            get { return m_repositoryDescription.DefaultRasterFolderName; }
+        }
+
+        ///<summary>
+        ///Get default urban folder name
+        ///</summary>
+        public string DefaultUrbanFolderName
+        {
+            get { return m_repositoryDescription.DefaultUrbanFolderName; }
+        }
+
+        ///<summary>
+        ///Get GDB Model Folder Name
+        ///</summary>
+        public string GDBModelFolderName
+        {
+            get { return m_repositoryDescription.GdbModelFolderName; }
+        }
+
+        ///<summary>
+        ///Get GDB Site Folder Name
+        ///</summary>
+        public string GdbSiteFolderName
+        {
+            get { return m_repositoryDescription.GdbSiteFolderName; }
+        }
+
+        ///<summary>
+        ///Get computation Catalogue Folder Name
+        ///</summary>
+        public string ComputationCatalogueFolderName
+        {
+            get { return m_repositoryDescription.ComputationCatalogueFolderName; }
+        }
+
+        ///<summary>
+        ///Get time Series Catalogue Folder Name
+        ///</summary>
+        public string TimeSeriesCatalogueFolderName
+        {
+            get { return m_repositoryDescription.TimeSeriesCatalogueFolderName; }
+        }
+
+        ///<summary>
+        ///Get model Catalogue Folder Name
+        ///</summary>
+        public string ModelCatalogueFolderName
+        {
+            get { return m_repositoryDescription.ModelCatalogueFolderName; }
+        }
+
+        ///<summary>
+        ///Get site Catalogue Folder Name
+        ///</summary>
+        public string SiteCatalogueFolderName
+        {
+            get { return m_repositoryDescription.SiteCatalogueFolderName; }
+        }
+
+        #endregion FOG Names
+
         #endregion  // PUBLIC DATA MEMBER
 
         #region Private data

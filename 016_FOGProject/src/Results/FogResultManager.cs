@@ -7,13 +7,11 @@ using System.Windows.Forms;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.Controls;
-using FOG.Common.Interfaces;
 using FOG.Common.Properties;
 using FOG.Interfaces;
 using FOG.Project.Objects;
 using FOG.Project.Objects.RowDataset;
 using FOG.Project.Results.ResultLayers;
-using FOG.Project.Results.TimeSeries;
 
 namespace FOG.Project.Results
 {

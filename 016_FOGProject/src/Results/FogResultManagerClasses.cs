@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using FOG.Common;
-using FOG.Common.Interfaces;
 using FOG.Project.Objects;
 using FOG.Project.Objects.RowDataset;
 using FOG.Project.GUI;
@@ -57,6 +56,13 @@ namespace FOG.Project.Results
 		protected override T CreateNewItem()
 		{
 			return ResultNamesDataset.CreateNewItem();
+		}
+
+		protected override T CreateCopy(T item)
+		{
+			var copy = ResultNamesDataset.CreateNewItem();
+			copy.Row.UpdateValuesByOtherFogRow(item.Row);
+			return copy;
 		}
 	}
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using FOG.Common;
-using FOG.Common.Logging;
 using FOG.Common.Properties;
 using FOG.Interfaces;
 using FOG.Project.GUI;

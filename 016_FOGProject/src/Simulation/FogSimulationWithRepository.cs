@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using FOG.Interfaces;
 using FOG.Common.Controls;
 using FOG.Common.Properties;
-using FOG.Interfaces.FileConstants;
-using FOG.Interfaces.SimulationSteps.Results;
 using FOG.Project;
-using SimulatorCommonFunctions;
 
 namespace FOG.Project.Simulation
 {

@@ -1,10 +1,7 @@
 using FOG.Interfaces;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geoprocessor;
-using FOG.Common.Gp.Messaging;
-using FOG.Project.Gp.Functions;
 using FOG.Project.SpecificObjects.TabularData;
-using FOG.Project.SpecificObjects.TabularData.Export;
 using ESRI.ArcGIS.Geometry;
 
 namespace FOG.Project.SpecificObjects

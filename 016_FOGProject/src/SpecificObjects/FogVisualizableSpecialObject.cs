@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using FOG.Common;
-using FOG.Common.Gp.Messaging;
 using FOG.Interfaces;
-using FOG.Project.Gp.Functions;
-using FOG.Project.SpecificObjects.Import;
 using FOG.Project.SpecificObjects.TabularData;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geoprocessor;
-using FOG.Project.SpecificObjects.TabularData.Export.Visualize;
 using ESRI.ArcGIS.Geometry;
 
 namespace FOG.Project.SpecificObjects

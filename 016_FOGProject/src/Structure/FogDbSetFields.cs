@@ -242,11 +242,11 @@ namespace FOG.Project.Structure
       get
       {
         if (this.Element.IsFeatureClass) {
-          var field = Element.ESRIFeatureClass.LengthField;
-          if (field == null) {
+          var @field = Element.ESRIFeatureClass.LengthField;
+          if (@field == null) {
             return null;
           }
-          return field.Name;
+          return @field.Name;
         }
         return null;
       }
@@ -257,11 +257,11 @@ namespace FOG.Project.Structure
       get
       {
         if (this.Element.IsFeatureClass) {
-          var field = Element.ESRIFeatureClass.AreaField;
-          if (field == null) {
+          var @field = Element.ESRIFeatureClass.AreaField;
+          if (@field == null) {
             return null;
           }
-          return field.Name;
+          return @field.Name;
         }
         return null;
       }

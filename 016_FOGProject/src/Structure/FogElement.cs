@@ -13,7 +13,6 @@ using ESRI.ArcGIS.DataManagementTools;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using FOG.Project.Structure.Descriptions;
 
 using ESRI.ArcGIS.SystemUI;
 

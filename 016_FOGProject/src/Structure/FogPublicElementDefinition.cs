@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using FOG.Interfaces;
-using FOG.Common.DictionaryEntities;
 using FOG.Project.Structure.Core;
 
 namespace FOG.Project.Structure

@@ -10,7 +10,6 @@ using FOG.Common.Properties;
 using FOG.Common.ProgressBars;
 using FOG.Common.Utilities;
 using FOG.Interfaces;
-using FOG.Common.IoC;
 using ESRI.ArcGIS.Geoprocessor;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.DataManagementTools;

@@ -135,11 +135,22 @@ namespace FOG.Project.Structure
     public class RelationshipsCollectionDescription : IEnumerable<RelationshipDescription>
     {
         [NonSerialized]
-        private readonly FogNamedHashsets<RelationshipDescription> m_relationshipByOrigin =
+        private FogNamedHashsets<RelationshipDescription> m_relationshipByOrigin =
             new FogNamedHashsets<RelationshipDescription>();
         [NonSerialized] 
-        private readonly FogNamedHashsets<RelationshipDescription> m_relationshipByDestination =
+        private FogNamedHashsets<RelationshipDescription> m_relationshipByDestination =
             new FogNamedHashsets<RelationshipDescription>();
+
+        /// <summary>
+        /// The binary form runs no field initializers, so the lookups are made anew before Initialize
+        /// fills them.
+        /// </summary>
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
+        {
+            m_relationshipByOrigin = new FogNamedHashsets<RelationshipDescription>();
+            m_relationshipByDestination = new FogNamedHashsets<RelationshipDescription>();
+        }
 
 
         public RelationshipsCollectionDescription()

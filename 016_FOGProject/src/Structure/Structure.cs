@@ -1,7 +1,6 @@
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.Structure;
-using FOG.Common.Extensions;
 using FOG.Project.ProjectManagement;
 
 namespace FOG.Project.Structure

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using FOG.Interfaces;
-using FOG.Project.Structure.Descriptions;
 
 namespace FOG.Project.Structure
 {

@@ -6,7 +6,6 @@ namespace FOG.Project.Validation
 
     using FOG.Common;
     using FOG.Interfaces;
-    using FOG.Project.Validation.Network;
 
     /// <summary>
     /// Validation set with the single network-structure group.

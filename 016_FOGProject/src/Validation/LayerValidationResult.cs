@@ -4,8 +4,6 @@ using FOG.Project;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Project.Objects;
-using FOG.Common.Extensions;
-using FOG.Common.ComExtensions.ArcDatabase;
 
 namespace FOG.Project.Validation
 {

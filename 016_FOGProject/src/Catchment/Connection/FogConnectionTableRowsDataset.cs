@@ -8,7 +8,6 @@ using FOG.Interfaces;
 
 namespace FOG.Project.Catchment.Connection
 {
-    using FOG.Common.Messaging;
 
     /// <summary>
     /// Represents a dataset containing rows from the runoff area connection table.

@@ -6,7 +6,6 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.Catchment.Connection;
-using FOG.Project.Common;
 
 namespace FOG.Project.Catchment.Construction
 {
@@ -62,7 +61,7 @@ namespace FOG.Project.Catchment.Construction
             HashSet<string> catchmentIds = new HashSet<string>();
             // The point is copied before projecting so the caller's geometry keeps its own spatial
             // reference.
-            IGeometry targetGeometry = GeometryUtils.CreateCopy(geometry).Project(catchmentElement.ESRISpatialReference);
+            IGeometry targetGeometry = GeometryUtils.CopyAndProject(geometry, catchmentElement.ESRISpatialReference);
             // The NOT NULL clause and the empty-string check below both keep catchments without an
             // ID out of the set.
             ISpatialFilter filter = GdbUtils.CreateSpatialFilter(string.Empty, $"{catchmentElement.Fields.IDField.ESRIName} IS NOT NULL",

@@ -4,7 +4,6 @@ using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.Snapping;
 using FOG.Interfaces;
 using FOG.Project.ExportImport.Core;
 using FOG.Project.Objects;
@@ -313,7 +312,7 @@ namespace FOG.Project.Catchment.Split
                     ref GeometryUtils.Missing,
                     ref GeometryUtils.Missing);
                 ((IGeometryCollection)newPolygon).AddGeometryCollection(
-                    (IGeometryCollection)GeometryUtils.CreateCopy(interiorRings));
+                    (IGeometryCollection)GeometryUtils.CreateCopy((IGeometry)interiorRings));
                 splittedGeometry.Add(newPolygon);
             }
             return splittedGeometry.ToArray();

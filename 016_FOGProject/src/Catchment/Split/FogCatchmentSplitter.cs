@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.Snapping;
 using FOG.Interfaces;
 using FOG.Project.ExportImport.Core;
-using FOG.Project.Jobs;
 using FOG.Project.Objects;
+using FOG.Project.Objects.Row;
 
 namespace FOG.Project.Catchment.Split
 {

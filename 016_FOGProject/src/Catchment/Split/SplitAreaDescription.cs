@@ -1,4 +1,3 @@
-using FOG.Common.Snapping;
 using FOG.Interfaces;
 
 namespace FOG.Project.Catchment.Split

@@ -5,7 +5,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.Utils;
 using FOG.Interfaces;
 
 namespace FOG.Project.DataTransfer.IntegrityChecking

@@ -1,5 +1,6 @@
 namespace FOG.Project.DataTransfer.Wizard {
 	using System;
+	using System.Linq;
 
 	using FOG.Interfaces;
 
@@ -46,7 +47,8 @@ namespace FOG.Project.DataTransfer.Wizard {
 			};
 			ImportModeWrapper wrapperToSelect = null;
 			ImportModeCombo.BeginUpdate();
-			foreach(ImportDataTransferMode mode in Enum.GetValues(typeof(ImportDataTransferMode))) {
+			// The enum holds other spellings as aliases of the same values; each value is listed once.
+			foreach(ImportDataTransferMode mode in Enum.GetValues(typeof(ImportDataTransferMode)).Cast<ImportDataTransferMode>().Distinct()) {
 				ImportModeWrapper wrapper = new ImportModeWrapper { Mode = mode };
 				switch(mode) {
 					case ImportDataTransferMode.InsertOrUpdate:

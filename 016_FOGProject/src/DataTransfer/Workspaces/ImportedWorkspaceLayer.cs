@@ -5,6 +5,7 @@ namespace FOG.Project.DataTransfer.Workspaces {
 	using FOG.Project.DataTransfer;
 
 	using ESRI.ArcGIS.Geodatabase;
+	using FOG.Interfaces;
 
 	public class ImportedWorkspaceLayer {
 		public ImportedWorkspaceLayer(ImportWorkspace importWorkspace) {

@@ -1,11 +1,14 @@
 namespace FOG.Project.DataTransfer.Workspaces {
     using System;
     using System.Collections.Generic;
+    using ESRI.ArcGIS.DataSourcesFile;
+    using ESRI.ArcGIS.DataSourcesGDB;
+    using ESRI.ArcGIS.DataSourcesOleDB;
     using ESRI.ArcGIS.Geodatabase;
     using FOG.Interfaces;
 
     /// <summary>
-    /// Creates workspace factories for the import source types through COM ProgIDs.
+    /// Creates workspace factories for the import source types.
     /// </summary>
     public class WorkspaceFactoryListConstructor {
         #region Public methods
@@ -39,8 +42,6 @@ namespace FOG.Project.DataTransfer.Workspaces {
         public IWorkspaceFactory CreateWorkspaceFactory(ImportWorkspaceType workspaceType) {
             switch (workspaceType) {
             case ImportWorkspaceType.FileGeodatabase:
-                // Factories are created from ProgIDs at run time, so creation fails if the data
-                // source component is not registered on the machine.
                 return (IWorkspaceFactory)new FileGDBWorkspaceFactoryClass();
             case ImportWorkspaceType.AccessDatabase:
                 return (IWorkspaceFactory)new AccessWorkspaceFactoryClass();

@@ -3,7 +3,6 @@ using FOG.Interfaces;
 using FOG.Project.Results.ResultLayers;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
-using FOG.Logging;
 
 namespace FOG.Project.ExportImport.ResultLayers
 {

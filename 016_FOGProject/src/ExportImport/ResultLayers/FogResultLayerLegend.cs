@@ -7,7 +7,6 @@ using FOG.Project.Results.ResultLayers;
 using System.Collections.Generic;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
-using FOG.Logging;
 
 namespace FOG.Project.ExportImport.ResultLayers
 {

@@ -81,7 +81,7 @@ namespace FOG.Project.GUI.PocoStrategies
         {
             // Names are compared as exact strings; the item being renamed is excluded so keeping
             // its own name is allowed.
-            var anotherExists = Items.Any(item => item != selectedItem && item.ToStringFast() == newItemName);
+            var anotherExists = Items.Any(item => item != selectedItem && item.ToString() == newItemName);
 
             if (anotherExists)
                 throw new FogValidationException(Resources.ITEM_EXISTS);

@@ -28,7 +28,7 @@ namespace FOG.Project.GUI.PocoStrategies
             ItemsList.ClearSelected();
             // An id that matches no item leaves nothing selected.
             ItemsList.SelectedItem = DefaultItemId != null
-                ? Items.FirstOrDefault(i => i.Id == DefaultItemId)
+                ? Items.FirstOrDefault(i => i.ID == DefaultItemId)
                 : Items.FirstOrDefault();
         }
 

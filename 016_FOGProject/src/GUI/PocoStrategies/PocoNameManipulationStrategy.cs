@@ -26,7 +26,7 @@ namespace FOG.Project.GUI.PocoStrategies
         /// </summary>
         protected void ValidateNewItemName(string newItemName, IEnumerable<T> existingItems)
         {
-            var anotherExists = existingItems.Any(item => item.ToStringFast() == newItemName);
+            var anotherExists = existingItems.Any(item => item.ToString() == newItemName);
 
             if (anotherExists)
                 throw new FogValidationException(Resources.ITEM_EXISTS);

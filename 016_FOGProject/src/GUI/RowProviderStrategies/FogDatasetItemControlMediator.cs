@@ -537,7 +537,7 @@ namespace FOG.Project.GUI.RowProviderStrategies
             this.ItemsList.ClearSelected();
             // Without a default id, the first item whose Id is null is selected.
             this.ItemsList.SelectedItem = this.DefaultItemId == null ? 
-                Items.FirstOrDefault(item => item.Id == null) : 
+                Items.FirstOrDefault(item => item.ID == null) : 
                 Items.GetById(this.DefaultItemId);
         }
 

@@ -96,7 +96,7 @@ namespace FOG.Project.GUI.RowProviderStrategies
             // enumeration.
             if (ItemMemberNames == null && ItemMemberExpressions != null)
             {
-                ItemMemberNames = ItemMemberExpressions.SelectMany(e => e.GetPropertyNames()).Distinct();
+                ItemMemberNames = ItemMemberExpressions.SelectMany(e => e.GetPropertyNames<T>()).Distinct();
             }
 
             if (ItemMemberNames == null)

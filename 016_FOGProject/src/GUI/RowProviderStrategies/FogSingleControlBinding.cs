@@ -92,7 +92,7 @@ namespace FOG.Project.GUI.RowProviderStrategies
             if (ItemMemberNames == null && ItemMemberExpressions != null)
             {
                 // Materialized with ToList, so the names are computed once.
-                ItemMemberNames = ItemMemberExpressions.SelectMany(e => e.GetPropertyNames()).Distinct().ToList();
+                ItemMemberNames = ItemMemberExpressions.SelectMany(e => e.GetPropertyNames<T>()).Distinct().ToList();
             }
 
             if (ItemMemberNames == null)

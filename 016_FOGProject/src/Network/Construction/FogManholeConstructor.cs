@@ -6,7 +6,6 @@ namespace FOG.Project.Network.Construction
 
     using FOG.Common;
     using FOG.Interfaces;
-    using FOG.Interfaces.Project.CalveNia;
     using FOG.Project.Structure;
 
     using ESRI.ArcGIS.Geodatabase;

@@ -2,7 +2,6 @@ using System;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Interfaces.Model.Forms.Configuration.Structure;
 using IFeatureBuffer = ESRI.ArcGIS.Geodatabase.IFeatureBuffer;
 
 namespace FOG.Project.Network.Construction

@@ -24,6 +24,7 @@ namespace FOG.Project.Network.MissingManholes
 		public void Initialize()
 		{
 			NewManholes.ManholeTolerance = ManholeTolerance;
+			Solver.ManholeTolerance = ManholeTolerance;
 			PipesRepository.ExistingManholes = ExistingManholes;
 		}
 

@@ -4,11 +4,9 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.Structure;
-using FOG.Project.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FOG.Interfaces.Extensions;
 
 namespace FOG.Project.Network.MissingManholes
 {

@@ -8,7 +8,6 @@ using FOG.Interfaces;
 using FOG.Project.GUI;
 using FOG.Project.Network.Find;
 using StructureConstants = FOG.Interfaces.StructureConstants;
-using ApplicationContext = FOG.Common.ApplicationContext;
 using System.ComponentModel;
 
 namespace FOG.Project.Network.Selection

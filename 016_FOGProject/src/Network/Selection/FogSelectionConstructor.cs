@@ -4,7 +4,6 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Common.Properties;
 using FOG.Interfaces;
-using FOG.Interfaces.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -97,7 +96,7 @@ namespace FOG.Project.Network.Selection
                     }
 
                     // An element whose rows are all rejected still adds a group, but an empty one.
-                    result.Add(elementName, items);
+                    result.Add(elementName, items.ToArray());
                 }
 
                 progressor.Hide();

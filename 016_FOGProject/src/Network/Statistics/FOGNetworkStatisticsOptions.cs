@@ -11,7 +11,7 @@ namespace FOG.Project.Network.Statistics
 	/// Lists each statistics item with a checkbox. On OK it writes each item's Result back: 1 if
 	/// ticked, 0 if not.
 	/// </summary>
-	public class FOGNetworkStatisticsOptions : ESRI.ArcGIS.Framework.StandardApplicationDialog
+	public class FOGNetworkStatisticsOptions : StandardApplicationDialog
 	{
 		public FOGNetworkStatisticsOptions(IList<INetworkStatisticsItem> lstItems) : base()
 		{

@@ -6,8 +6,6 @@ namespace FOG.Project.Network.Statistics
 
     using FOG.Common;
     using FOG.Interfaces;
-    using FOG.Interfaces.Project.CalveNia;
-    using FOG.Project.Network.Statistics.FormNetworkStatistics;
 
     /// <summary>
     /// Построитель статистики по сети.

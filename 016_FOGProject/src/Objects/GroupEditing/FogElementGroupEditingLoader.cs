@@ -52,7 +52,7 @@ namespace FOG.Project.Objects.GroupEditing
         {
             // A recycling cursor reuses one row object between iterations, so the factory must not
             // keep the row reference.
-            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(Element.ESRITable, filter: null, recycling: true))
+            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(Element.ESRITable, queryFilter: null, recycling: true))
             {
                 foreach (IRow row in cursor.Rows)
                 {
@@ -80,8 +80,8 @@ namespace FOG.Project.Objects.GroupEditing
                 return;
             }
 
-            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(layer, filter: null,
-                recycling: true, cursorOptions: CursorOptions.OnlySelectedFeatures))
+            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(layer, queryFilter: null,
+                recycling: true, options: CursorOptions.OnlySelectedFeatures))
             {
                 foreach (IRow row in cursor.Rows)
                 {

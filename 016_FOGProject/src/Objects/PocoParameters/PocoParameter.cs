@@ -1,5 +1,4 @@
 using FOG.Interfaces;
-using FOG.Project.Helpers;
 
 namespace FOG.Project.Objects.PocoParameters
 {

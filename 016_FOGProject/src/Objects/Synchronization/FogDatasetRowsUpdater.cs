@@ -7,7 +7,6 @@ namespace FOG.Project.Objects.Synchronization
     using ESRI.ArcGIS.Geodatabase;
     using FOG.Common;
     using FOG.Interfaces;
-    using FOG.Project.Interfaces;
     using FOG.Project.Objects;
     using FOG.Project.Objects.Row;
     using FOG.Project.Objects.Synchronization.Rules;
@@ -184,6 +183,16 @@ namespace FOG.Project.Objects.Synchronization
                     return;
                 }
 
+                OnCreatingRow(rowBuffer, element);
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.ToString());
+            }
+        }
+
+        protected virtual void OnCreatingRow(IRowBuffer rowBuffer, IFogElement element)
+        {
                 // Each rule is applied only where it reports itself applicable; the others are
                 // skipped.
                 foreach (var rule in m_rowCreateRules)
@@ -193,11 +202,6 @@ namespace FOG.Project.Objects.Synchronization
                         rule.Apply(rowBuffer, element);
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(ex.ToString());
-            }
         }
 
         public void OnChangingRow(IRow row)
@@ -212,6 +216,17 @@ namespace FOG.Project.Objects.Synchronization
                     return;
                 }
 
+                OnChangingRow(row, element);
+             }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.ToString());
+            }
+
+        }
+
+        protected virtual void OnChangingRow(IRow row, IFogElement element)
+        {
                 foreach (var rule in m_rowUpdateRules)
                 {
                     if (rule.IsApplicableTo(row, element))
@@ -219,12 +234,6 @@ namespace FOG.Project.Objects.Synchronization
                         rule.Apply(row, element);
                     }
                 }
-             }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(ex.ToString());
-            }
-
         }
 
         /// <summary>
@@ -332,7 +341,7 @@ namespace FOG.Project.Objects.Synchronization
                     {
                         IFOGGroupObjectNamesList groupedNames = affectedNamesInElement.ToObjectGroupNames();
 
-                        var dependentObjects = element.FogObjectGroup.GetAllDependentNames(groupedNames, includeDeep: true);
+                        var dependentObjects = element.FogObjectGroup.GetAllDependentNames(groupedNames, recursive: true);
                         if (objectsToDelete == null)
                         {
                             // The first dependency selection becomes the accumulator, and later

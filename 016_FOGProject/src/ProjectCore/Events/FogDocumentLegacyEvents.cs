@@ -10,7 +10,7 @@ namespace FOG.Project.ProjectCore.Events
     /// <summary>
     /// Relays document events from the legacy emitter to the handlers of the base class.
     /// </summary>
-    class FogDocumentLegacyEvents : FogDocumentEvents, IFogDocumentEventsConsumer
+    class FogDocumentLegacyEvents : FogDocumentEvents, IFogDocumentEvents, IFogDocumentEventsConsumer
     {
         private IFogDocumentEventsEmitter m_emitter;
 

@@ -654,7 +654,7 @@ namespace FOG.Project.ProjectManagement.Dialogs
 			try
 			{
 				string userName;
-				using (EnterCatalogueNameForm dialog = new EnterCatalogueNameForm(Resources.LABEL_USER_NAME, userNameAddButton))
+				using (EnterStringValueForm dialog = new EnterStringValueForm(Resources.LABEL_USER_NAME, userNameAddButton))
 				{
 					if (dialog.ShowDialog(this) != DialogResult.OK)
 					{

@@ -139,7 +139,7 @@ namespace FOG.Project.ProjectManagement.Dialogs
             try
             {
                 string username;
-                using (EnterCatalogueNameForm dialog = new EnterCatalogueNameForm(Resources.LABEL_USER_NAME,
+                using (EnterStringValueForm dialog = new EnterStringValueForm(Resources.LABEL_USER_NAME,
                                                                                   userNameAddButton))
                 {
                     if (dialog.ShowDialog(this) != DialogResult.OK)

@@ -2,7 +2,6 @@ using System;
 using ESRI.ArcGIS.Carto;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Project.ProjectSpecification.Abstract;
 
 namespace FOG.Project.ProjectManagement.Update
 {

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
-using FOG.Common.Gui.Interfaces;
 using FOG.Interfaces;
 using FOG.Project.ProjectManagement.Update.Subtasks;
-using FOG.Project.ProjectSpecification;
-using FOG.Project.ProjectTypes.AbstractProjects;
 
 namespace FOG.Project.ProjectManagement.Update
 {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Common.FileGeodatabases;
-using FOG.Common.Geodatabases;
-using FOG.Common.Geodatabases.Extensions;
 using FOG.Common.Properties;
 using FOG.Interfaces;
 

@@ -2,7 +2,6 @@ using System;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.ProjectManagement.Update.Subtasks;
-using FOG.Project.ProjectSpecification;
 using ProjectTypes = FOG.Interfaces.ProjectTypes;
 
 namespace FOG.Project.ProjectManagement.Update

@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Common.Data;
 using FOG.Interfaces;
 
 namespace FOG.Project.ProjectManagement.Update {

@@ -1,6 +1,5 @@
 using FOG.Common;
 using FOG.Interfaces;
-using IIdentifier = FOG.Common.Data.IIdentifier;
 
 namespace FOG.Project.ProjectManagement.Update {
 

@@ -1,4 +1,3 @@
-using FOG.Common.Data;
 using FOG.Interfaces;
 
 namespace FOG.Project.ProjectManagement.Update {

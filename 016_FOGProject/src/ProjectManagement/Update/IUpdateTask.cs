@@ -1,6 +1,5 @@
 namespace FOG.Project.ProjectManagement.Update {
 
-    using FOG.Common.Data;
     
     /// <summary>
     /// A named update step that writes its events to the assigned Log, which must be set before

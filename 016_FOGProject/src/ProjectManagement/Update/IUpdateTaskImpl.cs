@@ -1,4 +1,3 @@
-using FOG.Common.Data;
 
 namespace FOG.Project.ProjectManagement.Update {
 

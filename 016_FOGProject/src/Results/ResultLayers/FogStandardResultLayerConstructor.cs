@@ -2,11 +2,8 @@ using System;
 using FOG.Interfaces;
 using FOG.Common;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Common.Carto;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geometry;
-using FOG.Project.Results.ResultLayerData;
-using FOG.Common.Graphical;
 
 namespace FOG.Project.Results.ResultLayers
 {

@@ -25,7 +25,7 @@ namespace FOG.Project.Settings.Manager
         public FogSettingManager(IFogExtension fogExtension)
         {
             Extension = fogExtension;
-            m_parentWnd = fogExtension.Application.hWnd.GetWin32ApplicationWnd();
+            m_parentWnd = CommonUtils.GetWin32ApplicationWnd(fogExtension.Application.hWnd);
         }
 
         public FogSettingManager(ICalveNia project)

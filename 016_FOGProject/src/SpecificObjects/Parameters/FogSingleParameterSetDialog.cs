@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
-using FOG.BaseGem.Common.Utils.DotSpatial.Extension;
-using FOG.BaseGem.GUI.StandardWindows.Windows.Dialogs;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.GUI;
-using FOG.Windows.AddIns.ArcGIS;
-using ApplicationContext = FOG.Common.ApplicationContext;
 
 namespace FOG.Project.SpecificObjects.Parameters
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using FOG.Interfaces;
 using FOG.Common;
-using FOG.Common.Extensions;
-using FOG.Common.Utils;
 
 namespace FOG.Project.SpecificObjects.TabularData
 {

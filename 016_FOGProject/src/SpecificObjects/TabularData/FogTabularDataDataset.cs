@@ -1,7 +1,6 @@
 using FOG.Interfaces;
 using FOG.Common.Properties;
 using FOG.Project.Objects.RowDataset;
-using FOG.Interfaces.Editing;
 
 namespace FOG.Project.SpecificObjects.TabularData
 {

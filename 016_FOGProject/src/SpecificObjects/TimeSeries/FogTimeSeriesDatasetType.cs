@@ -2,7 +2,6 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.Objects.RowDataset;
-using FOG.Common.Transformations;
 
 namespace FOG.Project.SpecificObjects.TimeSeries
 {

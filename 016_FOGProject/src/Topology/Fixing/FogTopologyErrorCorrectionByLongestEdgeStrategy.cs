@@ -136,7 +136,7 @@ namespace FOG.Project.Topology.Fixing
 
             var fields = new List<IField>
                              {
-                                 GdbUtils.CreateField(ERROR_ID_FIELD, ERROR_ID_FIELD, esriFieldType.esriFieldTypeInteger, 8, 0)
+                                 GdbUtils.CreateField(ERROR_ID_FIELD, ERROR_ID_FIELD, esriFieldType.esriFieldTypeInteger, 8, 0, true)
                              };
             // The scratch class uses the spatial reference of the first non-empty error, and every
             // error shape is stored in it.

@@ -79,7 +79,7 @@ namespace FOG.Project.Topology.Validators
             }
             // The minimum area is given in square meters and converted to the calculation unit of
             // the union's reference.
-            double minAreaInCalculationUnits = rule.Area.ConvertUnit(esriUnits.esriMeters, calculationUnit);
+            double minAreaInCalculationUnits = CommonUtils.ConvertUnit(rule.Area, esriUnits.esriMeters, calculationUnit);
 
             IGeometryCollection fullPolygonExtBag = (IGeometryCollection)fullPolygon.ExteriorRingBag;
             for (int i = 0; i < fullPolygonExtBag.GeometryCount; i++)

@@ -6,13 +6,10 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.FogDialogs;
-using FOG.Common.OperationsSupport;
 using FOG.Common.Utilities;
 using FOG.Common.Utilities.Quick.Intersections;
 using FOG.Interfaces;
 using FOG.Project.Topology;
-using FOG.Project.Utilities;
 
 namespace FOG.Project.Topology.Validators {
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
@@ -72,7 +69,7 @@ namespace FOG.Project.Topology.Validators {
                                                                }
                     into a
                                                                select new ValidationParticipantClass() {
-                                                                   TopologyClass = a.a.a.topologyFeatureClass,
+                                                                   TopologyClass = a.a.a.a.topologyFeatureClass,
                                                                    Filter = a.queryFilter
                                                                })
                 .ToArray();

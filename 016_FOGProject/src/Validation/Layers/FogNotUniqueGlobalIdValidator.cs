@@ -3,6 +3,7 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
+using ArcGisSystem = FOG.Common.ArcGisSystem;
 
 namespace FOG.Project.Validation.Layers
 {

@@ -8,6 +8,7 @@ using FOG.Interfaces;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Display;
 using FOG.Common;
+using ArcGisSystem = FOG.Common.ArcGisSystem;
 
 namespace FOG.Project.Validation.Layers
 {

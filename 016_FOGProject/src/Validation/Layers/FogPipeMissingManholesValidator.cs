@@ -4,6 +4,7 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
+using ArcGisSystem = FOG.Common.ArcGisSystem;
 
 namespace FOG.Project.Validation.Layers
 {

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ESRI.ArcGIS.Carto;
 using FOG.Interfaces;
-using FOG.Project.Api;
 using FOG.Project.Catchment.Assignment.Manual.Model;
-using FOG.Project.Catchment.Assignment.Modeler;
-using FOG.Project.Catchment.Assignment.Modeler.Splits;
 using ESRI.ArcGIS.Geometry;
 
 namespace FOG.Project.Catchment.Assignment.Manual

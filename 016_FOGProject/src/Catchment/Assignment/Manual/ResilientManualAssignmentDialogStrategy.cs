@@ -4,7 +4,6 @@ using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.Catchment.Assignment.Manual.Model;
 using FOG.Project.Catchment.Assignment.Manual.Ui;
-using ApplicationContext = FOG.Common.ApplicationContext;
 
 namespace FOG.Project.Catchment.Assignment.Manual
 {

@@ -64,7 +64,7 @@ namespace FOG.Project.Catchment.Construction.Merge
             AppendParametersFromFeature(areaType, feature);
         }
 
-        private void AppendParametersFromFeature(IFogRunoffSourceAreaType areaType, IFeature feature)
+        protected virtual void AppendParametersFromFeature(IFogRunoffSourceAreaType areaType, IFeature feature)
         {
             // Only the kept component's attributes are collected; ComponentToKeep must be set
             // before shapes are appended.
@@ -88,7 +88,7 @@ namespace FOG.Project.Catchment.Construction.Merge
             }
         }
 
-        private IFogAreaConstructionParameters CollectAllAttributesAsAreaParameters(IFogRunoffSourceAreaType areaType, IFeatureBuffer areaFeatureBuffer)
+        protected IFogAreaConstructionParameters CollectAllAttributesAsAreaParameters(IFogRunoffSourceAreaType areaType, IFeatureBuffer areaFeatureBuffer)
         {
             IFogAreaConstructionParameters areaParameters = new FogAreaConstructionParameters();
             var areaElement = areaType.Element;

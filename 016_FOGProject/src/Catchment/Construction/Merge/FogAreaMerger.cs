@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using FOG.Common;
 using FOG.Common.ArcGisSystem;
-using FOG.Common.ArcGisSystem.GeoProcessorApi;
 using FOG.Common.Properties;
 using FOG.Interfaces;
 using ESRI.ArcGIS.Geometry;

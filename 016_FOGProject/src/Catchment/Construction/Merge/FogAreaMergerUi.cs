@@ -5,6 +5,7 @@ namespace FOG.Project.Catchment.Construction.Merge {
     using Common.ArcGisSystem;
     using FOG.Interfaces;
     using Interfaces;
+    using ApplicationContext = FOG.Common.ApplicationContext;
 
     /// <summary>
     /// Dialog and map interaction for merging areas: picking the component to keep, flashing
@@ -82,7 +83,7 @@ namespace FOG.Project.Catchment.Construction.Merge {
             using (var cursor = FOGCursor.MakeSearchCursor(mergeDefinition.TargetAreaType.Element.ESRIFeatureClass, queryFilter, true)) {
                 // If no feature matches, nothing is selected and the layer is not refreshed.
                 if (cursor.GetNext()) {
-                    ApplicationContext.DefaultMapContext.SelectFeature(mergeDefinition.TargetAreaType.Element.ESRIFeatureLayer, cursor.CurrentFeature.OID);
+                    ApplicationContext.DefaultMapContext.SelectFeature(mergeDefinition.TargetAreaType.Element.ESRIFeatureLayer, cursor.CurrentFeature.OID, false);
                     mergeDefinition.TargetAreaType.Element.Refresh(true);
                 }
             }

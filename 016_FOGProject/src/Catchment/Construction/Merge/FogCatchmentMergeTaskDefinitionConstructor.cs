@@ -1,6 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
-using FOG.Project.ComponentModel;
 
 namespace FOG.Project.Catchment.Construction.Merge
 {

@@ -33,7 +33,7 @@ namespace FOG.Project.Catchment.Construction.Merge {
             }
 
             // Each selected row becomes one name in the merge definition, in cursor order.
-            using (var selection = FOGCursor.MakeSearchCursor(featureLayer, selectionFilter, true)) {
+            using (var selection = FOGCursor.MakeSearchCursor(featureLayer, selectionFilter, true, CursorOptions.Selected)) {
                 foreach (IRow row in selection.Rows) {
                     mergeDefinitionConstructor.AddNameFromRow(areaType, row);
                 }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FOG.Common;
-using FOG.Common.Arcpress;
 using FOG.Common.Controls;
-using FOG.Common.Extensions;
 using FOG.Common.Properties;
 using FOG.Project.ProjectManagement.Update.Abstract;
 using ESRI.ArcGIS.Geodatabase;

@@ -1,9 +1,7 @@
 using System;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
-using FOG.Common.Arcpress;
 using FOG.Common.Controls;
-using FOG.Project.Interfaces;
 using FOG.Project.ProjectManagement.Update.Abstract;
 
 namespace FOG.Project.ProjectManagement.Update.Subtasks

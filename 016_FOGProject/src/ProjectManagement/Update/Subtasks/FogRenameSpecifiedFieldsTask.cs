@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using FOG.Common;
-using FOG.Common.Arcpress;
-using FOG.Common.Extensions;
 using FOG.Common.Properties;
 using FOG.Project.ProjectManagement.Update.Abstract;
 using ESRI.ArcGIS.Geodatabase;

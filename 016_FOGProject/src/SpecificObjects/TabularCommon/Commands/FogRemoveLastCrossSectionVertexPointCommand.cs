@@ -1,7 +1,4 @@
 using FOG.Interfaces;
-using FOG.Common.Extensions;
-using FOG.Common.Utils;
-using FOG.Interfaces.Hydro;
 using FOG.Common.Properties;
 
 namespace FOG.Project.SpecificObjects.TabularCommon.Commands

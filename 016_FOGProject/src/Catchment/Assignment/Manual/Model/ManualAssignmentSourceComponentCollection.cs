@@ -24,7 +24,7 @@ namespace FOG.Project.Catchment.Assignment.Manual.Model
             var itemArray = items.ToArray();
             foreach (var item in itemArray)
             {
-                // Items are added silently, and one Add event is raised for the whole batch
+                // Items are added silently, and one AddRange event is raised for the whole batch
                 // instead of one event per item.
                 this.AddNoEvents(item);
             }
@@ -34,7 +34,7 @@ namespace FOG.Project.Catchment.Assignment.Manual.Model
             {
                 var args =
                     new ManualAssignmentChangedEventArgs(
-                        NotifyCollectionChangeAction.Add,
+                        NotifyCollectionChangeAction.AddRange,
                         itemArray);
                 this.OnChanged(args);
             }

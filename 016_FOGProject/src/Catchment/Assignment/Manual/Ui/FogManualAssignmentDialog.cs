@@ -1,5 +1,4 @@
 using FOG.Interfaces;
-using FOG.Project.Catchment.Assignment.Manual.Ui.Strategy;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,9 +12,7 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.SystemUI;
 using FOG.Common;
 using FOG.Common.ArcGisSystem;
-using FOG.Common.AttributedInfo;
 using FOG.Interfaces;
-using FOG.Project.Common.Symbology;
 using FOG.Project.Network.Selection;
 using Project_Resources = FOG.Common.Properties.Resources;
 

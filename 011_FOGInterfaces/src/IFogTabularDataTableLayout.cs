@@ -1,0 +1,9 @@
+namespace FOG.Interfaces
+{
+    /// <summary>
+    /// Table layout of tabular data.
+    /// </summary>
+    public interface IFogTabularDataTableLayout : IFogSpecialObjectTableLayout
+    {
+    }
+}
