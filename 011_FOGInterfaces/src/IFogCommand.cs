@@ -15,5 +15,6 @@ namespace FOG.Interfaces
 
         void ShowArcGISStatusString();
         void ResetCaptionMessageTooltip();
+        void ResetCategory();
     }
 }

@@ -19,5 +19,10 @@ namespace FOG.Interfaces
         /// </summary>
         WKSPointZ ToEsriPoint();
         void FromEsriPoint(WKSPointZ point, IFogDoubleFormater formatter);
+
+        /// <summary>
+        /// Raised when the point's values change.
+        /// </summary>
+        event EventHandler Changed;
     }
 }

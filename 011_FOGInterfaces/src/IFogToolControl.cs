@@ -10,6 +10,10 @@ namespace FOG.Interfaces
     public interface IFogToolControl : ICalveNiaChangeListener
     {
         /// <summary>
+        /// Resets the task category.
+        /// </summary>
+        void ResetCategory();
+        /// <summary>
         /// Rebuilds the control view.
         /// </summary>
         void ReloadControlView();

@@ -238,7 +238,8 @@ namespace FOG.Project
         	ltvIDDuplicates.Font = null;
         	ltvIDDuplicates.FullRowSelect = true;
         	ltvIDDuplicates.GridLines = true;
-        	ltvIDDuplicates.Groups.AddRange(new ListViewGroup[] { (ListViewGroup)resources.GetObject("ltvIDDuplicates.Groups") });
+        	// The group is built from its header text: a deserialized empty ListViewGroup has no item list on Mono.
+        	ltvIDDuplicates.Groups.AddRange(new ListViewGroup[] { new ListViewGroup(resources.GetString("ltvIDDuplicates.Groups.Header"), HorizontalAlignment.Left) });
         	ltvIDDuplicates.MultiSelect = false;
         	ltvIDDuplicates.Name = "ltvIDDuplicates";
         	ltvIDDuplicates.ShowGroups = false;

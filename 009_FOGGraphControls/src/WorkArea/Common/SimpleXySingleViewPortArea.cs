@@ -27,7 +27,7 @@ namespace FOG.GraphControls.WorkArea.Common
             }
         }
 
-        protected IFogTableBasedSpecialObjectFormat Format
+        protected IFogSpecialObjectTableLayout Format
         {
             get
             {

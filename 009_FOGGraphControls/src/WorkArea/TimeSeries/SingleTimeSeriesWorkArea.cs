@@ -68,7 +68,7 @@ namespace FOG.GraphControls.WorkArea.TimeSeries
             // Assumes Format is an IFogTimeSeriesTableLayout whenever non-null; any other layout
             // throws InvalidCastException.
             ViewPort.TimeInfoConverter = Format != null ?
-                ((IFogTimeSeriesFormat)Format).TimeConverter : null;
+                ((IFogTimeSeriesTableLayout)Format).TimeConverter : null;
         }
         #endregion
 

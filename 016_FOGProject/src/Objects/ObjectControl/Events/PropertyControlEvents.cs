@@ -27,6 +27,10 @@ namespace FOG.Project.Objects.ObjectControl.Events
                 interpreter.DataChanged += OnInterpreterDataChanged;
                 interpreter.AdditionalEditorRequested += OnInterpreterAdditionalEditorRequested;
             }
+
+            // Changes are ignored until the owner has filled its controls and calls
+            // ListenToAllChangeEvents.
+            m_interpreters.SetIgnoreAllChangeEvents();
         }
 
         public event EventHandler ControlChanged;
