@@ -15,6 +15,19 @@ namespace Evdania.Viewer.ManagerInterface
         Throttle,
         Manhole,
         Basin,
-        Outlet
+        Outlet,
+
+        // the names the viewer core switches on
+        isPipeType = Pipe,
+        isWeirType = Weir,
+        isPumpType = Pump,
+        isOutletType = Orifice,
+        isShiberType = Valve,
+        isConstQRegulatorType = QController,
+        isConstHRegulatorType = HController,
+        isThrottleType = Throttle,
+        isManholeType = Manhole,
+        isStormWaterTankType = Basin,
+        isAnyOutletType = Outlet
     }
 }

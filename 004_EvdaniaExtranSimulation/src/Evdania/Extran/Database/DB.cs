@@ -164,6 +164,12 @@ namespace Evdania.Extran.Database
             return NewCommand(sql).ExecuteReader();
         }
 
+        /// <summary>Runs a prepared query (with its parameters) of this database.</summary>
+        public DbDataReader ReadSelect(DbCommand command)
+        {
+            return command.ExecuteReader();
+        }
+
         /// <summary>All rows of a table (or view).</summary>
         public DbDataReader ReadTable(string tabelle)
         {
