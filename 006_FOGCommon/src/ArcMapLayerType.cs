@@ -15,6 +15,7 @@ namespace FOG.Common
     GroupLayer,
     // other spellings the callers use
     Feature = FeatureLayer,
-    FogMappedFeatureLayer = FeatureLayer
+    FogMappedFeatureLayer = FeatureLayer,
+    FeatureLayers = FeatureLayer
   }
 }

@@ -16,6 +16,7 @@ namespace FOG.Common
 
         protected string m_pageTitle;
         protected FogBitmap m_bitmap = null;
+        private string m_bitmapName = string.Empty;
         protected IComPropertyPageSite m_pageSite = null;
         protected bool m_dirtyFlag = false;
         private System.ComponentModel.IContainer components;
@@ -41,6 +42,27 @@ namespace FOG.Common
         }
 
         #endregion
+
+        /// <summary>
+        /// Manifest name of the page's image; setting it loads the image into <see cref="Bitmap"/>
+        /// from the page's assembly (or its base type's).
+        /// </summary>
+        protected string BitmapName
+        {
+            get { return m_bitmapName; }
+            set
+            {
+                m_bitmapName = value;
+                if (m_bitmap == null)
+                    m_bitmap = new FogBitmap();
+                m_bitmap.LoadFromAssemblyHierarchy(GetType(), m_bitmapName);
+            }
+        }
+
+        protected FogBitmap Bitmap
+        {
+            get { return m_bitmap; }
+        }
 
         protected void SetPageDirty(bool dirty)
         {

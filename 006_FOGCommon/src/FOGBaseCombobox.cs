@@ -17,7 +17,7 @@ namespace FOG.Common
         /// <param name="autosize"> Use autosize procedure </param>
         /// <param name="showWholeList"> Extend height of the list by using number of items</param>
         /// <param name="selectFirstItem"> Autoselecting of first item in the list (just cosmetic brush) </param>
-        public void AutoAdjustControl(bool autosize, bool showWholeList, bool selectFirstItem)
+        public void AutoAdjustControl(bool autosize = true, bool showWholeList = true, bool selectFirstItem = true)
         {
             if (autosize)
             {

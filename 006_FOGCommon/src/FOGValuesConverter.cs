@@ -184,7 +184,7 @@ namespace FOG.Common
         /// <param name="value">Database or other value which should be converted.</param>
         /// <param name="defaultValue">Default value if convertation failed.</param>
         /// <returns>Double value or default value if convertation failed.</returns>
-        public static double ToDouble(Object value, double defaultValue)
+        public static double ToDouble(this Object value, double defaultValue)
         {
             return ToNullableDouble(value) ?? defaultValue;
         }
@@ -541,7 +541,7 @@ namespace FOG.Common
         /// <param name="value">Database or other value which should be converted.</param>
         /// <typeparam name="T">Enumeration type.</typeparam>
         /// <returns>Enum value. Default value provided if convertation failed.</returns>
-        public static T ToEnum<T>(Object value, T defaultValue)
+        public static T ToEnum<T>(this Object value, T defaultValue)
         {
 
             // Null or DBNull skips conversion and returns defaultValue.

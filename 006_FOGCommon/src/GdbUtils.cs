@@ -665,7 +665,7 @@ namespace FOG.Common
         /// <returns>
         /// An enumeration of all geometries that were contained by the feature class.
         /// </returns>
-        public static IEnumGeometry GetGeometriesAsGeometryBag(IFeatureClass featureClass, IQueryFilter queryFilter)
+        public static IEnumGeometry GetGeometriesAsGeometryBag(this IFeatureClass featureClass, IQueryFilter queryFilter)
         {
             try
             {
@@ -1411,7 +1411,7 @@ namespace FOG.Common
         /// <param name="table">
         /// The table from which all rows are going to be removed
         /// </param>
-        public static void ClearTable(ITable table)
+        public static void ClearTable(this ITable table)
         {
             ClearTable(table, null);
         }
@@ -2841,7 +2841,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="IFeatureClass"/>.
         /// </returns>
-        public static IFeatureClass OpenFeatureClassFromWorkspace(IWorkspace workspace, string featureClassName)
+        public static IFeatureClass OpenFeatureClassFromWorkspace(this IWorkspace workspace, string featureClassName)
         {
             if (workspace == null || string.IsNullOrEmpty(featureClassName))
             {
@@ -3029,7 +3029,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="bool"/>.
         /// </returns>
-        public static bool HasFeatures(IFeatureClass featureClass, IQueryFilter queryFilter)
+        public static bool HasFeatures(this IFeatureClass featureClass, IQueryFilter queryFilter)
         {
             using (var searchCursor = FOGCursor.MakeSearchCursor(featureClass, queryFilter, true))
             {
@@ -4313,7 +4313,7 @@ namespace FOG.Common
         /// The <see cref="IFeatureCursor"/> .
         /// </returns>
         public static IFeatureCursor PerformSpatialQuery(
-            IFeatureClass featureClass, 
+            this IFeatureClass featureClass, 
             IGeometry searchGeometry, 
             esriSpatialRelEnum spatialRelation, 
             string whereClause)

@@ -315,7 +315,7 @@ namespace FOG.Common
         /// <param name="sourceGeometry">source</param>
         /// <param name="otherGeometry">other geometry</param>
         /// <returns>difference</returns>
-        public static IGeometry GetDifference(IGeometry sourceGeometry, IGeometry otherGeometry)
+        public static IGeometry GetDifference(this IGeometry sourceGeometry, IGeometry otherGeometry)
         {
             IGeometry result;
             if (sourceGeometry != null)
@@ -363,7 +363,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="geometry">The orginal geometry</param>
         /// <returns>New set of single part geometries</returns>
-        public static IGeometry[] SplitMultipartGeometry(IGeometry geometry)
+        public static IGeometry[] SplitMultipartGeometry(this IGeometry geometry)
         {
             if (!IsNullOrEmpty(geometry))
             {
@@ -632,7 +632,7 @@ namespace FOG.Common
         /// </summary>
         /// <param name="geometryToCalibrate">geometry to calibrate</param>
         /// <param name="featureClassToCalibrateAgainst">feature class to calibrate against</param>
-        public static void Calibrate(IGeometry geometryToCalibrate, IFeatureClass featureClassToCalibrateAgainst)
+        public static void Calibrate(this IGeometry geometryToCalibrate, IFeatureClass featureClassToCalibrateAgainst)
         {
             if (featureClassToCalibrateAgainst != null)
             {
@@ -646,7 +646,7 @@ namespace FOG.Common
         /// <param name="geometryToCalibrate">geometry to calibrate</param>
         /// <param name="spatialReferenceToCalibrateAgainst">spatial reference to calibrate against</param>
         public static void Calibrate(
-            IGeometry geometryToCalibrate, 
+            this IGeometry geometryToCalibrate, 
             ISpatialReference spatialReferenceToCalibrateAgainst)
         {
             // Calibration sends the envelope centre out to the target reference and back. It then
@@ -1873,7 +1873,7 @@ namespace FOG.Common
         /// <returns>
         /// The created polygon
         /// </returns>
-        public static IPolygon CreateCirclePolygon(IPoint point, double radius)
+        public static IPolygon CreateCirclePolygon(this IPoint point, double radius)
         {
             if (point == null)
             {
@@ -1901,7 +1901,7 @@ namespace FOG.Common
         /// <returns>
         /// The created line
         /// </returns>
-        public static ILine CreateLine(IPoint fromPoint, IPoint toPoint)
+        public static ILine CreateLine(this IPoint fromPoint, IPoint toPoint)
         {
             if (fromPoint == null || toPoint == null)
             {

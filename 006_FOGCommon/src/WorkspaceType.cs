@@ -19,5 +19,6 @@ namespace FOG.Common
         Personal = FileBased,
         Project = FileBased,
         FileSystemWorkspace = FileBased,
+        FileSystem = FileBased,
     }
 }

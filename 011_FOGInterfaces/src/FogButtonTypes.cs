@@ -30,6 +30,7 @@ namespace FOG.Interfaces
         ButtonWithMenu = Toolbar,
         ToggleForm = Form,
         DockedWindowButton = Form,
+        FogTool = Form,
         ToolbarComboBox = SimpleAlwaysEnabled,
         NativeToolbarButton = SimpleAlwaysEnabled,
     }

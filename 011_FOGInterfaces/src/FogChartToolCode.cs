@@ -20,6 +20,7 @@ namespace FOG.Interfaces
         // other spellings the callers use
         NONE = None,
             EditObject = EditMode, Identify = EditMode,
+            Slider = None, Pointer = Select,
         // names whose meaning the callers leave open: members of their own
         TimeSlicer = 9,
     }

@@ -87,6 +87,7 @@ namespace FOG.Interfaces
         HystemExtran = HystemExtran7,
         Hystem = HystemExtran7,
         Hystem7 = HystemExtran7,
+        Hystem6 = HystemExtran7,
         N30_HYSTEM_EXTRAN = HystemExtran7,
         SewerDesign = HystemExtran7,
         Flooding2D = HystemExtran7,
@@ -102,11 +103,15 @@ namespace FOG.Interfaces
         haspc = Epanet,
         Drainage = Epanet,
         Water = Epanet,
+        Pipes = Epanet,
+        Waste = Epanet,
             Dynamic = HystemExtran7, Simple = Mouse,
         // names whose meaning the callers leave open: members of their own
             Hydraulic = 10, Engine = 11, Dry = 12, Wet = 13, Combined = 14,
             Project = 15, Pars = 16,
             CIS = 17, ProjectsGW = 18, ProjectsGIS = 19, BUSINESS_PROJECT = 20, Server = 21, Industrial = 22, Commercial = 23,
             TransportationProject = 24,
+            Mike11 = 25, MainD = 26, Placemark = 27, Storm = 28, DWG = 29, Comparison = 30, POLLUTANT = 31,
+            Fog = 32,
     }
 }

@@ -32,7 +32,7 @@ namespace FOG.Common.ArcGisSystem
         /// names. The shape field is added only for feature classes, and a comma is added only once
         /// the list is non-empty.
         /// </summary>
-        public static String MakeFieldsList(IFogDataLayerSet element, Boolean addOid, Boolean addShape, params String[] fogFieldNames)
+        public static String MakeFieldsList(this IFogDataLayerSet element, Boolean addOid, Boolean addShape, params String[] fogFieldNames)
         {
             String res = String.Empty;
             if (addOid)

@@ -23,6 +23,7 @@ using FOG.Project.ProjectManagement.Update;
 using FOG.Project.Settings.Manager;
 using FOG.GraphControls;
 using FOG.Interfaces;
+using FOG.License;
 
 namespace Fog.Extension
 {
@@ -701,6 +702,11 @@ namespace Fog.Extension
         }
 
         public IHelpFactory HelpFactory { get; private set; }
+
+        public void ShowAbout()
+        {
+            FogApplication.ShowAbout();
+        }
 
         public IFogApplicationDescription ApplicationDescription
         {

@@ -24,7 +24,7 @@ namespace FOG.Extension.Base
             
             // The docked toolbar depends on project type: Standard projects get the catchment
             // toolbar, haspc projects the demand toolbar.
-            base.SetDockedToolBarProgIDs(ProjectTypes.Standard, new string[] { "FOG.Extension.Catchment.CatchmentToolbar" });
+            base.SetDockedToolBarProgIDs(ProjectTypes.Standard, new string[] { "Fog.HystemExtran.Extension.Catchment.CatchmentToolbar" });
             base.SetDockedToolBarProgIDs(ProjectTypes.haspc, new string[] { "FOG.Extension.Catchment.FOGEpanetDemandToolbar" });
             
             base.BitmapName = "FOG.Extension.Base.res.CatchmentCommand.bmp";

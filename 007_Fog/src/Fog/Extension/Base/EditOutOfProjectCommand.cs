@@ -5,8 +5,8 @@ using System.Windows.Forms;
 
 using FOG.Common;
 
-using FOG.Controls;
 using FOG.Extension.Base;
+using Fog.Extension.Base;
 using FOG.Extension.Properties;
 using FOG.Interfaces;
 

@@ -13,7 +13,7 @@ namespace FOG.Extension.Base
     [ClassInterface(ClassInterfaceType.None)]
     [ProgId(PROG_ID)]
     [ComVisible(true)]
-    public sealed class ModeMenu : FOG.Common.FogMenu
+    public sealed class ModeMenu : Fog.Extension.Impl.FogMenu
     {
         public const string GUID = "0aba3f10-21bb-4bba-b5c1-b08601768125";
         public const string PROG_ID = "FOG.Extension.Base.ModeMenu";

@@ -22,7 +22,7 @@ namespace FOG.Extension.Base
             
             base.GroupName = "Standard toolbar - modes";
             
-            base.SetDockedToolBarProgIDs(ProjectTypes.Standard, new string[] { "FOG.Extension.Network.NetworkToolbar" });
+            base.SetDockedToolBarProgIDs(ProjectTypes.Standard, new string[] { "Fog.HystemExtran.Extension.Network.NetworkToolbar" });
             
             base.BitmapName = "FOG.Extension.Base.res.NetworkCommand.bmp";
             

@@ -22,7 +22,7 @@ namespace FOG.Extension.Base
             ButtonType = FogButtonTypes.Toolbar;
             // Opens the toolbar with this ProgId, so it must match that toolbar's registration.
             SetDockedToolBarProgIDs(ProjectTypes.None | ProjectTypes.MouseDesign | ProjectTypes.SewerDesign | ProjectTypes.WaterDesign,
-                "FOG.Extension.Base.SelectionToolbar");
+                "Fog.HystemExtran.Extension.Selection.SelectionToolbar");
             BitmapName = "FOG.Extension.Base.res.SelectionCommand.bmp";
             ResetCategory();
             ResetCaptionMessageTooltip();

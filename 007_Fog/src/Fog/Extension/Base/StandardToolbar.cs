@@ -43,7 +43,7 @@ namespace FOG.Extension.Base
             base.AddItem("FOG.Extension.Network.NetworkToolbarOnOffCommand");
             base.AddItem("FOG.Extension.Catchment.CatchmentToolbarOnOffCommand");
             base.AddItem("FOG.Extension.Simulation.ComputationToolbarOnOffCommand");
-            base.AddItem("FOG.Extension.Results.ResultsToolbarCommand");
+            base.AddItem("Fog.HystemExtran.Extension.Results.ResultsToolbarCommand");
             base.AddItem("FOG.Extension.Base.SelectionCommand");
             base.AddItem("FOG.Extension.Network.IdentityToolbarCommand");
             base.AddItem("FOG.Extension.Curves.CurvesToolbarCommand");

@@ -20,7 +20,7 @@ namespace FOG.Extension.Catchment
             ButtonType = FogButtonTypes.CheckButton;
             // The Any entry gives the default toolbar, and the Epanet entry below replaces it for
             // that project type, so the same button controls a different toolbar there.
-            SetDockedToolBarProgIDs(ProjectTypes.Any, "FOG.Extension.Catchment.CatchmentToolbar");
+            SetDockedToolBarProgIDs(ProjectTypes.Any, "Fog.HystemExtran.Extension.Catchment.CatchmentToolbar");
             SetDockedToolBarProgIDs(ProjectTypes.EpanetWasserVersorger,
                 "FOG.Extension.Catchment.FOGEpanetDemandToolbar");
             BitmapName = "FOG.Extension.Catchment.res.CatchmentToolbarOnOffCommand.bmp";

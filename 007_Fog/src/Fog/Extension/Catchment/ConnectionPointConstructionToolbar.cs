@@ -23,12 +23,12 @@ namespace FOG.Extension.Catchment
         {
             // Added by ProgID string rather than a constant, so renaming that command's ProgID
             // silently drops it from this toolbar.
-            AddItem("FOG.Extension.Catchment.CreateConnectionPointsCommand");
+            AddItem("Fog.HystemExtran.Extension.Catchment.CreateConnectionPointsCommand");
             // Each BeginGroup puts a separator before the next item added.
             BeginGroup();
-            AddItem(DeleteSelectedConnectionPointsCommand.PROG_ID);
+            AddItem("Fog.HystemExtran.Extension.Catchment.DeleteSelectedConnectionPointsCommand");
             BeginGroup();
-            AddItem(FOG.Extension.Help.DesignConnectionPointHelpCommand.PROG_ID);
+            AddItem("Fog.HystemExtran.Extension.Help.DesignConnectionPointHelpCommand");
         }
 
         /// <summary>

@@ -19,15 +19,15 @@ namespace FOG.Extension.Catchment
 
         public FOGEpanetDemandToolbar()
         {   
-            this.AddItem(CatchmentConstructionCommand.PROG_ID);
+            this.AddItem("FOG.Extension.Catchment.CatchmentConstructionCommand");
             // Added by ProgID strings, so these must match the ProgIDs declared on those classes.
             this.AddItem("FOG.Extension.Catchment.ConnectionPointToolbarCommand");
             this.BeginGroup();
-            this.AddItem(AutomaticCatchmentAssignmentCommand.PROG_ID);
+            this.AddItem("Fog.HystemExtran.Extension.Catchment.AutomaticCatchmentAssignmentCommand");
             this.BeginGroup();
             this.AddItem("FOG.Extension.Catchment.EpanetDemandsMenu");
             this.BeginGroup();
-            this.AddItem(FOG.Extension.Help.CatchmentHelpCommand.PROG_ID);
+            this.AddItem("Fog.HystemExtran.Extension.Help.CatchmentHelpCommand");
         }
 
         public override string Caption

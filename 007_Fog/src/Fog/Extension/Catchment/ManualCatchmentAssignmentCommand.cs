@@ -4,7 +4,6 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common.ArcGisSystem.MapSelection;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
-using FOG.Interfaces.Structures;
 using Fog.Extension.Properties;
 
 namespace Fog.Extension.Catchment

@@ -46,9 +46,8 @@ namespace Fog.Extension.Dockables
         {
             public DefaultImplementation()
             {
-                ImplementingControl = new FogTimeSeriesEditor();
-                // The control is cast to its base editor type to reach its Caption.
-                Caption = ((FogSpecialDataDockableEditor) (FogTimeSeriesEditor) ImplementingControl).Caption;
+                ImplementingControl = new FOGTimeSeriesEditor();
+                Caption = ((FOGTimeSeriesEditor) ImplementingControl).Caption;
             }
 
 
@@ -63,8 +62,7 @@ namespace Fog.Extension.Dockables
             public override void Initialize(IFogApplication fogApplication,
                                            IApplication application)
             {
-                ((FogSpecialDataDockableEditor) (FogTimeSeriesEditor) ImplementingControl).Initialize(fogApplication,
-                                                                                                      application);
+                ((FOGTimeSeriesEditor) ImplementingControl).OnCreate(application);
             }
         }
 

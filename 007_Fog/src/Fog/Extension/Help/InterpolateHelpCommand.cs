@@ -4,6 +4,7 @@ namespace FOG.Extension.Help
 
     // FOG Libraries
     using FOG.Extension.Properties;
+    using Fog.Extension.Help;
     using FOG.Interfaces;
 
     #endregion

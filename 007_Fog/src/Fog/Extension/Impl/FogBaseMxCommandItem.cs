@@ -68,6 +68,14 @@ namespace Fog.Extension.Impl
             Context.StatusBarText = ((ICommand)this).Message ?? string.Empty;
         }
 
+        /// <summary>
+        /// The caption for the current project type, as the host shows it.
+        /// </summary>
+        protected string Caption
+        {
+            get { return GetCaptionByProjectType(); }
+        }
+
         #region Implements ICommand Members
 
         int ICommand.Bitmap { get { return	m_iconBitmap.Hbitmap; }}

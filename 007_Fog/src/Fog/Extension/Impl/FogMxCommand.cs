@@ -10,6 +10,7 @@ using ESRI.ArcGIS.ADF.CATIDs;
 using System.Runtime.InteropServices;
 using FOG.Common;
 using FOG.Interfaces;
+using FOG.License;
 
 namespace Fog.Extension.Impl
 {

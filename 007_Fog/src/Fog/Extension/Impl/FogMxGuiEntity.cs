@@ -218,6 +218,14 @@ namespace Fog.Extension.Impl
             get { return FogApplication.ExtensionEnvironment.ExtensionCategory; }
         }
 
+        /// <summary>
+        /// The category is always the extension environment's (see <see cref="Category"/>), so
+        /// there is no other value to reset it from.
+        /// </summary>
+        public void ResetCategory()
+        {
+        }
+
         public string CommandName { get; protected set; }
 
         /// <summary>

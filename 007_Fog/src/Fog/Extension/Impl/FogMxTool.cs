@@ -15,7 +15,7 @@ namespace Fog.Extension.Impl
 	/// Базовый класс для всех команд плагина
 	/// с поддержкой инструментов
 	/// </summary>
-	public abstract class FogMxTool : FogBaseMxCommandItem, IFOGTool
+	public abstract class FogMxTool : FogBaseMxCommandItem, ESRI.ArcGIS.SystemUI.ITool, IFOGTool
 	{
 		/// <summary>
 		/// Returning early on an unchanged value keeps a repeated set from touching the button

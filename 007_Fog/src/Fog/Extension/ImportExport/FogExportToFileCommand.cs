@@ -4,7 +4,6 @@ using FOG.Interfaces;
 using FOG.Common.Controls;
 using FOG.Common;
 using Fog.Extension.Impl;
-using FOG.Interfaces.Simulations;
 
 namespace Fog.Extension.ImportExport
 {

@@ -25,10 +25,10 @@ namespace FOG.Extension.ImportExport
         {
             // Items appear in the order they are added; each BeginGroup starts a separator before
             // the next item.
-            AddItem(typeof(DataTransferCommand));
+            AddItem("Fog.HystemExtran.Extension.ImportExport.DataTransferCommand");
             BeginGroup();
-            AddItem(typeof(FOGImportFromFileCommand));
-            AddItem(typeof(FOGExportToFileCommand));
+            AddItem("Fog.HystemExtran.Extension.ImportExport.FogImportFromFileCommand");
+            AddItem("Fog.HystemExtran.Extension.ImportExport.FogExportToFileCommand");
             BeginGroup();
             // Added by ProgId string rather than by type, so the help command is resolved by name
             // when the toolbar is built.

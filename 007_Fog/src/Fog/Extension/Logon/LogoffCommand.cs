@@ -1,7 +1,6 @@
 using System;
 using Fog.Extension.Properties;
 using FOG.Interfaces;
-using FOG.Common.Util;
 using FOG.Common;
 
 namespace Fog.Extension.Logon

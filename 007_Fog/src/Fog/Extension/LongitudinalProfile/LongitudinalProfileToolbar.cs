@@ -1,13 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using FOG.Common;
-using FOG.Common.Classes;
 using FOG.Extension.Base;
 using FOG.Extension.Properties;
 using FOG.Interfaces;
-using FOG.Project.GraphicManagement.Files;
-using CalveNia.GraphicManagement.LongitudinalProfile;
-using CalveNia.GraphicManagement.Options;
 using System.Windows.Forms;
 
 
@@ -42,9 +38,9 @@ namespace FOG.Extension.LongitudinalProfile
             AddItem("FOG.Extension.LongitudinalProfile.LoadProfileManagerCommand");
             // Each BeginGroup puts a separator before the next item added.
             BeginGroup();
-            AddItem("FOG.Extension.LongitudinalProfile.InsertProfileToLayoutViewCommand");
-            AddItem("FOG.Extension.LongitudinalProfile.ConvertProfileLayoutViewToGraphicsCommand");
-            AddItem("FOG.Extension.LongitudinalProfile.LongitudinalProfileBatchPrinterCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.InsertProfileToLayoutViewCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.ConvertProfileLayoutViewToGraphicsCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.LongitudinalProfileBatchPrinterCommand");
             BeginGroup();
             AddItem("FOG.Extension.LongitudinalProfile.ZoomToProfileCommand");
             AddItem("FOG.Extension.LongitudinalProfile.CloseProfileCommand");

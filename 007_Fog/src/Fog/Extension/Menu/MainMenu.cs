@@ -56,7 +56,7 @@ namespace FOG.Extension.Menu
                 m_toolStrip.Stretch = true;
 
                 m_dropDownButton = new ToolStripDropDownButton();
-                m_dropDownButton.Text = FOG.Project.ApplicationManagement.AbstractApplicationDescription.ApplicationName;
+                m_dropDownButton.Text = Fog.Application.AbstractApplicationDescription.ApplicationName;
                 int width = TextRenderer.MeasureText(m_dropDownButton.Text, SystemInformation.MenuFont).Width;
                 // Button width is the caption's width in the menu font plus 18 pixels of padding,
                 // e.g. 60 becomes 78; the strip adds 2 more, giving 80.

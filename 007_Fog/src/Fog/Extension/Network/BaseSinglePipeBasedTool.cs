@@ -162,7 +162,7 @@ namespace Fog.Extension.Network
 						if (identifyForm.ShowDialog(Context.ApplicationWnd) == DialogResult.OK)
 						{
 							// Lets the closed dialog repaint the map before the action runs.
-							Application.DoEvents();
+							System.Windows.Forms.Application.DoEvents();
 							// The action runs only if the dialog returned a group and a
 							// non-negative OID.
 							if (!string.IsNullOrEmpty(identifyForm.SelectedGroupName) && identifyForm.SelectedOid > -1)

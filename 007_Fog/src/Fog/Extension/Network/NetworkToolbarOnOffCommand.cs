@@ -24,7 +24,7 @@ namespace FOG.Extension.Network
             base.ButtonType = FogButtonTypes.CHECKED_BUTTON;
             // The ProgId here must match the network toolbar's registered ProgId exactly, or the
             // button toggles nothing.
-            base.SetDockedToolBarProgIDs(ProjectTypes.Any, new string[] {"FOG.Extension.Network.NetworkToolbar"});
+            base.SetDockedToolBarProgIDs(ProjectTypes.Any, new string[] {"Fog.HystemExtran.Extension.Network.NetworkToolbar"});
             base.BitmapName = "FOG.Extension.Network.res.NetworkToolbarOnOffCommand.bmp";
             base.ResetCategory();
             ResetCaptionMessageTooltip();

@@ -17,27 +17,27 @@ namespace FOG.Extension.ProjectManagement
 			// Items are added by ProgId, in display order; each BeginGroup puts a separator before
 			// the next item. A ProgId that is not registered cannot be shown as a button.
 			base.AddItem("FOG.Extension.Logon.LogonCommand");
-			base.AddItem("FOG.Extension.Logon.LogoffCommand");
+			base.AddItem("Fog.HystemExtran.Extension.Logon.LogoffCommand");
 			base.BeginGroup();
 			base.AddItem("FOG.Extension.ProjectManagement.NewProjectCommand");
 			base.AddItem("FOG.Extension.ProjectManagement.OpenProjectCommand");
 			base.AddItem("FOG.Extension.ProjectManagement.CloseProjectCommand");
 			base.AddItem("FOG.Extension.ProjectManagement.EditProjectCommand");
 			base.AddItem("FOG.Extension.ProjectManagement.CopyProjectCommand");
-			base.AddItem("FOG.Extension.ProjectManagement.CutProjectCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.CutProjectCommand");
 			base.BeginGroup();
 			base.AddItem("FOG.Extension.ProjectManagement.UploadProjectCommand");
 			base.AddItem("FOG.Extension.ProjectManagement.DownloadProjectCommand");
 			base.BeginGroup();
-			base.AddItem("FOG.Extension.Base.EditSessionCommand");
+			base.AddItem("Fog.HystemExtran.Extension.Base.EditSessionCommand");
 			base.BeginGroup();
 			base.AddItem("FOG.Extension.Base.EditOutOfProjectCommand");
 			base.BeginGroup();
 			base.AddItem("FOG.Extension.OptimizeMapCommand");
-			base.AddItem("FOG.Extension.ProjectManagement.SettingsCommand");
-			base.AddItem("FOG.Extension.ProjectManagement.CloseAllWindowsCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.SettingsCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.CloseAllWindowsCommand");
 			base.BeginGroup();
-			base.AddItem("FOG.Extension.ProjectManagement.LicenseCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.LicenseCommand");
 			base.AddItem("FOG.Extension.Help.ProjectManagementHelpCommand");
 		}
 		public override string Caption

@@ -204,7 +204,7 @@ namespace Fog.Extension.Results
 	            idDialog.Text = ChooseSingleElementDialogCaption;
 	            if (idDialog.ShowDialog(Context.ApplicationWnd) != DialogResult.OK)
 	                throw new OperationAbortedException();
-	            Application.DoEvents();
+	            System.Windows.Forms.Application.DoEvents();
 	            // A dialog closed with OK but no group or ID yields null, and no result is shown.
 	            if (string.IsNullOrEmpty(idDialog.SelectedGroupName) || string.IsNullOrEmpty(idDialog.SelectedId))
 	                return null;

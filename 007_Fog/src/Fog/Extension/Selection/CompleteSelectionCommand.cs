@@ -24,7 +24,7 @@ namespace Fog.Extension.Selection
 		public override void ResetCaptionMessageTooltip()
 		{
 			SetCaptionMessageTooltip(FOG.Interfaces.ProjectTypes.Any,
-				Extension.Properties.Resources.COMPLETE_SELECTION_COMMAND);
+				Fog.Extension.Properties.Resources.COMPLETE_SELECTION_COMMAND);
 		}
 
 		protected override void OnClicked()

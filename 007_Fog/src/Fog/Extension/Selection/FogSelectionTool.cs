@@ -11,7 +11,7 @@ namespace Fog.Extension.Selection
 	/// <summary>
 	/// Инструмент для выполнения и обработки выделения
 	/// </summary>
-	public abstract class FogSelectionTool : FogMxTool, IHiddenMapSelectionTool
+	public abstract class FogSelectionTool : FogMxTool, IHiddenMapSelectionTool, IFOGMapSelectionTool
 	{
 	    private IFOGMapSelectionTool m_tool;
 		private IFogMapSelectionToolReceiver m_receiver;

@@ -21,7 +21,7 @@ namespace Fog.Extension.Selection
 		public override void ResetCaptionMessageTooltip()
 		{
 			SetCaptionMessageTooltip(FOG.Interfaces.ProjectTypes.Any,
-				Extension.Properties.Resources.POLYGON_SELECTION_TOOL);
+				Fog.Extension.Properties.Resources.POLYGON_SELECTION_TOOL);
 		}
 		protected override void OnCreated()
 		{

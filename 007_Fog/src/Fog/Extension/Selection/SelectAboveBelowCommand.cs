@@ -28,7 +28,7 @@ namespace Fog.Extension.Selection
 		public override void ResetCaptionMessageTooltip()
 		{
 			SetCaptionMessageTooltip(FOG.Interfaces.ProjectTypes.Any,
-				Extension.Properties.Resources.SELECT_ABOVE_BELOW_COMMAND);
+				Fog.Extension.Properties.Resources.SELECT_ABOVE_BELOW_COMMAND);
 		}
 		/// <summary>
 		/// Selects the pipes upstream and downstream of the picked pipe.

@@ -24,7 +24,7 @@ namespace Fog.Extension.Selection
 		public override void ResetCaptionMessageTooltip()
 		{
 			SetCaptionMessageTooltip(FOG.Interfaces.ProjectTypes.Any,
-				Extension.Properties.Resources.SELECT_END_PIPES_AND_MANHOLES_COMMAND);
+				Fog.Extension.Properties.Resources.SELECT_END_PIPES_AND_MANHOLES_COMMAND);
 		}
 
 		protected override void OnClicked()

@@ -23,7 +23,7 @@ namespace Fog.Extension.Selection
 		public override void ResetCaptionMessageTooltip()
 		{
 			SetCaptionMessageTooltip(FOG.Interfaces.ProjectTypes.Any,
-				Extension.Properties.Resources.SELECTION_MANAGER_COMMAND);
+				Fog.Extension.Properties.Resources.SELECTION_MANAGER_COMMAND);
 		}
 
 		protected override void OnClicked()

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using FOG.Project.Commands;
 using FOG.Extension.Properties;
 using FOG.Common;
 using FOG.Interfaces;

@@ -32,21 +32,21 @@ namespace FOG.Extension.TimeManagement
         {            
             // First and previous come before the current time box, and next and last come after
             // it. The step buttons therefore sit on either side of the time shown.
-            AddItem(typeof(FirstTimeStepCommand));
-            AddItem(typeof(PreviousTimeStepCommand));
-            AddItem(typeof(CurrentTimeTextBox));
-            AddItem(typeof(NextTimeStepCommand));
-            AddItem(typeof(LastTimeStepCommand));
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.FirstTimeStepCommand");
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.PreviousTimeStepCommand");
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.CurrentTimeTextBox");
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.NextTimeStepCommand");
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.LastTimeStepCommand");
             // Separates step navigation from the time step management, demonstration playback and
             // settings groups.
             BeginGroup();
-            AddItem(typeof(TimeStepManagementCommand));
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.TimeStepManagementCommand");
             BeginGroup();
-            AddItem(typeof(RunTimeDemonstrationCommand));
-            AddItem(typeof(PauseTimeDemonstrationCommand));
-            AddItem(typeof(StopTimeDemonstrationCommand));
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand");
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand");
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand");
             BeginGroup();
-            AddItem(typeof(TimeManagementSettingsCommand));
+            AddItem("Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand");
         }
 
         #endregion

@@ -16,20 +16,20 @@ namespace FOG.Extension.Catchment.ToolBarCatchmentConstruction
 
         public CatchmentConstructionToolbar()
         {
-            AddItem(CreateCatchmentTool.PROG_ID); 
-            AddItem(CreateDisjointCatchmentTool.PROG_ID);
-            AddItem(CutAreaOutFromCatchmentTool.PROG_ID);
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.CreateCatchmentTool"); 
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.CreateDisjointCatchmentTool");
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.CutAreaOutFromCatchmentTool");
             
             BeginGroup();
-            AddItem(JoinSelectedCatchmentsCommand.PROG_ID);
-            AddItem(SplitCatchmentsByPolylineTool.PROG_ID); 
-            AddItem(SplitCatchmentsByPolygonTool.PROG_ID);
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.JoinSelectedCatchmentsCommand");
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.SplitCatchmentsByPolylineTool"); 
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.SplitCatchmentsByPolygonTool");
            
             BeginGroup();
-            AddItem(DeleteSelectedCatchmentsCommand.PROG_ID);
+            AddItem("Fog.HystemExtran.Extension.Catchment.ToolBarCatchmentConstruction.DeleteSelectedCatchmentsCommand");
 
             BeginGroup();
-            AddItem(FOG.Extension.Help.DesignCatchmentHelpCommand.PROG_ID);
+            AddItem("Fog.HystemExtran.Extension.Help.DesignCatchmentHelpCommand");
         }
 
         public override string Caption

@@ -5,7 +5,6 @@ using FOG.Common.ArcGisSystem.MapSelection;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
 using ESRI.ArcGIS.Geometry;
-using FOG.Interfaces.Structures;
 using ESRI.ArcGIS.Editor;
 using System.Linq;
 

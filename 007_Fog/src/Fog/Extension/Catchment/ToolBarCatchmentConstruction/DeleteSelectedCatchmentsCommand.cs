@@ -9,7 +9,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Project;
 using FOG.Common;
-using FOG.Interfaces.Structures;
 using Fog.Extension.Properties;
 
 namespace Fog.Extension.Catchment.ToolBarCatchmentConstruction
@@ -150,7 +149,7 @@ namespace Fog.Extension.Catchment.ToolBarCatchmentConstruction
                                         FOGCursor.MakeFieldsList(areaElement, true, false,
                                                                     currentField.InternalName),
                                         string.Empty);
-                using (FOGCursor rows = FOGCursor.MakeSearchCursor(featureLayer, querryFilter, true))
+                using (FOGCursor rows = FOGCursor.MakeSearchCursor(featureLayer, querryFilter, true, CursorOptions.Select))
                 {
                     foreach (IRow row in rows.Rows)
                     {

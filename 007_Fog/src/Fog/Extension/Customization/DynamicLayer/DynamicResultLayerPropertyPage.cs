@@ -22,7 +22,7 @@ namespace Fog.Extension.Customization.DynamicLayer
 {
   [Guid("FFF8B3FA-AB14-4235-B94D-3C0354D4F90F")]
   [ComVisible(true)]
-  public abstract class DynamicResultLayerPropertyPage : Fog.Extension.Impl.BasePropertyPage
+  public abstract class DynamicResultLayerPropertyPage : FOG.Common.BasePropertyPage
   {
     internal const int SYMBOL_BITMAP_SIZE = 16;
 
@@ -221,7 +221,7 @@ namespace Fog.Extension.Customization.DynamicLayer
           for (int index = 0; index < uniqueValueRenderer.ValuesCount; index++)
           {
             string value = uniqueValueRenderer.Values[index];
-            uniqueValueRenderer.GetCorrespondence(value, ref symbol, ref label);
+            uniqueValueRenderer.GetCorrespondence(value, out symbol, out label);
             AddUniqueRow(value, symbol, label);
           }
         }
@@ -249,7 +249,7 @@ namespace Fog.Extension.Customization.DynamicLayer
       string description = null;
       for (int intervalIndex = 0; intervalIndex < classBreaksRenderer.IntervalCount; intervalIndex++)
       {
-        classBreaksRenderer.GetInterval(intervalIndex, ref low, ref high, ref symbol, ref description);
+        classBreaksRenderer.GetInterval(intervalIndex, out low, out high, out symbol, out description);
         AddClassRow(low, high, symbol, description);
       }
     }

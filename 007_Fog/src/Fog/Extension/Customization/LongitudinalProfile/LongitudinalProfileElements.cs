@@ -9,7 +9,7 @@ using FOG.Interfaces.Settings;
 using FOG.Common;
 using FOG.GraphControls;
 using FOG.GraphControls.Controls.Layout;
-using FOG.GraphControls.Controls.Layout.BaseInherited;
+using FOG.GraphControls.Controls.Layout.Base;
 using FOG.GraphControls.WorkArea;
 
 namespace Fog.Extension.Customization.LongitudinalProfile

@@ -32,14 +32,14 @@ namespace FOG.Extension.Network.AssignValues
         /// </summary>
         public AssignToolbar() : base()
         {
-            this.AddItem("FOG.Extension.Network.TopLevelEqualToTerrainLevelCommand");
-            this.AddItem("FOG.Extension.Network.LowestLevelFromTerrainCommand");
-            this.AddItem("FOG.Extension.Network.TopLevelFromLowestLevelCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.TopLevelEqualToTerrainLevelCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.LowestLevelFromTerrainCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.TopLevelFromLowestLevelCommand");
             this.AddItem("FOG.Extension.Network.LowestLevelFromTopLevelCommand");
-            this.AddItem("FOG.Extension.Network.ManholeLevelEqualToPipeLevelCommand");
-            this.AddItem("FOG.Extension.Network.PipeLevelEqualToManholeLevelCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.ManholeLevelEqualToPipeLevelCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.PipeLevelEqualToManholeLevelCommand");
             BeginGroup();
-            this.AddItem("FOG.Extension.Help.AssignHelpCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Help.AssignHelpCommand");
         }
 
         public override string Caption

@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Framework;
-using Fog.Editor.Controls;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.Network;
 using FOG.Project.Network.Duplication;
 using FOG.Project;
-using FOG.Project.Commands;
 using FOG.Extension.Properties;
 
 namespace FOG.Extension.Network.Design

@@ -5,7 +5,6 @@ using ESRI.ArcGIS.Framework;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project;
-using FOG.Common.Project;
 using FOG.Extension.Base;
 using FOG.Extension.Properties;
 
@@ -26,25 +25,25 @@ namespace FOG.Extension.Network.Design
 
         public NetworkDesignToolbar()
         {
-            AddItem("FOG.Extension.Network.NewManholesTool");
-            AddItem("FOG.Extension.Network.NewManholesAtDistanceTool");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.NewManholesTool");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.NewManholesAtDistanceTool");
             // This item is added by type while the others use ProgId strings; the strings must
             // match the ProgId attributes of those commands.
-            AddItem(typeof(SplitPipeByNewManholeTool));
+            AddItem("Fog.HystemExtran.Extension.Network.Design.SplitPipeByNewManholeTool");
             AddItem("FOG.Extension.Network.NewPipeNetworkTool");
             BeginGroup();
-            AddItem("FOG.Extension.Network.DeletePipeNetworkTool");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.DeletePipeNetworkCommand");
             BeginGroup();
-            AddItem("FOG.Extension.Network.SplitAndPasteTool");
-            AddItem("FOG.Extension.Network.MoveFeaturesTool");
-            AddItem("FOG.Extension.Network.ToolBarDesign.SnappingPipeToManholeCommand");
-            AddItem("FOG.Extension.Network.ToolBarDesign.RecalculateSlopeCommand");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.SplitAndPasteTool");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.MoveFeaturesTool");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.SnappingPipeToManholeCommand");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.RecalculateSlopeCommand");
             AddItem("FOG.Extension.Network.CopyManholesCommand");
             AddItem("FOG.Extension.Network.CreateMissingManholesCommand");
             BeginGroup();
-            AddItem("FOG.Extension.Network.NetworkErrorCheckingCommand");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.NetworkErrorCheckingCommand");
             BeginGroup();
-            AddItem("FOG.Extension.Help.DesignNetworkHelpCommand");
+            AddItem("Fog.HystemExtran.Extension.Help.DesignNetworkHelpCommand");
         }
 
         public override string Caption

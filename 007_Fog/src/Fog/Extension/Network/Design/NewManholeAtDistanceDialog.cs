@@ -43,7 +43,7 @@ namespace Fog.Extension.Network.Design
             // retype at once.
             if (DialogResult == DialogResult.OK && !txtDistance.IsNull && txtDistance.DoubleValue <= 0)
             {
-                this.ShowErrorMessage(FOG.Common.Properties.Resources.DISTANCE_MUST_BE_SPECIFIED);
+                FOG.Common.CommonUtils.ShowErrorMessage(this, FOG.Common.Properties.Resources.DISTANCE_MUST_BE_SPECIFIED);
                 e.Cancel = true;
                 txtDistance.Select();
                 txtDistance.Focus();

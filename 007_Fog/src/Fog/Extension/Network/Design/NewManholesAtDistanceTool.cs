@@ -273,7 +273,7 @@ namespace Fog.Extension.Network.Design
         private void SubmitFloatingPoint(IPoint mapPoint)
         {
             m_pipeNetwork.MoveFloatingPoint(mapPoint);
-            m_pipeNetwork.SubmitFloatingPointAsManhole();
+            m_pipeNetwork.SubmitFloatingPointAsManhole(-1);
         }
 
         public override void OnMouseMove(int button, int shift, int x, int y)

@@ -239,7 +239,7 @@ namespace Fog.Extension.Network.Design
 
                 // SubmitFloatingPoint works in map coordinates, so the stored location is copied
                 // and projected back into the map spatial reference.
-                IPoint pointForLastManhole = this.m_pipeNetwork.FloatingManhole.Location.CreateCopy().Project(this.m_mapContext.MapSpatialReference); //copied
+                IPoint pointForLastManhole = this.m_pipeNetwork.FloatingManhole.Location.CopyAndProject(this.m_mapContext.MapSpatialReference); //copied
 
                 this.SubmitFloatingPoint(pointForLastManhole, false);
 
@@ -285,7 +285,7 @@ namespace Fog.Extension.Network.Design
             for (int i = 0; i < this.m_pipeNetwork.ManholeCount; i++)
             {
                 IManholeToCreate manhole = manholes[i];
-                IPoint point = manhole.Location.CreateCopy().Project(this.m_mapContext.MapSpatialReference);
+                IPoint point = manhole.Location.CopyAndProject(this.m_mapContext.MapSpatialReference);
 
                 IExistingManholeReference refer = FindSnappingExistingManhole(point);
                 if (refer != null)

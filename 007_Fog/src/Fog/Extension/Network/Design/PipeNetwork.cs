@@ -87,7 +87,7 @@ namespace Fog.Extension.Network.Design
             IPoint manholePoint = GetManholeCompatiblePoint(mapPoint);
             IPoint pipePoint = GetPipeCompatiblePoint(mapPoint);
 
-            FloatingManhole.Location = manholePoint;
+            ((IManholeToCreateEdit) FloatingManhole).Location = manholePoint;
             // Only the last vertex moves; earlier segments of the floating pipe stay fixed.
             FloatingPipe.ChangeLastPoint(pipePoint);
         }
@@ -213,7 +213,7 @@ namespace Fog.Extension.Network.Design
                     // The last submitted pipe becomes floating again and the floating manhole goes
                     // to its end.
                     var lastPipe = GetPipeEdit(PipeCount - 1);
-                    FloatingManhole.Location = lastPipe.GetLastPointCopy();
+                    ((IManholeToCreateEdit) FloatingManhole).Location = lastPipe.GetLastPointCopy();
                     FloatingPipe = lastPipe;
                     NewPipes.RemoveAt(PipeCount - 1);
                 }
@@ -232,7 +232,7 @@ namespace Fog.Extension.Network.Design
             else
             {
                 FloatingPipe.RemoveLast();
-                FloatingManhole.Location = FloatingPipe.GetLastPointCopy();
+                ((IManholeToCreateEdit) FloatingManhole).Location = FloatingPipe.GetLastPointCopy();
             }
         }
 
@@ -308,7 +308,7 @@ namespace Fog.Extension.Network.Design
 
         public IPipeToCreate GetPipe(int index)
         {
-            return NewPipes[index];
+            return (IPipeToCreate) NewPipes[index];
         }
 
         private IPipeToCreateEdit GetPipeEdit(int index)
@@ -368,7 +368,7 @@ namespace Fog.Extension.Network.Design
                     DrawPipe(pipe, mapContext);
                 }
                 // The floating pipe is drawn last; DrawPipe skips it when null.
-                DrawPipe(FloatingPipe, mapContext);
+                DrawPipe((IPipeToCreate) FloatingPipe, mapContext);
             }
             foreach(IManholeToCreate manhole in NewManholes)
             {

@@ -171,7 +171,7 @@ namespace Fog.Extension.Network.Design
       try
       {
         var projectedPotentialManholePoint = GeometryUtils.CopyAndProject<IPoint>(potentialManholePoint, m_pipeElement.ESRISpatialReference);
-        double sensitivity = distanceInMeter.ConvertMetersToSpatialReferenceUnits(m_pipeElement.ESRISpatialReference);
+        double sensitivity = CommonUtils.ConvertMetersToSpatialReferenceUnits(distanceInMeter, m_pipeElement.ESRISpatialReference);
         IGeometry sensitivityBuffer = ((ITopologicalOperator)projectedPotentialManholePoint).Buffer(sensitivity);
         filter = GdbUtils.CreateSpatialFilter(string.Empty, string.Empty, sensitivityBuffer,
                                               m_pipeElement.Fields.ShapeFieldName,

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using FOG.Common;
-using FOG.Common.Symbology;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
 

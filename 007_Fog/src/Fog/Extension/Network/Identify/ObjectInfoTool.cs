@@ -250,7 +250,7 @@ namespace Fog.Extension.Network.Identify
 								{
 									//Не знаю, почему при двойном выборе в списке редактор отображается второй раз
 									//Попробую экспериментально решить эту проблему
-									Application.DoEvents();
+									System.Windows.Forms.Application.DoEvents();
 									// The chooser may return OK with no valid pick; an OID of -1
 									// means none.
 									if(!string.IsNullOrEmpty(dlg.SelectedGroupName) && dlg.SelectedOid > -1)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using FOG.Common.Converters;
 using FOG.Interfaces;
 using FOG.Project;
 

@@ -24,8 +24,8 @@ namespace FOG.Extension.Network.Interpolate
 			// Items are referenced by ProgID strings and must match registered commands.
 			// BeginGroup starts a new group at the next item.
 			AddItem("FOG.Extension.Network.LowestLevelOfManholesCommand");
-			AddItem("FOG.Extension.Network.PipeInvertLevelCommand");
-			AddItem("FOG.Extension.Network.TopLevelOfManholesCommand");
+			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.PipeInvertLevelCommand");
+			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.TopLevelOfManholesCommand");
 			AddItem("FOG.Extension.Network.PipeTopLevelCommand");
 			BeginGroup();
 			AddItem("FOG.Extension.Network.UndoManholeLevelsCommand");

@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using FOG.Common.ArcGisSystem;
-using FOG.Common.FormClasses;
 using Fog.Extension.Impl;
 using Fog.Extension.Properties;
-using FOG.GraphControls.FormClasses;
 using FOG.Interfaces;
 
 namespace Fog.Extension.Network.Interpolate
