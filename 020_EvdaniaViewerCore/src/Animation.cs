@@ -5,12 +5,9 @@ using Evdania.Extran.Data.DataObjects;
 using System.Data.Common;
 using System.Xml;
 using Evdania.Gui.Controls;
-using Miscellaneous;
+using Evdania.HEManagerInterface;
 using System.Drawing;
-using ViewerInterface;
 using System.Data;
-using Evdania.Viewer.BalkenView;
-using HEManagerInterface;
 
 namespace Evdania.Viewer.Core
 {

@@ -20,7 +20,7 @@ using Evdania.Viewer.Core.Properties;
 using Evdania.IO;
 using Evdania.Viewer.Core.Report;
 using Evdania.Viewer.ManagerInterface;
-using HEManagerInterface;
+using Evdania.HEManagerInterface;
 using Viewdefinition = Evdania.Viewer.Core.Viewer.Viewdefinition;
 
 namespace Evdania.Viewer.Core

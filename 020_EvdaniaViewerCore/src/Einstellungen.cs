@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using Evdania.Gui.Controls;
 using System.Xml;
-using Evdania.Gui.Controls.GridControls;
 using System.Xml.Serialization;
 
 namespace Evdania.Viewer.Core {

@@ -5,10 +5,8 @@ using System.Windows.Forms;
 #region Evdania Usings
 using System.Data;
 using System.Drawing;
-using C1.C1Report;
 using C1.Win.C1Chart;
 using C1.Win.C1List;
-using C1.Win.C1Report;
 using C1.Win.C1TrueDBGrid;
 using Evdania.Extran.Data.DataObjects;
 using Evdania.Gui.Controls;

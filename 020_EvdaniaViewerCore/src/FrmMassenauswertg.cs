@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Extran.Data;
-using Extran.Database;
 using System.IO;
 using System.Data.Odbc;
 using System.Data;
@@ -9,7 +7,6 @@ using System.Xml;
 using System.Windows.Forms;
 using Evdania.Gui.Forms;
 using Evdania.Gui.Controls;
-using Viewer.ManagerInterface;
 using Evdania.Viewer.Core.Viewer;
 using Evdania.Extran.Database;
 using C1.Win.C1List;

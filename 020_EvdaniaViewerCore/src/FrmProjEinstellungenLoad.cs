@@ -11,7 +11,7 @@ using Evdania.Viewer.Core.Properties;
 
 using Northwoods.Go;
 
-using Extran.Database;
+using Evdania.Extran.Database;
 
 namespace Evdania.Viewer.Core
 {

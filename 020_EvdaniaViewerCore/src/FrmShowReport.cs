@@ -15,7 +15,7 @@ using System.Xml;
 using C1.C1Preview;
 using C1.Win.C1Chart;
 using Evdania.Extran.Database;
-using Evdania.IO.Logger;
+using Evdania.IO;
 using Evdania.Viewer.Core.Properties;
 using Evdania.Viewer.Core.Report;
 

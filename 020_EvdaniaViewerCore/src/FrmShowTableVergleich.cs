@@ -3,18 +3,14 @@ using System.Data;
 using System.Data.Common;
 using System.Windows.Forms;
 using System.Xml;
-using Evdania.Viewer.Core.Viewer.GoGraphChartObjects;
-using Evdania.Extran.ManagerInterface.DataObjects.DatabaseAccess;
 using Evdania.Gui.Controls;
 using System.Collections.Generic;
 using System.Drawing;
 using Evdania.Extran.Database;
 using Evdania.Gui.Forms;
-using Evdania.Viewer.GoGraph.Windows;
 using Evdania.Viewer.Core.Viewer;
 using System.Drawing.Drawing2D;
 using System.Text;
-using Evdania.Extran.ManagerInterface;
 
 namespace Evdania.Viewer.Core
 {

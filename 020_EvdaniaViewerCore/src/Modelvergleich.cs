@@ -3,7 +3,6 @@ using Evdania.HE_Viewer.Controls;
 using System.Data.Common;
 using C1.Win.C1List;
 using System.Windows.Forms;
-using ViewerInterface.V01_01;
 
 namespace Evdania.Viewer.Core
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 
-using Extran.Database;
+using Evdania.Extran.Database;
 using Evdania.Gui.Controls;
 using Evdania.IO;
 using Evdania.Viewer.Core.Properties;

@@ -14,7 +14,6 @@ namespace Evdania.Viewer.Core
     using Evdania.Gui.Controls;
     using Evdania.Gui.Forms;
     using Evdania.IO;
-	using Evdania.Viewer.Controls;
 	using Extran.Database;
 
 	/// <summary>
@@ -1020,7 +1019,7 @@ namespace Evdania.Viewer.Core
 				}
 				if (ergaenzt)   // Vermerk, dass der Startzeitpunkt aufgrund des Startzeitpunkts anderer Ganglinie(n) verschoben wurde
 				{
-					cds.Label += String.Format(Viewer.Core.Properties.Resources.GanglinienStartzeitpunktVerschoben, gemerkt.simulationsbeginn.ToString());
+					cds.Label += String.Format(Evdania.Viewer.Core.Properties.Resources.GanglinienStartzeitpunktVerschoben, gemerkt.simulationsbeginn.ToString());
 				}
 					cds.LegendEntry = true;
 					cds.DataLabel.Visible = false;
@@ -1198,7 +1197,7 @@ namespace Evdania.Viewer.Core
             }
             catch (Exception)
             {
-                MessageBox.Show(Viewer.Core.Properties.Resources.Zwischenablage);
+                MessageBox.Show(Evdania.Viewer.Core.Properties.Resources.Zwischenablage);
                 return;
             }
 
@@ -1435,12 +1434,12 @@ namespace Evdania.Viewer.Core
                 }
                 else if (tag.Equals(Tag_Konstante))
                 {
-                    MessageBox.Show(Viewer.Core.Properties.Resources.GanglinieKeineKonstantenTabelle);
+                    MessageBox.Show(Evdania.Viewer.Core.Properties.Resources.GanglinieKeineKonstantenTabelle);
                 }
             }
             else
             {
-                MessageBox.Show(Viewer.Core.Properties.Resources.GanglinieSelektieren);
+                MessageBox.Show(Evdania.Viewer.Core.Properties.Resources.GanglinieSelektieren);
             }
         }
 
@@ -1679,7 +1678,7 @@ namespace Evdania.Viewer.Core
                 cds.Label = GetTableName(db.Basename);
 				if (ergaenzt)   // Vermerk, dass der Startzeitpunkt aufgrund des Startzeitpunkts anderer Ganglinie(n) verschoben wurde
 				{
-					cds.Label += String.Format(Viewer.Core.Properties.Resources.GanglinienStartzeitpunktVerschoben, db.Simulationsbeginn.ToString());
+					cds.Label += String.Format(Evdania.Viewer.Core.Properties.Resources.GanglinienStartzeitpunktVerschoben, db.Simulationsbeginn.ToString());
 				}
                 cds.LegendEntry = true;
                 cds.DataLabel.Visible = false;
@@ -1803,7 +1802,7 @@ namespace Evdania.Viewer.Core
 
             if ( datenbank.DB == null )
             {
-                MessageBox.Show( Viewer.Core.Properties.Resources.DatenbankGeschlossen );
+                MessageBox.Show( Evdania.Viewer.Core.Properties.Resources.DatenbankGeschlossen );
                 return;
             }
 

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 
-using Extran.Data.DataObjects;
-using Extran.Database.Catalogs;
-using Extran.Database.OleDb;
+using Evdania.Extran.Data.DataObjects;
 
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Evdania.Extran.Database;
-using HEManagerInterface;
+using Evdania.HEManagerInterface;
 using System.Xml;
 using Evdania.Viewer.ManagerInterface;
 using Evdania.IO;

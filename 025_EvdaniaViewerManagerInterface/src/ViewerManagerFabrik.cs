@@ -16,7 +16,7 @@ namespace Evdania.Viewer.ManagerInterface
         /// </summary>
         public static IViewer2Fog GetViewer2Fog(string configPath, string logfile)
         {
-            string dllName = "HE-Viewer.Core.dll";
+            string dllName = "Evdania.Viewer.Core.dll";
             string klassenName = "Evdania.Viewer.Core.ViewerManager";
             object[] constructorArgs = new object[] { configPath, logfile };
             return GetInterface<IViewer2Fog>(dllName, klassenName, constructorArgs);
