@@ -16,6 +16,7 @@ namespace FOG.Common
     // other spellings the callers use
     Feature = FeatureLayer,
     FogMappedFeatureLayer = FeatureLayer,
-    FeatureLayers = FeatureLayer
+    FeatureLayers = FeatureLayer,
+    All = Any
   }
 }

@@ -149,7 +149,7 @@ namespace FOG.Common {
             return result;
         }
 
-        public static FOGCursor MakeUpdateCursor(ITable table, IQueryFilter queryFilter) {
+        public static FOGCursor MakeUpdateCursor(ITable table, IQueryFilter queryFilter = null) {
             var result = new FOGCursor();
             result.InitUpdateCursor(table, queryFilter);
             return result;

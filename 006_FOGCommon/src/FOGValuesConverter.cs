@@ -499,7 +499,7 @@ namespace FOG.Common
         /// <param name="value">Database or other value which should be converted.</param>
         /// <typeparam name="T">Enumeration type.</typeparam>
         /// <returns>Nullable Enum value. Null if convertation failed.</returns>
-        public static Nullable<T> ToNullableEnum<T>(Object value) where T : struct
+        public static Nullable<T> ToNullableEnum<T>(this Object value) where T : struct
         {
             // Null or DBNull gives null without trying to convert.
             if (!CommonUtils.IsNull(value))

@@ -279,6 +279,12 @@ namespace FOG.Common
 		public FOGStringSynonymDictionary(bool caseSensitive) : this(default(T), "", caseSensitive)
 		{ }
 
+		/// <summary>
+		/// Names compare without case; a missing name gives defaultTypeSynonym, a missing value the empty string.
+		/// </summary>
+		public FOGStringSynonymDictionary(T defaultTypeSynonym) : this(defaultTypeSynonym, "", false)
+		{ }
+
 		public FOGStringSynonymDictionary(T defaultTypeSynonym, string defaultStringSynonym, bool caseSensitive) 
 		{
 			DefaultStringSynonym = defaultStringSynonym;

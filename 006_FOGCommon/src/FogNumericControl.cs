@@ -39,7 +39,9 @@ namespace FOG.Common
             Integer32 = Integer,
             SingleFloat = Single,
             DoubleFloat = Double,
-            type_integer = Integer
+            type_integer = Integer,
+            ecfDouble = Double,
+            Int = Integer
         }
 
         #endregion

@@ -1425,7 +1425,7 @@ namespace FOG.Common
         /// <param name="queryFilter">
         /// The query filter, which limits the set of all rows that shall be removed from the table.
         /// </param>
-        public static void ClearTable(ITable table, IQueryFilter queryFilter)
+        public static void ClearTable(this ITable table, IQueryFilter queryFilter)
         {
             if (table != null)
             {
@@ -1440,7 +1440,7 @@ namespace FOG.Common
         /// <param name="featureClass">
         /// The feature class from which all rows are going to be removed.
         /// </param>
-        public static void ClearFeatureClass(IFeatureClass featureClass)
+        public static void ClearFeatureClass(this IFeatureClass featureClass)
         {
             ClearTable(featureClass as ITable);
         }
@@ -3844,7 +3844,7 @@ namespace FOG.Common
         /// <returns>
         /// The <see cref="string"/>.
         /// </returns>
-        public static string GetRowBlobValueAsString(IRowBuffer rowBuffer, int blobFieldIndex, Encoding encoding)
+        public static string GetRowBlobValueAsString(IRowBuffer rowBuffer, int blobFieldIndex, Encoding encoding = null)
         {
             byte[] content = GetRowBlobValue(rowBuffer, blobFieldIndex);
             if (content != null)
@@ -3895,7 +3895,7 @@ namespace FOG.Common
         /// <param name="value">
         /// The value.
         /// </param>
-        public static void SetRowValue(IRowBuffer rowBuffer, IFogDataLayerSet element, string fogFieldName, object value)
+        public static void SetRowValue(this IRowBuffer rowBuffer, IFogDataLayerSet element, string fogFieldName, object value)
         {
             SetRowValue(rowBuffer, element.Fields.FindESRIIndex(fogFieldName), value);
         }

@@ -15,6 +15,7 @@ namespace FOG.Interfaces
         Default = All,
         ReadOnlyOptimization = All,
         Recycling = All,
+        UseRecyclingCursor = All,
         Sort = All,
         SelectedOnly = Selected,
         UseSelection = Selected,

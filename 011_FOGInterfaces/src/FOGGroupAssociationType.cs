@@ -21,5 +21,20 @@ namespace FOG.Interfaces
 		TransientAssociated = 5,
 		Composition = 6,
 		multiple = 7,
+		// spellings of the EPANET project type
+		fogAssociationNodes = gatFromGroupDependsOnTo,
+		ObjectParent = gatFromGroupDependsOnTo,
+		EXTEND = gatFromGroupDependsOnTo,
+		Merging = gatFromGroupDependsOnTo,
+		fogAssociationDependent = gatToGroupDependsOnFrom,
+		IsolateCascading = gatToGroupDependsOnFrom,
+		// spellings of the HystemExtran project type
+		FOG_GROUP_CONNECTED = gatFromGroupDependsOnTo,
+		AssociationFromBaseGroup = gatFromGroupDependsOnTo,
+		ParentForAssociated = gatFromGroupDependsOnTo,
+		FOG_GROUP_CONTAINED = gatToGroupDependsOnFrom,
+		AssociatedForParent = gatToGroupDependsOnFrom,
+		FOG_1_O_N = OneToMany,
+		Content = gatIndependentGroups,
 	}
 }

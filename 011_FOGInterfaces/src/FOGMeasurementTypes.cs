@@ -55,7 +55,13 @@ namespace FOG.Interfaces
 		fogMeasTypeNotDefined = NoValue,
 		Surface = NoValue,
 		Prediction = NoValue,
+		Strict = Measured,
+		Initial = NoValue,
+		fogMeasText = NoValue,
+		fMEASURE_PCNT_100 = NoValue,
 		// names whose meaning the callers leave open: members of their own
 		fogMeasurementSlope = 4,
+		// spelling of the EPANET project type
+		Absolute = Measured,
 	}
 }

@@ -315,5 +315,11 @@ namespace FOG.Interfaces
         ErgebnisZRManager = ResultTimeSeriesViewerExtended,
         // names whose meaning the callers leave open: members of their own
         UserSetting_GraphSetting_BaseGraphSettingsForm = -1,
+        // spellings of the HystemExtran project type
+        FOGHystemExtran_NewPipeDialogHelpCode = CreatePipeDialog,
+        ErgebnisGanggeschw = ResultTimeSeriesViewer,
+        // HystemExtran topics whose meaning the callers leave open: members of their own
+        TrankediteurVonbisfunction = -2,
+        AnimationMovieGeneration = -3,
     }
 }

@@ -57,5 +57,13 @@ namespace FOG.Interfaces
         ReferencePrimitive = Field,
         Dataframe = Field,
         LookupList = Field,
+        // spellings of the EPANET project type
+        List = Domain,
+        TextDialog = Domain,
+        EnumStrings = Domain,
+        LINK = Field,
+        Object = Field,
+        // name of the EPANET project type whose meaning the callers leave open: a member of its own
+        Primitive = 10,
     }
 }

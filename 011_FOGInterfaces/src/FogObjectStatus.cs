@@ -25,5 +25,8 @@ namespace FOG.Interfaces
         // names whose meaning the callers leave open: members of their own
         Modified = 4,
         fogHidden = 5,
+        // spellings of the EPANET project type (objects not yet stored)
+        Proposed = New,
+        TEMPORARY = New,
     }
 }

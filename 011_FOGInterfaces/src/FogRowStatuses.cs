@@ -33,5 +33,9 @@ namespace FOG.Interfaces
         FogPersistent = Unchanged,
         Stored = Unchanged,
         StatusNone = Unchanged,
+        NotCalculated = Unknown,
+        CreatedByUser = Created,
+        ChangedByUser = Modified,
+        Calculated = Unchanged,
     }
 }

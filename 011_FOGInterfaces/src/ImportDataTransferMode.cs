@@ -22,5 +22,8 @@ namespace FOG.Interfaces
         Rewrite = Replace,
         NewStructureReplacement = Replace,
         FullTransfer = Replace,
+        KeepNew = AddNew,
+        KeepOld = UpdateExisting,
+        FogOnly = UpdateExisting,
     }    
 }

@@ -47,5 +47,10 @@ namespace FOG.Interfaces
         GdbFeatureClass = 6,
         AccessPathSingleTable = 7,
         AccessSingleTable = 8,
+        FOG5 = MDB,
+        IEXPORT = MDB,
+        // names of the HystemExtran project type whose meaning the callers leave open: members of their own
+        Extern = 9,
+        DataBase = 10,
     }
 }

@@ -116,5 +116,16 @@ namespace FOG.Interfaces
         [XmlIgnore] StructureClass = Structure,
         [XmlIgnore] eCatchment = Catchment,
         [XmlIgnore] Table = Simulation,
+        // spellings of the EPANET project type: its network elements, and its consumer datasets
+        [XmlIgnore] DirectConnect = Structure,
+        [XmlIgnore] Dataset = Site,
+        [XmlIgnore] PrimitiveObject = Structure,
+        // names of the HystemExtran project type whose meaning the callers leave open: members of their own
+        [XmlEnum("Measurement")]
+        [EnumMember(Value="Measurement")]
+        Measurement = 23,
+        [XmlEnum("ElementEditor")]
+        [EnumMember(Value="ElementEditor")]
+        ElementEditor = 24,
     }
 }

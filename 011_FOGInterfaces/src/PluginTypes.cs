@@ -93,6 +93,7 @@ namespace FOG.Interfaces
         Flooding2D = HystemExtran7,
         Ig2DProject = HystemExtran7,
         DEMANDS = HystemExtran7,
+        Project = HystemExtran7,
         EPANET = Epanet,
         FOG4Epanet = Epanet,
         N30_EPANET = Epanet,
@@ -108,7 +109,7 @@ namespace FOG.Interfaces
             Dynamic = HystemExtran7, Simple = Mouse,
         // names whose meaning the callers leave open: members of their own
             Hydraulic = 10, Engine = 11, Dry = 12, Wet = 13, Combined = 14,
-            Project = 15, Pars = 16,
+            Pars = 16,
             CIS = 17, ProjectsGW = 18, ProjectsGIS = 19, BUSINESS_PROJECT = 20, Server = 21, Industrial = 22, Commercial = 23,
             TransportationProject = 24,
             Mike11 = 25, MainD = 26, Placemark = 27, Storm = 28, DWG = 29, Comparison = 30, POLLUTANT = 31,

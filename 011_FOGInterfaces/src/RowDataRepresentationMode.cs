@@ -13,5 +13,12 @@ namespace FOG.Interfaces
         Normal = Horizontal,
         Raw = Horizontal,
         SingleValue = Horizontal,
+        // modes of the HystemExtran profile tables
+        DoubleData = 3,
+        ModuloArithmeticDoubleData = 4,
+        VerticalMultiLine = 5,
+        CaptionAndUnitInOneColumn = 6,
+        CaptionInOneAndUnitInOtherColumn = 7,
+        UnitsInSeparateColumns = 8,
     }
 }

@@ -47,5 +47,7 @@ namespace FOG.Interfaces
         [XmlIgnore] DateTime = Date,
         [XmlIgnore] SpecificText = String,
         [XmlIgnore] Binary = Blob,
+        // spelling of the EPANET project type: a time of day or duration read into seconds
+        [XmlIgnore] Time = Date,
     }
 }

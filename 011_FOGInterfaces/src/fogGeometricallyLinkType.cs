@@ -23,5 +23,18 @@ namespace FOG.Interfaces
 		PolylineMidpoint = fogCenterPoint,
 		fogLinkOnLine = fogCenterPoint,
 		FOG_LINK_POINT = fogCenterPoint,
+		// spellings of the EPANET project type
+		Point_To_Point = fogEqual,
+		SNAP_TO = fogEqual,
+		Shallow = fogEqual,
+		LinkOneToManyWithRestriction = fogEqual,
+		Line_To_Point_Manipulate_Line = fogVertex,
+		DERIVED = fogCenterPoint,
+		Length = fogCenterPoint,
+		// spellings of the HystemExtran project type
+		FOG_LINK_RELATED = fogNone,
+		Simple = fogEqual,
+		Nearest = fogVertex,
+		Intersect = fogCenterPoint,
 	}
 }

@@ -14,6 +14,7 @@ namespace FOG.Project
         Multipoints     = 0x0004,
         Polylines       = 0x0008,
         Polygons        = 0x0010,
-        All             = 0x001F
+        All             = 0x001F,
+        FogPlugins      = All
     }
 }

@@ -13,7 +13,9 @@ namespace FOG.Project {
         NotCompatibleCoordinateSystemExists  = 0x0004,
         // other spellings the callers use
         NotAllRequiredFieldsMapped           = NotFullMapping,
-        SpatialReferencesInconsistency       = NotCompatibleCoordinateSystemExists
+        SpatialReferencesInconsistency       = NotCompatibleCoordinateSystemExists,
+        NotСompatibleShapeType               = NotCompatibleCoordinateSystemExists,
+        IncompleteAssociationTable           = NotFullMapping,
     }
 
 }

@@ -20,6 +20,10 @@ namespace FOG.Project {
         Hidden = 3,
         List = 4,
         Interval = 5,
-        Options = 6
+        Options = 6,
+        Value = Readonly,
+        // names of the HystemExtran import wizard whose meaning the callers leave open: members of their own
+        Required = 7,
+        Link = 8
     }
 }

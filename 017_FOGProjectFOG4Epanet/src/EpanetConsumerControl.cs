@@ -168,7 +168,7 @@ namespace FOG.Project.FOG4Epanet
             // Restricts the pattern list to time series whose type is Pattern. TimeSeriesChanged
             // relies on this filter value to decide when to refill.
             cmbPatternID.AddSimpleFilter<short>(objectGroupFactory.Project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TimeSeries.TYPE),
-                (short) TimeSeriesType.Pattern);
+                (short) TypeEpanetTimeSeries.Pattern);
             // When several objects are edited at once, ID entry, find and map selection are turned
             // off, because these apply to one object.
             if (IsGroupEditing)

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
-using FOG.Common.Extensions;
 using FOG.Interfaces;
 using FOG.Project.Objects;
 using StructureConstants = FOG.Interfaces.StructureConstants;

@@ -2,7 +2,6 @@ using System;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
 
-using FOG.Project.Editing;
 using FOG.Project.Objects;
 using FOG.Project.FOG4Epanet.Objects;
 using FOG.Project.FOG4Epanet.Objects.ControlValve;
@@ -31,8 +30,8 @@ namespace FOG.Project.FOG4Epanet
             // CONTROL_VALVE_ID is passed both as the key field and as the id field.
             Init(project, groupFactory, this,
                 EpanetStructureConstants.ControlValves.ELEMENT_NAME,
-                Project.FOG4Epanet.Properties.Resources.CONTROL_VALVE_GROUP_NAME,
-                Project.FOG4Epanet.Properties.Resources.CONTROL_VALVE_EDITOR_TITLE,
+                FOG.Project.FOG4Epanet.Properties.Resources.CONTROL_VALVE_GROUP_NAME,
+                FOG.Project.FOG4Epanet.Properties.Resources.CONTROL_VALVE_EDITOR_TITLE,
                 EpanetStructureConstants.ControlValves.CONTROL_VALVE_ID,
                 EpanetStructureConstants.ControlValves.CONTROL_VALVE_ID);
 

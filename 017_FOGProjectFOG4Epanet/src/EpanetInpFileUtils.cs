@@ -187,7 +187,7 @@ namespace FOG.Project.FOG4Epanet
                     }
 
                     IFogElement  element = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME];
-                    using (FOGCursor fCursor = FOGCursor.MakeSearchCursor(element.ESRIFeatureClass))
+                    using (FOGCursor fCursor = FOGCursor.MakeSearchCursor(element.ESRIFeatureClass, null))
                     {
                         foreach (IFeature feature in fCursor.Features)
                         {
@@ -387,7 +387,7 @@ namespace FOG.Project.FOG4Epanet
                 // map's reference before it is used.
                 GeometryUtils.Project(mapExtent, m_appContext.FocusMap.SpatialReference);
                 if (!mapExtent.IsEmpty)
-                    m_appContext.DefaultMapContext.SetMapExtent(mapExtent);
+                    m_appContext.DefaultMapContext.SetMapExtent(mapExtent, 0);
                 m_appContext.DefaultMapContext.Refresh();
             }
         }

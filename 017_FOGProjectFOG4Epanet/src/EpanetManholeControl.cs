@@ -2,15 +2,12 @@ namespace FOG.Project.FOG4Epanet
 {
     using FOG.Common;
     using FOG.Interfaces;
-    using FOG.Project.Control;
     using FOG.Project.Controls;
-    using FOG.Project.Events;
     using FOG.Project.FOG4Epanet.Catchment;
     using FOG.Project.FOG4Epanet.Catchment.DemandReference;
     using FOG.Project.FOG4Epanet.Properties;
     using FOG.Project.GUI;
     using FOG.Project.Objects;
-    using FOG.Project.Objects.Enumerators;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -300,12 +300,12 @@ namespace FOG.Project.FOG4Epanet
 						// Example: elevation 12.5 and widest inner diameter 300 give a bottom
 						// level of 12.2.
 						SetValue(StructureConstants.Manholes.BOTTOM_LEVEL, (double) value1 - (maxDiameter/1000.0));
-						SetValue(StructureConstants.Manholes.BOTTOM_STATUS, (short) ElevationStatus.Absolute);
+						SetValue(StructureConstants.Manholes.BOTTOM_STATUS, (short) fogMeasurementTypes.Absolute);
 					}
 					else
 					{
 						SetValue(StructureConstants.Manholes.BOTTOM_LEVEL, null);
-						SetValue(StructureConstants.Manholes.BOTTOM_STATUS, (short)ElevationStatus.Undefined);
+						SetValue(StructureConstants.Manholes.BOTTOM_STATUS, (short)fogMeasurementTypes.Undefined);
 					}
 				}
 			}
@@ -707,7 +707,9 @@ namespace FOG.Project.FOG4Epanet
 					//delete it
 					if (connectionPointName != null)
 					{
-						Structure.Catchment.DeleteConnectionPoint(connectionPointName, parameters);
+						var connectionPointNames = new FogGroupObjectNamesList();
+						connectionPointNames.Add(connectionPointName);
+						Structure.Catchment.DeleteConnectionPoints(connectionPointNames);
 						RefreshLayer(connectionPoints);
 					}
 				}

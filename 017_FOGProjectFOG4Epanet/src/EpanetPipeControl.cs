@@ -11,6 +11,7 @@ namespace FOG.Project.FOG4Epanet
     using FOG.Interfaces;
     using FOG.Project.FOG4Epanet.Properties;
     using FOG.Project.Objects;
+    using ApplicationContext = FOG.Common.ApplicationContext;
 
     #endregion
 
@@ -33,7 +34,6 @@ namespace FOG.Project.FOG4Epanet
         #region Constructors
 
         public EpanetPipeControl()
-            : base("EpanetPipeControl")
         {
             InitializeComponent();
         }

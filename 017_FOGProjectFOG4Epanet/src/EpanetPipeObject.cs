@@ -4,8 +4,6 @@ using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.Objects.Pipe;
 using FOG.Project.Objects;
-using FOG.Project.UserControls;
-using FOG.Project.UserControls.InternalControls;
 
 namespace FOG.Project.FOG4Epanet
 {
@@ -399,7 +397,7 @@ namespace FOG.Project.FOG4Epanet
 
 			IFogObjectGroup valveGroup = pipe.Group.GroupFactory.GetGroup(EpanetStructureConstants.Valves.ELEMENT_NAME);
 
-			IList<IFogObject> allValveObjects = valveGroup.GetObjects(FogObjectStatus.New);
+			IEnumerable<IFogObject> allValveObjects = valveGroup.GetObjects(FogObjectStatus.New);
 			foreach (IFogObject obj in allValveObjects)
 			{
 				if (obj.ID != null && obj.ID == pipe.ID && !validAssociatedValveObjects.Contains(obj))
@@ -429,7 +427,7 @@ namespace FOG.Project.FOG4Epanet
 
 			IFogObjectGroup valveGroup = pipeObject.Group.GroupFactory.GetGroup(EpanetStructureConstants.Valves.ELEMENT_NAME);
 
-			IList<IFogObject> allValveObjects = valveGroup.GetObjects(FogObjectStatus.New);
+			IEnumerable<IFogObject> allValveObjects = valveGroup.GetObjects(FogObjectStatus.New);
 			foreach (IFogObject obj in allValveObjects)
 			{
 				if (obj.ID == pipeObject.ID && !validAssociatedValveObjects.Contains(obj))

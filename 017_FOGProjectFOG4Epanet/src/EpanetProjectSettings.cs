@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using FOG.Project.Settings;
 using FOG.Project.Settings.Manager;
+using Fog.Application.Settings;
 
 namespace FOG.Project.FOG4Epanet
 {

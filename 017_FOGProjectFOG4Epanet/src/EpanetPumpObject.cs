@@ -197,7 +197,7 @@ namespace FOG.Project.FOG4Epanet
                 var pipe = this.Parent;
                 if (pipe != null)
                 {
-                    ((IFOGDynamicObject)pipe).SetValue(StructureConstants.Pipes.TYPE, (short)EpanetPipeType.Pipe);
+                    ((IFOGDynamicObject)pipe).SetValue(StructureConstants.Pipes.TYPE, (short)EpanetPipeStructureType.Pipe);
                     pipe.Group.StoreObject(pipe);
                 }
             }

@@ -2,8 +2,6 @@ using System;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.Objects.Manhole;
 using FOG.Project.Objects;
-using FOGCommon;
-using FOGInterfaces;
 
 namespace FOG.Project.FOG4Epanet
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using FOG.Common;
-using FOG.Common.Data;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.ExportImport.ResultsManager.ResultReports;
 using FOG.Project.FOG4Epanet.Properties;
@@ -13,7 +12,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using FOG.Project.ResultReports;
 
 namespace FOG.Project.FOG4Epanet
 {
@@ -1042,10 +1040,10 @@ namespace FOG.Project.FOG4Epanet
     public override void ShowTimeSeries(IFogTimeSeriesDescription timeSeriesDescription,
       string id, IPoint sourcePoint)
     {
-      // Tanks and reservoirs may have time series without an element ID, so an empty ID is
-      // accepted only for them.
-      bool timeSeriesWithEmptyId = (timeSeriesDescription.DetailedType == (int)WaterNetworkType.Tank ||
-                                                              timeSeriesDescription.DetailedType == (int)WaterNetworkType.Reservoir);
+      // Zone flows have time series without an element ID, so an empty ID is accepted only for
+      // them.
+      bool timeSeriesWithEmptyId = (timeSeriesDescription.DetailedType == (int)fogEpanetResultType.ZoneConsumedFlow ||
+                                                              timeSeriesDescription.DetailedType == (int)fogEpanetResultType.ZoneProducedFlow);
       if (string.IsNullOrEmpty(id) && !timeSeriesWithEmptyId)
       {
         m_appContext.ShowInfoMessage(FOG.Common.Properties.Resources.ERROR_CANT_FIND_ELEMENT_OF_RESULT);

@@ -43,8 +43,8 @@ namespace FOG.Project.FOG4Epanet
                 ObjectId = id
             };
 
-            var isTypeOfZoneFlow = timeSeriesDescription.DetailedType == (int)EpanetFogAttribute.NodeDemand ||
-                                   timeSeriesDescription.DetailedType == (int)EpanetFogAttribute.NodeOutflow;
+            var isTypeOfZoneFlow = timeSeriesDescription.DetailedType == (int)fogEpanetResultType.ZoneConsumedFlow ||
+                                   timeSeriesDescription.DetailedType == (int)fogEpanetResultType.ZoneProducedFlow;
             if (isTypeOfZoneFlow)
                 return CreateAndFillZoneFlowTimeSeries(constructionParameters);
             return CreateAndFillNewTimeSeries(constructionParameters);
@@ -140,9 +140,9 @@ namespace FOG.Project.FOG4Epanet
                 else return null;
             }
 
-            if (timeSeriesDescription.DetailedType == (int)EpanetFogAttribute.NodeDemand)
+            if (timeSeriesDescription.DetailedType == (int)fogEpanetResultType.ZoneConsumedFlow)
                 return CreateAndFillZoneConsumedFlowTimeSerie(constructionParameters);
-            else if (timeSeriesDescription.DetailedType == (int)EpanetFogAttribute.NodeOutflow)
+            else if (timeSeriesDescription.DetailedType == (int)fogEpanetResultType.ZoneProducedFlow)
                 return CreateAndFillZoneProducedFlowTimeSerie(constructionParameters);
 
             // Reached only if the detailed type is neither zone-flow type, which the public entry
@@ -286,9 +286,9 @@ namespace FOG.Project.FOG4Epanet
 
                 var resultQueryFilter = GdbUtils.CreateQueryFilter(
                     FOGCursor.MakeFieldsList(m_nodeElement,
-                                              subFields: true,
-                                              useAliasName: false,
-                                              fieldList: new[]
+                                              true,
+                                              false,
+                                              new[]
                                               {
                                                   StructureConstants.Manholes.MANHOLE_ID,
                                                   EpanetStructureConstants.Manholes.CATCHMENT_ID,

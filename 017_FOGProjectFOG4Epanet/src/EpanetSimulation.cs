@@ -26,35 +26,35 @@ namespace FOG.Project.FOG4Epanet {
 		public EpanetSimulation(ICalveNia project) : base(project) {
 			ResultManager = new EpanetResultManager(project);
 			((EpanetResultManager)ResultManager).InitializeResultManager();
-			m_errorMessages.Add(101, Project.FOG4Epanet.Properties.Resources.ERROR_INSUFFICIENT_MEMORY);
-			m_errorMessages.Add(102, Project.FOG4Epanet.Properties.Resources.ERROR_NO_NETWORK_DATA_TO_PROCESS);
-			m_errorMessages.Add(103, Project.FOG4Epanet.Properties.Resources.ERROR_HYDRAULICS_SOLVER_NOT_INITIALIZED);
-			m_errorMessages.Add(104, Project.FOG4Epanet.Properties.Resources.ERROR_NO_HYDRAULIC_RESULTS_AVAILABLE);
-			m_errorMessages.Add(105, Project.FOG4Epanet.Properties.Resources.ERROR_WATER_QUALITY_SOLVER_NOT_INITIALIZED);
-			m_errorMessages.Add(106, Project.FOG4Epanet.Properties.Resources.ERROR_NO_RESULTS_TO_REPORT_ON);
-			m_errorMessages.Add(110, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_SOLVE_HYDRAULIC_EQUATIONS);
-			m_errorMessages.Add(120, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_SOLVE_WQ_TRANSPORT_EQUATIONS);
-			m_errorMessages.Add(200, Project.FOG4Epanet.Properties.Resources.ERROR_ONE_OR_MORE_ERRORS_IN_INPUT_FILE);
-			m_errorMessages.Add(202, Project.FOG4Epanet.Properties.Resources.ERROR_ILLEGAL_NUMERIC_VALUE_IN_FUNCTION_CALL);
-			m_errorMessages.Add(203, Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_NODE_IN_FUNCTION_CALL);
-			m_errorMessages.Add(204, Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_LINK_IN_FUNCTION_CALL);
-			m_errorMessages.Add(205, Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_TIME_PATTERN_IN_FUNCTION_CALL);
-			m_errorMessages.Add(207, Project.FOG4Epanet.Properties.Resources.ERROR_ATTEMPT_MADE_TO_CONTROL_A_CHECK_VALVE);
-			m_errorMessages.Add(223, Project.FOG4Epanet.Properties.Resources.ERROR_NOT_ENOUGH_NODES_IN_NETWORK);
-			m_errorMessages.Add(224, Project.FOG4Epanet.Properties.Resources.ERROR_NO_TANKS_OR_RESERVOIRS_IN_NETWORK);
-			m_errorMessages.Add(240, Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_SOURCE_IN_FUNCTION_CALL);
-			m_errorMessages.Add(241, Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_CONTROL_STATEMENT_IN_FUNCTION_CALL);
-			m_errorMessages.Add(250, Project.FOG4Epanet.Properties.Resources.ERROR_FUNCTION_ARGUMENT_HAS_INVALID_FORMAT);
-			m_errorMessages.Add(251, Project.FOG4Epanet.Properties.Resources.ERROR_ILLEGAL_PARAMETER_CODE_IN_FUNCTION_CALL);
-			m_errorMessages.Add(301, Project.FOG4Epanet.Properties.Resources.ERROR_IDENTICAL_FILE_NAMES);
-			m_errorMessages.Add(302, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_INPUT_FILE);
-			m_errorMessages.Add(303, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_REPORT_FILE);
-			m_errorMessages.Add(304, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_BINARY_OUTPUT_FILE);
-			m_errorMessages.Add(305, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_HYDRAULICS_FILE);
-			m_errorMessages.Add(306, Project.FOG4Epanet.Properties.Resources.ERROR_INVALID_HYDRAULICS_FILE);
-			m_errorMessages.Add(307, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_READ_HYDRAULICS_FILE);
-			m_errorMessages.Add(308, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_SAVE_RESULTS_TO_FILE);
-			m_errorMessages.Add(309, Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_WRITE_REPORT_TO_FILE);
+			m_errorMessages.Add(101, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_INSUFFICIENT_MEMORY);
+			m_errorMessages.Add(102, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_NO_NETWORK_DATA_TO_PROCESS);
+			m_errorMessages.Add(103, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_HYDRAULICS_SOLVER_NOT_INITIALIZED);
+			m_errorMessages.Add(104, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_NO_HYDRAULIC_RESULTS_AVAILABLE);
+			m_errorMessages.Add(105, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_WATER_QUALITY_SOLVER_NOT_INITIALIZED);
+			m_errorMessages.Add(106, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_NO_RESULTS_TO_REPORT_ON);
+			m_errorMessages.Add(110, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_SOLVE_HYDRAULIC_EQUATIONS);
+			m_errorMessages.Add(120, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_SOLVE_WQ_TRANSPORT_EQUATIONS);
+			m_errorMessages.Add(200, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_ONE_OR_MORE_ERRORS_IN_INPUT_FILE);
+			m_errorMessages.Add(202, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_ILLEGAL_NUMERIC_VALUE_IN_FUNCTION_CALL);
+			m_errorMessages.Add(203, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_NODE_IN_FUNCTION_CALL);
+			m_errorMessages.Add(204, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_LINK_IN_FUNCTION_CALL);
+			m_errorMessages.Add(205, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_TIME_PATTERN_IN_FUNCTION_CALL);
+			m_errorMessages.Add(207, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_ATTEMPT_MADE_TO_CONTROL_A_CHECK_VALVE);
+			m_errorMessages.Add(223, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_NOT_ENOUGH_NODES_IN_NETWORK);
+			m_errorMessages.Add(224, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_NO_TANKS_OR_RESERVOIRS_IN_NETWORK);
+			m_errorMessages.Add(240, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_SOURCE_IN_FUNCTION_CALL);
+			m_errorMessages.Add(241, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_UNDEFINED_CONTROL_STATEMENT_IN_FUNCTION_CALL);
+			m_errorMessages.Add(250, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_FUNCTION_ARGUMENT_HAS_INVALID_FORMAT);
+			m_errorMessages.Add(251, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_ILLEGAL_PARAMETER_CODE_IN_FUNCTION_CALL);
+			m_errorMessages.Add(301, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_IDENTICAL_FILE_NAMES);
+			m_errorMessages.Add(302, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_INPUT_FILE);
+			m_errorMessages.Add(303, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_REPORT_FILE);
+			m_errorMessages.Add(304, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_BINARY_OUTPUT_FILE);
+			m_errorMessages.Add(305, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_OPEN_HYDRAULICS_FILE);
+			m_errorMessages.Add(306, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_INVALID_HYDRAULICS_FILE);
+			m_errorMessages.Add(307, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_READ_HYDRAULICS_FILE);
+			m_errorMessages.Add(308, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_SAVE_RESULTS_TO_FILE);
+			m_errorMessages.Add(309, FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CANNOT_WRITE_REPORT_TO_FILE);
 		}
 
 		public EpanetSimulationResults Results { get; set; }
@@ -375,7 +375,7 @@ namespace FOG.Project.FOG4Epanet {
 				fileSelector.DefaultExt = "inp";
 				fileSelector.DereferenceLinks = true;
 				var filterMng = new FileDialogFilterManager() { AddAllFilesFilterToTheEnd = true };
-				filterMng.AddFilter(Project.FOG4Epanet.Properties.Resources.INPUT_FILE_DIALOG_FILTER_NAME, "inp");
+				filterMng.AddFilter(FOG.Project.FOG4Epanet.Properties.Resources.INPUT_FILE_DIALOG_FILTER_NAME, "inp");
 				fileSelector.Filter = filterMng.MakeFilters();
 				String lastInitialDir = project.Metadata.ComputationPath;
 				// Falls back to the user's documents folder when the stored computation path no

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using FOG.Common;
-using FOG.Common.Helpers.Spatial;
 using FOG.Interfaces;
 using FOG.Project.ExportImport.Results;
 using FOG.Project.FOG4Epanet.Properties;

@@ -54,7 +54,7 @@ namespace FOG.Project.FOG4Epanet
             CrossingSections = null;
             TabularData = new EpanetTabularDataCollection(Project);
             TimeSeriesSet = new FOGEpanetTimeSeriesSet(Project);
-            LongitudinalSections = new FOGLongitudinalSectionCollection(Project);           
+            LongitudinalSections = new FogLongitudinalSectionCollection(Project);           
             // Initialisation des champs d'associations pour le module de transfert de données.
             m_externalDBFieldNames = new EpanetFieldNamesAssociations(this);
             ProfileValuesProvider = new EpanetProfileValuesProvider(this);
@@ -197,10 +197,10 @@ namespace FOG.Project.FOG4Epanet
                 }
                 else//cas du pattern par défaut.
                 {
-                    // The default pattern is created only when the set is empty. It uses the fixed
-                    // format, is given the ID "Pattern_default" and is saved at once so that its
+                    // The default pattern is created only when the set is empty. It has the pattern
+                    // type, is given the ID "Pattern_default" and is saved at once so that its
                     // ID can be written into the simulation settings.
-                    var ts1 = TimeSeriesSet.Get(TimeSeriesSet.Add((short) TsFormatType.Fix));
+                    var ts1 = TimeSeriesSet.Get(TimeSeriesSet.Add((short) TypeEpanetTimeSeries.Pattern));
                     ts1.ID = "Pattern_default";
                     TimeSeriesSet.Save();
                     defaultTimeSeriesId = ts1.ID;

@@ -1,8 +1,8 @@
 using FOG.Common;
 using FOG.Common.Properties;
 using FOG.Interfaces;
-using FOG.Interfaces.TabularDataCollection;
 using FOG.Project;
+using FOG.Project.SpecificObjects.TabularData;
 
 namespace FOG.Project.FOG4Epanet
 {

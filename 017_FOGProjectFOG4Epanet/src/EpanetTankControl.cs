@@ -47,8 +47,8 @@ namespace FOG.Project.FOG4Epanet
             AddControlStrategy(new FogFindControlStrategy(EpanetStructureConstants.Tanks.TANK_ID, StructureConstants.Manholes.ELEMENT_NAME, bttManholeIDFind));
 
             // Restricts the volume curve list to tabular data rows whose type field equals the
-            // Curve value, so patterns or other tables cannot be chosen.
-            this.cmbVolumeCurve.AddSimpleFilter(objectGroupFactory.Project.Structure[StructureConstants.TabularData.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TabularData.TYPE), (short)TabularDataType.Curve);
+            // Volume value, so patterns or other tables cannot be chosen.
+            this.cmbVolumeCurve.AddSimpleFilter(objectGroupFactory.Project.Structure[StructureConstants.TabularData.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TabularData.TYPE), (short)EpanetTabularDataType.Volume);
 
             Init(fogObject);
             SubmitToEditorEvents();
@@ -158,8 +158,8 @@ namespace FOG.Project.FOG4Epanet
 
                 // Assumes the stored value boxes a short; a value of another type makes this
                 // unboxing throw.
-                var mixingModel = (MixingModelType)(short)value;
-                if (mixingModel == MixingModelType.Mixed)
+                var mixingModel = (FOGEpanetTankMixingModel)(short)value;
+                if (mixingModel == FOGEpanetTankMixingModel.Mixed)
                 {
                     nmMixingFraction.ReadOnly = false;
                     return;

@@ -1,7 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
-using FOG.Interfaces.Exceptions;
-using FOG.Interfaces.ExportFramework;
 using FOG.Project.FOG4Epanet.Objects.Manhole;
 using FOG.Project.Objects;
 using System;

@@ -1,7 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
-using FOG.Interfaces.Exceptions;
-using FOG.Interfaces.ExportFramework;
 using FOG.Project.Objects;
 
 namespace FOG.Project.FOG4Epanet

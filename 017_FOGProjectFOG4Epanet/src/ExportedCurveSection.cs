@@ -2,7 +2,7 @@ namespace FOG.Project.FOG4Epanet
 {
     using System.Text;
     using FOG.Interfaces;
-    using FOG.Interfaces.StructureConstants;
+    using static FOG.Interfaces.StructureConstants;
 
     /// <summary>
     /// Класс, реализующий функционал получения данных для записи в INP-файл

@@ -72,7 +72,7 @@ namespace FOG.Project.FOG4Epanet {
 					// Catchments act as demand zones here, giving each zone its pattern and
 					// coefficient. A later row with the same id overwrites the earlier one.
 					IFogElement catchmentsTable = m_calveNia.Structure[StructureConstants.Catchments.ELEMENT_NAME];
-					string[] fields = FOGCursor.MakeFieldsList(catchmentsTable, true, false, new string[] {
+					string fields = FOGCursor.MakeFieldsList(catchmentsTable, true, false, new string[] {
 							StructureConstants.Catchments.CATCHMENT_ID,
 							EpanetStructureConstants.Catchments.PATTERN_ZONE_ID,
 							EpanetStructureConstants.Catchments.DEMAND_ZONE_COEFF
@@ -105,7 +105,7 @@ namespace FOG.Project.FOG4Epanet {
 				// fails, no demand lines are written.
 				try {
 					IFogElement connections = m_calveNia.Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
-					string[] fields = FOGCursor.MakeFieldsList(connections, true, false, new string[] {
+					string fields = FOGCursor.MakeFieldsList(connections, true, false, new string[] {
 							StructureConstants.ConnectionPoints.CONNECTION_POINT_ID,
 							EpanetStructureConstants.ConnectionPoints.PIPE_FACTOR
 						});

@@ -1,7 +1,6 @@
 namespace FOG.Project.FOG4Epanet
 {
   using FOG.Interfaces;
-  using FOG.Project.FOG4Epanet.Constants;
 
   using KeyValues = System.Collections.Generic.KeyValuePair<string, string>;
 

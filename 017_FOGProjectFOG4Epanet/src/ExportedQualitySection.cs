@@ -1,7 +1,6 @@
 namespace FOG.Project.FOG4Epanet
 {
   using FOG.Interfaces;
-  using FOG.Project.FOG4Epanet.Constants;
 
   using StructureConstants = FOG.Interfaces.StructureConstants;
 

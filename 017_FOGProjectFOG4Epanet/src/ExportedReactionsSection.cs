@@ -7,7 +7,6 @@ namespace FOG.Project.FOG4Epanet
 
   using FOG.Common;
   using FOG.Interfaces;
-  using FOG.Project.FOG4Epanet.Constants;
 
   using StructureConstants = FOG.Interfaces.StructureConstants;
 

@@ -4,7 +4,6 @@ namespace FOG.Project.FOG4Epanet
   using System.Text;
 
   using FOG.Interfaces;
-  using FOG.Project.FOG4Epanet.Constants;
 
   using KeyValues = System.Collections.Generic.KeyValuePair<string, string>;
 

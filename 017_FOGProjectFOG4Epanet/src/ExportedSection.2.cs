@@ -301,7 +301,7 @@ namespace FOG.Project.FOG4Epanet
             string typeField = pipesTable.Fields.FindESRIName(StructureConstants.Pipes.TYPE);
             // Only gravity pipes are exported. Pumps are also stored in the pipes table and are
             // written by the pump section.
-            string filter = String.Format("({0} IS NOT NULL) AND ({0}={1})", typeField, (int)StructureConstants.Pipes.PipeTypeEnum.Gravity);
+            string filter = String.Format("({0} IS NOT NULL) AND ({0}={1})", typeField, (int)EpanetPipeStructureType.Pipe);
             m_queryFiltersData.Add(StructureConstants.Pipes.ELEMENT_NAME,
                 new QueryFilterData(StructureConstants.Pipes.ELEMENT_NAME, filter, null));
 
@@ -406,7 +406,7 @@ namespace FOG.Project.FOG4Epanet
             // Pumps are linked through the pipes table rows of type Pump. The face ID is requested
             // so that the base class can join the pump to its pipe and take Node1 and Node2 from
             // it.
-            string filter = String.Format("{0}={1}", typeField, (int)StructureConstants.Pipes.PipeTypeEnum.Pump);
+            string filter = String.Format("{0}={1}", typeField, (int)EpanetPipeStructureType.Pump);
             m_queryFiltersData.Add(pipesTable.InternalName,
                 new QueryFilterData(pipesTable.InternalName, filter, new string[] { pipesTable.Fields.FaceIDFieldName }));
         }
@@ -443,10 +443,10 @@ namespace FOG.Project.FOG4Epanet
                                 string.Equals(pumpfaceID, pumpfaceIDCatch, StringComparison.CurrentCultureIgnoreCase))
                             {
                                 // A missing or unreadable pump type defaults to PumpCurve.
-                                int pumpType1 = Common.FogValuesConverter.ToInteger(Common.GdbUtils.GetRowValue(row, pumpType.ESRIIndex), (int)StructureConstants.Pumps.PumpTypeEnum.PumpCurve);
+                                int pumpType1 = Common.FogValuesConverter.ToInteger(Common.GdbUtils.GetRowValue(row, pumpType.ESRIIndex), (int)EpanetPumpType.CurveBased);
                                 switch (pumpType1)
                                 {
-                                    case (int)StructureConstants.Pumps.PumpTypeEnum.PumpCurve:
+                                    case (int)EpanetPumpType.CurveBased:
                                         {
                                             string curveValue = (string)Common.GdbUtils.GetRowValue(row, pumpCurve.ESRIIndex);
                                             tableRow[EpanetStructureConstants.Pumps.PUMP_CURVE] = curveValue;
@@ -456,10 +456,10 @@ namespace FOG.Project.FOG4Epanet
                                             tableRow[EpanetStructureConstants.Pumps.POWER] = null;
                                             break;
                                         }
-                                    case (int)StructureConstants.Pumps.PumpTypeEnum.PowerPump:
+                                    case (int)EpanetPumpType.ConstantEnergy:
                                         tableRow[EpanetStructureConstants.Pumps.PUMP_CURVE] = null;
                                         break;
-                                    case (int)StructureConstants.Pumps.PumpTypeEnum.PressureLiftCurve:
+                                    case (int)EpanetPumpType.ConstantPressureLift:
                                         {
                                             string pressureLiftCurveValue = (string)Common.GdbUtils.GetRowValue(row, pressureLiftCurve.ESRIIndex);
                                             // A pressure-lift pump also writes its curve under

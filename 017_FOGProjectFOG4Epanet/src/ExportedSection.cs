@@ -224,7 +224,7 @@ namespace FOG.Project.FOG4Epanet {
     [System.Diagnostics.DebuggerDisplay("Name = {Alias} | Length = {Length}")]
     internal sealed class FOGEpanetInpField {
 
-        public FOGEpanetInpField(string inpName, int length, object[] fogTableAndFieldNamesPairs) {
+        public FOGEpanetInpField(string inpName, int length, params object[] fogTableAndFieldNamesPairs) {
             // A null name becomes empty, so captions and keyword rows still format.
             this.Alias = inpName ?? string.Empty;
             this.Length = length;
@@ -246,7 +246,7 @@ namespace FOG.Project.FOG4Epanet {
             }
         }
 
-        public FOGEpanetInpField(string inpName, int length, double? factor, object[] fogTableAndFieldNamesPairs)
+        public FOGEpanetInpField(string inpName, int length, double? factor, params object[] fogTableAndFieldNamesPairs)
             : this(inpName, length, fogTableAndFieldNamesPairs) {
             this.Factor = factor;
         }
@@ -276,7 +276,7 @@ namespace FOG.Project.FOG4Epanet {
 
         protected sealed class QueryFilterData {
 
-            public QueryFilterData(string fogTableName, string whereClause, params string[] subFields) {
+            public QueryFilterData(string fogTableName, string whereClause = null, params string[] subFields) {
                 this.FogTableName = fogTableName;
                 this.WhereClause = whereClause ?? string.Empty;
                 // A null params array gives an empty list, so callers can pass null for "no extra
@@ -367,12 +367,12 @@ namespace FOG.Project.FOG4Epanet {
                 // Columns with length 0 get no caption; columns with a negative length get a
                 // 20-wide caption, matching the keyword columns written without padding.
                 for(int i = 0; i != this.m_inpFields.Count; i++) {
-                    FOGEpanetInpField field = this.m_inpFields[i];
-                    if(field.Length > 0) {
-                        structRow = structRow + field.Alias.PadRight(field.Length) + "\t";
-                        limitsRow = limitsRow + string.Empty.PadRight(field.Length, '-') + "\t";
-                    } else if(field.Length < 0) {
-                        structRow = structRow + field.Alias.PadRight(20) + "\t";
+                    FOGEpanetInpField @field = this.m_inpFields[i];
+                    if(@field.Length > 0) {
+                        structRow = structRow + @field.Alias.PadRight(@field.Length) + "\t";
+                        limitsRow = limitsRow + string.Empty.PadRight(@field.Length, '-') + "\t";
+                    } else if(@field.Length < 0) {
+                        structRow = structRow + @field.Alias.PadRight(20) + "\t";
                         limitsRow = limitsRow + string.Empty.PadRight(20, '-') + "\t";
                     }
                 }
@@ -620,7 +620,7 @@ namespace FOG.Project.FOG4Epanet {
             }
         }
 
-        protected virtual string ConvertToString(object value, double? factor) {
+        protected virtual string ConvertToString(object value, double? factor = null) {
             if(value != null) {
                 // Other value types, including long, decimal, DateTime and DBNull, come out as an
                 // empty string.

@@ -30,7 +30,7 @@ namespace FOG.Project.FOG4Epanet {
 			string valveStatusField = valves.Fields.FindESRIName(EpanetStructureConstants.Valves.STATUS);
 			// Only valves stored as Closed are exported, because the section lists only
 			// non-default states and NULL statuses must not match.
-			string valveStatusFilter = string.Format("{0} IS NOT NULL AND {0}={1}", valveStatusField, (int)Valve.ValveStatus.Closed);
+			string valveStatusFilter = string.Format("{0} IS NOT NULL AND {0}={1}", valveStatusField, (int)CheckValveTypes.Closed);
 			m_queryFiltersData.Add(EpanetStructureConstants.Valves.ELEMENT_NAME, 
 				new ExportedSection.QueryFilterData(StructureConstants.Pipes.ELEMENT_NAME, valveStatusFilter, null));
 
@@ -40,7 +40,7 @@ namespace FOG.Project.FOG4Epanet {
 			string pumpSpeedField = pumps.Fields.FindESRIName(EpanetStructureConstants.Pumps.PUMP_SPEED);
 			// A pump is exported when it is Closed or has any speed set, even if its status is
 			// NULL.
-			string pumpStatusFilter = string.Format("({0} IS NOT NULL AND {0}={1}) OR ({2} IS NOT NULL)", pumpStatusField, (int)Pump.ExtendedPeriodPumpStatus.Closed, pumpSpeedField);
+			string pumpStatusFilter = string.Format("({0} IS NOT NULL AND {0}={1}) OR ({2} IS NOT NULL)", pumpStatusField, (int)CheckValveTypes.Closed, pumpSpeedField);
 			m_queryFiltersData.Add(StructureConstants.Pumps.ELEMENT_NAME, 
 				new ExportedSection.QueryFilterData(StructureConstants.Pumps.ELEMENT_NAME, pumpStatusFilter, null));
 
@@ -49,7 +49,7 @@ namespace FOG.Project.FOG4Epanet {
 			string ctrlValveStatusField = ctrlValves.Fields.FindESRIName(EpanetStructureConstants.ControlValves.FIXED_STATUS);
 			// Relies on the enum ordering, where every fixed status greater than Open is a state
 			// that must be written.
-			string ctrlValveStatusFilter = string.Format("{0} IS NOT NULL AND {0}>{1}", ctrlValveStatusField, (int)ControlValve.ExtendedPeriodControlValveStatus.Open);
+			string ctrlValveStatusFilter = string.Format("{0} IS NOT NULL AND {0}>{1}", ctrlValveStatusField, (int)CheckValveTypes.Open);
 			m_queryFiltersData.Add(EpanetStructureConstants.ControlValves.ELEMENT_NAME, 
 				new ExportedSection.QueryFilterData(EpanetStructureConstants.ControlValves.ELEMENT_NAME, ctrlValveStatusFilter, null));
 		}

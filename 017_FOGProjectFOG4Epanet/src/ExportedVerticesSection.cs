@@ -99,7 +99,7 @@ namespace FOG.Project.FOG4Epanet
                             String id = (String)GdbUtils.GetRowValue(feature, idField.ESRIIndex);
                             String fromID = (String)GdbUtils.GetRowValue(feature, fromField.ESRIIndex);
 
-                            GeometryUtils.Project(pointCollection, m_calveNia.Structure.CalculationSpatialReference);
+                            GeometryUtils.Project((IGeometry)pointCollection, m_calveNia.Structure.CalculationSpatialReference);
 
                             // If the pipe was drawn from its to-node back to its from-node, it is
                             // reversed so the vertices come out in from-to order. With no matching
@@ -120,9 +120,9 @@ namespace FOG.Project.FOG4Epanet
                                 // Each column is cut or padded to its declared width. An ID longer
                                 // than 32 characters is truncated, so two long IDs can produce the
                                 // same link name.
-                                sectionText.AppendFormat(" {0}\t{1}\t{2}\r\n", (id.Length > fieldsList[0].MaxLenght ? id.Substring(0, fieldsList[0].MaxLenght) : id.PadRight(fieldsList[0].MaxLenght)),
-                                                                               ConvertToString(pipePoint.X).PadRight(fieldsList[1].MaxLenght).Substring(0, fieldsList[1].MaxLenght),
-                                                                               ConvertToString(pipePoint.Y).PadRight(fieldsList[2].MaxLenght).Substring(0, fieldsList[2].MaxLenght));
+                                sectionText.AppendFormat(" {0}\t{1}\t{2}\r\n", (id.Length > m_inpFields[0].Length ? id.Substring(0, m_inpFields[0].Length) : id.PadRight(m_inpFields[0].Length)),
+                                                                               ConvertToString(pipePoint.X).PadRight(m_inpFields[1].Length).Substring(0, m_inpFields[1].Length),
+                                                                               ConvertToString(pipePoint.Y).PadRight(m_inpFields[2].Length).Substring(0, m_inpFields[2].Length));
                             }
                         }
                         // The copy is released on every feature, including two-point pipes that

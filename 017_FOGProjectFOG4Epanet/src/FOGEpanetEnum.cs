@@ -30,7 +30,12 @@ namespace FOG.Project.FOG4Epanet
 
         //Allows the user to define with node the demand node
         //should snap to
-        UserSelectedNode
+        UserSelectedNode,
+
+        // other spellings the callers use: the closest node, and the node of the closest pipe
+        Nearest = SnapToNode,
+        NearestDemandNode = SnapToNode,
+        NearestDemandNodeOfEachType = SnapToPipeThenToNode
     }
 
     /// <summary>
@@ -65,7 +70,9 @@ namespace FOG.Project.FOG4Epanet
         Evenly = 1,
         PipeVolume,
         NodeNominalDemand,
-        NodeDemandFactor
+        NodeDemandFactor,
+        // other spelling the callers use
+        Zero = None
     }
 
     internal enum EpanetDemandGroup : short
@@ -81,7 +88,10 @@ namespace FOG.Project.FOG4Epanet
         Unknown = 0,
         Junction = 1,
         Reservoir,
-        Tank
+        Tank,
+        // other spellings the callers use: a plain node, and a water source
+        Node = Junction,
+        Source = Reservoir
     }
 
     /// <summary>
@@ -136,7 +146,9 @@ namespace FOG.Project.FOG4Epanet
         Pump = 1,
         Efficiency,
         Volume,
-        Headloss
+        Headloss,
+        // other spelling the callers use
+        HeadLossCruve = Headloss
     }
 
     /// <summary>
@@ -376,7 +388,9 @@ namespace FOG.Project.FOG4Epanet
         MIX1,
         MIX2,
         FIFO,
-        LIFO
+        LIFO,
+        // other spelling the callers use: the two-compartment model, the one with a mixing fraction
+        Mixed = MIX2
     }
 
     /// <summary>
@@ -439,7 +453,17 @@ namespace FOG.Project.FOG4Epanet
         ResultNodePressure,
         ResultNodeQuality,
         ResultZoneProducedFlow,
-        ResultZoneConsumedFlow
+        ResultZoneConsumedFlow,
+        // other spellings the callers use: the pattern type, and the result types by quantity
+        Pattern = Demand,
+        Pressure = ResultNodePressure,
+        Head = ResultNodeTotalHead,
+        Quality = ResultNodeQuality,
+        Flow = ResultLinkFlow,
+        Velocity = ResultLinkVelocity,
+        PipeQuality = ResultLinkQuality,
+        HeadLoss = ResultLinkUnitHeadloss,
+        HeadGain = ResultLinkUnitHeadloss
     }
 
     /// <summary>
@@ -479,5 +503,7 @@ namespace FOG.Project.FOG4Epanet
         Current = 0,
         Min = 2,
         Max = 4,
+        // other spelling the callers use
+        CurrentValues = Current,
     }
 }

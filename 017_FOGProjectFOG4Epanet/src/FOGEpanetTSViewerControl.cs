@@ -9,11 +9,9 @@ using System.Windows.Forms;
 
 
 using FOG.Common;
-using FOG.Common.Forms;
 using FOG.Common.Properties;
 using FOG.GraphControls;
 using FOG.Interfaces;
-using FOG.GraphControls.Helpers;
 
 namespace FOG.Project.FOG4Epanet
 {

@@ -9,7 +9,7 @@ namespace FOG.Project.FOG4Epanet
     /// Class that represents an epanet time serie.
     /// </summary>
     [Export(typeof(IFOGEpanetTimeSeries)), PartCreationPolicy(CreationPolicy.NonShared)]
-    internal sealed class FOGEpanetTimeSeries : FOGBaseIntervalTimeSeries
+    internal sealed class FOGEpanetTimeSeries : FOGBaseIntervalTimeSeries, IFOGEpanetTimeSeries
     {
         /// <summary>
         /// Constructor.

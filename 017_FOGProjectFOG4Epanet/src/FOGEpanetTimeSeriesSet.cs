@@ -13,7 +13,7 @@ namespace FOG.Project.FOG4Epanet
     /// Time series set that can use Epanet.
     /// </summary>
     [Export(typeof(IFOGEpanetTimeSeriesSet)), PartCreationPolicy(CreationPolicy.NonShared)]
-    internal sealed class FOGEpanetTimeSeriesSet : FogTimeSeriesCollection
+    internal sealed class FOGEpanetTimeSeriesSet : FogTimeSeriesCollection, IFOGEpanetTimeSeriesSet
     {
         /// <summary>
         /// Name of the default time series.

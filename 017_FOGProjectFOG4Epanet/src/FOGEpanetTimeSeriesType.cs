@@ -9,7 +9,7 @@ namespace FOG.Project.FOG4Epanet
     /// Representation of the Epanet TimeSeries types.
     /// </summary>
     [Export(typeof(IFOGEpanetTimeSeriesType))]
-    internal sealed class FOGEpanetTimeSeriesType : FOGBaseSpecificObjectType
+    internal sealed class FOGEpanetTimeSeriesType : FOGBaseSpecificObjectType, IFOGEpanetTimeSeriesType
     {
         /// <summary>
         /// This table is shared by every instance. Update writes units into it, so changes affect

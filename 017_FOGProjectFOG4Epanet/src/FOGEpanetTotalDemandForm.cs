@@ -12,7 +12,6 @@ using FOG.Project.FOG4Epanet.Properties;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.Catchment;
-using ApplicationContext = FOG.Common.ApplicationContext;
 
 #endregion
 

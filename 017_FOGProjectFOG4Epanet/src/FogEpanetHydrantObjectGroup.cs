@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace FOG.Project.FOG4Epanet
 {
-    internal sealed class FOGEpanetHydrantObjectGroup : Objects.FogObjectGroup
+    internal sealed class FOGEpanetHydrantObjectGroup : FOG.Project.Objects.FogObjectGroup
     {
         #region Object Members
         public FOGEpanetHydrantObjectGroup(FOG.Interfaces.ICalveNia project, FOG.Interfaces.IFogObjectGroupFactory groupFactory)

@@ -7,7 +7,6 @@ using FOG.Project.FOG4Epanet.Properties;
 using FOG.Project.ProjectManagement;
 using FOG.Project.ProjectManagement.Update;
 using FOG.Project.ProjectManagement.Update.Template;
-using FOG.Project.ProjectManagement.Update.Updaters;
 
 namespace FOG.Project.FOG4Epanet
 {
@@ -27,6 +26,14 @@ namespace FOG.Project.FOG4Epanet
 		{
 			var result = new EpanetProject { Factory = this };
 			return result;
+		}
+
+		/// <summary>
+		/// The EPANET project type has no sample data.
+		/// </summary>
+		public IExampleDataManager InitializeSampleDataManager()
+		{
+			return null;
 		}
 		#endregion
 
@@ -57,10 +64,9 @@ namespace FOG.Project.FOG4Epanet
 				{
 					TemplateDataset = new CalveNiaTemplateDataset(string.Empty, string.Empty) { ConfigurationManager = cm },
 					RepositoryLayout = new FogRepositoryDescription(cm.Extension.ApplicationDescription),
-					ProjectContext = new InternalProjectUpdaterProjectContext
+					ProjectContext = new InternalProjectUpdaterProjectContext(cm.Extension.FogApplication)
 					{
-						Context = applicationContext,
-						ApplicationDescription = cm.Extension.ApplicationDescription
+						Context = applicationContext
 					}
 				};
 			return updater;

@@ -3,7 +3,7 @@ namespace FOG.Project.FOG4Epanet {
     using FOG.Common;
     using FOG.Interfaces;
     using FOG.Project.FOG4Epanet.ExportImport.InpFile;
-    using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+    using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
     using System;
     using System.Collections.Generic;
 

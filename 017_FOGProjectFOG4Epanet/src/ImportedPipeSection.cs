@@ -6,7 +6,7 @@ using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.ExportImport.InpFile;
-using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
 using FOG.Project.FOG4Epanet.Properties;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.ExportImport.InpFile;
-using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
 
 namespace FOG.Project.FOG4Epanet
 {

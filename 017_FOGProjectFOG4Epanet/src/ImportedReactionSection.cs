@@ -5,7 +5,7 @@ using ESRI.ArcGIS.Geodatabase;
 
 using FOG.Common;
 using FOG.Project.FOG4Epanet.ExportImport.InpFile;
-using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
 using FOG.Interfaces;
 
 namespace FOG.Project.FOG4Epanet

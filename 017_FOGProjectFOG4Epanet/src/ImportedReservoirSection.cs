@@ -7,7 +7,7 @@ namespace FOG.Project.FOG4Epanet
 
     using FOG.Interfaces;
     using FOG.Project.FOG4Epanet.ExportImport.InpFile;
-    using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+    using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
 
     /// <summary>
     /// Imports reservoirs and attaches initial quality and coordinates from the other parsed

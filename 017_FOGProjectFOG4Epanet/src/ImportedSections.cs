@@ -8,7 +8,7 @@ namespace FOG.Project.FOG4Epanet
     using FOG.Project.FOG4Epanet.ExportImport.InpFile;
     using ESRI.ArcGIS.Geodatabase;
     using ESRI.ArcGIS.Geometry;
-    using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+    using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
     
     /// <summary>
     /// Reads the options section into the single simulation row; option lines are matched to fields

@@ -8,7 +8,7 @@ using FOG.Common;
 using FOG.Common.Exceptions;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.ExportImport.InpFile;
-using FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
+using static FOG.Project.FOG4Epanet.ExportImport.InpFile.ParsedImportSections;
 
 namespace FOG.Project.FOG4Epanet
 {

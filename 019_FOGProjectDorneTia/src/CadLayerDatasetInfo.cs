@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Catalog;
-using FOG.Common.Caching;
 using FOG.Interfaces;
 using FOG.Project.DorneTia.DataTransfer;
 using FOG.Project.DorneTia.DataTransfer.Workspaces;

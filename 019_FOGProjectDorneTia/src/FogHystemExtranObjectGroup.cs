@@ -18,7 +18,7 @@ namespace FOG.Project.DorneTia
                 if (AreParentsOfGroup(objectNamesToDelete, StructureConstants.Pipes.ELEMENT_NAME))
                 {
                     SetParentsPropertyToValue(objectNamesToDelete,
-                                              HeStructureConstants.Pipes.STRUCTURE_TYPE, (short)StructureTypes.Pipes);
+                                              HeStructureConstants.Pipes.STRUCTURE_TYPE, (short)HePipeStructureType.Pipe);
                 }
             }
             catch { }

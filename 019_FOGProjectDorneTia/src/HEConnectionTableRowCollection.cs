@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using FOG.Interfaces;
-using FOG.Interfaces.Exceptions;
-using FOG.Project.Structure.ConstructionParametersDictionaries;
 using FOG.Common;
+using FOG.Project.Catchment.Connection;
 
 namespace FOG.Project.DorneTia
 {
-	public sealed class HEConnectionTableRowCollection : FOGConnectionTableRowCollection
+	public sealed class HEConnectionTableRowCollection : FogConnectionTableRowCollection
 	{
 		/// <summary>
 		/// Results from the base class's filter methods come back through this factory, so they

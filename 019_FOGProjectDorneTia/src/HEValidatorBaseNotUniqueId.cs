@@ -1,6 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
-using FOG.Interfaces.Exceptions;
 using FOG.Project.Validation;
 using FOG.Common;
 

@@ -42,7 +42,7 @@ namespace FOG.Project.DorneTia
             additionalValues = CollectAdditionalObjectsForValidation(sender, propertyName, value, additionalValues);
             double manholeLevel = additionalValues.GetDouble(m_manholeLevelField);
             short manholeLevelStatus = additionalValues.GetShort(m_manholeLevelStatusField);
-            if (manholeLevel.IsLevelValid() && manholeLevelStatus.IsStatusDetermined())
+            if (FogBaseValidator.IsLevelValid(manholeLevel) && FogBaseValidator.IsStatusDetermined(manholeLevelStatus))
             {
                 var manholeId = sender.GetValue(StructureConstants.Manholes.MANHOLE_ID) as string;
                 // A manhole without an ID cannot be matched to pipe ends, so it never gets this
@@ -78,7 +78,7 @@ namespace FOG.Project.DorneTia
                         }
                         // Pipe ends with an invalid level or an undetermined status are skipped.
                         // The first failing pipe returns the warning.
-                        if (pipeLevel.IsLevelValid() && pipeStatus.IsStatusDetermined()
+                        if (FogBaseValidator.IsLevelValid(pipeLevel) && FogBaseValidator.IsStatusDetermined(pipeStatus)
                             && !ValidateLevels(manholeLevel, ModifyPipeLevel(pipe, pipeLevel)))
                         {
                             return new FOGValidationResult(m_errorMessage, false, FogValidationResultTypes.Warning,

@@ -67,9 +67,9 @@ namespace FOG.Project.DorneTia
             // determined, and a level field warns when its level is not valid. The other collected
             // values are not checked here.
             if ((propertyName == StructureConstants.Manholes.TOP_STATUS ||
-                propertyName == StructureConstants.Manholes.BOTTOM_STATUS) && !additionalDictionary.GetShort(propertyName).IsStatusDetermined() ||
+                propertyName == StructureConstants.Manholes.BOTTOM_STATUS) && !FogBaseValidator.IsStatusDetermined(additionalDictionary.GetShort(propertyName)) ||
                 (propertyName == StructureConstants.Manholes.TOP_LEVEL ||
-                 propertyName == StructureConstants.Manholes.BOTTOM_LEVEL) && !additionalDictionary.GetDouble(propertyName).IsLevelValid())
+                 propertyName == StructureConstants.Manholes.BOTTOM_LEVEL) && !FogBaseValidator.IsLevelValid(additionalDictionary.GetDouble(propertyName)))
             {
                 return new FOGValidationResult(Resources.WARNING_MANHOLE_WITHOUT_TOP_BOTTOM_LEVELS_KEEP_VALUE_QUESTION, false,
                                                 FogValidationResultTypes.Warning, propertyName, value, sender);
@@ -104,7 +104,7 @@ namespace FOG.Project.DorneTia
             // square.
             featureLayer.Renderer = new SimpleRendererClass();
             ((ISimpleRenderer)featureLayer.Renderer).Symbol = GraphicalUtils.CreateSimpleMarkerSymbol(esriSimpleMarkerStyle.esriSMSSquare, 12.0,
-                GraphicalUtils.GetRGBColor(255, 0, 0));
+                GraphicalUtils.CreateColor(GraphicalUtils.GetRGBColor(255, 0, 0)), null, 0);
 
             featureLayer.FeatureClass = manholes.ESRIFeatureClass;
 

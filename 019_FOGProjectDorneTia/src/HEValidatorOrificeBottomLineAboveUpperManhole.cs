@@ -137,7 +137,7 @@ namespace FOG.Project.DorneTia
 
             // Selects rows whose manhole status is set and not NoData and whose bottom line is at
             // or above the top level, so equal levels count here but not in Validate.
-            return String.Format("({0} IS NOT NULL) AND ({0}<>{1}) AND {3}>={2}", manholeStatus, (short)FogObjectStatus.NoData, manholeLevel,
+            return String.Format("({0} IS NOT NULL) AND ({0}<>{1}) AND {3}>={2}", manholeStatus, (short)fogMeasurementTypes.NoData, manholeLevel,
                                  orificeElement.Fields.GetQualifiedESRIName(HeStructureConstants.Orifices.BOTTOM_LINE));
         }
 

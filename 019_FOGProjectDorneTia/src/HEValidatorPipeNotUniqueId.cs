@@ -1,8 +1,6 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
-using FOG.Interfaces.Exceptions;
 using FOG.Project.DorneTia.Properties;
-using FOG.Project.Graphics.Elements;
 using FOG.Project.Validation;
 using FOG.Common;
 

@@ -3,7 +3,6 @@ using FOG.Interfaces;
 using FOG.Common;
 using FOG.Project.Validation;
 using FOG.Common.ArcGisSystem;
-using FOG.Project.Validation.ValidationExpressions;
 using FOG.Project.DorneTia;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
@@ -130,7 +129,7 @@ namespace FOG.Project.DorneTia
                 "OR ({4} IS NULL) OR ({4}={3}) " +
                 "OR ({5} IS NULL) OR ({6} IS NULL))",
                 typeField, (short)HePipeStructureType.Pipe, 
-                fromStatusField, (short)FlowDirection.NotDetermined,
+                fromStatusField, (short)fogMeasurementTypes.fogMeasTypeNotDefined,
                 toStatusField, fromLevelField, toLevelField);
 
             ((IFeatureLayerDefinition)featureLayer).DefinitionExpression = definitionExpression;

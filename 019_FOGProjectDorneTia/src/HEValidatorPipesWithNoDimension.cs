@@ -35,7 +35,7 @@ namespace FOG.Project.DorneTia
             // Only features whose structure type equals the Pipe member are checked, and a null or
             // zero length or diameter flags them. Example with fields ST, L, D: "(ST IS NOT NULL)
             // AND (ST=n) AND ((L IS NULL) OR (L=0) OR (D IS NULL) OR (D=0))".
-            string where = string.Format("({0} IS NOT NULL) AND ({0}={3}) AND (({1} IS NULL) OR ({1}=0) OR ({2} IS NULL) OR ({2}=0))", structureType, length, diameter, (short)DefaultPipeStructure.Pipe);
+            string where = string.Format("({0} IS NOT NULL) AND ({0}={3}) AND (({1} IS NULL) OR ({1}=0) OR ({2} IS NULL) OR ({2}=0))", structureType, length, diameter, (short)HePipeStructureType.Pipe);
             ((IFeatureLayerDefinition)featureLayer).DefinitionExpression = where;
 
             featureLayer.Renderer = new SimpleRendererClass();

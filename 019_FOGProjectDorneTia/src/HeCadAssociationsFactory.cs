@@ -2,7 +2,6 @@ using global::FOG.Common.Utilities;
 using System.Collections.Generic;
 using global::FOG.Interfaces;
 using global::FOG.Project.DataTransfer;
-using global::FOG.Project.DorneTia.Interfaces;
 using global::FOG.Project.DorneTia.Project;
 
 namespace FOG.Project.DorneTia
@@ -29,19 +28,15 @@ namespace FOG.Project.DorneTia
                 if (!m_tableAssotiations.ContainsKey(tableName))
                 {
                     var tableAssoc = new TableAssociations(tableName, Structure);
-                    var elem = Structure.Elements[tableName];
+                    var elem = Structure[tableName];
                     // Feature classes take their content type from the shape type; plain tables
-                    // get Unknown.
+                    // get Table.
                     tableAssoc.ContentType = (short)(elem.IsFeatureClass ?
-                        ImportedDataset.ConvertShapeType(elem.ESRIFeatureClass.ShapeType) : ImportedDataset.FogShpTypes.Unknown);
+                        ImportedDataset.ConvertShapeType(elem.ESRIFeatureClass.ShapeType) : ImportContentType.Table);
                     m_tableAssotiations.Add(tableName, tableAssoc);
                     return tableAssoc;
                 }
                 return m_tableAssotiations[tableName];
-            }
-            set
-            {
-                base[tableName] = value;
             }
         }
     }

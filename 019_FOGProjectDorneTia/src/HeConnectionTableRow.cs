@@ -8,7 +8,7 @@ namespace FOG.Project.DorneTia
 	/// A connection row that also records which area dataset the area ID belongs to, since IDs are
 	/// unique only within a dataset.
 	/// </summary>
-	public sealed class HeConnectionTableRow : FogConnectionTableRow
+	public sealed class HeConnectionTableRow : FogConnectionTableRow, IHeConnectionTableRow
 	{
 		public HeConnectionTableRow(int oid, string connectionPointID,
 		                            string areaDatasetName, string areaID,

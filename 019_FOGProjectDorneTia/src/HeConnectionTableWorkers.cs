@@ -10,7 +10,7 @@ using FOG.Project.Structure;
 
 namespace FOG.Project.DorneTia
 {
-    public sealed class HeConnectionVisualizationRow : FogConnectionTableRow
+    public sealed class HeConnectionVisualizationRow : FogConnectionTableRow, IHeConnectionTableRow
     {
         /// <summary>
         /// The assignment flag is computed once, at construction. Later changes to the ids or the
@@ -76,9 +76,9 @@ namespace FOG.Project.DorneTia
 
         public HeConnectionTableRowCollection FindItemsByDatasetName(string datasetName)
         {
-            // Only assigned rows of this row type can match, so unassigned rows and rows of other
-            // types are dropped.
-            var itemWithRequiredAreaDatasetNameQuery = m_connectionTableRows.OfType<HeConnectionVisualizationRow>()
+            // Only assigned HE rows (connection table or visualization rows) can match, so
+            // unassigned rows and rows of other types are dropped.
+            var itemWithRequiredAreaDatasetNameQuery = m_connectionTableRows.OfType<IHeConnectionTableRow>()
                 .Where(row => row.Assigned && row.AreaDatasetName == datasetName)
                 .Select(row => row as IFogConnectionTableRow);
 
@@ -96,7 +96,7 @@ namespace FOG.Project.DorneTia
         /// </summary>
         public HeConnectionTableRowCollection FindItemsByAreaID(string datasetName, string areaID)
         {
-            var itemWithRequiredAreaDatasetNameQuery = m_connectionTableRows.OfType<HeConnectionVisualizationRow>()
+            var itemWithRequiredAreaDatasetNameQuery = m_connectionTableRows.OfType<IHeConnectionTableRow>()
                 .Where(row => row.Assigned && row.AreaDatasetName == datasetName && row.CatchmentID == areaID)
                 .Select(row => row as IFogConnectionTableRow);
 

@@ -1,9 +1,5 @@
 using System.Windows.Forms;
-using FOG.Common.Extensions;
 using FOG.Interfaces;
-using FOG.Project.DorneTia.CatchmentArea;
-using FOG.Project.DorneTia.CatchmentArea.Base;
-using FOG.Project.DorneTia.CatchmentArea.Validation;
 using FOG.Project.DorneTia.Network;
 using FOG.Project.DorneTia.Validation.Layers;
 using FOG.Project.Network;
@@ -39,13 +35,11 @@ namespace FOG.Project.DorneTia
         #endregion
 
         /// <summary>
-        /// Supplies the model-specific splitter that the base network uses when pipes are split at
-        /// manholes.
+        /// Supplies the model-specific splitter (a HeCorePipeByManholeSplitter of the concrete
+        /// project type, which moves the connections) that the base network uses when pipes are
+        /// split at manholes.
         /// </summary>
-        protected override FogPipeByManholeSplitter CreatePipeByManholeSplitter()
-        {
-            return new HeCorePipeByManholeSplitter(CurrentProject);
-        }
+        protected abstract override FogPipeByManholeSplitter CreatePipeByManholeSplitter();
 
         #region IFogNetworkErrorChecking Members
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using FOG.Interfaces;
 using FOG.Project.Objects;
-using FOG.Project.DorneTia.Objects.Synchronization;
+using FOG.Project.DorneTia.Objects;
 
 namespace FOG.Project.DorneTia
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.GraphControls;
-using FogApplication;
 
 namespace FOG.Project.DorneTia
 {

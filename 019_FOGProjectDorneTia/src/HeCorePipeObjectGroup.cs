@@ -7,7 +7,6 @@ using FOG.Common;
 using FOG.Interfaces;
 using FOG.GraphControls;
 using FOG.Project;
-using FogApplication;
 
 namespace FOG.Project.DorneTia
 {

@@ -75,10 +75,10 @@ namespace FOG.Project.DorneTia
 
             fieldAssTmp.Add(HeStructureConstants.Outlets.OUTLET_ID, "ID");
             fieldAssTmp.Add(HeStructureConstants.Outlets.ONE_WAY, "ONEWAY");
-            // The type field takes a second source name, so a source table that uses either name
-            // can still be mapped.
-            fieldAssTmp.Add(HeStructureConstants.Outlets.TYPE, "TYPE", "Auslasstyp");
-            fieldAssTmp.Add(HeStructureConstants.Outlets.WATER_LEVEL, "WATERLEVEL");
+            // The type and water level fields take further source names, so a source table that
+            // uses any of them can still be mapped.
+            fieldAssTmp.Add(HeStructureConstants.Outlets.TYPE, "TYPE", "Auslasstyp", "Außenwasserstandskennziffer");
+            fieldAssTmp.Add(HeStructureConstants.Outlets.WATER_LEVEL, "WATERLEVEL", "Außenwasserstand");
             fieldAssTmp.Add(HeStructureConstants.Outlets.WATER_CURVE, "WATERCURVE");
             // Each Add pairs a structure field with the source column of the same meaning; a
             // column absent from the source only leaves that field unmapped if the association

@@ -1,10 +1,8 @@
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
-using FOG.Common.WinUtils.Progress;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;
-using FOG.Project.Enums;
 using FOG.Project.DorneTia.DataTransfer;
 using FOG.Project.DorneTia.DataTransfer.Importers;
 using FOG.Project.DorneTia.Objects;

@@ -11,6 +11,7 @@ using FOG.Project.DataTransfer;
 using ESRI.ArcGIS.Catalog;
 using ESRI.ArcGIS.CatalogUI;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.DataSourcesFile;
 using ESRI.ArcGIS.Geometry;
 
 

@@ -16,6 +16,7 @@ using FOG.Project.DataTransfer.Workspaces;
 using FOG.Project.DorneTia.Controls;
 using FOG.Project.DorneTia.DataTransfer;
 using FOG.Project.DorneTia.DataTransfer.WorkspaceFactories;
+using FOG.Project.DorneTia.DataTransfer.Workspaces;
 using FOG.Project.DorneTia.Properties;
 using FOG.Project.DorneTia.DataTransfer.Wizard;
 using Trace = System.Diagnostics.Trace;

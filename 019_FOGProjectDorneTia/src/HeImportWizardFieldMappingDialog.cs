@@ -236,7 +236,7 @@ namespace FOG.Project.DorneTia
                             if ( !string.IsNullOrEmpty( extInfo.FieldName ) )
                                 MatchCount++;
                             else
-                            if (fogInfo.IsRequired || ((fogInfo.SpecialField != null) && (fogInfo.SpecialField.FieldOptions & FieldControlOptions.Required) == FieldControlOptions.Required))
+                            if (fogInfo.IsRequired || ((fogInfo.SpecialField != null) && (fogInfo.SpecialField.FieldOptions & SpecialFieldOptions.Required) == SpecialFieldOptions.Required))
                                 AreRequiredFieldsAssociated = false;
                             }
                         else
@@ -247,7 +247,7 @@ namespace FOG.Project.DorneTia
                             }
                         }
                     else 
-                    if (fogInfo.IsRequired || ((fogInfo.SpecialField != null) && (fogInfo.SpecialField.FieldOptions & FieldControlOptions.Required) == FieldControlOptions.Required))
+                    if (fogInfo.IsRequired || ((fogInfo.SpecialField != null) && (fogInfo.SpecialField.FieldOptions & SpecialFieldOptions.Required) == SpecialFieldOptions.Required))
                         AreRequiredFieldsAssociated = false;
                     }
                 }
@@ -359,7 +359,7 @@ namespace FOG.Project.DorneTia
                     }
 
                 // Required rows may not be set back to the unspecified entry.
-                if( fieldInfo.IsRequired || ( ( fieldInfo.SpecialField != null ) && ( fieldInfo.SpecialField.FieldOptions & FieldControlOptions.Required ) == FieldControlOptions.Required ) )
+                if( fieldInfo.IsRequired || ( ( fieldInfo.SpecialField != null ) && ( fieldInfo.SpecialField.FieldOptions & SpecialFieldOptions.Required ) == SpecialFieldOptions.Required ) )
                     {
                     if( !( e.Value is WizardExternalCellValue ) || e.Value.Equals( WizardExternalCellValue.Unspecified ) )
                         {
@@ -480,7 +480,7 @@ namespace FOG.Project.DorneTia
             textCell.Value = fieldInfo;
             textCell.Tag   = fieldInfo;
             if( textCell.Style != null )
-                if( fieldInfo.IsRequired || ( ( fieldInfo.SpecialField != null ) && ( ( fieldInfo.SpecialField.FieldOptions & FieldControlOptions.Required ) == FieldControlOptions.Required ) ) )
+                if( fieldInfo.IsRequired || ( ( fieldInfo.SpecialField != null ) && ( ( fieldInfo.SpecialField.FieldOptions & SpecialFieldOptions.Required ) == SpecialFieldOptions.Required ) ) )
                     textCell.Style.ForeColor = Color.Red;
 
             return textCell;

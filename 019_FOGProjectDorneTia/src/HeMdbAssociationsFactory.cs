@@ -63,9 +63,9 @@ namespace FOG.Project.DorneTia
             // One-way has no direct source column; it is derived from the type column through a
             // converter.
             var oneWayDataConverter = fieldAssTmp.Add(HeStructureConstants.Outlets.ONE_WAY);
-            // Type NoSelection converts to false and OneWayFlap to true; the mapping lists no
-            // other type values.
-            oneWayDataConverter.AddField("Typ", new Dictionary<short, bool>() { { (short)HeOutletType.NoSelection, false }, { (short)HeOutletType.OneWayFlap, true } });
+            // Type code 1 (no selection) converts to false and 2 (one-way flap) to true; the
+            // mapping lists no other type values.
+            oneWayDataConverter.AddField("Typ", new Dictionary<short, bool>() { { 1, false }, { 2, true } });
             fieldAssTmp.Add(HeStructureConstants.Outlets.TYPE, "Außenwasserstandskennziffer");
             fieldAssTmp.Add(HeStructureConstants.Outlets.WATER_LEVEL, "Außenwasserstand");
 

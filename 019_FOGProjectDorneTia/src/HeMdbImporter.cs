@@ -16,8 +16,6 @@ using FOG.Project.DorneTia.Catchment;
 using FOG.Project.DorneTia.Objects;
 using FOG.Project.Objects;
 using FOG.Project.Properties;
-using FOG.Project.ResultsAdapters;
-using FOG.Project.DataTransfer.Importers;
 using FOG.Project.DorneTia.DataTransfer.Importers;
 
 namespace FOG.Project.DorneTia
@@ -107,7 +105,7 @@ namespace FOG.Project.DorneTia
       // Must run after the pipes are cached and the old points handled, since it skips any pipe
       // that already has a point.
       CreateConnectionPoints();
-      Structure.Catchment.GetConnectionRowDataset().SetConnectionTableRows(Connections);
+      Structure.Catchment.GetConnectionRowDataset().SetConnectionTableRows(Connections, null);
       ImportConnections();
       }
 

@@ -42,13 +42,13 @@ namespace FOG.Project.DorneTia
                 double? fromLevel = (double?)pipe.GetValue(StructureConstants.Pipes.FROM_LEVEL);
                 double? toLevel = (double?)pipe.GetValue(StructureConstants.Pipes.TO_LEVEL);
 
-                short fromStatus = FogValuesConverter.ToShort((object)pipe.GetValue(StructureConstants.Pipes.FROM_STATUS), (short)FlowDirection.NotDetermined);
-                short toStatus = FogValuesConverter.ToShort((object)pipe.GetValue(StructureConstants.Pipes.TO_STATUS), (short)FlowDirection.NotDetermined);
+                short fromStatus = FogValuesConverter.ToShort((object)pipe.GetValue(StructureConstants.Pipes.FROM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
+                short toStatus = FogValuesConverter.ToShort((object)pipe.GetValue(StructureConstants.Pipes.TO_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
 
                 IFogObjectGroup manholeGroup;
                 // When both levels and both statuses are set, the manhole at the higher pipe end
                 // counts as upstream.
-                if (fromLevel != null && toLevel != null && fromStatus != (short)FlowDirection.NotDetermined && toStatus != (short)FlowDirection.NotDetermined)
+                if (fromLevel != null && toLevel != null && fromStatus != (short)fogMeasurementTypes.fogMeasTypeNotDefined && toStatus != (short)fogMeasurementTypes.fogMeasTypeNotDefined)
                 {
                     manholeGroup = pump.Group.GroupFactory.GetGroup(StructureConstants.Manholes.ELEMENT_NAME);
                     // With equal levels the else branch applies, so the to-manhole is chosen.
@@ -69,16 +69,16 @@ namespace FOG.Project.DorneTia
                     if (manholes.Count == 2)
                     {
                         double? bottomLevel1 = (double?)manholes[0].GetValue(StructureConstants.Manholes.BOTTOM_LEVEL);
-                        short bottomStatus1 = FogValuesConverter.ToShort((object)manholes[0].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)FlowDirection.NotDetermined);
+                        short bottomStatus1 = FogValuesConverter.ToShort((object)manholes[0].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
                         double? bottomLevel2 = (double?)manholes[1].GetValue(StructureConstants.Manholes.BOTTOM_LEVEL);
-                        short bottomStatus2 = FogValuesConverter.ToShort((object)manholes[1].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)FlowDirection.NotDetermined);
+                        short bottomStatus2 = FogValuesConverter.ToShort((object)manholes[1].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
                         // A manhole with an unknown bottom level or status yields to the other
                         // one, even if the other is unknown too.
-                        if (bottomLevel1 == null || bottomStatus1 == (short)FlowDirection.NotDetermined)
+                        if (bottomLevel1 == null || bottomStatus1 == (short)fogMeasurementTypes.fogMeasTypeNotDefined)
                         {
                             manhole = manholes[1];
                         }
-                        else if (bottomLevel2 == null || bottomStatus2 == (short)FlowDirection.NotDetermined)
+                        else if (bottomLevel2 == null || bottomStatus2 == (short)fogMeasurementTypes.fogMeasTypeNotDefined)
                         {
                             manhole = manholes[0];
                         }
@@ -119,7 +119,7 @@ namespace FOG.Project.DorneTia
                     // not a warning.
                     if (basins == null || basins.Count == 0)
                     {
-                        return new FOGValidationResult(Project.DorneTia.Properties.Resources.ONLINE_PUMP_HAS_NO_BASIN, false, FogValidationResultTypes.Error, propertyName, value, sender);
+                        return new FOGValidationResult(Properties.Resources.ONLINE_PUMP_HAS_NO_BASIN, false, FogValidationResultTypes.Error, propertyName, value, sender);
                     }
                 }
             }

@@ -64,6 +64,7 @@ namespace FOG.Project.DorneTia
             public static readonly string TYPE                = "Type"; // enumeration string: water level, water curve, free outlet
             public static readonly string WATER_LEVEL         = "WaterLevel";
             public static readonly string WATER_CURVE         = "WaterCurve"; // string - there should be guitable structure in project
+            public static readonly string SELECTION_ID        = "SelectionID";
         }
 
         /// <summary>
@@ -201,6 +202,15 @@ namespace FOG.Project.DorneTia
         /// A connection line names the objects at both ends and the layers they come from; the
         /// layer names are text of up to 20 characters.
         /// </summary>
+        /// <summary>
+        /// A connection row also names the dataset (layer) of its area.
+        /// </summary>
+        public abstract class ConnectionTable : StructureConstants.ConnectionTable
+        {
+            protected ConnectionTable() { }
+            public static readonly string AREA_DATASET_NAME = "AreaDatasetName";
+        }
+
         public abstract class ConnectionLines
         {
             protected ConnectionLines() { }

@@ -423,7 +423,7 @@ namespace FOG.Project.DorneTia
                 using (FOGCursor inputFogCursor = FOGCursor.MakeSearchCursor(structureSearchCursor.ESRIFeatureClass, filter, true))
                 {
                     var scratchFactory =
-                        ArcGisSystem.WorkspaceFactoryContext.Default.GetOrCreateScratchWorkspaceFactory();
+                        FOG.Common.ArcGisSystem.WorkspaceFactoryContext.Default.GetOrCreateScratchWorkspaceFactory();
                     var temporaryWorkspace = scratchFactory.CreateNewScratchWorkspace();
 
                     var temporaryFeatureClass = GdbUtils.CreateFeatureClass(
@@ -498,7 +498,7 @@ namespace FOG.Project.DorneTia
                 lineColor,
                 false);
             cartographicLineSymbol.Join = esriLineJoinStyle.esriLJSRound;
-            (featureLayer.Renderer as ISimpleRenderer).Symbol = cartographicLineSymbol;
+            (featureLayer.Renderer as ISimpleRenderer).Symbol = (ISymbol)cartographicLineSymbol;
 
             return new LayerValidationResult { AbleToValidate = true, InvalidItemsCount = notValidCount };
         }

@@ -171,7 +171,7 @@ namespace FOG.Project.DorneTia
             string manholeBottomStatus = manholeElement.Fields.GetQualifiedESRIName(ManholeStatusField);
 
             string definitionQuery = FogQueryConstructor.And(new string[] {FogQueryConstructor.FieldIsNotNull(manholeBottomStatus),
-                FogQueryConstructor.FieldIsNotEqual(manholeBottomStatus, (int)FlowDirection.NotDetermined)});
+                FogQueryConstructor.FieldIsNotEqual(manholeBottomStatus, (int)fogMeasurementTypes.fogMeasTypeNotDefined)});
 
             string definitionQuery3 = FogQueryConstructor.And(new string[] { definitionQuery,
                 GetLevelsQueryPart(manholeBottomLevel, weirElement.Fields.GetQualifiedESRIName(StructureLevelField))});

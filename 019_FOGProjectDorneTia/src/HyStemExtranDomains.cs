@@ -100,7 +100,8 @@ namespace FOG.Project.DorneTia
         Unknown = 0,
         Combined = 1, 
         Storm = 2,
-        Sanitary = 3
+        Sanitary = 3,
+        StormWater = Storm
     }
 
     /// <summary>
@@ -121,6 +122,7 @@ namespace FOG.Project.DorneTia
     /// </summary>
     public enum HePipeStructureType : short
     {
+        None = 0,
         Pipe = 1,
         Orifice = 2,
         Pump = 3,

@@ -6,7 +6,6 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.GraphControls;
-using FogApplication;
 using FOG.Project;
 
 namespace FOG.Project.DorneTia

@@ -5,7 +5,6 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.Utilities;
 using FOG.Interfaces;
-using FOG.Project.Core.Element;
 
 namespace FOG.Project.DorneTia
 {

@@ -1,6 +1,5 @@
 using System;
 
-using FOG.Common.Extensions;
 using FOG.Interfaces;
 
 namespace FOG.Project.DorneTia

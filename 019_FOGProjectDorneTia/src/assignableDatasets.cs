@@ -14,6 +14,7 @@ namespace FOG.Project.DorneTia
     void NullifyConnectionPointReferencesForRunoffSources(IEnumerable<string> ids, IFogProgressBar progressBar, IHeNullifyConnectionPointReferenceOptions options);
     void NullifyConnectionPointReferences(IEnumerable<string> connectionPointIds, IFogProgressBar progressBar, IHeNullifyConnectionPointReferenceOptions options);
     void NullifyConnectionPointReferences(IFogProgressBar progressBar, IHeNullifyConnectionPointReferenceOptions options);
+    void NullifyConnectionPointReferencesForConnections(IEnumerable<HeConnectionTableRow> connections, IFogProgressBar progressBar);
     void SetConnectionPointReferenceToRunoffSource(IFeatureBuffer feature, IFogRunoffAreaAssignment assignment);
     void SetConnectionPointReferenceToRunoffSource(IFeature feature, IFogRunoffAreaAssignment assignment);
     /// <summary>
@@ -44,6 +45,7 @@ namespace FOG.Project.DorneTia
     string InletId { get; set; }
     HeSewerType ConnectionPointType { get; set; }
     bool IsLocked { get; set; }
+    bool Locked { get; set; }
   }
 
   public interface IHeCatchmentAssignmentDataset: IHeAssignableDataset

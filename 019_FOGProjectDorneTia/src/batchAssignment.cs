@@ -67,12 +67,12 @@ namespace FOG.Project.DorneTia
 
   /// <summary>
   /// CatchmentFeature must be set before Assign is called, and IsAssignmentPossible lets a caller
-  /// skip rows that cannot be assigned.
+  /// skip rows that cannot be assigned, given the existing connections of the row.
   /// </summary>
   public interface IHeSingleCatchmentAssigner
   {
     IHeCoreAssignableConnectionPoints ConnectionPoints { get; set; }
-    bool IsAssignmentPossible(IFeatureBuffer areaRow);
+    bool IsAssignmentPossible(IFogConnectionTableRowCollection conflictingConnections);
     IFeature CatchmentFeature { get; set; }
     void Assign();
     IList<FogCatchmentDescription> NewCatchments { get; }

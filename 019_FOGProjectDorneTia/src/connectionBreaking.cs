@@ -1,4 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 using FOG.Interfaces;
 
 namespace FOG.Project.DorneTia
@@ -21,13 +22,15 @@ namespace FOG.Project.DorneTia
   {
     IFogStructure Structure { get; set; }
     IFogProgressBar ProgressBar { get; set; }
-    void BreakSiteConnections(IFogElement siteElement, IFogRunoffSourceFeaturesSelector sitesSelection);
+    IFogConnectionTableRowCollection ConnectionTableRows { get; set; }
+    void BreakSiteConnections(IFogElement siteElement, IGeometry queryGeometry);
   }
 
   public interface IFogSiteAreasConnectionBreakingStrategy
   {
     IFogProgressBar ProgressBar { get; set; }
-    void BreakInvalidSiteDataConnections();
+    IFogConnectionTableRowCollection ConnectionTableRows { get; set; }
+    void BreakSiteDataConnections();
   }
 
   public interface IFogSitesWithCompromizedConnectionsSelectorFactory

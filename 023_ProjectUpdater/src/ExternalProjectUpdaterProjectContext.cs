@@ -6,7 +6,6 @@ using ESRI.ArcGIS.Carto;
 using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Common.Controls;
-using FOG.Common.Dialogs;
 using FOG.Project.ProjectManagement.Update;
 using FOG.Project.ProjectManagement.Update.Abstract;
 using ProjectUpdater.Properties;

@@ -39,7 +39,7 @@ namespace ProjectUpdater
             var openWorkspaceDialog = new OpenWorkspaceDialog();
             // Cancel leaves WorkspacePath unchanged; a confirmed dialog without a workspace clears
             // it.
-            if (openWorkspaceDialog.OpenWorkspace(Resources.OPEN_GDB_WORKSPACE_DIALOG_PROMPT, 0))
+            if (openWorkspaceDialog.OpenWorkspace(Properties.Resources.OPEN_GDB_WORKSPACE_DIALOG_PROMPT, 0))
             {
                 m_databaseUpdator.WorkspacePath = openWorkspaceDialog.Workspace != null
                                                 ? openWorkspaceDialog.Workspace.PathName
@@ -77,7 +77,7 @@ namespace ProjectUpdater
             // modal dialog owned by this window.
             if (databaseUpdater.Log.EntriesCount == 0)
             {
-                ((App) Application.Current).ShowInfoMessage(Resources.PROJECT_IS_UPDATED_WITHOUT_MESSAGES);
+                ((App) Application.Current).ShowInfoMessage(Properties.Resources.PROJECT_IS_UPDATED_WITHOUT_MESSAGES);
                 return;
             }
             var logParser = new EventLogParser();

@@ -153,6 +153,14 @@ namespace ProjectUpdater
         /// </summary>
         public event PropertyChangingEventHandler PropertyChanging;
 
+        /// <summary>
+        /// Sets a property through the setter, raising PropertyChanging before and PropertyChanged after a change.
+        /// </summary>
+        private void SetPropertyValue<T>(Expression<Func<T>> oldValueExpression, T newValue, Action<T> setter)
+        {
+            PropertyChanged.SetPropertyValue(PropertyChanging, newValue, oldValueExpression, setter);
+        }
+
         #endregion // #region INotifyPropertyChanged members
     }
 }

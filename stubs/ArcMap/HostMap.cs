@@ -1,4 +1,4 @@
-// Plain stand-in for the ArcMap host: the document's map (IMap, IActiveView, IActiveViewEvents_Event).
+// Plain stand-in for the ArcMap host: the document's map (IMap, IActiveView, IActiveViewEvents_Event, IGraphicsContainer).
 // It keeps its layers, extent and spatial reference and draws nothing; a refresh raises AfterDraw.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ArcMap
 {
     /// <summary>A map with a list of layers, shown through the host's screen display.</summary>
-    public class HostMap : IMap, IActiveView, IActiveViewEvents_Event
+    public class HostMap : IMap, IActiveView, IActiveViewEvents_Event, IGraphicsContainer
     {
         private readonly ScreenDisplay m_screenDisplay;
         private readonly List<ILayer> m_layers = new List<ILayer>();
@@ -136,6 +136,15 @@ namespace ArcMap
         public IScreenDisplay ScreenDisplay => m_screenDisplay;
 
         public IGraphicsContainer GraphicsContainer { get; }
+
+        // ArcMap's map is its own graphics container (IGraphicsContainer): the calls go to GraphicsContainer.
+        void IGraphicsContainer.AddElement(IElement Element, int zorder) => GraphicsContainer.AddElement(Element, zorder);
+        void IGraphicsContainer.AddElements(IElementCollection Elements, int zorder) => GraphicsContainer.AddElements(Elements, zorder);
+        void IGraphicsContainer.DeleteElement(IElement Element) => GraphicsContainer.DeleteElement(Element);
+        void IGraphicsContainer.DeleteAllElements() => GraphicsContainer.DeleteAllElements();
+        void IGraphicsContainer.UpdateElement(IElement Element) => GraphicsContainer.UpdateElement(Element);
+        IElement IGraphicsContainer.Next() => GraphicsContainer.Next();
+        void IGraphicsContainer.Reset() => GraphicsContainer.Reset();
 
         public IEnvelope Extent
         {

@@ -1,4 +1,4 @@
-// Plain stand-in for the ArcMap host: the application object (IApplication, IMxApplication, IDockableWindowManager)
+// Plain stand-in for the ArcMap host: the application object (IApplication, IMxApplication, IDockableWindowManager, IExtensionManager)
 // the plug-ins reach through their hook, Startup's initialization data and AppRefClass.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using ESRI.ArcGIS.Framework;
 namespace ArcMap
 {
     /// <summary>The running application: its document, status bar, current tool, extensions and dockable windows.</summary>
-    public class MxApplication : IApplication, IMxApplication, IDockableWindowManager
+    public class MxApplication : IApplication, IMxApplication, IDockableWindowManager, IExtensionManager
     {
         private readonly Host m_host;
         private ICommandItem m_currentTool;
@@ -81,6 +81,21 @@ namespace ArcMap
         public IExtension FindExtensionByName(string extensionName)
         {
             return m_host.AllExtensions.FirstOrDefault(e => e.Name == extensionName);
+        }
+
+        /// <summary>The host's extensions and the plug-ins', as IExtensionManager counts them.</summary>
+        public int ExtensionCount => m_host.AllExtensions.Count();
+
+        public IExtension get_Extension(int Index)
+        {
+            return m_host.AllExtensions.ElementAt(Index);
+        }
+
+        /// <summary>Finds an extension by its name or by the UID of its class.</summary>
+        public IExtension FindExtension(object nameOrID)
+        {
+            var uid = nameOrID as UID;
+            return uid != null ? FindExtensionByCLSID(uid) : FindExtensionByName(Convert.ToString(nameOrID));
         }
 
         /// <summary>Finds an extension by the "{guid}" or ProgID its UID holds.</summary>

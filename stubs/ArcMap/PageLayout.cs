@@ -1,4 +1,4 @@
-// Plain stand-in for the ArcMap host: the document's page layout (IPageLayout, IActiveView): the layout view
+// Plain stand-in for the ArcMap host: the document's page layout (IPageLayout, IActiveView, IGraphicsContainer): the layout view
 // over the same screen display, with its own graphics; it draws nothing.
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
@@ -8,7 +8,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ArcMap
 {
     /// <summary>The layout view of the document's map.</summary>
-    public class PageLayout : IPageLayout, IActiveView
+    public class PageLayout : IPageLayout, IActiveView, IGraphicsContainer
     {
         private readonly ScreenDisplay m_screenDisplay;
         private readonly HostMap m_map;
@@ -31,6 +31,15 @@ namespace ArcMap
         public IScreenDisplay ScreenDisplay => m_screenDisplay;
 
         public IGraphicsContainer GraphicsContainer { get; }
+
+        // ArcMap's page layout is its own graphics container (IGraphicsContainer): the calls go to GraphicsContainer.
+        void IGraphicsContainer.AddElement(IElement Element, int zorder) => GraphicsContainer.AddElement(Element, zorder);
+        void IGraphicsContainer.AddElements(IElementCollection Elements, int zorder) => GraphicsContainer.AddElements(Elements, zorder);
+        void IGraphicsContainer.DeleteElement(IElement Element) => GraphicsContainer.DeleteElement(Element);
+        void IGraphicsContainer.DeleteAllElements() => GraphicsContainer.DeleteAllElements();
+        void IGraphicsContainer.UpdateElement(IElement Element) => GraphicsContainer.UpdateElement(Element);
+        IElement IGraphicsContainer.Next() => GraphicsContainer.Next();
+        void IGraphicsContainer.Reset() => GraphicsContainer.Reset();
 
         public IEnvelope Extent
         {

@@ -6,7 +6,6 @@ using CalveNia.HE7Flooding2D.Properties;
 using CalveNia.HE7Flooding2D.TopologyTools;
 using Fog.HystemExtran.Flooding2D.Extension.Properties;
 using FOG.Interfaces;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Model
 {

@@ -5,7 +5,6 @@ using Fog.Extension.Impl;
 using CalveNia.HE7Flooding2D.TopologyTools;
 using Fog.HystemExtran.Flooding2D.Extension.Properties;
 using FOG.Interfaces;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Model
 {

@@ -9,7 +9,6 @@ using Fog.HystemExtran.Flooding2D.Extension.Properties;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.HystemExtran7.Structure;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Simulation
 {

@@ -10,7 +10,6 @@ using FOG.Project.Structure;
 using FOG.Project.HystemExtran7.Structure;
 using FOG.Common;
 using FOG.Interfaces;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Simulation
 {

@@ -5,7 +5,6 @@ using Fog.Extension.Impl;
 using CalveNia.HE7Flooding2D.LaserscanTools;
 using CalveNia.HE7Flooding2D.Properties;
 using FOG.Interfaces;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Tools
 {

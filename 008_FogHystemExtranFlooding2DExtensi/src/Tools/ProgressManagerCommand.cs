@@ -7,7 +7,6 @@ using CalveNia.HE7Flooding2D;
 using CalveNia.HE7Flooding2D.ProcessManagement;
 using Fog.HystemExtran.Flooding2D.Extension.Properties;
 using FOG.Interfaces;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Tools
 {

@@ -6,7 +6,6 @@ using Fog.Extension.Impl;
 using CalveNia.HE7Flooding2D.Properties;
 using CalveNia.HE7Flooding2D.TopologyTools;
 using FOG.Interfaces;
-using FOGExtension.Helpers;
 
 namespace Fog.HystemExtran.Flooding2D.Extension.Tools
 {

@@ -1,27 +1,13 @@
 using System;
 using FOG.Interfaces;
-using Fog.Interfaces.DrainageSystems;
-using CalveNia.ModelControl.Entities.ControlInformation;
 using ESRI.ArcGIS.Geodatabase;
-using CalveNia.ModelControl.Interfaces;
 using FOG.Common.ArcGisSystem;
-using CalveNia.ModelControl.Entities.DataObject.Generator;
-using CalveNia.ModelControl.Interfaces.DBStructure;
-using CalveNia.ModelControl.Entities.ControlInformation.Catchment;
-using Fog.Extension.Dialog;
-using CalveNia.ModelControl.Entities;
 using Fog.Extension.Impl;
 using System.Runtime.InteropServices;
 using ESRI.ArcGIS.SystemUI;
 using ESRI.ArcGIS.Carto;
-using Fog.HystemExtran.Extension.Editor;
 using Fog.HystemExtran.Extension.Properties;
-using Fog.HystemExtran.Extension.Projects;
 using System.Windows.Forms;
-using Fog.Common;
-using Fog.HystemExtran.Extension.Settings;
-using FOG.Project.Common;
-using Fog.Extension.Errorlogging;
 
 namespace Fog.HystemExtran.Extension.Catchment {
 ////////////////////

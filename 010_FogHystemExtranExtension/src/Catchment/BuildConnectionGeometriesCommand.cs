@@ -3,14 +3,11 @@ using System.Runtime.InteropServices;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using Fog.Common;
 using FOG.Common;
 using Fog.Extension.Impl;
 using Fog.HystemExtran.Extension.Catchment;
 using Fog.HystemExtran.Extension.Properties;
 using FOG.Interfaces;
-using Fog.Common.Communication;
-using Fog.Extension.Errorlogging;
 
 namespace Fog.HystemExtran.Extension.Catchment {
     [ClassInterface(ClassInterfaceType.None)]

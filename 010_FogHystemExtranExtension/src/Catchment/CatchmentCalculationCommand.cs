@@ -1,17 +1,9 @@
 using System;
-using Fog.Common;
 using Fog.Extension.Impl;
 using Fog.HystemExtran.Extension.Properties;
-using Fog.Interfaces.DrainageSystems;
-using CalveNia.ModelControl.DataBaseImplementation;
-using CalveNia.ModelControl.Entities;
-using CalveNia.ModelControl.Entities.ControlInformation;
-using CalveNia.ModelControl.Entities.ControlInformation.Catchment;
-using CalveNia.ModelControl.Entities.DataObject.Generator;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using System.Runtime.InteropServices;
-using Fog.Extension.Errorlogging;
 
 namespace Fog.HystemExtran.Extension.Catchment {
     [ClassInterface(ClassInterfaceType.None)]

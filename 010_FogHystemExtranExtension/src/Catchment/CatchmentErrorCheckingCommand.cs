@@ -1,18 +1,10 @@
 using System;
-using Fog.Common;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
-using Fog.Interfaces.DrainageSystems;
-using CalveNia.DataBaseImplementation.Common;
-using CalveNia.ModelControl.Entities.ExtranSimulation;
-using CalveNia.ModelControl.Interfaces.DBStructure;
-using CalveNia.ModelControl.Interfaces.DBStructure.DrainageSystem;
 using Fog.HystemExtran.Extension.Properties;
-using Fog.Common.Communication;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Framework;
 using System.Runtime.InteropServices;
-using Fog.Extension.Errorlogging;
 using Fog.Extension.Impl;
 using FOG.Common.ArcGisSystem;
 

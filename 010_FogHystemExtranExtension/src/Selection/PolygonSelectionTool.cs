@@ -2,8 +2,6 @@ using Fog.Extension.Impl;
 using FOG.Interfaces;
 using System;
 using Fog.HystemExtran.Extension.Base;
-using Fog.Common;
-using Fog.HystemExtran.Extension.Editor;
 using Fog.HystemExtran.Extension.Properties;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;

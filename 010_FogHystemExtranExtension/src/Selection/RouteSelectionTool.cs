@@ -1,23 +1,15 @@
 using System;
-using Fog.Common;
 using Fog.HystemExtran.Extension.Base;
-using Fog.HystemExtran.Extension.Database;
-using Fog.HystemExtran.Extension.Editor;
 using Fog.HystemExtran.Extension.Properties;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
-using Fog.QSWrapper.Interfaces;
 using Microsoft.Win32;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.SystemUI;
-using ESRI.ArcGIS.SystemUI.Internal;
 using System.Runtime.InteropServices;
-using Fog.HystemExtran.Extension.Time;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;
-using Fog.HystemExtran.Extension.ObjectGroups;
-using Fog.HystemExtran.Extension.Projects;
 using System.Windows.Forms;
 
 namespace Fog.HystemExtran.Extension.Selection {

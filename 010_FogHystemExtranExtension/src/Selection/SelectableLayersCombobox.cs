@@ -1,16 +1,12 @@
 using System;
-using Fog.Common;
 using Fog.HystemExtran.Extension.Base;
-using Fog.HystemExtran.Extension.Editor;
 using Fog.HystemExtran.Extension.Properties;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
-using Fog.QSWrapper.Interfaces;
 using Microsoft.Win32;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.SystemUI;
-using ESRI.ArcGIS.SystemUI.Internal;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
-using Fog.Common;
 using Fog.HystemExtran.Extension.Base;
-using Fog.HystemExtran.Extension.Database;
 using Fog.HystemExtran.Extension.Properties;
 using Fog.Extension.Impl;
 using FOG.Interfaces;
-using Fog.QSWrapper.Interfaces;
 using Microsoft.Win32;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
@@ -15,7 +12,6 @@ using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Display;
 using System.Windows.Forms;
 using ESRI.ArcGIS.SystemUI;
-using Fog.HystemExtran.Extension.Editor;
 
 
 namespace Fog.HystemExtran.Extension.Selection {

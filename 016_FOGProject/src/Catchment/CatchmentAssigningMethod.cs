@@ -6,5 +6,6 @@ namespace FOG.Project.Catchment {
         Natural,
         Nearest,
         Thiessen,
+        Parabolas = Thiessen,
     }
 }

@@ -6,6 +6,7 @@ namespace FOG.Project.DataTransfer
     public enum FieldMappingType
     {
         ValueToField = 1,
-        FieldToField = 2
+        FieldToField = 2,
+        Direct = FieldToField
     }
 }

@@ -3,6 +3,7 @@ namespace FOG.Project.DataTransfer {
     public enum MappingTarget {
         Network = 1,
         Area = 2,
-        Auxiliaries = 3
+        Auxiliaries = 3,
+        Auxiliary = Auxiliaries
     }
 }

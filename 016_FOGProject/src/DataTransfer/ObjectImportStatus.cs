@@ -10,7 +10,11 @@ namespace FOG.Project.DataTransfer {
         None                    = 0x00,
         New                     = 0x01,
         Updated                 = 0x02,
-        UpdatedGeometry         = 0x04
+        UpdatedGeometry         = 0x04,
+        Nothing                 = None,
+        Imported                = New,
+        GeometryEdited          = UpdatedGeometry,
+        Planned                 = UpdatedGeometry
     }
 
 }

@@ -145,6 +145,5 @@ namespace FOG.Project.FOG4Epanet.Catchment
 
 		protected override void CreateBatchConnectionPoint( IGeometry geometry, string connectionPointID, IFogConnectionPointConstructionParameters parameters ) { CreateConnectionPointFeature( geometry, connectionPointID, parameters ); }
 
-		protected override FogGeneralConnectionPointConstructor.IConnectionConstructor InstantiateConnectionConstructor() { return new FogGeneralConnectionPointConstructor.OriginAreaConnectionConstructor(); }
 	}
 }

@@ -651,7 +651,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
         /// Method for delete a catchment
         /// </summary>
         /// <param name="catchmentID"> Id of the catchment to delete </param>
-        protected override void DeleteCatchment(string catchmentID)
+        protected void DeleteCatchment(string catchmentID)
         {
             // MainD cannot be deleted through this path, and a null id has no references to move.
             if (catchmentID == null || catchmentID == MAIN_D_CATCHMENT_ID)
@@ -850,7 +850,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
         }
         
         /// <inheritdoc/>
-        protected override bool DeleteConnectionPointsInternal(IFOGGroupObjectNamesList conPointNames)
+        protected bool DeleteConnectionPointsInternal(IFOGGroupObjectNamesList conPointNames)
         {
             try
             {
@@ -986,7 +986,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                             IQueryFilter manholesQuery = GdbUtils.CreateQueryFilter(FOGCursor.MakeFieldsList(manholes, true, false, manholeIdField.InternalName, catchmentIdField.InternalName), string.Format("({0} IS NOT NULL) AND ({1} IN ({2}))", catchmentIdField.ESRIName, manholeIdField.ESRIName, commaList));
                             // GetUniqueValues collapses duplicates, so each zone is recalculated
                             // once.
-                            IList<string> catchmentIds = GdbUtils.GetUniqueValues<string>(manholes.ESRITable, manholesQuery, catchmentIdField.ESRIIndex);
+                            ICollection<string> catchmentIds = GdbUtils.GetUniqueValues<string>(manholes.ESRITable, manholesQuery, catchmentIdField.ESRIIndex);
                             CommonUtils.ReleaseComObject(manholesQuery);
 
                             if (catchmentIds != null)
@@ -1242,6 +1242,14 @@ namespace FOG.Project.FOG4Epanet.Catchment
                 operation.AbortEditing();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Demand zones take no calculation parameters: every zone is calculated.
+        /// </summary>
+        public override void Calculate(ISimpleParametersDictionary parameters)
+        {
+            Calculate();
         }
 
         /// <inheritdoc/>

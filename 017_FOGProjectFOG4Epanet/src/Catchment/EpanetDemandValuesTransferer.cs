@@ -207,8 +207,8 @@ namespace FOG.Project.FOG4Epanet.Catchment
             using (FOGCursor dmdCursor = FOGCursor.MakeSearchCursor(
                 eConPoint.ESRIFeatureLayer,
                 dmdFilter,
-                fieldsListIsComplete: true,
-                cursorOptions: CursorOptions.SelectionSet))
+                true,
+                CursorOptions.SelectionSet))
                 foreach (IRow demandNodeRow in dmdCursor.Rows)
                 {
                     // These values are matched against DEMAND_NODE_ID in the demand-node table.

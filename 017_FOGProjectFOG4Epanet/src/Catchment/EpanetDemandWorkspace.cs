@@ -28,7 +28,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                     string.Format("({0} IS NOT NULL) AND ({1} IS NOT NULL)",
                         idField.ESRIName,
                         mainDmdType.ESRIName));
-                using (FOGCursor cursor = FOGCursor.MakeSearchCursor(eDemandNodeType.ESRITable, qf, fieldsListIsComplete: true))
+                using (FOGCursor cursor = FOGCursor.MakeSearchCursor(eDemandNodeType.ESRITable, qf, true))
                     foreach (ESRI.ArcGIS.Geodatabase.IRow dmdTypeRow in cursor.Rows)
                     {
                         string dmdTypeID = (string)GdbUtils.GetRowValue(dmdTypeRow, idField.ESRIIndex);

@@ -4,7 +4,6 @@ using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 
 using FOG.Common;
-using FOG.Common.Database;
 
 namespace FOG.Project.FOG4Epanet.Commands
 {
@@ -46,7 +45,7 @@ namespace FOG.Project.FOG4Epanet.Commands
 		{
 			// The application name prefixes the caption; surrounding spaces in the resource text
 			// are trimmed, so "Curves " still gives a single space.
-			return ApplicationManagement.AbstractApplicationDescription.ApplicationName + " " + personalName.Trim();
+			return Fog.Application.AbstractApplicationDescription.ApplicationName + " " + personalName.Trim();
 		}
 	}
 }

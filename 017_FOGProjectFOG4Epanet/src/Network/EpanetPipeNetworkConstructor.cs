@@ -85,7 +85,7 @@ namespace FOG.Project.FOG4Epanet.Network
             // The path is projected into the catchment spatial reference so the intersect test
             // compares coordinates in the same system. A copy is projected so the caller's
             // polyline stays unchanged.
-            IGeometry geom = polyline.CreateCopy().Project(catchmentElement.ESRISpatialReference);
+            IGeometry geom = GeometryUtils.Project(polyline.CreateCopy(), catchmentElement.ESRISpatialReference);
 
             IFogField catchmentIdField = catchmentElement.Fields[StructureConstants.Catchments.CATCHMENT_ID];
             ISpatialFilter spatialFilter = GdbUtils   // This and following logic based on AssignNewPipeToDemandZoneGeometrically(...)
@@ -193,7 +193,7 @@ namespace FOG.Project.FOG4Epanet.Network
             // Unlike the dialog lookup, only the pipe's midpoint is tested, at a normalized
             // distance of 0.5 along the curve. This gives a pipe crossing a zone boundary the
             // single zone that contains its middle.
-            IGeometry geom = featureBuffer.Shape.CreateCopy().Project(catchmentElement.ESRISpatialReference);
+            IGeometry geom = GeometryUtils.Project(featureBuffer.Shape.CreateCopy(), catchmentElement.ESRISpatialReference);
             IPoint midPointOfCurve = GeometryUtils.CreatePoint(0, 0, catchmentElement.ESRISpatialReference);
             ((IPolyline)geom).QueryPoint(esriSegmentExtension.esriNoExtension, 0.5, true, midPointOfCurve);
 
@@ -325,9 +325,9 @@ namespace FOG.Project.FOG4Epanet.Network
         {
             short pipeType = parameters.Type;
             string structureElementName = null;
-            if (pipeType == (short)PipeType.Pump)
+            if (pipeType == (short)EpanetPipeStructureType.Pump)
                 structureElementName = StructureConstants.Pumps.ELEMENT_NAME;
-            else if (pipeType == (short)PipeType.ControlValve)
+            else if (pipeType == (short)EpanetPipeStructureType.ControlValve)
                 structureElementName = EpanetStructureConstants.ControlValves.ELEMENT_NAME;
 
             if (structureElementName != null)

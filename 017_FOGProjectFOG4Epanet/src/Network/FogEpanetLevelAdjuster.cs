@@ -5,10 +5,8 @@ using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Common.ProgressBars;
 using FOG.Common.Terrain;
-using FOG.Common.Utils;
 using FOG.Interfaces;
 using FOG.Project.Network;
-using FOG.Interfaces.Repository;
 
 namespace FOG.Project.FOG4Epanet.Network
 {
@@ -70,7 +68,7 @@ namespace FOG.Project.FOG4Epanet.Network
 
 				// Progress total is one step per pipe plus four per manhole, matching the steps
 				// taken by the terrain sampling and the two manhole passes here.
-				progressDialog.Initialize(caption, project.Structure[StructureConstants.Pipes.ELEMENT_NAME].FeatureCount + 4 * GetFeatureCount(manholeLayer, queryFilterManholes));
+				progressDialog.Initialize(caption, project.Structure[StructureConstants.Pipes.ELEMENT_NAME].FeatureCount + 4 * GetFeatureCount(manholeLayer, queryFilterManholes, true));
 
 				// Keyed by ObjectID; a manhole with no entry gets no new level and its connected
 				// pipe ends stay as they are.
@@ -208,7 +206,7 @@ namespace FOG.Project.FOG4Epanet.Network
 				// Two progress steps per manhole, one for each pass, plus one per pipe.
 				progressDialog.Initialize(caption,
 					structure[StructureConstants.Pipes.ELEMENT_NAME].FeatureCount +
-					2 * GetFeatureCount(manholeLayer, queryFilterManholes));
+					2 * GetFeatureCount(manholeLayer, queryFilterManholes, true));
 
 				var manholeElevation = new Dictionary<string, double>(StringComparer.CurrentCultureIgnoreCase);
 				var manholeRadiuses = new Dictionary<string, double>(StringComparer.CurrentCultureIgnoreCase);

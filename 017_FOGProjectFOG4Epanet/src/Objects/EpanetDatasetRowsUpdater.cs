@@ -8,6 +8,7 @@ using FOG.Common.Utilities;
 using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.Catchment;
 using FOG.Project.Objects;
+using FOG.Project.Objects.Synchronization;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
@@ -118,10 +119,8 @@ namespace FOG.Project.FOG4Epanet.Objects
             base.OnDeletingRow(row);
         }
 
-        protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)
+        protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)
         {
-            base.CalculatePipeAttributes(pipeRowBuffer);
-
             try
             {
                 var pipes = this.Structure[StructureConstants.Pipes.ELEMENT_NAME];

@@ -15,11 +15,11 @@ namespace FOG.Project.FOG4Epanet.Project
         {
             // All demand types are copied as a whole table before catchments and demand zones are
             // copied.
-            CopyWholeTables(new List<string>
+            CopyTablesIntoStructure(new List<string>
                                 {
                                     EpanetStructureConstants.DemandTypes.ELEMENT_NAME
-                                }, TargetProject, true);
-            CopyTable(TargetProject, objNameSelection.GetAllFromGroup(StructureConstants.Catchments.ELEMENT_NAME));
+                                }, TargetStructure);
+            CopyTable(TargetStructure, objNameSelection.GetAllFromGroup(StructureConstants.Catchments.ELEMENT_NAME));
 
             var catchmentObjectNames = objNameSelection.GetAllFromGroup(StructureConstants.Catchments.ELEMENT_NAME);
             var connectionPointObjectNames = objNameSelection.GetAllFromGroup(StructureConstants.ConnectionPoints.ELEMENT_NAME);
@@ -27,7 +27,7 @@ namespace FOG.Project.FOG4Epanet.Project
             {
                 // Copies demand zone rows with a non-null id when the id is "MainD" or a selected
                 // catchment. "MainD" is always copied, even when no catchments are selected.
-                IFogElement demandZoneElement = Structure[EpanetStructureConstants.DemandZoneTable.ELEMENT_NAME],
+                IFogElement demandZoneElement = SourceStructure[EpanetStructureConstants.DemandZoneTable.ELEMENT_NAME],
                     targetDemandZoneElement = TargetProject.Structure[EpanetStructureConstants.DemandZoneTable.ELEMENT_NAME];
 
                 IFogField demandZoneIdField = demandZoneElement.Fields[EpanetStructureConstants.DemandZoneTable.DEMAND_ZONE_ID];
@@ -67,7 +67,7 @@ namespace FOG.Project.FOG4Epanet.Project
                 // selected catchment.
                 if (connectionPointObjectNames != null)
                 {
-                    IFogElement demandNodeElem = Structure[EpanetStructureConstants.DemandNodeTable.ELEMENT_NAME],
+                    IFogElement demandNodeElem = SourceStructure[EpanetStructureConstants.DemandNodeTable.ELEMENT_NAME],
                         targetDemandNodeElement = TargetProject.Structure[EpanetStructureConstants.DemandNodeTable.ELEMENT_NAME];
                     IFogField demandZoneIdField = demandNodeElem.Fields[EpanetStructureConstants.DemandNodeTable.DEMAND_ZONE_ID],
                         demandNodeIdField = demandNodeElem.Fields[EpanetStructureConstants.DemandNodeTable.DEMAND_NODE_ID];
@@ -76,7 +76,7 @@ namespace FOG.Project.FOG4Epanet.Project
                         FogQueryConstructor.FieldIsNotNull(demandNodeIdField.ESRIName)
                         ));
                     var copier = new RowValueCopier();
-                    copier.InitializeMappingByName(demandNodeElem.ESRIFeatureClass, targetDemandNodeElement.ESRIFeatureClass);
+                    copier.InitializeMappingByName(demandNodeElem.ESRITable, targetDemandNodeElement.ESRITable);
                     using (FOGCursor searchCursor = FOGCursor.MakeSearchCursor(demandNodeElem.ESRIFeatureClass, gdbQueryFilter))
                     using (FOGCursor insertCursor = FOGCursor.MakeInsertCursor(targetDemandNodeElement.ESRIFeatureClass))
                     {

@@ -8,6 +8,7 @@ namespace FOG.Project.FOG4Epanet.Results {
     using FOG.Common;
     using FOG.GraphControls;
     using FOG.Interfaces;
+    using FOG.Project.Customization;
     using FOG.Project.Results;
     using FOG.Project.Results.ResultLayers;
     using Epanet = FOG.GraphControls.LongitudinalProfileConstants.Epanet;

@@ -1076,12 +1076,9 @@ namespace FOG.Project.FOG4Epanet.Simulation
                     MessageBoxDefaultButton.Button1);
                 if (qustionResult == DialogResult.Yes)
                 {
-                    if (
-                        m_project.ConfigurationManager.Extension.
-                                     ProjectRepository.EditProject())
-                    {
-                        computationPath = m_project.Metadata.ComputationPath;
-                    }
+                    m_project.ConfigurationManager.Extension.
+                                 ProjectRepository.EditProject();
+                    computationPath = m_project.Metadata.ComputationPath;
                 }
             }
             return computationPath;

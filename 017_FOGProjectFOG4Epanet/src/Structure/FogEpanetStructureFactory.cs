@@ -1,8 +1,5 @@
 using System.Reflection;
 using FOG.Common;
-using FOG.Common.Forms;
-using FOG.Common.Serialization;
-using FOG.Project.Factories;
 using FOG.Project.Structure;
 using FOG.Interfaces;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FOG.Interfaces;
-using CalveNia.HE7Flooding2D.Export.Exporters;
 using FOG.Project.HystemExtran7.ExportImport;
 
 namespace CalveNia.HE7Flooding2D.Export

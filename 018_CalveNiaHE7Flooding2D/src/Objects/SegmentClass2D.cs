@@ -6,7 +6,6 @@ using FOG.Interfaces;
 using FOG.Project.DorneTia.Structure;
 using FOG.Project.HystemExtran7;
 using CalveNia.HE7Flooding2D.Structure;
-using CalveNia.HE7Flooding2D.Tools;
 using CalveNia.HE7Flooding2D.Properties;
 
 namespace CalveNia.HE7Flooding2D.Objects

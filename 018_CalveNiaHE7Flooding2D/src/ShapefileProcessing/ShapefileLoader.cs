@@ -4,8 +4,8 @@ using System.IO;
 using System.Xml;
 using System.Xml.XPath;
 
-using OBREREX.Common;
-using OBREREX.Common.ProgressBars;
+using FOG.Common;
+using FOG.Common.ProgressBars;
 
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
@@ -31,10 +31,10 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
         public ShapefileLoader()
         {
             m_outlineEnabled = true;
-            IMxDocument doc = (IMxDocument)Obrerex2DStructureContext.Instance.Structure.Application.Document;
+            IMxDocument doc = (IMxDocument)Fog2DStructureContext.Instance.Structure.Application.Document;
             IMap currentMap = doc.FocusMap;
 
-            m_appContext = new ApplicationContext(Obrerex2DStructureContext.Instance.Structure.Application);
+            m_appContext = new ApplicationContext(Fog2DStructureContext.Instance.Structure.Application);
             m_mapContext = m_appContext.GetMapContext(currentMap);
         }
 
@@ -67,12 +67,12 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             shapefileForm.Close();
 
             string modelSubdirectory = modelName + Resources.MODEL_DIR_EXTENSION;
-            string modelInputDirectory = Path.Combine(Obrerex2DStructureContext.Instance.Workspace2D, modelSubdirectory);
+            string modelInputDirectory = Path.Combine(Fog2DStructureContext.Instance.Workspace2D, modelSubdirectory);
 
             string modelGroupLayerName = Resources.GROUP_LAYER_2D_MODELS;
 
             // Add model to map as group layer
-            IMxDocument doc = (IMxDocument)Obrerex2DStructureContext.Instance.Structure.Application.Document;
+            IMxDocument doc = (IMxDocument)Fog2DStructureContext.Instance.Structure.Application.Document;
             IGroupLayer modelGroupLayer = AddLayerGroupToViewIfNotExists(modelGroupLayerName);
 
             IFeatureClass modelFeatureClass = null;
@@ -85,7 +85,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             bool succeeded = true;
             try
             {
-                IWorkspace inputWorkspace = OBREREX.Common.GdbUtils.OpenWorkspaceFromFile(gdbPath, WorkspaceType.FileGdbWorkspace);
+                IWorkspace inputWorkspace = FOG.Common.GdbUtils.OpenWorkspaceFromFile(gdbPath, WorkspaceType.FileGdbWorkspace);
                 if (inputWorkspace != null)
                 {
                     modelFeatureClass = GdbUtils.OpenFeatureClassFromWorkspace(inputWorkspace, "Topo");
@@ -193,7 +193,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
 
             string resultSubdirectory = resultName + Resources.RESULT_DIR_EXTENSION;
             string resultInputDirectory = Path.Combine(
-                Obrerex2DStructureContext.Instance.Workspace2D,
+                Fog2DStructureContext.Instance.Workspace2D,
                 resultSubdirectory);
 
             // read control file and determine start date
@@ -205,7 +205,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             string resultName2D = Resources.GROUP_LAYER_2D_RESULTS;
 
             // Add results to map as group layer
-            IMxDocument doc = (IMxDocument)Obrerex2DStructureContext.Instance.Structure.Application.Document;
+            IMxDocument doc = (IMxDocument)Fog2DStructureContext.Instance.Structure.Application.Document;
 
             IGroupLayer sixxLayer = AddLayerGroupToViewIfNotExists(resultName2D);
 
@@ -216,7 +216,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             bool succeeded = true;
             try
             {
-                IWorkspace inputWorkspace = OBREREX.Common.GdbUtils.OpenWorkspaceFromFile(gdbPath, WorkspaceType.FileGdbWorkspace);
+                IWorkspace inputWorkspace = FOG.Common.GdbUtils.OpenWorkspaceFromFile(gdbPath, WorkspaceType.FileGdbWorkspace);
                 if (inputWorkspace != null)
                 {
                     resultFeatureClass = GdbUtils.OpenFeatureClassFromWorkspace(inputWorkspace, "Topo_decimated");                    
@@ -262,7 +262,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             int numberOfTimeSteps = GetNumberOfTimesteps(resultFeatureClass);
 
             // create a map layer for each output timestep
-            using (ArcMapProgressDialogProgressBar progressBar = new ArcMapProgressDialogProgressBar(Obrerex2DStructureContext.Instance.GetHystemExtran7Structure().Application.hWnd)) 
+            using (ArcMapProgressDialogProgressBar progressBar = new ArcMapProgressDialogProgressBar(Fog2DStructureContext.Instance.GetHystemExtran7Structure().Application.hWnd)) 
             {
                 progressBar.Initialize(Resources.PROGRESS_LOADING_RESULT_LAYERS, numberOfTimeSteps);
                 for (int i = 0; i < numberOfTimeSteps; i++)
@@ -370,7 +370,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
                 return;
             }
 
-            IMxDocument doc = (IMxDocument)Obrerex2DStructureContext.Instance.Structure.Application.Document;
+            IMxDocument doc = (IMxDocument)Fog2DStructureContext.Instance.Structure.Application.Document;
 
             IActiveView activeView = doc.ActiveView;
 
@@ -426,7 +426,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
                 "\"" + imageFile + "%0" + lengthOfNumbers + "d.png\" " + options +
                 " \"" + outfileName + "\"";
 
-            string assemblyPath = System.Reflection.Assembly.GetAssembly(typeof(ObrerexHe7Flooding2DPlugin)).Location;
+            string assemblyPath = System.Reflection.Assembly.GetAssembly(typeof(FogHe7Flooding2DPlugin)).Location;
 
             string directory = System.IO.Path.GetDirectoryName(assemblyPath);
 
@@ -480,7 +480,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             }
             catch (Exception e)
             {
-                Obrerex2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(e.Message);
+                Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(e.Message);
                 return false;
             }
         }
@@ -499,7 +499,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             bool originalStateGroupLayer = timestepGroupLayer.Visible;
             timestepGroupLayer.Visible = true;
 
-            IMxDocument doc = (IMxDocument)Obrerex2DStructureContext.Instance.Structure.Application.Document;
+            IMxDocument doc = (IMxDocument)Fog2DStructureContext.Instance.Structure.Application.Document;
             IActiveView activeView = doc.ActiveView;
 
             bool[] originalState = new bool[timestepCompositeLayer.Count];
@@ -525,13 +525,13 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             }
             else
             {                
-                OBREREX.Common.FileSystemContext.Default.CreateDirectoryIfNecessary(imageDirectory);
+                FOG.Common.FileSystemContext.Default.CreateDirectoryIfNecessary(imageDirectory);
             }  
 
             // determine number of digits
             int digits = (int)System.Math.Floor(System.Math.Log10(timestepCompositeLayer.Count)) + 1;
 
-            using (ArcMapProgressDialogProgressBar progressBar = new ArcMapProgressDialogProgressBar(Obrerex2DStructureContext.Instance.GetHystemExtran7Structure().Application.hWnd))
+            using (ArcMapProgressDialogProgressBar progressBar = new ArcMapProgressDialogProgressBar(Fog2DStructureContext.Instance.GetHystemExtran7Structure().Application.hWnd))
             {
                 progressBar.Initialize(Resources.PROGRESS_EXPORTING_IMAGES, timestepCompositeLayer.Count);
                 string formatStr = "D" + digits;
@@ -595,7 +595,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
         public static void ExportImagesForMovie()
         {
             CreateMovieForm movieForm = new CreateMovieForm();
-            if (movieForm.ShowDialog(Obrerex2DStructureContext.Instance.GetApplicationContext().ApplicationWnd) != System.Windows.Forms.DialogResult.OK)
+            if (movieForm.ShowDialog(Fog2DStructureContext.Instance.GetApplicationContext().ApplicationWnd) != System.Windows.Forms.DialogResult.OK)
             {
                 return;
             }
@@ -604,7 +604,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
 
             if (selectedGroupLayer == null)
             {
-                Obrerex2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(Resources.NO_GROUP_LAYER_CHOSEN);
+                Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(Resources.NO_GROUP_LAYER_CHOSEN);
                 return;
             }
 
@@ -618,9 +618,9 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             // Only asks the user; the directory itself is cleared inside ExportImagesForMovie.
             if ((System.IO.Directory.Exists(fullOutputDir)))
             {
-                System.Windows.Forms.DialogResult result = Obrerex2DStructureContext.Instance.GetApplicationContext().ShowMessage(
+                System.Windows.Forms.DialogResult result = Fog2DStructureContext.Instance.GetApplicationContext().ShowMessage(
                     String.Format(Resources.QUESTION_DIRECTORY_EXISTS_OVERWRITE, fullOutputDir),
-                    OBREREX.Common.Properties.Resources.WARNING_CAPTION,
+                    FOG.Common.Properties.Resources.WARNING_CAPTION,
                     System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning);
 
                 if (result == System.Windows.Forms.DialogResult.No)
@@ -635,7 +635,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
         public static void MakeMovieFromImages()
         {
             GenerateAnimationForm animationForm = new GenerateAnimationForm();
-            if (animationForm.ShowDialog(Obrerex2DStructureContext.Instance.GetApplicationContext().ApplicationWnd) != System.Windows.Forms.DialogResult.OK)
+            if (animationForm.ShowDialog(Fog2DStructureContext.Instance.GetApplicationContext().ApplicationWnd) != System.Windows.Forms.DialogResult.OK)
             {
                 return;
             }
@@ -651,7 +651,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
 
             if (!System.IO.Directory.Exists(directoryWithImages))
             {
-                Obrerex2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(
+                Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(
                     String.Format(Resources.DIRECTORY_DOES_NOT_EXIST, "\"" + directoryWithImages + "\""));
                 return;
             }
@@ -663,9 +663,9 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             
             if(System.IO.File.Exists(filePath))
             {
-                System.Windows.Forms.DialogResult result = Obrerex2DStructureContext.Instance.GetApplicationContext().ShowMessage(
+                System.Windows.Forms.DialogResult result = Fog2DStructureContext.Instance.GetApplicationContext().ShowMessage(
                     string.Format(Resources.QUESTION_FILE_EXISTS_OVERWRITE, filePath),
-                    OBREREX.Common.Properties.Resources.WARNING_CAPTION,
+                    FOG.Common.Properties.Resources.WARNING_CAPTION,
                     System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning);
 
                 if (result == System.Windows.Forms.DialogResult.No)
@@ -680,7 +680,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
 
             if (allfiles.Length < 1)
             {
-                Obrerex2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage("No images found in specified directory with pattern timpestep_*.png");
+                Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage("No images found in specified directory with pattern timpestep_*.png");
                 return;
             }
 
@@ -696,7 +696,7 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
 
             if (!MakeMovieUsingFfmpeg(basePath, directoryWithImages, outputFilename, framesPerSecond, lengthOfNumbers, options))
             {
-                Obrerex2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(Resources.ERROR_MOVIE_GENERATION_FAILED);
+                Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(Resources.ERROR_MOVIE_GENERATION_FAILED);
             }
         }
 

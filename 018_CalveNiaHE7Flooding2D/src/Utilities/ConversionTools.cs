@@ -10,7 +10,7 @@ namespace CalveNia.HE7Flooding2D.Utilities
         /// <typeparam name="T">the type to convert</typeparam>
         /// <param name="valueAsString">the value as string</param>
         /// <returns>the converted value or null</returns>
-        public static T? ConvertStringToNullable<T>(string valueAsString) where T : struct
+        public static T? ConvertStringToNullable<T>(this string valueAsString) where T : struct
         {
             if (String.IsNullOrEmpty(valueAsString))
             {

@@ -2,6 +2,7 @@ using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.DorneTia.Structure;
 using FOG.Project.Structure;
+using CalveNia.HE7Flooding2D.Structure;
 using System;
 using System.Collections.Generic;
 

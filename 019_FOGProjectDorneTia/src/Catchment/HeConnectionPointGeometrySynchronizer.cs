@@ -40,11 +40,11 @@ namespace FOG.Project.DorneTia.Catchment
             var parentsDict = parents.ToDictionary(p => p.Id);
             var connectionPoints = Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
             var filter = GdbUtils.CreateQueryFilter(
-                                                    ArcGisSystem.FogQueryConstructor.MakeFieldsList(connectionPoints,
+                                                    FOG.Common.ArcGisSystem.FogQueryConstructor.MakeFieldsList(connectionPoints,
                                                                                                     true, true,
                                                                                                     StructureConstants.ConnectionPoints.CONNECTION_POINT_ID,
                                                                                                     HeStructureConstants.ConnectionPoints.TYPE),
-                                                    ArcGisSystem.FogQueryConstructor.IdFieldInList(
+                                                    FOG.Common.ArcGisSystem.FogQueryConstructor.IdFieldInList(
                                                                                                    connectionPoints.Fields.IDField.ESRIName,
                                                                                                    parentsDict.Keys));
             using (var cursor = connectionPoints.Update(filter))
@@ -62,7 +62,7 @@ namespace FOG.Project.DorneTia.Catchment
 
                     // The parent shape is projected into the connection point layer's spatial
                     // reference before assignment.
-                    connectionPoint.Shape = parent.Shape.Project(connectionPoints.ESRISpatialReference);
+                    connectionPoint.Shape = GeometryUtils.Project(parent.Shape, connectionPoints.ESRISpatialReference);
                     cursor.UpdateCurrent();
                 }
             }

@@ -26,7 +26,7 @@ namespace FOG.Project.DorneTia.Catchment
                                                                                   true, false,
                                                                                   StructureConstants.ConnectionPoints.CONNECTION_POINT_ID,
                                                                                   HeStructureConstants.ConnectionPoints.TYPE),
-                                                          ArcGisSystem.FogQueryConstructor.IdFieldInList(ConnectionPointElement,
+                                                          FOG.Common.ArcGisSystem.FogQueryConstructor.IdFieldInList(ConnectionPointElement,
                                                                                                          StructureConstants.ConnectionPoints.CONNECTION_POINT_ID,
                                                                                                          connectionPointsIds));
 

@@ -141,7 +141,7 @@ namespace FOG.Project.DorneTia.Catchment
 			return new HeConnectionTableRowCollection();
 		}
 
-		public override void DeleteConnections(IFogConnectionTableRowCollection rows)
+		public void DeleteConnections(IFogConnectionTableRowCollection rows)
 		{
 			InitDatabaseMembers();
 

@@ -68,11 +68,11 @@ namespace FOG.Project.DorneTia.Catchment
 
                 if (!newRowVisualization.Geometry.IsNullOrEmpty())
                 {
-                    newRowFeatureBuffer.Shape = newRowVisualization.Geometry.Project(projectSpatialReference);
+                    newRowFeatureBuffer.Shape = GeometryUtils.Project(newRowVisualization.Geometry, projectSpatialReference);
                 }
                 else if (!newRowVisualization.ConnectionPointGeometry.IsNullOrEmpty() && !newRowVisualization.AreaGeometry.IsNullOrEmpty())
                 {
-                    newRowFeatureBuffer.Shape = ((HeCoreCatchmentEngine)Structure.Catchment).CreateConnectionGeometry(newRowVisualization.ConnectionPointGeometry.Project(projectSpatialReference), newRowVisualization.AreaGeometry.Project(projectSpatialReference));
+                    newRowFeatureBuffer.Shape = ((HeCoreCatchmentEngine)Structure.Catchment).CreateConnectionGeometry(GeometryUtils.Project(newRowVisualization.ConnectionPointGeometry, projectSpatialReference), GeometryUtils.Project(newRowVisualization.AreaGeometry, projectSpatialReference));
                 }
                 else if (newRowFeatureBuffer.Shape == null)
                 {

@@ -209,5 +209,16 @@ namespace FOG.Project.DorneTia.Catchment
         protected abstract HeConnectionGeometryBuilder CreateConnectionGeometryBuilder();
 
         public abstract IFogAreaIntersectingCatchmentIndicator CreateCatchmentIntersectionIndicator();
+
+        /// <summary>
+        /// The strategy that breaks the connections of one site layer's areas inside a geometry.
+        /// </summary>
+        public abstract IFogSiteAreaConnectionBreakingStrategy CreateSiteAreaConnectionBreakingStrategy();
+
+        /// <summary>
+        /// The strategy that breaks the connections of the site areas lying in the catchments
+        /// involved in an assignment.
+        /// </summary>
+        public abstract IFogSiteAreasConnectionBreakingStrategy CreateSiteAreasConnectionBreakingStrategy();
     }
 }

@@ -8,7 +8,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
 using FOG.Common;
-using FOG.Common.ArcGisExtractors;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;

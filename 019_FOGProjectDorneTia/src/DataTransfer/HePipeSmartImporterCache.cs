@@ -5,7 +5,6 @@ using System;
 using ESRI.ArcGIS.Geodatabase;
 
 using FOG.Common;
-using FOG.Common.ArcGisExtractors;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Common.Properties;

@@ -2,7 +2,6 @@ namespace FOG.Project.DorneTia.Network
 {
     using ESRI.ArcGIS.Geodatabase;
     using FOG.Interfaces;
-    using FOG.Interfaces.Debuging;
     using FOG.Project.DorneTia.Network.Construction;
     using FOG.Project.Network;
     using FOG.Project.Network.Construction;
@@ -41,7 +40,7 @@ namespace FOG.Project.DorneTia.Network
                 manholeElement.SetRowValue(
                     featureBuffer,
                     StructureConstants.Manholes.TOP_STATUS,
-                    (short)FieldStatus.Initial);
+                    (short)fogMeasurementTypes.Initial);
             }
 
             bool strictBottomLevel = !double.IsNaN(parameters.Level);
@@ -59,7 +58,7 @@ namespace FOG.Project.DorneTia.Network
                 manholeElement.SetRowValue(
                     featureBuffer,
                     StructureConstants.Manholes.BOTTOM_STATUS,
-                    strictBottomLevel ? (short)FieldStatus.Strict : (short)FieldStatus.Initial);
+                    strictBottomLevel ? (short)fogMeasurementTypes.Strict : (short)fogMeasurementTypes.Initial);
             }
         }
 

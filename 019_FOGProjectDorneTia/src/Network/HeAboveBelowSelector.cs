@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FOG.Interfaces.Network;
 using FOG.Project.Network.Selection;
 
 namespace FOG.Project.DorneTia.Network

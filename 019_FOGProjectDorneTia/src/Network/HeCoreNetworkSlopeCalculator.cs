@@ -1,6 +1,5 @@
 using System;
 using FOG.Interfaces;
-using FOG.Interfaces.Project.Network;
 using FOG.Project.Network;
 
 namespace FOG.Project.DorneTia.Network

@@ -6,8 +6,6 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Common.ProgressBars;
 using FOG.Interfaces;
-using FOG.Interfaces.Project.Network;
-using FOG.Interfaces.Network;
 using FOG.Project.Structure;
 using FOG.Project.Network;
 using FOG.Project.DorneTia.Catchment.Construction;

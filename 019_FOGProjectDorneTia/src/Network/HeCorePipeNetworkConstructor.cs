@@ -5,17 +5,9 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Common.ProgressBars;
 using FOG.Interfaces;
-using FOG.Interfaces.Annotation;
-using FOG.Interfaces.Network;
-using FOG.Interfaces.Project.Network;
-using FOG.Interfaces.Repositories;
-using FOG.Interfaces.Symbology;
 using FOG.Project.Network.Construction;
 using FOG.Project.Network;
-using FOG.Project.ProjectManagement.Config;
 using FOG.Project.Structure;
-using FOG.Project.Symbology;
-using FOG.Project.Network.ProjectRepository;
 
 namespace FOG.Project.DorneTia.Network
 {
@@ -61,7 +53,7 @@ namespace FOG.Project.DorneTia.Network
             }
 
             pipeElement.SetRowValue(featureBuffer, StructureConstants.Pipes.FROM_STATUS,
-                                    fromLevelIsSpecified ? (short)PipeStatusTypes.Set : (short)PipeStatusTypes.Calculated);
+                                    fromLevelIsSpecified ? (short)fogMeasurementTypes.Set : (short)fogMeasurementTypes.Calculated);
 
             double? toLevel = pipeElement.GetNullableRowValue<double>(featureBuffer, StructureConstants.Pipes.TO_LEVEL);
             if (!toLevel.HasValue)
@@ -70,7 +62,7 @@ namespace FOG.Project.DorneTia.Network
             }
 
             pipeElement.SetRowValue(featureBuffer, StructureConstants.Pipes.TO_STATUS,
-                                    toLevelIsSpecified ? (short)PipeStatusTypes.Set : (short)PipeStatusTypes.Calculated);
+                                    toLevelIsSpecified ? (short)fogMeasurementTypes.Set : (short)fogMeasurementTypes.Calculated);
 
             // A NaN slope leaves any slope already in the buffer unchanged.
             if (!double.IsNaN(parameters.Slope))

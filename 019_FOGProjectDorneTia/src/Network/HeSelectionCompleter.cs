@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Interfaces.Network;
 using FOG.Project.Network.Selection;
 
 namespace FOG.Project.DorneTia.Network

@@ -7,8 +7,9 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.Objects;
+using FOG.Project.Objects.Synchronization;
+using FOG.Project.Objects.Synchronization.Rules;
 using FOG.Project.DorneTia.Catchment;
-using FOG.Project.DorneTia.Interfaces;
 
 namespace FOG.Project.DorneTia.Objects
 {
@@ -87,7 +88,7 @@ IncompatibleInletIdResetter.ResetIncompatibleConnections(pipeId, pipeSewerType);
 
 public void ResetMultiplePipeConnectionsAndAreaInletIds(IDictionary<string, HeSewerType?> pipeSewerTypesById, HeConnectionTableRowCollection conTableRows)
 {
-IncompatibleInletIdResetter.ResetMultiplePipeConnectionsAndAreaInletIds(pipeSewerTypesById, conTableRows);
+IncompatibleInletIdResetter.ResetIncompatibleConnections(pipeSewerTypesById);
 }
 #endregion
 
@@ -147,7 +148,7 @@ break;
 }
 connectionPt.DeleteObject();
 connectionPt.Store();
-string idFieldName = this.Structure.Elements[StructureConstants.ConnectionTable.ELEMENT_NAME]
+string idFieldName = this.Structure[StructureConstants.ConnectionTable.ELEMENT_NAME]
 .Fields.FindESRIName(StructureConstants.ConnectionTable.CONNECTION_POINT_ID);
 // Single quotes in the ID are doubled so the SQL literal stays intact, for example O'K becomes
 // O''K.
@@ -166,9 +167,48 @@ break;
 #endregion
 
 #region CalculationOnSessionSave
-protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)
+/// <summary>
+/// The base's pipe length rule is replaced by one that calculates the HE pipe attributes below
+/// (length and cross-section area) when the rule applies.
+/// </summary>
+protected override FogDatasetRowUpdateRuleCollection CreateExistingRowUpdateRules()
 {
-var pipeElem = Structure.Elements[StructureConstants.Pipes.ELEMENT_NAME];
+return WithHePipeAttributesRule(base.CreateExistingRowUpdateRules());
+}
+
+protected override FogDatasetRowUpdateRuleCollection CreateNewRowInitializationRules()
+{
+return WithHePipeAttributesRule(base.CreateNewRowInitializationRules());
+}
+
+private FogDatasetRowUpdateRuleCollection WithHePipeAttributesRule(FogDatasetRowUpdateRuleCollection rules)
+{
+var result = new FogDatasetRowUpdateRuleCollection();
+foreach (var rule in rules)
+{
+result.Add(rule is UpdatePipeLengthRule ? new HePipeAttributesRule(this) : rule);
+}
+return result;
+}
+
+private sealed class HePipeAttributesRule : UpdatePipeLengthRule
+{
+private readonly HeCoreDatasetRowsUpdater m_updater;
+
+public HePipeAttributesRule(HeCoreDatasetRowsUpdater updater)
+{
+m_updater = updater;
+}
+
+protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer, IFogElement element)
+{
+m_updater.CalculatePipeAttributes(pipeRowBuffer);
+}
+}
+
+protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)
+{
+var pipeElem = Structure[StructureConstants.Pipes.ELEMENT_NAME];
 // Length is only recomputed when the geometry changed, which keeps unchanged rows from being
 // rewritten.
 if (pipeRowBuffer is IFeatureChanges && ((IFeatureChanges)pipeRowBuffer).ShapeChanged)
@@ -237,7 +277,7 @@ RemoveControlManholeReferenceForDeletedManholes();
 private void RemoveControlManholeReferenceForDeletedManholes()
 {
 var deletedNames = ChangesRegistrator.DeletedNames;
-var deletedManholeNames = deletedNames.GetAllFromGroup(Structure.Elements[StructureConstants.Manholes.ELEMENT_NAME]);
+var deletedManholeNames = deletedNames.GetAllFromGroup(Structure[StructureConstants.Manholes.ELEMENT_NAME]);
 if (deletedManholeNames == null || !deletedManholeNames.Any())
 {
 return;
@@ -247,7 +287,7 @@ if (!deleteManholeIds.Any())
 {
 return;
 }
-var pumpElem = Structure.Elements[StructureConstants.Pumps.ELEMENT_NAME];
+var pumpElem = Structure[StructureConstants.Pumps.ELEMENT_NAME];
 string queryWhere = FogQueryConstructor.IdFieldInList(pumpElem,
 HeStructureConstants.Pumps.CONTROL_MANHOLE_ID, deleteManholeIds);
 var queryFilter = GdbUtils.CreateQueryFilter(

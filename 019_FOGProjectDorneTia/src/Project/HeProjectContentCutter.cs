@@ -20,11 +20,11 @@ namespace FOG.Project.DorneTia.Project
                 // Catchment and runoff layers are left out here because CopyCatchments copies them
                 // along with their connection rows.
                 var groupNames = objNameSelection.GroupNames
-                    .Except(Structure.Catchment.FOGCatchmentElementNames)
-                    .Except(Structure.RunoffDataset.LayerNames);
+                    .Except(SourceStructure.Catchment.FOGCatchmentElementNames)
+                    .Except(SourceStructure.RunoffDataset.LayerNames);
                 foreach (string groupName in groupNames)
                 {
-                    CopyTable(TargetProject, objNameSelection.GetAllFromGroup(groupName));
+                    CopyTable(TargetStructure, objNameSelection.GetAllFromGroup(groupName));
                 }
             }
             catch (Exception ex)
@@ -37,8 +37,8 @@ namespace FOG.Project.DorneTia.Project
 
         protected override void CopyCatchments(IFOGObjectNameSelection objNameSelection, bool includeAreas)
         {
-            var catchmentElemNames = Structure.RunoffDataset.LayerNames
-                .Concat(Structure.Catchment.FOGCatchmentElementNames)
+            var catchmentElemNames = SourceStructure.RunoffDataset.LayerNames
+                .Concat(SourceStructure.Catchment.FOGCatchmentElementNames)
                 .ToArray();
             if (includeAreas)
             {
@@ -48,7 +48,7 @@ namespace FOG.Project.DorneTia.Project
             }
             foreach (string layerName in catchmentElemNames)
             {
-                CopyTable(TargetProject, objNameSelection.GetAllFromGroup(layerName));
+                CopyTable(TargetStructure, objNameSelection.GetAllFromGroup(layerName));
             }
             // Connection rows are copied last, after both their areas and their points are present
             // in the selection.
@@ -65,7 +65,7 @@ namespace FOG.Project.DorneTia.Project
             {
                 return;
             }
-            var conTable = Structure.Elements[StructureConstants.ConnectionTable.ELEMENT_NAME];
+            var conTable = SourceStructure[StructureConstants.ConnectionTable.ELEMENT_NAME];
             // Only fully populated rows are read: catchment ID, connection point ID and area
             // dataset name must all be set.
             var queryWhere = FogQueryConstructor.And(
@@ -87,7 +87,7 @@ namespace FOG.Project.DorneTia.Project
                     var datasetName = conTable.GetRowValue<string>(conRow, HeStructureConstants.ConnectionTable.AREA_DATASET_NAME);
                     // The dataset name in the row is a database name; rows naming an unknown
                     // dataset are skipped.
-                    var dataLayerElem = Structure.GetElementByDatabaseName(datasetName);
+                    var dataLayerElem = SourceStructure.GetElementByDatabaseName(datasetName);
                     if (dataLayerElem == null)
                     {
                         continue;
@@ -110,8 +110,8 @@ namespace FOG.Project.DorneTia.Project
                     // remaining details for it.
                     objNameSelection.Add(objGroup.CreateObjectName(catId, -1));
                 }
-                var catchmentElemNames = Structure.RunoffDataset.LayerNames
-                    .Concat(Structure.Catchment.FOGCatchmentElementNames)
+                var catchmentElemNames = SourceStructure.RunoffDataset.LayerNames
+                    .Concat(SourceStructure.Catchment.FOGCatchmentElementNames)
                     .ToArray();
                 foreach (string catchmentElemName in catchmentElemNames)
                 {
@@ -128,8 +128,8 @@ namespace FOG.Project.DorneTia.Project
 
         private void CopyConnectionTableRows(IFOGObjectNameSelection objNameSelection)
         {
-            var conTable = Structure.Elements[StructureConstants.ConnectionTable.ELEMENT_NAME];
-            var targetConTable = TargetProject.Structure.Elements[StructureConstants.ConnectionTable.ELEMENT_NAME];
+            var conTable = SourceStructure[StructureConstants.ConnectionTable.ELEMENT_NAME];
+            var targetConTable = TargetStructure[StructureConstants.ConnectionTable.ELEMENT_NAME];
             var queryWhere = FogQueryConstructor.And(
                 FogQueryConstructor.FieldIsNotNull(conTable, StructureConstants.ConnectionTable.CATCHMENT_ID),
                 FogQueryConstructor.FieldIsNotNull(conTable, StructureConstants.ConnectionTable.CONNECTION_POINT_ID),
@@ -148,7 +148,7 @@ namespace FOG.Project.DorneTia.Project
                     foreach (IFeature conRow in searchCursor.Features)
                     {
                         var datasetName = conTable.GetRowValue<string>(conRow, HeStructureConstants.ConnectionTable.AREA_DATASET_NAME);
-                        var dataLayerElem = Structure.GetElementByDatabaseName(datasetName);
+                        var dataLayerElem = SourceStructure.GetElementByDatabaseName(datasetName);
                         if (dataLayerElem == null)
                         {
                             continue;

@@ -3,8 +3,6 @@ using Fog.Application;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
-using FOG.Common.Loggers;
-using FOG.Common.Topologies;
 using FOG.Interfaces;
 using FOG.Project.DorneTia.Topology;
 using FOG.Project.Structure;

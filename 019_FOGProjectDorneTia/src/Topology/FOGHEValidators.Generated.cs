@@ -9,7 +9,7 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace FOG.Project.DorneTia.Topology
 {
-	public class FogHystemExtranTopology : Project.Topology.FogTopology
+	public class FogHystemExtranTopology : FOG.Project.Topology.FogTopology
 	{
 		protected  readonly List<IFogTopologyGroup> m_defaultTopologyGroups = new List<IFogTopologyGroup>();
 
@@ -107,7 +107,7 @@ namespace FOG.Project.DorneTia.Topology
 		/// <summary>
 		/// A missing licence always means demo mode.
 		/// </summary>
-		protected override Validators.FogTopologyValidator InstantiateTopologyValidator(ESRI.ArcGIS.Geometry.IEnvelope areaToValidate)
+		protected override FOG.Project.Topology.Validators.FogTopologyValidator InstantiateTopologyValidator(ESRI.ArcGIS.Geometry.IEnvelope areaToValidate)
 		{
 			var topologyValidator = base.InstantiateTopologyValidator(areaToValidate);
 			if (Project.ConfigurationManager.Extension.License != null)

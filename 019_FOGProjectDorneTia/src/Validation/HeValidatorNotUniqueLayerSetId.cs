@@ -25,7 +25,7 @@ namespace FOG.Project.DorneTia.Validation
 			base.Init();
 			foreach (var element in m_elements)
 			{
-				DeclareCanValidate(element.FOGName, element.Fields.IDFieldName);
+				DeclareCanValidate(element.InternalName, element.Fields.IDFieldName);
 			}
 		}
 

@@ -190,5 +190,41 @@ namespace ProjectUpdater.Properties {
                 return ResourceManager.GetString("UPDATE_MODEL_TYPE_TASK_NAME", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Field {0} is missing or has no domain.
+        /// </summary>
+        public static string FIELD_IS_MISSING_OR_HAVE_NO_DOMAIN_TEMPLATE {
+            get {
+                return ResourceManager.GetString("FIELD_IS_MISSING_OR_HAVE_NO_DOMAIN_TEMPLATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Headloss for id {0} exists.
+        /// </summary>
+        public static string HEADLOSS_FOR_ID_EXISTS_TEMPLATE {
+            get {
+                return ResourceManager.GetString("HEADLOSS_FOR_ID_EXISTS_TEMPLATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update headloss.
+        /// </summary>
+        public static string UPDATE_HEADLOSS_TASK_NAME {
+            get {
+                return ResourceManager.GetString("UPDATE_HEADLOSS_TASK_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Update manhole network type.
+        /// </summary>
+        public static string UPDATE_MANHOLE_NETWORK_TYPE_TASK_NAME {
+            get {
+                return ResourceManager.GetString("UPDATE_MANHOLE_NETWORK_TYPE_TASK_NAME", resourceCulture);
+            }
+        }
     }
 }

@@ -1,64 +1,57 @@
-using ProjectUpdater.Tasks.HystemExtran.HeRenaming;
+using FOG.Project.DorneTia.Project.Updater;
+using FOG.Project.ProjectManagement.Update;
+using ProjectUpdater.Template;
 
 namespace ProjectUpdater.Updaters
 {
-    /// <summary>
-    /// Base for Hystem Extran updaters. It moves data from English-named tables into their
-    /// German-named template tables before the standard structure update.
-    /// </summary>
-    public abstract class HeUpdater : FogExternalProjectUpdator
-    {
-        private readonly TranslateHeToGermanTask m_translateToGerman = new TranslateHeToGermanTask();
+    // The Hystem Extran updater base (the translation of English-named tables into the German-named
+    // template tables before the structure update) is 019's HeExternalProjectUpdater.
 
-        protected HeUpdater()
-        {
-            Caption = "Hystem Extran";
-            UpdateTasks.Add(m_translateToGerman);
-        }
-
-        /// <summary>
-        /// The translation runs first, so the base structure update sees the German tables with the
-        /// data already moved into them.
-        /// </summary>
-        protected override void UpdateDatabaseStructure()
-        {
-            if (m_translateToGerman.IsIncluded)
-            {
-                m_translateToGerman.TemplateDataset = TemplateDataset;
-                PerformTask(m_translateToGerman);
-            }
-
-            base.UpdateDatabaseStructure();
-        }
-    }
-
-    public class He6Updater : HeUpdater
+    public class He6Updater : HeExternalProjectUpdater
     {
         public He6Updater()
         {
             Caption = "Hystem Extran 6";
             TypeName = "HystemExtran6";
             ProjectType = FOG.Interfaces.ProjectTypes.Hystem6;
-            TemplateDataset = new TemplateDataset(TypeName, Caption)
+            TemplateDataset = new ExternalTemplateDataset(TypeName, Caption)
             {
                 MapDocument = "HystemExtran6.mxd",
             };
-            ((TemplateDataset)TemplateDataset).AddSpatialReferenceSynonim("GCS_Deutsches_Hauptdreiecksnetz", "WGS");
+            ((ExternalTemplateDataset)TemplateDataset).AddSpatialReferenceSynonim("GCS_Deutsches_Hauptdreiecksnetz", "WGS");
+        }
+
+        /// <summary>
+        /// The template dataset the collector creates gets the map document and synonym the constructor gives.
+        /// </summary>
+        protected override void InitializeTemplateDataset(ICalveNiaTemplateDatasetInitialize templateDatasetInitialize)
+        {
+            templateDatasetInitialize.MapDocument = "HystemExtran6.mxd";
+            ((ICalveNiaTemplateSynonims) templateDatasetInitialize).AddSpatialReferenceSynonim("GCS_Deutsches_Hauptdreiecksnetz", "WGS");
         }
     }
 
-    public class He7Updater : HeUpdater
+    public class He7Updater : HeExternalProjectUpdater
     {
         public He7Updater()
         {
             Caption = "Hystem Extran 7";
             TypeName = "HystemExtran7";
             ProjectType = FOG.Interfaces.ProjectTypes.Hystem7;
-            TemplateDataset = new TemplateDataset(TypeName, Caption)
+            TemplateDataset = new ExternalTemplateDataset(TypeName, Caption)
             {
                 MapDocument = "HystemExtran7.mxd",
             };
-            ((TemplateDataset)TemplateDataset).AddSpatialReferenceSynonim("GCS_WGS_1984", "WGS");
+            ((ExternalTemplateDataset)TemplateDataset).AddSpatialReferenceSynonim("GCS_WGS_1984", "WGS");
+        }
+
+        /// <summary>
+        /// The template dataset the collector creates gets the map document and synonym the constructor gives.
+        /// </summary>
+        protected override void InitializeTemplateDataset(ICalveNiaTemplateDatasetInitialize templateDatasetInitialize)
+        {
+            templateDatasetInitialize.MapDocument = "HystemExtran7.mxd";
+            ((ICalveNiaTemplateSynonims) templateDatasetInitialize).AddSpatialReferenceSynonim("GCS_WGS_1984", "WGS");
         }
     }
 }

@@ -47,7 +47,7 @@ namespace ProjectUpdater.Updaters
             try
             {
                 assemblyPath = GetType().Assembly.Location;
-                var loader = new FogAbstractPluginLoaderFromDirectory<IFogExternalProjectUpdator>
+                var loader = new FOG.Common.Utilities.FogAbstractPluginLoaderFromDirectory<IFogExternalProjectUpdator>
                                  {
                                      DirectoryPath = Path.GetDirectoryName(assemblyPath),
                                      AssemblyFileNameFilter = "CalveNia*.dll"

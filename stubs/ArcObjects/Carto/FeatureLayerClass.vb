@@ -4,7 +4,16 @@ Namespace ESRI.ArcGIS.Carto
     ''' <summary>A feature layer: its feature class, definition query and selection (drawing is plain).</summary>
     Public Class FeatureLayerClass
         Inherits LayerBase
-        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection
+        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection, IFeatureLayer2
+
+        Public Property DisplayField As String Implements IFeatureLayer2.DisplayField
+
+        ''' <summary>The shape type of the feature class (the null type without one).</summary>
+        Public ReadOnly Property ShapeType As esriGeometryType Implements IFeatureLayer2.ShapeType
+            Get
+                Return If(_featureClass Is Nothing, esriGeometryType.esriGeometryNull, _featureClass.ShapeType)
+            End Get
+        End Property
 
         Private _featureClass As IFeatureClass
         Private _selection As ISelectionSet

@@ -5,5 +5,6 @@ Namespace ESRI.ArcGIS.Carto
     Public Interface IFeatureLayer2
         Inherits IFeatureLayer
         Property DisplayField As String
+        ReadOnly Property ShapeType As esriGeometryType
     End Interface
 End Namespace

@@ -10,7 +10,7 @@ namespace Fog.HystemExtran.Extension.Customization.DynamicLayer
   [ProgId("Fog.HystemExtran.Extension.Customization.DynamicLayer.DynamicLiveLinkResultLayer")]
   [Guid("db912943-9c40-4b8e-9c64-49a83cc64133")]
   [ComVisible(true)]
-  public class DynamicLiveLinkResultLayer: Fog.Extension.Customization.DynamicLayer.DynamicLiveLinkResultLayer
+  public class DynamicLiveLinkResultLayer: FOG.Common.DynamicLiveLinkResultLayer
   {
   }
 }

@@ -10,7 +10,7 @@ namespace Fog.HystemExtran.Extension.Customization.DynamicLayer
   [ProgId("Fog.HystemExtran.Extension.Customization.DynamicLayer.DynamicPresetDataResultLayer")]
   [Guid("f4f8fd73-f15c-473f-9d54-d8db66da5a72")]
   [ComVisible(true)]
-  public class DynamicPresetDataResultLayer: Fog.Extension.Customization.DynamicLayer.DynamicPresetDataResultLayer
+  public class DynamicPresetDataResultLayer: FOG.Common.DynamicPresetDataResultLayer
   {
   }
 }

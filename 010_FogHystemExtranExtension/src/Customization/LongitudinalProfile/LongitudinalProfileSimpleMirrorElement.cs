@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using FOG.GraphControls.Controls.Layout.BaseInherited;
+using FOG.GraphControls.Controls.Layout.Base;
 using Fog.Extension.Customization.LongitudinalProfile;
 
 namespace Fog.HystemExtran.Extension.Customization.LongitudinalProfile

@@ -1,5 +1,4 @@
 using FOG.Project.DorneTia;
-using Fog.HystemExtran.Core.Interfaces;
 using Fog.Extension.Network.Design;
 using ESRI.ArcGIS.Carto;
 using System;

@@ -9,6 +9,11 @@ namespace FOG.Project.ProjectManagement.Update {
 
         Warning     = 2,
 
-        Critical    = 3
+        Critical    = 3,
+
+        // other spellings the callers use (019's and 023's update tasks)
+        Error       = Critical,
+
+        Failed      = Critical
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using FOG.Common;
-using FOG.Common.ModuleMasp.Data;
 using FOG.Common.ProgressBars;
 using FOG.Common.Utilities;
 using FOG.Interfaces;

@@ -6,6 +6,7 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.Catchment.Construction;
+using FOG.Project.Structure;
 using FOG.Project.FOG4Epanet.Catchment.DemandReference;
 using System.Diagnostics.CodeAnalysis;
 
@@ -20,6 +21,36 @@ namespace FOG.Project.FOG4Epanet.Catchment.Construction
 		private EpanetCatchmentEngine Catchment
 		{
 			get { return ( EpanetCatchmentEngine ) CatchmentEngine; }
+		}
+
+		/// <summary>
+		/// Inserts the demand zone with a new id (or the one given in the custom values), the values of
+		/// its parent area and the construction parameters, then updates the zone demands.
+		/// </summary>
+		public override int CreateCatchment( IGeometry geometry, IFogAreaConstructionParameters parameters )
+		{
+			InitDatabaseMembers();
+
+			geometry.Simplify( true );
+			GeometryUtils.Project( geometry, m_catchmentElement.ESRISpatialReference );
+
+			int oid;
+			using ( FOGCursor cursor = FOGCursor.MakeInsertCursor( m_catchmentFeatureClass ) )
+			{
+				IFeatureBuffer featureBuffer = GdbUtils.CreateFeatureBuffer( m_catchmentFeatureClass );
+				featureBuffer.Shape = GeometryUtils.CreateCopy( geometry );
+				Structure.ObjectGroupFactory.OnCreatingFeature( featureBuffer, m_catchmentFeatureClass );
+				CopyNonStandardFieldValuesToCatchmentIfParentAreaExists( featureBuffer, parameters );
+				m_catchmentElement.SetRowValue( featureBuffer, m_catchmentElement.Fields.IDFieldName, m_catchmentElement.GetNewUniqueId() );
+
+				CopyValuesToNewCatchment( featureBuffer, parameters );
+
+				oid = cursor.InsertFeature( featureBuffer );
+				CommonUtils.ReleaseComObject( featureBuffer );
+			}
+
+			OnCatchmentCreated( oid, parameters );
+			return oid;
 		}
 
 		protected override void OnCatchmentCreated( int oid, IFogAreaConstructionParameters parameters )

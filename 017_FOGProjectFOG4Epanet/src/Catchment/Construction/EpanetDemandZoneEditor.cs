@@ -24,8 +24,8 @@ namespace FOG.Project.FOG4Epanet.Catchment.Construction
 			Merger = new EpanetDemandZoneMerger
 			{
 				Structure = CurrentProject.Structure,
-				ApplicationContext =
-					new ApplicationContext(CurrentProject.ConfigurationManager.Application),
+				UserCooperation = new FOG.Project.Catchment.Construction.Merge.FogAreaMergerUi(
+					new ApplicationContext(CurrentProject.ConfigurationManager.Application), CurrentProject.Structure),
 				AreaCreator = Creator
 			};
 			DisjointCreator = new FogDisjointCatchmentCreator

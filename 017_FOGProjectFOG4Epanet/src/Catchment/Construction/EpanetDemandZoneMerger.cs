@@ -11,7 +11,14 @@ namespace FOG.Project.FOG4Epanet.Catchment.Construction
 		/// Only the ID field is loaded and the where clause is cleared, so no attribute condition
 		/// limits which areas can merge.
 		/// </summary>
-		protected override void UpdateRunoffAreaSelectionFilter(IQueryFilter selectionFilter, IFogRunoffSourceAreaType areaType)
+		protected override IQueryFilter CreateRunoffAreaSelectionFilter(IFogRunoffSourceAreaType areaType)
+		{
+			IQueryFilter selectionFilter = GdbUtils.CreateQueryFilter(string.Empty, string.Empty);
+			UpdateRunoffAreaSelectionFilter(selectionFilter, areaType);
+			return selectionFilter;
+		}
+
+		private void UpdateRunoffAreaSelectionFilter(IQueryFilter selectionFilter, IFogRunoffSourceAreaType areaType)
 		{
 			var element = areaType.Element;
 			// only the ID field is used

@@ -60,7 +60,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.Consumers
 			}
 		}
 
-		public override void DoGroupPreSavingActions(IFogElementGroupEditing groupDescription)
+		public override void OnSaving(IFogElementGroupEditing groupDescription)
 		{
 			var eaCnsmReAllocator = new EpanetConsumerGroupReallocator();
 

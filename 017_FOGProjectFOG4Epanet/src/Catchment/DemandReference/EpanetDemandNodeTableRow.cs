@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using FOG.Common;
-using FOG.Common.Forms;
 using FOG.Interfaces;
 using ESRI.ArcGIS.Geodatabase;
 using System.ComponentModel.Composition;
-using FOG.Common.Extensions;
 
 namespace FOG.Project.FOG4Epanet.Catchment.DemandReference
 {

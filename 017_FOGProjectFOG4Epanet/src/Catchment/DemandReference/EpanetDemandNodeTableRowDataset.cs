@@ -341,8 +341,8 @@ namespace FOG.Project.FOG4Epanet.Catchment.DemandReference
                                                     // written.
                                                     if (pointCursor.GetNext() && !pointCursor.CurrentFeature.Shape.IsNullOrEmpty() && !consumerFeature.Shape.IsNullOrEmpty())
                                                     {
-                                                        pathPoints.Add(consumerFeature.ShapeCopy.Project(consumerElement.ESRISpatialReference) as IPoint);
-                                                        pathPoints.Add(pointCursor.CurrentFeature.ShapeCopy.Project(consumerElement.ESRISpatialReference) as IPoint);
+                                                        pathPoints.Add(GeometryUtils.Project(consumerFeature.ShapeCopy, consumerElement.ESRISpatialReference) as IPoint);
+                                                        pathPoints.Add(GeometryUtils.Project(pointCursor.CurrentFeature.ShapeCopy, consumerElement.ESRISpatialReference) as IPoint);
                                                     }
                                                 }
                                                 demandPointConnectFilter.ReleaseComObject();
@@ -448,7 +448,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.DemandReference
                                 // Consumer points are projected into the demand table's spatial
                                 // reference, so the new lines share the reference of the table
                                 // they are stored in.
-                                consumerIds[id] = (IPoint)feature.ShapeCopy.Project(element.ESRISpatialReference);
+                                consumerIds[id] = (IPoint)GeometryUtils.Project(feature.ShapeCopy, element.ESRISpatialReference);
                             }
                         }
                     }
@@ -469,7 +469,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.DemandReference
                         IFeature pointFeat = pointCursor.CurrentFeature;
                         if (!pointFeat.Shape.IsNullOrEmpty())
                         {
-                            demandPoint = pointFeat.ShapeCopy.Project(element.ESRISpatialReference) as IPoint;
+                            demandPoint = GeometryUtils.Project(pointFeat.ShapeCopy, element.ESRISpatialReference) as IPoint;
                         }
                     }
                 }

@@ -17,7 +17,7 @@ namespace FOG.Project.FOG4Epanet.ExportImport.InpFile
 
         #endregion Fields
 
-        public EpanetInpImportField(string fogFieldName, int fieldLength, StructureFieldType structureFieldType, object defaultValue, string key, params EpanetInpImportField[] embeddedFields)
+        public EpanetInpImportField(string fogFieldName, int fieldLength, StructureFieldType structureFieldType, object defaultValue = null, string key = null, params EpanetInpImportField[] embeddedFields)
         {
             FOGFieldName = fogFieldName;
             m_fieldLength = fieldLength;

@@ -11,10 +11,10 @@ namespace FOG.Project.FOG4Epanet.Objects.Manhole
     internal abstract class EpanetManholeAssociatedGroupEditing : FogObjectGroupEditing
     {
         /// <inheritdoc />
-        public override void DoPostSavingActions(IFogElementGroupEditing groupDescription)
+        public override void OnSaved(IFogElementGroupEditing groupDescription)
         {
             // Base saving runs first so the conversion works on already stored node values.
-            base.DoPostSavingActions(groupDescription);
+            base.OnSaved(groupDescription);
 
             var task = this.CreateConversionTask(groupDescription);
             task.Convert();

@@ -23,10 +23,10 @@ namespace FOG.Project.FOG4Epanet.Objects.Manhole
         }
 
         /// <inheritdoc />
-        public override void DoGroupPreSavingActions(
+        public override void OnSaving(
             IFogElementGroupEditing groupDescription)
         {
-            base.DoGroupPreSavingActions(groupDescription);
+            base.OnSaving(groupDescription);
             // The type field is written before saving so the stored node already carries the
             // requested type.
             UpdateManholeTypeAccordingToConversionRequest(groupDescription);
@@ -267,9 +267,9 @@ namespace FOG.Project.FOG4Epanet.Objects.Manhole
             public double? MaxPipeRadius { get; set; }
         }
         /// <inheritdoc />
-        public override void DoPostSavingActions(IFogElementGroupEditing groupDescription)
+        public override void OnSaved(IFogElementGroupEditing groupDescription)
         {
-            base.DoPostSavingActions(groupDescription);
+            base.OnSaved(groupDescription);
 
             // Null descriptions or object lists end the step after base saving without updates.
             if (groupDescription == null || groupDescription.Objects == null)

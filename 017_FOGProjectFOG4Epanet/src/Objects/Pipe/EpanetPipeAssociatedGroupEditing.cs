@@ -10,9 +10,9 @@ namespace FOG.Project.FOG4Epanet.Objects.Pipe
     /// </summary>
     internal abstract class EpanetPipeAssociatedGroupEditing : FogObjectGroupEditing
     {
-        public override void DoPostSavingActions(IFogElementGroupEditing groupDescription)
+        public override void OnSaved(IFogElementGroupEditing groupDescription)
         {
-            base.DoPostSavingActions(groupDescription);
+            base.OnSaved(groupDescription);
 
             var task = this.CreateConversionTask(groupDescription);
             task.Convert();

@@ -14,9 +14,9 @@ namespace FOG.Project.FOG4Epanet.Objects.Pipe
             GroupName = StructureConstants.Pipes.ELEMENT_NAME;
         }
 
-        public override void DoGroupPreSavingActions(IFogElementGroupEditing groupDescription)
+        public override void OnSaving(IFogElementGroupEditing groupDescription)
         {
-            base.DoGroupPreSavingActions(groupDescription);
+            base.OnSaving(groupDescription);
             UpdatePipeTypeAccordingToConversionRequest(groupDescription);
         }
 

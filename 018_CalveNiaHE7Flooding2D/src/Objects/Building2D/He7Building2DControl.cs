@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using FOG.Interfaces;
 using FOG.Project;
-using FOG.Project.Editing;
 using FOG.Project.Objects;
 using FOG.Project.SpecificObjects.Parameters;
 using CalveNia.HE7Flooding2D.Structure;

@@ -1,7 +1,6 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
 using FOG.Project;
-using FOG.Project.Editing;
 using CalveNia.HE7Flooding2D.Structure;
 using CalveNia.HE7Flooding2D.Objects.GroundclassArea2D;
 

@@ -1,7 +1,6 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Common.Controls;
-using FOG.Common.Utils;
 using FOG.Interfaces;
 using FOG.Project.HystemExtran7;
 using FOG.Project.Objects;

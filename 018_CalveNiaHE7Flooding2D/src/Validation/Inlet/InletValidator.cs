@@ -1,6 +1,6 @@
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Project.FOGValidation;
+using FOG.Project;
 using FOG.Project.Validation;
 using CalveNia.HE7Flooding2D.Properties;
 using CalveNia.HE7Flooding2D.Structure;

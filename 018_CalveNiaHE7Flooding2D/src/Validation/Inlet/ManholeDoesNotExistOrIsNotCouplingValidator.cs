@@ -2,7 +2,7 @@ using FOG.Common;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.DorneTia.Structure;
-using FOG.Project.FOGValidation;
+using FOG.Project;
 using FOG.Project.HystemExtran7;
 using FOG.Project.Validation;
 using CalveNia.HE7Flooding2D.Properties;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using FOG.Interfaces;
+using FOG.Project;
 using FOG.Project.Validation;
 using FOG.Common;
 using FOG.Common.ArcGisSystem;

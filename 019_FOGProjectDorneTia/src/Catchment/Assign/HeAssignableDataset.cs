@@ -1,3 +1,4 @@
+using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
 using FOG.Project.Catchment;
@@ -40,6 +41,22 @@ namespace FOG.Project.DorneTia.Catchment.Assign
 
         public abstract void NullifyConnectionPointReferences(IFogProgressBar progressBar,
                                                      IHeNullifyConnectionPointReferenceOptions options);
+
+        /// <summary>
+        /// Clears the connection point references of this dataset's areas named by the given
+        /// (broken) connections; the connections are broken already, so locked references are
+        /// cleared as well.
+        /// </summary>
+        public void NullifyConnectionPointReferencesForConnections(System.Collections.Generic.IEnumerable<HeConnectionTableRow> connections,
+                                                                   IFogProgressBar progressBar)
+        {
+            var areaIds = connections.Where(connection => connection.AreaDatasetName == Element.DBName)
+                                     .Select(connection => connection.CatchmentID)
+                                     .Distinct()
+                                     .ToList();
+            NullifyConnectionPointReferencesForRunoffSources(areaIds, progressBar,
+                                                             new HeNullifyConnectionPointReferenceOptions { OverrideLocked = true });
+        }
 
         /// <summary>
         /// IFeature overloads cast to IFeatureBuffer and forward to the abstract versions, so

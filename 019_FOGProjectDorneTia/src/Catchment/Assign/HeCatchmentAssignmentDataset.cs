@@ -1,7 +1,6 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Interfaces.Collections;
 
 namespace FOG.Project.DorneTia.Catchment.Assign
 {

@@ -75,9 +75,9 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
             this.m_connectionPointFieldNames  =
                 FOGCursor.MakeFieldsList(
                     this.ConnectionPointElement,
-                    includeShapeField: true,
-                    includeObjectId: true,
-                    additionalFieldNames: new[] {
+                    addShape: true,
+                    addOid: true,
+                    fogFieldNames: new[] {
                                                     this.m_connectionPointIdField.InternalName,
                                                     this.m_connectionPointTypeField.InternalName
                                                 });

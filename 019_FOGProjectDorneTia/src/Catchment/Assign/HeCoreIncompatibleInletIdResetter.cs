@@ -5,8 +5,6 @@ using ESRI.ArcGIS.Geodatabase;
 using FOG.Common.ArcGisSystem;
 using FOG.Common.ProgressBars;
 using FOG.Interfaces;
-using FOG.Project.Catchment.Assign;
-using FOG.Project.Catchment.Model.Helpers;
 
 namespace FOG.Project.DorneTia.Catchment.Assign
 {

@@ -6,30 +6,8 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.ProgressBars;
 using FOG.Interfaces;
-using FOG.Interfaces.CRP;
 using FOG.Project.Catchment.Connection;
-using FOG.Project.CRP;
-using FOG.Project.CRP.Catchment;
-using FOG.Project.CRP.Catchment.Connection;
-using FOG.Project.CRP.Catchment.Inclusion;
-using FOG.Project.CRP.Catchment.Inclusion.Models;
-using FOG.Project.CRP.Catchment.Inclusion.Rows;
-using FOG.Project.CRP.Connection;
-using FOG.Project.CRP.ModelLinkage;
-using FOG.Project.CRP.ModelLinkage.Models;
-using FOG.Project.CRP.ModelLinkage.Rows;
-using FOG.Project.CRP.ZoneDetermination;
-using FOG.Project.CRP.ZoneDetermination.Thematic.Euclidean;
-using FOG.Project.CRP.ZoneDetermination.Thematic.Polygons;
-using FOG.Project.CRP.ZoneDetermination.Thematic.Rasters;
-using FOG.Project.CRP.ZoneDetermination.Thematic.Rasters.Generation;
-using FOG.Project.CRP.ZoneDetermination.Thematic.ZoneTypes;
-using FOG.Project.Run.Plugins.Hyetographs.RainTss;
 using ESRI.ArcGIS.DataSourcesRaster;
-using FOG.Common.Filters;
-using FOG.Project.Run.Plugins.Chemicals;
-using FOG.Project.Tables;
-using FOG.Project.Tables.Tux;
 using ESRI.ArcGIS.Geoprocessing;
 
 namespace FOG.Project.DorneTia.Catchment.Assign {
@@ -241,7 +219,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
       }
 
       private void NullifyInletReferenceForSiteAreas( IHeAssignableDataset assignableDataset, IEnumerable<string> unassignableSiteAreaIds, IFogProgressBar progressBar ) {
-         assignableDataset.NullifyConnectionPointReferencesForRunoffSources( unassignableSiteAreaIds, progressBar );
+         assignableDataset.NullifyConnectionPointReferencesForRunoffSources( unassignableSiteAreaIds, progressBar, new HeNullifyConnectionPointReferenceOptions() );
       }
 
 

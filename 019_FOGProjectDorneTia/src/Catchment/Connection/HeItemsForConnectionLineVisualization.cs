@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using FOG.Interfaces;
-using FOG.Si.Structures.Extran.Constants;
 
 #endregion
 

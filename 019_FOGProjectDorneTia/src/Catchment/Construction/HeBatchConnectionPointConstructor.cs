@@ -133,7 +133,7 @@ namespace FOG.Project.DorneTia.Catchment.Construction
                 // All pump IDs are read, not only those in the list, and matching parents get no
                 // connection point.
                 IFogElement pumps = Structure[StructureConstants.Pumps.ELEMENT_NAME];
-                using (FOGCursor cursor = pumps.Search())
+                using (FOGCursor cursor = pumps.Search(null))
                 {
                     IFogField pumpIdField = pumps.Fields.IDField;
                     foreach (IRow row in cursor.Rows)

@@ -6,7 +6,6 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Common.ArcGisSystem;
-using FOG.Common.PartialyImplementations;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;
 using FOG.Project.DorneTia;

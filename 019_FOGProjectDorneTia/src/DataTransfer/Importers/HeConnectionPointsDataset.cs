@@ -9,6 +9,7 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;
+using FOG.Project.DorneTia.Catchment;
 
 #endregion
 
@@ -81,9 +82,32 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
                 return m_connectionPoints;
             }
         }
+
+        /// <summary>
+        /// The rows of the connection table, read on first use. Importers change and add rows
+        /// here and write them back through the connection row dataset.
+        /// </summary>
+        public HeConnectionTableRowCollection Connections
+        {
+            get
+            {
+                if (m_connections == null)
+                    m_connections = (HeConnectionTableRowCollection)Structure.Catchment.GetConnectionRowDataset().GetConnectionTableRows(null);
+
+                return m_connections;
+            }
+        }
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Drops the connection rows read, so the next use of Connections reads the table again.
+        /// </summary>
+        public void ResetConnections()
+        {
+            m_connections = null;
+        }
 
         /// <summary>
         /// Loads the IDs of all existing connection points.
@@ -198,6 +222,11 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         /// Insert cursor for connection points.
         /// </summary>
         private FOGCursor m_connectionPointFeatureCursor;
+
+        /// <summary>
+        /// Rows of the connection table, null until read.
+        /// </summary>
+        private HeConnectionTableRowCollection m_connections;
         #endregion
     }
 }

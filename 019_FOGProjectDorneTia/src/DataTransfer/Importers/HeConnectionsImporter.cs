@@ -8,7 +8,6 @@ using FOG.Project.Catchment.Connection;
 using FOG.Project.DataTransfer;
 using FOG.Project.DorneTia.Catchment;
 using FOG.Project.DorneTia.Properties;
-using FOG.Project.Tables.Tux;
 
 namespace FOG.Project.DorneTia.DataTransfer.Importers {
    /// <summary>

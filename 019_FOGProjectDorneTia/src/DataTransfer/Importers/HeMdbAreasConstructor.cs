@@ -524,9 +524,9 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
                     return;
                 }
 
-                if (geoprocessorResult.MaxSeverity > (short)esriGeoprocessorSeverityLevelStyle.esriGeoprocessorSeverityLevelStyleWarning)
+                if (geoprocessorResult.MaxSeverity > (short)esriGPMessageSeverity.esriGPMessageSeverityWarning)
                 {
-                    var errorMessage = geoprocessorResult.GetMessages((int)esriGeoprocessorSeverityLevelStyle.esriGeoprocessorSeverityLevelStyleError);
+                    var errorMessage = geoprocessorResult.GetMessages((int)esriGPMessageSeverity.esriGPMessageSeverityError);
 
                     if (!string.IsNullOrEmpty(errorMessage))
                     {

@@ -8,7 +8,6 @@ using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;
 using FOG.Project.DorneTia.DataTransferWizard.Importers;
-using FOG.Project.Utils;
 
 namespace FOG.Project.DorneTia.DataTransfer.Importers
 {
@@ -50,6 +49,8 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
 
         protected HashSet<string> m_qControllersToDelete;
 
+        private HeConnectionPointsDataset m_connectionPointDataset;
+
         #endregion Members
 
         #region Constructors
@@ -66,6 +67,25 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         #region Properties
 
         protected HeStructureAdapterForSmartImporter StructureAdapter { get; set; }
+
+        /// <summary>
+        /// The connection points and connection rows of the structure for this import, shared
+        /// with the area constructors and the connections importer; created on first use and
+        /// disposed when the import ends.
+        /// </summary>
+        protected HeConnectionPointsDataset ConnectionPointDataset
+        {
+            get
+            {
+                if (m_connectionPointDataset == null)
+                    m_connectionPointDataset = new HeConnectionPointsDataset(Structure);
+                return m_connectionPointDataset;
+            }
+        }
+
+        protected HeConnectionTableRowCollection Connections { get { return ConnectionPointDataset.Connections; } }
+        protected FOGCursor ConnectionPointFeatureCursor { get { return ConnectionPointDataset.ConnectionPointFeatureCursor; } }
+        protected HashSet<string> ConnectionPoints { get { return ConnectionPointDataset.ConnectionPoints; } }
 
         protected override SmartImporterCache InstantiateCache()
         {
@@ -188,12 +208,12 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
                 // A missing level is recorded by marking the matching status as a missed
                 // measurement, not by leaving the status untouched.
                 object topLevel = pipeElement.GetRowValue(featureBuffer, StructureConstants.Pipes.TO_LEVEL);
-                if (topLevel.IsNull())
+                if (CommonUtils.IsNull(topLevel))
                 {
                     pipeElement.SetRowValue(featureBuffer, StructureConstants.Pipes.TO_STATUS, fogMeasurementTypes.fMEASURE_MISSED);
                 }
                 object bottomLevel = pipeElement.GetRowValue(featureBuffer, StructureConstants.Pipes.FROM_LEVEL);
-                if (bottomLevel.IsNull())
+                if (CommonUtils.IsNull(bottomLevel))
                 {
                     pipeElement.SetRowValue(featureBuffer, StructureConstants.Pipes.FROM_STATUS, fogMeasurementTypes.fMEASURE_MISSED);
                 }
@@ -550,12 +570,12 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
                 return false;
             }
             object topLevel = manholeElement.GetRowValue(featureBuffer, StructureConstants.Manholes.TOP_LEVEL);
-            if (topLevel.IsNull())
+            if (CommonUtils.IsNull(topLevel))
             {
                 manholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.TOP_STATUS, fogMeasurementTypes.fMEASURE_MISSED);
             }
             object bottomLevel = manholeElement.GetRowValue(featureBuffer, StructureConstants.Manholes.BOTTOM_LEVEL);
-            if (bottomLevel.IsNull())
+            if (CommonUtils.IsNull(bottomLevel))
             {
                 manholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.BOTTOM_STATUS, fogMeasurementTypes.fMEASURE_MISSED);
             }
@@ -565,7 +585,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
             {
                 object x = featureBuffer.get_Value(manholeElement.Fields.FindESRIIndex(StructureConstants.Manholes.X_COORD));
                 object y = featureBuffer.get_Value(manholeElement.Fields.FindESRIIndex(StructureConstants.Manholes.Y_COORD));
-                if ((!x.IsNull()) && (!y.IsNull()))
+                if ((!CommonUtils.IsNull(x)) && (!CommonUtils.IsNull(y)))
                 {
                     // The casts assume the X and Y fields hold doubles; another boxed type throws
                     // InvalidCastException.
@@ -854,6 +874,45 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         {
             base.FinalizeImport();
             m_pipesToReset = null;
+            // Closes the connection point insert cursor, so the points inserted are written.
+            if (m_connectionPointDataset != null)
+            {
+                m_connectionPointDataset.Dispose();
+                m_connectionPointDataset = null;
+            }
+        }
+
+        /// <summary>
+        /// Imports the rows of the source connection table (when it is among the imported
+        /// tables) into the structure's connection table, creating the connection points of their
+        /// pipes; its warnings are added to the import warnings.
+        /// </summary>
+        protected void ImportConnections()
+        {
+            ICalveNiaTableImportInfo connectionTableInfo;
+            m_sourceTables.TryGetValue(StructureConstants.ConnectionTable.ELEMENT_NAME, out connectionTableInfo);
+            using (var connectionsImporter = new HeConnectionsImporter
+                                                 {
+                                                     Structure = Structure,
+                                                     ConnectionTableImportOptions = connectionTableInfo,
+                                                     TransferMode = m_transferMode,
+                                                     ProgressBar = m_trackCancel,
+                                                     Cache = Cache,
+                                                     ConnectionPointDataset = ConnectionPointDataset
+                                                 })
+            {
+                connectionsImporter.ImportConnections();
+                Warnings.AddRange(connectionsImporter.Warnings);
+            }
+        }
+
+        /// <summary>
+        /// Drops the connection rows read so far, so the next use reads the connection table
+        /// again (after its rows were deleted).
+        /// </summary>
+        protected void ResetConnections()
+        {
+            ConnectionPointDataset.ResetConnections();
         }
 
         /// <summary>

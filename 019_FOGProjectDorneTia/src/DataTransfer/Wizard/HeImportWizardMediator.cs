@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.Geometry;
-using FOG.Common.UI;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer.Wizard;
 using System;
@@ -261,7 +260,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Wizard
         /// to the import.
         /// </summary>
         protected override ImportInfo CreateImportInfo(IDataTransferDatasetAssociation associationInfo,
-                                                       Project.DataTransfer.ImportedDataset externalData)
+                                                       FOG.Project.DataTransfer.ImportedDataset externalData)
         {
             IHeDataTransferDatasetAssociation HeAssociationInfo =
                 (IHeDataTransferDatasetAssociation)associationInfo;

@@ -7,11 +7,9 @@ using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
 using FOG.Common;
-using FOG.Common.ArcGisExtractors;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Common.Properties;
-using FOG.Project.DataTransferWizard.Importers;
 using FOG.Project.DataTransfer;
 using FOG.Project.DorneTia.Properties;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 
 using FOG.Common;
-using FOG.Common.ArcGisExtractors;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;

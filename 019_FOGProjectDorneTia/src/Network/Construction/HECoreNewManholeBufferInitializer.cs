@@ -16,7 +16,7 @@ namespace FOG.Project.DorneTia.Network.Construction
             if (parameters.ManholePrototype == null)
             {
                 ManholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.TOP_LEVEL, null);
-                ManholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.TOP_STATUS, (short)FieldStatus.Initial);
+                ManholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.TOP_STATUS, (short)fogMeasurementTypes.Initial);
             }
 
             bool strictBottomLevel = !double.IsNaN(parameters.Level);
@@ -28,7 +28,7 @@ namespace FOG.Project.DorneTia.Network.Construction
                 parameters.ManholePrototype == null)
             {
                 ManholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.BOTTOM_LEVEL, strictBottomLevel ? (double?)parameters.Level : null);
-                ManholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.BOTTOM_STATUS, strictBottomLevel ? (short)FieldStatus.Strict : (short)FieldStatus.Initial);
+                ManholeElement.SetRowValue(featureBuffer, StructureConstants.Manholes.BOTTOM_STATUS, strictBottomLevel ? (short)fogMeasurementTypes.Strict : (short)fogMeasurementTypes.Initial);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FOG.Interfaces;
 using FOG.Common;
-using FOG.Application.NativeComponents.Labelling;
 
 namespace FOG.Project.DorneTia.Settings.Labelling
 {

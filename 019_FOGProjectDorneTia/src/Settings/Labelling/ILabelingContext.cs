@@ -2,7 +2,7 @@ using FOG.Interfaces;
 
 namespace FOG.Project.DorneTia.Settings.Labelling
 {
-  public interface ILabelingContext: IModifiableSetting
+  public interface ILabelingContext: IModifiableSetting, IFogClone
   {
     string ElementName { get; }
     ILabelExpression Expression { get; set; }

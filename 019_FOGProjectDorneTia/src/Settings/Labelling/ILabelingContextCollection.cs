@@ -2,7 +2,7 @@ using FOG.Interfaces;
 
 namespace FOG.Project.DorneTia.Settings.Labelling
 {
-	public interface ILabelingContextCollection
+	public interface ILabelingContextCollection : IFogClone
 	{
 		void AddContext(ILabelingContext context);
 		/// <summary>

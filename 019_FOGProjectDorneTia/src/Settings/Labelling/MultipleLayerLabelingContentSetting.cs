@@ -3,8 +3,6 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using FOG.Interfaces;
 using FOG.Project.DorneTia.Extensions;
-using FOG.Project.DorneTia.FOGSewerSystem.FeatureExtensions;
-using FOG.Project.DorneTia.Interfaces;
 using FOG.Project.DorneTia.Properties;
 using Fog.Application.Settings;
 using Resources = FOG.Project.DorneTia.Properties.Resources;
@@ -88,7 +86,7 @@ namespace FOG.Project.DorneTia.Settings.Labelling
         #region protected
         protected virtual IAnnotateLayerProperties ConstructSingleAnnotation()
         {
-            IAnnotateLayerProperties anProperties = new LabelEngineLayerProperties();
+            IAnnotateLayerProperties anProperties = (IAnnotateLayerProperties)new LabelEngineLayerProperties();
             ILabelEngineLayerProperties labelProperties = (ILabelEngineLayerProperties)anProperties;
 
             // Empty class name and where clause mean the one class applies to all features.

@@ -1,4 +1,3 @@
-using FOG.Application.NativeComponents.Labelling;
 using FOG.Interfaces;
 using FOG.Common;
 using Fog.Application.Settings;

@@ -129,7 +129,7 @@ namespace FOG.Project.DorneTia.Settings.Labelling
             SewerSystemTypeDescription sewerType,
             string typeFieldName)
         {
-            IAnnotateLayerProperties anProperties = new LabelEngineLayerProperties();
+            IAnnotateLayerProperties anProperties = (IAnnotateLayerProperties)new LabelEngineLayerProperties();
             ILabelEngineLayerProperties labelProperties = (ILabelEngineLayerProperties)anProperties;
 
             anProperties.Class = sewerType.SewerTypeName;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Carto;
-using FOG.Application.NativeComponents.Labelling;
 using FOG.Interfaces;
 using FOG.Common;
 using Fog.Application.Settings;

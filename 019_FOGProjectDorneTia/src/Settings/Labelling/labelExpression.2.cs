@@ -5,7 +5,7 @@ using ESRI.ArcGIS.Geodatabase;
 
 namespace FOG.Project.DorneTia.Settings.Labelling
 {
-  public interface ILabelExpression
+  public interface ILabelExpression : IModifiableSetting, IFogClone
   {
     /// <summary>
     /// Redeclared so that implementers must give the display text.

@@ -5,7 +5,7 @@ using FOG.Interfaces;
 
 namespace FOG.Project.DorneTia.Settings.Labelling
 {
-  public interface ILabelingFormat
+  public interface ILabelingFormat : IModifiableSetting, IFogClone
   {
     System.Drawing.Font Font { get; set; }
     esriTextHorizontalAlignment HorizontalAlignment { get; set; }

@@ -4,15 +4,12 @@ using ESRI.ArcGIS.Display;
 using System.Linq;
 using ESRI.ArcGIS.Carto;
 using FOG.Project.Settings;
+using Fog.Application.Settings;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System;
-using FOG.Project.Thematic;
-using FOG.Project.Thematic.Queries;
-using FOG.Common.Displayables.Properties;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
-using FOG.Project.Thematic.GraphHelpers;
 
 namespace FOG.Project.DorneTia.Settings.Symbology
 {

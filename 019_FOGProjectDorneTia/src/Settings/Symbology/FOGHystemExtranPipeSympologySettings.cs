@@ -13,7 +13,8 @@ using FOG.Interfaces;
 using FOG.Project.DorneTia.Properties;
 using FOG.Project.DorneTia.Structure;
 using FOG.Project.Settings;
-using FOG.Project.Structure.Diameters;
+using Fog.Application.Settings;
+using FogHeInterfaces;
 
 namespace FOG.Project.DorneTia.Settings.Symbology
 {
@@ -245,7 +246,12 @@ namespace FOG.Project.DorneTia.Settings.Symbology
                 // The direction comes from the slope field, so an arrow follows the sign of each
                 // pipe's slope.
                 directionRenderer.DirectionField = m_pipeElement.Fields.FindESRIName(StructureConstants.Pipes.SLOPE);
-                directionRenderer.DirectedSymbol = new FOGHystemExtranDirectionLineSymbol { ShowArrowAtCenter = m_pipeSymbology.ArrowAtCenter, ArrowSize = m_pipeSymbology.ArrowSize };
+                // The HystemExtran symbol stands in the extension, which builds after this part:
+                // its environment creates it.
+                var directedSymbol = (IHystemExtranDirectionLineSymbol)Extension.FogApplication.ExtensionEnvironment.CreateDirectedLineSymbol();
+                directedSymbol.ShowArrowAtCenter = m_pipeSymbology.ArrowAtCenter;
+                directedSymbol.ArrowSize = m_pipeSymbology.ArrowSize;
+                directionRenderer.DirectedSymbol = directedSymbol;
 
                 renderer = (IFeatureRenderer)directionRenderer;
             }
@@ -393,7 +399,7 @@ namespace FOG.Project.DorneTia.Settings.Symbology
                         // Every width class uses the colour for other pipes. In the bivariate
                         // renderer the real colour comes from the type renderer, and these symbols
                         // set only the width.
-                        PipeSymbolDescription pipeSymbolDescription = new PipeSymbolDescription { Color = GraphicalUtils.Convert(GetColorByType((int)eHydSewerType.hydSewerTypeOther)), LineWidth = curBreak.Value };
+                        PipeSymbolDescription pipeSymbolDescription = new PipeSymbolDescription { Color = GraphicalUtils.Convert(GetColorByType((int)HeSewerType.Unknown)), LineWidth = curBreak.Value };
                         pipeSymbolDescription.InheritArrowParameters(m_pipeSymbology);
                         res.set_Symbol(i, createSymbol(pipeSymbolDescription));
                     }
@@ -407,7 +413,7 @@ namespace FOG.Project.DorneTia.Settings.Symbology
                 {
                     ISimpleLineSymbol simpleSymbol = new SimpleLineSymbolClass();
                     simpleSymbol.Width = m_pipeSymbology.StructureWidth;
-                    simpleSymbol.Color = (IColor)GraphicalUtils.Convert(GetColorByType((int)eHydSewerType.hydSewerTypeOther));
+                    simpleSymbol.Color = (IColor)GraphicalUtils.Convert(GetColorByType((int)HeSewerType.Unknown));
                     exclusion.ExclusionSymbol = (ISymbol)simpleSymbol;
                     exclusion.ShowExclusionClass = true;
                 }

@@ -9,6 +9,7 @@ using ESRI.ArcGIS.Display;
 using FOG.Common;
 using FOG.GraphControls.Settings;
 using FOG.Interfaces;
+using FogHeInterfaces;
 using Binding = System.Windows.Forms.Binding;
 using Constants = FOG.Interfaces.StructureConstants;
 
@@ -242,9 +243,9 @@ namespace FOG.Project.DorneTia.Settings.Symbology
 
                 // Arrow settings are taken only when the directed symbol is the HystemExtran
                 // symbol type.
-                if (customRenderer.DirectedSymbol is FOGHystemExtranDirectionLineSymbol)
+                if (customRenderer.DirectedSymbol is IHystemExtranDirectionLineSymbol)
                 {
-                    var customSymbol = customRenderer.DirectedSymbol as FOGHystemExtranDirectionLineSymbol;
+                    var customSymbol = customRenderer.DirectedSymbol as IHystemExtranDirectionLineSymbol;
                     chbArrowsAtCenter.Checked = customSymbol.ShowArrowAtCenter;
                     m_ncArrowSize.Value = customSymbol.ArrowSize;
                 }

@@ -1,6 +1,7 @@
 using System;
 
 using FOG.Interfaces;
+using FOG.GraphControls;
 using FOG.GraphControls.ConstructPrimitive;
 
 using FOG.GraphControls.CoordinatePrimitive;

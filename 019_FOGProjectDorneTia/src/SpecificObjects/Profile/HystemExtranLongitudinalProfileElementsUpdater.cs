@@ -9,8 +9,6 @@ namespace FOG.Project.DorneTia.SpecificObjects.Profile
 {
 	using Interfaces;
 	using ESRI.ArcGIS.Geodatabase;
-	using FogUtilsClasses;
-	using FogInterfaces;
 
 	/// <summary>
 	/// Adapts the generic profile updater to weirs, orifices and pumps: their levels come from the
@@ -255,7 +253,7 @@ namespace FOG.Project.DorneTia.SpecificObjects.Profile
 				var structureAssociations = 
 					elementStructuresAssociatedTo.FogObjectGroup.GetAssociatedNamesByInput(namesStructuresAreAssociatedTo,
 					assocDescr.GroupName, 
-					ref structureNames);
+					out structureNames);
 				if (structureNames.Count > 0)
 				{
 					foreach (var association in structureAssociations)

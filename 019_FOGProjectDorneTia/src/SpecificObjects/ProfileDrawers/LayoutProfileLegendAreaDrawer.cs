@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using FOG.GraphControls;
 using FOG.GraphControls.Drawers;
 using FOG.Interfaces;
 using FOG.Interfaces.Settings;

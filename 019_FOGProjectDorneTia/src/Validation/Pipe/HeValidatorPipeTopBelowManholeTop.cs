@@ -1,4 +1,3 @@
-using FOG.Common.Extensions;
 using FOG.Interfaces;
 
 namespace FOG.Project.DorneTia.Validation.Pipe

@@ -3,11 +3,9 @@ using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
-using FOG.Components.Inspectors;
 using FOG.Common.ArcGisSystem;
 using FOG.Interfaces;
 using FOG.Project.Validation;
-using FOG.Project.Validation.ValidationExpressions;
 
 namespace FOG.Project.DorneTia.Validation.Weir
 {
@@ -197,9 +195,9 @@ namespace FOG.Project.DorneTia.Validation.Weir
             string upperManholeBottomStatus = manholeElement.Fields.GetQualifiedESRIName(StructureConstants.Manholes.BOTTOM_STATUS);
 
             string definitionQuery = FogQueryConstructor.And(new string[]{FogQueryConstructor.FieldIsNotNull(upperManholeTopStatus),
-                FogQueryConstructor.FieldIsNotEqual(upperManholeTopStatus, (int)FlowDirection.NotDetermined)});
+                FogQueryConstructor.FieldIsNotEqual(upperManholeTopStatus, (int)fogMeasurementTypes.fogMeasTypeNotDefined)});
             string definitionQuery1 = FogQueryConstructor.And(new string[] {FogQueryConstructor.FieldIsNotNull(upperManholeBottomStatus),
-                FogQueryConstructor.FieldIsNotEqual(upperManholeBottomStatus, (int)FlowDirection.NotDetermined)});
+                FogQueryConstructor.FieldIsNotEqual(upperManholeBottomStatus, (int)fogMeasurementTypes.fogMeasTypeNotDefined)});
             string definitionQuery2 = FogQueryConstructor.And(new string[]{definitionQuery, definitionQuery1});
 
             return FogQueryConstructor.And(new string[] { definitionQuery2,

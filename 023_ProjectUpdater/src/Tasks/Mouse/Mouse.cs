@@ -277,9 +277,9 @@ namespace ProjectUpdater.Tasks.Mouse
                 Connection = new DatasetConnection(HEADLOSS_TABLE_NAME, false);
             }
 
-            public override void Initialize(ESRI.ArcGIS.Geodatabase.IWorkspace workspace)
+            public void Initialize(ESRI.ArcGIS.Geodatabase.IWorkspace workspace)
             {
-                base.Initialize(workspace);
+                EsriTable = Connection.OpenAsTable((ESRI.ArcGIS.Geodatabase.IFeatureWorkspace)workspace);
 
                 AddIndices(HEADLOSS_ID, OUTLET_SHAPE, UNIT_COEFF, COEFF, EFFECTIVE_AREA, MAX_LOSS_LIMITS);
             }
@@ -296,9 +296,9 @@ namespace ProjectUpdater.Tasks.Mouse
                 Connection = new DatasetConnection(MANHOLE_TABLE_NAME, false);
             }
 
-            public override void Initialize(ESRI.ArcGIS.Geodatabase.IWorkspace workspace)
+            public void Initialize(ESRI.ArcGIS.Geodatabase.IWorkspace workspace)
             {
-                base.Initialize(workspace);
+                EsriTable = Connection.OpenAsTable((ESRI.ArcGIS.Geodatabase.IFeatureWorkspace)workspace);
 
                 AddIndices(OUTLET_SHAPE_NO, HEADLOSS_PARAMETERS_ID);
             }
@@ -337,7 +337,7 @@ namespace ProjectUpdater.Tasks.Mouse
             if (fieldIndex < 0)
             {
                 Log.AddEntry(TaskName,
-                    string.Format(Properties.Resources.FIELD_DOESNT_EXIST_IN_DATASET_TEMPLATE, fieldDefault.FieldName, fieldDefault.Dataset.DatasetName),
+                    string.Format(FOG.Common.Properties.Resources.FIELD_DOESNT_EXIST_IN_DATASET_TEMPLATE, fieldDefault.FieldName, fieldDefault.Dataset.DatasetName),
                     EventType.Error);
                 return;
             }
@@ -374,6 +374,7 @@ namespace ProjectUpdater.Tasks.Mouse
 namespace ProjectUpdater.Updaters
 {
     using ProjectUpdater.Tasks.Mouse;
+    using ProjectUpdater.Template;
     using Interfaces = FOG.Interfaces;
 
     internal class MouseUpdater : FogExternalProjectUpdator
@@ -384,15 +385,24 @@ namespace ProjectUpdater.Updaters
             TypeName = "Mouse";
             ProjectType = Interfaces.ProjectTypes.Mouse;
 
-            TemplateDataset = new TemplateDataset(TypeName, Caption)
+            TemplateDataset = new ExternalTemplateDataset(TypeName, Caption)
             {
                 MapDocument = "Mouse.mxd"
             };
-            ((TemplateDataset) TemplateDataset).AddSpatialReferenceSynonim("GCS_WGS_1984", "WGS");
+            ((ExternalTemplateDataset) TemplateDataset).AddSpatialReferenceSynonim("GCS_WGS_1984", "WGS");
 
             UpdateTasks.Add(m_guidTasks);
             UpdateTasks.Add(m_headlossTask);
             UpdateTasks.Add(m_updateManholeNetTypeTask);
+        }
+
+        /// <summary>
+        /// The template dataset the collector creates gets the map document and synonym the constructor gives.
+        /// </summary>
+        protected override void InitializeTemplateDataset(ICalveNiaTemplateDatasetInitialize templateDatasetInitialize)
+        {
+            templateDatasetInitialize.MapDocument = "Mouse.mxd";
+            ((ICalveNiaTemplateSynonims) templateDatasetInitialize).AddSpatialReferenceSynonim("GCS_WGS_1984", "WGS");
         }
 
         /// <summary>

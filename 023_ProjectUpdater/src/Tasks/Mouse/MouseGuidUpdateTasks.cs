@@ -1,7 +1,7 @@
 using FOG.Project.ProjectManagement.Update;
 using FOG.Project.ProjectManagement.Update.Subtasks;
 using ProjectUpdater.Properties;
-using ProjectUpdater.Tasks.Abstract;
+using FOG.Project.ProjectManagement.Update.Abstract;
 
 namespace ProjectUpdater.Tasks.Mouse
 {
@@ -127,7 +127,7 @@ namespace ProjectUpdater.Tasks.Mouse
 		{
 			get
 			{
-				return Resources.REMOVE_GUIDS_TASK_NAME;
+				return FOG.Common.Properties.Resources.REMOVE_GUIDS_TASK_NAME;
 			}
 		}
 	}

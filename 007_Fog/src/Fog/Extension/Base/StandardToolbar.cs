@@ -45,7 +45,7 @@ namespace FOG.Extension.Base
             base.AddItem("FOG.Extension.Simulation.ComputationToolbarOnOffCommand");
             base.AddItem("Fog.HystemExtran.Extension.Results.ResultsToolbarCommand");
             base.AddItem("FOG.Extension.Base.SelectionCommand");
-            base.AddItem("FOG.Extension.Network.IdentityToolbarCommand");
+            base.AddItem("Fog.HystemExtran.Extension.Network.Identify.IdentityToolbarCommand");
             base.AddItem("FOG.Extension.Curves.CurvesToolbarCommand");
             base.AddItem("FOG.Extension.LongitudinalProfile.LongitudinalProfileToolbarCommand");
             base.BeginGroup();
@@ -55,7 +55,7 @@ namespace FOG.Extension.Base
             base.AddItem("FOG.Extension.Base.ModeMenu");
             base.BeginGroup();
 
-            base.AddItem("FOG.Extension.Help.ToolsHelpCommand");
+            base.AddItem("Fog.HystemExtran.Extension.Help.ToolsHelpCommand");
         }
     }
 }

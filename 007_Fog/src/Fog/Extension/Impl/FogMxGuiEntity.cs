@@ -251,6 +251,14 @@ namespace Fog.Extension.Impl
             m_tooltips[projectType] = texts.Length > 2 ? texts[2] : m_messages[projectType];
         }
 
+        /// <summary>
+        /// The same texts for every project type.
+        /// </summary>
+        protected void SetCaptionMessageTooltip(params string[] texts)
+        {
+            SetCaptionMessageTooltip(ProjectTypes.Unknown, texts);
+        }
+
         protected void SetHystemExtranCaptionMessageTooltip(params string[] texts)
         {
             SetCaptionMessageTooltip(ProjectTypes.HystemExtran, texts);

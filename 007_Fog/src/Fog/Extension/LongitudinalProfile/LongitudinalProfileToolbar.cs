@@ -33,18 +33,18 @@ namespace FOG.Extension.LongitudinalProfile
 
         public LongitudinalProfileToolbar()
         {
-            AddItem("FOG.Extension.LongitudinalProfile.LoadToProfileCommand");
-            AddItem("FOG.Extension.LongitudinalProfile.LoadToProfileManagerCommand");
-            AddItem("FOG.Extension.LongitudinalProfile.LoadProfileManagerCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.LoadToProfileCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.LoadToProfileManagerCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.LoadProfileManagerCommand");
             // Each BeginGroup puts a separator before the next item added.
             BeginGroup();
             AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.InsertProfileToLayoutViewCommand");
             AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.ConvertProfileLayoutViewToGraphicsCommand");
             AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.LongitudinalProfileBatchPrinterCommand");
             BeginGroup();
-            AddItem("FOG.Extension.LongitudinalProfile.ZoomToProfileCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.ZoomToProfileCommand");
             AddItem("FOG.Extension.LongitudinalProfile.CloseProfileCommand");
-            AddItem("FOG.Extension.LongitudinalProfile.OptionProfileCommand");
+            AddItem("Fog.HystemExtran.Extension.LongitudinalProfile.OptionProfileCommand");
             BeginGroup();
             AddItem("FOG.Extension.Help.LongitudinalProfileHelpCommand");
         }

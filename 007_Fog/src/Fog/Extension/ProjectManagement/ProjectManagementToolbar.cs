@@ -16,14 +16,14 @@ namespace FOG.Extension.ProjectManagement
 		{
 			// Items are added by ProgId, in display order; each BeginGroup puts a separator before
 			// the next item. A ProgId that is not registered cannot be shown as a button.
-			base.AddItem("FOG.Extension.Logon.LogonCommand");
+			base.AddItem("Fog.HystemExtran.Extension.Logon.LogonCommand");
 			base.AddItem("Fog.HystemExtran.Extension.Logon.LogoffCommand");
 			base.BeginGroup();
-			base.AddItem("FOG.Extension.ProjectManagement.NewProjectCommand");
-			base.AddItem("FOG.Extension.ProjectManagement.OpenProjectCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.NewProjectCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.OpenProjectCommand");
 			base.AddItem("FOG.Extension.ProjectManagement.CloseProjectCommand");
-			base.AddItem("FOG.Extension.ProjectManagement.EditProjectCommand");
-			base.AddItem("FOG.Extension.ProjectManagement.CopyProjectCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.EditProjectCommand");
+			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.CopyProjectCommand");
 			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.CutProjectCommand");
 			base.BeginGroup();
 			base.AddItem("FOG.Extension.ProjectManagement.UploadProjectCommand");
@@ -33,12 +33,12 @@ namespace FOG.Extension.ProjectManagement
 			base.BeginGroup();
 			base.AddItem("FOG.Extension.Base.EditOutOfProjectCommand");
 			base.BeginGroup();
-			base.AddItem("FOG.Extension.OptimizeMapCommand");
+			base.AddItem("Fog.HystemExtran.Extension.Utilities.OptimizeMapCommand");
 			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.SettingsCommand");
 			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.CloseAllWindowsCommand");
 			base.BeginGroup();
 			base.AddItem("Fog.HystemExtran.Extension.ProjectManagement.LicenseCommand");
-			base.AddItem("FOG.Extension.Help.ProjectManagementHelpCommand");
+			base.AddItem("Fog.HystemExtran.Extension.Help.ProjectManagementHelpCommand");
 		}
 		public override string Caption
 		{

@@ -31,7 +31,7 @@ namespace FOG.Extension.Simulation
             BeginGroup();
             AddItem("FOG.Extension.Simulation.SimulationStartCommand");
             BeginGroup();
-			AddItem("FOG.Extension.Help.SimulationHelpCommand");			
+			AddItem("Fog.HystemExtran.Extension.Help.SimulationHelpCommand");			
 		}
 
 		#region implementing abstract members

@@ -1,6 +1,6 @@
-namespace OBREREX.Project.OBREREX4Epanet
+namespace FOG.Project.FOG4Epanet
 {
-	partial class OBREREXEpanetCatchmentForm
+	partial class FOGEpanetCatchmentForm
 	{
 		/// <summary>
 		/// Required designer variable.
@@ -29,7 +29,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OBREREXEpanetCatchmentForm));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FOGEpanetCatchmentForm));
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
 			this.txtCatchmentID = new System.Windows.Forms.TextBox();
@@ -37,7 +37,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			this.grpAllocatedUserDemands = new System.Windows.Forms.GroupBox();
 			this.pnAllocatedUserDemands = new System.Windows.Forms.FlowLayoutPanel();
 			this.lblAdjustedDemand = new System.Windows.Forms.Label();
-			this.nmAllocatedUserDemand = new OBREREX.Common.ObrerexNumericControl(this.components);
+			this.nmAllocatedUserDemand = new FOG.Common.FogNumericControl(this.components);
 			this.label9 = new System.Windows.Forms.Label();
 			this.label8 = new System.Windows.Forms.Label();
 			this.label7 = new System.Windows.Forms.Label();
@@ -49,7 +49,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			this.bttAddDistributedDemand = new System.Windows.Forms.Button();
 			this.imageList1 = new System.Windows.Forms.ImageList(this.components);
 			this.pnDistributedDemands = new System.Windows.Forms.FlowLayoutPanel();
-			this.nmDistributedDemand = new OBREREX.Common.ObrerexNumericControl(this.components);
+			this.nmDistributedDemand = new FOG.Common.FogNumericControl(this.components);
 			this.label12 = new System.Windows.Forms.Label();
 			this.lblDistributionMethod = new System.Windows.Forms.Label();
 			this.lblDemandToDistribute = new System.Windows.Forms.Label();
@@ -59,9 +59,9 @@ namespace OBREREX.Project.OBREREX4Epanet
 			this.label17 = new System.Windows.Forms.Label();
 			this.grpTotalDemand = new System.Windows.Forms.GroupBox();
 			this.chcUseManualDemand = new System.Windows.Forms.CheckBox();
-			this.nmManualTotalDemand = new OBREREX.Common.ObrerexNumericControl(this.components);
-			this.nmDemandZoneCoefficient = new OBREREX.Common.ObrerexNumericControl(this.components);
-			this.nmCalculatedTotalDemand = new OBREREX.Common.ObrerexNumericControl(this.components);
+			this.nmManualTotalDemand = new FOG.Common.FogNumericControl(this.components);
+			this.nmDemandZoneCoefficient = new FOG.Common.FogNumericControl(this.components);
+			this.nmCalculatedTotalDemand = new FOG.Common.FogNumericControl(this.components);
 			this.label21 = new System.Windows.Forms.Label();
 			this.label20 = new System.Windows.Forms.Label();
 			this.label19 = new System.Windows.Forms.Label();
@@ -72,7 +72,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			this.bttApply = new System.Windows.Forms.Button();
 			this.bttOK = new System.Windows.Forms.Button();
 			this.bttCatchmentIDFind = new System.Windows.Forms.Button();
-			this.cmbZonePatternID = new OBREREX.Common.OBREREXTableFieldControl(this.components);
+			this.cmbZonePatternID = new FOG.Common.FOGTableFieldControl(this.components);
 			this.grpAllocatedUserDemands.SuspendLayout();
 			this.grpDistributedDemands.SuspendLayout();
 			this.grpTotalDemand.SuspendLayout();
@@ -378,7 +378,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			resources.ApplyResources(this.cmbZonePatternID, "cmbZonePatternID");
 			this.cmbZonePatternID.Name = "cmbZonePatternID";
 			// 
-			// OBREREXEpanetCatchmentForm
+			// FOGEpanetCatchmentForm
 			// 
 			this.AcceptButton = this.bttOK;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
@@ -401,7 +401,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.label1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
-			this.Name = "OBREREXEpanetCatchmentForm";
+			this.Name = "FOGEpanetCatchmentForm";
 			this.grpAllocatedUserDemands.ResumeLayout(false);
 			this.grpAllocatedUserDemands.PerformLayout();
 			this.grpDistributedDemands.ResumeLayout(false);
@@ -426,31 +426,31 @@ namespace OBREREX.Project.OBREREX4Epanet
 		private System.Windows.Forms.Label label7;
 		private System.Windows.Forms.Label lblAdjustedDemand;
 		private System.Windows.Forms.Label label9;
-		private OBREREX.Common.ObrerexNumericControl nmAllocatedUserDemand;
+		private FOG.Common.FogNumericControl nmAllocatedUserDemand;
 		private System.Windows.Forms.GroupBox grpDistributedDemands;
 		private System.Windows.Forms.Label label10;
 		private System.Windows.Forms.Label lblDistributedDeamndType;
 		private System.Windows.Forms.Label lblDistributedDemandPatternName;
 		private System.Windows.Forms.Label lblDistributionMethod;
 		private System.Windows.Forms.Label lblDemandToDistribute;
-		private OBREREX.Common.ObrerexNumericControl nmDistributedDemand;
+		private FOG.Common.FogNumericControl nmDistributedDemand;
 		private System.Windows.Forms.Label label12;
 		private System.Windows.Forms.Label label17;
 		private System.Windows.Forms.GroupBox grpTotalDemand;
 		private System.Windows.Forms.Label label21;
-		private OBREREX.Common.ObrerexNumericControl nmDemandZoneCoefficient;
-		private OBREREX.Common.ObrerexNumericControl nmCalculatedTotalDemand;
+		private FOG.Common.FogNumericControl nmDemandZoneCoefficient;
+		private FOG.Common.FogNumericControl nmCalculatedTotalDemand;
 		private System.Windows.Forms.Label label20;
 		private System.Windows.Forms.Label label19;
 		private System.Windows.Forms.Label label18;
-		private OBREREX.Common.ObrerexNumericControl nmManualTotalDemand;
+		private FOG.Common.FogNumericControl nmManualTotalDemand;
 		private System.Windows.Forms.Label label23;
 		private System.Windows.Forms.Button bttZonePatternID;
 		private System.Windows.Forms.Button bttCancel;
 		private System.Windows.Forms.Button bttApply;
 		private System.Windows.Forms.Button bttOK;
 		private System.Windows.Forms.ImageList imageList1;
-		private OBREREX.Common.OBREREXTableFieldControl cmbZonePatternID;
+		private FOG.Common.FOGTableFieldControl cmbZonePatternID;
 		private System.Windows.Forms.FlowLayoutPanel pnAllocatedUserDemands;
 		private System.Windows.Forms.FlowLayoutPanel pnDistributedDemands;
 		private System.Windows.Forms.CheckBox chcUseManualDemand;

@@ -8,23 +8,22 @@ using System.Linq;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
-using OBREREX.Common;
+using FOG.Common;
 using FOG.Interfaces;
-using OBREREX.Project.OBREREX4Epanet.Catchment;
-using OBREREX.Project.OBREREX4Epanet.Properties;
+using FOG.Project.FOG4Epanet.Catchment;
+using FOG.Project.FOG4Epanet.Properties;
 using IQueryFilter = ESRI.ArcGIS.Geodatabase.IQueryFilter;
-using ApplicationContext = OBREREX.Common.ApplicationContext;
 using Point = System.Drawing.Point;
-using CommonResources = OBREREX.Common.Properties.Resources;
+using CommonResources = FOG.Common.Properties.Resources;
 
 #endregion
 
-namespace OBREREX.Project.OBREREX4Epanet
+namespace FOG.Project.FOG4Epanet
 {
 	/// <summary>
 	/// Catchment editing form
 	/// </summary>
-	internal partial class OBREREXEpanetCatchmentForm : StandardApplicationDialog
+	internal partial class FOGEpanetCatchmentForm : StandardApplicationDialog
 	{
 		#region Constants
 
@@ -81,9 +80,9 @@ namespace OBREREX.Project.OBREREX4Epanet
 		#endregion
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="OBREREXEpanetCatchmentForm"/> class.
+		/// Initializes a new instance of the <see cref="FOGEpanetCatchmentForm"/> class.
 		/// </summary>
-		public OBREREXEpanetCatchmentForm()
+		public FOGEpanetCatchmentForm()
 		{
 			InitializeComponent();
 		}
@@ -94,7 +93,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 		/// <param name="project"></param>
 		/// <param name="oid"></param>
 		/// <param name="useEditOperation"> </param>
-		public OBREREXEpanetCatchmentForm(ICalveNia project, int oid, bool useEditOperation) : this()
+		public FOGEpanetCatchmentForm(ICalveNia project, int oid, bool useEditOperation) : this()
 		{
 			m_project = project;
 			m_appContext = new ApplicationContext(m_project.Structure.Application);
@@ -144,7 +143,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 						// And refill its values
 						if (pnDemandShape != null)
 						{
-							((OBREREXTableFieldControl) pnDemandShape).FillValues();
+							((FOGTableFieldControl) pnDemandShape).FillValues();
 						}
 					}
 				}
@@ -191,17 +190,17 @@ namespace OBREREX.Project.OBREREX4Epanet
 			IQueryFilter queryFilter = GdbUtils.CreateQueryFilter(String.Empty, String.Format("{0}={1}", oidName, m_catchmentOid));
 
 			// Calculate catchment before loading
-			ObrerexWorkspaceEditingOperation editing = null;
+			FogWorkspaceEditingOperation editing = null;
 			// The catchment is recalculated in its own edit operation before its fields are read,
 			// so the dialog shows values that are already up to date.
 			try
 			{
-				editing = ObrerexWorkspaceEditingOperation.Create(m_project.Structure.Workspace);
+				editing = FogWorkspaceEditingOperation.Create(m_project.Structure.Workspace);
 				editing.StartEditing();
 				// Stays null if no catchment has this OID, and in that case it is passed to
 				// CalculateCatchment as null.
 				string calcCatchmentId = null;
-				using (var cursor = OBREREXCursor.MakeSearchCursor(datasetCatchments.ESRIFeatureClass, queryFilter, true))
+				using (var cursor = FOGCursor.MakeSearchCursor(datasetCatchments.ESRIFeatureClass, queryFilter, true))
 				{
 					if (cursor.GetNext())
 					{
@@ -218,7 +217,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			}
 
 			// Fill shape and other properties
-			using (var cursor = OBREREXCursor.MakeSearchCursor(datasetCatchments.ESRIFeatureClass, queryFilter, true))
+			using (var cursor = FOGCursor.MakeSearchCursor(datasetCatchments.ESRIFeatureClass, queryFilter, true))
 			{
 				if (cursor.GetNext())
 				{
@@ -255,7 +254,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 					cmbZonePatternID.CanNullValue = true;
 					cmbZonePatternID.ValueFieldIndex = datasetTimeSeries.Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID);
 					cmbZonePatternID.IDFieldIndex = datasetTimeSeries.Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID);
-					cmbZonePatternID.AddSimpleFilter(datasetTimeSeries.Fields.FindESRIIndex(StructureConstants.TimeSeries.TYPE), (short)EpanetDataSource.EDataSource.Direct);
+					cmbZonePatternID.AddSimpleFilter(datasetTimeSeries.Fields.FindESRIIndex(StructureConstants.TimeSeries.TYPE), (short)TypeEpanetTimeSeries.Pattern);
 					cmbZonePatternID.Table = datasetTimeSeries.ESRITable;
 					cmbZonePatternID.SelectedValue = GdbUtils.GetRowValue(feature, datasetCatchments.Fields.FindESRIIndex(EpanetStructureConstants.Catchments.PATTERN_ZONE_ID));
 
@@ -304,14 +303,14 @@ namespace OBREREX.Project.OBREREX4Epanet
 			var oldCatchmentId = m_catchmentId;
 			// Cache ID before update
 			m_catchmentId = txtCatchmentID.Text.Trim();
-			ObrerexWorkspaceEditingOperation editing = null;
+			FogWorkspaceEditingOperation editing = null;
 			try
 			{
 				// When false, no edit operation is started here and the surrounding edit context
 				// is left to the caller.
 				if (m_useEditOperation)
 				{
-					editing = ObrerexWorkspaceEditingOperation.Create(m_project.Structure.Workspace);
+					editing = FogWorkspaceEditingOperation.Create(m_project.Structure.Workspace);
 					editing.StartEditing();
 				}
 				// Change references from catchment (local changes only with actual calculate)
@@ -435,7 +434,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 				var queryFilter = GdbUtils.CreateQueryFilter(String.Empty, String.Format("{0}='{1}'", dataSetDemandNodes.Fields.FindESRIName(EpanetStructureConstants.DemandNodeTable.DEMAND_ZONE_ID), Convert.ToString(m_catchmentId).Replace("'", "''")));
 
 				// Search cursor for catchment Features
-				using (var eCursorDemandNodes = OBREREXCursor.MakeUpdateCursor(featureClass, queryFilter))
+				using (var eCursorDemandNodes = FOGCursor.MakeUpdateCursor(featureClass, queryFilter))
 				{
 					string demandType;
 					foreach (IRow row in eCursorDemandNodes.Rows)
@@ -485,7 +484,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			IQueryFilter queryFilter = GdbUtils.CreateQueryFilter(String.Empty, String.Format("{0}={1}", oidName, m_catchmentOid));
 
 			// Fill shape and other properties
-			using (var cursor = OBREREXCursor.MakeUpdateCursor(dataSetDemandZoneCatchments.ESRIFeatureClass, queryFilter))
+			using (var cursor = FOGCursor.MakeUpdateCursor(dataSetDemandZoneCatchments.ESRIFeatureClass, queryFilter))
 			{
 				if (cursor.GetNext())
 				{
@@ -552,35 +551,35 @@ namespace OBREREX.Project.OBREREX4Epanet
 				txtDemandType.ReadOnly = true;
 
 				// Demand-NumericControl
-				ObrerexNumericControl nmDemand = new ObrerexNumericControl
+				FogNumericControl nmDemand = new FogNumericControl
 				{
 					Size = new Size(75, 20),
 				};
 				nmDemand.Location = new Point(CalculateXPositionByLabel(nmDemand, this.lblDemand, txtDemandType, pnAllocatedUserDemands), 0);
 				nmDemand.ReadOnly = true;
 				// Standards
-				nmDemand.DataType = ObrerexNumericControl.NumericType.Double;
+				nmDemand.DataType = FogNumericControl.NumericType.Double;
 				nmDemand.Precision = DecimalPrecision;
 
 				// Demand-NumericControl
-				ObrerexNumericControl nmDemandTypeCoefficient = new ObrerexNumericControl
+				FogNumericControl nmDemandTypeCoefficient = new FogNumericControl
 				{
 					Size = new Size(75, 20),
 				};
 				nmDemandTypeCoefficient.Location = new Point(CalculateXPositionByLabel(nmDemandTypeCoefficient, this.lblDemandTypeCoeff, nmDemand, pnAllocatedUserDemands), 0);				
 				// Standards
-				nmDemandTypeCoefficient.DataType = ObrerexNumericControl.NumericType.Double;
+				nmDemandTypeCoefficient.DataType = FogNumericControl.NumericType.Double;
 				nmDemandTypeCoefficient.Precision = DecimalPrecision;
 
 				// Demand-NumericControl
-				ObrerexNumericControl nmDemandAdjusted = new ObrerexNumericControl
+				FogNumericControl nmDemandAdjusted = new FogNumericControl
 				{
 					Size = new Size(75, 20),
 				};
 				nmDemandAdjusted.Location = new Point(CalculateXPositionByLabel(nmDemandAdjusted, this.nmAllocatedUserDemand, nmDemandTypeCoefficient, pnAllocatedUserDemands), 0);
 				nmDemandAdjusted.ReadOnly = true;
 				// Standards
-				nmDemandAdjusted.DataType = ObrerexNumericControl.NumericType.Double;
+				nmDemandAdjusted.DataType = FogNumericControl.NumericType.Double;
 				nmDemandAdjusted.Precision = DecimalPrecision;
 
 				// Shrink width if last control exceeds groupbox width
@@ -687,8 +686,8 @@ namespace OBREREX.Project.OBREREX4Epanet
 					ImageIndex = 5,
 				};
 
-				// Demand Type-Combobox OBREREXTableFieldControl
-				OBREREXTableFieldControl cmbDemandType = new OBREREXTableFieldControl
+				// Demand Type-Combobox FOGTableFieldControl
+				FOGTableFieldControl cmbDemandType = new FOGTableFieldControl
 				{
 					Size = new Size(130, 21),
 				};
@@ -699,7 +698,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 				cmbDemandType.ValueFieldIndex = m_project.Structure[EpanetStructureConstants.DemandTypes.ELEMENT_NAME].Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_TYPE_ID);
 				cmbDemandType.IDFieldIndex = m_project.Structure[EpanetStructureConstants.DemandTypes.ELEMENT_NAME].Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_TYPE_ID);
 				// Only demand types of the distributed group can be chosen here.
-				cmbDemandType.AddSimpleFilter(m_project.Structure[EpanetStructureConstants.DemandTypes.ELEMENT_NAME].Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_GROUP), (short)EpanetDemandGroups.Distributed);
+				cmbDemandType.AddSimpleFilter(m_project.Structure[EpanetStructureConstants.DemandTypes.ELEMENT_NAME].Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_GROUP), (short)EpanetDemandGroup.Distributed);
 				cmbDemandType.Table = m_project.Structure[EpanetStructureConstants.DemandTypes.ELEMENT_NAME].ESRITable;
 
 				// New Button demand type
@@ -711,8 +710,8 @@ namespace OBREREX.Project.OBREREX4Epanet
 					ImageIndex = 1,
 				};
 
-				// Pattern-Combobox OBREREXTableFieldControl
-				OBREREXTableFieldControl cmbPatternID = new OBREREXTableFieldControl
+				// Pattern-Combobox FOGTableFieldControl
+				FOGTableFieldControl cmbPatternID = new FOGTableFieldControl
 				{
 					Size = new Size(127, 21),
 				};
@@ -720,7 +719,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 				cmbPatternID.CanNullValue = false;
 				cmbPatternID.ValueFieldIndex = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID);
 				cmbPatternID.IDFieldIndex = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID);
-				cmbPatternID.AddSimpleFilter(m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TimeSeries.TYPE), (short)EpanetDataSource.EDataSource.Direct);
+				cmbPatternID.AddSimpleFilter(m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].Fields.FindESRIIndex(StructureConstants.TimeSeries.TYPE), (short)TypeEpanetTimeSeries.Pattern);
 				cmbPatternID.Table = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].ESRITable;
 
 				// New Button pattern
@@ -733,17 +732,17 @@ namespace OBREREX.Project.OBREREX4Epanet
 				};
 
 				// Demand-NumericControl
-				ObrerexNumericControl nmDemand = new ObrerexNumericControl
+				FogNumericControl nmDemand = new FogNumericControl
 				{
 					Size = new Size(75, 20),
 				};
 				nmDemand.Location = new Point(CalculateXPositionByLabel(nmDemand, this.lblDemandToDistribute, bttPattern, pnDistributedDemands), 0);
 				// Standards
-				nmDemand.DataType = ObrerexNumericControl.NumericType.Double;
+				nmDemand.DataType = FogNumericControl.NumericType.Double;
 				nmDemand.Precision = DecimalPrecision;
 
-				// Demand-Combobox OBREREXDomainControl
-				OBREREXDomainControl cmbDemandMethod = new OBREREXDomainControl
+				// Demand-Combobox FOGDomainControl
+				FOGDomainControl cmbDemandMethod = new FOGDomainControl
 				{
 					Size = new Size(120, 21),
 				};
@@ -898,7 +897,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 							if (!(demandRow.Demand < 0))
 							{
 								adjusted = demandRow.Demand * demandRow.DemandTypeCoefficient;
-								((ObrerexNumericControl)(demandRow.Controls["nmAllocatedUserDemandAdjusted"])).Value = adjusted;
+								((FogNumericControl)(demandRow.Controls["nmAllocatedUserDemandAdjusted"])).Value = adjusted;
 								if (!Double.IsNaN(adjusted))
 								{
 									dem += adjusted;
@@ -938,7 +937,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			if (sender != null && (sender is Control) && ((Control)sender).Tag != null)
 			{
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
-				demandRow.DemandTypeCoefficient = ((ObrerexNumericControl)demandRow.Controls["nmAllocatedUserDemandTypeCoefficient"]).DoubleValue;
+				demandRow.DemandTypeCoefficient = ((FogNumericControl)demandRow.Controls["nmAllocatedUserDemandTypeCoefficient"]).DoubleValue;
 				demandRow.Changed = true;
 				CalculateAllocatedDemand();
 			}
@@ -954,7 +953,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			if (sender != null && (sender is Control) && ((Control)sender).Tag != null)
 			{
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
-				demandRow.DemandAdjusted = ((ObrerexNumericControl)demandRow.Controls["nmAllocatedUserDemandAdjusted"]).DoubleValue;
+				demandRow.DemandAdjusted = ((FogNumericControl)demandRow.Controls["nmAllocatedUserDemandAdjusted"]).DoubleValue;
 				demandRow.Changed = true;
 				CalculateAllocatedDemand();
 			}
@@ -997,7 +996,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			if (sender != null && (sender is Control) && ((Control)sender).Tag != null)
 			{
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
-				demandRow.DemandType = (string) ((OBREREXTableFieldControl)demandRow.Controls["cmbDistributedDemandType"]).SelectedValue;
+				demandRow.DemandType = (string) ((FOGTableFieldControl)demandRow.Controls["cmbDistributedDemandType"]).SelectedValue;
 				demandRow.Changed = true;
 			}
 		}
@@ -1014,7 +1013,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 				// Show demand types
 				((EpanetCatchmentEngine) m_project.Structure.Catchment).ShowDemandTypes(true);
 				EpanetDemandZoneTableRow demandRow;
-				OBREREXTableFieldControl cmbDemandType;
+				FOGTableFieldControl cmbDemandType;
 				string oldValue;
 				foreach (Control control in pnDistributedDemands.Controls)
 				{
@@ -1023,7 +1022,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 						if (control.Tag != null)
 						{
 							demandRow = (EpanetDemandZoneTableRow)control.Tag;
-							cmbDemandType = (OBREREXTableFieldControl)demandRow.Controls["cmbDistributedDemandType"];
+							cmbDemandType = (FOGTableFieldControl)demandRow.Controls["cmbDistributedDemandType"];
 							oldValue = cmbDemandType.SelectedID;
 							cmbDemandType.FillValues();
 							// If the selected ID differs after the refill, the previous type is
@@ -1051,7 +1050,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			if (sender != null && (sender is Control) && ((Control)sender).Tag != null)
 			{
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
-				demandRow.DistributedDemandPattern = (string) ((OBREREXTableFieldControl)demandRow.Controls["cmbDistributedDemandPattern"]).SelectedValue;
+				demandRow.DistributedDemandPattern = (string) ((FOGTableFieldControl)demandRow.Controls["cmbDistributedDemandPattern"]).SelectedValue;
 				demandRow.Changed = true;
 			}
 		}
@@ -1068,7 +1067,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
 				try
 				{
-					OBREREXTableFieldControl cmbFilter = (OBREREXTableFieldControl)demandRow.Controls["cmbDistributedDemandPattern"];
+					FOGTableFieldControl cmbFilter = (FOGTableFieldControl)demandRow.Controls["cmbDistributedDemandPattern"];
 					// A selected series opens directly. Otherwise the editor opens on the filter
 					// value, and failing that on its default view.
 					if (cmbFilter.SelectedOID > -1)
@@ -1100,7 +1099,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			if (sender != null && (sender is Control) && ((Control)sender).Tag != null)
 			{
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
-				demandRow.Demand = ((ObrerexNumericControl)demandRow.Controls["nmDistributedDemand"]).DoubleValue;
+				demandRow.Demand = ((FogNumericControl)demandRow.Controls["nmDistributedDemand"]).DoubleValue;
 				demandRow.Changed = true;
 			}
 		}
@@ -1115,9 +1114,9 @@ namespace OBREREX.Project.OBREREX4Epanet
 			if (sender != null && (sender is Control) && ((Control)sender).Tag != null)
 			{
 				EpanetDemandZoneTableRow demandRow = (EpanetDemandZoneTableRow)((Control)sender).Tag;
-				OBREREXDomainControl cmbMethod = (OBREREXDomainControl)demandRow.Controls["cmbDistributedDemandMethod"];
+				FOGDomainControl cmbMethod = (FOGDomainControl)demandRow.Controls["cmbDistributedDemandMethod"];
 				// Unknown or empty domain values fall back to the enum's default.
-				demandRow.DistributedDemandMethod = ObrerexValuesConverter.ToEnum<EpanetDemandDistributionMethod>(cmbMethod.SelectedDomainValue, default(EpanetDemandDistributionMethod));
+				demandRow.DistributedDemandMethod = FogValuesConverter.ToEnum<EpanetDemandDistributionMethod>(cmbMethod.SelectedDomainValue, default(EpanetDemandDistributionMethod));
 				demandRow.Changed = true;
 			}
 		}
@@ -1266,7 +1265,7 @@ namespace OBREREX.Project.OBREREX4Epanet
 			{
 				string datfName = null;
 				var dataSetDemandConfig = m_project.Structure[EpanetStructureConstants.Simulation.ELEMENT_NAME];
-				using (var cursor = OBREREXCursor.MakeSearchCursor(dataSetDemandConfig.ESRITable, null, true))
+				using (var cursor = FOGCursor.MakeSearchCursor(dataSetDemandConfig.ESRITable, null, true))
 				{
 					if (cursor.GetNext())
 					{

@@ -144,7 +144,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
             editedCatchmentsUpdater.ProgressBar = AuxiliaryProgressBar;
             editedCatchmentsUpdater.StoreAreasCreatedDuringAssignments(
                 catchmentAssignmentResults.NewlyCreatedSources.Cast<FogCatchmentDescription>().ToList());
-            Results.AddNewlyCreatedIds(editedCatchmentsUpdater.NewlyCreatedOids);
+            Results.AddNewlyCreatedOids(editedCatchmentsUpdater.NewlyCreatedOids);
         }
 
         private void SetDistanceToValidValue()

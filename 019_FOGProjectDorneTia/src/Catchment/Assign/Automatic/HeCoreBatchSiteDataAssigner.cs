@@ -195,7 +195,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
 			if (Options.SelectedConnectionPoints)
 			{
 				combinationEnvelope = GdbUtils.GetCommonEnvelopeForSelectedFeatures(
-					connectionPointsElement.ESRIFeatureLayer);
+					connectionPointsElement.ESRIFeatureLayer, null);
 			}
 			else
 			{
@@ -220,7 +220,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
 				if (Options.SelectedSiteData)
 				{
 					siteLayerEnvelope = GdbUtils.GetCommonEnvelopeForSelectedFeatures(
-						element.ESRIFeatureLayer);
+						element.ESRIFeatureLayer, null);
 				}
 				else
 				{

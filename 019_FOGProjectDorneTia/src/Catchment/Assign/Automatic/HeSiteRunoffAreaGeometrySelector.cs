@@ -56,7 +56,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
             {
                 // The area is projected into the point class's reference for the query, and the
                 // hits are projected back to the area's reference.
-                var spatialFilter = siteFeatureGeometry.CopyAndProject(RepresentationPointClass);
+                var spatialFilter = siteFeatureGeometry.CopyAndProject(RepresentationPointClass.GetSpatialReference());
 
                 var cursor = RepresentationPointClass.PerformSpatialQuery(
                     spatialFilter,

@@ -1,8 +1,5 @@
 using FOG.Interfaces;
-using FOG.Interfaces.Collections;
-using FOG.Interfaces.Domains;
 using FOG.Project.Catchment.Assignment.Manual;
-using FOG.Project.Catchment.Visualization;
 using FOG.Project.Objects;
 
 namespace FOG.Project.DorneTia.Catchment.Assign.Manual

@@ -2,9 +2,6 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Interfaces;
 using FOG.Project.Catchment.Assignment.Manual;
 using FOG.Project.DorneTia.Properties;
-using FOG.Project.Graphics.Elements;
-using FOG.Project.UI;
-using FOG.Project.UI.Tabular;
 
 namespace FOG.Project.DorneTia.Catchment.Assign.Manual
 {
@@ -14,7 +11,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual
 	/// </summary>
 	public class HeManualAssignmentValidator : FogManualAssignmentValidator
 	{
-		protected override IFogConnectionTableRowCollection CreateConnectionTableRowCollection()
+		protected virtual IFogConnectionTableRowCollection CreateConnectionTableRowCollection()
 		{
 			return new HEConnectionTableRowCollection();
 		}

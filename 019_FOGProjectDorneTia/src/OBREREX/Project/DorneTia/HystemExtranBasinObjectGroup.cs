@@ -1,14 +1,14 @@
-using OBREREX.Project.Objects;
-using OBREREX.Common;
+using FOG.Project.Objects;
+using FOG.Common;
 using FOG.Interfaces;
-using OBREREX.Project.DorneTia.Properties;
+using FOG.Project.DorneTia.Properties;
 
-namespace OBREREX.Project.DorneTia
+namespace FOG.Project.DorneTia
 {
     /// <summary>
     /// Объект-класс, описывающий группу "Гидросборники".
     /// </summary>
-    public abstract class HystemExtranBasinObjectGroup : OBREREXHystemExtranObjectGroup
+    public abstract class HystemExtranBasinObjectGroup : FOGHystemExtranObjectGroup
     {
         /// <summary>
         /// Инициализирует новый экземпляр класса <see cref="HystemExtranBasinObjectGroup"/>.
@@ -42,10 +42,10 @@ namespace OBREREX.Project.DorneTia
             this.AddAssociatedGroup(StructureConstants.Manholes.ELEMENT_NAME,
                                     HeStructureConstants.Basins.BASIN_ID,
                                     StructureConstants.Manholes.MANHOLE_ID,
-                                    obrerexGroupAssociationType.ParentForAssociated);
+                                    fogGroupAssociationType.ParentForAssociated);
 
             // Создание "провязки" объектов по геометрии с родительской группой
-            this.LinkGeometry(StructureConstants.Manholes.ELEMENT_NAME, obrerexGeometricallyLinkType.Simple);
+            this.LinkGeometry(StructureConstants.Manholes.ELEMENT_NAME, fogGeometricallyLinkType.Simple);
 
         }
 
@@ -68,7 +68,7 @@ namespace OBREREX.Project.DorneTia
                 {
                     // When the deleted basins belong to manholes, the STORAGE property of those
                     // manholes is reset to 0 so they no longer point to a basin.
-                    ObrerexObjectGroup.SetParentsPropertyToValue(objectNamesToDelete, HeStructureConstants.Manholes.STORAGE, (short)0);
+                    FogObjectGroup.SetParentsPropertyToValue(objectNamesToDelete, HeStructureConstants.Manholes.STORAGE, (short)0);
                 }
             }
             catch

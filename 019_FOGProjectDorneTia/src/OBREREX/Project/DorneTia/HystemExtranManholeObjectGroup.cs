@@ -1,12 +1,12 @@
 using FOG.Interfaces;
-using OBREREX.Project.DorneTia.Properties;
+using FOG.Project.DorneTia.Properties;
 
-namespace OBREREX.Project.DorneTia
+namespace FOG.Project.DorneTia
 {
     /// <summary>
     /// Объект-класс, описывающий группу "Гидроузлы".
     /// </summary>
-    public abstract class HystemExtranManholeObjectGroup : OBREREXHystemExtranObjectGroup
+    public abstract class HystemExtranManholeObjectGroup : FOGHystemExtranObjectGroup
     {
         /// <summary>
         /// Инициализирует новый экземпляр класса <see cref="HystemExtranManholeObjectGroup"/>.
@@ -38,9 +38,9 @@ namespace OBREREX.Project.DorneTia
             this.InitiateAssociatedGroups();
 
             // Создание "провязки" объектов по геометрии с родительской группой
-            this.LinkGeometry(StructureConstants.Pipes.ELEMENT_NAME, obrerexGeometricallyLinkType.Nearest);
-            this.LinkGeometry(HeStructureConstants.Basins.ELEMENT_NAME, obrerexGeometricallyLinkType.Simple);
-            this.LinkGeometry(HeStructureConstants.Outlets.ELEMENT_NAME, obrerexGeometricallyLinkType.Simple);
+            this.LinkGeometry(StructureConstants.Pipes.ELEMENT_NAME, fogGeometricallyLinkType.Nearest);
+            this.LinkGeometry(HeStructureConstants.Basins.ELEMENT_NAME, fogGeometricallyLinkType.Simple);
+            this.LinkGeometry(HeStructureConstants.Outlets.ELEMENT_NAME, fogGeometricallyLinkType.Simple);
 
         }
 
@@ -58,25 +58,25 @@ namespace OBREREX.Project.DorneTia
                                     StructureConstants.Pipes.FROM_MANHOLE_ID,
                                     StructureConstants.Manholes.MANHOLE_ID,
                                     StructureConstants.Pipes.TO_MANHOLE_ID,
-                                    obrerexGroupAssociationType.AssociatedForParent);
+                                    fogGroupAssociationType.AssociatedForParent);
 
             // гидросборник
             this.AddAssociatedGroup(HeStructureConstants.Basins.ELEMENT_NAME,
                                     StructureConstants.Manholes.MANHOLE_ID,
                                     HeStructureConstants.Basins.BASIN_ID,
-                                    obrerexGroupAssociationType.AssociatedForParent);
+                                    fogGroupAssociationType.AssociatedForParent);
 
             // выпуск
             this.AddAssociatedGroup(HeStructureConstants.Outlets.ELEMENT_NAME,
                                     StructureConstants.Manholes.MANHOLE_ID,
                                     HeStructureConstants.Outlets.OUTLET_ID,
-                                    obrerexGroupAssociationType.AssociatedForParent);
+                                    fogGroupAssociationType.AssociatedForParent);
 
             // Насосная станция
             this.AddAssociatedGroup(StructureConstants.Pumps.ELEMENT_NAME,
                                     StructureConstants.Manholes.MANHOLE_ID,
                                     HeStructureConstants.Pumps.CONTROL_MANHOLE_ID,
-                                    obrerexGroupAssociationType.Content);
+                                    fogGroupAssociationType.Content);
         }
     }
 }

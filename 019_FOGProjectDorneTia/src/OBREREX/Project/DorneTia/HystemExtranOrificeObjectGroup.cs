@@ -1,14 +1,14 @@
-using OBREREX.Project.Objects;
-using OBREREX.Common;
+using FOG.Project.Objects;
+using FOG.Common;
 using FOG.Interfaces;
-using OBREREX.Project.DorneTia.Properties;
+using FOG.Project.DorneTia.Properties;
 
-namespace OBREREX.Project.DorneTia
+namespace FOG.Project.DorneTia
 {
     /// <summary>
     /// Объект-класс, описывающий группу "Перегородки".
     /// </summary>
-    public abstract class HystemExtranOrificeObjectGroup : OBREREXHystemExtranObjectGroup
+    public abstract class HystemExtranOrificeObjectGroup : FOGHystemExtranObjectGroup
     {
         
         /// <summary>
@@ -42,10 +42,10 @@ namespace OBREREX.Project.DorneTia
             this.AddAssociatedGroup(StructureConstants.Pipes.ELEMENT_NAME,
                                     HeStructureConstants.Orifices.ORIFICE_ID,
                                     StructureConstants.Pipes.PIPE_ID,
-                                    obrerexGroupAssociationType.ParentForAssociated);
+                                    fogGroupAssociationType.ParentForAssociated);
 
             // Создание "провязки" объектов по геометрии с родительской группой
-            this.LinkGeometry(StructureConstants.Pipes.ELEMENT_NAME, obrerexGeometricallyLinkType.Intersect);
+            this.LinkGeometry(StructureConstants.Pipes.ELEMENT_NAME, fogGeometricallyLinkType.Intersect);
 
         }
 

@@ -1,14 +1,14 @@
-using OBREREX.Project.Objects;
-using OBREREX.Common;
+using FOG.Project.Objects;
+using FOG.Common;
 using FOG.Interfaces;
-using OBREREX.Project.DorneTia.Properties;
+using FOG.Project.DorneTia.Properties;
 
-namespace OBREREX.Project.DorneTia
+namespace FOG.Project.DorneTia
 {
     /// <summary>
     /// Объект-класс, описывающий группу "Выпуски".
     /// </summary>
-    public abstract class HystemExtranOutletObjectGroup : OBREREXHystemExtranObjectGroup
+    public abstract class HystemExtranOutletObjectGroup : FOGHystemExtranObjectGroup
     {
         /// <summary>
         /// Инициализирует новый экземпляр класса <see cref="HystemExtranOutletObjectGroup"/>.
@@ -41,10 +41,10 @@ namespace OBREREX.Project.DorneTia
             this.AddAssociatedGroup(StructureConstants.Manholes.ELEMENT_NAME, 
                                     HeStructureConstants.Outlets.OUTLET_ID,
                                     StructureConstants.Manholes.MANHOLE_ID,
-                                    obrerexGroupAssociationType.ParentForAssociated);
+                                    fogGroupAssociationType.ParentForAssociated);
 
             // Создание "провязки" объектов по геометрии с родительской группой
-            this.LinkGeometry(StructureConstants.Manholes.ELEMENT_NAME, obrerexGeometricallyLinkType.Simple);
+            this.LinkGeometry(StructureConstants.Manholes.ELEMENT_NAME, fogGeometricallyLinkType.Simple);
 
         }
 
@@ -67,7 +67,7 @@ namespace OBREREX.Project.DorneTia
                 {
                     // When the deleted outlets belong to manholes, the OUTLET flag of those
                     // manholes is reset to 0.
-                    ObrerexObjectGroup.SetParentsPropertyToValue(objectNamesToDelete, HeStructureConstants.Manholes.OUTLET, (short)0);
+                    FogObjectGroup.SetParentsPropertyToValue(objectNamesToDelete, HeStructureConstants.Manholes.OUTLET, (short)0);
                 }
             }
             catch

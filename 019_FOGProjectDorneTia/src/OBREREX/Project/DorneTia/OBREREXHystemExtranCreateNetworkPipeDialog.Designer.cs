@@ -1,6 +1,6 @@
-namespace OBREREX.Project.DorneTia
+namespace FOG.Project.DorneTia
 {
-    partial class OBREREXHystemExtranCreateNetworkPipeDialog
+    partial class FOGHystemExtranCreateNetworkPipeDialog
     {
         /// <summary>
         /// Required designer variable.
@@ -13,10 +13,10 @@ namespace OBREREX.Project.DorneTia
         private System.Windows.Forms.GroupBox grpLevels;
         private System.Windows.Forms.Button bttCancel;
         private System.Windows.Forms.Button bttCreate;
-        private Common.ObrerexNumericControl nmLength;
-        private Common.ObrerexNumericControl nmStartLevel;
-        private Common.ObrerexNumericControl nmEndLevel;
-        private Common.ObrerexNumericControl nmSlope;
+        private Common.FogNumericControl nmLength;
+        private Common.FogNumericControl nmStartLevel;
+        private Common.FogNumericControl nmEndLevel;
+        private Common.FogNumericControl nmSlope;
         private System.Windows.Forms.Label lbllength;
         private System.Windows.Forms.Label lblEndLevel;
         private System.Windows.Forms.Label lblStartLevel;
@@ -25,7 +25,7 @@ namespace OBREREX.Project.DorneTia
         private System.Windows.Forms.CheckBox chbEndLevel;
         private System.Windows.Forms.CheckBox chbStartLevel;
         private System.Windows.Forms.Button btnHelp;
-        private Common.ObrerexNumericControl numDiameter;
+        private Common.FogNumericControl numDiameter;
         private System.Windows.Forms.Label lbDiameter;
         
         /// <summary>
@@ -51,7 +51,7 @@ namespace OBREREX.Project.DorneTia
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OBREREXHystemExtranCreateNetworkPipeDialog));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FOGHystemExtranCreateNetworkPipeDialog));
             this.label1 = new System.Windows.Forms.Label();
             this.cmbPipeType = new System.Windows.Forms.ComboBox();
             this.chcLevels = new System.Windows.Forms.CheckBox();
@@ -59,10 +59,10 @@ namespace OBREREX.Project.DorneTia
             this.chbSlope = new System.Windows.Forms.CheckBox();
             this.chbEndLevel = new System.Windows.Forms.CheckBox();
             this.chbStartLevel = new System.Windows.Forms.CheckBox();
-            this.nmLength = new OBREREX.Common.ObrerexNumericControl(this.components);
-            this.nmStartLevel = new OBREREX.Common.ObrerexNumericControl(this.components);
-            this.nmEndLevel = new OBREREX.Common.ObrerexNumericControl(this.components);
-            this.nmSlope = new OBREREX.Common.ObrerexNumericControl(this.components);
+            this.nmLength = new FOG.Common.FogNumericControl(this.components);
+            this.nmStartLevel = new FOG.Common.FogNumericControl(this.components);
+            this.nmEndLevel = new FOG.Common.FogNumericControl(this.components);
+            this.nmSlope = new FOG.Common.FogNumericControl(this.components);
             this.lbllength = new System.Windows.Forms.Label();
             this.lblEndLevel = new System.Windows.Forms.Label();
             this.lblStartLevel = new System.Windows.Forms.Label();
@@ -70,7 +70,7 @@ namespace OBREREX.Project.DorneTia
             this.bttCancel = new System.Windows.Forms.Button();
             this.bttCreate = new System.Windows.Forms.Button();
             this.btnHelp = new System.Windows.Forms.Button();
-            this.numDiameter = new OBREREX.Common.ObrerexNumericControl(this.components);
+            this.numDiameter = new FOG.Common.FogNumericControl(this.components);
             this.lbDiameter = new System.Windows.Forms.Label();
             this.grpLevels.SuspendLayout();
             this.SuspendLayout();
@@ -238,7 +238,7 @@ namespace OBREREX.Project.DorneTia
             resources.ApplyResources(this.lbDiameter, "lbDiameter");
             this.lbDiameter.Name = "lbDiameter";
             // 
-            // OBREREXHystemExtranCreateNetworkPipeDialog
+            // FOGHystemExtranCreateNetworkPipeDialog
             // 
             this.AcceptButton = this.bttCreate;
             resources.ApplyResources(this, "$this");
@@ -253,8 +253,8 @@ namespace OBREREX.Project.DorneTia
             this.Controls.Add(this.bttCancel);
             this.Controls.Add(this.bttCreate);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.Name = "OBREREXHystemExtranCreateNetworkPipeDialog";
-            this.Load += new System.EventHandler(this.OBREREXHystemExtranCreateNetworkPipeDialog_Load);
+            this.Name = "FOGHystemExtranCreateNetworkPipeDialog";
+            this.Load += new System.EventHandler(this.FOGHystemExtranCreateNetworkPipeDialog_Load);
             this.grpLevels.ResumeLayout(false);
             this.grpLevels.PerformLayout();
             this.ResumeLayout(false);

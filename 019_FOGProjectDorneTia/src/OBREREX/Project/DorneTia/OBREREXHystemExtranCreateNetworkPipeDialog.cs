@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using OBREREX.Common;
+using FOG.Common;
 using FOG.Interfaces;
-using OBREREX.Project.DorneTia.Properties;
+using FOG.Project.DorneTia.Properties;
 
-namespace OBREREX.Project.DorneTia
+namespace FOG.Project.DorneTia
 {
-    internal partial class OBREREXHystemExtranCreateNetworkPipeDialog : StandardApplicationDialog
+    internal partial class FOGHystemExtranCreateNetworkPipeDialog : StandardApplicationDialog
     {
         /// <summary>
         /// Supplies the path length and manhole levels on open and receives type, diameter in
@@ -29,7 +29,7 @@ namespace OBREREX.Project.DorneTia
         /// </summary>
         private bool m_spySlope = true;
 
-        public OBREREXHystemExtranCreateNetworkPipeDialog(ICalveNia project, INewNetworkPathParameters parameters)
+        public FOGHystemExtranCreateNetworkPipeDialog(ICalveNia project, INewNetworkPathParameters parameters)
         {
             InitializeComponent();
 
@@ -94,7 +94,7 @@ namespace OBREREX.Project.DorneTia
 
             }
 
-            this.DialogHelpCode = ObrerexHelpCodes.OBREREXHystemExtran_NewPipeDialogHelpCode;
+            this.DialogHelpCode = FogHelpCodes.FOGHystemExtran_NewPipeDialogHelpCode;
 
 
 
@@ -345,7 +345,7 @@ namespace OBREREX.Project.DorneTia
             }
         }
 
-        private void OBREREXHystemExtranCreateNetworkPipeDialog_Load(object sender, EventArgs e)
+        private void FOGHystemExtranCreateNetworkPipeDialog_Load(object sender, EventArgs e)
         {
 
         }

@@ -35,7 +35,7 @@ namespace FOG.Extension.Network.AssignValues
             this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.TopLevelEqualToTerrainLevelCommand");
             this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.LowestLevelFromTerrainCommand");
             this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.TopLevelFromLowestLevelCommand");
-            this.AddItem("FOG.Extension.Network.LowestLevelFromTopLevelCommand");
+            this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.LowestLevelFromTopLevelCommand");
             this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.ManholeLevelEqualToPipeLevelCommand");
             this.AddItem("Fog.HystemExtran.Extension.Network.AssignValues.PipeLevelEqualToManholeLevelCommand");
             BeginGroup();

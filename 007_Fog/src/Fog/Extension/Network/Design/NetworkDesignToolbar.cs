@@ -30,7 +30,7 @@ namespace FOG.Extension.Network.Design
             // This item is added by type while the others use ProgId strings; the strings must
             // match the ProgId attributes of those commands.
             AddItem("Fog.HystemExtran.Extension.Network.Design.SplitPipeByNewManholeTool");
-            AddItem("FOG.Extension.Network.NewPipeNetworkTool");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.NewPipeNetworkTool");
             BeginGroup();
             AddItem("Fog.HystemExtran.Extension.Network.Design.DeletePipeNetworkCommand");
             BeginGroup();
@@ -39,7 +39,7 @@ namespace FOG.Extension.Network.Design
             AddItem("Fog.HystemExtran.Extension.Network.Design.SnappingPipeToManholeCommand");
             AddItem("Fog.HystemExtran.Extension.Network.Design.RecalculateSlopeCommand");
             AddItem("FOG.Extension.Network.CopyManholesCommand");
-            AddItem("FOG.Extension.Network.CreateMissingManholesCommand");
+            AddItem("Fog.HystemExtran.Extension.Network.Design.CreateMissingManholesCommand");
             BeginGroup();
             AddItem("Fog.HystemExtran.Extension.Network.Design.NetworkErrorCheckingCommand");
             BeginGroup();

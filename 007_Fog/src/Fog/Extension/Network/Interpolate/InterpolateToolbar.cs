@@ -23,13 +23,13 @@ namespace FOG.Extension.Network.Interpolate
 		{
 			// Items are referenced by ProgID strings and must match registered commands.
 			// BeginGroup starts a new group at the next item.
-			AddItem("FOG.Extension.Network.LowestLevelOfManholesCommand");
+			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.LowestLevelOfManholesCommand");
 			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.PipeInvertLevelCommand");
 			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.TopLevelOfManholesCommand");
-			AddItem("FOG.Extension.Network.PipeTopLevelCommand");
+			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.PipeTopLevelCommand");
 			BeginGroup();
-			AddItem("FOG.Extension.Network.UndoManholeLevelsCommand");
-			AddItem("FOG.Extension.Network.UndoPipeLevelsCommand");
+			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.UndoManholeLevelsCommand");
+			AddItem("Fog.HystemExtran.Extension.Network.Interpolate.UndoPipeLevelsCommand");
 			BeginGroup();
 			AddItem("FOG.Extension.Help.InterpolateHelpCommand");
 		}

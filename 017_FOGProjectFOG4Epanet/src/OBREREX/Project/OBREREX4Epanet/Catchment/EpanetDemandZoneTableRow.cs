@@ -1,6 +1,5 @@
-namespace OBREREX.Project.OBREREX4Epanet.Catchment
+namespace FOG.Project.FOG4Epanet.Catchment
 {
-    using OBREREX.Common.Extension;
 
     /// <summary>
     /// Demand zone row.

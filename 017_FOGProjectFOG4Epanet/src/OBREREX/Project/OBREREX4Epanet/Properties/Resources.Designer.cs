@@ -1,4 +1,4 @@
-namespace OBREREX.Project.OBREREX4Epanet.Properties {
+namespace FOG.Project.FOG4Epanet.Properties {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>

@@ -31,7 +31,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Collectors
 			if (!queryGeometry.IsNullOrEmpty())
 			{
 				// Copy first so projecting leaves the caller's geometry unchanged.
-				queryGeometry = queryGeometry.CreateCopy().Project(TargetElement.ESRISpatialReference);
+				queryGeometry = GeometryUtils.Project(queryGeometry.CreateCopy(), TargetElement.ESRISpatialReference);
 				var subFields = FOGCursor.MakeFieldsList(TargetElement, true, true, IdField.InternalName, TypeField.InternalName);
 				// Duplicate types are dropped before building the IN list; each is cast through
 				// short to its numeric field value.

@@ -44,7 +44,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Errors
 
         #region HeSiteToConnectionPointAssignErrorChecker Members
 
-        protected override void DoCheck(IFogConnectionTableRowCollection rows)
+        protected override void DoCheck(IEnumerable<IFogRunoffSourceAssignment> rows)
         {
             var involvedAreaIds = CollectAssignTargetIdsInvolvedIntoConnections(rows);
             var involvedAreaIdSet = new HashSet<string>(involvedAreaIds);
@@ -65,7 +65,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Errors
         /// <param name="areaIdSet">Identifiers of the areas that are checked for their spatial properties</param>
         /// <param name="rows">Connection rows</param>
         /// <returns>The descriptions of the areas found in the area row set</returns>
-        private RunoffSourceDescriptions CheckCustomErrorsAndConstructCompleteAreaDescriptions(IEnumerable<string> areaIdSet, IFogConnectionTableRowCollection rows)
+        private RunoffSourceDescriptions CheckCustomErrorsAndConstructCompleteAreaDescriptions(IEnumerable<string> areaIdSet, IEnumerable<IFogRunoffSourceAssignment> rows)
         {
             var runoffSourceDescriptions = new RunoffSourceDescriptions()
             {

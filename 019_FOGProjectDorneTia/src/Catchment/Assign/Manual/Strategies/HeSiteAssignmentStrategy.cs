@@ -5,7 +5,6 @@ using FOG.Interfaces;
 using FOG.Project.Catchment;
 using FOG.Project.Catchment.Assignment.Manual;
 using FOG.Project.DorneTia.Catchment.Assign.Manual.Collectors;
-using FOG.Project.DorneTia.Catchment.Assign.Manual.LayerHandlers;
 using FOG.Project.DorneTia.Properties;
 
 namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Strategies

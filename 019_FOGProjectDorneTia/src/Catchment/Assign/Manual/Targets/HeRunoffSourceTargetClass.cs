@@ -1,7 +1,6 @@
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Interfaces.Extensibility;
 using FOG.Project.Catchment.Assignment.Manual;
 
 namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Targets

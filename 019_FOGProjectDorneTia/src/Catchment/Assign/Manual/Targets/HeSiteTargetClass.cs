@@ -1,6 +1,5 @@
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Interfaces;
-using FOG.Interfaces.Extensibility;
 using FOG.Project.Catchment.Assignment.Manual;
 using FOG.Project.DorneTia.Catchment.Assign.Manual.Collectors;
 

@@ -1,12 +1,11 @@
-namespace OBREREX.Project.DorneTia.Network
+namespace FOG.Project.DorneTia.Network
 {
 	using ESRI.ArcGIS.Geodatabase;
 
-	using OBREREX.Common;
-	using OBREREX.Common.Gui;
+	using FOG.Common;
 	using FOG.Interfaces;
-	using OBREREX.Project.Network;
-	using OBREREX.Project.DorneTia.Properties;
+	using FOG.Project.Network;
+	using FOG.Project.DorneTia.Properties;
 
 	using System;
 	using System.Collections.Generic;
@@ -14,10 +13,10 @@ namespace OBREREX.Project.DorneTia.Network
 
 	/// <summary>
 	///   Specifies the base class for statistics constructors,
-	///   which are related to the OBREREX.Project.OBREREX4HydraulicsCore.dll. 
+	///   which are related to the CalveNia.DorneTia.dll. 
 	/// </summary>
 	public abstract class HeCoreNetworkStatisticsConstructor
-	  : ObrerexNetworkStatisticsConstructor
+	  : FogNetworkStatisticsConstructor
 	{
 	  #region Constants
 
@@ -195,8 +194,8 @@ namespace OBREREX.Project.DorneTia.Network
         CacheBasinIds(isSelectionStatistics, manholeChildrenIDs);
 
         using (
-          OBREREXCursor manholesCursor
-            = OBREREXCursor.MakeSearchCursor(
+          FOGCursor manholesCursor
+            = FOGCursor.MakeSearchCursor(
               manholesElement.ESRIFeatureLayer,
               null,
               true,
@@ -250,7 +249,7 @@ namespace OBREREX.Project.DorneTia.Network
 
         IQueryFilter statsQueryFilter
           = GdbUtils.CreateQueryFilter(
-            OBREREXCursor.MakeFieldsList(
+            FOGCursor.MakeFieldsList(
               basinsElement.Fields.OIDFieldName,
               basinIdField.ESRIName
               ),
@@ -258,8 +257,8 @@ namespace OBREREX.Project.DorneTia.Network
               basinIdField.ESRIName)
             );
 
-        OBREREXCursor basinsCursor
-          = OBREREXCursor.MakeSearchCursor(
+        FOGCursor basinsCursor
+          = FOGCursor.MakeSearchCursor(
             basinsElement.ESRIFeatureLayer,
             statsQueryFilter,
             true,
@@ -316,7 +315,7 @@ namespace OBREREX.Project.DorneTia.Network
 
         IQueryFilter statsQueryFilter
           = GdbUtils.CreateQueryFilter(
-            OBREREXCursor.MakeFieldsList(
+            FOGCursor.MakeFieldsList(
               outletsElement.Fields.OIDFieldName,
               outletIdField.ESRIName
               ),
@@ -324,8 +323,8 @@ namespace OBREREX.Project.DorneTia.Network
               outletIdField.ESRIName)
             );
 
-        OBREREXCursor outletsCursor
-          = OBREREXCursor.MakeSearchCursor(
+        FOGCursor outletsCursor
+          = FOGCursor.MakeSearchCursor(
             outletsElement.ESRIFeatureLayer,
             statsQueryFilter,
             true,
@@ -379,7 +378,7 @@ namespace OBREREX.Project.DorneTia.Network
         // Only rows whose structure type is null or 1 count as ordinary pipes. Rows with any other
         // type are counted by their own elements through AddElementCount.
         IQueryFilter queryFilter =GdbUtils.CreateQueryFilter(
-            OBREREXCursor.MakeFieldsList(
+            FOGCursor.MakeFieldsList(
               pipesElement.Fields.OIDFieldName,
               structureTypeField.ESRIName
               ),
@@ -388,7 +387,7 @@ namespace OBREREX.Project.DorneTia.Network
               (short)1)
           );
 
-        OBREREXCursor cursor= OBREREXCursor.MakeSearchCursor(
+        FOGCursor cursor= FOGCursor.MakeSearchCursor(
           pipesElement.ESRIFeatureLayer,
           queryFilter,
           true,
@@ -486,7 +485,7 @@ namespace OBREREX.Project.DorneTia.Network
 
         IQueryFilter queryFilter
           = GdbUtils.CreateQueryFilter(
-            OBREREXCursor.MakeFieldsList(
+            FOGCursor.MakeFieldsList(
               pipesElement.Fields.OIDFieldName,
               faceIdField.ESRIName
               ),
@@ -497,8 +496,8 @@ namespace OBREREX.Project.DorneTia.Network
 
         //Collect all selected pipes IDs
         using (
-          OBREREXCursor pipesCursor 
-            = OBREREXCursor.MakeSearchCursor(
+          FOGCursor pipesCursor 
+            = FOGCursor.MakeSearchCursor(
               pipesElement.ESRIFeatureLayer,
               queryFilter,
               true,
@@ -549,8 +548,8 @@ namespace OBREREX.Project.DorneTia.Network
         double[] featureCounts = new double[areaNameIndexMapping.Count];
 
         using (
-          OBREREXCursor areaCursor
-            = OBREREXCursor.MakeSearchCursor(
+          FOGCursor areaCursor
+            = FOGCursor.MakeSearchCursor(
               connectionTableElement.ESRITable,
               null,
               true
@@ -652,7 +651,7 @@ namespace OBREREX.Project.DorneTia.Network
 
       IQueryFilter statsQueryFilter
         = GdbUtils.CreateQueryFilter(
-          OBREREXCursor.MakeFieldsList(
+          FOGCursor.MakeFieldsList(
             pipesElement,
             true, false,
             pipeIdField.InternalName
@@ -667,8 +666,8 @@ namespace OBREREX.Project.DorneTia.Network
         = element.Fields.IDField;
 
       using (
-        OBREREXCursor pipesCursor
-          = OBREREXCursor.MakeSearchCursor(
+        FOGCursor pipesCursor
+          = FOGCursor.MakeSearchCursor(
             pipesElement.ESRIFeatureLayer,
             statsQueryFilter,
             true,
@@ -700,7 +699,7 @@ namespace OBREREX.Project.DorneTia.Network
 
       IQueryFilter statsQueryFilter2  = 
         GdbUtils.CreateQueryFilter(
-        OBREREXCursor.MakeFieldsList(
+        FOGCursor.MakeFieldsList(
           element,
           true, false,
           element.Fields.IDFieldName
@@ -710,8 +709,8 @@ namespace OBREREX.Project.DorneTia.Network
         );
 
       using (
-        OBREREXCursor cursor
-          = OBREREXCursor.MakeSearchCursor(
+        FOGCursor cursor
+          = FOGCursor.MakeSearchCursor(
             element.ESRIFeatureLayer,
             statsQueryFilter2,
             true,
@@ -751,13 +750,13 @@ namespace OBREREX.Project.DorneTia.Network
         = Structure[StructureConstants.Manholes.ELEMENT_NAME];
             
 
-      IFOGGroupObjectNamesList names = new ObrerexGroupObjectNamesList();
+      IFOGGroupObjectNamesList names = new FogGroupObjectNamesList();
 
       int manholeIdIndex;
 
       using (
-        OBREREXCursor manholeCursor
-          = OBREREXCursor.MakeSearchCursor(
+        FOGCursor manholeCursor
+          = FOGCursor.MakeSearchCursor(
             manholesElement.ESRIFeatureLayer,
             null,
             true,
@@ -779,7 +778,7 @@ namespace OBREREX.Project.DorneTia.Network
               );
 
           names.Add(
-            manholesElement.ObrerexObjectGroup.CreateObjectName(
+            manholesElement.FogObjectGroup.CreateObjectName(
               manholeId,
               manholeRow.OID
             ));
@@ -787,7 +786,7 @@ namespace OBREREX.Project.DorneTia.Network
       }
 
       IFOGGroupObjectNamesList associatedNames
-        = manholesElement.ObrerexObjectGroup.GetAssociatedNames(
+        = manholesElement.FogObjectGroup.GetAssociatedNames(
           names,
           element.InternalName
           );
@@ -796,8 +795,8 @@ namespace OBREREX.Project.DorneTia.Network
         = associatedNames.Count;
 
       using (
-        OBREREXCursor cursor
-          = OBREREXCursor.MakeSearchCursor(
+        FOGCursor cursor
+          = FOGCursor.MakeSearchCursor(
             element.ESRIFeatureLayer,
             null,
             true,
@@ -840,8 +839,8 @@ namespace OBREREX.Project.DorneTia.Network
               = Structure[StructureConstants.Manholes.ELEMENT_NAME];
 
           using (
-            OBREREXCursor cursor
-              = OBREREXCursor.MakeSearchCursor(
+            FOGCursor cursor
+              = FOGCursor.MakeSearchCursor(
                 manholesElement.ESRIFeatureLayer,
                 null,
                 true,

@@ -1,16 +1,16 @@
-namespace OBREREX.Project.DorneTia.Network
+namespace FOG.Project.DorneTia.Network
 {
-	using OBREREX.Project.Network;
-	using OBREREX.Project.Network.Selection;
+	using FOG.Project.Network;
+	using FOG.Project.Network.Selection;
 	
-    using OBREREX.Project.GUI;
-    using OBREREX.Project.DorneTia.Properties;
+    using FOG.Project.GUI;
+    using FOG.Project.DorneTia.Properties;
 
   /// <summary>
   ///   Needed for selection completing configuration.
   /// </summary>
   public abstract class HeSelectionCompletingConfigurator
-    : ObrerexSelectionCompletingConfigurator
+    : FogSelectionCompletingConfigurator
   {
 
     #region Constants
@@ -40,7 +40,7 @@ namespace OBREREX.Project.DorneTia.Network
     }
 
     protected override void CollectCompleteSelectionGuiSettings(
-      ObrerexSelectionCompleter selectionCompleter
+      FogSelectionCompleter selectionCompleter
       )
     {
       //вызываем базовый код

@@ -1,25 +1,25 @@
 using System.Runtime.InteropServices;
-using Obrerex.Extension.Impl;
+using Fog.Extension.Impl;
 using FOG.Interfaces;
 using CalveNia.HE7Flooding2D.Properties;
 using CalveNia.HE7Flooding2D.TopologyTools;
 
-namespace Obrerex.HystemExtran.Flooding2D.Extension.Tools
+namespace Fog.HystemExtran.Flooding2D.Extension.Tools
 {
     /// <summary>
     /// COM-visible so the host application can create the command by ProgId; keep the Guid and
     /// ProgId unchanged once registered.
     /// </summary>
     [ClassInterface(ClassInterfaceType.None)]
-    [ProgId("Obrerex.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand")]
+    [ProgId("Fog.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand")]
     [Guid("CE24216B-B923-4113-97B3-972DAEB1B604")]
     [ComVisible(true)]
-    public class SplitDonutGroundclassAreasCommand : ObrerexMxCommand
+    public class SplitDonutGroundclassAreasCommand : FogMxCommand
     {
         public SplitDonutGroundclassAreasCommand()
         {
             ResetCaptionMessageTooltip();
-            CommandName = "Obrerex_HystemExtran_Flooding2D_Extension_Tools_SplitDonutGroundclassAreasCommand";
+            CommandName = "Fog_HystemExtran_Flooding2D_Extension_Tools_SplitDonutGroundclassAreasCommand";
         }
 
         public override void ResetCaptionMessageTooltip()

@@ -1,16 +1,16 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Obrerex.Extension.Impl;
+using Fog.Extension.Impl;
 using CalveNia.HE7Flooding2D.Properties;
 
-namespace Obrerex.HystemExtran.Flooding2D.Extension.Tools
+namespace Fog.HystemExtran.Flooding2D.Extension.Tools
 {
     [ComVisible(true)]
     [Guid("15b4ca54-4310-4cfe-914e-49a341f76e98")]
     [ClassInterface(ClassInterfaceType.None)]
-    [ProgId("Obrerex.HystemExtran.Flooding2D.Extension.Tools.ToolsMenu")]
-    public sealed class ToolsMenu : ObrerexMenu
+    [ProgId("Fog.HystemExtran.Flooding2D.Extension.Tools.ToolsMenu")]
+    public sealed class ToolsMenu : FogMenu
     {
         /// <summary>
         /// Menu items appear in the order they are added here.

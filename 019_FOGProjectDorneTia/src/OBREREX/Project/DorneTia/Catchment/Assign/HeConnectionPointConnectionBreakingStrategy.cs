@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using FOG.Interfaces;
-using OBREREX.Common;
+using FOG.Common;
 using ESRI.ArcGIS.Geodatabase;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign {
+namespace FOG.Project.DorneTia.Catchment.Assign {
     /// <summary>
     /// Объект, который будет разрывать связи определенного типа
     /// </summary>
@@ -53,7 +53,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// <param name="connectionTableRowCollection"></param>
         public void BreakConnections(IFogConnectionTableRowCollection connectionTableRowCollection) {
             // A dummy progress bar is used, so progress is divided into shares but never shown.
-            IFogProgressBar progressBar = new OBREREX.Common.ProgressBars.DummyProgressBar();
+            IFogProgressBar progressBar = new FOG.Common.ProgressBars.DummyProgressBar();
             // Materialised with ToList so the generator runs once and the same element list drives
             // both the marking step and the clean-up loop.
             IEnumerable<IFogElement> elementsRequishingConnectionClean =
@@ -107,7 +107,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
                 m_targetSelection.AddAllConnectionPoints();
             }
 
-            var catchmentElementsSet = new HashSet<string>(Structure.Catchment.OBREREXCatchmentElementNames);
+            var catchmentElementsSet = new HashSet<string>(Structure.Catchment.FOGCatchmentElementNames);
             foreach(IFogElement element in elementsToCleanReferencesIn) {
                 bool isCatchmentDataset = catchmentElementsSet.Contains(element.InternalName);
                 // An element counts as a catchment when its internal name is among the catchment
@@ -171,7 +171,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
                 }
                 // The cursor covers the layer's selected rows with geometry skipped; only the ID
                 // field is read.
-                using(var cursor = OBREREXCursor.MakeSearchCursor(element.ESRIFeatureLayer, null, true, CursorOptions.SkipGeom)) {
+                using(var cursor = FOGCursor.MakeSearchCursor(element.ESRIFeatureLayer, null, true, CursorOptions.SkipGeom)) {
                     foreach(IRow row in cursor.Rows) {
                         string id = element.
                             GetRowValue<string>(row, element.Fields.IDFieldName);
@@ -216,7 +216,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
         /// </summary>
         private IEnumerable<IFogElement> ElementsRequiringConnectionCleaning() {
             if(BreakCatchments) {
-                foreach(var catchmentElementName in Structure.Catchment.OBREREXCatchmentElementNames) {
+                foreach(var catchmentElementName in Structure.Catchment.FOGCatchmentElementNames) {
                     yield return Structure[catchmentElementName];
                 }
             }

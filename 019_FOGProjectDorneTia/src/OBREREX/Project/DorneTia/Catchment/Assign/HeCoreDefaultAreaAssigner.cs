@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.Geodatabase;
-using OBREREX.Common;
+using FOG.Common;
 using FOG.Interfaces;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign {
+namespace FOG.Project.DorneTia.Catchment.Assign {
     public abstract class HeCoreDefaultAreaAssigner {
         /// <summary>
         /// The value 100, given in metres by the constant's name.
@@ -72,7 +72,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign {
 
             IQueryFilter queryFilter =
                 GdbUtils.CreateSpatialFilter(localGeometry, catchmentElement.ESRIFeatureClass);
-            queryFilter.SubFields = OBREREXCursor.MakeFieldsList(catchmentElement, true, true);
+            queryFilter.SubFields = FOGCursor.MakeFieldsList(catchmentElement, true, true);
             bool hasFeatures = catchmentElement.ESRIFeatureClass.HasFeatures(queryFilter);
 
             CommonUtils.ReleaseComObjects(queryFilter, localGeometry);

@@ -1,7 +1,7 @@
 using ESRI.ArcGIS.Geometry;
 using FOG.Interfaces;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign {
+namespace FOG.Project.DorneTia.Catchment.Assign {
     public class HeSimplifiedRunoffSource : IHeSimplifiedRunoffSource {
         public HeSimplifiedRunoffSource() {
             // SewerType starts out Unknown until a caller sets it.

@@ -1,6 +1,6 @@
 using FOG.Interfaces;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+namespace FOG.Project.DorneTia.Catchment.Assign.Automatic {
     public abstract class AutomaticAssigningCommonOptions : IAutomaticAssigningCommonOptions {
         public IAutomaticCatchmentAssigningOptions CatchmentOptions { get; set; }
         public IHeCoreAutomaticSiteAssigningOptions SiteDataOptions { get; set; }

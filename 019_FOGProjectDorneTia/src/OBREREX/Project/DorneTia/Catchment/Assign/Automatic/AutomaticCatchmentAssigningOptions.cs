@@ -1,6 +1,6 @@
-using OBREREX.Project.Catchment;
+using FOG.Project.Catchment;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+namespace FOG.Project.DorneTia.Catchment.Assign.Automatic {
     public class AutomaticCatchmentAssigningOptions : AutomaticAssigningOptions, IAutomaticCatchmentAssigningOptions {
         public AutomaticCatchmentAssigningOptions() {
             // Parabolas is the default method until Method is set explicitly.

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using ESRI.ArcGIS.Carto;
 using FOG.Interfaces;
-using OBREREX.Project.Catchment;
+using FOG.Project.Catchment;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+namespace FOG.Project.DorneTia.Catchment.Assign.Automatic {
     public class HeCoreAutomaticSiteAssigningOptions : AutomaticAssigningOptions, IHeCoreAutomaticSiteAssigningOptions {
         public bool SelectedSiteData { get; set; }
         public SiteLayerListType SiteLayerListType { get; set; }

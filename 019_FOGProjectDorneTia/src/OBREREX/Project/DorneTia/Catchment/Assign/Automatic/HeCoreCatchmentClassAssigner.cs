@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
-using OBREREX.Common;
+using FOG.Common;
 using FOG.Interfaces;
-using OBREREX.Project.Catchment;
+using FOG.Project.Catchment;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+namespace FOG.Project.DorneTia.Catchment.Assign.Automatic {
     /// <summary>
     /// Walks the catchment features one by one, optionally breaks their existing connections, then
     /// lets the single-feature assigner link each one to a connection point.
@@ -73,13 +73,13 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
                 : CatchmentElement.ESRIFeatureClass.GetFeatureCount();
 
             InitializeProgressor(maxRange);
-            ProgressDialog.Message = string.Format(OBREREX.Common.Properties.Resources.MESSAGE_ELEMENT_WITH_NAME_PROCESSING_TEMPLATE, CatchmentElement.LayerName);
+            ProgressDialog.Message = string.Format(FOG.Common.Properties.Resources.MESSAGE_ELEMENT_WITH_NAME_PROCESSING_TEMPLATE, CatchmentElement.LayerName);
 
             IHeSingleCatchmentAssigner catchmentAssigner = CreateAssigner(connectionTableRowCollection);
 
             using(var updateCursor = Options.SelectedCatchments
-                ? OBREREXCursor.MakeUpdateCursor(catchmentLayer, catchmentQueryFilter, CursorOptions.SkipGeom)
-                : OBREREXCursor.MakeUpdateCursor(CatchmentElement.ESRIFeatureClass, catchmentQueryFilter)) {
+                ? FOGCursor.MakeUpdateCursor(catchmentLayer, catchmentQueryFilter, CursorOptions.SkipGeom)
+                : FOGCursor.MakeUpdateCursor(CatchmentElement.ESRIFeatureClass, catchmentQueryFilter)) {
                 // Connections are looked up once for this catchment dataset and then narrowed down
                 // by ID per feature.
                 var allConnectionsFromSituation = ((HeConnectionTableRowCollection)connectionTableRowCollection).FindItemsByDatasetName(CatchmentElement.DBName);
@@ -135,7 +135,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
         }
         
         protected void InitializeProgressor(int maxRange) {
-            ProgressDialog.Initialize(OBREREX.Common.Properties.Resources.ASSIGNING, maxRange);
+            ProgressDialog.Initialize(FOG.Common.Properties.Resources.ASSIGNING, maxRange);
         }
     }
 }

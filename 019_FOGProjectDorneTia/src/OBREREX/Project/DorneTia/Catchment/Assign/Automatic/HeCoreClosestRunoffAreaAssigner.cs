@@ -1,4 +1,4 @@
-namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+namespace FOG.Project.DorneTia.Catchment.Assign.Automatic {
     /// <summary>
     /// Holds no state or behaviour of its own; only the parameterless constructor exists.
     /// </summary>

@@ -1,7 +1,7 @@
 using System;
 using FOG.Interfaces;
 
-namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
+namespace FOG.Project.DorneTia.Catchment.Assign.Automatic {
     /// <summary>
     /// Создает сущность, которая автоматически назначает сущностям <see cref="HeCoreCatchmentDescription"/>, содержащимся в слое
     /// объектов участков <see cref="SiteLayer"/>, соответствующие бассейны
@@ -26,7 +26,7 @@ namespace OBREREX.Project.DorneTia.Catchment.Assign.Automatic {
 
         public IFogProgressBar AuxiliaryProgressBar { get; set; }
 
-        public IObrerexAreaIntersectingCatchmentIndicator CatchmentIntersectionIndicator { get; set; }
+        public IFogAreaIntersectingCatchmentIndicator CatchmentIntersectionIndicator { get; set; }
 
         /// <summary>
         /// Определяет, на какой максимальной дистанции будет осуществляться соединение участка с точкой присоединения

@@ -1,0 +1,59 @@
+using System.Runtime.InteropServices;
+using Fog.HystemExtran.Extension.Properties;
+using FogHeInterfaces;
+using FOG.Interfaces;
+
+namespace Fog.HystemExtran.Extension.Catchment
+{
+  /// <summary>
+  /// Divides the site areas along the catchment borders; the work is the HystemExtran 7 catchment engine's.
+  /// </summary>
+  [ProgId("Fog.HystemExtran.Extension.Catchment.He7DivideSiteAreasOnCatchmentBorderCommand")]
+  [ClassInterface(ClassInterfaceType.None)]
+  [ComVisible(true)]
+  [Guid("215082d2-edea-4c4d-946f-15fa520bcd3a")]
+  public sealed class He7DivideSiteAreasOnCatchmentBorderCommand: Fog.Extension.Impl.FogMxCommand
+  {
+    public He7DivideSiteAreasOnCatchmentBorderCommand()
+    {
+      ResetCaptionMessageTooltip();
+      CommandName = "Fog_HystemExtran_Extension_Catchment_He7DivideSiteAreasOnCatchmentBorderCommand";
+    }
+
+    public override void ResetCaptionMessageTooltip()
+    {
+      SetCaptionMessageTooltip(ProjectTypes.Auto, new string[]
+      {
+        Resources.DIVIDE_SITE_AREAS_ON_CATCHMENT_BORDER_COMMAND_CAPTION
+      });
+    }
+
+    /// <summary>
+    /// NotApplicableDataException is reported as an info message instead of an error; any other
+    /// exception propagates.
+    /// </summary>
+    protected override void OnClicked()
+    {
+      try
+      {
+        if (CurrentProject.Structure.Catchment != null)
+          ((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment).DivideSiteAreasOnCatchmentBorder();
+      }
+      catch (global::FOG.Project.NotApplicableDataException exc)
+      {
+        Context.ShowInfoMessage(exc.Message);
+      }
+    }
+
+    /// <summary>
+    /// Only enabled in a HystemExtran 7 project whose workspace is in edit state, as the command
+    /// changes catchment data.
+    /// </summary>
+    protected override bool IsEnabled()
+    {
+      return base.IsEnabled()
+           && CurrentProjectType == ProjectTypes.HystemExtran7
+           && Context.IsWorkspaceInEditState(CurrentProject.Structure.Workspace);
+    }
+  }
+}

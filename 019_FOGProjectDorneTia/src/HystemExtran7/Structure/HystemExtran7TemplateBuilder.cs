@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ESRI.ArcGIS.DataSourcesGDB;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using FOG.Common;
+using FOG.Interfaces;
+using FOG.Project.Structure;
+
+namespace FOG.Project.HystemExtran7.Structure
+{
+    /// <summary>
+    /// Builds the installed template a new HystemExtran 7 project is copied from: the model
+    /// geodatabase holding one empty dataset per element of the structure description, the map
+    /// document beside it and the metadata naming the project type.
+    /// Layout: templates folder / HystemExtran7 / WGS / Model / Model.gdb, HystemExtran7.mxd, metadata.xml.
+    /// </summary>
+    public static class HystemExtran7TemplateBuilder
+    {
+        /// <summary>
+        /// Builds the template in the templates folder for the spatial reference; returns the
+        /// model geodatabase folder.
+        /// </summary>
+        public static DirectoryInfo Build(string templatesFolder, IFogInvariantRepositoryDescription layout, ISpatialReference spatialReference)
+        {
+            string typeFolder = Path.Combine(templatesFolder, HystemExtran7ProjectFactory.PROJECT_TYPE_NAME);
+            string modelFolder = Path.Combine(Path.Combine(typeFolder, layout.TemplatesWgsFolderName), layout.TemplatesModelFolderName);
+            Directory.CreateDirectory(modelFolder);
+
+            IWorkspaceName workspaceName = new FileGDBWorkspaceFactoryClass().Create(modelFolder, layout.GdbModelFolderName, null, 0);
+            var workspace = (IWorkspace)((IName)workspaceName).Open();
+            StructureDescription description = new HystemExtran7StructureFactory().CreateStuctureDescription();
+            // Built in one edit session, whose end writes the geodatabase.
+            var edit = (IWorkspaceEdit)workspace;
+            edit.StartEditing(false);
+            foreach (IGrouping<string, ElementDescription> dataset in description.Elements.GroupBy(element => element.DatabaseName))
+            {
+                CreateDataset(workspace, dataset.ToList(), spatialReference);
+            }
+            edit.StopEditing(true);
+
+            File.WriteAllText(Path.Combine(modelFolder, HystemExtran7ProjectFactory.PROJECT_TYPE_NAME + ".mxd"), string.Empty);
+            WriteMetadata(Path.Combine(modelFolder, layout.MetadataXmlFileName));
+            return new DirectoryInfo(Path.Combine(modelFolder, layout.GdbModelFolderName));
+        }
+
+        /// <summary>
+        /// One dataset for the elements sharing a database name, with the fields of all of them;
+        /// fields sharing a database name are one column.
+        /// </summary>
+        private static void CreateDataset(IWorkspace workspace, IList<ElementDescription> elements, ISpatialReference spatialReference)
+        {
+            string name = elements[0].DatabaseName;
+            var fields = new List<IField>();
+            var columns = new HashSet<string>();
+            foreach (FieldDescription field in elements.SelectMany(element => element.Fields.Fields))
+            {
+                if (columns.Add(field.DatabaseName))
+                {
+                    fields.Add(GdbUtils.CreateField(field.DatabaseName, field.DatabaseName, ToEsriType(field.StructureFieldType),
+                                                    field.StructureFieldType == StructureFieldType.String ? 255 : 0, null, true));
+                }
+            }
+
+            GeometryType geometry = elements[0].GeometryType;
+            if (geometry == GeometryType.Point || geometry == GeometryType.Polyline || geometry == GeometryType.Polygon)
+            {
+                GdbUtils.CreateFeatureClass(workspace, name, ToEsriGeometry(geometry), spatialReference, fields);
+                return;
+            }
+            ITable table = GdbUtils.CreateTable(workspace, name);
+            foreach (IField field in fields)
+            {
+                GdbUtils.CreateAndAddField(table, field);
+            }
+        }
+
+        private static esriGeometryType ToEsriGeometry(GeometryType geometry)
+        {
+            switch (geometry)
+            {
+                case GeometryType.Point:
+                    return esriGeometryType.esriGeometryPoint;
+                case GeometryType.Polyline:
+                    return esriGeometryType.esriGeometryPolyline;
+                default:
+                    return esriGeometryType.esriGeometryPolygon;
+            }
+        }
+
+        private static esriFieldType ToEsriType(StructureFieldType type)
+        {
+            switch (type)
+            {
+                case StructureFieldType.Boolean:
+                case StructureFieldType.Short:
+                    return esriFieldType.esriFieldTypeSmallInteger;
+                case StructureFieldType.Integer:
+                    return esriFieldType.esriFieldTypeInteger;
+                case StructureFieldType.Double:
+                    return esriFieldType.esriFieldTypeDouble;
+                case StructureFieldType.Date:
+                    return esriFieldType.esriFieldTypeDate;
+                case StructureFieldType.Blob:
+                    return esriFieldType.esriFieldTypeBlob;
+                default:
+                    return esriFieldType.esriFieldTypeString;
+            }
+        }
+
+        private static void WriteMetadata(string path)
+        {
+            var fields = new FogMetadataFields();
+            fields.InitializeByDefault();
+            fields.SetValue(ProjectMetadataNames.ENGINE, HystemExtran7ProjectFactory.PROJECT_TYPE_NAME);
+            fields.OnBeforeSerialize();
+            using (var serializer = new UsualXmlSerializer(typeof(FogMetadataFields)))
+            {
+                serializer.Open(path, false);
+                serializer.Serialize(fields);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace FOG.Project.DorneTia
+{
+  /// <summary>
+  /// Parameters of a new HystemExtran network path.
+  /// </summary>
+  public interface INewHeNetworkPathParameters : INewNetworkPathParameters
+  {
+  }
+}
