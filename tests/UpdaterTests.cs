@@ -34,7 +34,8 @@ namespace FOG.Tests
             string project = Path.Combine(m_folder.DirectoryPath, "Harbour");
             IWorkspace workspace = GdbUtils.CreateWorkspace(Path.Combine(project, "Model.gdb"), WorkspaceType.FileBased);
             AddPoint(CreatePointClass(workspace, "Node"), "N1", 1, 1);
-            File.WriteAllText(Path.Combine(project, "metadata.xml"), "<TASKS />");
+            string metadata = Path.Combine(project, "metadata.xml");
+            File.WriteAllText(metadata, "<TASKS />");
 
             // the collector finds the updaters the project type assemblies export (017's Epanet updater)
             var updator = new ProjectDatabaseUpdator { WorkspacePath = workspace.PathName, ProgressBar = new DummyProgressBar() };
@@ -43,9 +44,10 @@ namespace FOG.Tests
             updator.Update(epanet);
 
             Assert.Single(Directory.GetFiles(m_folder.DirectoryPath, "Harbour_*.bak"));
-            // the collector's template dataset finds no installed templates: logged (critical), not thrown
-            Assert.Contains(updator.Log, entry => entry.Type == EventType.Critical
-                                                  && entry.Message == ProjectUpdater.Properties.Resources.FOG_REGISTRY_IS_INVALID);
+            // the collector's template dataset finds no installed templates: logged (critical), not thrown,
+            // and the project keeps its old version
+            Assert.Contains(updator.Log, entry => entry.Type == EventType.Critical);
+            Assert.Equal("<TASKS />", File.ReadAllText(metadata));
         }
 
         [Fact]

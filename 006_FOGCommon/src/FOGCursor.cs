@@ -90,7 +90,7 @@ namespace FOG.Common {
             return result;
         }
 
-        public static FOGCursor MakeSearchCursor(IFogElement element, IQueryFilter queryFilter, bool recycling) {
+        public static FOGCursor MakeSearchCursor(IFogElement element, IQueryFilter queryFilter = null, bool recycling = false) {
             // At least one data source must exist; IsFeatureClass decides which of the two is
             // opened.
             if (element.ESRIFeatureClass == null && element.ESRITable == null) {
@@ -137,7 +137,7 @@ namespace FOG.Common {
 
         #region Update cursors
 
-        public static FOGCursor MakeUpdateCursor(IFeatureLayer layer, IQueryFilter queryFilter, CursorOptions options) {
+        public static FOGCursor MakeUpdateCursor(IFeatureLayer layer, IQueryFilter queryFilter, CursorOptions options = CursorOptions.All) {
             var result = new FOGCursor();
             result.InitUpdateCursor(layer, queryFilter, options);
             return result;

@@ -96,7 +96,7 @@ namespace FOG.Common
         /// <param name="value">Database or other value which should be converted.</param>
         /// <param name="defaultValue">Default value if convertation failed.</param>
         /// <returns>Boolean value or default value if convertation failed.</returns>
-        public static Boolean ToBoolean(Object value, Boolean defaultValue)
+        public static Boolean ToBoolean(Object value, Boolean defaultValue = false)
         {
             // Null and a failed conversion both give defaultValue.
             return ToNullableBoolean(value) ?? defaultValue;

@@ -20,5 +20,7 @@ namespace FOG.Common
         Project = FileBased,
         FileSystemWorkspace = FileBased,
         FileSystem = FileBased,
+        FileGdbWorkspace = FileBased,
+        GdbWorkspace = FileBased,
     }
 }

@@ -36,5 +36,7 @@ namespace FOG.Interfaces
 		AssociatedForParent = gatToGroupDependsOnFrom,
 		FOG_1_O_N = OneToMany,
 		Content = gatIndependentGroups,
+		// spelling of the 2D flooding plug-in: many inlets refer to one manhole, as pipes do
+		ManytoOne = gatToGroupDependsOnFrom,
 	}
 }

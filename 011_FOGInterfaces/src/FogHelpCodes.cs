@@ -321,5 +321,7 @@ namespace FOG.Interfaces
         // HystemExtran topics whose meaning the callers leave open: members of their own
         TrankediteurVonbisfunction = -2,
         AnimationMovieGeneration = -3,
+        // spelling of the 2D flooding plug-in: its topology tools
+        TopologyDialog = ValidateTopology,
     }
 }

@@ -18,5 +18,8 @@ namespace FOG.Interfaces
         Gap = AreaNoGaps,
         AREA_NO_OVERLAP = AreaNoOverlap,
         ZeroAreaOverlay = AreaNoOverlap,
+        // spellings of the 2D flooding plug-in (both set on overlap rules)
+        DATASET = AreaNoOverlap,
+        FZ005 = AreaNoOverlap,
     }
 }

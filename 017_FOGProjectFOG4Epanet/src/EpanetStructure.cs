@@ -233,8 +233,8 @@ namespace FOG.Project.FOG4Epanet
             // rows, even an incomplete set, is left untouched.
             if (element.IsEmpty)
             {
-                // IDs are unique within a group only: Population, Industry and Meter all share ID
-                // 1. The "New demand" type has an empty comment.
+                // The numbers are the demand groups (EpanetDemandGroup): Population, Industry and
+                // Meter are all allocated (1). The "New demand" type has an empty comment.
                 var types = new[]
                 {
                     new { Group = "Population", ID = (short) 1, Comment = Resources.COMMENT_FROM_POPULATION_CONSUMER_FEATURE },
@@ -255,10 +255,10 @@ namespace FOG.Project.FOG4Epanet
                     {
                         GdbUtils.SetRowValue(
                             buffer, element.Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_GROUP),
-                            type.Group);
+                            type.ID);
                         GdbUtils.SetRowValue(
                             buffer,
-                            element.Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_TYPE_ID), type.ID);
+                            element.Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.DEMAND_TYPE_ID), type.Group);
                         GdbUtils.SetRowValue(
                             buffer, element.Fields.FindESRIIndex(EpanetStructureConstants.DemandTypes.COMMENT),
                             type.Comment);

@@ -51,6 +51,14 @@ namespace FOG.Common.ArcGisSystem
         }
 
         /// <summary>
+        /// Search cursor on the element's feature class or table, as FOGCursor.MakeSearchCursor.
+        /// </summary>
+        public static FOGCursor MakeSearchCursor(this IFogElement element, IQueryFilter queryFilter, Boolean recycling)
+        {
+            return FOGCursor.MakeSearchCursor(element, queryFilter, recycling);
+        }
+
+        /// <summary>
         /// Joins items with commas, skipping items whose text is null or empty. A null item list
         /// gives an empty string.
         /// </summary>
@@ -248,7 +256,7 @@ namespace FOG.Common.ArcGisSystem
             }
             return String.Format("{0}={1}", fieldName1, fieldName2); 
         }
-        public static String FieldEquals(IFogDataLayerSet element, String internalFieldName, String value)
+        public static String FieldEquals(this IFogDataLayerSet element, String internalFieldName, String value)
         {
             if (element == null)
             {

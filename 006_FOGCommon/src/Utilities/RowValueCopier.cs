@@ -34,6 +34,11 @@ namespace FOG.Common.Utilities
             }
         }
 
+        public void InitializeMappingByName(IFeatureClass source, IFeatureClass target)
+        {
+            InitializeMappingByName((ITable)source, (ITable)target);
+        }
+
         public void InitializeMappingFromExisting(IFogFieldMapping mapping)
         {
             if (mapping == null)

@@ -110,7 +110,7 @@ namespace FOG.Project.Objects
         }
 
         protected void Init(ICalveNia project, IFogObjectGroupFactory groupFactory, IFogObjectGroup objectGroup,
-            string groupName, string groupDisplayName, string editorDisplayName, string keyField, string keyParentField)
+            string groupName, string groupDisplayName, string editorDisplayName, string keyField, string keyParentField = null)
         {
             m_project = project;
             GroupFactory = groupFactory;

@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using FOG.Common;
+using FOG.Common.Controls;
 using FOG.Project.Simulation;
 using CalveNia.HE7Flooding2D.Properties;
 using CalveNia.HE7Flooding2D.Utilities;

@@ -74,7 +74,7 @@ namespace CalveNia.HE7Flooding2D.Topology
                 Utilities.DatabaseTools.GetIFogElement(elementName, out element);
                 elements.Add(element);
             }
-            IEnumerable<IFogTopologyFeatureClass> classes;
+            IFogTopologyFeatureClass[] classes;
             {
                 List<IFogTopologyFeatureClass> tempClasses = new List<IFogTopologyFeatureClass>();
                 foreach (IFogElement fogElement in elements)

@@ -8,6 +8,7 @@ using FOG.Project;
 using CalveNia.HE7Flooding2D.Structure;
 using FOG.Project.HystemExtran7;
 using FOG.Project.HystemExtran7.Catchment;
+using FOG.Project.HystemExtran7.Catchment.Division;
 
 namespace CalveNia.HE7Flooding2D.TopologyTools
 {

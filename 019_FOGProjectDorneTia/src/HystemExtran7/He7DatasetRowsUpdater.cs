@@ -10,6 +10,11 @@ namespace FOG.Project.HystemExtran7
     /// </summary>
     public sealed class He7DatasetRowsUpdater : HeCoreDatasetRowsUpdater
     {
+        public He7DatasetRowsUpdater()
+        {
+            m_areaCalculator = new He7CrossSectionAreaCalculator(() => Structure[StructureConstants.Pipes.ELEMENT_NAME]);
+        }
+
         public override HePipeStructureType GetStructureTypeForElement(IFogElement element)
         {
             string name = element.InternalName;

@@ -50,9 +50,9 @@ Namespace ESRI.ArcGIS.Geodatabase
             FIDs = _tree.Query(q.EnvelopeInternal).Where(Function(i) i.Value.Intersects(q)).Select(Function(i) i.Key).OrderBy(Function(i) i).ToArray()
         End Sub
 
-        Public Sub NearestFeature(pPoint As IPoint, <Out> ByRef FID As Integer, <Out> ByRef distance As Double) Implements IIndexQuery2.NearestFeature
+        Public Sub NearestFeature(pGeometry As IGeometry, <Out> ByRef FID As Integer, <Out> ByRef distance As Double) Implements IIndexQuery2.NearestFeature
             Dim ids As Object = Nothing
-            NearestFeatures(pPoint, ids, distance)
+            NearestFeatures(pGeometry, ids, distance)
             Dim found = DirectCast(ids, Integer())
             FID = If(found.Length > 0, found(0), -1)
         End Sub

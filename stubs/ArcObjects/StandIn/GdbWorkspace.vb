@@ -819,8 +819,8 @@ Namespace ArcObjectsStandIn
 
         ' ---- IWorkspaceDataElements ----
 
-        Public Function GetDatasetDataElement(Dataset As IDataset, BrowseOptions As IDEBrowseOptions) As IDataElement Implements IWorkspaceDataElements.GetDatasetDataElement
-            Return New GdbDataElement With {.Dataset = Dataset}
+        Public Function GetDatasetDataElement(DatasetName As IDatasetName, BrowseOptions As IDEBrowseOptions) As IDataElement Implements IWorkspaceDataElements.GetDatasetDataElement
+            Return New GdbDataElement With {.Dataset = DirectCast(DirectCast(DatasetName, ESRI.ArcGIS.esriSystem.IName).Open(), IDataset)}
         End Function
     End Class
 

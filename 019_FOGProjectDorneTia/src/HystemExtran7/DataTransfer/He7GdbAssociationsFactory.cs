@@ -151,6 +151,12 @@ namespace FOG.Project.HystemExtran7.DataTransfer
         public He7GdbImporter(IFogStructure structure, IAssociationsFactory associationsFactory)
             : base(structure, associationsFactory)
         {
+            StructureAdapter = new He7StructureAdapterForSmartImporter();
+            CrossSectionAreaUpdater = new FOG.Project.DorneTia.Objects.HeCrossSectionAreaUpdater
+                                      {
+                                          PipeElement = structure[StructureConstants.Pipes.ELEMENT_NAME],
+                                          AreaCalculator = new He7CrossSectionAreaCalculator(() => structure[StructureConstants.Pipes.ELEMENT_NAME])
+                                      };
         }
 
         protected override bool IsPipeStructure(IFogElement fogElement)
@@ -190,6 +196,125 @@ namespace FOG.Project.HystemExtran7.DataTransfer
         protected override void InitializeAssociationFactories()
         {
             m_associationsFactories.DefaultAssotiations = new He7GdbAssociationsFactory(Structure);
+        }
+    }
+}
+
+namespace FOG.Project.HystemExtran7.DataTransfer
+{
+    using System.Collections.Generic;
+    using ESRI.ArcGIS.Geodatabase;
+    using FOG.Interfaces;
+    using FOG.Project.DorneTia;
+    using FOG.Project.DorneTia.DataTransfer.Importers;
+    using FOG.Project.DorneTia.DataTransferWizard.Importers;
+
+    /// <summary>
+    /// What the import needs to know of the special structures of a HystemExtran 7 network: the
+    /// weirs, pumps and orifices lie on pipes and carry their IDs, the basins and outlets lie on
+    /// manholes and carry theirs.
+    /// </summary>
+    public sealed class He7StructureAdapterForSmartImporter : HeStructureAdapterForSmartImporter
+    {
+        public override HeSmartImporter.PipeStructure ReadPipeStructure(IFogElement fogElement, IFeatureBuffer featureBuffer)
+        {
+            return new HeSmartImporter.PipeStructure
+                   {
+                       Id = System.Convert.ToString(fogElement.GetRowValue(featureBuffer, fogElement.Fields.IDFieldName)),
+                       Type = ((HeCoreObjectGroupFactory)Structure.ObjectGroupFactory).GetStructureTypeForElement(fogElement),
+                       FromManholeId = fogElement.GetRowValue<string>(featureBuffer, He7StructureConstants.Weirs.FROM_MANHOLE_ID),
+                       ToManholeId = fogElement.GetRowValue<string>(featureBuffer, He7StructureConstants.Weirs.TO_MANHOLE_ID)
+                   };
+        }
+
+        public override void DeleteManholeStructures(Dictionary<HeManholeType, HashSet<string>> structuresToDelete)
+        {
+            foreach (KeyValuePair<HeManholeType, HashSet<string>> structures in structuresToDelete)
+            {
+                if (structures.Value.Count == 0)
+                {
+                    continue;
+                }
+                if (structures.Key != HeManholeType.Basin && structures.Key != HeManholeType.NormalManhole)
+                {
+                    DeleteElementOldStructures(Structure[He7StructureConstants.Outlets.ELEMENT_NAME], structures.Value);
+                }
+                if (structures.Key == HeManholeType.Basin || structures.Key == HeManholeType.OutletAndBasin ||
+                    structures.Key == HeManholeType.OneWayOutletAndBasin)
+                {
+                    DeleteElementOldStructures(Structure[He7StructureConstants.Basins.ELEMENT_NAME], structures.Value);
+                }
+            }
+        }
+
+        public override void DeletePipeStructures(Dictionary<HePipeStructureType, HashSet<string>> structuresToDelete)
+        {
+            foreach (KeyValuePair<HePipeStructureType, HashSet<string>> structures in structuresToDelete)
+            {
+                string elementName = ElementOf(structures.Key);
+                if (elementName != null && structures.Value.Count > 0)
+                {
+                    DeleteElementOldStructures(Structure[elementName], structures.Value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A HystemExtran 7 project keeps no flow or level controllers.
+        /// </summary>
+        public override void DeleteQControllers(HashSet<string> qControllersToDelete)
+        {
+        }
+
+        /// <summary>
+        /// A HystemExtran 7 project keeps no flow or level controllers.
+        /// </summary>
+        public override void DeleteHControllers(HashSet<string> hControllersToDelete)
+        {
+        }
+
+        /// <summary>
+        /// The element of the structure type, when the import takes it.
+        /// </summary>
+        public override string GetLayerNameIfExists(HePipeStructureType structureType, IDictionary<string, ICalveNiaTableImportInfo> m_sourceTables)
+        {
+            string elementName = ElementOf(structureType);
+            return elementName != null && m_sourceTables.ContainsKey(elementName) ? elementName : null;
+        }
+
+        /// <summary>
+        /// A basin starts filled at least to the bottom of its manhole.
+        /// </summary>
+        public override void AdjustBasinLevels(IFogElement basinElement, IFeatureBuffer featureBuffer)
+        {
+            double? start = basinElement.GetNullableRowValue<double>(featureBuffer, He7StructureConstants.Basins.START_WATER_LEVEL);
+            string manholeId = System.Convert.ToString(basinElement.GetRowValue(featureBuffer, basinElement.Fields.IDFieldName));
+            if (!start.HasValue || string.IsNullOrEmpty(manholeId))
+            {
+                return;
+            }
+            IFogElement manholes = Structure[StructureConstants.Manholes.ELEMENT_NAME];
+            IRow manhole = FOG.Project.HystemExtran7.Catchment.He7Connections.FindArea(manholes, manholeId);
+            double? bottom = manhole == null ? null : manholes.GetNullableRowValue<double>(manhole, StructureConstants.Manholes.BOTTOM_LEVEL);
+            if (bottom.HasValue && start.Value < bottom.Value)
+            {
+                basinElement.SetRowValue(featureBuffer, He7StructureConstants.Basins.START_WATER_LEVEL, bottom.Value);
+            }
+        }
+
+        private static string ElementOf(HePipeStructureType structureType)
+        {
+            switch (structureType)
+            {
+                case HePipeStructureType.Weir:
+                    return He7StructureConstants.Weirs.ELEMENT_NAME;
+                case HePipeStructureType.Pump:
+                    return StructureConstants.Pumps.ELEMENT_NAME;
+                case HePipeStructureType.Orifice:
+                    return He7StructureConstants.Orifices.ELEMENT_NAME;
+                default:
+                    return null;
+            }
         }
     }
 }
