@@ -31,8 +31,27 @@ namespace FOG.Project.HystemExtran7
             m_objectGroups.Add(new He7SiteAreaObjectGroup(project, this, He7StructureConstants.PointSources.ELEMENT_NAME,
                 DorneTiaResources.SANITARY_GROUP_NAME, DorneTiaResources.SANITARY_EDITOR_TITLE, He7StructureConstants.PointSources.POINT_SOURCE_ID));
 
+            // The groups of the plug-ins (the 2D flooding elements) join those of the project type.
+            var provider = project.ConfigurationManager as IFogPluginFactoriesProvider;
+            if (provider != null && provider.PluginFactories != null)
+            {
+                m_objectGroups.AddRange(provider.PluginFactories.GetListObjectGroups(project.Structure, this));
+            }
+
             // Init runs once every group is in the list.
             Init(project);
+        }
+
+        /// <summary>
+        /// The project type's groups are edited in the common object control; the plug-ins give
+        /// the controls of theirs.
+        /// </summary>
+        public override IFogGroupObjectControl GetGroupControl(string groupName)
+        {
+            var provider = m_extension == null ? null : m_extension.ConfigurationManager as IFogPluginFactoriesProvider;
+            return provider != null && provider.PluginFactories != null
+                       ? provider.PluginFactories.GetObjectControl(groupName)
+                       : base.GetGroupControl(groupName);
         }
 
         protected override IFogDatasetRowsUpdater InstantiateDatasetRowsUpdater()

@@ -77,7 +77,7 @@ namespace FOG.Project.HystemExtran7.Catchment
                 return;
             }
             IFogConnectionRowEditingSession session = ConnectionRowDataset.EditAllConnections();
-            session.Connections.Add(new HeConnectionVisualizationRow(single.InletId, area.AreaType.Element.DBName, area.AreaId, false));
+            session.Connections.Add(new HeConnectionVisualizationRow(-1, single.InletId, area.AreaType.Element.DBName, area.AreaId, false, true));
             session.SaveChanges();
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using FOG.Interfaces;
@@ -39,10 +40,29 @@ namespace FOG.Project.HystemExtran7.Structure
         }
 
         /// <summary>
+        /// The plug-ins of the installation (the 2D flooding), or null where the configuration
+        /// offers none.
+        /// </summary>
+        private IFogPluginFactories PluginFactories
+        {
+            get
+            {
+                var provider = Extension.ConfigurationManager as IFogPluginFactoriesProvider;
+                return provider == null ? null : provider.PluginFactories;
+            }
+        }
+
+        /// <summary>
         /// The engines are created after the datasets, as they look their elements up by name.
         /// </summary>
         protected override void InitMainDependentObjects()
         {
+            // The plug-ins attach to this structure first; their object groups, layer cases and
+            // area types join those of the project type below.
+            if (PluginFactories != null)
+            {
+                PluginFactories.InstantiatePlugins(this);
+            }
             ObjectGroupFactory = new He7ObjectGroupFactory(Project);
             Network = new He7Network(Extension);
             Catchment = new He7CatchmentEngine(Project);
@@ -69,6 +89,13 @@ namespace FOG.Project.HystemExtran7.Structure
             IdentifiableLayerCases.AddNewList(DorneTiaResources.IDENTIFIABLE_GROUP_NETWORK, NetworkElementNames);
             IdentifiableLayerCases.AddNewList(DorneTiaResources.IDENTIFIABLE_GROUP_CATCHMENT, CatchmentElementNames);
             IdentifiableLayerCases.AddNewList(DorneTiaResources.IDENTIFIABLE_GROUP_SITE, SiteElementNames);
+            if (PluginFactories != null)
+            {
+                foreach (KeyValuePair<string, string[]> pluginCase in PluginFactories.GetIdentifiableLayerCases())
+                {
+                    IdentifiableLayerCases.AddNewList(pluginCase.Key, pluginCase.Value);
+                }
+            }
         }
 
         protected override void InitSelectableLayers()
@@ -154,6 +181,13 @@ namespace FOG.Project.HystemExtran7.Structure
             AddSiteType(DorneTiaResources.AREA_TYPE_ROAD, He7StructureConstants.Roads.ELEMENT_NAME);
             AddSiteType(DorneTiaResources.AREA_TYPE_GREEN, He7StructureConstants.Greens.ELEMENT_NAME);
             AddSiteType(DorneTiaResources.AREA_TYPE_WATER, He7StructureConstants.Waters.ELEMENT_NAME);
+            if (PluginFactories != null)
+            {
+                foreach (KeyValuePair<string, List<IFogRunoffSourceAreaType>> pluginTypes in PluginFactories.GetAreaTypes())
+                {
+                    RunoffAreaTypes.Add(pluginTypes.Key, pluginTypes.Value.ToArray());
+                }
+            }
         }
 
         private void AddCatchmentType(string name, HeSewerType sewerType)

@@ -161,7 +161,6 @@ namespace FOG.Project.HystemExtran7.Catchment.Assign
 
         public void Assign()
         {
-            System.Console.Error.WriteLine("H2DBG assign " + CatchmentFeature.OID);
             NewCatchments = new List<FogCatchmentDescription>();
             ConnectionPointElement = ConnectionPoints.ConnectionPointElement;
             string id = Convert.ToString(CatchmentElement.GetRowValue(CatchmentFeature, CatchmentElement.Fields.IDFieldName));
@@ -181,15 +180,12 @@ namespace FOG.Project.HystemExtran7.Catchment.Assign
             {
                 AutomaticAssignByThiessenPolygons(catchment, cursor);
             }
-
-            System.Console.Error.WriteLine("H2DBG parts " + AreaDescriptionCollection.Count + " conns before " + Connections.Count());
             foreach (FogCatchmentDescription part in AreaDescriptionCollection)
             {
-                System.Console.Error.WriteLine("H2DBG part " + part.ID + " " + part.OID + " " + (part.Assignment as IHePartialAreaAssignment)?.InletId);
                 var assignment = part.Assignment as IHePartialAreaAssignment;
                 if (assignment != null && !string.IsNullOrEmpty(assignment.InletId))
                 {
-                    Connections.Add(new HeConnectionVisualizationRow(assignment.InletId, CatchmentElement.DBName, part.ID, false)
+                    Connections.Add(new HeConnectionVisualizationRow(-1, assignment.InletId, CatchmentElement.DBName, part.ID, false, true)
                                     {
                                         AreaGeometry = part.GeometryForConnectionPoint
                                     });
