@@ -592,7 +592,17 @@ namespace FOG.Common
         /// <param name="hWnd"></param>
         public static void ActivateWindow(IntPtr hWnd)
         {
-            SetForegroundWindow(hWnd);
+            try
+            {
+                SetForegroundWindow(hWnd);
+            }
+            catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+            {
+                // Without user32 (Mono) a window of this process is activated through Windows Forms.
+                var form = System.Windows.Forms.Control.FromHandle(hWnd) as System.Windows.Forms.Form;
+                if (form != null)
+                    form.Activate();
+            }
         }
 
        /// <summary>

@@ -5,7 +5,10 @@ Namespace ESRI.ArcGIS.Framework
         Implements ProgressDialogFactory, IProgressDialogFactory
 
         Public Function Create(trackCancel As ITrackCancel, hWnd As Integer) As IStepProgressor Implements IProgressDialogFactory.Create
-            Return New ESRI.ArcGIS.ArcMapUI.ProgressDialogClass()
+            ' the new dialog is the tracker's progressor, as with ArcObjects
+            Dim dialog = New ESRI.ArcGIS.ArcMapUI.ProgressDialogClass()
+            If trackCancel IsNot Nothing Then trackCancel.Progressor = dialog
+            Return dialog
         End Function
     End Class
 End Namespace

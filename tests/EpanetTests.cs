@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using FOG.Common;
+using FOG.Interfaces;
+using FOG.Project;
+using FOG.Project.FOG4Epanet;
+using FOG.Project.FOG4Epanet.Catchment;
+using FOG.Project.FOG4Epanet.Catchment.Allocation;
+using FOG.Project.ProjectManagement;
+using Xunit;
+
+namespace FOG.Tests
+{
+    // 017: an EPANET project made from the installed template, loaded behind the extension (its configuration,
+    // extension and repository are answered here), the .inp reader/writer and the simulation through the
+    // toolkit stand-in (stubs/Epanet2).
+    [Collection("Host")]
+    public class EpanetTests : IDisposable
+    {
+        private static readonly string[] Network =
+        {
+            "[TITLE]", "Small town network", "",
+            "[JUNCTIONS]", ";ID\tElev\tDemand\tPattern", " J1\t100\t10\tDAY", " J2\t98\t15\tDAY", " J3\t96\t5\tDAY", " J4\t95\t20\tDAY", "",
+            "[RESERVOIRS]", " R1\t120", "",
+            "[TANKS]", " T1\t110\t5\t1\t10\t15\t0", "",
+            "[PIPES]", " P1\tJ1\tJ2\t500\t200\t100\t0\tOpen", " P2\tJ2\tJ3\t400\t150\t100\t0\tOpen",
+            " P3\tJ3\tJ4\t300\t150\t100\t0\tOpen", " P4\tJ2\tT1\t200\t200\t100\t0\tOpen", "",
+            "[PUMPS]", " PU1\tR1\tJ1\tHEAD C1", "",
+            "[VALVES]", " V1\tJ3\tJ4\t100\tPRV\t40\t0", "",
+            "[DEMANDS]", "",
+            "[PATTERNS]", " DAY\t0.8\t1.0\t1.2\t1.0", "",
+            "[CURVES]", " C1\t50\t40", "",
+            "[TIMES]", " Duration\t24:00", " Hydraulic Timestep\t1:00", " Pattern Timestep\t6:00", " Report Timestep\t1:00", "",
+            "[OPTIONS]", " Units\tLPS", " Headloss\tH-W", "",
+            "[COORDINATES]", " J1\t1000\t1000", " J2\t1500\t1000", " J3\t2000\t1000", " J4\t2500\t1000", " R1\t500\t1000", " T1\t1500\t1500", "",
+            "[END]"
+        };
+
+        private readonly ArcMap.Host m_host = new ArcMap.Host(null) { Window = new Form() };
+        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "fog-epanet-" + Guid.NewGuid().ToString("N"));
+        private readonly EpanetProject m_project;
+
+        public EpanetTests()
+        {
+            m_host.CreateApplication();
+            object application = m_host.Application;
+            var extension = Fake.Of<IFogExtension>(member => member == "get_Application" ? application : null);
+            var structure = new FOGMetadataTableStructure(new[] { "Epanet" });
+            structure.LoadXmlConfiguration();
+            var configuration = Fake.Of<IFogConfigurationManager>(member =>
+                member == "get_Extension" ? extension :
+                member == "get_Application" ? application :
+                member == "get_MetadataTableStructure" ? structure :
+                member == "get_RepositoryDescription" ? (object)new FogInvariantRepositoryDescription() : null);
+
+            // a new project: the installed template copied as the project creation copies it
+            string template = Path.Combine(Path.GetDirectoryName(typeof(EpanetProject).Assembly.Location), "Templates", "Epanet", "WGS", "Model");
+            Directory.CreateDirectory(Path.Combine(m_folder, "Model.gdb"));
+            foreach (string file in Directory.GetFiles(Path.Combine(template, "Model.gdb")))
+                File.Copy(file, Path.Combine(m_folder, "Model.gdb", Path.GetFileName(file)));
+            File.Copy(Path.Combine(template, "metadata.xml"), Path.Combine(m_folder, "metadata.xml"));
+            File.Copy(Path.Combine(template, "Epanet.mxd"), Path.Combine(m_folder, "Town.mxd"));
+            File.WriteAllText(Path.Combine(m_folder, "town.inp"), string.Join("\r\n", Network) + "\r\n");
+
+            m_project = (EpanetProject)new FogEpanetProjectFactory().InstantiateProject();
+            m_project.Init(configuration, Path.Combine(m_folder, "Town.mxd"), null);
+            m_project.LoadProject();
+            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project).Import(Path.Combine(m_folder, "town.inp")));
+        }
+
+        public void Dispose()
+        {
+            m_host.Window.Dispose();
+            Directory.Delete(m_folder, true);
+        }
+
+        [Fact]
+        public void InpFileIsImportedIntoTheProjectAndExportedWithItsSections()
+        {
+            Assert.Equal(6, m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME].ESRITable.RowCount(null));
+            // pipes, the pump and the control valve are links of the pipe dataset
+            Assert.Equal(6, m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME].ESRITable.RowCount(null));
+
+            string exported = Path.Combine(m_folder, "export.inp");
+            new EpanetInpFileUtils(null, m_project).Export(exported);
+
+            Dictionary<string, List<string[]>> sections = ReadSections(exported);
+            Assert.Equal(new[] { "J1 100 10 DAY", "J2 98 15 DAY", "J3 96 5 DAY", "J4 95 20 DAY" }, Lines(sections["JUNCTIONS"]));
+            Assert.Equal(new[] { "R1 120" }, Lines(sections["RESERVOIRS"]));
+            Assert.Equal(new[] { "T1 110 5 1 10 15 0" }, Lines(sections["TANKS"]));
+            Assert.Equal(new[] { "P1 J1 J2 500 200 100 0 Open", "P2 J2 J3 400 150 100 0 Open", "P3 J3 J4 300 150 100 0 Open",
+                                 "P4 J2 T1 200 200 100 0 Open" }, Lines(sections["PIPES"]));
+            Assert.Equal(new[] { "PU1 R1 J1 HEAD C1" }, Lines(sections["PUMPS"]));
+            Assert.Equal(new[] { "V1 J3 J4 100 PRV 40 0" }, Lines(sections["VALVES"]));
+            Assert.Equal(new[] { "DAY 0.8 1 1.2 1" }, Lines(sections["PATTERNS"]));
+            Assert.Equal(new[] { "C1 50 40" }, Lines(sections["CURVES"]));
+            Assert.Contains("DURATION 24:00", Lines(sections["TIMES"]));
+            Assert.Contains("UNITS LPS", Lines(sections["OPTIONS"]));
+            Assert.Contains("J4 2500 1000", Lines(sections["COORDINATES"]));
+        }
+
+        [Fact]
+        public void SimulationWritesTheOutputTheResultsAreReadFrom()
+        {
+            EpanetSimulation simulation = Run(FOGEpanetSimulationType.ExtendedPeriod);
+
+            EpanetSimulationResults results = simulation.Results;
+            Assert.EndsWith("sim.out", results.DataPath);
+            Assert.Equal(6, results.Nodes.Count);
+            Assert.Equal(6, results.Links.Count);
+            using (results.PrepareResultsReading())
+            {
+                float[,] pressures = results.GetAllTimeValues(results.MakeHeaderSelection("J1", fogEpanetResultType.NodePressure));
+                // 24 hours reported hourly; at the start the pump lifts R1 (120 m) to J1 (elevation 100 m)
+                Assert.Equal(25, pressures.GetLength(1));
+                Assert.Equal(38.66, pressures[0, 0], 2);
+            }
+        }
+
+        [Fact]
+        public void FireFlowRunGivesEachJunctionTheFlowItCanTake()
+        {
+            EpanetSimulation simulation = Run(FOGEpanetSimulationType.FireFlow);
+
+            EpanetSimulationResults results = simulation.Results;
+            Assert.EndsWith("sim.frb", results.DataPath);
+            using (results.PrepareResultsReading())
+            {
+                // searched in steps of 10 up to 100 l/s until the pressure falls below 20 m
+                float[] flows = results.GetFireFlowValues(results.MakeHeaderSelection("J1", fogEpanetResultType.NodeDemand));
+                Assert.Equal(new[] { 60f }, flows);
+            }
+        }
+
+        [Fact]
+        public void NewProjectHasTheDemandTypesInTheirGroups()
+        {
+            var types = ((EpanetCatchmentEngine)m_project.Structure.Catchment).LoadDemandTypeRows()
+                .ToDictionary(row => row.DemandTypeID, row => row.DemandGroup);
+
+            Assert.Equal(EpanetDemandGroup.Allocated, types["Population"]);
+            Assert.Equal(EpanetDemandGroup.Distributed, types["Leak"]);
+            Assert.Equal(EpanetDemandGroup.User, types["New demand"]);
+        }
+
+        [Fact]
+        public void ConsumerIsAllocatedToTheNearestDemandNode()
+        {
+            IFogElement population = m_project.Structure[EpanetStructureConstants.Populations.ELEMENT_NAME];
+            // 10 m east of J2, in the coordinates of the imported file
+            IPoint location = GeometryUtils.CreatePoint(1510, 1000, new EpanetInpFileUtils(null, m_project).CommonSpatialReference);
+            IFeature consumer = population.ESRIFeatureClass.CreateFeature();
+            consumer.Shape = GeometryUtils.Project(location, population.ESRISpatialReference);
+            population.SetRowValue(consumer, population.Fields.IDFieldName, "C1");
+            consumer.Store();
+
+            new EpanetConsumerAssigner { Structure = m_project.Structure }.AllocateDemandNodes(new AllocateDemandNodesToConsumersParameters
+            {
+                UseGlobalSettings = true,
+                GlobalAllocationMethod = DemandNodeAllocationMethod.SnapToNode,
+                GlobalSnappingRadius = 100
+            });
+
+            Assert.Equal("J2", population.GetRowValue<string>(population.ESRIFeatureClass.GetFeature(consumer.OID), EpanetStructureConstants.Consumer.DEMAND_NODE_ID));
+            // the consumer's row of the demand node table, joining it to its node
+            IFogElement demandNodes = m_project.Structure[EpanetStructureConstants.DemandNodeTable.ELEMENT_NAME];
+            var allocated = new List<string>();
+            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(demandNodes.ESRITable))
+            {
+                foreach (IRow row in cursor.Rows)
+                {
+                    if (demandNodes.GetRowValue<string>(row, EpanetStructureConstants.DemandNodeTable.CONSUMER_ID) == "C1")
+                        allocated.Add(demandNodes.GetRowValue<string>(row, EpanetStructureConstants.DemandNodeTable.DEMAND_NODE_ID) + " "
+                                      + demandNodes.GetRowValue<string>(row, EpanetStructureConstants.DemandNodeTable.DEMAND_TYPE));
+                }
+            }
+            Assert.Equal(new[] { "J2 Population" }, allocated);
+        }
+
+        private EpanetSimulation Run(FOGEpanetSimulationType type)
+        {
+            Directory.CreateDirectory(Path.Combine(m_folder, "Computations"));
+            m_project.Metadata.SetValue("Computation Path", Path.Combine(m_folder, "Computations"));
+            var options = new FOGEpanetSimulationOptions { SimulationType = type, RoughnessFactor = 1, DemandFactor = 1 };
+            options.FireflowOptions.FireflowNodes = FOGEpanetFireflowNodes.AllDemandNodes;
+            options.FireflowOptions.DesignPressure = 20;
+            options.FireflowOptions.MaxFlow = 100;
+            options.FireflowOptions.FlowInterval = 10;
+            var simulation = (EpanetSimulation)m_project.Structure.Simulation;
+            WhileClosingMessages(() => simulation.Run(Path.Combine(m_folder, "sim.inp"), options));
+            // the results the run imported into the project's result manager
+            Assert.True(simulation.ResultManager.SimulationResultExists);
+            return simulation;
+        }
+
+        private static Dictionary<string, List<string[]>> ReadSections(string file)
+        {
+            var sections = new Dictionary<string, List<string[]>>();
+            List<string[]> current = null;
+            foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith(";")))
+            {
+                if (line.StartsWith("["))
+                    sections[line.Trim('[', ']')] = current = sections.ContainsKey(line.Trim('[', ']')) ? sections[line.Trim('[', ']')] : new List<string[]>();
+                else
+                    current.Add(line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+            }
+            return sections;
+        }
+
+        private static string[] Lines(List<string[]> section)
+        {
+            return section.Select(tokens => string.Join(" ", tokens)).ToArray();
+        }
+
+        /// <summary>
+        /// Runs the action; each message box it opens is closed.
+        /// </summary>
+        private static void WhileClosingMessages(Action action)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                    form.Close();
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Answers an interface's members: by name where given, else another such answer for members of the
+        /// program's interfaces, else the default value.
+        /// </summary>
+        private class Fake : RealProxy
+        {
+            private readonly Func<string, object> m_answer;
+            private readonly Dictionary<string, object> m_members = new Dictionary<string, object>();
+
+            private Fake(Type type, Func<string, object> answer) : base(type)
+            {
+                m_answer = answer;
+            }
+
+            public static T Of<T>(Func<string, object> answer)
+            {
+                return (T)new Fake(typeof(T), answer).GetTransparentProxy();
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object result = m_answer(call.MethodName);
+                Type type = ((MethodInfo)call.MethodBase).ReturnType;
+                if (result == null && type.IsInterface && type.Namespace != null && type.Namespace.StartsWith("FOG"))
+                {
+                    if (!m_members.TryGetValue(call.MethodName, out result))
+                        m_members[call.MethodName] = result = new Fake(type, member => null).GetTransparentProxy();
+                }
+                else if (result == null && type.IsValueType && type != typeof(void))
+                {
+                    result = Activator.CreateInstance(type);
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}

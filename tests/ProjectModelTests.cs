@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using FOG.Common;
+using FOG.Common.ProgressBars;
+using FOG.Interfaces;
+using FOG.Project;
+using FOG.Project.Network;
+using FOG.Extension.Network;
+using FOG.Project.DataTransfer;
+using FOG.Project.HystemExtran7;
+using Xunit;
+using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// The project and the model of a HystemExtran 7 project, through the project management and
+    /// the engines of the project, behind the licence check (see HystemExtranTests).
+    /// </summary>
+    [Collection("Host")]
+    public class ProjectModelTests
+    {
+        [Fact]
+        public void TheMetadataEditedInTheProjectDialogIsThereWhenTheProjectIsOpenedAgain()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Harbour");
+                var messages = new List<string>();
+
+                // the dialog of the repository's edit command, answered as a user does: a description, then OK
+                WhileAnswering(messages, form => form.GetType().Name == "EditProjectDialog", form =>
+                {
+                    form.Controls.Find("descriptionMultiEditBox", true).Single().Text = "Harbour sewers, 2024 survey";
+                    ((Button)form.Controls.Find("okButton", true).Single()).PerformClick();
+                }, () => project.Edit(environment.Repository));
+
+                Assert.Empty(messages);
+                // opened again by another repository, from the project's files
+                var repository = new CalveNiaRepository(environment.Repository.ConfigurationManager);
+                repository.LoadProject(project.MxdFilePath);
+                ICalveNiaMetadata reopened = repository.GetProject(project.MxdFilePath).Metadata;
+                Assert.Equal("Harbour sewers, 2024 survey", reopened.Description);
+                Assert.Equal("tester", reopened.LastUser);
+            }
+        }
+
+        [Fact]
+        public void AManholeIsDigitisedAndAPipeSnappedToItEndsInANewManhole()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = environment.CreateAndOpenProject("Network").Structure;
+                var network = (FogNetwork)structure.Network;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+
+                // the manhole tool's click
+                int first = network.CreateManholeUnsafe(He7Environment.Point(1000, 2000));
+                string firstId = manholes.GetRowValue<string>(manholes.ESRIFeatureClass.GetFeature(first), StructureConstants.Manholes.MANHOLE_ID);
+                // the pipe tool: its first click snapped to that manhole, the second one on free ground
+                var path = new List<IManholeToCreate>
+                           {
+                               new ExistingManholeReference(He7Environment.Point(1000, 2000)) { FeatureOid = first, FeatureId = firstId },
+                               new NewManholeToCreate(He7Environment.Point(1040, 2030))
+                           };
+                network.CreatePipeNetworkForTest(path, new List<IPolyline> { He7Environment.Line(1000, 2000, 1040, 2030) }, null);
+
+                Assert.Equal(2, manholes.RowCount);
+                IFeature pipe = pipes.ESRIFeatureClass.GetFeature(1);
+                Assert.Equal(firstId, pipes.GetRowValue(pipe, StructureConstants.Pipes.FROM_MANHOLE_ID));
+                string secondId = pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.TO_MANHOLE_ID);
+                Assert.NotEqual(firstId, secondId);
+                Assert.Equal(50.0, (double)pipes.GetRowValue(pipe, StructureConstants.Pipes.LENGTH), 3);
+            }
+        }
+
+        [Fact]
+        public void TheErrorCheckingFindsTwoManholesUnderOneId()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = environment.CreateAndOpenProject("Check").Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)structure.Workspace;
+                edit.StartEditing(false);
+                foreach (var manhole in new[] { new { Id = "M1", X = 1000.0 }, new { Id = "M2", X = 1050.0 }, new { Id = "M1", X = 1100.0 } })
+                {
+                    He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(manhole.X, 2000),
+                        manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), manhole.Id);
+                }
+                edit.StopEditing(true);
+
+                // the error checking dialog's search for IDs not unique within their layer
+                IFogLayerValidationDefinition local = structure.Network.ErrorCheckingItems.Definitions.Single(definition =>
+                    definition.Validators.Any(validator => validator.GetType().GetCustomAttributes(false)
+                        .OfType<FOG.Project.Validation.FogUniqueIdValidatorAttribute>().Any(attribute => !attribute.IsGlobal)));
+                ILayerValidationResult result = local.Validators.First().ValidateLayer(null, new DummyProgressBar());
+
+                Assert.True(result.AbleToValidate);
+                Assert.Equal(1, result.InvalidItemsCount);
+                CloseForms();
+            }
+        }
+
+        [Fact]
+        public void AShapefileOfBuildingsIsImportedIntoTheBuildingAreas()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Buildings");
+                string folder = Path.Combine(Path.GetDirectoryName(project.ProjectPath), "Shapes");
+                Directory.CreateDirectory(folder);
+                var shapes = (IFeatureWorkspace)new ESRI.ArcGIS.DataSourcesFile.ShapefileWorkspaceFactoryClass().OpenFromFile(folder, 0);
+                var edit = (IWorkspaceEdit)shapes;
+                edit.StartEditing(false);
+                IFeatureClass source = GdbUtils.CreateFeatureClass((IWorkspace)shapes, "houses", esriGeometryType.esriGeometryPolygon, He7Environment.SpatialReference,
+                    new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeString, 20, null, true) });
+                He7Environment.AddFeature(source, He7Environment.Rectangle(1000, 2000, 1010, 2020), "ID", "H1");
+                He7Environment.AddFeature(source, He7Environment.Rectangle(1020, 2000, 1030, 2010), "ID", "H2");
+                edit.StopEditing(true);
+                Assert.True(File.Exists(Path.Combine(folder, "houses.shp")));
+
+                // the data transfer wizard's source: the folder of shapefiles, the houses chosen for the buildings
+                var workspace = new ImportWorkspace(project, ImportWorkspaceType.Shapefile, folder);
+                IFogElement buildings = project.Structure[He7StructureConstants.Buildings.ELEMENT_NAME];
+                var parameters = new HeImportParameters
+                {
+                    TransferMode = ImportDataTransferMode.All,
+                    ImportWorkspace = workspace,
+                    MaxStepsToImport = 2,
+                    MapSpatialReference = He7Environment.SpatialReference,
+                    AdditionalOptions = new ImportOptions { ConvertValues = true },
+                    Associations = new Dictionary<string, ICalveNiaTableImportInfo>
+                    {
+                        { buildings.InternalName, new ImportInfo(buildings, workspace.GetTable(string.Empty, "houses"),
+                            new Dictionary<string, string> { { buildings.Fields.FindESRIName(He7StructureConstants.Buildings.ID), "ID" } }) }
+                    }
+                };
+                project.DataTransferer.ImportData(parameters, null);
+
+                var areas = new Dictionary<string, double>();
+                using (var cursor = FOGCursor.MakeSearchCursor(buildings.ESRIFeatureClass, null, false))
+                {
+                    foreach (IFeature feature in cursor.Features)
+                    {
+                        areas[buildings.GetRowValue<string>(feature, He7StructureConstants.Buildings.ID)] = ((IArea)feature.Shape).Area;
+                    }
+                }
+                Assert.Equal(200.0, areas["H1"], 3);
+                Assert.Equal(100.0, areas["H2"], 3);
+            }
+        }
+
+        private static void CloseForms()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs the action; the modal window it opens that the question picks is answered, every
+        /// other one (a message box) is read into the list and closed.
+        /// </summary>
+        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
+                {
+                    if (isAnswered(form))
+                    {
+                        answer(form);
+                    }
+                    else
+                    {
+                        messages.Add(form.Text);
+                        form.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        private sealed class HeImportParameters : CalveNiaDataImportParameters, FOG.Project.DorneTia.DataTransfer.IHeProjectDataImportParameters
+        {
+        }
+    }
+}
