@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -8,6 +10,7 @@ using CalveNia.HE7Flooding2D;
 using CalveNia.HE7Flooding2D.AutomaticAssignment;
 using CalveNia.HE7Flooding2D.Export;
 using CalveNia.HE7Flooding2D.Factories;
+using CalveNia.HE7Flooding2D.ShapefileProcessing;
 using CalveNia.HE7Flooding2D.Structure;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Geodatabase;
@@ -44,11 +47,12 @@ namespace FOG.Tests
                              Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(name => name));
 
                 XmlDocument polygons = Load(folder, "polygons.xml");
-                // the boundary ring with its four corners, the building with its segment class
+                // the boundary ring (its four corners, closed), the building with its segment class
                 XmlNodeList boundary = polygons.SelectNodes("/RISURSIM/RisoDGM/group[@type='boundaries']/polygon/point");
-                Assert.Equal(4, boundary.Count);
+                Assert.Equal(5, boundary.Count);
+                Assert.Equal(boundary[0].Attributes["x"].Value, boundary[4].Attributes["x"].Value);
                 XmlNode building = polygons.SelectSingleNode("/RISURSIM/RisoDGM/group[@type='buildings']/polygon");
-                Assert.Equal(4, building.SelectNodes("point").Count);
+                Assert.Equal(5, building.SelectNodes("point").Count);
                 Assert.Equal(Flooding2DStructureConstants.SegmentClass.DEFAULT_CLASS_CLOSED.ToString(),
                              building.SelectSingleNode("point/@segmenttype").Value);
 
@@ -93,6 +97,39 @@ namespace FOG.Tests
                 Assert.Equal("M1", assigned["I1"]);
                 Assert.Equal("M1", assigned["I2"]);
                 Assert.Equal("M3", assigned["I3"]);
+            }
+        }
+
+        [Fact]
+        public void AMovieIsMadeOfTheResultImagesByFfmpeg()
+        {
+            using (var environment = new Environment())
+            {
+                CreateModel(environment, "Movie");
+                // three exported time steps in the 2D workspace, the folder the movie dialog offers
+                string images = Fog2DStructureContext.Instance.Workspace2D;
+                for (int i = 0; i < 3; i++)
+                {
+                    using (var image = new Bitmap(64, 48))
+                    {
+                        using (Graphics graphics = Graphics.FromImage(image))
+                        {
+                            graphics.Clear(Color.FromArgb(0, 0, 100 * i));
+                        }
+                        image.Save(Path.Combine(images, "timestep_" + i + ".png"), ImageFormat.Png);
+                    }
+                }
+
+                // the dialog is confirmed as it comes: 5 images per second, "movie" beside the image folder
+                var messages = AnswerDialogs(ShapefileLoader.MakeMovieFromImages);
+
+                Assert.Empty(messages);
+                byte[] movie = File.ReadAllBytes(Path.Combine(Directory.GetParent(images).FullName, "movie.avi"));
+                // an AVI whose main header holds 200000 microseconds per frame and the three frames
+                Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(movie, 0, 4));
+                Assert.Equal("AVI avih", System.Text.Encoding.ASCII.GetString(movie, 8, 4) + System.Text.Encoding.ASCII.GetString(movie, 24, 4));
+                Assert.Equal(200000, BitConverter.ToInt32(movie, 32));
+                Assert.Equal(3, BitConverter.ToInt32(movie, 48));
             }
         }
 
@@ -158,7 +195,7 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// Runs the action; each dialog it opens is confirmed with its OK button, each message box is
+        /// Runs the action; each dialog it opens is confirmed with its OK (accept) button, each message box is
         /// read and closed. Returns the texts of the message boxes.
         /// </summary>
         private static List<string> AnswerDialogs(Action action)
@@ -169,14 +206,14 @@ namespace FOG.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToArray())
                 {
-                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault();
-                    if (ok != null)
+                    var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button;
+                    if (text == null && ok != null)
                     {
                         ok.PerformClick();
                     }
                     else
                     {
-                        var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                         messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
                         form.Close();
                     }

@@ -37,7 +37,7 @@ namespace FOG.Tests
                 Assert.Equal(esriExtensionState.esriESUnavailable, ((IExtensionConfig)extension).State);
 
                 // the HystemExtran toolbars are registered, each item (and each item of their menus) with its command
-                foreach (Type toolbar in new[] { typeof(NetworkToolbar), typeof(CatchmentToolbar), typeof(SelectionToolbar), typeof(IdentifyToolbar), typeof(ResultsToolbar) })
+                foreach (Type toolbar in new[] { typeof(NetworkToolbar), typeof(CatchmentToolbar), typeof(SelectionToolbar), typeof(IdentifyToolbar), typeof(ResultsToolbar), typeof(Fog.HystemExtran.Flooding2D.Extension.Flooding2DToolbar) })
                 {
                     CommandBar bar = host.CommandBars.Bars.Single(b => b.ProgId == Registrar.ProgIdOf(toolbar));
                     AssertEachItemHasItsCommand(bar);

@@ -422,9 +422,9 @@ namespace FOG.Common
 				// the button image.
 				var geom = GeometryUtils.CreatePoint(SYMBOL_BITMAP_WIDTH / 2, SYMBOL_BITMAP_HEIGHT / 2);
 				sym.Draw(geom);
-				// ResetDC has to run before the Graphics object is disposed, which releases the
-				// device context.
+				// ResetDC has to run before the device context is released.
 				sym.ResetDC();
+				g.ReleaseHdc();
 			}
 			ArrowButton.BackgroundImage = fogBmp.Bitmap;
 		}

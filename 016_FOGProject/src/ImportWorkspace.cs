@@ -505,6 +505,7 @@ namespace FOG.Project
                                ImportWorkspaceType.AccessPathSingleTable,
                                ImportWorkspaceType.GdbFeatureClass,
                                ImportWorkspaceType.AccessSingleTable,
+                               ImportWorkspaceType.ShapeFile,
                            };
             if (exceptTypes.Contains(WorkspaceType))
             {

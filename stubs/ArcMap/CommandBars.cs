@@ -1,6 +1,7 @@
 // Plain stand-in for the ArcMap host: the document's command bars (ICommandBars). It builds the toolbars and
 // menus from the plug-ins' item lists (BaseToolbar, BaseMenu), creates each command once (OnCreate with the
-// application), finds items by UID or name and creates bars on request.
+// application), finds items by UID or name and creates bars on request. Like ArcMap it has its main menu bar
+// ("esriArcMapUI.MxMenuBar") with the Help menu ("esriArcMapUI.MxHelpMenu"), where plug-ins add their help items.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +23,14 @@ namespace ArcMap
         public CommandBars(MxApplication application)
         {
             m_application = application;
+            MainMenu = new CommandBar(this, "esriArcMapUI.MxMenuBar", "Main Menu", "Main Menu", esriCmdBarType.esriCmdBarTypeToolbar) { ProgId = "esriArcMapUI.MxMenuBar" };
+            var helpMenu = new CommandBar(this, "esriArcMapUI.MxHelpMenu", "Help", "&Help", esriCmdBarType.esriCmdBarTypeMenu) { ProgId = "esriArcMapUI.MxHelpMenu" };
+            MainMenu.Insert(helpMenu, 0);
+            Add(MainMenu);
         }
+
+        /// <summary>ArcMap's main menu bar: its items are the menus (the Help menu) the window shows in its menu strip.</summary>
+        public CommandBar MainMenu { get; }
 
         /// <summary>The bars in the order they were loaded or created.</summary>
         public List<CommandBar> Bars { get; } = new List<CommandBar>();

@@ -72,11 +72,11 @@ namespace ArcMap
             }
         }
 
-        /// <summary>Adds the layer on top; the first layer with a spatial reference gives the map its own.</summary>
+        /// <summary>Adds the layer on top; the first layer with a spatial reference (its own or its feature class's) gives the map its own.</summary>
         public void AddLayer(ILayer layer)
         {
             m_layers.Insert(0, layer);
-            var geoDataset = layer as IGeoDataset;
+            var geoDataset = layer as IGeoDataset ?? (layer as IFeatureLayer)?.FeatureClass as IGeoDataset;
             if (m_spatialReference == null && geoDataset != null)
             {
                 m_spatialReference = geoDataset.SpatialReference;

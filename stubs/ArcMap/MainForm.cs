@@ -1,6 +1,6 @@
 // Plain stand-in for the ArcMap host: the main window. It shows the plug-ins' toolbars and menus as tool strips
 // and menus, the blank map pane, the dockable windows in a side pane and the status bar; it has a File menu
-// (new, open, exit) that raises the document events.
+// (new, open, exit) that raises the document events, followed by the menus of the main menu bar (Help).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -62,9 +62,14 @@ namespace ArcMap
             file.DropDownItems.Add("E&xit", null, (s, e) => Close());
             m_menu.Items.Add(file);
 
-            foreach (CommandBar bar in m_host.CommandBars.Bars)
+            CommandBar mainMenu = m_host.CommandBars.MainMenu;
+            foreach (CommandBar bar in m_host.CommandBars.Bars.Where(b => b != mainMenu))
             {
                 AddBar(bar);
+            }
+            foreach (CommandBar menu in mainMenu.Items.OfType<CommandBar>())
+            {
+                AddMenu(menu);
             }
             m_host.CommandBars.BarAdded += (s, bar) => AddBar(bar);
             m_host.CommandBars.PopupRequested += (bar, x, y) => BuildMenu(bar).Show(x, y);
@@ -109,10 +114,36 @@ namespace ArcMap
             }
             else if (bar.BarType == esriCmdBarType.esriCmdBarTypeMenu)
             {
-                var menu = new ToolStripMenuItem(bar.Caption);
+                AddMenu(bar);
+            }
+        }
+
+        /// <summary>Shows a menu in the menu strip; items the plug-ins add to it later show as they come.</summary>
+        private void AddMenu(CommandBar bar)
+        {
+            var menu = new ToolStripMenuItem(bar.Caption);
+            FillMenu(menu.DropDownItems, bar);
+            menu.DropDownOpening += (s, e) => UpdateButtons();
+            bar.Changed += (s, e) =>
+            {
+                ForgetItems(menu.DropDownItems);
+                menu.DropDownItems.Clear();
                 FillMenu(menu.DropDownItems, bar);
-                menu.DropDownOpening += (s, e) => UpdateButtons();
-                m_menu.Items.Add(menu);
+            };
+            m_menu.Items.Add(menu);
+        }
+
+        /// <summary>Drops the menu items (and those of their sub-menus) from the items whose command state is shown.</summary>
+        private void ForgetItems(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                m_buttons.RemoveAll(b => b.Key == item);
+                var subMenu = item as ToolStripMenuItem;
+                if (subMenu != null && subMenu.HasDropDownItems)
+                {
+                    ForgetItems(subMenu.DropDownItems);
+                }
             }
         }
 

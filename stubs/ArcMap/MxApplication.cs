@@ -130,7 +130,7 @@ namespace ArcMap
             MxDocument.RaiseNewDocument();
         }
 
-        /// <summary>Opens a map document: only its path is kept, the stand-in reads no map from it.</summary>
+        /// <summary>Opens a map document: its layers (MapDocumentFile) come into the map before OpenDocument is raised.</summary>
         public void OpenDocument(object Path = null)
         {
             string path = Path as string;
@@ -139,15 +139,24 @@ namespace ArcMap
                 return;
             }
             MxDocument.Reset(path);
+            List<ILayer> layers = MapDocumentFile.ReadLayers(path);
+            for (int i = layers.Count - 1; i >= 0; i--)
+            {
+                MxDocument.Map.AddLayer(layers[i]);
+            }
             MxDocument.RaiseOpenDocument();
         }
 
-        /// <summary>Saves the document: the stand-in writes no map document, a new path is only kept.</summary>
+        /// <summary>Saves the map's layers to the document's path (a new path is kept); a new, unsaved document has none.</summary>
         public void SaveDocument(object saveAsPath = null)
         {
             if (!string.IsNullOrEmpty(saveAsPath as string))
             {
                 MxDocument.Path = (string)saveAsPath;
+            }
+            if (!string.IsNullOrEmpty(MxDocument.Path))
+            {
+                MapDocumentFile.Write(MxDocument.Path, MxDocument.Map);
             }
         }
 

@@ -953,7 +953,7 @@ namespace FOG.Project.Network
 					}
 					if (createMissingManholesReportDialog.RunSnappingTool)
 					{
-						m_appContext.ExecuteCommand("FOG.Extension.Network.ToolBarDesign.SnappingPipeToManholeCommand");
+						m_appContext.ExecuteCommand("Fog.HystemExtran.Extension.Network.Design.SnappingPipeToManholeCommand");
 					}
 				}
 			}

@@ -18,8 +18,8 @@ namespace FOG.Project.FOG4Epanet.Commands
 		public EpanetCurvesToolbar()
 		{
 			// Items are added by ProgId string and appear in the order added.
-			this.AddItem("FOG.Extension.Network.TabularDataEditorCommand");
-			this.AddItem("FOG.Extension.Network.TimeSeriesEditorCommand");
+			this.AddItem("Fog.HystemExtran.Extension.Network.TabularDataEditorCommand");
+			this.AddItem("Fog.HystemExtran.Extension.Network.TimeSeriesCommand");
 			// Starts a new group, so the control menu sits apart from the two editor commands.
 			this.BeginGroup();
 			this.AddItem(typeof(EpanetControlsMenu));

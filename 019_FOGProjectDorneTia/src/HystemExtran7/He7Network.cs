@@ -14,6 +14,10 @@ namespace FOG.Project.HystemExtran7
         public He7Network(IFogExtension extension)
             : base(extension)
         {
+            // the digitising tools build manholes and pipes through these
+            ManholeConstructor = new HeCoreManholeConstructor(extension);
+            PipeNetworkConstructor = new He7PipeNetworkConstructor(extension) { ManholeConstructor = ManholeConstructor, SlopeCalculator = SlopeCalculator };
+            m_networkSelection = new He7NetworkSelection(extension);
         }
 
         protected override FogNetworkStatisticsConstructor CreateStatisticsConstructor()
@@ -28,6 +32,34 @@ namespace FOG.Project.HystemExtran7
         protected override FogPipeByManholeSplitter CreatePipeByManholeSplitter()
         {
             return new He7PipeByManholeSplitter(CurrentProject);
+        }
+    }
+
+    /// <summary>
+    /// The selection commands of the network; above and below selection goes through the HE selector.
+    /// </summary>
+    public sealed class He7NetworkSelection : HeNetworkSelection
+    {
+        public He7NetworkSelection(IFogExtension extension)
+            : base(extension)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Builds new pipes; a new pipe gets the cross-section area of its dimensions.
+    /// </summary>
+    public sealed class He7PipeNetworkConstructor : HeCorePipeNetworkConstructor
+    {
+        public He7PipeNetworkConstructor(IFogExtension extension)
+            : base(extension)
+        {
+        }
+
+        protected override void RecalculateCrossSectionArea(ESRI.ArcGIS.Geodatabase.IFeatureBuffer featureBuffer, IFogElement pipeElement)
+        {
+            new FOG.Project.DorneTia.Objects.HeCrossSectionAreaUpdater { PipeElement = pipeElement, AreaCalculator = new He7CrossSectionAreaCalculator(() => pipeElement) }
+                .UpdateCrossSectionArea(featureBuffer);
         }
     }
 

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using ESRI.ArcGIS.Geodatabase;
+using FOG.Common;
 using FOG.Interfaces;
+using FOG.Project.DorneTia;
 using FOG.Project.Results;
+using DorneTiaResources = FOG.Project.DorneTia.Properties.Resources;
 
 namespace FOG.Project.HystemExtran7
 {
@@ -37,15 +42,72 @@ namespace FOG.Project.HystemExtran7
     }
 
     /// <summary>
-    /// The results of a HystemExtran 7 project, kept in a folder of the computation directory.
+    /// The results of a HystemExtran 7 project, kept in a folder of the computation directory:
+    /// Extran result databases (see He7ExtranResults).
     /// </summary>
     public sealed class He7ResultManager : FogSimpleResultManager
     {
         private const string RESULT_DIRECTORY_NAME = "HystemExtranResult";
 
+        private He7ExtranResults m_results;
+
         public He7ResultManager(ICalveNia project)
             : base(project)
         {
+            IsImportedResultCurrentByDefault = true;
+            ResultLayerManager = new FogResultLayersManager(project);
+        }
+
+        public override string ResultFileExtension
+        {
+            get { return "idbf"; }
+        }
+
+        public override bool SimulationResultExists
+        {
+            get { return m_results != null; }
+        }
+
+        /// <summary>
+        /// The database is copied into a folder of its own in the result folder; one imported
+        /// before is made current again.
+        /// </summary>
+        protected override ResultsImportOperationSummary ImportResultFromFile(IFogExternalResultName externalResultName)
+        {
+            var summary = new ResultsImportOperationSummary();
+            if (!ValidateComputationPath())
+            {
+                summary.RegisterSilentFailure();
+                return summary;
+            }
+            IFogResultName existing = FindExistingResultNameByFilePath(externalResultName.FilePath);
+            if (existing != null)
+            {
+                return AssignExistingResultAsImportOperation(existing);
+            }
+            if (He7ExtranResults.Read(externalResultName.FilePath) == null)
+            {
+                summary.RegisterFailure(DorneTiaResources.CANT_LOAD_RESULT_FILE);
+                return summary;
+            }
+            IFogResultName resultName = CreateImportingResultName(externalResultName);
+            if (!IsRepositoryItem(externalResultName))
+            {
+                string folder = Path.Combine(ResultRepositoryPath, resultName.GUID);
+                Directory.CreateDirectory(folder);
+                resultName.ResultFile = Path.Combine(folder, Path.GetFileName(externalResultName.FilePath));
+                File.Copy(externalResultName.FilePath, resultName.ResultFile, true);
+            }
+            resultName.Name = Path.GetFileNameWithoutExtension(externalResultName.FilePath);
+            summary.ResultName = resultName;
+            summary.RegisterSuccess();
+            return summary;
+        }
+
+        protected override void UnloadResults()
+        {
+            m_results = null;
+            base.UnloadResults();
         }
 
         public override void UpdateLoadedResults()
@@ -65,6 +127,11 @@ namespace FOG.Project.HystemExtran7
 
         protected override void UpdateCurrentResultValueByCurrentResultItem()
         {
+            m_results = Current != null && File.Exists(Current.ResultFile) ? He7ExtranResults.Read(Current.ResultFile) : null;
+            if (m_results != null)
+            {
+                SimulationTimer.Init(m_results.TimingData, false);
+            }
         }
 
         /// <summary>
@@ -75,8 +142,108 @@ namespace FOG.Project.HystemExtran7
             return Current != null && (string.IsNullOrEmpty(Current.ResultFile) || !File.Exists(Current.ResultFile));
         }
 
+        /// <summary>
+        /// The highest water levels of the manholes and flows of the pipes go to the result tables,
+        /// with the levels against the manhole bottoms and tops.
+        /// </summary>
         protected override void UpdateTableValues()
         {
+            ClearSimulationResultTables();
+            if (m_results == null)
+            {
+                return;
+            }
+            IFogStructure structure = m_project.Structure;
+            IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+            var levels = new Dictionary<string, double?[]>();
+            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(manholes.ESRIFeatureClass, null, true))
+            {
+                foreach (IFeature manhole in cursor.Features)
+                {
+                    levels[manholes.GetRowValue<string>(manhole, StructureConstants.Manholes.MANHOLE_ID) ?? string.Empty] = new[]
+                    {
+                        FogValuesConverter.ToNullableDouble(manholes.GetRowValue(manhole, StructureConstants.Manholes.BOTTOM_LEVEL)),
+                        FogValuesConverter.ToNullableDouble(manholes.GetRowValue(manhole, StructureConstants.Manholes.TOP_LEVEL))
+                    };
+                }
+            }
+
+            IFogElement manholeResults = structure[StructureConstants.ManholeResults.ELEMENT_NAME];
+            using (FOGCursor insert = FOGCursor.MakeInsertCursor(manholeResults.ESRITable, true))
+            {
+                foreach (KeyValuePair<string, double> max in m_results.MaxManholeWaterLevels)
+                {
+                    IRowBuffer row = GdbUtils.CreateRowBuffer(manholeResults.ESRITable);
+                    manholeResults.SetRowValue(row, StructureConstants.ManholeResults.MANHOLE_ID, max.Key);
+                    manholeResults.SetRowValue(row, HeStructureConstants.ManholeResults.MAX_WATER_LEVEL, max.Value);
+                    SetRelativeLevels(manholeResults, row, levels, max.Key, max.Value,
+                                      HeStructureConstants.ManholeResults.RELATIVE_MAX_WATER_LEVEL_BOTTOM,
+                                      HeStructureConstants.ManholeResults.RELATIVE_MAX_WATER_LEVEL_TOP);
+                    insert.InsertRow(row);
+                }
+            }
+
+            IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+            IFogElement pipeResults = structure[StructureConstants.PipeResults.ELEMENT_NAME];
+            using (FOGCursor cursor = FOGCursor.MakeSearchCursor(pipes.ESRIFeatureClass, null, true))
+            using (FOGCursor insert = FOGCursor.MakeInsertCursor(pipeResults.ESRITable, true))
+            {
+                foreach (IFeature pipe in cursor.Features)
+                {
+                    string id = pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.PIPE_ID);
+                    double flow;
+                    if (string.IsNullOrEmpty(id) || !m_results.MaxPipeFlows.TryGetValue(id, out flow))
+                    {
+                        continue;
+                    }
+                    IRowBuffer row = GdbUtils.CreateRowBuffer(pipeResults.ESRITable);
+                    pipeResults.SetRowValue(row, StructureConstants.PipeResults.PIPE_ID, id);
+                    // the database holds l/s, the table m3/s
+                    pipeResults.SetRowValue(row, HeStructureConstants.PipeResults.MAX_FLOW, flow / 1000.0);
+                    SetManholeLevels(pipeResults, row, levels, pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.FROM_MANHOLE_ID),
+                                     HeStructureConstants.PipeResults.FROM_MANHOLE_MAX_WATER_LEVEL,
+                                     HeStructureConstants.PipeResults.FROM_MANHOLE_MAX_WATER_LEVEL_ABOVE_BOTTOM,
+                                     HeStructureConstants.PipeResults.FROM_MANHOLE_MAX_WATER_LEVEL_BELOW_SURFACE);
+                    SetManholeLevels(pipeResults, row, levels, pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.TO_MANHOLE_ID),
+                                     HeStructureConstants.PipeResults.TO_MANHOLE_MAX_WATER_LEVEL,
+                                     HeStructureConstants.PipeResults.TO_MANHOLE_MAX_WATER_LEVEL_ABOVE_BOTTOM,
+                                     HeStructureConstants.PipeResults.TO_MANHOLE_MAX_WATER_LEVEL_BELOW_SURFACE);
+                    insert.InsertRow(row);
+                }
+            }
+        }
+
+        private void SetManholeLevels(IFogElement pipeResults, IRowBuffer row, Dictionary<string, double?[]> levels, string manholeId,
+                                      string levelField, string aboveBottomField, string belowTopField)
+        {
+            double max;
+            if (manholeId == null || !m_results.MaxManholeWaterLevels.TryGetValue(manholeId, out max))
+            {
+                return;
+            }
+            pipeResults.SetRowValue(row, levelField, max);
+            SetRelativeLevels(pipeResults, row, levels, manholeId, max, aboveBottomField, belowTopField);
+        }
+
+        /// <summary>
+        /// The level above the manhole bottom and below its top, where the manhole has them.
+        /// </summary>
+        private static void SetRelativeLevels(IFogElement results, IRowBuffer row, Dictionary<string, double?[]> levels, string manholeId,
+                                              double waterLevel, string aboveBottomField, string belowTopField)
+        {
+            double?[] level;
+            if (!levels.TryGetValue(manholeId, out level))
+            {
+                return;
+            }
+            if (level[0].HasValue)
+            {
+                results.SetRowValue(row, aboveBottomField, waterLevel - level[0].Value);
+            }
+            if (level[1].HasValue)
+            {
+                results.SetRowValue(row, belowTopField, level[1].Value - waterLevel);
+            }
         }
     }
 }

@@ -26,6 +26,8 @@ Namespace ESRI.ArcGIS.Carto
             Set(value As IFeatureClass)
                 If value IsNot _featureClass Then _selection = Nothing
                 _featureClass = value
+                ' a layer is valid while it has its data source
+                Valid = value IsNot Nothing
             End Set
         End Property
         Public Property Selectable As Boolean Implements IFeatureLayer.Selectable

@@ -13,7 +13,7 @@ namespace FOG.Project.GUI.RowProviderStrategies
     /// Binds one item to several controls. An edit in any of them pushes all control values back to
     /// the item.
     /// </summary>
-    public abstract class FogMultipleControlBinding<T> : IFogControlBinding<T> 
+    public abstract class FogMultipleControlBinding<T> : IFogControlBinding<T>, IFogControlBindingImpl
         where T : class
     {
         protected abstract void TransferControlValuesToItem();

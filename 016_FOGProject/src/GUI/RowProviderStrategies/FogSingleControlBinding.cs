@@ -12,7 +12,7 @@ namespace FOG.Project.GUI.RowProviderStrategies
     /// <summary>
     /// Binds one control to the item through an optional setter and getter.
     /// </summary>
-    public abstract class FogSingleControlBinding<TControl, T> : IFogControlBinding<T>
+    public abstract class FogSingleControlBinding<TControl, T> : IFogControlBinding<T>, IFogControlBindingImpl
         where TControl : Control
         where T : class
     {

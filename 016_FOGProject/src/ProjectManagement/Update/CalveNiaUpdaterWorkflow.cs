@@ -81,6 +81,15 @@ namespace FOG.Project.ProjectManagement.Update
         }
       }
 
+      ShowReport();
+    }
+
+    /// <summary>
+    /// The report of the update's log. Its dialog stands apart, so the backup and the update run
+    /// even where the dialog cannot be loaded.
+    /// </summary>
+    private void ShowReport()
+    {
       var logParser = new EventLogParser();
       logParser.ParseLog(Log);
 

@@ -32,6 +32,8 @@ namespace FOG.Project.HystemExtran7.Catchment
             SingleConnectionPointGeometryBuilder = new HeSingleConnectionGeometryBuilder { OutputSpatialReference = Structure[StructureConstants.ConnectionTable.ELEMENT_NAME].ESRISpatialReference };
             CatchmentEditor = new He7CatchmentEditor { CurrentProject = project };
             CatchmentEditor.Initialize();
+            ErrorChecking = new He7CatchmentErrorChecker(project);
+            CustomManualAssignment = new He7ManualAssignmentGui(project.ConfigurationManager.Extension);
         }
 
         #region Connections

@@ -76,6 +76,7 @@ namespace FOG.Project.HystemExtran7.Structure
             ParameterSetManager = new He7ParameterSetManager(this);
             ProfileValuesProvider = new He7LongitudinalProfileValuesProvider(this);
             Editors = new HeItemEditors(this);
+            Validators = new He7Validators(Project, PluginFactories);
             m_externalDBFieldNames = new FOG.Project.HystemExtran7.DataTransfer.He7FieldNamesAssociations(this);
         }
 

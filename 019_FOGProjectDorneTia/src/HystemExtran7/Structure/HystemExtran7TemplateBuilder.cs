@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.esriSystem;
 using ESRI.ArcGIS.Geodatabase;
@@ -8,6 +9,7 @@ using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project.Structure;
+using FOG.Project.Structure.Core;
 
 namespace FOG.Project.HystemExtran7.Structure
 {
@@ -41,7 +43,15 @@ namespace FOG.Project.HystemExtran7.Structure
             }
             edit.StopEditing(true);
 
-            File.WriteAllText(Path.Combine(modelFolder, HystemExtran7ProjectFactory.PROJECT_TYPE_NAME + ".mxd"), string.Empty);
+            // The map document lists a layer per element the map shows (points on top, then lines, then areas),
+            // named as the structure names it, on its dataset in the model geodatabase beside the document.
+            var layerNames = new FogDataLayerDefinitionParser();
+            new XDocument(new XElement("MapDocument", description.Elements
+                .Where(element => element.LayerName != null && (element.GeometryType == GeometryType.Point || element.GeometryType == GeometryType.Polyline || element.GeometryType == GeometryType.Polygon))
+                .OrderBy(element => element.GeometryType)
+                .Select(element => new XElement("Layer", new XAttribute("Name", layerNames.GetLayerName(element)), new XAttribute("Dataset", element.DatabaseName),
+                                                new XAttribute("Workspace", layout.GdbModelFolderName)))))
+                .Save(Path.Combine(modelFolder, HystemExtran7ProjectFactory.PROJECT_TYPE_NAME + ".mxd"));
             WriteMetadata(Path.Combine(modelFolder, layout.MetadataXmlFileName));
             return new DirectoryInfo(Path.Combine(modelFolder, layout.GdbModelFolderName));
         }
@@ -54,7 +64,8 @@ namespace FOG.Project.HystemExtran7.Structure
         {
             string name = elements[0].DatabaseName;
             var fields = new List<IField>();
-            var columns = new HashSet<string>();
+            // The dataset has its own OID column (OBJECTID): an element keyed by its OID describes it, it is not added.
+            var columns = new HashSet<string> { "OBJECTID" };
             foreach (FieldDescription field in elements.SelectMany(element => element.Fields.Fields))
             {
                 if (columns.Add(field.DatabaseName))

@@ -19,5 +19,20 @@ namespace Fog.Extension.Network
             SetCaptionMessageTooltip(ProjectTypes.All, Resources.TIME_SERIES_VIEWER_COMMAND_CAPTION);
             SetHystemExtranCaptionMessageTooltip(Resources.HE_VIEWER);
         }
+
+        protected override void OnClicked()
+        {
+            if (CurrentProject.ProjectType == ProjectTypes.Storm)
+                CurrentProject.Structure.TimeSeriesSet.Editor.ShowWindow(true);
+            else
+                CurrentProject.Structure.Simulation.ResultManager.OpenTimeSeriesViewer();
+        }
+
+        protected override bool IsEnabled()
+        {
+            return base.IsEnabled() && (IsCurrentProjectHystemExtran ||
+                CurrentProject.Structure[StructureConstants.TimeSeries.ELEMENT_NAME] != null &&
+                CurrentProject.Structure[StructureConstants.TimeSeries.ELEMENT_NAME].ESRIFeatureClass != null);
+        }
     }
 }

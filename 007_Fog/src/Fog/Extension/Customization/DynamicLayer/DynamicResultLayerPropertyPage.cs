@@ -353,6 +353,7 @@ namespace Fog.Extension.Customization.DynamicLayer
         }
         symbol.Draw(geometry);
         symbol.ResetDC();
+        g.ReleaseHdc();
       }
       row.Cells[cellIndex].Value = bmp.Bitmap;
       // The Tag holds the ISymbol itself, and Apply and EditSymbol read it back from there. The
