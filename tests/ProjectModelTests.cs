@@ -13,6 +13,7 @@ using FOG.Project.Network;
 using FOG.Extension.Network;
 using FOG.Project.DataTransfer;
 using FOG.Project.HystemExtran7;
+using FOG.Project.ProjectManagement;
 using Xunit;
 using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
 
@@ -33,18 +34,23 @@ namespace FOG.Tests
                 ICalveNia project = environment.CreateAndOpenProject("Harbour");
                 var messages = new List<string>();
 
-                // the dialog of the repository's edit command, answered as a user does: a description, then OK
+                // the dialog of the edit command, on the repository the project is current in (behind the licence
+                // check), answered as a user does: a description, then OK
                 WhileAnswering(messages, form => form.GetType().Name == "EditProjectDialog", form =>
                 {
-                    form.Controls.Find("descriptionMultiEditBox", true).Single().Text = "Harbour sewers, 2024 survey";
+                    form.Controls.Find("descriptionMultiEditBox", true).Single().Text = "Harbour sewers,\r\n2024 survey";
+                    form.Controls.Find("newNotesMultiEditBox", true).Single().Text = "Survey of the quay imported";
                     ((Button)form.Controls.Find("okButton", true).Single()).PerformClick();
-                }, () => project.Edit(environment.Repository));
+                }, () => project.Edit(environment.Repository.ConfigurationManager.Extension.ProjectRepository));
 
-                Assert.Empty(messages);
+                Assert.Equal(new string[0], messages);
+                // the note goes into the project's diary
+                Assert.Contains("Survey of the quay imported", File.ReadAllText(project.GetDiaryFileLocation()));
                 // opened again by another repository, from the project's files
                 var repository = new CalveNiaRepository(environment.Repository.ConfigurationManager);
                 repository.LoadProject(project.MxdFilePath);
                 ICalveNiaMetadata reopened = repository.GetProject(project.MxdFilePath).Metadata;
+                // the description is kept on one line
                 Assert.Equal("Harbour sewers, 2024 survey", reopened.Description);
                 Assert.Equal("tester", reopened.LastUser);
             }
@@ -81,6 +87,35 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheLevelsGivenForBothEndsOfADigitisedRouteAreInterpolatedAlongIt()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = environment.CreateAndOpenProject("Levels").Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+
+                // three new manholes, 30 m and 10 m apart; the dialog's start and end levels 10.0 and 9.0
+                var path = new List<IManholeToCreate>
+                           {
+                               new NewManholeToCreate(He7Environment.Point(1000, 2000)),
+                               new NewManholeToCreate(He7Environment.Point(1030, 2000)),
+                               new NewManholeToCreate(He7Environment.Point(1040, 2000))
+                           };
+                ((FogNetwork)structure.Network).CreatePipeNetworkForTest(path,
+                    new List<IPolyline> { He7Environment.Line(1000, 2000, 1030, 2000), He7Environment.Line(1030, 2000, 1040, 2000) },
+                    parameters => { parameters.StartLevel = 10.0; parameters.EndLevel = 9.0; });
+
+                Assert.Equal(new[] { 10.0, 9.25, 9.0 }, Enumerable.Range(1, 3).Select(oid =>
+                    (double)manholes.GetRowValue(manholes.ESRIFeatureClass.GetFeature(oid), StructureConstants.Manholes.BOTTOM_LEVEL)));
+                IFeature second = pipes.ESRIFeatureClass.GetFeature(2);
+                Assert.Equal(9.25, (double)pipes.GetRowValue(second, StructureConstants.Pipes.FROM_LEVEL), 6);
+                Assert.Equal(9.0, (double)pipes.GetRowValue(second, StructureConstants.Pipes.TO_LEVEL), 6);
+                Assert.Equal((short)fogMeasurementTypes.Set, pipes.GetRowValue(second, StructureConstants.Pipes.FROM_STATUS));
+            }
+        }
+
+        [Fact]
         public void TheErrorCheckingFindsTwoManholesUnderOneId()
         {
             using (var environment = new He7Environment())
@@ -97,13 +132,34 @@ namespace FOG.Tests
                 edit.StopEditing(true);
 
                 // the error checking dialog's search for IDs not unique within their layer
-                IFogLayerValidationDefinition local = structure.Network.ErrorCheckingItems.Definitions.Single(definition =>
-                    definition.Validators.Any(validator => validator.GetType().GetCustomAttributes(false)
-                        .OfType<FOG.Project.Validation.FogUniqueIdValidatorAttribute>().Any(attribute => !attribute.IsGlobal)));
-                ILayerValidationResult result = local.Validators.First().ValidateLayer(null, new DummyProgressBar());
+                ILayerValidationResult result = UniqueIdValidator(structure, false).ValidateLayer(null, new DummyProgressBar());
 
                 Assert.True(result.AbleToValidate);
                 Assert.Equal(1, result.InvalidItemsCount);
+                CloseForms();
+            }
+        }
+
+        [Fact]
+        public void TheErrorCheckingFindsAPipeUnderTheIdOfAManhole()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = environment.CreateAndOpenProject("Global").Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)structure.Workspace;
+                edit.StartEditing(false);
+                He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(1000, 2000), manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), "S1");
+                He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(1050, 2000), manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), "S2");
+                He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1050, 2000), pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "S2");
+                edit.StopEditing(true);
+
+                // unique within each layer, but not across the model: the search for IDs not unique globally
+                ILayerValidationResult result = UniqueIdValidator(structure, true).ValidateLayer(null, new DummyProgressBar());
+
+                Assert.Equal(1, result.InvalidItemsCount);
+                Assert.Equal(0, UniqueIdValidator(structure, false).ValidateLayer(null, new DummyProgressBar()).InvalidItemsCount);
                 CloseForms();
             }
         }
@@ -157,6 +213,17 @@ namespace FOG.Tests
             }
         }
 
+        /// <summary>
+        /// The validator the error checking dialog runs to find IDs not unique within their layer
+        /// (or, global, within the model): the first of the network's definition marked so.
+        /// </summary>
+        private static IFogLayerValidator UniqueIdValidator(IFogStructure structure, bool global)
+        {
+            return structure.Network.ErrorCheckingItems.Definitions.First(definition => definition.Validators.Any(validator =>
+                validator.GetType().GetCustomAttributes(false).OfType<FOG.Project.Validation.FogUniqueIdValidatorAttribute>()
+                    .Any(attribute => attribute.IsGlobal == global))).Validators.First();
+        }
+
         private static void CloseForms()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -172,17 +239,24 @@ namespace FOG.Tests
         private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
         {
             var timer = new Timer { Interval = 50 };
+            var answered = new HashSet<Form>();
             timer.Tick += (sender, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
                 {
                     if (isAnswered(form))
                     {
-                        answer(form);
+                        // answered after the tick, so that the ticks go on closing the messages the answer raises
+                        if (answered.Add(form))
+                        {
+                            form.BeginInvoke(answer, form);
+                        }
                     }
                     else
                     {
-                        messages.Add(form.Text);
+                        // Mono's message box keeps its text in a field of its own
+                        var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
                         form.Close();
                     }
                 }
