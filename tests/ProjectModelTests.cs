@@ -213,6 +213,71 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void AnExtranResultDatabaseIsLoadedIntoAResultLayerOfThePipes()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Results");
+                IFogStructure structure = project.Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)structure.Workspace;
+                edit.StartEditing(false);
+                He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(1000, 2000), manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), "S1");
+                He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1050, 2000), pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "R1",
+                    pipes.Fields.FindESRIName(StructureConstants.Pipes.FROM_MANHOLE_ID), "S1");
+                edit.StopEditing(true);
+
+                // the result database of a HystemExtran run: two reported times of one manhole and one pipe
+                string folder = Path.GetDirectoryName(project.ProjectPath);
+                string file = Path.Combine(folder, "Rain1.idbf");
+                var db = new Evdania.Extran.Database.DirectDatabase();
+                db.Create(file);
+                db.ExecuteDirectNonQuery("CREATE TABLE GANGLINIESCHACHT (NAME VARCHAR(40), ZEITPUNKT TIMESTAMP, WASSERSTAND DOUBLE PRECISION)");
+                db.ExecuteDirectNonQuery("CREATE TABLE GANGLINIEROHR (NAME VARCHAR(40), ZEITPUNKT TIMESTAMP, ABFLUSS DOUBLE PRECISION)");
+                db.Commit();
+                db.ExecuteDirectNonQuery("INSERT INTO GANGLINIESCHACHT VALUES ('S1', '2020-06-01 10:00:00', 101.2)");
+                db.ExecuteDirectNonQuery("INSERT INTO GANGLINIESCHACHT VALUES ('S1', '2020-06-01 10:05:00', 101.5)");
+                db.ExecuteDirectNonQuery("INSERT INTO GANGLINIEROHR VALUES ('R1', '2020-06-01 10:00:00', 250.0)");
+                db.ExecuteDirectNonQuery("INSERT INTO GANGLINIEROHR VALUES ('R1', '2020-06-01 10:05:00', 120.0)");
+                db.Commit();
+                db.Close();
+
+                // the result manager's import, into the result folder of the computation path; made current
+                Directory.CreateDirectory(Path.Combine(folder, "Computations"));
+                project.Metadata.SetValue("Computation Path", Path.Combine(folder, "Computations"));
+                var manager = (He7ResultManager)structure.Simulation.ResultManager;
+                var messages = new List<string>();
+                IResultsImportOperationSummary summary = null;
+                WhileAnswering(messages, form => false, form => { }, () => summary = manager.ImportResult(file, new FOG.Project.Results.ResultImportOptions()));
+                Assert.Equal(new string[0], messages);
+                Assert.True(summary.IsSuccessful);
+                Assert.True(manager.SimulationResultExists);
+
+                // a layer of the highest flows of the pipes, built by the result layer manager into the map
+                var layers = (FogResultLayersManager)manager.ResultLayerManager;
+                var info = new FogStandardResultLayerConstructionParameters(new FOG.Project.Results.ResultLayers.FogResultLayerFullName("MaxFlow", "Max flow", "Results", "m3/s"),
+                    StructureConstants.Pipes.ELEMENT_NAME, StructureConstants.PipeResults.ELEMENT_NAME, FOG.Project.DorneTia.HeStructureConstants.PipeResults.MAX_FLOW, null);
+                info.IsVisible = true;
+                layers.Add(info);
+                layers.CreateLayers();
+
+                ESRI.ArcGIS.Carto.IMap map = new FOG.Common.ApplicationContext(structure.Application).DefaultMapContext.Map;
+                var group = (ESRI.ArcGIS.Carto.ICompositeLayer)Enumerable.Range(0, map.LayerCount).Select(i => map.get_Layer(i))
+                    .Single(l => l.Name == layers.ResultGroupLayerName);
+                var layer = (ESRI.ArcGIS.Carto.IFeatureLayer)group.get_Layer(0);
+                Assert.Equal(info.Name, layer.Name);
+                // the pipe as the layer draws it: joined to its result row, classed by the highest flow, 250 l/s, in m3/s
+                var renderer = (ESRI.ArcGIS.Carto.IClassBreaksRenderer)((ESRI.ArcGIS.Carto.IGeoFeatureLayer)layer).Renderer;
+                IFeatureClass display = ((ESRI.ArcGIS.Carto.IGeoFeatureLayer)layer).DisplayFeatureClass;
+                IFeature drawn = display.Search(null, false).NextFeature();
+                Assert.Equal(0.25, Convert.ToDouble(drawn.get_Value(display.FindField(renderer.Field))), 6);
+                Assert.Equal(0.25, renderer.MinimumBreak, 6);
+                CloseForms();
+            }
+        }
+
         /// <summary>
         /// The validator the error checking dialog runs to find IDs not unique within their layer
         /// (or, global, within the model): the first of the network's definition marked so.

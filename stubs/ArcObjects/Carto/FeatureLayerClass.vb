@@ -4,7 +4,7 @@ Namespace ESRI.ArcGIS.Carto
     ''' <summary>A feature layer: its feature class, definition query and selection (drawing is plain).</summary>
     Public Class FeatureLayerClass
         Inherits LayerBase
-        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection, IFeatureLayer2
+        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection, IFeatureLayer2, IDisplayRelationshipClass
 
         Public Property DisplayField As String Implements IFeatureLayer2.DisplayField
 
@@ -37,6 +37,30 @@ Namespace ESRI.ArcGIS.Carto
         Public Property DisplayAnnotation As Boolean Implements IGeoFeatureLayer.DisplayAnnotation
         Public Property DefinitionExpression As String Implements IFeatureLayerDefinition.DefinitionExpression
         Public Property RelationshipClass As IRelationshipClass Implements IFeatureLayerDefinition.RelationshipClass
+
+        ' ---- IDisplayRelationshipClass ----
+
+        Private _joinType As esriJoinType
+
+        Private ReadOnly Property DisplayRelationship As IRelationshipClass Implements IDisplayRelationshipClass.RelationshipClass
+            Get
+                Return RelationshipClass
+            End Get
+        End Property
+
+        Private ReadOnly Property JoinType As esriJoinType Implements IDisplayRelationshipClass.JoinType
+            Get
+                Return _joinType
+            End Get
+        End Property
+
+        ''' <summary>Joins the relationship's origin table to the layer's features: the display feature class becomes
+        ''' the join (fields named table.field; the stand-in's join keeps only features with a related row).</summary>
+        Public Sub DisplayRelationshipClass(relClass As IRelationshipClass, JoinType As esriJoinType) Implements IDisplayRelationshipClass.DisplayRelationshipClass
+            RelationshipClass = relClass
+            _joinType = JoinType
+            DisplayFeatureClass = If(relClass Is Nothing, Nothing, DirectCast(New RelQueryTableFactoryClass().Open(relClass, False, Nothing, Nothing, "", False, True), IFeatureClass))
+        End Sub
 
         ' ---- IFeatureSelection ----
 
