@@ -5,5 +5,14 @@ Namespace ESRI.ArcGIS.Display
         Inherits ColorRampBase
         Implements RandomColorRamp, IRandomColorRamp, IColorRamp
 
+        Private Shared ReadOnly Dice As New Random()
+
+        ''' <summary>A random colour: random colours vary between calls.</summary>
+        Protected Overrides Function RampRgb(index As Integer) As Integer
+            SyncLock Dice
+                Return Dice.Next(&H1000000)
+            End SyncLock
+        End Function
+
     End Class
 End Namespace

@@ -8,7 +8,7 @@ Namespace ESRI.ArcGIS.esriSystem
         ''' <summary>Breaks with about the same count of values in each class: the lowest value, then the value reached
         ''' at each further share of the counted values; breaks falling on one value are joined, and the number of
         ''' classes is lowered to match.</summary>
-        Public Shadows Sub Classify(doubleArrayValues As Object, longArrayFrequencies As Object, ByRef numClasses As Integer) Implements IClassifyGEN.Classify
+        Public Overrides Sub Classify(doubleArrayValues As Object, longArrayFrequencies As Object, ByRef numClasses As Integer)
             Dim values = DirectCast(doubleArrayValues, Double())
             Dim frequencies = CType(longArrayFrequencies, Array).Cast(Of Object)().Select(Function(f) Convert.ToInt64(f)).ToArray()
             Dim total = frequencies.Sum()
