@@ -742,7 +742,7 @@ namespace FOG.GraphControls
                 // The grid row is built from the last table row, which is the one item.Add() just
                 // appended.
                 int newrow = dgvValues.Rows.Add(item.Table.GetTimeAsStringAndData(item.Table.RowCount - 1));
-                DataGridViewColumn column = dgvValues.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                DataGridViewColumn column = dgvValues.Columns.FirstColumn(DataGridViewElementStates.Visible);
                 if (column != null)
                     dgvValues.Rows[newrow].Cells[column.Index].Selected = true;
                 dgvValues.EndInit();
@@ -789,7 +789,7 @@ namespace FOG.GraphControls
                 int visRowCount = dgvValues.Rows.GetRowCount(DataGridViewElementStates.Visible);
                 if ((lastRow > -1) && (lastRow < visRowCount))
                 {
-                    DataGridViewColumn column = dgvValues.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                    DataGridViewColumn column = dgvValues.Columns.FirstColumn(DataGridViewElementStates.Visible);
                     if (column != null)
                         dgvValues.Rows[lastRow].Cells[column.Index].Selected = true;
                 }
@@ -837,7 +837,7 @@ namespace FOG.GraphControls
                         item.DeleteDay(dnum);
                         UpdateTableContent(item);
                         //
-                        DataGridViewColumn column = dgvValues.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                        DataGridViewColumn column = dgvValues.Columns.FirstColumn(DataGridViewElementStates.Visible);
                         if ((column != null) && (dgvValues.RowCount > 0))
                             dgvValues.Rows[(minrow != 0) ? (minrow - 1) : 0].Cells[column.Index].Selected = true;
                         //
@@ -874,7 +874,7 @@ namespace FOG.GraphControls
                         m_isNewRowInitializing = true;
                         // The target is the first visible column that is not read-only. Each row's
                         // cell and the series are set together while cell events are suppressed.
-                        int visColumn = dgvValues.Columns.GetFirstColumn(
+                        int visColumn = dgvValues.Columns.FirstColumn(
                             DataGridViewElementStates.Visible, 
                             DataGridViewElementStates.ReadOnly).Index;
                         for (int i = 0; i < item.Count; i++)
@@ -1106,7 +1106,7 @@ namespace FOG.GraphControls
         /// </summary>
         private void SetDependentControlState()
         {
-            int visibleColCount = dgvValues.Columns.GetColumnCount(DataGridViewElementStates.Visible);
+            int visibleColCount = dgvValues.Columns.CountColumns(DataGridViewElementStates.Visible);
             int visibleRowCount = dgvValues.Rows.GetRowCount(DataGridViewElementStates.Visible);
             int currentRowIndex = dgvValues.SelectedCells.Count > 0 ? dgvValues.SelectedCells[0].RowIndex:-1;
             IFOGTimeSeries selectedItem = (IFOGTimeSeries)this.ltbItems.SelectedItem;

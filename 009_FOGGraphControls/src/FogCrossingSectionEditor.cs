@@ -617,7 +617,7 @@ namespace FOG.GraphControls
 			if (item != null)
 			{
 				((ISupportInitialize)dgvValues).BeginInit();
-				int columnCount = dgvValues.Columns.GetColumnCount(DataGridViewElementStates.Visible);
+				int columnCount = dgvValues.Columns.CountColumns(DataGridViewElementStates.Visible);
 				// A new row starts with zeros in each visible column, and the same array goes to
 				// the table and to the grid so both agree.
 				double[] values = new double[columnCount];
@@ -626,7 +626,7 @@ namespace FOG.GraphControls
 				DataGridViewRow row = dgvValues.Rows[dgvValues.Rows.Add()];
 				for (int i = 0; i < columnCount; i++)
 					row.Cells[i].Value = values[i];
-				var column = dgvValues.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+				var column = dgvValues.Columns.FirstColumn(DataGridViewElementStates.Visible);
 				row.Cells[column.Index].Selected = true;
 				ValidateTable(item);
 				((ISupportInitialize)dgvValues).EndInit();
@@ -811,14 +811,14 @@ namespace FOG.GraphControls
 					if (body != null)
 					{
 						DataGridViewRow row = dgvValues.Rows[dgvValues.Rows.Add()];
-						var column = columns.GetFirstColumn(DataGridViewElementStates.Visible);
+						var column = columns.FirstColumn(DataGridViewElementStates.Visible);
 						int j = 0;
 						while(column!= null)
 						{
 							// Visible columns line up with the row array by position. A missing
 							// trailing value shows as an empty cell instead of throwing.
 							row.Cells[column.Index].Value = body.Length > j ? (object)body[j++] : null;
-							column = columns.GetNextColumn(column,DataGridViewElementStates.Visible,DataGridViewElementStates.None);
+							column = columns.NextColumn(column,DataGridViewElementStates.Visible,DataGridViewElementStates.None);
 						}
 					}
 				}

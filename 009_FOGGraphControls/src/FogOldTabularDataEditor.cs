@@ -803,7 +803,7 @@ namespace FOG.GraphControls
             if (obj != null)
             {
                 dgvValues.BeginInit();
-                int columnsCount = dgvValues.Columns.GetColumnCount(DataGridViewElementStates.Visible);
+                int columnsCount = dgvValues.Columns.CountColumns(DataGridViewElementStates.Visible);
                 // New rows start as zeros, one per visible column. With three columns the row is
                 // {0, 0, 0}.
                 double[] row = new double[columnsCount];
@@ -817,7 +817,7 @@ namespace FOG.GraphControls
                 {
                     r.Cells[i].Value = row[i];
                 }
-                DataGridViewColumn c = dgvValues.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                DataGridViewColumn c = dgvValues.Columns.FirstColumn(DataGridViewElementStates.Visible);
                 r.Cells[c.Index].Selected = true;
                 dgvValues.EndInit();
             }
@@ -903,7 +903,7 @@ namespace FOG.GraphControls
                 IFOGSpecificObject obj = (IFOGSpecificObject)ltbItems.SelectedItem;
                 if (obj != null && obj.Table != null)
                 {
-                    int columnsCount = dgvValues.Columns.GetColumnCount(DataGridViewElementStates.Visible);
+                    int columnsCount = dgvValues.Columns.CountColumns(DataGridViewElementStates.Visible);
                     double[] row = obj.Table.Get(e.RowIndex);
 
                     // CellParsing always stores a double, so this unboxing holds. A cleared cell
@@ -988,14 +988,14 @@ namespace FOG.GraphControls
                     if (row == null) continue;
 
                     DataGridViewRow r = dgvValues.Rows[dgvValues.Rows.Add()];
-                    DataGridViewColumn c = columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                    DataGridViewColumn c = columns.FirstColumn(DataGridViewElementStates.Visible);
                     int j = 0;
                     while (c != null)
                     {
                         // j moves only when a value is taken. With a row {1, 2} and three visible
                         // columns, the cells get 1, 2 and an empty cell.
                         r.Cells[c.Index].Value = row.Length > j ? (object)row[j++] : null;
-                        c = columns.GetNextColumn(c, DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+                        c = columns.NextColumn(c, DataGridViewElementStates.Visible, DataGridViewElementStates.None);
                     }
                 }
             }

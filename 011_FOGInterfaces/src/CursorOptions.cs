@@ -16,8 +16,9 @@ namespace FOG.Interfaces
         ReadOnlyOptimization = All,
         Recycling = All,
         UseRecyclingCursor = All,
-        Sort = All,
         SelectedOnly = Selected,
+        // the network remover reads the selected features of a layer, sorted
+        Sort = Selected,
         UseSelection = Selected,
         SearchSelection = Selected,
         UseSelectedFeatures = Selected,

@@ -598,7 +598,11 @@ namespace FOG.Project
 					// simply show it.
 					bttNew.Visible = group == null || group.CanSimpleCreate;
 					bttNew.Enabled = CanAddObject();
-					m_resizeStartegy.ResizeToFitControlsOnCurrentTab();
+					// Controls are added to the tabs before the resize strategy is made (FillForm).
+					if (m_resizeStartegy != null)
+					{
+						m_resizeStartegy.ResizeToFitControlsOnCurrentTab();
+					}
 				}
 				else
 				{

@@ -1,4 +1,4 @@
-// Plain stand-in for the ArcMap host: a dockable window (IDockableWindow) around a plug-in's IDockableWindowDef;
+// Plain stand-in for the ArcMap host: a dockable window (IDockableWindow, IWindowPosition) around a plug-in's IDockableWindowDef;
 // the host window shows its ChildHWND control in the side pane while it is shown.
 using System;
 using System.Windows.Forms;
@@ -8,7 +8,7 @@ using ESRI.ArcGIS.Framework;
 namespace ArcMap
 {
     /// <summary>The plug-in's window definition, its control and whether it is shown.</summary>
-    public class DockableWindow : IDockableWindow
+    public class DockableWindow : IDockableWindow, IWindowPosition
     {
         private bool m_visible;
         private string m_caption;
@@ -57,6 +57,23 @@ namespace ArcMap
         {
             return m_visible;
         }
+
+        /// <summary>Where a floating window stands; the side pane does not use it.</summary>
+        public void Move(int Left, int Top, int Width, int Height)
+        {
+            this.Left = Left;
+            this.Top = Top;
+            this.Width = Width;
+            this.Height = Height;
+        }
+
+        public int Left { get; set; }
+
+        public int Top { get; set; }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
 
         /// <summary>Hides for esriDockHide, else shows (the side pane is the only place it docks).</summary>
         public void Dock(esriDockFlags dockFlags)

@@ -1,4 +1,4 @@
-// Plain stand-in for the ArcMap host: the document's map (IMap, IActiveView, IActiveViewEvents_Event, IGraphicsContainer).
+// Plain stand-in for the ArcMap host: the document's map (IMap, IActiveView, IActiveViewEvents_Event, IGraphicsContainer, IMapCache, IMapLayers).
 // It keeps its layers, extent and spatial reference and draws nothing; a refresh raises AfterDraw.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ArcMap
 {
     /// <summary>A map with a list of layers, shown through the host's screen display.</summary>
-    public class HostMap : IMap, IActiveView, IActiveViewEvents_Event, IGraphicsContainer
+    public class HostMap : IMap, IActiveView, IActiveViewEvents_Event, IGraphicsContainer, IMapCache, IMapLayers, ISelectionEvents
     {
         private readonly ScreenDisplay m_screenDisplay;
         private readonly List<ILayer> m_layers = new List<ILayer>();
@@ -27,6 +27,24 @@ namespace ArcMap
         }
 
         public string Name { get; set; }
+
+        #region IMapCache (the host draws nothing, so it caches nothing)
+
+        public bool AutoCacheActive { get; set; }
+
+        public void RefreshAutoCache()
+        {
+        }
+
+        public void BuildCache()
+        {
+        }
+
+        public void EmptyCache()
+        {
+        }
+
+        #endregion
 
         #region IMap
 
@@ -84,6 +102,33 @@ namespace ArcMap
             ContentsChanged();
         }
 
+        #region IMapLayers
+
+        /// <summary>Inserts the layer at the position (0: on top), as AddLayer does otherwise.</summary>
+        public void InsertLayer(ILayer layer, bool autoArrange, int pos)
+        {
+            AddLayer(layer);
+            m_layers.Remove(layer);
+            m_layers.Insert(Math.Min(Math.Max(pos, 0), m_layers.Count), layer);
+        }
+
+        /// <summary>Inserts the layer into the group at the index (0: on top of the group).</summary>
+        public void InsertLayerInGroup(IGroupLayer groupLayer, ILayer layer, bool unlinked, int arrayIndex)
+        {
+            var composite = (ICompositeLayer)groupLayer;
+            var children = new List<ILayer>();
+            for (int i = 0; i < composite.Count; i++)
+            {
+                children.Add(composite.get_Layer(i));
+            }
+            children.Insert(Math.Min(Math.Max(arrayIndex, 0), children.Count), layer);
+            groupLayer.Clear();
+            children.ForEach(groupLayer.Add);
+            ContentsChanged();
+        }
+
+        #endregion
+
         public void DeleteLayer(ILayer layer)
         {
             m_layers.Remove(layer);
@@ -119,6 +164,12 @@ namespace ArcMap
         }
 
         public void ClearSelection()
+        {
+            SelectionChanged?.Invoke();
+        }
+
+        /// <summary>Tells the views' listeners that the selection changed.</summary>
+        void ISelectionEvents.SelectionChanged()
         {
             SelectionChanged?.Invoke();
         }

@@ -1,4 +1,4 @@
-// Plain stand-in for the ArcMap host: the screen display of the map pane (IScreenDisplay, IDisplay, IAppDisplay).
+// Plain stand-in for the ArcMap host: the screen display of the map pane (IScreenDisplay2, IDisplay, IAppDisplay).
 // It accepts the drawing calls and draws nothing; its display transformation does the real pixel/map conversion.
 using System;
 using System.Windows.Forms;
@@ -10,7 +10,7 @@ using ESRI.ArcGIS.Geometry;
 namespace ArcMap
 {
     /// <summary>The map pane's display: drawing is accepted and not done.</summary>
-    public class ScreenDisplay : IScreenDisplay, IDisplay, IAppDisplay
+    public class ScreenDisplay : IScreenDisplay2, IScreenDisplay, IDisplay, IAppDisplay
     {
         private Control m_pane;
 
@@ -109,6 +109,10 @@ namespace ArcMap
         public void UpdateWindow()
         {
             m_pane?.Update();
+        }
+
+        public void Validate(short cacheID)
+        {
         }
     }
 }

@@ -22,6 +22,8 @@ namespace FOG.Project.HystemExtran7
         {
             MaxManholeWaterLevels = new Dictionary<string, double>();
             MaxPipeFlows = new Dictionary<string, double>();
+            ManholeWaterLevels = new Dictionary<string, IDictionary<long, float>>();
+            PipeFlows = new Dictionary<string, IDictionary<long, float>>();
         }
 
         /// <summary>
@@ -33,6 +35,16 @@ namespace FOG.Project.HystemExtran7
         /// The highest flow of each pipe, in l/s as the database holds it.
         /// </summary>
         public Dictionary<string, double> MaxPipeFlows { get; private set; }
+
+        /// <summary>
+        /// The water level series of each manhole, by time in seconds.
+        /// </summary>
+        public Dictionary<string, IDictionary<long, float>> ManholeWaterLevels { get; private set; }
+
+        /// <summary>
+        /// The flow series of each pipe in l/s, by time in seconds.
+        /// </summary>
+        public Dictionary<string, IDictionary<long, float>> PipeFlows { get; private set; }
 
         /// <summary>
         /// The reported times of the series.
@@ -58,11 +70,11 @@ namespace FOG.Project.HystemExtran7
                 var times = new SortedSet<long>();
                 if (manholes)
                 {
-                    ReadMaxima(database, "SELECT NAME, ZEITPUNKT, WASSERSTAND FROM " + MANHOLE_SERIES, results.MaxManholeWaterLevels, times);
+                    ReadMaxima(database, "SELECT NAME, ZEITPUNKT, WASSERSTAND FROM " + MANHOLE_SERIES, results.MaxManholeWaterLevels, results.ManholeWaterLevels, times);
                 }
                 if (pipes)
                 {
-                    ReadMaxima(database, "SELECT NAME, ZEITPUNKT, ABFLUSS FROM " + PIPE_SERIES, results.MaxPipeFlows, times);
+                    ReadMaxima(database, "SELECT NAME, ZEITPUNKT, ABFLUSS FROM " + PIPE_SERIES, results.MaxPipeFlows, results.PipeFlows, times);
                 }
                 results.TimingData = new FOGListBasedTimingData { TimesAsSeconds = times.ToList() };
                 return results;
@@ -73,7 +85,7 @@ namespace FOG.Project.HystemExtran7
             }
         }
 
-        private static void ReadMaxima(DB database, string sql, Dictionary<string, double> maxima, SortedSet<long> times)
+        private static void ReadMaxima(DB database, string sql, Dictionary<string, double> maxima, Dictionary<string, IDictionary<long, float>> series, SortedSet<long> times)
         {
             using (DbDataReader reader = database.ReadSelect(sql))
             {
@@ -93,7 +105,14 @@ namespace FOG.Project.HystemExtran7
                     if (!reader.IsDBNull(1))
                     {
                         // times as the absolute time series count them: seconds of the date
-                        times.Add(Convert.ToDateTime(reader.GetValue(1)).Ticks / TimeSpan.TicksPerSecond);
+                        long time = Convert.ToDateTime(reader.GetValue(1)).Ticks / TimeSpan.TicksPerSecond;
+                        times.Add(time);
+                        IDictionary<long, float> values;
+                        if (!series.TryGetValue(name, out values))
+                        {
+                            series[name] = values = new Dictionary<long, float>();
+                        }
+                        values[time] = (float)value;
                     }
                 }
             }

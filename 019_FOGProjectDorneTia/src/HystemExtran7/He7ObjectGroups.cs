@@ -147,18 +147,23 @@ namespace FOG.Project.HystemExtran7
 
     /// <summary>
     /// An object of a group that has no editor of its own; it is shown in the common object
-    /// control.
+    /// control of the project type, a row for each of its values.
     /// </summary>
     public class He7Object : FogObject
     {
         public He7Object(string parentGroup, IFeature feature, IFogObjectGroup objectGroup, ICalveNia project)
             : base(parentGroup, feature, objectGroup, project)
         {
+            foreach (IObjectProperty property in He7ObjectProperties.Of(project.Structure[objectGroup.GroupName]))
+            {
+                AddProperty(property);
+            }
+            InitKeepingNulls();
         }
 
         protected override IFogObjectControl InstantiateControl()
         {
-            return new FogObjectControl();
+            return new He7ObjectControl(this);
         }
     }
 
@@ -181,11 +186,16 @@ namespace FOG.Project.HystemExtran7
         public He7PipeObject(string parentGroup, IFeature feature, IFogObjectGroup objectGroup, ICalveNia project)
             : base(parentGroup, feature, objectGroup, project)
         {
+            foreach (IObjectProperty property in He7ObjectProperties.Of(project.Structure[objectGroup.GroupName]))
+            {
+                AddProperty(property);
+            }
+            InitKeepingNulls();
         }
 
         protected override IFogObjectControl InstantiateControl()
         {
-            return new FogObjectControl();
+            return new He7ObjectControl(this);
         }
     }
 

@@ -8,9 +8,24 @@ namespace FOG.Project.HystemExtran7
     /// </summary>
     public sealed class He7ProjectGuiConfiguration : HystemExtranProjectGuiConfiguration
     {
+        private readonly He7ProfileDrawerFactory m_drawerFactory = new He7ProfileDrawerFactory();
+        private readonly He7LayoutProfileDrawerFactory m_layoutDrawerFactory = new He7LayoutProfileDrawerFactory();
+
         public He7ProjectGuiConfiguration(ICalveNia currentProject)
             : base(currentProject)
         {
+            m_profileElementsUpdater = new He7LongitudinalProfileElementsUpdater();
+            PostInitialize();
+        }
+
+        public override IProfileDrawersFactory ProfileDrawersFactory
+        {
+            get { return m_drawerFactory; }
+        }
+
+        public override IProfileDrawersFactory LayoutProfileDrawersFactory
+        {
+            get { return m_layoutDrawerFactory; }
         }
     }
 

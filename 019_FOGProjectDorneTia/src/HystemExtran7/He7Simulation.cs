@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using ESRI.ArcGIS.Geodatabase;
 using FOG.Common;
 using FOG.Interfaces;
@@ -35,9 +36,19 @@ namespace FOG.Project.HystemExtran7
             ((He7ResultManager)ResultManager).ShowManagerDialog();
         }
 
+        /// <summary>
+        /// The project is written as a native HystemExtran database to the file the user names.
+        /// </summary>
         public override void Export(ICalveNia project)
         {
-            throw new NotApplicableDataException(FOG.Project.DorneTia.Properties.Resources.HYSTEM_EXTRAN_APPLICATION_IS_NOT_INSTALLED);
+            using (var dialog = new System.Windows.Forms.SaveFileDialog { Filter = FOG.Project.HystemExtran7.Properties.Resources.NATIVE_DATABASE_FILTER })
+            {
+                if (dialog.ShowDialog(project.OwnerHWnd) != System.Windows.Forms.DialogResult.OK)
+                {
+                    throw new OperationAbortedException();
+                }
+                ((HystemExtran7Project)project).ExportNativeDatabase(dialog.FileName);
+            }
         }
     }
 
@@ -55,7 +66,7 @@ namespace FOG.Project.HystemExtran7
             : base(project)
         {
             IsImportedResultCurrentByDefault = true;
-            ResultLayerManager = new FogResultLayersManager(project);
+            ResultLayerManager = new He7ResultLayersManager(project);
         }
 
         public override string ResultFileExtension
@@ -66,6 +77,26 @@ namespace FOG.Project.HystemExtran7
         public override bool SimulationResultExists
         {
             get { return m_results != null; }
+        }
+
+        /// <summary>
+        /// The current result; null when none is loaded.
+        /// </summary>
+        internal He7ExtranResults Results
+        {
+            get { return m_results; }
+        }
+
+        /// <summary>
+        /// The dynamic result layers of the map show the reported time nearest to the current time.
+        /// </summary>
+        protected override void SetCurrentStepResultValues()
+        {
+            long time = SimulationTimer.GetNearestReportedTime(SimulationTimer.CurrentTimeStep);
+            foreach (IDynamicResultLayer layer in m_appContext.DefaultMapContext.GetLayers(ArcMapLayerType.All).OfType<IDynamicResultLayer>())
+            {
+                layer.CurrentDataTimeStep = time;
+            }
         }
 
         /// <summary>

@@ -62,5 +62,14 @@ namespace FOG.Project.HystemExtran7
                            };
             importer.Import(sections);
         }
+
+        /// <summary>
+        /// Writes the project as a native HystemExtran database through the native section
+        /// exporters.
+        /// </summary>
+        public void ExportNativeDatabase(string filePath)
+        {
+            new He7NativeDatabaseExporter(this) { DatabasePath = filePath }.Export();
+        }
     }
 }

@@ -7,5 +7,12 @@ Namespace ESRI.ArcGIS.Carto
 
         Public Property Symbol As ISymbol Implements ISimpleRenderer.Symbol
         Public Property Label As String Implements ISimpleRenderer.Label
+
+        ''' <summary>Every feature gets the renderer's one symbol.</summary>
+        Public Overrides ReadOnly Property SymbolByFeature(Feature As IFeature) As ISymbol
+            Get
+                Return Symbol
+            End Get
+        End Property
     End Class
 End Namespace

@@ -28,6 +28,21 @@ Namespace ESRI.ArcGIS.Carto
             _values.Clear()
         End Sub
 
+        ''' <summary>The symbol of the feature's value (its fields' values joined by the delimiter), else the default symbol where it is used.</summary>
+        Public Overrides ReadOnly Property SymbolByFeature(Feature As IFeature) As ISymbol
+            Get
+                Dim parts As New List(Of String)
+                For i = 0 To FieldCount - 1
+                    Dim index = Feature.Fields.FindField(Field(i))
+                    Dim v = If(index >= 0, Feature.Value(index), Nothing)
+                    parts.Add(If(v Is Nothing OrElse TypeOf v Is DBNull, "<Null>", Convert.ToString(v, Globalization.CultureInfo.InvariantCulture)))
+                Next
+                Dim key = String.Join(If(FieldDelimiter, ","), parts)
+                If _values.Contains(key) Then Return Symbol(key)
+                Return If(UseDefaultSymbol, DefaultSymbol, Nothing)
+            End Get
+        End Property
+
         Public Property FieldCount As Integer Implements IUniqueValueRenderer.FieldCount
         Public Property Field(Index As Integer) As String Implements IUniqueValueRenderer.Field
             Get

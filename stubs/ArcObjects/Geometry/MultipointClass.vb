@@ -3,7 +3,7 @@
 Namespace ESRI.ArcGIS.Geometry
     Public Class MultipointClass
         Inherits GeometryBase
-        Implements IMultipoint, IPointCollection4
+        Implements IMultipoint, IPointCollection4, IGeometryCollection
 
         Friend Pts As New List(Of Vertex)
 
@@ -48,6 +48,34 @@ Namespace ESRI.ArcGIS.Geometry
 
         Public Sub AddPoint(inPoint As IPoint, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IPointCollection.AddPoint
             Pts.Insert(GeometryOps.InsertPosition(Pts.Count, before, after), Vertex.FromPoint(inPoint))
+        End Sub
+
+        ' ---- IGeometryCollection: the points, each a geometry of its own ----
+
+        Public ReadOnly Property GeometryCount As Integer Implements IGeometryCollection.GeometryCount
+            Get
+                Return Pts.Count
+            End Get
+        End Property
+
+        Public ReadOnly Property Geometry(Index As Integer) As IGeometry Implements IGeometryCollection.Geometry
+            Get
+                Return Pts(Index).ToPoint(SpatialReference)
+            End Get
+        End Property
+
+        Public Sub AddGeometry(inGeometry As IGeometry, Optional ByRef before As Object = Nothing, Optional ByRef after As Object = Nothing) Implements IGeometryCollection.AddGeometry
+            AddPoint(DirectCast(inGeometry, IPoint), before, after)
+        End Sub
+
+        Public Sub AddGeometryCollection(newGeometries As IGeometryCollection) Implements IGeometryCollection.AddGeometryCollection
+            For i = 0 To newGeometries.GeometryCount - 1
+                Pts.Add(Vertex.FromPoint(DirectCast(newGeometries.Geometry(i), IPoint)))
+            Next
+        End Sub
+
+        Public Sub RemoveGeometries(Index As Integer, count As Integer) Implements IGeometryCollection.RemoveGeometries
+            Pts.RemoveRange(Index, count)
         End Sub
 
         Friend Overrides Function ToNts() As NetTopologySuite.Geometries.Geometry

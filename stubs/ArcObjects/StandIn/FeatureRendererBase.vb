@@ -6,8 +6,9 @@ Namespace ArcObjectsStandIn
 
         Protected ReadOnly _bag As New Dictionary(Of String, Object)
 
+        ''' <summary>A renderer draws the features of any feature class.</summary>
         Public Function CanRender(featClass As IFeatureClass, Display As IDisplay) As Boolean Implements IFeatureRenderer.CanRender
-            Return Nothing
+            Return featClass IsNot Nothing
         End Function
         Public Sub Draw(Cursor As IFeatureCursor, DrawPhase As esriDrawPhase, Display As IDisplay, trackCancel As ITrackCancel) Implements IFeatureRenderer.Draw
         End Sub
@@ -23,7 +24,7 @@ Namespace ArcObjectsStandIn
                 Return StandInBag.GetValue(Of Boolean)(_bag, "RenderPhase", DrawPhase)
             End Get
         End Property
-        Public ReadOnly Property SymbolByFeature(Feature As IFeature) As ISymbol Implements IFeatureRenderer.SymbolByFeature
+        Public Overridable ReadOnly Property SymbolByFeature(Feature As IFeature) As ISymbol Implements IFeatureRenderer.SymbolByFeature
             Get
                 Return StandInBag.GetValue(Of ISymbol)(_bag, "SymbolByFeature", Feature)
             End Get

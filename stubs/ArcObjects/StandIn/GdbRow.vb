@@ -169,6 +169,9 @@ Namespace ArcObjectsStandIn
                 If Not _shapeLoaded Then
                     Dim g = TryCast(Values(FeatureClass.ShapeIndex), Geometry)
                     _shape = If(g Is Nothing, Nothing, NtsBridge.FromNts(g, FeatureClass.SpatialReferenceValue))
+                    ' a shape of a Z-aware class is Z-aware, as the geodatabase gives it
+                    Dim def = FeatureClass.FieldsObj.Field(FeatureClass.ShapeIndex).GeometryDef
+                    If _shape IsNot Nothing AndAlso def IsNot Nothing AndAlso def.HasZ Then DirectCast(_shape, IZAware).ZAware = True
                     _shapeLoaded = True
                 End If
                 Return _shape

@@ -39,13 +39,17 @@ Namespace ArcObjectsStandIn
             Ids.Add(OID)
         End Sub
 
-        ''' <summary>Adds the id given (the list behind it cannot be reached from managed code; GeoDatabaseHelper adds lists).</summary>
+        ''' <summary>Adds the count ids that start at the element given (callers hand the first element of their array).</summary>
         Public Sub AddList(count As Integer, ByRef oidList As Integer) Implements ISelectionSet.AddList
-            If count > 0 Then Ids.Add(oidList)
+            For i As Integer = 0 To count - 1
+                Ids.Add(System.Runtime.CompilerServices.Unsafe.Add(oidList, i))
+            Next
         End Sub
 
         Public Sub RemoveList(count As Integer, ByRef oidList As Integer) Implements ISelectionSet.RemoveList
-            If count > 0 Then Ids.Remove(oidList)
+            For i As Integer = 0 To count - 1
+                Ids.Remove(System.Runtime.CompilerServices.Unsafe.Add(oidList, i))
+            Next
         End Sub
 
         Public Sub Combine(otherSet As ISelectionSet, setOp As esriSetOperation, <Out> ByRef resultSet As ISelectionSet) Implements ISelectionSet.Combine

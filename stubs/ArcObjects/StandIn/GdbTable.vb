@@ -78,11 +78,20 @@ Namespace ArcObjectsStandIn
                     Case esriFieldType.esriFieldTypeString, esriFieldType.esriFieldTypeGUID, esriFieldType.esriFieldTypeGlobalID, esriFieldType.esriFieldTypeXML
                         Return Convert.ToString(value)
                     Case esriFieldType.esriFieldTypeDate : Return Convert.ToDateTime(value)
+                    Case esriFieldType.esriFieldTypeBlob : Return BlobStream(value)
                     Case Else : Return value
                 End Select
             Catch ex As Exception When TypeOf ex Is FormatException OrElse TypeOf ex Is InvalidCastException OrElse TypeOf ex Is OverflowException
                 Throw New COMException("The value type is incompatible with the field type (" & FieldsObj.Field(index).Name & ").", &H80040952)
             End Try
+        End Function
+
+        ''' <summary>A blob field holds a memory blob stream, as the geodatabase hands it out; bytes are put into one.</summary>
+        Friend Shared Function BlobStream(value As Object) As Object
+            If Not TypeOf value Is Byte() Then Return value
+            Dim stream As New MemoryBlobStreamClass()
+            stream.ImportFromVariant(value)
+            Return stream
         End Function
 
         ''' <summary>A new row's values: the fields' default values, else NULL.</summary>

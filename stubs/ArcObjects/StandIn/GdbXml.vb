@@ -278,6 +278,11 @@ Namespace ArcObjectsStandIn
             If TypeOf v Is Double Then Return CDbl(v).ToString("R", Inv)
             If TypeOf v Is Single Then Return CSng(v).ToString("R", Inv)
             If TypeOf v Is Byte() Then Return Convert.ToBase64String(DirectCast(v, Byte()))
+            If TypeOf v Is IMemoryBlobStreamVariant Then
+                Dim bytes As Object = Nothing
+                DirectCast(v, IMemoryBlobStreamVariant).ExportToVariant(bytes)
+                Return Convert.ToBase64String(If(TryCast(bytes, Byte()), New Byte() {}))
+            End If
             Return Convert.ToString(v, Inv)
         End Function
 
@@ -288,7 +293,7 @@ Namespace ArcObjectsStandIn
                 Case esriFieldType.esriFieldTypeSingle : Return Single.Parse(text, NumberStyles.Float, Inv)
                 Case esriFieldType.esriFieldTypeDouble : Return Double.Parse(text, NumberStyles.Float, Inv)
                 Case esriFieldType.esriFieldTypeDate : Return DateTime.Parse(text, Inv, DateTimeStyles.RoundtripKind)
-                Case esriFieldType.esriFieldTypeBlob : Return Convert.FromBase64String(text)
+                Case esriFieldType.esriFieldTypeBlob : Return GdbTable.BlobStream(Convert.FromBase64String(text))
                 Case Else : Return text
             End Select
         End Function

@@ -218,7 +218,7 @@ Namespace ArcObjectsStandIn
             If a.IsEmpty OrElse b.IsEmpty Then Return a.IsEmpty AndAlso b.IsEmpty
             Dim tol = a.Tolerance
             Return Predicate(a, b, Function(x, y) x.Dimension = y.Dimension AndAlso
-                (x.EqualsTopologically(y) OrElse NetTopologySuite.Algorithm.Distance.DiscreteHausdorffDistance.Distance(x, y) <= tol))
+                (x.EqualsTopologically(y) OrElse (x.Buffer(tol).Covers(y) AndAlso y.Buffer(tol).Covers(x))))
         End Function
     End Module
 End Namespace

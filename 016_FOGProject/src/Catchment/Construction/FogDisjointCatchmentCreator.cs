@@ -99,10 +99,6 @@ namespace FOG.Project.Catchment.Construction
         public IFogCatchmentShapeDensifier CatchmentShapeDensifier { get; set; }
         public bool AutoAssignCatchmentsAfterCreating { get; set; }
         public double AutoAssignmentDistance { get; set; }
-        /// <summary>
-        /// Only AutoAssignDistance is passed on to the simple creator; AutoAssignmentDistance is
-        /// not read here.
-        /// </summary>
         public double AutoAssignDistance { get; set; }
 
         protected virtual void Validate()
@@ -162,7 +158,7 @@ namespace FOG.Project.Catchment.Construction
 
             // create polygon in output spatial reference
             SimpleCreator.AutoAssignCatchmentsAfterCreating = AutoAssignCatchmentsAfterCreating;
-            SimpleCreator.AutoAssignDistance = AutoAssignDistance;
+            SimpleCreator.AutoAssignDistance = AutoAssignmentDistance;
             // Clipping can leave several separate pieces, and each becomes its own catchment; for
             // example a strip cut across by an existing area yields two.
             IGeometry[] geometries = GeometryUtils.SplitMultipartGeometry(geometry);

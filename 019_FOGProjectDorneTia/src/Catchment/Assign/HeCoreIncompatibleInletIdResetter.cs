@@ -80,6 +80,10 @@ namespace FOG.Project.DorneTia.Catchment.Assign
         {
             get
             {
+                if (m_inletIdResetHelpers == null)
+                {
+                    Initialize();
+                }
                 return m_inletIdResetHelpers.Values;
             }
         }

@@ -198,6 +198,7 @@ namespace FOG.Project.HystemExtran7.Catchment
             IFogStructure structure = CurrentProject.Structure;
             ShapeDensifier = new He7CatchmentShapeDensifier { Structure = structure };
             Creator = new He7AreaCreator { CurrentProject = CurrentProject, CatchmentShapeDensifier = ShapeDensifier };
+            ((He7AreaCreator)Creator).DefaultAreaAssigner = new He7DefaultAreaAssigner { Structure = structure, Creator = Creator };
             Merger = new He7AreaMerger
                      {
                          Structure = structure,
@@ -207,7 +208,7 @@ namespace FOG.Project.HystemExtran7.Catchment
                      };
             DisjointCreator = new HeDisjointCatchmentCreator { Structure = structure, SimpleCreator = Creator, CatchmentShapeDensifier = ShapeDensifier };
             Cutter = new He7CatchmentCutter { Structure = structure, CatchmentShapeDensifier = ShapeDensifier, SimpleCreator = Creator };
-            Splitter = new He7CatchmentSplitter { Structure = structure };
+            Splitter = new He7CatchmentSplitter { Structure = structure, CatchmentCreator = Creator, CatchmentShapeDensifier = (HeCatchmentShapeDensifier)ShapeDensifier };
         }
     }
 
@@ -216,6 +217,19 @@ namespace FOG.Project.HystemExtran7.Catchment
         protected override IHeConstructedAreaRunoffSource CreateNewSourceDefinition(IFogRunoffSourceAreaType areaType, IGeometry geometry)
         {
             return new He7ConstructedArea { AreaType = areaType, Geometry = geometry, SewerType = (HeSewerType)areaType.CatchmentType };
+        }
+
+        /// <summary>
+        /// A catchment drawn as a catchment type carries that type, unless its values give one.
+        /// </summary>
+        protected override void InitializeNewAreaRowBuffer(IFeatureBuffer featureBuffer, IHeConstructedAreaRunoffSource sourceDefinition, IFogAreaConstructionParameters parameters)
+        {
+            base.InitializeNewAreaRowBuffer(featureBuffer, sourceDefinition, parameters);
+            IFogElement element = sourceDefinition.AreaType.Element;
+            if (sourceDefinition.AreaType.IsCatchment && element.GetNullableRowValue<short>(featureBuffer, FogSourceOrConsumerAreasEngine.CATCHMENT_TYPE_FOG_FIELD_NAME) == null)
+            {
+                element.SetRowValue(featureBuffer, FogSourceOrConsumerAreasEngine.CATCHMENT_TYPE_FOG_FIELD_NAME, (short)sourceDefinition.AreaType.CatchmentType);
+            }
         }
     }
 
@@ -277,9 +291,25 @@ namespace FOG.Project.HystemExtran7.Catchment
 
     public sealed class He7CatchmentSplitter : HeCoreCatchmentSplitter
     {
+        public He7CatchmentSplitter()
+        {
+            AreaDescriptionFactory = new He7AreaDescriptionFactory();
+        }
+
         protected override void AddExtraAreaTypeLimitationsToFilter(IFogRunoffSourceAreaType currentRunoffAreaType, ISpatialFilter spatialFilter)
         {
             He7AreaTypes.Restrict(spatialFilter, currentRunoffAreaType);
+        }
+    }
+
+    /// <summary>
+    /// The descriptions of the catchments being split and of their parts.
+    /// </summary>
+    public sealed class He7AreaDescriptionFactory : FogRunoffAreaDescriptionFactory<FogCatchmentDescription>
+    {
+        protected override FogCatchmentDescription CreateArea(int oid, string id, IGeometry shape)
+        {
+            return new FogCatchmentDescription(oid, id, shape);
         }
     }
 
@@ -288,6 +318,16 @@ namespace FOG.Project.HystemExtran7.Catchment
         public He7ConnectionGeometryBuilder(IFogStructure structure)
         {
             Structure = structure;
+            SingleElementBuilder = new He7ConnectionGeometriesOfElementBuilder();
+        }
+
+        /// <summary>
+        /// The catchments are connected as the site areas are.
+        /// </summary>
+        protected override void DefineAreaElements()
+        {
+            base.DefineAreaElements();
+            m_areaElements.Add(Structure[StructureConstants.Catchments.ELEMENT_NAME]);
         }
     }
 

@@ -109,7 +109,9 @@ namespace FOG.Project.HystemExtran7.Catchment
 
         protected override Dictionary<string, string[]> SplitCatchments(IFogRunoffSourceAreaType areaType, IPolycurve splittingGeometry)
         {
-            return ((He7CatchmentEditor)CatchmentEditor).Splitter.SplitCatchments(splittingGeometry);
+            He7CatchmentSplitter splitter = ((He7CatchmentEditor)CatchmentEditor).Splitter;
+            splitter.ProjectSettings = m_extension.Options.ProjectSettings;
+            return splitter.SplitCatchments(splittingGeometry);
         }
 
         #endregion

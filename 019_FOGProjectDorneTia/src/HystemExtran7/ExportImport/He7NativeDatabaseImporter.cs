@@ -5,6 +5,7 @@ using Evdania.Business.Framework;
 using Evdania.Extran.Database;
 using FOG.Interfaces;
 using FOG.Project.DorneTia.DataTransfer;
+using FOG.Project.HystemExtran7.ExportImport.HeNative.Importers;
 
 namespace FOG.Project.HystemExtran7.ExportImport
 {
@@ -21,6 +22,8 @@ namespace FOG.Project.HystemExtran7.ExportImport
             new Dictionary<string, HeNativeImportSection>
             {
                 { "Extran2DParametersatzDO", HeNativeImportSection.Extran2DParameterSets },
+                { "SchachtDO", HeNativeImportSection.NetworkElements },
+                { "RohrDO", HeNativeImportSection.NetworkElements },
             };
 
         private readonly ICalveNia m_project;
@@ -80,24 +83,25 @@ namespace FOG.Project.HystemExtran7.ExportImport
         }
 
         /// <summary>
-        /// The section importers the plug-ins add; each is created with the project structure.
+        /// The project's own section importers (manholes before the pipes drawn between them),
+        /// then those the plug-ins add; each is created with the project structure.
         /// </summary>
         private IEnumerable<IHe7NativeSectionImporter> CreateImporters()
         {
+            var types = new List<Type> { typeof(He7ManholeImporter), typeof(He7PipeImporter) };
             var provider = m_project.ConfigurationManager as IFogPluginFactoriesProvider;
-            if (provider == null)
+            if (provider != null)
             {
-                return Enumerable.Empty<IHe7NativeSectionImporter>();
+                types.AddRange(provider.PluginFactories.GetAdditionalNativeImporterTypes());
             }
-            return provider.PluginFactories.GetAdditionalNativeImporterTypes()
-                           .Select(type => (IHe7NativeSectionImporter)Activator.CreateInstance(type, m_project.Structure))
-                           .ToList();
+            return types.Select(type => (IHe7NativeSectionImporter)Activator.CreateInstance(type, m_project.Structure))
+                        .ToList();
         }
 
         /// <summary>
         /// The native system reads the importers' entity types besides the framework's own.
         /// </summary>
-        private sealed class He7NativeSystem : EvdaniaSystem
+        internal sealed class He7NativeSystem : EvdaniaSystem
         {
             private readonly List<Type> m_entityTypes;
 

@@ -136,5 +136,14 @@ namespace FOG.Project.HystemExtran7.Properties {
                 return ResourceManager.GetString("FILLING_CATCHMENTS_WITH_AREAS", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to HystemExtran databases (*.idbf)|*.idbf.
+        /// </summary>
+        public static string NATIVE_DATABASE_FILTER {
+            get {
+                return ResourceManager.GetString("NATIVE_DATABASE_FILTER", resourceCulture);
+            }
+        }
     }
 }

@@ -69,7 +69,7 @@ namespace FOG.Project.HystemExtran7.Structure
             RunoffDataset = new He7RunoffDataset(Extension);
             Simulation = new He7Simulation(Project);
             Topology = new FogHystemExtranTopology(Project);
-            CrossingSections = null;
+            CrossingSections = new FOG.Project.HystemExtran7.SpecificObjects.He7CrossSections(Project);
             TabularData = new FOGHystemExtranTabularDatas(Project);
             TimeSeriesSet = new FOGHystemExtranTimeSeriesSet(Project);
             LongitudinalSections = new FogLongitudinalSectionCollection(Project);

@@ -76,8 +76,13 @@ namespace FOG.Project.HystemExtran7.Structure
             }
 
             GeometryType geometry = elements[0].GeometryType;
-            if (geometry == GeometryType.Point || geometry == GeometryType.Polyline || geometry == GeometryType.Polygon)
+            if (geometry == GeometryType.Point || geometry == GeometryType.Multipoint || geometry == GeometryType.Polyline || geometry == GeometryType.Polygon)
             {
+                if (elements[0].ClassType == ObjectClassType.TabularData)
+                {
+                    CreateZAwareFeatureClass(workspace, name, ToEsriGeometry(geometry), spatialReference, fields);
+                    return;
+                }
                 GdbUtils.CreateFeatureClass(workspace, name, ToEsriGeometry(geometry), spatialReference, fields);
                 return;
             }
@@ -88,12 +93,39 @@ namespace FOG.Project.HystemExtran7.Structure
             }
         }
 
+        /// <summary>
+        /// Tabular data keep the third value of a row in the Z of its point: their class is Z-aware.
+        /// </summary>
+        private static void CreateZAwareFeatureClass(IWorkspace workspace, string name, esriGeometryType shapeType, ISpatialReference spatialReference, IEnumerable<IField> fields)
+        {
+            IFields required = new FeatureClassDescriptionClass().RequiredFields;
+            var allFields = (IFieldsEdit)required;
+            string shapeFieldName = null;
+            for (int index = 0; index < required.FieldCount; index++)
+            {
+                IField field = required.get_Field(index);
+                if (field.Type == esriFieldType.esriFieldTypeGeometry)
+                {
+                    shapeFieldName = field.Name;
+                    ((IFieldEdit)field).GeometryDef_2 = new GeometryDefClass { GeometryType_2 = shapeType, SpatialReference_2 = spatialReference, HasZ_2 = true };
+                }
+            }
+            foreach (IField field in fields)
+            {
+                allFields.AddField(field);
+            }
+            ((IFeatureWorkspace)workspace).CreateFeatureClass(name, required, new UIDClass { Value = "esriGeoDatabase.Feature" }, null,
+                                                              esriFeatureType.esriFTSimple, shapeFieldName, string.Empty);
+        }
+
         private static esriGeometryType ToEsriGeometry(GeometryType geometry)
         {
             switch (geometry)
             {
                 case GeometryType.Point:
                     return esriGeometryType.esriGeometryPoint;
+                case GeometryType.Multipoint:
+                    return esriGeometryType.esriGeometryMultipoint;
                 case GeometryType.Polyline:
                     return esriGeometryType.esriGeometryPolyline;
                 default:

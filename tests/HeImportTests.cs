@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using FOG.Common;
+using FOG.Interfaces;
+using FOG.Project;
+using FOG.Project.DataTransfer;
+using FOG.Project.DorneTia;
+using FOG.Project.DorneTia.DataTransfer;
+using FOG.Project.HystemExtran7;
+using Xunit;
+using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// Import and export from file of a HystemExtran 7 project: the native HystemExtran database
+    /// and the personal geodatabase (MDB) import, as the export command and the import wizard
+    /// reach them once the licence lets them through.
+    /// </summary>
+    [Collection("Host")]
+    public class HeImportTests
+    {
+        [Fact]
+        public void ANetworkExportedToANativeDatabaseIsImportedBack()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia source = environment.CreateAndOpenProject("Exported");
+                IFogElement manholes = source.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = source.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)source.Structure.Workspace;
+                edit.StartEditing(false);
+                AddRow(manholes, He7Environment.Point(1000, 2000), StructureConstants.Manholes.MANHOLE_ID, "M1",
+                    StructureConstants.Manholes.TOP_LEVEL, 12.5, StructureConstants.Manholes.BOTTOM_LEVEL, 10.0);
+                AddRow(manholes, He7Environment.Point(1100, 2000), StructureConstants.Manholes.MANHOLE_ID, "M2",
+                    StructureConstants.Manholes.TOP_LEVEL, 11.0, StructureConstants.Manholes.BOTTOM_LEVEL, 9.5);
+                AddRow(pipes, He7Environment.Line(1000, 2000, 1100, 2000), StructureConstants.Pipes.PIPE_ID, "P1",
+                    StructureConstants.Pipes.FROM_MANHOLE_ID, "M1", StructureConstants.Pipes.TO_MANHOLE_ID, "M2",
+                    StructureConstants.Pipes.FROM_LEVEL, 10.0, StructureConstants.Pipes.TO_LEVEL, 9.5,
+                    StructureConstants.Pipes.DIAMETER, 0.3);
+                edit.StopEditing(true);
+                string database = Path.Combine(Path.GetTempPath(), "fog-he7-native-" + Guid.NewGuid().ToString("N") + ".idbf");
+                try
+                {
+                    ((HystemExtran7Project)source).ExportNativeDatabase(database);
+
+                    var target = (FOGHystemExtranProject)environment.CreateAndOpenProject("Imported");
+                    target.ImportNativeDatabase(database, ImportDataTransferMode.All, new[] { HeNativeImportSection.NetworkElements });
+
+                    manholes = target.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                    pipes = target.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                    var manholeRows = Rows(manholes).OrderBy(row => manholes.GetRowValue<string>(row, StructureConstants.Manholes.MANHOLE_ID)).ToList();
+                    Assert.Equal(new object[] { "M1", "M2" }, manholeRows.Select(row => manholes.GetRowValue(row, StructureConstants.Manholes.MANHOLE_ID)));
+                    Assert.Equal(new double?[] { 12.5, 11.0 }, manholeRows.Select(row => manholes.GetNullableRowValue<double>(row, StructureConstants.Manholes.TOP_LEVEL)));
+                    Assert.Equal(new double?[] { 10.0, 9.5 }, manholeRows.Select(row => manholes.GetNullableRowValue<double>(row, StructureConstants.Manholes.BOTTOM_LEVEL)));
+                    Assert.Equal(1100.0, ((IPoint)((IFeature)manholeRows[1]).Shape).X, 6);
+
+                    IFeature pipe = (IFeature)Assert.Single(Rows(pipes));
+                    Assert.Equal("P1", pipes.GetRowValue(pipe, StructureConstants.Pipes.PIPE_ID));
+                    Assert.Equal("M1", pipes.GetRowValue(pipe, StructureConstants.Pipes.FROM_MANHOLE_ID));
+                    Assert.Equal("M2", pipes.GetRowValue(pipe, StructureConstants.Pipes.TO_MANHOLE_ID));
+                    Assert.Equal(9.5, pipes.GetNullableRowValue<double>(pipe, StructureConstants.Pipes.TO_LEVEL));
+                    Assert.Equal(0.3, pipes.GetNullableRowValue<double>(pipe, StructureConstants.Pipes.DIAMETER));
+                    // the pipe is drawn between its imported manholes
+                    Assert.Equal(100.0, ((IPolyline)pipe.Shape).Length, 6);
+                }
+                finally
+                {
+                    File.Delete(database);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNetworkOfAPersonalGeodatabaseIsImported()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Mdb");
+                string folder = Path.Combine(Path.GetTempPath(), "fog-he7-mdb-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                try
+                {
+                    string source = CreateSourceMdb(folder);
+                    var workspace = new ImportWorkspace(project, ImportWorkspaceType.MDB, source);
+                    IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                    IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                    var parameters = new HeImportParameters
+                    {
+                        TransferMode = ImportDataTransferMode.All,
+                        ImportWorkspace = workspace,
+                        MaxStepsToImport = 3,
+                        MapSpatialReference = He7Environment.SpatialReference,
+                        AdditionalOptions = new ImportOptions { ConvertValues = true },
+                        Associations = new Dictionary<string, ICalveNiaTableImportInfo>
+                        {
+                            { manholes.InternalName, new ImportInfo(manholes, workspace.GetTable(string.Empty, "Manhole"), Map(manholes,
+                                StructureConstants.Manholes.MANHOLE_ID, "ID", StructureConstants.Manholes.TOP_LEVEL, "TOPLEVEL")) },
+                            { pipes.InternalName, new ImportInfo(pipes, workspace.GetTable(string.Empty, "Pipe"), Map(pipes,
+                                StructureConstants.Pipes.PIPE_ID, "ID", StructureConstants.Pipes.FROM_MANHOLE_ID, "FROMMANHOLEID",
+                                StructureConstants.Pipes.TO_MANHOLE_ID, "TOMANHOLEID")) },
+                        }
+                    };
+
+                    project.DataTransferer.ImportData(parameters, null);
+
+                    var manholeRows = Rows(manholes).ToList();
+                    Assert.Equal(new object[] { "M1", "M2" }, manholeRows.Select(row => manholes.GetRowValue(row, StructureConstants.Manholes.MANHOLE_ID)));
+                    Assert.Equal(new double?[] { 12.5, 11.0 }, manholeRows.Select(row => manholes.GetNullableRowValue<double>(row, StructureConstants.Manholes.TOP_LEVEL)));
+                    IRow pipe = Assert.Single(Rows(pipes));
+                    Assert.Equal("M2", pipes.GetRowValue(pipe, StructureConstants.Pipes.TO_MANHOLE_ID));
+                    Assert.Equal(100.0, (double)pipes.GetRowValue(pipe, StructureConstants.Pipes.LENGTH), 3);
+                    workspace.Clear();
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A personal geodatabase with two manholes (top levels 12.5 and 11.0) and the 100 m long
+        /// pipe between them.
+        /// </summary>
+        private static string CreateSourceMdb(string folder)
+        {
+            IWorkspaceName name = new ESRI.ArcGIS.DataSourcesGDB.AccessWorkspaceFactoryClass().Create(folder, "Source.mdb", null, 0);
+            var workspace = (IWorkspace)((ESRI.ArcGIS.esriSystem.IName)name).Open();
+            var edit = (IWorkspaceEdit)workspace;
+            edit.StartEditing(false);
+            IFeatureClass manholes = GdbUtils.CreateFeatureClass(workspace, "Manhole", esriGeometryType.esriGeometryPoint, He7Environment.SpatialReference,
+                new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeString, 20, null, true),
+                        GdbUtils.CreateField("TOPLEVEL", "TOPLEVEL", esriFieldType.esriFieldTypeDouble, 0, null, true) });
+            IFeatureClass pipes = GdbUtils.CreateFeatureClass(workspace, "Pipe", esriGeometryType.esriGeometryPolyline, He7Environment.SpatialReference,
+                new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeString, 20, null, true),
+                        GdbUtils.CreateField("FROMMANHOLEID", "FROMMANHOLEID", esriFieldType.esriFieldTypeString, 20, null, true),
+                        GdbUtils.CreateField("TOMANHOLEID", "TOMANHOLEID", esriFieldType.esriFieldTypeString, 20, null, true) });
+            He7Environment.AddFeature(manholes, He7Environment.Point(1000, 2000), "ID", "M1", "TOPLEVEL", 12.5);
+            He7Environment.AddFeature(manholes, He7Environment.Point(1100, 2000), "ID", "M2", "TOPLEVEL", 11.0);
+            He7Environment.AddFeature(pipes, He7Environment.Line(1000, 2000, 1100, 2000), "ID", "P1", "FROMMANHOLEID", "M1", "TOMANHOLEID", "M2");
+            edit.StopEditing(true);
+            return Path.Combine(folder, "Source.mdb");
+        }
+
+        private static void AddRow(IFogElement element, IGeometry shape, params object[] fieldAndValue)
+        {
+            var values = new object[fieldAndValue.Length];
+            for (int i = 0; i < fieldAndValue.Length; i += 2)
+            {
+                values[i] = element.Fields.FindESRIName((string)fieldAndValue[i]);
+                values[i + 1] = fieldAndValue[i + 1];
+            }
+            He7Environment.AddFeature(element.ESRIFeatureClass, shape, values);
+        }
+
+        private static IDictionary<string, string> Map(IFogElement element, params string[] fieldAndColumn)
+        {
+            var map = new Dictionary<string, string>();
+            for (int i = 0; i < fieldAndColumn.Length; i += 2)
+            {
+                map[element.Fields.FindESRIName(fieldAndColumn[i])] = fieldAndColumn[i + 1];
+            }
+            return map;
+        }
+
+        private static IEnumerable<IRow> Rows(IFogElement element)
+        {
+            var rows = new List<IRow>();
+            using (var cursor = FOGCursor.MakeSearchCursor(element.ESRITable, null, false))
+            {
+                foreach (IRow row in cursor.Rows)
+                {
+                    rows.Add(row);
+                }
+            }
+            return rows;
+        }
+
+        private sealed class HeImportParameters : CalveNiaDataImportParameters, IHeProjectDataImportParameters
+        {
+        }
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Linq;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using FOG.Common;
+using FOG.GraphControls;
+using FOG.GraphControls.Management;
+using FOG.GraphControls.Settings;
+using FOG.Interfaces;
+using Xunit;
+
+namespace FOG.Tests
+{
+    [Collection("Host")]
+    public class ProfileAndCustomizationTests
+    {
+        [Fact]
+        public void ARouteOfPipesSelectedInTheMapLoadsAsAProfileOfItsManholes()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                ICalveNia project = Open(environment, "Profile");
+                IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)project.Structure.Workspace;
+                edit.StartEditing(false);
+                // three manholes along a street, the pipes between them falling from 100 to 98
+                var levels = new[] { new { Id = "M1", X = 1000.0, Top = 103.0, Bottom = 100.0 },
+                                     new { Id = "M2", X = 1100.0, Top = 103.0, Bottom = 99.0 },
+                                     new { Id = "M3", X = 1150.0, Top = 102.0, Bottom = 98.0 } };
+                foreach (var m in levels)
+                {
+                    Add(manholes, HystemExtranTests.He7Environment.Point(m.X, 2000), StructureConstants.Manholes.MANHOLE_ID, m.Id,
+                        StructureConstants.Manholes.TOP_LEVEL, m.Top, StructureConstants.Manholes.BOTTOM_LEVEL, m.Bottom);
+                }
+                for (int i = 0; i < 2; i++)
+                {
+                    Add(pipes, HystemExtranTests.He7Environment.Line(levels[i].X, 2000, levels[i + 1].X, 2000), StructureConstants.Pipes.PIPE_ID, "P" + (i + 1),
+                        StructureConstants.Pipes.FROM_MANHOLE_ID, levels[i].Id, StructureConstants.Pipes.TO_MANHOLE_ID, levels[i + 1].Id,
+                        StructureConstants.Pipes.FROM_LEVEL, levels[i].Bottom, StructureConstants.Pipes.TO_LEVEL, levels[i + 1].Bottom,
+                        StructureConstants.Pipes.LENGTH, levels[i + 1].X - levels[i].X);
+                }
+                edit.StopEditing(true);
+                SelectAll(manholes);
+                SelectAll(pipes);
+
+                // what the load-to-profile command's click reaches behind the licence check
+                // (ProfileManager.LoadMapSelectionToProfile hands the map selection to its converter)
+                var converter = new ProfileConverter { CurrentProject = project };
+                Assert.Equal(new[] { "M1", "M2", "M3" }, converter.ConvertMapSelectionToProfile().Manholes.Select(m => m.ID));
+                // the profile manager's load with the map selection: a new section, saved with the project, loaded again as a profile
+                IFOGLongitudinalSectionCollection sections = project.Structure.LongitudinalSections;
+                sections.Load();
+                sections.Add(converter.GetSectionObjectBySelection()).Name = "Quay";
+                Assert.True(sections.Save());
+                sections.Load();
+                IFOGLongitudinalSection section = sections.Single();
+                Assert.Equal("Quay", section.Name);
+                ILongitudinalProfileDataset profile = converter.GetProfileBySectionObject(section.SectionContent);
+
+                Assert.Equal(new[] { "M1", "M2", "M3" }, profile.Manholes.Select(m => m.ID));
+                Assert.Equal(new[] { 103.0, 103.0, 102.0 }, profile.Manholes.Select(m => m.TopLevel));
+                Assert.Equal(new[] { 100.0, 99.0, 98.0 }, profile.Manholes.Select(m => m.BottomLevel));
+                Assert.Equal(new[] { "P1", "P2" }, profile.Pipes.Select(p => p.ID));
+
+                // the profile window lays it out with the project's drawers: each manhole at its station along the route
+                var settings = new ProfileControlSetting(ProfileControlSetting.PROFILE_SETTING_NAME);
+                settings.DiscardAllValuesToDefaults();
+                using (var window = new LongitudalControl { Size = new System.Drawing.Size(800, 500), Settings = settings })
+                {
+                    window.DrawersFactory = project.GuiConfiguration.ProfileDrawersFactory;
+                    window.LoadData(profile);
+                }
+                Assert.Equal(new[] { 0.0, 100.0, 150.0 }, profile.Manholes.Select(m => m.FixUpX));
+            }
+        }
+
+        [Fact]
+        public void TheFlowDirectionRendererOfThePipesPutsEachArrowInTheDirectionOfItsPipesSlope()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                ICalveNia project = Open(environment, "Arrows");
+                IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)project.Structure.Workspace;
+                edit.StartEditing(false);
+                // three pipes digitised eastwards: falling, rising and flat
+                foreach (var pipe in new[] { new { Id = "P1", Slope = 0.01 }, new { Id = "P2", Slope = -0.01 }, new { Id = "P3", Slope = 0.0 } })
+                {
+                    Add(pipes, HystemExtranTests.He7Environment.Line(1000, 2000, 1100, 2000), StructureConstants.Pipes.PIPE_ID, pipe.Id, StructureConstants.Pipes.SLOPE, pipe.Slope);
+                }
+                edit.StopEditing(true);
+
+                // the HystemExtran renderer and arrow symbol on the pipes' own renderer, as the pipe symbology sets them
+                // up; the direction field chosen on the renderer's property page
+                var extensionEnvironment = new Fog.HystemExtran.Extension.HeExtensionEnvironment(null);
+                IFOGDirectionLineRenderer renderer = extensionEnvironment.CreateDirectionLineRenderer();
+                var line = new SimpleLineSymbolClass();
+                renderer.BaseRenderer = new SimpleRendererClass { Symbol = (ISymbol)line };
+                var arrow = (FogHeInterfaces.IHystemExtranDirectionLineSymbol)extensionEnvironment.CreateDirectedLineSymbol();
+                arrow.ShowArrowAtCenter = true;
+                renderer.DirectedSymbol = arrow;
+                using (var page = new Fog.HystemExtran.Extension.Customization.DirectionLine.FogDirectionLineRendererPropertyPage())
+                {
+                    ISet objects = new SetClass();
+                    objects.Add(renderer);
+                    objects.Add(pipes.ESRIFeatureClass);
+                    page.SetObjects(objects);
+                    ((System.Windows.Forms.ComboBox)page.Controls["cmbDirectionField"]).SelectedItem = pipes.Fields.FindESRIName(StructureConstants.Pipes.SLOPE);
+                    page.Apply();
+                }
+                Assert.Equal(pipes.Fields.FindESRIName(StructureConstants.Pipes.SLOPE), renderer.DirectionField);
+
+                var drawer = (IFeatureRenderer)renderer;
+                Assert.True(drawer.CanRender(pipes.ESRIFeatureClass, null));
+                Assert.False(drawer.CanRender(project.Structure[StructureConstants.Manholes.ELEMENT_NAME].ESRIFeatureClass, null));
+                drawer.PrepareFilter(pipes.ESRIFeatureClass, new QueryFilterClass());
+                var arrows = new System.Collections.Generic.Dictionary<string, double?>();
+                using (var cursor = FOGCursor.MakeSearchCursor(pipes.ESRIFeatureClass, null, false))
+                {
+                    foreach (IFeature pipe in cursor.Features)
+                    {
+                        ISymbol symbol = drawer.get_SymbolByFeature(pipe);
+                        symbol.Draw(pipe.Shape);
+                        arrows[pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.PIPE_ID)] = symbol == arrow ? arrow.ArrowSymbol.Angle : (double?)null;
+                    }
+                }
+
+                // the falling pipe's arrow points east along it, the rising pipe's west; the flat pipe keeps its plain line
+                Assert.Equal(0.0, arrows["P1"].Value, 6);
+                Assert.Equal(180.0, arrows["P2"].Value, 6);
+                Assert.Null(arrows["P3"]);
+            }
+        }
+
+        /// <summary>
+        /// A new project, opened as the repository opens it: its map document's layers in the map.
+        /// </summary>
+        private static ICalveNia Open(HystemExtranTests.He7Environment environment, string name)
+        {
+            ICalveNia project = environment.CreateAndOpenProject(name);
+            environment.Repository.ConfigurationManager.Application.OpenDocument(project.MxdFilePath);
+            return project;
+        }
+
+        private static void Add(IFogElement element, IGeometry shape, params object[] fieldAndValue)
+        {
+            for (int i = 0; i < fieldAndValue.Length; i += 2)
+            {
+                fieldAndValue[i] = element.Fields.FindESRIName((string)fieldAndValue[i]);
+            }
+            HystemExtranTests.He7Environment.AddFeature(element.ESRIFeatureClass, shape, fieldAndValue);
+        }
+
+        private static void SelectAll(IFogElement element)
+        {
+            ((IFeatureSelection)element.ESRIFeatureLayer).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
+        }
+    }
+}

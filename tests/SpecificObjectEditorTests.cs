@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using ArcMap;
+using ESRI.ArcGIS.esriSystem;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using Fog.Application;
+using Fog.HystemExtran.Extension;
+using Fog.HystemExtran.Extension.Dockables;
+using FOG.Interfaces;
+using FOG.Project.DorneTia;
+using Xunit;
+using Fake = FOG.Tests.HystemExtranTests.Fake;
+using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// The cross-section, tabular data and time series editors (009) in the dockable windows of the
+    /// HystemExtran extension (010) on a HystemExtran 7 project, behind the licence check: what is
+    /// entered and applied in an editor is in the project's dataset when it is read again.
+    /// </summary>
+    [Collection("Host")]
+    public class SpecificObjectEditorTests
+    {
+        [Fact]
+        public void ACrossSectionEnteredInTheEditorIsStoredInTheProject()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Sections");
+                using (var window = new EditorWindow(environment, new FogCrossingSectionsEditor()))
+                {
+                    project.Structure.CrossingSections.Editor.ShowWindow(true);
+                    window.Click("btnAddItem");
+                    window.AddRow(0.0, 0.0);
+                    window.AddRow(0.6, 1.2);
+                    window.Apply(project);
+                }
+
+                IFOGSpecificObjectsCollection sections = project.Structure.CrossingSections;
+                Assert.True(sections.Load());
+                IFOGSpecificObject section = sections.GetItems().Single();
+                Assert.Equal(new[] { new[] { 0.0, 0.0 }, new[] { 0.6, 1.2 } }, Rows(section.Table, 2));
+            }
+        }
+
+        [Fact]
+        public void ABasinGeometryEnteredInTheTabularDataEditorIsStoredInTheProject()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Curves");
+                using (var window = new EditorWindow(environment, new TabularDataEditorWindow()))
+                {
+                    // as a basin's curve button opens it: at the type of curve the field asks for; a basin geometry
+                    // has three columns (height, areas), the third kept in the Z of its points
+                    project.Structure.TabularData.Editor.ShowWindow((short)HeTypeTabularData.FogBasinGeometry);
+                    window.Click("btnAddItem");
+                    window.AddRow(0.0, 40.0, 42.0);
+                    window.AddRow(2.5, 40.0, 55.0);
+                    window.Apply(project);
+                }
+
+                IFOGSpecificObjectsCollection curves = project.Structure.TabularData;
+                Assert.True(curves.Load());
+                IFOGSpecificObject curve = curves.GetItems().Single();
+                Assert.Equal((short)HeTypeTabularData.FogBasinGeometry, curve.RenderingType);
+                Assert.Equal(new[] { new[] { 0.0, 40.0, 42.0 }, new[] { 2.5, 40.0, 55.0 } }, Rows(curve.Table, 3));
+            }
+        }
+
+        [Fact]
+        public void ATimeSeriesEnteredInTheEditorIsStoredInTheProject()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Series");
+                using (var window = new EditorWindow(environment, new FogTimeSeriesEditorWindow()))
+                {
+                    project.Structure.TimeSeriesSet.Editor.ShowWindow((short)HeTypeTimeSeries.tsFlow);
+                    window.Click("btnAddItem");
+                    // a new series starts with a row at its start; the editor gives a new row the time a step (an hour)
+                    // after the last one, and the values are typed in
+                    window.Type(0, 1, 12.5);
+                    window.AddRow(null, 7.0);
+                    window.Apply(project);
+                }
+
+                IFOGTimeSeriesSet set = project.Structure.TimeSeriesSet;
+                Assert.True(set.Load());
+                IFOGTimeSeries series = set.GetItems().Single();
+                Assert.Equal((short)HeTypeTimeSeries.tsFlow, series.Type);
+                Assert.Equal(new[] { 0.0, 3600.0 }, Enumerable.Range(0, series.Table.RowCount).Select(series.GetTimeInSeconds));
+                Assert.Equal(new[] { 12.5, 7.0 }, Enumerable.Range(0, series.Table.RowCount).Select(series.GetDataValue));
+            }
+        }
+
+        private static IEnumerable<double[]> Rows(IFOGSpecificObjectTable table, int columns)
+        {
+            return Enumerable.Range(0, table.RowCount).Select(row => table.Get(row).Take(columns).ToArray()).ToList();
+        }
+
+        /// <summary>
+        /// A dockable window of the extension as the host creates it (OnCreate with the application), its
+        /// control shown in a window, with the extension environment the HystemExtran extension registers
+        /// at its start answering the extension of the test's project.
+        /// </summary>
+        private sealed class EditorWindow : IDisposable
+        {
+            private readonly IDockableWindowDef m_definition;
+            private readonly Host m_host;
+            private readonly EditorExtension m_extension;
+            private readonly DockableWindow m_window;
+            private readonly IFogExtensionEnvironment m_previousEnvironment;
+            private readonly IFogApplication m_fogApplication;
+            private readonly Form m_form = new Form();
+
+            public EditorWindow(He7Environment environment, IDockableWindowDef definition)
+            {
+                IApplication application = environment.Repository.ConfigurationManager.Application;
+                m_host = ((MxApplication)application).Host;
+                m_extension = new EditorExtension(environment.Repository.ConfigurationManager.Extension);
+                m_host.Extensions.Add(m_extension);
+                m_fogApplication = new FogApplicationFactory().CreateApplication();
+                m_previousEnvironment = m_fogApplication.ExtensionEnvironment;
+                m_fogApplication.RegisterExtensionEnvironment(new HeExtensionEnvironment(
+                    Fake.Of<IFogExtensionLocator>((member, args) => m_extension)));
+
+                m_definition = definition;
+                m_definition.OnCreate(application);
+                m_window = new DockableWindow(m_definition);
+                m_host.DockableWindows.Add(m_window);
+                Control control = Control.FromHandle(new IntPtr(m_definition.ChildHWND));
+                control.Dock = DockStyle.Fill;
+                m_form.Size = new System.Drawing.Size(900, 700);
+                m_form.Controls.Add(control);
+                m_form.Show();
+            }
+
+            public void Click(string name)
+            {
+                Control[] found = m_form.Controls.Find(name, true);
+                if (found.Length > 0)
+                {
+                    ((Button)found.Single()).PerformClick();
+                    return;
+                }
+                ToolStripItem item = All(m_form).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(i => i.Name == name);
+                Assert.True(item.Enabled, name + " is disabled");
+                item.PerformClick();
+            }
+
+            /// <summary>
+            /// A new row of the table, then the values typed into its cells (null: the cell is left as it is).
+            /// </summary>
+            public void AddRow(params double?[] values)
+            {
+                Click("btnAddRow");
+                int row = Grid.Rows.Count - 1;
+                for (int column = 0; column < values.Length; column++)
+                {
+                    if (values[column].HasValue)
+                    {
+                        Type(row, column, values[column].Value);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// A value typed into a cell of the table.
+            /// </summary>
+            public void Type(int row, int column, double value)
+            {
+                Grid[column, row].Value = value;
+            }
+
+            private DataGridView Grid
+            {
+                get { return (DataGridView)m_form.Controls.Find("dgvValues", true).Single(); }
+            }
+
+            /// <summary>
+            /// Apply, in an edit session on the project's workspace that is saved afterwards.
+            /// </summary>
+            public void Apply(ICalveNia project)
+            {
+                IWorkspace workspace = project.Structure.Workspace;
+                var context = new FOG.Common.ApplicationContext(m_host.Application);
+                context.StartEditing(workspace);
+                Click("btnApply");
+                context.StopEditing(workspace, true);
+            }
+
+            private static IEnumerable<Control> All(Control parent)
+            {
+                return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
+            }
+
+            public void Dispose()
+            {
+                m_definition.OnDestroy();
+                m_host.DockableWindows.Remove(m_window);
+                m_host.Extensions.Remove(m_extension);
+                // the environment the application had before (none, where no extension started yet)
+                typeof(FogAbstractApplication).GetProperty("ExtensionEnvironment").SetValue(m_fogApplication, m_previousEnvironment);
+                m_form.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The project's extension as the host lists it, with the editing context and the button
+        /// manager the editors bind to.
+        /// </summary>
+        private sealed class EditorExtension : IFogExtension, IExtension
+        {
+            private readonly IFogExtension m_extension;
+
+            public EditorExtension(IFogExtension extension)
+            {
+                m_extension = extension;
+                IFogEditorEvents events = Fake.Of<IFogEditorEvents>((member, args) => null);
+                Editor = Fake.Of<ICalveNiaEditingContext>((member, args) => member == "get_EditorEvents" ? events : null);
+                ButtonManager = Fake.Of<IFogButtonManager>((member, args) => null);
+            }
+
+            public IApplication Application => m_extension.Application;
+            public IFogApplicationDescription ApplicationDescription => null;
+            public IFogApplication FogApplication => new FogApplicationFactory().CreateApplication();
+            public ICalveNiaEditingContext Editor { get; }
+            public IFogDocumentEvents DocumentEvents => null;
+            public IFogActiveViewEvents ActiveViewEvents => null;
+            public bool Enabled => true;
+            public IFogButtonManager ButtonManager { get; }
+            public IFogConfigurationManager ConfigurationManager => m_extension.ConfigurationManager;
+            public ICalveNiaRepository ProjectRepository => m_extension.ProjectRepository;
+            public IFogProfileManager ProfileManager => null;
+            public IFogVisualizer Visualizer => null;
+            public IFogSettingsManager Options => m_extension.Options;
+            public ILicenseProxy License => null;
+            public IHelpFactory HelpFactory => null;
+            public string Name => "FOG editors test extension";
+
+            public void ShowAbout()
+            {
+            }
+
+            public void Startup(ref object initializationData)
+            {
+            }
+
+            public void Shutdown()
+            {
+            }
+        }
+    }
+}
