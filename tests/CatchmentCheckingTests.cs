@@ -135,8 +135,11 @@ namespace FOG.Tests
                 IFogTopology topology = structure.Topology;
                 topology.Validate(null);
 
-                // the error viewer lists the overlap; its OK fixes it by the first method, "add to biggest neighbour area"
+                // the error viewer lists the overlap; its OK (enabled while the project is edited) fixes it by the first
+                // method, "add to biggest neighbour area"
                 Assert.Empty(messages);
+                var context = new FOG.Common.ApplicationContext(structure.Application);
+                context.StartEditing(structure.Workspace);
                 using (var viewer = new FogCatchmentTopologyErrorViewer(project))
                 {
                     viewer.Show(FOG.Common.ApplicationContext.Current.ApplicationWnd);
@@ -146,6 +149,7 @@ namespace FOG.Tests
                     ((Button)Find(viewer, "btnOK")).PerformClick();
                     Assert.Equal(0, grid.Rows.Count);
                 }
+                context.StopEditing(structure.Workspace, true);
 
                 // the strip stays with C1 and leaves C2; checked again, no overlap is left
                 Assert.False(topology.Errors.HasErrors);

@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using CalveNia.HE7Flooding2D.Factories;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
@@ -11,8 +15,10 @@ using FOG.Project.DataTransfer;
 using FOG.Project.DorneTia;
 using FOG.Project.DorneTia.DataTransfer;
 using FOG.Project.HystemExtran7;
+using FOG.Project.ProjectManagement;
 using Xunit;
 using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+using Set2D = CalveNia.HE7Flooding2D.Structure.Flooding2DStructureConstants.Simulation2DParameterSet;
 
 namespace FOG.Tests
 {
@@ -67,6 +73,54 @@ namespace FOG.Tests
                     Assert.Equal(0.3, pipes.GetNullableRowValue<double>(pipe, StructureConstants.Pipes.DIAMETER));
                     // the pipe is drawn between its imported manholes
                     Assert.Equal(100.0, ((IPolyline)pipe.Shape).Length, 6);
+                }
+                finally
+                {
+                    File.Delete(database);
+                }
+            }
+        }
+
+        [Fact]
+        public void A2DParameterSetExportedToANativeDatabaseIsImportedBack()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia source = With2DPlugin(environment.CreateAndOpenProject("Exported2D"));
+                IFogElement sets = source.Structure[Set2D.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)source.Structure.Workspace;
+                edit.StartEditing(false);
+                IRow row = sets.ESRITable.CreateRow();
+                sets.SetRowValue(row, Set2D.NAME, "Heavy rain");
+                sets.SetRowValue(row, Set2D.MODEL_DIRECTORY, "Model1");
+                sets.SetRowValue(row, Set2D.EXTRAN_PARAMETER_SET, "Extran1");
+                sets.SetRowValue(row, Set2D.SIMULATION_2D_START, new DateTime(2020, 6, 1, 12, 30, 0));
+                sets.SetRowValue(row, Set2D.MAXIMUM_EXCHANGE_TIMESTEP, 5.0);
+                sets.SetRowValue(row, Set2D.MINIMUM_EXCHANGE_TIMESTEP, 0.5);
+                sets.SetRowValue(row, Set2D.START_2D_LATER, true);
+                sets.SetRowValue(row, Set2D.OUTPUT_TIMESTEP, 2.5);
+                row.Store();
+                edit.StopEditing(true);
+                string database = Path.Combine(Path.GetTempPath(), "fog-he7-native-2d-" + Guid.NewGuid().ToString("N") + ".idbf");
+                try
+                {
+                    ((HystemExtran7Project)source).ExportNativeDatabase(database);
+
+                    var target = (FOGHystemExtranProject)With2DPlugin(environment.CreateAndOpenProject("Imported2D"));
+                    target.ImportNativeDatabase(database, ImportDataTransferMode.All, new[] { HeNativeImportSection.Extran2DParameterSets });
+
+                    sets = target.Structure[Set2D.ELEMENT_NAME];
+                    IRow set = Assert.Single(Rows(sets));
+                    Assert.Equal("Heavy rain", sets.GetRowValue<string>(set, Set2D.NAME));
+                    Assert.Equal("Model1", sets.GetRowValue<string>(set, Set2D.MODEL_DIRECTORY));
+                    Assert.Equal("Extran1", sets.GetRowValue<string>(set, Set2D.EXTRAN_PARAMETER_SET));
+                    Assert.Equal(new DateTime(2020, 6, 1, 12, 30, 0), sets.GetNullableRowValue<DateTime>(set, Set2D.SIMULATION_2D_START));
+                    Assert.Equal(5.0, sets.GetNullableRowValue<double>(set, Set2D.MAXIMUM_EXCHANGE_TIMESTEP));
+                    Assert.Equal(0.5, sets.GetNullableRowValue<double>(set, Set2D.MINIMUM_EXCHANGE_TIMESTEP));
+                    Assert.Equal(true, sets.GetNullableRowValue<bool>(set, Set2D.START_2D_LATER));
+                    // the flag left empty is exported as false, the output time step in minutes
+                    Assert.Equal(false, sets.GetNullableRowValue<bool>(set, Set2D.OUTPUT_TIMESTEPS_ACTIVE));
+                    Assert.Equal(2.5, sets.GetNullableRowValue<double>(set, Set2D.OUTPUT_TIMESTEP));
                 }
                 finally
                 {
@@ -179,6 +233,50 @@ namespace FOG.Tests
                 }
             }
             return rows;
+        }
+
+        /// <summary>
+        /// The project with the 2D plug-in, as an installation holding it instantiates the
+        /// plug-in for the project's structure and offers it through its configuration.
+        /// </summary>
+        private static ICalveNia With2DPlugin(ICalveNia project)
+        {
+            var factories = new FogPluginFactories();
+            factories.AddPluginFactories(new IPluginFactory[] { new FogHe7Flooding2DFactory() });
+            factories.InstantiatePlugins(project.Structure);
+            var configuration = (IFogConfigurationManager)new PluginConfiguration(project.ConfigurationManager, factories).GetTransparentProxy();
+            ((FOG.Project.CalveNia)project).Init(configuration, project.MxdFilePath, project.Metadata);
+            return project;
+        }
+
+        /// <summary>
+        /// The environment's configuration, offering the plug-in factories besides.
+        /// </summary>
+        private sealed class PluginConfiguration : RealProxy, IRemotingTypeInfo
+        {
+            private readonly IFogConfigurationManager m_configuration;
+            private readonly IFogPluginFactories m_factories;
+
+            public PluginConfiguration(IFogConfigurationManager configuration, IFogPluginFactories factories)
+                : base(typeof(IFogConfigurationManager))
+            {
+                m_configuration = configuration;
+                m_factories = factories;
+            }
+
+            public string TypeName { get; set; }
+
+            public bool CanCastTo(Type fromType, object o)
+            {
+                return fromType == typeof(IFogConfigurationManager) || fromType == typeof(IFogPluginFactoriesProvider);
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object result = call.MethodName == "get_PluginFactories" ? m_factories : call.MethodBase.Invoke(m_configuration, call.InArgs);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
         }
 
         private sealed class HeImportParameters : CalveNiaDataImportParameters, IHeProjectDataImportParameters

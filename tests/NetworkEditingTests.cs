@@ -198,7 +198,6 @@ namespace FOG.Tests
                     AddPipe(pipes, "P1", He7Environment.Line(1000, 2000, 1100, 2000), "M1", "M2");
                     AddPipe(pipes, "P2", He7Environment.Line(1050, 2100, 1050, 2050), "M4", "M3");
                 });
-                WithVisualizer(environment);
                 var tool = new Fog.HystemExtran.Extension.Network.Design.SplitAndPasteTool();
                 Click(environment, tool);
                 var context = new FOG.Common.ApplicationContext(Application(environment));
@@ -248,19 +247,6 @@ namespace FOG.Tests
             // the extension the licence check passes the click to
             typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, extension);
             command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
-        }
-
-        /// <summary>
-        /// The extension of the environment with the visualizer of the values an object is given
-        /// (the HystemExtran extension's), which the harness's extension does not answer.
-        /// </summary>
-        private static void WithVisualizer(He7Environment environment)
-        {
-            FieldInfo field = typeof(He7Environment).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance);
-            var extension = (IFogExtension)field.GetValue(environment);
-            var visualizer = new FOG.Project.FOGSimpleVisualizer();
-            field.SetValue(environment, HystemExtranTests.Fake.Of<IFogExtension>((member, args) => member == "get_Visualizer" ? visualizer
-                : typeof(IFogExtension).GetMethod(member).Invoke(extension, args)));
         }
 
         private static IApplication Application(He7Environment environment)

@@ -9,6 +9,7 @@ using FOG.Common;
 using FOG.GraphControls;
 using FOG.GraphControls.Management;
 using FOG.GraphControls.Settings;
+using FogNumericControl = FOG.Common.FogNumericControl;
 using FOG.Interfaces;
 using Xunit;
 
@@ -133,6 +134,237 @@ namespace FOG.Tests
                 Assert.Equal(0.0, arrows["P1"].Value, 6);
                 Assert.Equal(180.0, arrows["P2"].Value, 6);
                 Assert.Null(arrows["P3"]);
+            }
+        }
+
+        [Fact]
+        public void TheProfileWindowsActionsZoomTheMapSetItsOptionsAndPutTheProfileOnTheLayout()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                ICalveNia project = Open(environment, "Window");
+                IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)project.Structure.Workspace;
+                edit.StartEditing(false);
+                Add(manholes, HystemExtranTests.He7Environment.Point(1000, 2000), StructureConstants.Manholes.MANHOLE_ID, "M1",
+                    StructureConstants.Manholes.TOP_LEVEL, 103.0, StructureConstants.Manholes.BOTTOM_LEVEL, 100.0);
+                Add(manholes, HystemExtranTests.He7Environment.Point(1200, 2000), StructureConstants.Manholes.MANHOLE_ID, "M2",
+                    StructureConstants.Manholes.TOP_LEVEL, 103.0, StructureConstants.Manholes.BOTTOM_LEVEL, 99.0);
+                Add(pipes, HystemExtranTests.He7Environment.Line(1000, 2000, 1200, 2000), StructureConstants.Pipes.PIPE_ID, "P1",
+                    StructureConstants.Pipes.FROM_MANHOLE_ID, "M1", StructureConstants.Pipes.TO_MANHOLE_ID, "M2",
+                    StructureConstants.Pipes.FROM_LEVEL, 100.0, StructureConstants.Pipes.TO_LEVEL, 99.0, StructureConstants.Pipes.LENGTH, 200.0);
+                edit.StopEditing(true);
+                SelectAll(manholes);
+                SelectAll(pipes);
+
+                using (var window = new ProfileWindow(environment))
+                {
+                    ProfileManager manager = window.Manager;
+                    // load to profile: the map selection in the window
+                    manager.LoadMapSelectionToProfile();
+                    Assert.Equal(new[] { "M1", "M2" }, manager.ProfileDataset.Manholes.Select(m => m.ID));
+
+                    // zoom to profile: the map shows the route
+                    var document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)environment.Repository.ConfigurationManager.Application.Document;
+                    manager.ZoomMapToCurrentLongitudinalSection();
+                    IEnvelope extent = ((IActiveView)document.FocusMap).Extent;
+                    Assert.True(extent.XMin <= 1000 && extent.XMax >= 1200 && extent.XMax - extent.XMin < 1000, extent.XMin + ".." + extent.XMax);
+                    Assert.Equal(1100.0, (extent.XMin + extent.XMax) / 2, 6);
+
+                    // options: a manual extent of 20..80 m along the route (95..105 m high), applied with OK, is what the window shows
+                    WhenShown("ProfileOptionsDialog", dialog =>
+                    {
+                        ((System.Windows.Forms.RadioButton)Find(dialog, "rbManualExtent")).Checked = true;
+                        ((FogNumericControl)Find(dialog, "txtMinX")).Value = 20f;
+                        ((FogNumericControl)Find(dialog, "txtMaxX")).Value = 80f;
+                        ((FogNumericControl)Find(dialog, "txtMinY")).Value = 95f;
+                        ((FogNumericControl)Find(dialog, "txtMaxY")).Value = 105f;
+                        ((System.Windows.Forms.Button)Find(dialog, "btnOK")).PerformClick();
+                    });
+                    manager.ShowProfileOptions();
+                    Assert.Null(Unexpected());
+                    IDomain2D shown = manager.CurrentPhysicalDomains.Values.First();
+                    Assert.Equal(20.0, shown.MinX, 6);
+                    Assert.Equal(80.0, shown.MaxX, 6);
+                    Assert.Equal(95.0, shown.MinY, 6);
+
+                    // insert into layout: the profile element on the page of the layout view
+                    document.ActiveView = (IActiveView)document.PageLayout;
+                    WhenShown("no dialog", dialog => { });
+                    manager.MirrorProfileToLayoutElement();
+                    Assert.Null(Unexpected());
+                    IElement[] elements = Elements(document.PageLayout);
+                    IElement profileElement = elements.Single();
+                    Assert.Equal("LongitudinalProfile", ((IElementProperties)profileElement).Type);
+                    Assert.True(profileElement.Geometry.Envelope.Width > 0);
+                }
+            }
+        }
+
+        private static IElement[] Elements(IPageLayout layout)
+        {
+            var container = (IGraphicsContainer)layout;
+            var elements = new System.Collections.Generic.List<IElement>();
+            container.Reset();
+            for (IElement element; (element = container.Next()) != null;)
+            {
+                elements.Add(element);
+            }
+            return elements.ToArray();
+        }
+
+        private static System.Windows.Forms.Control Find(System.Windows.Forms.Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// What the user does in the next modal dialog, once it is shown: the answer where it is the dialog named,
+        /// else (a message) it is closed and its text returned by the next call of Unexpected.
+        /// </summary>
+        private static void WhenShown(string dialogType, Action<System.Windows.Forms.Form> answer)
+        {
+            System.Windows.Forms.Application.Idle -= s_idle;
+            s_idle = (sender, e) =>
+            {
+                System.Windows.Forms.Form dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(form => form.Modal && form.Visible);
+                if (dialog == null || dialog.Tag as string == "answered")
+                {
+                    return;
+                }
+                dialog.Tag = "answered";
+                try
+                {
+                    if (dialog.GetType().Name != dialogType || answer == null)
+                    {
+                        // a message box: its text
+                        throw new InvalidOperationException(dialog.Text + ": " + string.Join(" ", dialog.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Where(field => field.FieldType == typeof(string)).Select(field => field.GetValue(dialog))));
+                    }
+                    Action<System.Windows.Forms.Form> once = answer;
+                    answer = null;
+                    once(dialog);
+                }
+                catch (Exception ex)
+                {
+                    s_unexpected += ex.Message;
+                    dialog.Close();
+                }
+            };
+            System.Windows.Forms.Application.Idle += s_idle;
+        }
+
+        private static string s_unexpected;
+        private static EventHandler s_idle;
+
+        private static string Unexpected()
+        {
+            System.Windows.Forms.Application.Idle -= s_idle;
+            string text = s_unexpected;
+            s_unexpected = null;
+            return text;
+        }
+
+        /// <summary>
+        /// The profile window as the host creates it (the HystemExtran extension's dockable window, OnCreate with the
+        /// application), with the extension's profile manager initialised as the extension's start does, once the
+        /// licence lets it through.
+        /// </summary>
+        private sealed class ProfileWindow : IDisposable
+        {
+            private readonly ArcMap.Host m_host;
+            private readonly ProfileExtension m_extension;
+            private readonly ArcMap.DockableWindow m_window;
+            private readonly IFogApplication m_fogApplication;
+            private readonly IFogExtensionEnvironment m_previousEnvironment;
+            private readonly System.Windows.Forms.Form m_form = new System.Windows.Forms.Form();
+            private readonly ESRI.ArcGIS.Framework.IDockableWindowDef m_definition;
+
+            public ProfileWindow(HystemExtranTests.He7Environment environment)
+            {
+                ESRI.ArcGIS.Framework.IApplication application = environment.Repository.ConfigurationManager.Application;
+                m_host = ((ArcMap.MxApplication)application).Host;
+                // the user's settings as read from a settings file holding no tasks yet (an empty task list)
+                var settings = (FOG.Project.FOGUserSettings)environment.Repository.ConfigurationManager.CurrentUser.Settings;
+                settings.Tasks_2 = settings.Tasks_2 ?? new FOGTasks();
+                m_fogApplication = new Fog.Application.FogApplicationFactory().CreateApplication();
+                m_previousEnvironment = m_fogApplication.ExtensionEnvironment;
+                m_extension = new ProfileExtension(environment.Repository.ConfigurationManager.Extension, m_fogApplication);
+                m_host.Extensions.Add(m_extension);
+                m_fogApplication.RegisterExtensionEnvironment(new Fog.HystemExtran.Extension.HeExtensionEnvironment(
+                    HystemExtranTests.Fake.Of<IFogExtensionLocator>((member, args) => m_extension)));
+                Manager = new ProfileManager();
+                m_extension.Manager = Manager;
+                Manager.Initialize(m_extension);
+
+                m_definition = new Fog.HystemExtran.Extension.Dockables.FogLongitudinalProfile();
+                m_definition.OnCreate(application);
+                m_window = new ArcMap.DockableWindow(m_definition);
+                m_host.DockableWindows.Add(m_window);
+                System.Windows.Forms.Control control = System.Windows.Forms.Control.FromHandle(new IntPtr(m_definition.ChildHWND));
+                control.Dock = System.Windows.Forms.DockStyle.Fill;
+                m_form.Size = new System.Drawing.Size(900, 500);
+                m_form.Controls.Add(control);
+                m_form.Show();
+            }
+
+            public ProfileManager Manager { get; private set; }
+
+            public void Dispose()
+            {
+                m_definition.OnDestroy();
+                m_host.DockableWindows.Remove(m_window);
+                m_host.Extensions.Remove(m_extension);
+                typeof(Fog.Application.FogAbstractApplication).GetProperty("ExtensionEnvironment").SetValue(m_fogApplication, m_previousEnvironment);
+                m_form.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The HystemExtran extension as the host lists it, with its profile manager, editing context and document events.
+        /// </summary>
+        private sealed class ProfileExtension : IFogExtension, ESRI.ArcGIS.esriSystem.IExtension
+        {
+            private readonly IFogExtension m_extension;
+
+            public ProfileExtension(IFogExtension extension, IFogApplication fogApplication)
+            {
+                m_extension = extension;
+                FogApplication = fogApplication;
+                IFogEditorEvents events = HystemExtranTests.Fake.Of<IFogEditorEvents>((member, args) => null);
+                Editor = HystemExtranTests.Fake.Of<ICalveNiaEditingContext>((member, args) => member == "get_EditorEvents" ? events : null);
+                DocumentEvents = HystemExtranTests.Fake.Of<IFogDocumentEvents>((member, args) => null);
+            }
+
+            public ProfileManager Manager { get; set; }
+            public ESRI.ArcGIS.Framework.IApplication Application => m_extension.Application;
+            public IFogApplicationDescription ApplicationDescription => null;
+            public IFogApplication FogApplication { get; }
+            public ICalveNiaEditingContext Editor { get; }
+            public IFogDocumentEvents DocumentEvents { get; }
+            public IFogActiveViewEvents ActiveViewEvents => null;
+            public bool Enabled => true;
+            public IFogButtonManager ButtonManager => null;
+            public IFogConfigurationManager ConfigurationManager => m_extension.ConfigurationManager;
+            public ICalveNiaRepository ProjectRepository => m_extension.ProjectRepository;
+            public IFogProfileManager ProfileManager => Manager;
+            public IFogVisualizer Visualizer => null;
+            public IFogSettingsManager Options => m_extension.Options;
+            public ILicenseProxy License => null;
+            public IHelpFactory HelpFactory => null;
+            public string Name => "FOG profile test extension";
+
+            public void ShowAbout()
+            {
+            }
+
+            public void Startup(ref object initializationData)
+            {
+            }
+
+            public void Shutdown()
+            {
             }
         }
 

@@ -35,7 +35,6 @@ namespace FOG.Tests
             {
                 ICalveNia project = environment.CreateAndOpenProject("Manager");
                 He7ResultManager manager = LoadResult(project);
-                ICalveNiaEditingContext editor = UseHostEditor(project);
                 new ApplicationContext(project.Structure.Application).Editor.StartEditing(project.Structure.Workspace);
 
                 // the result manager command's click
@@ -54,7 +53,6 @@ namespace FOG.Tests
                 Assert.True(project.Structure[StructureConstants.PipeResults.ELEMENT_NAME].IsEmpty);
                 new ApplicationContext(project.Structure.Application).Editor.StopEditing(true);
                 CloseForms();
-                ((IDisposable)editor).Dispose();
             }
         }
 
@@ -243,31 +241,66 @@ namespace FOG.Tests
             }
         }
 
-        /// <summary>
-        /// The project's structure answers the editing context of the host's editor, as the
-        /// extension's does once it has started (with editor events of the program's own context).
-        /// </summary>
-        private static ICalveNiaEditingContext UseHostEditor(ICalveNia project)
-        {
-            var structure = project.Structure;
-            IFogExtension extension = structure.Extension;
-            if (FOG.Common.ArcGisSystem.Events.FogContextEventFactoryProvider.Default.EventsFactory == null)
-            {
-                FOG.Common.ArcGisSystem.Events.FogContextEventFactoryProvider.Default.InitializeEmitterFactory(
-                    new FOG.Project.ProjectCore.FogOwnContextEventFactory());
-            }
-            var editor = new CalveNiaEditingContext(new ApplicationContext(structure.Application).Editor, extension);
-            IFogExtension withEditor = HystemExtranTests.Fake.Of<IFogExtension>((member, args) => member == "get_Editor"
-                ? editor : typeof(IFogExtension).GetMethod(member).Invoke(extension, args));
-            structure.GetType().GetProperty("Extension").DeclaringType.GetProperty("Extension").SetValue(structure, withEditor);
-            return editor;
-        }
-
         private static void CloseForms()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
                 form.Close();
+            }
+        }
+
+        [Fact]
+        public void TheTimeSeriesViewerToolShowsTheFlowsOfTheClickedPipe()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Viewer");
+                He7ResultManager manager = LoadResult(project);
+                UseViewerWindows(project);
+
+                // the pipe flows chosen in the result type combobox; what the tool's click on R1 reaches
+                IFogTimeSeriesDescriptions types = project.Structure.SimulationTimeSeriesTypes;
+                types.CurrentIndex = Enumerable.Range(0, types.Count).Single(i => types[i].ObjectClassName == StructureConstants.Pipes.ELEMENT_NAME);
+                manager.ShowTimeSeries(types.SelectedDescription, "R1", He7Environment.Point(1025, 2000));
+
+                IFOGTimeSeriesViewer viewer = project.Structure.Simulation.TimeSeriesViewer;
+                IFOGTimeSeries series = viewer.CurrentData.GetItems().Single();
+                Assert.Equal("Flow rate Q (R1)", series.ID);
+                long start = new DateTime(2020, 6, 1, 10, 0, 0).Ticks / TimeSpan.TicksPerSecond;
+                Assert.Equal(new[] { (double)start, start + 300 }, new[] { series.GetTimeInSeconds(0), series.GetTimeInSeconds(1) });
+                Assert.Equal(new[] { 250.0, 50.0 }, new[] { series.GetDataValue(0), series.GetDataValue(1) });
+                Assert.Same(viewer.CurrentData, viewer.Viewer.TimeSeriesDataSet);
+                CloseForms();
+            }
+        }
+
+        /// <summary>
+        /// The viewer windows of the simulation, as the extension environment's collection makes
+        /// them (the harness's application has no environment): a window of the time series viewer
+        /// with the viewer control of the project's configuration.
+        /// </summary>
+        private static void UseViewerWindows(ICalveNia project)
+        {
+            typeof(FogSimulation).GetField("m_timeSeriesViewerWindows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(project.Structure.Simulation, new ViewerWindows(project));
+        }
+
+        private sealed class ViewerWindows : FogWindowCollection
+        {
+            private readonly ICalveNia m_project;
+
+            public ViewerWindows(ICalveNia project)
+            {
+                m_project = project;
+            }
+
+            public override IFOGWindow CreateNewWindow()
+            {
+                ITimeSerieViewerControl control = m_project.GuiConfiguration.TimeSeriesViewerControl;
+                control.Project = m_project;
+                var window = new FOGWindowDialog(new FOG.GraphControls.FormTimeSeriesViewer { Viewer = control });
+                AvailableWindows.Add(window);
+                return window;
             }
         }
     }

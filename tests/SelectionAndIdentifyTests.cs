@@ -25,7 +25,6 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                WithEditorAndViewEvents(environment);
                 IFogStructure structure = OpenedProject(environment, "Identify");
                 IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
                 var edit = (IWorkspaceEdit)structure.Workspace;
@@ -54,7 +53,6 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                WithEditorAndViewEvents(environment);
                 IFogStructure structure = OpenedProject(environment, "Group");
                 IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
                 AddNetwork(structure, new[] { "M1", "M2", "M3", "M4" }, "P1 M1 M2", "P2 M2 M3", "P3 M3 M4");
@@ -89,7 +87,6 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                WithEditorAndViewEvents(environment);
                 IFogStructure structure = OpenedProject(environment, "Route");
                 // M1 - M2 - M3 along a line, a branch from M2 to M4 to the north
                 AddNetwork(structure, new[] { "M1", "M2", "M3", "M4" }, "P1 M1 M2", "P2 M2 M3", "P3 M2 M4");
@@ -116,7 +113,6 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                WithEditorAndViewEvents(environment);
                 IFogStructure structure = OpenedProject(environment, "AboveBelow");
                 // M1 -> M2 -> M3 -> M4 along a line, M5 -> M2 from the north
                 AddNetwork(structure, new[] { "M1", "M2", "M3", "M4", "M5" }, "P1 M1 M2", "P2 M2 M3", "P3 M3 M4", "P4 M5 M2");
@@ -142,7 +138,6 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                WithEditorAndViewEvents(environment);
                 IFogStructure structure = OpenedProject(environment, "Saved");
                 AddNetwork(structure, new[] { "M1", "M2", "M3", "M4" }, "P1 M1 M2", "P2 M2 M3", "P3 M3 M4");
                 IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
@@ -265,25 +260,6 @@ namespace FOG.Tests
             typeof(Fog.Extension.Impl.FogMxGuiEntity).GetProperty("Extension", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(command, configuration.Extension, null);
             return command;
-        }
-
-        /// <summary>
-        /// The environment's extension, given what the windows and tools here read of what the
-        /// extension's start-up sets up: an editing context and the active view's events (whose
-        /// emitters need the legacy extension the environment does not start; none is raised here).
-        /// </summary>
-        private static void WithEditorAndViewEvents(He7Environment environment)
-        {
-            FieldInfo field = typeof(He7Environment).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance);
-            var original = (IFogExtension)field.GetValue(environment);
-            IFogEditorEvents editorEvents = HystemExtranTests.Fake.Of<IFogEditorEvents>((member, args) => null);
-            ICalveNiaEditingContext editor = HystemExtranTests.Fake.Of<ICalveNiaEditingContext>((member, args) =>
-                member == "get_EditorEvents" ? editorEvents : (object)false);
-            IFogActiveViewEvents viewEvents = HystemExtranTests.Fake.Of<IFogActiveViewEvents>((member, args) => null);
-            field.SetValue(environment, HystemExtranTests.Fake.Of<IFogExtension>((member, args) =>
-                member == "get_Editor" ? editor :
-                member == "get_ActiveViewEvents" ? viewEvents :
-                typeof(IFogExtension).GetMethods().Single(method => method.Name == member && method.GetParameters().Length == args.Length).Invoke(original, args)));
         }
 
         private static IEnumerable<string> Texts(Control control)

@@ -656,7 +656,9 @@ namespace Evdania.Business.Framework
                     // carrying the attribute that has no matching parameter makes the indexer
                     // throw.
                     string parameterName = string.Format("@{0}", pi.Name.ToUpper());
-                    command.Parameters[parameterName].Value = pi.GetValue(this, null);
+                    // A TimeSpan is written as minutes, as ReadFromDataRow reads it back.
+                    object value = pi.GetValue(this, null);
+                    command.Parameters[parameterName].Value = value is TimeSpan ? (object)((TimeSpan)value).TotalMinutes : value;
                 }
             }
 

@@ -250,7 +250,7 @@ namespace AxisArea
 	/// </summary>
 	internal sealed class AxisList :
 		System.Collections.Generic.IEnumerable<Axis>,
-		System.Collections.IEnumerable,IAxisAreaList
+		System.Collections.IEnumerable,IAxisAreaList, IBiVerticalArea
 	{
 		#region enumerator
 		/// <summary>

@@ -130,7 +130,9 @@ namespace FOG.GraphControls
                 // have a size to work with.
                 if (viewPort.DevicePort.IsEmpty)
                     NormalizeDeviceViewPort(viewPort, ViewPort2D.DefaultDevicePort);
-                viewPort.PhysicalPort = GetPhysicalPortWithConstrains(new Domain2D(extent), name);
+                // An area without a size yet (a layout element before its first draw) takes the extent as it is; its
+                // first resize applies the constraints.
+                viewPort.PhysicalPort = Width == 0 && Height == 0 ? new Domain2D(extent) : GetPhysicalPortWithConstrains(new Domain2D(extent), name);
                 currentPhysicalDomains.Add(name, viewPort.PhysicalPort);
             }
             viewPorts.RecalculateGeneralViewPort();

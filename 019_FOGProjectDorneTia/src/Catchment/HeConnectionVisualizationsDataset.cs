@@ -10,16 +10,13 @@ namespace FOG.Project.DorneTia.Catchment
 {
     public class HeConnectionVisualizationsDataset : FogConnectionTableRowsDataset, IHeAssignmentVisualizationDataset
     {
-        /// <summary>
-        /// The row is always built with locked set to false, whatever the value read above.
-        /// </summary>
         protected override IFogConnectionTableRow ToConnectionRowObject(IRow connectionTableRow)
         {
             var areaDatasetName = m_connectionTableElement.GetRowValue<string>(connectionTableRow, HeStructureConstants.ConnectionLines.FROM_DATASET_NAME);
             var areaID = m_connectionTableElement.GetRowValue<string>(connectionTableRow, HeStructureConstants.ConnectionLines.FROM_ID);
             var connectionPointID = m_connectionTableElement.GetRowValue<string>(connectionTableRow, StructureConstants.ConnectionTable.CONNECTION_POINT_ID);
             var locked = m_connectionTableElement.GetNullableRowValue<bool>(connectionTableRow, StructureConstants.ConnectionTable.LOCKED) ?? false;
-            return new HeConnectionVisualizationRow(connectionTableRow.OID, connectionPointID, areaDatasetName, areaID, false);
+            return new HeConnectionVisualizationRow(connectionTableRow.OID, connectionPointID, areaDatasetName, areaID, locked);
         }
 
         protected override RowsWritingTask InstantiateRowWriting(IFogConnectionTableRowCollection rows, string query)

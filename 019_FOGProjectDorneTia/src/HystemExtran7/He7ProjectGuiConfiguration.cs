@@ -18,6 +18,14 @@ namespace FOG.Project.HystemExtran7
             PostInitialize();
         }
 
+        /// <summary>
+        /// Each window of the time series viewer gets a viewer of its own.
+        /// </summary>
+        public override ITimeSerieViewerControl TimeSeriesViewerControl
+        {
+            get { return new He7TimeSeriesViewerControl(); }
+        }
+
         public override IProfileDrawersFactory ProfileDrawersFactory
         {
             get { return m_drawerFactory; }

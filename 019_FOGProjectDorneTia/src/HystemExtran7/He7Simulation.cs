@@ -135,6 +135,43 @@ namespace FOG.Project.HystemExtran7
             return summary;
         }
 
+        /// <summary>
+        /// The series of the clicked manhole or pipe joins those the time series viewer shows.
+        /// </summary>
+        public override void ShowTimeSeries(IFogTimeSeriesDescription timeSeriesDescription, string id, ESRI.ArcGIS.Geometry.IPoint sourcePoint)
+        {
+            if (string.IsNullOrEmpty(id))
+            {
+                m_appContext.ShowInfoMessage(FOG.Common.Properties.Resources.ERROR_CANT_FIND_ELEMENT_OF_RESULT);
+                return;
+            }
+            Dictionary<string, IDictionary<long, float>> series =
+                m_results == null ? null :
+                timeSeriesDescription.DetailedType == (int)HeTypeTimeSeries.tsLevel ? m_results.ManholeWaterLevels :
+                timeSeriesDescription.DetailedType == (int)HeTypeTimeSeries.tsFlow ? m_results.PipeFlows : null;
+            IDictionary<long, float> values;
+            if (series == null || !series.TryGetValue(id, out values))
+            {
+                return;
+            }
+            var timeSeries = new FOGHystemExtranTimeSeries { Type = (short)timeSeriesDescription.DetailedType, OID = 1 };
+            timeSeries.ID = timeSeriesDescription.ShortAliasName + " (" + id + ")";
+            timeSeries.Description = timeSeries.ID;
+            // a new series starts with a row of its own
+            timeSeries.Table.Clear();
+            foreach (KeyValuePair<long, float> value in values.OrderBy(pair => pair.Key))
+            {
+                timeSeries.Table.Add(value.Key, value.Value);
+            }
+
+            IFogSimulation simulation = m_project.Structure.Simulation;
+            IFOGTimeSeriesSet viewerTimeSeriesSet = simulation.TimeSeriesViewerWindows.IsEmpty ? null : simulation.TimeSeriesViewer.CurrentData;
+            viewerTimeSeriesSet = viewerTimeSeriesSet ?? new FOGHystemExtranTimeSeriesSet(m_project);
+            viewerTimeSeriesSet.Add(timeSeries);
+            simulation.TimeSeriesViewer.LoadData(viewerTimeSeriesSet);
+            simulation.TimeSeriesViewerWindows.ShowCurrentWindow();
+        }
+
         protected override void UnloadResults()
         {
             m_results = null;

@@ -3,7 +3,7 @@
 Namespace ESRI.ArcGIS.Display
     Public Class TextSymbolClass
         Inherits SymbolBase
-        Implements TextSymbol, ITextSymbol, ISymbol
+        Implements TextSymbol, ITextSymbol, ISymbol, IFormattedTextSymbol
 
         Public Property Color As IColor Implements ITextSymbol.Color
         Public Property Font As stdole.IFontDisp Implements ITextSymbol.Font
@@ -14,5 +14,7 @@ Namespace ESRI.ArcGIS.Display
         End Sub
         Public Property HorizontalAlignment As esriTextHorizontalAlignment Implements ITextSymbol.HorizontalAlignment
         Public Property VerticalAlignment As esriTextVerticalAlignment Implements ITextSymbol.VerticalAlignment
+        Public Property Direction As esriTextDirection Implements IFormattedTextSymbol.Direction
+        Public Property Background As ITextBackground Implements IFormattedTextSymbol.Background
     End Class
 End Namespace

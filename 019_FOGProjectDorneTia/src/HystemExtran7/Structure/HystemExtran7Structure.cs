@@ -80,8 +80,13 @@ namespace FOG.Project.HystemExtran7.Structure
             m_externalDBFieldNames = new FOG.Project.HystemExtran7.DataTransfer.He7FieldNamesAssociations(this);
         }
 
+        /// <summary>
+        /// The series an Extran result holds: the water levels of the manholes and the flows of the pipes.
+        /// </summary>
         protected override void InitSimulationTimeSerieTypes()
         {
+            SimulationTimeSeriesTypes.AddDescription((int)HeTypeTimeSeries.tsLevel, BaseTimeSeriesType.Levels, StructureConstants.Manholes.ELEMENT_NAME, DorneTiaResources.MANHOLE_LEVEL, DorneTiaResources.MANHOLE_LEVEL_SHORT);
+            SimulationTimeSeriesTypes.AddDescription((int)HeTypeTimeSeries.tsFlow, BaseTimeSeriesType.Flows, StructureConstants.Pipes.ELEMENT_NAME, DorneTiaResources.PIPE_FLOW, DorneTiaResources.PIPE_FLOW_SHORT);
         }
 
         protected override void InitIdentifiableLayer()

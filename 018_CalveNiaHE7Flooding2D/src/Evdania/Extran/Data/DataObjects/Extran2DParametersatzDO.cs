@@ -1,5 +1,6 @@
 using System;
 using Evdania.Business.Framework;
+using Evdania.Extran.Database;
 
 namespace Evdania.Extran.Data.DataObjects
 {
@@ -8,6 +9,7 @@ namespace Evdania.Extran.Data.DataObjects
     /// entity's name): the 2D model and result names, the Extran parameter set it runs with, its
     /// start and its time steps (seconds).
     /// </summary>
+    [DBModel("EXTRAN2DPARAMETERSATZ")]
     public class Extran2DParametersatzDO : BusinessEntity
     {
         private string m_ModelName = string.Empty;
@@ -22,6 +24,7 @@ namespace Evdania.Extran.Data.DataObjects
         private TimeSpan m_Ausgabezeitschritt;
 
         /// <summary>Name of the generated 2D model.</summary>
+        [DBModel(255)]
         public string ModelName
         {
             get { return m_ModelName; }
@@ -29,6 +32,7 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Name of the 2D result.</summary>
+        [DBModel(255)]
         public string ResultName
         {
             get { return m_ResultName; }
@@ -36,12 +40,14 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Name of the Extran parameter set the 2D model is coupled with.</summary>
+        [DBModel(80)]
         public string ExtranParametersatz
         {
             get { return m_ExtranParametersatz; }
             set { m_ExtranParametersatz = value; NotifyPropertyChanged("ExtranParametersatz"); }
         }
 
+        [DBModel(255)]
         public string Kommentar
         {
             get { return m_Kommentar; }
@@ -49,6 +55,7 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Start of the 2D part when it starts later than the Extran run.</summary>
+        [DBModel("DateTime")]
         public DateTime SimulationAnfang
         {
             get { return m_SimulationAnfang; }
@@ -56,6 +63,7 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Largest exchange time step between sewer and surface.</summary>
+        [DBModel("double")]
         public double TimeStepMax
         {
             get { return m_TimeStepMax; }
@@ -63,12 +71,14 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Smallest exchange time step between sewer and surface.</summary>
+        [DBModel("double")]
         public double TimeStepMin
         {
             get { return m_TimeStepMin; }
             set { m_TimeStepMin = value; NotifyPropertyChanged("TimeStepMin"); }
         }
 
+        [DBModel("bool")]
         public bool Starte2DSpaeter
         {
             get { return m_Starte2DSpaeter; }
@@ -76,12 +86,14 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Whether the 2D result keeps the water levels of every output time step.</summary>
+        [DBModel("bool")]
         public bool Zeitschrittausgabe
         {
             get { return m_Zeitschrittausgabe; }
             set { m_Zeitschrittausgabe = value; NotifyPropertyChanged("Zeitschrittausgabe"); }
         }
 
+        [DBModel("TimeSpan")]
         public TimeSpan Ausgabezeitschritt
         {
             get { return m_Ausgabezeitschritt; }
