@@ -303,5 +303,30 @@ namespace FOG.Tests
                 return window;
             }
         }
+
+        [Fact]
+        public void TheDynamicLayersPropertyPageAppliesAnAddedClassToTheLayersRenderer()
+        {
+            using (var environment = new He7Environment())
+            {
+                IDynamicResultLayer layer = AddFlowLayer(LoadResult(environment.CreateAndOpenProject("Page")));
+
+                // the layer's property sheet: the page set on the layer and shown, a class added, then applied
+                using (var page = new Fog.HystemExtran.Extension.Customization.DynamicLayer.DynamicResultLayerPropertyPage())
+                {
+                    ISet objects = new SetClass();
+                    objects.Add(layer);
+                    ESRI.ArcGIS.Framework.IComPropertyPage sheetPage = page;
+                    sheetPage.SetObjects(objects);
+                    sheetPage.Activate();
+                    sheetPage.Show();
+                    ((Button)page.Controls.Find("btnAddRow", true).Single()).PerformClick();
+                    Assert.True(sheetPage.IsPageDirty);
+                    sheetPage.Apply();
+                }
+                Assert.Equal(new[] { "40 - 50", "50 - 250", "250- " }, Labels((IValueClassBreaksRenderer)layer.DynamicValueBasedRenderer));
+                CloseForms();
+            }
+        }
     }
 }

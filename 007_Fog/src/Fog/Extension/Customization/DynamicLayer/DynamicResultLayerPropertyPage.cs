@@ -311,7 +311,7 @@ namespace Fog.Extension.Customization.DynamicLayer
       newRow.Cells[colTo.Index].Value = toValue;
       newRow.Cells[colComments.Index].Value = label;
       SetSymbolToRow(newRow.Index, colSymbol.Index, dgvClasses, symbol);
-      var visibleCol = dgvClasses.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+      var visibleCol = FOG.GraphControls.GridColumns.FirstColumn(dgvClasses.Columns, DataGridViewElementStates.Visible);
       newRow.Cells[visibleCol.Index].Selected = true;
 
       ((System.ComponentModel.ISupportInitialize)dgvClasses).EndInit();
@@ -377,7 +377,7 @@ namespace Fog.Extension.Customization.DynamicLayer
 
       // The selected column index is taken from the class grid, not the unique-value grid, so it
       // relies on both grids sharing a visible first column position.
-      DataGridViewColumn col = dgvClasses.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+      DataGridViewColumn col = FOG.GraphControls.GridColumns.FirstColumn(dgvClasses.Columns, DataGridViewElementStates.Visible);
       newRow.Cells[col.Index].Selected = true;
 
       ((System.ComponentModel.ISupportInitialize)dgvUniqueValues).EndInit();
