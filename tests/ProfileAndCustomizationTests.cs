@@ -198,6 +198,18 @@ namespace FOG.Tests
                     IElement profileElement = elements.Single();
                     Assert.Equal("LongitudinalProfile", ((IElementProperties)profileElement).Type);
                     Assert.True(profileElement.Geometry.Envelope.Width > 0);
+
+                    // convert to graphics, replacing the current element: the profile element gives way to its drawing as graphics
+                    WhenShown("ConvertToGraphicsDialog", dialog =>
+                    {
+                        ((System.Windows.Forms.CheckBox)Find(dialog, "chkReplaceCurrentElement")).Checked = true;
+                        ((System.Windows.Forms.Button)Find(dialog, "btnConvertToGraphics")).PerformClick();
+                    });
+                    manager.ConvertSelectedOrDefaultProfileElementToGraphics();
+                    Assert.Null(Unexpected());
+                    elements = Elements(document.PageLayout);
+                    Assert.DoesNotContain(profileElement, elements);
+                    Assert.NotEmpty(elements);
                 }
             }
         }

@@ -69,7 +69,10 @@ namespace ArcMap
         {
             Path = path;
             Map = new HostMap(ScreenDisplay) { Name = "Layers" };
-            PageLayout = new PageLayout(ScreenDisplay, Map);
+            // the layout view has its own display, in page units
+            var layoutDisplay = new ScreenDisplay();
+            layoutDisplay.Transformation.Units = esriUnits.esriInches;
+            PageLayout = new PageLayout(layoutDisplay, Map);
             m_activeView = Map;
             m_application.Caption = Title + " - ArcMap";
         }
