@@ -12,7 +12,8 @@ Namespace ESRI.ArcGIS.Display
         Public Property Angle As Double Implements ITextSymbol.Angle
         Public Sub GetTextSize(hDC As Integer, Transformation As ITransformation, Text As String, <Out> ByRef xSize As Double, <Out> ByRef ySize As Double) Implements ITextSymbol.GetTextSize
             ' the text's extent in points, measured with GDI+ in the symbol's font at the symbol's size (else the font's own)
-            Dim font As System.Drawing.Font = If(Me.Font Is Nothing, New System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10), Me.Font.GetType().GetProperty("Font").GetValue(Me.Font))
+            Dim standIn = TryCast(Me.Font, ESRI.ArcGIS.ADF.Connection.Local.Converter.StdFontStandIn)
+            Dim font As System.Drawing.Font = If(standIn Is Nothing, New System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10), standIn.Font)
             Using measured As New System.Drawing.Font(font.FontFamily, CSng(If(Size > 0, Size, font.SizeInPoints)), font.Style, System.Drawing.GraphicsUnit.Point),
                   bitmap As New System.Drawing.Bitmap(1, 1), graphics As System.Drawing.Graphics = System.Drawing.Graphics.FromImage(bitmap)
                 Dim extent As System.Drawing.SizeF = graphics.MeasureString(If(Text, String.Empty), measured)

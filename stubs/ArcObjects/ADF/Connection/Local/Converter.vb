@@ -8,7 +8,7 @@ Namespace ESRI.ArcGIS.ADF.Connection.Local
             Return New StdFontStandIn(font)
         End Function
 
-        Private NotInheritable Class StdFontStandIn
+        Friend NotInheritable Class StdFontStandIn
             Implements stdole.IFontDisp
 
             Public Sub New(font As System.Drawing.Font)
