@@ -506,6 +506,7 @@ namespace FOG.Project
                                ImportWorkspaceType.GdbFeatureClass,
                                ImportWorkspaceType.AccessSingleTable,
                                ImportWorkspaceType.ShapeFile,
+                               ImportWorkspaceType.Autocad,
                            };
             if (exceptTypes.Contains(WorkspaceType))
             {

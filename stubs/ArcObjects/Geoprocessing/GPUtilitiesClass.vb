@@ -30,9 +30,12 @@ Namespace ESRI.ArcGIS.Geoprocessing
             End SyncLock
         End Sub
 
-        ''' <summary>The table, feature class, feature dataset or geodatabase at the path, or Nothing.</summary>
+        ''' <summary>The table, feature class, feature dataset (also a CAD drawing's) or geodatabase at the path, or Nothing.</summary>
         Public Function OpenDatasetFromLocation(catalogPath As String) As IDataset Implements IGPUtilities.OpenDatasetFromLocation
             If String.IsNullOrEmpty(catalogPath) Then Return Nothing
+            ' a drawing (C:\x\net.dxf): its feature dataset in the CAD workspace of its folder
+            Dim drawing = GdbCad.OpenDrawing(catalogPath)
+            If drawing IsNot Nothing Then Return drawing
             Dim table = GdbWorkspace.FindDataset(catalogPath)
             If table IsNot Nothing Then Return table
             Dim p = catalogPath.Replace("/"c, "\"c).TrimEnd("\"c)

@@ -1,4 +1,4 @@
-' Plain stand-in for ESRI ArcObjects: the workspace factory of a kind the stand-in does not read (CAD, Excel, raster): no path is a workspace of it.
+' Plain stand-in for ESRI ArcObjects: the workspace factory of a kind the stand-in does not read (Excel, raster): no path is a workspace of it.
 
 Namespace ArcObjectsStandIn
     Public MustInherit Class EmptyWorkspaceFactoryBase

@@ -9,6 +9,8 @@ Namespace ArcObjectsStandIn
         PersonalGdb
         InMemory
         Shapefile
+        ''' <summary>A folder of CAD drawings, read-only; see GdbCad.</summary>
+        Cad
     End Enum
 
     ''' <summary>A workspace: its tables, feature classes, feature datasets and domains, its edit session and operations.
@@ -52,7 +54,7 @@ Namespace ArcObjectsStandIn
             AddHandler AppDomain.CurrentDomain.DomainUnload, Sub(s, e) FlushAtExit()
         End Sub
 
-        Private Sub New(kind As GdbKind, path As String, factory As IWorkspaceFactory)
+        Friend Sub New(kind As GdbKind, path As String, factory As IWorkspaceFactory)
             Me.Kind = kind
             _path = path
             Me.Factory = factory
@@ -539,7 +541,7 @@ Namespace ArcObjectsStandIn
 
         Public ReadOnly Property Type As esriWorkspaceType Implements IWorkspace.Type
             Get
-                Return If(Kind = GdbKind.Shapefile, esriWorkspaceType.esriFileSystemWorkspace, esriWorkspaceType.esriLocalDatabaseWorkspace)
+                Return If(Kind = GdbKind.Shapefile OrElse Kind = GdbKind.Cad, esriWorkspaceType.esriFileSystemWorkspace, esriWorkspaceType.esriLocalDatabaseWorkspace)
             End Get
         End Property
 
@@ -743,6 +745,7 @@ Namespace ArcObjectsStandIn
                     Case GdbKind.PersonalGdb : progId = "esriDataSourcesGDB.AccessWorkspaceFactory.1"
                     Case GdbKind.InMemory : progId = "esriDataSourcesGDB.InMemoryWorkspaceFactory.1"
                     Case GdbKind.Shapefile : progId = "esriDataSourcesFile.ShapefileWorkspaceFactory.1"
+                    Case GdbKind.Cad : progId = "esriDataSourcesFile.CadWorkspaceFactory.1"
                     Case Else : progId = "esriDataSourcesGDB.FileGDBWorkspaceFactory.1"
                 End Select
                 Return New GdbWorkspaceName With {.PathName = _path, .Factory = Factory, .WorkspaceFactoryProgID = progId}

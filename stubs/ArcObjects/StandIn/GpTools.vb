@@ -26,6 +26,7 @@ Namespace ArcObjectsStandIn
             If TypeOf process Is Management.RemoveSpatialIndex Then Return RunSpatialIndex(DirectCast(process, Management.RemoveSpatialIndex).in_features, Nothing, ctx)
             If TypeOf process Is Management.CheckGeometry Then Return RunCheckGeometry(DirectCast(process, Management.CheckGeometry), ctx)
             If TypeOf process Is Management.CopyRaster Then Return RunCopyRaster(DirectCast(process, Management.CopyRaster), ctx)
+            If TypeOf process Is Conversion.CADToGeodatabase Then Return GpCad.RunCadToGeodatabase(DirectCast(process, Conversion.CADToGeodatabase), ctx)
             If TypeOf process Is Conversion.FeatureClassToFeatureClass Then Return RunFeatureClassToFeatureClass(DirectCast(process, Conversion.FeatureClassToFeatureClass), ctx)
             Throw New GpToolException("ERROR 000816: The tool " & process.ToolName & " is not valid here: the stand-in does not run it.")
         End Function

@@ -127,7 +127,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         IFeature externalFeature)
       {
         IGeometry shape= externalFeature.ShapeCopy;
-        IFogConnectionTableRowCollection outgoingConnections= Connections.FindItemsByAreaID(CatchmentElement.DBName, pipe.ID);
+        IFogConnectionTableRowCollection outgoingConnections= Connections.FindItemsByDatasetName(CatchmentElement.DBName).FindItemsByConnectionPointID(pipe.ID);
         // Only pipes whose existing connections satisfy the transfer-mode predicate get a new
         // catchment; a null return tells the caller to skip the insert, so the shared buffer is
         // left unused for this row.
@@ -155,7 +155,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         SetCatchmentValues(catchmentBuffer, pipe, CatchmentElement, perviousArea);
         // The new connection row gets -1 as its row ID; the connection rows are written back in
         // one pass after all inserts.
-        Connections.Add(new HeConnectionTableRow(-1,(string)pipe.ID, CatchmentElement.DBName, freeId, false, true));
+        Connections.Add(new HeConnectionVisualizationRow(-1,(string)pipe.ID, CatchmentElement.DBName, freeId, false, true));
         return catchmentBuffer;
       }
 

@@ -184,7 +184,8 @@ namespace FOG.Project.HystemExtran7.DataTransfer
     }
 
     /// <summary>
-    /// Every source database type is read with the geodatabase rules.
+    /// CAD drawings are read with the CAD rules, every other source database type with the
+    /// geodatabase rules.
     /// </summary>
     public sealed class He7FieldNamesAssociations : FieldNamesAssociations
     {
@@ -196,6 +197,7 @@ namespace FOG.Project.HystemExtran7.DataTransfer
         protected override void InitializeAssociationFactories()
         {
             m_associationsFactories.DefaultAssotiations = new He7GdbAssociationsFactory(Structure);
+            m_associationsFactories.Add((int)ImportWorkspaceType.CAD, new He7CadAssociationsFactory(Structure));
         }
     }
 }
