@@ -70,6 +70,33 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheAutomaticAssignmentRemakesTheConnectionItBreaks()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "Reassign");
+                SelectAreaType(structure, HeSewerType.Combined);
+                // a pipe across the catchment, its one Thiessen point
+                AddConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1020, 2050, 1080, 2050));
+                Edit(structure, () => structure.Catchment.CreateNewAreaFromUi(He7Environment.Rectangle(1000, 2000, 1100, 2100)));
+                string connection = Assert.Single(Connections(structure));
+
+                // the automatic assignment's worker, breaking the existing connections first
+                var assigner = new FOG.Project.HystemExtran7.Catchment.Assign.He7BatchCatchmentAssigner(structure)
+                {
+                    Options = new FOG.Project.DorneTia.Catchment.Assign.Automatic.AutomaticCatchmentAssigningOptions
+                    {
+                        Method = CatchmentAssigningMethod.Thiessen,
+                        RemoveExistingConnections = true
+                    }
+                };
+                Edit(structure, assigner.Assign);
+
+                Assert.Equal(new[] { connection }, Connections(structure));
+            }
+        }
+
+        [Fact]
         public void ACatchmentIsSplitByAPolygonIntoTheInsideAndTheOutsideParts()
         {
             using (var environment = new He7Environment())

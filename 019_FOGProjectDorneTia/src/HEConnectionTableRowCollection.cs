@@ -23,7 +23,7 @@ namespace FOG.Project.DorneTia
 		{
 			// Only assigned HE rows count, and rows of other types are dropped, so an empty result
 			// means no assigned row for that dataset.
-			var myDatasets = m_connectionTableRows.OfType<HeConnectionTableRow>()
+			var myDatasets = m_connectionTableRows.OfType<HeConnectionVisualizationRow>()
 				.Where(row => row.Assigned && row.AreaDatasetName == datasetName)
 				.Select(row => (IFogConnectionTableRow)row);
 			var items = CreateInstance(myDatasets);
@@ -40,7 +40,7 @@ namespace FOG.Project.DorneTia
 		public HEConnectionTableRowCollection FindItemsByAreaID(string datasetName, string areaID)
 		{
 			var myRows = m_connectionTableRows
-				.OfType<HeConnectionTableRow>()
+				.OfType<HeConnectionVisualizationRow>()
 				.Where(row => row.Assigned && row.AreaDatasetName == datasetName && row.CatchmentID == areaID)
 				.Select(row => (IFogConnectionTableRow)row);
 			var items = CreateInstance(myRows);

@@ -494,7 +494,7 @@ namespace FOG.Project.DorneTia
       {
       // Linked connection rows are unassigned and marked changed so the connection table is
       // rewritten without them.
-      foreach( HeConnectionTableRow connectionRow in Connections.FindItemsByConnectionPointID(pipe.ID) )
+      foreach( HeConnectionVisualizationRow connectionRow in Connections.FindItemsByConnectionPointID(pipe.ID) )
         {
         connectionRow.SetChanged();
         connectionRow.Assigned = false;

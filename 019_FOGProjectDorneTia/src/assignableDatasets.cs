@@ -14,7 +14,7 @@ namespace FOG.Project.DorneTia
     void NullifyConnectionPointReferencesForRunoffSources(IEnumerable<string> ids, IFogProgressBar progressBar, IHeNullifyConnectionPointReferenceOptions options);
     void NullifyConnectionPointReferences(IEnumerable<string> connectionPointIds, IFogProgressBar progressBar, IHeNullifyConnectionPointReferenceOptions options);
     void NullifyConnectionPointReferences(IFogProgressBar progressBar, IHeNullifyConnectionPointReferenceOptions options);
-    void NullifyConnectionPointReferencesForConnections(IEnumerable<HeConnectionTableRow> connections, IFogProgressBar progressBar);
+    void NullifyConnectionPointReferencesForConnections(IEnumerable<HeConnectionVisualizationRow> connections, IFogProgressBar progressBar);
     void SetConnectionPointReferenceToRunoffSource(IFeatureBuffer feature, IFogRunoffAreaAssignment assignment);
     void SetConnectionPointReferenceToRunoffSource(IFeature feature, IFogRunoffAreaAssignment assignment);
     /// <summary>

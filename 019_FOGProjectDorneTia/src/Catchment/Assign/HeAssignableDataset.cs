@@ -47,7 +47,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign
         /// (broken) connections; the connections are broken already, so locked references are
         /// cleared as well.
         /// </summary>
-        public void NullifyConnectionPointReferencesForConnections(System.Collections.Generic.IEnumerable<HeConnectionTableRow> connections,
+        public void NullifyConnectionPointReferencesForConnections(System.Collections.Generic.IEnumerable<HeConnectionVisualizationRow> connections,
                                                                    IFogProgressBar progressBar)
         {
             var areaIds = connections.Where(connection => connection.AreaDatasetName == Element.DBName)

@@ -211,7 +211,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers {
                      }
 
                      // Only the first connection for an area is considered.
-                     var correspondingConnection = ( HeConnectionTableRow ) ( ( HeConnectionTableRowCollection )session.Connections )
+                     var correspondingConnection = ( HeConnectionVisualizationRow ) ( ( HeConnectionTableRowCollection )session.Connections )
                         .FindItemsByAreaID( siteLayerElement.DBName, runoffAreaId )
                         .FirstOrDefault();
                      if ( correspondingConnection == null ) {
@@ -271,7 +271,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers {
          }
 
          var correspondingConnection =
-            ( HeConnectionTableRow ) Connections.FindItemsByAreaID( areaType, areaPointID ).FirstOrDefault();
+            ( HeConnectionVisualizationRow ) Connections.FindItemsByAreaID( areaType, areaPointID ).FirstOrDefault();
          if ( !predicate( correspondingConnection ) ) {
             return false;
          }
@@ -286,7 +286,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers {
          bool isLocked = locked.ToString() != "0";
          if ( correspondingConnection == null ) {
             // An id of -1 marks a row that has not been stored yet.
-            correspondingConnection = new HeConnectionTableRow( -1, conPointID, areaType, areaPointID, isLocked, true );
+            correspondingConnection = new HeConnectionVisualizationRow( -1, conPointID, areaType, areaPointID, isLocked, true );
          } else {
             if ( !String.Equals( correspondingConnection.ConnectionPointID, conPointID ) ) {
                correspondingConnection.ConnectionPointID = conPointID;

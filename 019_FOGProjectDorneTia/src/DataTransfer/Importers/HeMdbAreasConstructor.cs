@@ -139,7 +139,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
 
             // Every inserted site gets a connection row to its pipe, recorded under the site
             // element's DB name.
-            Connections.Add(new HeConnectionTableRow(-1, pipe.ID, siteElement.DBName, id, false, true));
+            Connections.Add(new HeConnectionVisualizationRow(-1, pipe.ID, siteElement.DBName, id, false, true));
         }
 
         /// <summary>

@@ -64,11 +64,11 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
 
             // Connections must be marked broken before any dataset has its connection point
             // references nullified, because the nullify step receives exactly this list.
-            IEnumerable<HeConnectionTableRow> brokenConnections;
+            IEnumerable<HeConnectionVisualizationRow> brokenConnections;
             using(progressBar.CreateShareCoverer()) {
                 brokenConnections = MarkConnectionsInvolvedAsBroken(connectionTableRowCollection,
                     elementsRequishingConnectionClean)
-                    .Cast<HeConnectionTableRow>().ToList();
+                    .Cast<HeConnectionVisualizationRow>().ToList();
             }
 
             foreach(IFogElement element in elementsRequishingConnectionClean) {
@@ -87,17 +87,17 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
             var isBreakable = CreateIsBreakableExpression(elementsToCleanReferencesIn).Compile();
             if(OverrideLockedConnections) {
                 return connectionTableRowCollection
-                    .BreakAllConnectionsWhere(r => isBreakable((HeConnectionTableRow)r));
+                    .BreakAllConnectionsWhere(r => isBreakable((HeConnectionVisualizationRow)r));
             }
             return connectionTableRowCollection
-                .BreakUnlockedConnectionsWhere(r => isBreakable((HeConnectionTableRow)r));
+                .BreakUnlockedConnectionsWhere(r => isBreakable((HeConnectionVisualizationRow)r));
         }
 
         /// <summary>
         /// A row qualifies only when both its connection point and its area pass the selection
         /// rules; an element left unregistered matches no rows.
         /// </summary>
-        private Expression<Predicate<HeConnectionTableRow>> CreateIsBreakableExpression(IEnumerable<IFogElement> elementsToCleanReferencesIn) {
+        private Expression<Predicate<HeConnectionVisualizationRow>> CreateIsBreakableExpression(IEnumerable<IFogElement> elementsToCleanReferencesIn) {
             m_targetSelection = new TargetSelection {
                 ConnectionPointElement = Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME],
             };
@@ -124,7 +124,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
             // The lambda captures m_targetSelection rather than a local, so the predicate follows
             // whatever the field holds when it is evaluated.
             return
-                (Expression<Predicate<HeConnectionTableRow>>)(r => m_targetSelection.IsValidConnectionPoint(r.ConnectionPointID) && m_targetSelection.IsValidArea(r.AreaDatasetName, r.CatchmentID));
+                (Expression<Predicate<HeConnectionVisualizationRow>>)(r => m_targetSelection.IsValidConnectionPoint(r.ConnectionPointID) && m_targetSelection.IsValidArea(r.AreaDatasetName, r.CatchmentID));
         }
 
         /// <summary>
