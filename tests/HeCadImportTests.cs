@@ -61,7 +61,7 @@ namespace FOG.Tests
 
                     project.DataTransferer.ImportData(parameters, null);
 
-                    IFeature catchment = (IFeature)Assert.Single(Rows(catchments));
+                    IFeature catchment = (IFeature)Assert.Single(HeImportTests.Rows(catchments));
                     Assert.False(string.IsNullOrEmpty(catchments.GetRowValue<string>(catchment, StructureConstants.Catchments.CATCHMENT_ID)));
                     Assert.Equal(10000.0, ((IArea)catchment.Shape).Area, 3);
                 }
@@ -91,14 +91,14 @@ namespace FOG.Tests
                     ImportGips(project, drawing, ImportDataTransferMode.All);
 
                     IFogElement catchments = project.Structure[StructureConstants.Catchments.ELEMENT_NAME];
-                    IFeature catchment = (IFeature)Assert.Single(Rows(catchments));
+                    IFeature catchment = (IFeature)Assert.Single(HeImportTests.Rows(catchments));
                     Assert.Equal(5000.0, ((IArea)catchment.Shape).Area, 3);
                     string catchmentId = catchments.GetRowValue<string>(catchment, StructureConstants.Catchments.CATCHMENT_ID);
                     IFogConnectionTableRow connection = Assert.Single(Connections(project));
                     Assert.Equal("P1", connection.ConnectionPointID);
                     Assert.Equal(catchmentId, connection.CatchmentID);
                     IFogElement connectionPoints = project.Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
-                    Assert.Equal(new object[] { "P1" }, Rows(connectionPoints).Select(row => connectionPoints.GetRowValue(row, StructureConstants.ConnectionPoints.CONNECTION_POINT_ID)));
+                    Assert.Equal(new object[] { "P1" }, HeImportTests.Rows(connectionPoints).Select(row => connectionPoints.GetRowValue(row, StructureConstants.ConnectionPoints.CONNECTION_POINT_ID)));
                 }
                 finally
                 {
@@ -132,7 +132,7 @@ namespace FOG.Tests
                     ImportGips(project, drawing, ImportDataTransferMode.UpdateExisting);
 
                     IFogElement catchments = project.Structure[StructureConstants.Catchments.ELEMENT_NAME];
-                    IFeature catchment = (IFeature)Assert.Single(Rows(catchments));
+                    IFeature catchment = (IFeature)Assert.Single(HeImportTests.Rows(catchments));
                     Assert.Equal(2000.0, ((IArea)catchment.Shape).Area, 3);
                     IFogConnectionTableRow connection = Assert.Single(Connections(project));
                     Assert.Equal("P1", connection.ConnectionPointID);
@@ -248,19 +248,6 @@ namespace FOG.Tests
         private static IEnumerable<IFogConnectionTableRow> Connections(ICalveNia project)
         {
             return project.Structure.Catchment.GetConnectionRowDataset().GetConnectionTableRows(null).Cast<IFogConnectionTableRow>().Where(row => row.Assigned);
-        }
-
-        private static IEnumerable<IRow> Rows(IFogElement element)
-        {
-            var rows = new List<IRow>();
-            using (var cursor = FOGCursor.MakeSearchCursor(element.ESRITable, null, false))
-            {
-                foreach (IRow row in cursor.Rows)
-                {
-                    rows.Add(row);
-                }
-            }
-            return rows;
         }
     }
 }

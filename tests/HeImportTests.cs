@@ -222,7 +222,7 @@ namespace FOG.Tests
             return map;
         }
 
-        private static IEnumerable<IRow> Rows(IFogElement element)
+        internal static IEnumerable<IRow> Rows(IFogElement element)
         {
             var rows = new List<IRow>();
             using (var cursor = FOGCursor.MakeSearchCursor(element.ESRITable, null, false))
