@@ -226,7 +226,7 @@ namespace FOG.Tests
             return elements.ToArray();
         }
 
-        private static System.Windows.Forms.Control Find(System.Windows.Forms.Control parent, string name)
+        internal static System.Windows.Forms.Control Find(System.Windows.Forms.Control parent, string name)
         {
             return parent.Controls.Find(name, true).Single();
         }
@@ -235,7 +235,7 @@ namespace FOG.Tests
         /// What the user does in the next modal dialog, once it is shown: the answer where it is the dialog named,
         /// else (a message) it is closed and its text returned by the next call of Unexpected.
         /// </summary>
-        private static void WhenShown(string dialogType, Action<System.Windows.Forms.Form> answer)
+        internal static void WhenShown(string dialogType, Action<System.Windows.Forms.Form> answer)
         {
             System.Windows.Forms.Application.Idle -= s_idle;
             s_idle = (sender, e) =>
@@ -270,7 +270,7 @@ namespace FOG.Tests
         private static string s_unexpected;
         private static EventHandler s_idle;
 
-        private static string Unexpected()
+        internal static string Unexpected()
         {
             System.Windows.Forms.Application.Idle -= s_idle;
             string text = s_unexpected;
@@ -283,7 +283,7 @@ namespace FOG.Tests
         /// application), with the extension's profile manager initialised as the extension's start does, once the
         /// licence lets it through.
         /// </summary>
-        private sealed class ProfileWindow : IDisposable
+        internal sealed class ProfileWindow : IDisposable
         {
             private readonly ArcMap.Host m_host;
             private readonly ProfileExtension m_extension;

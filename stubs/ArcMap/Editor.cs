@@ -15,7 +15,7 @@ namespace ArcMap
 {
     /// <summary>The editor: one edit session at a time on one workspace, with edit operations.</summary>
     [ProgId("esriEditor.Editor")]
-    public class Editor : IEditor, IExtension, IEditEvents_Event, IEditEvents2_Event
+    public partial class Editor : IEditor, IExtension, IEditEvents_Event, IEditEvents2_Event, ISnapEnvironment
     {
         private readonly MxApplication m_application;
         private bool m_inOperation;

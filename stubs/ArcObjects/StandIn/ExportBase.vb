@@ -1,4 +1,5 @@
-' Plain stand-in for ESRI ArcObjects: the export members shared by the stand-in export classes (they write nothing).
+' Plain stand-in for ESRI ArcObjects: the export members shared by the stand-in export classes. FinishExporting writes
+' the export file through WriteFile (the PDF export: a blank page of the exported size; the others write nothing).
 
 Namespace ArcObjectsStandIn
     Public MustInherit Class ExportBase
@@ -11,8 +12,12 @@ Namespace ArcObjectsStandIn
             Return Nothing
         End Function
         Public Sub FinishExporting() Implements IExport.FinishExporting
+            WriteFile()
         End Sub
         Public Sub Cleanup() Implements IExport.Cleanup
+        End Sub
+
+        Protected Overridable Sub WriteFile()
         End Sub
     End Class
 End Namespace

@@ -34,6 +34,7 @@ namespace FOG.Project.HystemExtran7.Catchment
             CatchmentEditor.Initialize();
             ErrorChecking = new He7CatchmentErrorChecker(project);
             CustomManualAssignment = new He7ManualAssignmentGui(project.ConfigurationManager.Extension);
+            ConnectionPointAssignedItemDetector = new He7ConnectionPointAssignedItemDetector(project.ConfigurationManager.Extension);
         }
 
         #region Connections
