@@ -236,9 +236,9 @@ namespace FOG.Project
           //find all dockable windows of loaded types
           foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
           {
-            // Only exported types from assemblies named with the FOG prefix are scanned for
-            // dockable window definitions.
-            if (assembly.GetName().Name.StartsWith("FOG"))
+            // Only exported types from assemblies named with the FOG prefix (FOG.* and Fog.*) are
+            // scanned for dockable window definitions.
+            if (assembly.GetName().Name.StartsWith("FOG", StringComparison.OrdinalIgnoreCase))
             {
               foreach (Type type in assembly.GetExportedTypes())
               {

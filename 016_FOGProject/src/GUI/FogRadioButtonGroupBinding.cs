@@ -56,14 +56,14 @@ namespace FOG.Project.GUI
 
             // Both delegates must be static methods, so the binding holds no reference to a form
             // or other instance through them.
-            if (!ControlGetter.Method.IsStatic)
+            if (!StaticDelegate.IsStatic(ControlGetter))
             {
                 throw new Exception("Get Method is supposed to be static");
             }
 
             // The extractor may be null here, but loading values from the item into the buttons
             // calls it.
-            if (ItemExtractor != null && !ItemExtractor.Method.IsStatic)
+            if (ItemExtractor != null && !StaticDelegate.IsStatic(ItemExtractor))
             {
                 throw new Exception("Set Method is supposed to be static");
             }

@@ -32,7 +32,7 @@ namespace FOG.Project.DorneTia.DataTransfer
     /// <summary>
     ///  A project data importer of the ESRI GDB format.
     /// </summary>
-    class HeProjectDataImporter: FogSmartProjectDataImporter
+    class HeProjectDataImporter: FogSmartProjectDataImporter, ICalveNiaDataImporter2
     {
         #region ICalveNiaDataImporter
 

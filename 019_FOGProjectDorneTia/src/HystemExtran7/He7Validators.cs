@@ -15,6 +15,8 @@ namespace FOG.Project.HystemExtran7
         public He7Validators(ICalveNia project, IFogPluginFactories pluginFactories)
             : base(project)
         {
+            // the level checks skip the pipes that carry a weir, pump or orifice
+            var structureChecker = new He7StructureChecker();
             AddGroup(DorneTiaResources.ERROR_CHECKING_GROUP_NETWORK_STRUCTURE,
                      FogValidationDefinition.CreateInternalObjectValidator(new HEValidatorManholeNotUniqueId(project), new HEValidatorPipeNotUniqueId(project)),
                      new FogValidationDefinition("ParallelPipes", DorneTiaResources.VALIDATOR_PARALLEL_PIPES, DorneTiaResources.VALIDATOR_PARALLEL_PIPES,
@@ -26,13 +28,13 @@ namespace FOG.Project.HystemExtran7
                                                  DorneTiaResources.VALIDATOR_PIPES_WITHOUT_FROM_TO_LEVELS, new HEValidatorPipeWithoutFromToLevels(project)),
                      new FogValidationDefinition("PipeBottomAboveManholeBottom", DorneTiaResources.VALIDATOR_PIPE_BOTTOM_ABOVE_MANHOLE_BOTTOM,
                                                  DorneTiaResources.VALIDATOR_PIPE_BOTTOM_ABOVE_MANHOLE_BOTTOM,
-                                                 new HEValidatorPipeBottomAboveManholeBottom(project), new HEValidatorManholeBottomBelowPipeBottom(project)),
+                                                 new HEValidatorPipeBottomAboveManholeBottom(project) { StructureChecker = structureChecker }, new HEValidatorManholeBottomBelowPipeBottom(project) { StructureChecker = structureChecker }),
                      new FogValidationDefinition("PipeBottomBelowManholeBottom", DorneTiaResources.VALIDATOR_PIPE_BOTTOM_BELOW_MANHOLE_BOTTOM,
                                                  DorneTiaResources.VALIDATOR_PIPE_BOTTOM_BELOW_MANHOLE_BOTTOM,
-                                                 new HEValidatorPipeBottomBelowManholeBottom(project), new HEValidatorManholeBottomAbovePipeBottom(project)),
+                                                 new HEValidatorPipeBottomBelowManholeBottom(project) { StructureChecker = structureChecker }, new HEValidatorManholeBottomAbovePipeBottom(project) { StructureChecker = structureChecker }),
                      new FogValidationDefinition("PipeTopAboveManholeTop", DorneTiaResources.VALIDATOR_PIPE_TOP_ABOVE_MANHOLE_TOP_LEVEL,
                                                  DorneTiaResources.VALIDATOR_PIPE_TOP_ABOVE_MANHOLE_TOP_LEVEL,
-                                                 new HEValidatorPipeTopAboveManholeTop(project), new HEValidatorManholeTopBelowPipeTop(project)),
+                                                 new HEValidatorPipeTopAboveManholeTop(project) { StructureChecker = structureChecker }, new HEValidatorManholeTopBelowPipeTop(project) { StructureChecker = structureChecker }),
                      new FogValidationDefinition("PipesWithNoDimension", DorneTiaResources.VALIDATOR_PIPES_WITH_NO_DIMENSION,
                                                  DorneTiaResources.VALIDATOR_PIPES_WITH_NO_DIMENSION, new HEValidatorPipesWithNoDimension(project)));
             AddGroup(DorneTiaResources.ERROR_CHECKING_GROUP_ORIFICE,

@@ -4,7 +4,7 @@ Namespace ESRI.ArcGIS.Carto
     ''' <summary>A feature layer: its feature class, definition query and selection (drawing is plain).</summary>
     Public Class FeatureLayerClass
         Inherits LayerBase
-        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection, IFeatureLayer2, IDisplayRelationshipClass
+        Implements FeatureLayer, IFeatureLayer, IGeoFeatureLayer, ILayer, IFeatureSelection, IFeatureLayer2, IDisplayRelationshipClass, IGeoDataset
 
         Public Property DisplayField As String Implements IFeatureLayer2.DisplayField
 
@@ -31,6 +31,19 @@ Namespace ESRI.ArcGIS.Carto
             End Set
         End Property
         Public Property Selectable As Boolean Implements IFeatureLayer.Selectable
+
+        ''' <summary>The layer's extent: its feature class's (Nothing without one).</summary>
+        Private ReadOnly Property LayerExtent As IEnvelope Implements IGeoDataset.Extent
+            Get
+                Return If(_featureClass Is Nothing, Nothing, DirectCast(_featureClass, IGeoDataset).Extent)
+            End Get
+        End Property
+
+        Private ReadOnly Property LayerSpatialReference As ISpatialReference Implements IGeoDataset.SpatialReference
+            Get
+                Return If(_featureClass Is Nothing, Nothing, DirectCast(_featureClass, IGeoDataset).SpatialReference)
+            End Get
+        End Property
         Public Property Renderer As IFeatureRenderer Implements IGeoFeatureLayer.Renderer
         Public Property DisplayFeatureClass As IFeatureClass Implements IGeoFeatureLayer.DisplayFeatureClass
         Public Property AnnotationProperties As IAnnotateLayerPropertiesCollection Implements IGeoFeatureLayer.AnnotationProperties

@@ -6,6 +6,11 @@ Namespace ESRI.ArcGIS.Editor
 
         Public Property HitType As esriGeometryHitPartType Implements IFeatureSnapAgent.HitType
         Public Property FeatureClass As IFeatureClass Implements IFeatureSnapAgent.FeatureClass
-        Public Property Name As String Implements ISnapAgent.Name
+        ' The agent is known by its feature class's alias name.
+        Public ReadOnly Property Name As String Implements ISnapAgent.Name
+            Get
+                Return If(FeatureClass Is Nothing, Nothing, FeatureClass.AliasName)
+            End Get
+        End Property
     End Class
 End Namespace

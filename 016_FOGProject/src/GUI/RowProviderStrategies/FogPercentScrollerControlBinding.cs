@@ -45,12 +45,12 @@ namespace FOG.Project.GUI.RowProviderStrategies
                 throw new Exception("Control getter is not specified");
             }
 
-            if (!ControlGetter.Method.IsStatic)
+            if (!StaticDelegate.IsStatic(ControlGetter))
             {
                 throw new Exception("Get Method is supposed to be static");
             }
 
-            if (ControlSetter != null && !ControlGetter.Method.IsStatic)
+            if (ControlSetter != null && !StaticDelegate.IsStatic(ControlGetter))
             {
                 throw new Exception("Set Method is supposed to be static");
             }

@@ -29,12 +29,12 @@ namespace FOG.Project.GUI.RowProviderStrategies
                 throw new Exception("Control getter is not specified");
             }
 
-            if (!ControlGetter.Method.IsStatic)
+            if (!StaticDelegate.IsStatic(ControlGetter))
             {
                 throw new Exception("Get Method is supposed to be static");
             }
 
-            if (ControlSetter != null && !ControlGetter.Method.IsStatic)
+            if (ControlSetter != null && !StaticDelegate.IsStatic(ControlGetter))
             {
                 throw new Exception("Set Method is supposed to be static");
             }
@@ -120,12 +120,12 @@ namespace FOG.Project.GUI.RowProviderStrategies
                 throw new Exception("Control getter is not specified");
             }
 
-            if (!ValueExtracter.Method.IsStatic)
+            if (!StaticDelegate.IsStatic(ValueExtracter))
             {
                 throw new Exception("Get Method is supposed to be static");
             }
 
-            if (ValueSetter != null && !ValueSetter.Method.IsStatic)
+            if (ValueSetter != null && !StaticDelegate.IsStatic(ValueSetter))
             {
                 throw new Exception("Set Method is supposed to be static");
             }

@@ -5,7 +5,7 @@ using FOG.Interfaces;
 namespace FOG.Project.Objects.Row
 {
     /// <summary>
-    /// A row provider whose values are set through SetRowValue, each set raising PropertyChanged.
+    /// A row provider whose values are set through SetRowValue, each change raising PropertyChanged.
     /// </summary>
     public abstract class FogParameterBuffer : FogRowProvider, IFogParameterBuffer
     {
@@ -22,12 +22,17 @@ namespace FOG.Project.Objects.Row
         public event EventHandler PropertyChanged;
 
         /// <summary>
-        /// Writes the value to the row field of the given internal name and reports the change.
+        /// Writes the value to the row field of the given internal name and reports the change;
+        /// a value the row keeps as equal to the one it holds is no change.
         /// </summary>
         protected void SetRowValue(string internalFieldName, object value)
         {
+            object previous = Row[internalFieldName];
             Row[internalFieldName] = value;
-            OnPropertyChanged();
+            if (!ReferenceEquals(previous, Row[internalFieldName]))
+            {
+                OnPropertyChanged();
+            }
         }
 
         protected void OnPropertyChanged()

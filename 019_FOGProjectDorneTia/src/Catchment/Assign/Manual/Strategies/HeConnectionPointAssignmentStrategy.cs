@@ -89,9 +89,9 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Strategies
                         this.TypeField.ESRIName,
                         SewerType));
 
-                // Only the first row is read, so one matching feature is enough to return true;
-                // the using block closes the cursor early.
-                using (var featureCursor = FOGCursor.MakeSearchCursor(layer, querryFilter, true, CursorOptions.Recycling))
+                // Only the first selected row is read, so one matching feature is enough to return
+                // true; the using block closes the cursor early.
+                using (var featureCursor = FOGCursor.MakeSearchCursor(layer, querryFilter, true, CursorOptions.Selected))
                 {
                     result = featureCursor.GetNext();
                 }

@@ -1,0 +1,586 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using CalveNia.HE7Flooding2D;
+using CalveNia.HE7Flooding2D.Structure;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using FOG.Common;
+using FOG.Interfaces;
+using FOG.Project;
+using FOG.Project.HystemExtran7;
+using FOG.Project.ProjectManagement;
+using Fog.HystemExtran.Flooding2D.Extension.Model;
+using Fog.HystemExtran.Flooding2D.Extension.Tools;
+using Xunit;
+using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// The 2D model commands (008's model menu and tools) on a HystemExtran 7 project with the 2D
+    /// plug-in, clicked just behind the licence check and their dialogs answered.
+    /// </summary>
+    [Collection("Host")]
+    public class Flooding2DModelTests
+    {
+        [Fact]
+        public void ManholesWellInsideTheModelBoundaryAreSelected()
+        {
+            using (var model = new Model("Manholes"))
+            {
+                IFogElement manholes = model.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    model.AddBoundary(1000, 2000, 1200, 2100);
+                    // M2 lies 2 m inside the boundary, M3 outside it, M4 is existing, M5 pressure tight
+                    AddManhole(manholes, "M1", 1050, 1, 0);
+                    AddManhole(manholes, "M2", 1002, 1, 0);
+                    AddManhole(manholes, "M3", 1300, 1, 0);
+                    AddManhole(manholes, "M4", 1100, 3, 0);
+                    AddManhole(manholes, "M5", 1150, 1, 1);
+                });
+
+                // 5 m inside the boundary, storages included
+                List<string> messages = model.Click(new SelectManholesWithinModelBoundaryCommand(), form =>
+                    ((FogNumericControl)form.Controls.Find("numDistance", true).Single()).Value = 5.0);
+
+                NoMessages(messages);
+                Assert.Equal(new[] { "M1" }, Selected(manholes, StructureConstants.Manholes.MANHOLE_ID));
+            }
+        }
+
+        [Fact]
+        public void SiteAreasLyingWhollyInsideTheModelBoundaryAreSelected()
+        {
+            using (var model = new Model("SiteAreas"))
+            {
+                IFogElement roads = model.Structure[He7StructureConstants.Roads.ELEMENT_NAME];
+                IFogElement greens = model.Structure[He7StructureConstants.Greens.ELEMENT_NAME];
+                IFogElement waters = model.Structure[He7StructureConstants.Waters.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    model.AddBoundary(1000, 2000, 1200, 2100);
+                    Store(roads, "R1", He7Environment.Rectangle(1010, 2010, 1100, 2020));
+                    Store(roads, "R2", He7Environment.Rectangle(1150, 2010, 1250, 2020));
+                    Store(greens, "G1", He7Environment.Rectangle(1010, 2050, 1050, 2090));
+                    Store(waters, "W1", He7Environment.Rectangle(1300, 2050, 1350, 2090));
+                });
+
+                NoMessages(model.Click(new SelectSiteAreasInsideModelBounariesCommand(), null));
+
+                Assert.Equal(new[] { "R1" }, Selected(roads, roads.Fields.IDFieldName));
+                Assert.Equal(new[] { "G1" }, Selected(greens, greens.Fields.IDFieldName));
+                Assert.Empty(Selected(waters, waters.Fields.IDFieldName));
+            }
+        }
+
+        [Fact]
+        public void BuildingsAndBreaklinesAreClippedToTheModelBoundary()
+        {
+            using (var model = new Model("Clip"))
+            {
+                IFogElement buildings = model.Structure[Flooding2DStructureConstants.Buildings.ELEMENT_NAME];
+                IFogElement breaklines = model.Structure[Flooding2DStructureConstants.Breaklines.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    model.AddBoundary(1000, 2000, 1200, 2100);
+                    He7Environment.AddFeature(buildings.ESRIFeatureClass, He7Environment.Rectangle(1180, 2040, 1250, 2060));
+                    He7Environment.AddFeature(breaklines.ESRIFeatureClass, He7Environment.Line(950, 2050, 1100, 2050));
+                });
+
+                // the 2D buildings and breaklines, cut at the boundary itself, multiparts split
+                model.Session(() => NoMessages(model.Click(new ClipToModelBoundaryCommand(), form =>
+                {
+                    var elements = form.Controls.OfType<Control>().SelectMany(Descendants).OfType<CheckedListBox>().Single();
+                    for (int i = 0; i < elements.Items.Count; i++)
+                    {
+                        string item = elements.Items[i].ToString();
+                        elements.SetItemChecked(i, item == buildings.LayerName || item == breaklines.LayerName);
+                    }
+                })));
+
+                Assert.Equal(400.0, ((IArea)Features(buildings).Single().Shape).Area, 3);
+                Assert.Equal(100.0, ((IPolyline)Features(breaklines).Single().Shape).Length, 3);
+            }
+        }
+
+        [Fact]
+        public void BreaklinesCloseToBuildingsAreRemoved()
+        {
+            using (var model = new Model("Breaklines"))
+            {
+                IFogElement buildings = model.Structure[Flooding2DStructureConstants.Buildings.ELEMENT_NAME];
+                IFogElement breaklines = model.Structure[Flooding2DStructureConstants.Breaklines.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    model.AddBoundary(1000, 2000, 1200, 2100);
+                    He7Environment.AddFeature(buildings.ESRIFeatureClass, He7Environment.Rectangle(1050, 2040, 1070, 2060));
+                    He7Environment.AddFeature(breaklines.ESRIFeatureClass, He7Environment.Line(1020, 2050, 1100, 2050));
+                });
+
+                // 0.5 m around the buildings, as the dialog offers
+                model.Session(() => NoMessages(model.Click(new RemoveBreaklinesCloseToBuildingsCommand(), null)));
+
+                List<double> parts = Features(breaklines).Select(line => Math.Round(((IPolyline)line.Shape).Length, 3)).OrderBy(length => length).ToList();
+                Assert.Equal(new[] { 29.5, 29.5 }, parts);
+            }
+        }
+
+        [Fact]
+        public void ARoadAcrossTheModelBoundaryIsDividedAlongIt()
+        {
+            using (var model = new Model("Divide"))
+            {
+                IFogElement roads = model.Structure[He7StructureConstants.Roads.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    model.AddBoundary(1000, 2000, 1200, 2100);
+                    Store(roads, "R1", He7Environment.Rectangle(1140, 2040, 1220, 2060));
+                });
+
+                // the streets only
+                model.Session(() => NoMessages(model.Click(new DivideSiteAreasByModelBoundariesCommand(), form =>
+                {
+                    ((CheckBox)form.Controls.Find("chkStreets", true).Single()).Checked = true;
+                    ((CheckBox)form.Controls.Find("chkGreenAreas", true).Single()).Checked = false;
+                    ((CheckBox)form.Controls.Find("chkNaturalAreas", true).Single()).Checked = false;
+                })));
+
+                // the larger part keeps the road's ID
+                Dictionary<string, double> parts = Features(roads).ToDictionary(road => roads.GetRowValue<string>(road, roads.Fields.IDFieldName),
+                                                                                road => Math.Round(((IArea)road.Shape).Area, 3));
+                Assert.Equal(new Dictionary<string, double> { { "R1", 1200.0 }, { "R1_1", 400.0 } }, parts);
+            }
+        }
+
+        [Fact]
+        public void TheGroundAndSegmentClassesAreEditedInTheParameterSetsWindow()
+        {
+            using (var model = new Model("Classes"))
+            {
+                model.Session(() =>
+                {
+                    // the ground classes: the default class, its roughness changed and saved
+                    NoMessages(model.Click(new GroundClassesCommand(), null));
+                    Form window = ParameterSetsWindow();
+                    Control groundClasses = ShownParameterSet(window);
+                    Assert.Equal("He7Groundclass2DControl", groundClasses.GetType().Name);
+                    Assert.Equal(1, ((ListBox)groundClasses.Controls.Find("lbItems", true).Single()).Items.Count);
+                    var manning = (FogNumericControl)groundClasses.Controls.Find("numManningStrickler", true).Single();
+                    manning.Value = 0.05;
+                    ((Button)window.Controls.Find("btnOK", true).Single()).PerformClick();
+
+                    // the segment classes: the open and the closed class
+                    NoMessages(model.Click(new SegmentClassesCommand(), null));
+                    window = ParameterSetsWindow();
+                    Control segmentClasses = ShownParameterSet(window);
+                    Assert.Equal("He7Segmentclass2DControl", segmentClasses.GetType().Name);
+                    Assert.Equal(2, ((ListBox)segmentClasses.Controls.Find("lbItems", true).Single()).Items.Count);
+                    ((Button)window.Controls.Find("btnCancel", true).Single()).PerformClick();
+                });
+
+                IFogElement groundClassTable = model.Structure[Flooding2DStructureConstants.Groundclasses.ELEMENT_NAME];
+                IRow groundClass = HeImportTests.Rows(groundClassTable).Single();
+                Assert.Equal(0.05, groundClassTable.GetNullableRowValue<double>(groundClass, Flooding2DStructureConstants.Groundclasses.MANNING_STRICKLER_COEFFICIENT));
+            }
+        }
+
+        [Fact]
+        public void TheModelGeneratorMakesAMeshOfTheModelDefinitionAndTheElevationPoints()
+        {
+            using (var model = new Model("Generate"))
+            {
+                model.Edit(() => model.AddBoundary(1000, 2000, 1040, 2020));
+                // the model definition, exported as its command does it, and the laser-scan points
+                NoMessages(Answering(null, new CalveNia.HE7Flooding2D.Export.ModelDefinitionExportManager(model.Structure).Export));
+                string workspace = Fog2DStructureContext.Instance.Workspace2D;
+                string definition = Path.GetFileName(Directory.GetDirectories(workspace).Single());
+                Directory.CreateDirectory(Path.Combine(workspace, "laser"));
+                File.WriteAllLines(Path.Combine(workspace, "laser", "points.xyz"),
+                    from x in Enumerable.Range(0, 9) from y in Enumerable.Range(0, 5)
+                    select string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", 1000 + 5 * x, 2000 + 5 * y, 10.0 + 0.01 * x));
+                // a parameter set of the model generator on that definition
+                IFogElement sets = model.Structure[Flooding2DStructureConstants.ModelGeneratorParameterSet.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    IRow set = sets.ESRITable.CreateRow();
+                    object[] values =
+                    {
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.NAME, "Mesh",
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.MODEL_INPUT_NAME, definition.Substring(0, definition.Length - "_definition".Length),
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.MODEL_OUTPUT_NAME, "Mesh",
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.ELEVATION_DATA_DIRECTORY, "laser",
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.SUPERBIN_SPACING, 10.0,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.GENERALIZATION_LENGTH, 0.5,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.GENERALIZATION_LENGTH_CURBS, 0.1,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.INTERPOLATION_SPACING, 1.0,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.TARGET_TRIANGLE_AREA, 8.0,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.SMOOTHING_LENGTH, 1.0,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.SMOOTHING_STRETCH, 1.0,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.CURB_UNCERTAINTY, 0.1,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.DELETE_PEAKS_VALUE, 1.0,
+                        Flooding2DStructureConstants.ModelGeneratorParameterSet.SINK_SMOOTH_DEPTH, 0.1
+                    };
+                    for (int i = 0; i < values.Length; i += 2)
+                    {
+                        sets.SetRowValue(set, (string)values[i], values[i + 1]);
+                    }
+                    set.Store();
+                });
+
+                // the window opens on the parameter set; "generate" starts ModGen2D, whose model is
+                // loaded into the map once it is ready (the questions answered yes, the dialog confirmed)
+                List<string> messages = Answering(null, () =>
+                {
+                    NoMessages(model.Click(new GenerateModelCommand(), null));
+                    Form window = ParameterSetsWindow();
+                    Control generator = ShownParameterSet(window);
+                    var generate = (Button)generator.Controls.Find("buttonGenerateModel", true).Single();
+                    Assert.True(generate.Enabled);
+                    generate.PerformClick();
+                    window.Close();
+                    var running = (System.Collections.IDictionary)typeof(CalveNia.HE7Flooding2D.ProcessManagement.ProcessManagerForm)
+                        .GetField("m_processStarters", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Fog2DStructureContext.Instance.ProcessManagerWindow);
+                    DateTime end = DateTime.Now.AddMinutes(2);
+                    while (running.Count > 0 && DateTime.Now < end)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                });
+
+                Assert.Equal(new[] { CalveNia.HE7Flooding2D.Properties.Resources.QUESTION_LOAD_MODEL }, messages);
+                Assert.True(File.Exists(Path.Combine(workspace, "Mesh_model", "Mesh_model.shp")));
+                List<ILayer> layers = Layers(((ESRI.ArcGIS.ArcMapUI.IMxDocument)model.Application.Document).FocusMap).ToList();
+                IFeatureLayer mesh = layers.OfType<IFeatureLayer>().SingleOrDefault(layer => layer.FeatureClass != null && GdbUtils.GetFeatureClassName(layer.FeatureClass).StartsWith("Mesh"));
+                Assert.True(mesh != null, string.Join(", ", layers.Select(layer => layer.Name + ":" + (layer is IFeatureLayer && ((IFeatureLayer)layer).FeatureClass != null ? GdbUtils.GetFeatureClassName(((IFeatureLayer)layer).FeatureClass) : "-"))));
+                // triangles of about 8 m2 over the 40 x 20 m boundary, with the heights of the points
+                Assert.InRange(mesh.FeatureClass.FeatureCount(null), 50, 200);
+            }
+        }
+
+        private static void NoMessages(List<string> messages)
+        {
+            Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
+        }
+
+        private static IEnumerable<ILayer> Layers(IMap map)
+        {
+            for (int i = 0; i < map.LayerCount; i++)
+            {
+                foreach (ILayer layer in Layers(map.get_Layer(i)))
+                {
+                    yield return layer;
+                }
+            }
+        }
+
+        private static IEnumerable<ILayer> Layers(ILayer layer)
+        {
+            yield return layer;
+            var group = layer as ICompositeLayer;
+            if (group != null)
+            {
+                for (int i = 0; i < group.Count; i++)
+                {
+                    foreach (ILayer child in Layers(group.get_Layer(i)))
+                    {
+                        yield return child;
+                    }
+                }
+            }
+        }
+
+        private static Form ParameterSetsWindow()
+        {
+            return System.Windows.Forms.Application.OpenForms.OfType<FOG.Project.SpecificObjects.Parameters.FogMultipleParameterSetsDialog>().Single();
+        }
+
+        /// <summary>
+        /// The editor of the parameter set the window shows.
+        /// </summary>
+        private static Control ShownParameterSet(Form window)
+        {
+            return window.Controls.Find("pnlPlaceHolder", true).Single().Controls.Cast<Control>().Single();
+        }
+
+        /// <summary>
+        /// Runs through a model's tests: a HystemExtran 7 project created from its template and
+        /// loaded with the installation's plug-ins (the 2D flooding plug-in among them), its map
+        /// document open in the host, and the plug-in's default data inserted.
+        /// </summary>
+        private sealed class Model : IDisposable
+        {
+            private readonly He7Environment m_environment = new He7Environment();
+            private readonly string m_root = Path.Combine(Path.GetTempPath(), "fog-2d-model-" + Guid.NewGuid().ToString("N"));
+            private readonly IFogExtension m_extension;
+            private readonly ICalveNia m_project;
+            private CalveNiaEditingContext m_editor;
+
+            public Model(string name)
+            {
+                // the installation's plug-ins, offered by the configuration as the program's is
+                var factories = new FogPluginFactories();
+                factories.CollectAvailablePluginFactories();
+                IFogConfigurationManager original = m_environment.Repository.ConfigurationManager;
+                IFogConfigurationManager configuration = null;
+                ICalveNiaRepository repository = null;
+                IFogExtension extension = null;
+                configuration = Overriding.Of(original, typeof(IFogPluginFactoriesProvider), new Dictionary<string, Func<object>>
+                {
+                    { "get_PluginFactories", () => factories }, { "get_Extension", () => extension }
+                });
+                repository = Overriding.Of(original.Extension.ProjectRepository, null, new Dictionary<string, Func<object>>
+                {
+                    { "get_CurrentProject", () => m_project }, { "get_ConfigurationManager", () => configuration }
+                });
+                extension = Overriding.Of(original.Extension, null, new Dictionary<string, Func<object>>
+                {
+                    { "get_ConfigurationManager", () => configuration }, { "get_ProjectRepository", () => repository },
+                    { "get_Editor", () => m_editor ?? (m_editor = new CalveNiaEditingContext(Editor, m_extension)) }
+                });
+                m_extension = extension;
+
+                // as the environment's new project, loaded with that configuration
+                DirectoryInfo template = m_environment.Repository.GetCreateModelTemplate(ProjectTypes.HystemExtran7, He7Environment.SpatialReference, 0f);
+                var parameters = new FogNewProjectParameters
+                {
+                    NewProjectDir = new DirectoryInfo(Path.Combine(m_root, name)),
+                    ProjectType = ProjectTypes.HystemExtran7,
+                    SpatialReference = He7Environment.SpatialReference
+                };
+                string mxd = new CalveNiaDataCopier { Repository = m_environment.Repository }.CopyFromTemplate("Creating", template, parameters, true, false);
+                m_environment.Repository.LoadProject(mxd);
+                m_project = m_environment.Repository.GetProject(mxd);
+                ((FOG.Project.CalveNia)m_project).Init(configuration, m_project.MxdFilePath, m_project.Metadata);
+                m_project.UpdateProjectUiCulture();
+                m_project.LoadProject();
+                Application.OpenDocument(m_project.MxdFilePath);
+                factories.ExecuteInsertDefaultData();
+            }
+
+            public IFogStructure Structure
+            {
+                get { return m_project.Structure; }
+            }
+
+            public IApplication Application
+            {
+                get { return m_extension.Application; }
+            }
+
+            private ESRI.ArcGIS.Editor.IEditor Editor
+            {
+                get { return (ESRI.ArcGIS.Editor.IEditor)Application.FindExtensionByName("ESRI Object Editor"); }
+            }
+
+            public void AddBoundary(double xMin, double yMin, double xMax, double yMax)
+            {
+                IFogElement boundaries = Structure[Flooding2DStructureConstants.Boundaries.ELEMENT_NAME];
+                IFeature boundary = boundaries.ESRIFeatureClass.CreateFeature();
+                boundary.Shape = He7Environment.Rectangle(xMin, yMin, xMax, yMax);
+                boundaries.SetRowValue(boundary, Flooding2DStructureConstants.Boundaries.NAME, "B1");
+                boundaries.SetRowValue(boundary, Flooding2DStructureConstants.Boundaries.SEGMENT_CLASS, Flooding2DStructureConstants.SegmentClass.DEFAULT_CLASS_OPEN);
+                boundary.Store();
+            }
+
+            /// <summary>
+            /// The command's click once the licence check passes it on to the extension; each modal
+            /// dialog it opens is filled by the given action (if any) and confirmed with its OK
+            /// button. Returns the texts of the message boxes shown.
+            /// </summary>
+            public List<string> Click(ESRI.ArcGIS.SystemUI.ICommand command, Action<Form> fill)
+            {
+                command.OnCreate(Application);
+                typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, m_extension);
+                Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
+                return Answering(fill, () => command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
+            }
+
+            /// <summary>
+            /// The action in an edit session of the project started and saved in the host's editor, as a user does.
+            /// </summary>
+            public void Session(Action action)
+            {
+                Editor.StartEditing(Structure.Workspace);
+                action();
+                Editor.StopEditing(true);
+            }
+
+            public void Edit(Action action)
+            {
+                var edit = (IWorkspaceEdit)Structure.Workspace;
+                edit.StartEditing(false);
+                action();
+                edit.StopEditing(true);
+            }
+
+            public void Dispose()
+            {
+                if (m_editor != null)
+                {
+                    m_editor.Dispose();
+                }
+                m_environment.Dispose();
+                try
+                {
+                    Directory.Delete(m_root, true);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        private static List<string> Answering(Action<Form> fill, Action action)
+        {
+            var messages = new List<string>();
+            var answered = new HashSet<Form>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible && !answered.Contains(form)).ToArray())
+                {
+                    // Mono's message box keeps its text in a field of its own
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button;
+                    if (text == null && ok != null)
+                    {
+                        answered.Add(form);
+                        if (fill != null)
+                        {
+                            fill(form);
+                        }
+                        ok.PerformClick();
+                    }
+                    else
+                    {
+                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                        // a question is answered yes
+                        Button yes = Descendants(form).OfType<Button>().FirstOrDefault(button => button.DialogResult == DialogResult.Yes || button.Text.Replace("&", "") == "Yes");
+                        if (yes != null)
+                        {
+                            yes.PerformClick();
+                        }
+                        else
+                        {
+                            form.Close();
+                        }
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return messages;
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Descendants));
+        }
+
+        private static void AddManhole(IFogElement manholes, string id, double x, short planningState, short pressureTight)
+        {
+            IFeature manhole = manholes.ESRIFeatureClass.CreateFeature();
+            manhole.Shape = He7Environment.Point(x, 2050);
+            manholes.SetRowValue(manhole, StructureConstants.Manholes.MANHOLE_ID, id);
+            manholes.SetRowValue(manhole, He7StructureConstants.Manholes.PLANNING_STATE, planningState);
+            manholes.SetRowValue(manhole, FOG.Project.DorneTia.HeStructureConstants.Manholes.PRESSURE_TIGHT, pressureTight);
+            manhole.Store();
+        }
+
+        private static void Store(IFogElement element, string id, IGeometry shape)
+        {
+            IFeature feature = element.ESRIFeatureClass.CreateFeature();
+            feature.Shape = shape;
+            element.SetRowValue(feature, element.Fields.IDFieldName, id);
+            feature.Store();
+        }
+
+        private static List<IFeature> Features(IFogElement element)
+        {
+            using (var cursor = FOGCursor.MakeSearchCursor(element.ESRIFeatureClass, null, false))
+            {
+                return cursor.Features.ToList();
+            }
+        }
+
+        /// <summary>
+        /// The IDs of the features selected in the element's layer.
+        /// </summary>
+        private static List<string> Selected(IFogElement element, string idField)
+        {
+            IEnumIDs ids = ((IFeatureSelection)element.ESRIFeatureLayer).SelectionSet.IDs;
+            var selected = new HashSet<int>();
+            for (int id = ids.Next(); id >= 0; id = ids.Next())
+            {
+                selected.Add(id);
+            }
+            return Features(element).Where(feature => selected.Contains(feature.OID))
+                                    .Select(feature => element.GetRowValue<string>(feature, idField)).OrderBy(id => id).ToList();
+        }
+
+        /// <summary>
+        /// An object of the program answering as the given one, except for the named members; it
+        /// may be cast to one more interface (whose members are among the named ones).
+        /// </summary>
+        private sealed class Overriding : RealProxy, IRemotingTypeInfo
+        {
+            private readonly object m_target;
+            private readonly Type m_extra;
+            private readonly Dictionary<string, Func<object>> m_members;
+
+            private Overriding(Type type, object target, Type extra, Dictionary<string, Func<object>> members) : base(type)
+            {
+                m_target = target;
+                m_extra = extra;
+                m_members = members;
+            }
+
+            public static T Of<T>(T target, Type extra, Dictionary<string, Func<object>> members)
+            {
+                return (T)new Overriding(typeof(T), target, extra, members).GetTransparentProxy();
+            }
+
+            public string TypeName { get; set; }
+
+            public bool CanCastTo(Type fromType, object o)
+            {
+                return fromType.IsAssignableFrom(GetProxiedType()) || (m_extra != null && fromType.IsAssignableFrom(m_extra));
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                Func<object> member;
+                object result;
+                try
+                {
+                    result = m_members.TryGetValue(call.MethodName, out member) ? member() : call.MethodBase.Invoke(m_target, call.Args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    return new ReturnMessage(e.InnerException, call);
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}

@@ -1,0 +1,367 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ArcMap;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.SystemUI;
+using FOG.Common;
+using FOG.Interfaces;
+using FOG.Project;
+using FOG.Project.HystemExtran7;
+using Fog.HystemExtran.Extension;
+using Xunit;
+using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// The session (log on, log off), help, network statistics and the time demonstration of a HystemExtran 7
+    /// project: the commands' clicks as the host makes them once the licence check lets them through, their dialogs
+    /// answered as a user does.
+    /// </summary>
+    [Collection("Host")]
+    public class SessionAndDemonstrationTests
+    {
+        [Fact]
+        public void AUserAddedInTheLogonDialogLogsOnAndOff()
+        {
+            // the program's start: the extension's configuration manager and project repository
+            var messages = new List<string>();
+            Host host = ExtensionTests.StartHost(messages);
+            IFogConfigurationManager configuration = ((IFogExtension)host.StartedExtensions.OfType<HeExtension>().Single()).ConfigurationManager;
+            string user = "logon" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string global = Path.Combine(configuration.ApplicationDataPath, "global.xml");
+            byte[] globalBefore = File.Exists(global) ? File.ReadAllBytes(global) : null;
+            try
+            {
+                // the logon dialog: a new user added through its button, then OK
+                WhileAnswering(messages, form => form.GetType().Name == "EvdaniaLogonDialog" || form.GetType().Name == "EnterStringValueForm", form =>
+                {
+                    if (form.GetType().Name == "EnterStringValueForm")
+                    {
+                        form.Controls.Find("valueTextBox", true).Single().Text = user;
+                        ((Button)form.Controls.Find("okButton", true).Single()).PerformClick();
+                    }
+                    else
+                    {
+                        ((Button)form.Controls.Find("userNameAddButton", true).Single()).PerformClick();
+                        // an OK left disabled would keep the dialog open: cancelled, the test fails on the message
+                        var ok = (Button)form.Controls.Find("okButton", true).Single();
+                        if (!ok.Enabled)
+                        {
+                            messages.Add("OK is disabled");
+                            ok = (Button)form.Controls.Find("cancelButton", true).Single();
+                        }
+                        ok.PerformClick();
+                    }
+                }, () => OnClicked(Command<Fog.HystemExtran.Extension.Logon.LogonCommand>(host)));
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                Assert.Equal(user, configuration.CurrentUser.UserName);
+                Assert.Equal(user, configuration.GlobalProperties.Get("Last User"));
+
+                OnClicked(Command<Fog.HystemExtran.Extension.Logon.LogoffCommand>(host));
+
+                Assert.Null(configuration.CurrentUser);
+                Assert.Equal(user, configuration.LastUserName);
+                Assert.True(File.Exists(Path.Combine(Path.Combine(configuration.ApplicationDataPath, "User settings"), user + ".xml")));
+            }
+            finally
+            {
+                configuration.RemoveUser(user);
+                if (globalBefore != null)
+                {
+                    File.WriteAllBytes(global, globalBefore);
+                }
+                else
+                {
+                    File.Delete(global);
+                }
+                ExtensionTests.StopHost(host, messages);
+            }
+        }
+
+        [Fact]
+        public void TheHelpCommandsOpenTheHystemExtranHelpFileOfTheInstallation()
+        {
+            using (var environment = new He7Environment())
+            {
+                environment.CreateAndOpenProject("Help");
+                // the help of the project types, as the extension's start-up makes it on its configuration manager
+                IFogApplication application = new Fog.Application.FogApplicationFactory().CreateApplication();
+                var configuration = new FOG.Project.ProjectManagement.FogConfigurationManager(Forwarding(environment.Repository.ConfigurationManager.Extension,
+                    "get_FogApplication", application));
+                IHelpFactory help = FOG.Project.DefaultHelpFactory.Instantiate(environment.Repository, configuration);
+                string file = Path.Combine((string)configuration.GlobalProperties.Get("Install path"), @"Help\foghilfe.chm");
+                ICommand[] commands = { new Fog.HystemExtran.Extension.Help.NetworkHelpCommand(), new Fog.HystemExtran.Flooding2D.Extension.Help.Flooding2DHelpCommand(),
+                                        new Fog.HystemExtran.Extension.Help.HelpContentCommand() };
+                var messages = new List<string>();
+
+                // no help file is installed on this machine: the topics name the file they look for, the content says nothing
+                WhileAnswering(messages, form => false, form => { }, () => Array.ForEach(commands, command => Click(environment, command, "get_HelpFactory", help)));
+                Assert.Equal(new[] { 1, 2 }.Select(i => string.Format(FOG.Common.Properties.Resources.CANT_FIND_HELP_FILE_TEMPLATE, file)), messages);
+
+                // with a help file in its place the calls reach the help viewer (on Mono, Help.ShowHelp shows nothing)
+                string folder = Path.GetDirectoryName(file.Replace('\\', '/'));
+                bool folderExisted = Directory.Exists(folder);
+                Directory.CreateDirectory(folder);
+                File.WriteAllBytes(file.Replace('\\', '/'), new byte[0]);
+                try
+                {
+                    WhileAnswering(messages, form => false, form => { }, () => Array.ForEach(commands, command => Click(environment, command, "get_HelpFactory", help)));
+                    Assert.Equal(2, messages.Count);
+                }
+                finally
+                {
+                    File.Delete(file.Replace('\\', '/'));
+                    if (!folderExisted)
+                    {
+                        Directory.Delete(folder);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNetworkStatisticsCountTheObjectsOfTheProject()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = Open(environment, "Statistics");
+                IFogStructure structure = project.Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                Edit(structure, () =>
+                {
+                    He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(1000, 2000), manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), "M1");
+                    He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(1050, 2000), manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), "M2");
+                    He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1050, 2000), pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "P1");
+                });
+                var messages = new List<string>();
+
+                // the options dialog: every item ticked through the select button, OK
+                WhileAnswering(messages, form => form.Name == "FOGNetworkStatisticsOptions", form =>
+                {
+                    ((Button)form.Controls.Find("m_SelectioManager", true).Single()).PerformClick();
+                    ((Button)form.Controls.Find("m_btnOK", true).Single()).PerformClick();
+                }, () => Click(environment, new Fog.HystemExtran.Extension.Network.NetworkStatisticsCommand()));
+
+                Form report = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(form => form.Name == "FOGNetworkStatisticsReportDialog");
+                var rows = ((DataGridView)report.Controls.Find("m_dataGrid", true).Single()).Rows.Cast<DataGridViewRow>()
+                    .Select(row => Convert.ToString(row.Cells[0].Value) + "|" + Convert.ToString(row.Cells[1].Value)).ToList();
+                CloseForms();
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                Assert.Contains(FOG.Common.Properties.Resources.LAYER_NAME_MANHOLE + "|2", rows);
+                Assert.Contains(FOG.Common.Properties.Resources.LAYER_NAME_PIPE + "|1", rows);
+            }
+        }
+
+        [Fact]
+        public void TheTimeDemonstrationRunsWithTheSettingsStepsAndIsPausedAndStopped()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Demonstration");
+                ISimulationTimer timer = LoadResult(project);
+                long start = new DateTime(2020, 6, 1, 10, 0, 0).Ticks / TimeSpan.TicksPerSecond;
+                var messages = new List<string>();
+
+                // the settings dialog: an update every tenth of a second, a step of 5 minutes
+                WhileAnswering(messages, form => form.Name == "TimeManagementSettingDialog", form =>
+                {
+                    form.Controls.Find("txtDemonstationUpdateTime", true).Single().Text = 0.1.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                    form.Controls.Find("txtDemoStep", true).Single().Text = "5";
+                    var units = (ComboBox)form.Controls.Find("cmbDemoStepUnits", true).Single();
+                    units.SelectedIndex = 1;
+                    ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                }, () => Click(environment, new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand()));
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                Assert.Equal(TimeSpan.FromSeconds(0.1), timer.AnimationTimerUpdateInterval);
+                Assert.Equal(TimeSpan.FromMinutes(5), timer.AnimationStep);
+
+                // run: the demonstration steps on to the last time and ends there
+                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                Assert.True(WaitUntil(() => !timer.IsAnimationMode && timer.CurrentTimeStep == start + 600));
+
+                // stop: back to the first time
+                timer.AnimationTimerUpdateInterval = TimeSpan.FromMinutes(1);
+                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                Assert.True(timer.IsAnimationMode);
+                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand());
+                Assert.False(timer.IsAnimationMode);
+                Assert.Equal(start, timer.CurrentTimeStep);
+
+                // pause: the time stays where it is
+                timer.GoToNextTimeStep();
+                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand());
+                Assert.False(timer.IsAnimationMode);
+                Assert.Equal(start + 300, timer.CurrentTimeStep);
+            }
+        }
+
+        /// <summary>
+        /// A pipe and the result database of a run reporting its flow at 10:00, 10:05 and 10:10, imported
+        /// by the result manager and made current; the result manager's timer.
+        /// </summary>
+        private static ISimulationTimer LoadResult(ICalveNia project)
+        {
+            IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+            Edit(project.Structure, () => He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1050, 2000),
+                pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "R1"));
+
+            string folder = Path.GetDirectoryName(project.ProjectPath);
+            string file = Path.Combine(folder, "Rain1.idbf");
+            var db = new Evdania.Extran.Database.DirectDatabase();
+            db.Create(file);
+            db.ExecuteDirectNonQuery("CREATE TABLE GANGLINIEROHR (NAME VARCHAR(40), ZEITPUNKT TIMESTAMP, ABFLUSS DOUBLE PRECISION)");
+            db.Commit();
+            foreach (string time in new[] { "10:00", "10:05", "10:10" })
+            {
+                db.ExecuteDirectNonQuery("INSERT INTO GANGLINIEROHR VALUES ('R1', '2020-06-01 " + time + ":00', 100.0)");
+            }
+            db.Commit();
+            db.Close();
+
+            Directory.CreateDirectory(Path.Combine(folder, "Computations"));
+            project.Metadata.SetValue("Computation Path", Path.Combine(folder, "Computations"));
+            var manager = (He7ResultManager)project.Structure.Simulation.ResultManager;
+            Assert.True(manager.ImportResult(file, new FOG.Project.Results.ResultImportOptions()).IsSuccessful);
+            return manager.SimulationTimer;
+        }
+
+        private static bool WaitUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// A new project, opened as the repository opens it: its map document's layers in the map.
+        /// </summary>
+        private static ICalveNia Open(He7Environment environment, string name)
+        {
+            ICalveNia project = environment.CreateAndOpenProject(name);
+            environment.Repository.ConfigurationManager.Application.OpenDocument(project.MxdFilePath);
+            return project;
+        }
+
+        /// <summary>
+        /// The command of the started host's toolbars and menus.
+        /// </summary>
+        private static ICommand Command<T>(Host host)
+        {
+            return host.CommandBars.Items.First(item => item.Command is T).Command;
+        }
+
+        /// <summary>
+        /// The command created by the host and clicked, its extension the one the licence check passes the click to.
+        /// </summary>
+        private static void Click(He7Environment environment, ICommand command)
+        {
+            command.OnCreate(environment.Repository.ConfigurationManager.Application);
+            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(command, environment.Repository.ConfigurationManager.Extension);
+            OnClicked(command);
+        }
+
+        /// <summary>
+        /// The command clicked, its extension the environment's one answering the member given with the value given.
+        /// </summary>
+        private static void Click(He7Environment environment, ICommand command, string member, object value)
+        {
+            command.OnCreate(environment.Repository.ConfigurationManager.Application);
+            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(command, Forwarding(environment.Repository.ConfigurationManager.Extension, member, value));
+            OnClicked(command);
+        }
+
+        /// <summary>
+        /// An extension answering the member given with the value given, every other member as the inner one does.
+        /// </summary>
+        private static IFogExtension Forwarding(IFogExtension inner, string member, object value)
+        {
+            return HystemExtranTests.Fake.Of<IFogExtension>((called, args) => called == member
+                ? value
+                : new[] { typeof(IFogExtension) }.Concat(typeof(IFogExtension).GetInterfaces()).Select(type => type.GetMethod(called)).First(method => method != null).Invoke(inner, args));
+        }
+
+        /// <summary>
+        /// What the command's click does once the licence check lets it through.
+        /// </summary>
+        private static void OnClicked(ICommand command)
+        {
+            try
+            {
+                command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+            }
+            catch (TargetInvocationException exception)
+            {
+                throw exception.InnerException;
+            }
+        }
+
+        private static void Edit(IFogStructure structure, Action action)
+        {
+            var edit = (IWorkspaceEdit)structure.Workspace;
+            edit.StartEditing(false);
+            action();
+            edit.StopEditing(true);
+        }
+
+        private static void CloseForms()
+        {
+            foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToArray())
+            {
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// Runs the action; the modal windows the question picks are answered, every other one (a
+        /// message box) is read into the list and closed.
+        /// </summary>
+        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            var answered = new HashSet<Form>();
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
+                {
+                    if (isAnswered(form))
+                    {
+                        if (answered.Add(form))
+                        {
+                            form.BeginInvoke(answer, form);
+                        }
+                    }
+                    else
+                    {
+                        // Mono's message box keeps its text in a field of its own
+                        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                        form.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+    }
+}
