@@ -7,7 +7,8 @@ Namespace ArcObjectsStandIn
         Public Property Name As String Implements ILayer.Name
         Public Property MaximumScale As Double Implements ILayer.MaximumScale
         Public Property MinimumScale As Double Implements ILayer.MinimumScale
-        Public Property Visible As Boolean Implements ILayer.Visible
+        ' a new layer is shown, as in ArcObjects
+        Public Property Visible As Boolean = True Implements ILayer.Visible
         Public Property Cached As Boolean Implements ILayer.Cached
         Public Property Valid As Boolean Implements ILayer.Valid
         Public Sub Draw(DrawPhase As esriDrawPhase, Display As IDisplay, trackCancel As ITrackCancel) Implements ILayer.Draw

@@ -1,0 +1,522 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using CalveNia.HE7Flooding2D;
+using CalveNia.HE7Flooding2D.Structure;
+using ESRI.ArcGIS.ArcMapUI;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.SystemUI;
+using FOG.Common;
+using FOG.Interfaces;
+using FOG.Project.HystemExtran7;
+using FOG.Project.ProjectManagement;
+using Xunit;
+using Environment = FOG.Tests.HystemExtranTests.He7Environment;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// The 2D flooding commands and tools of 008 on a HystemExtran 7 project with the 2D plug-in
+    /// (018), clicked just behind the licence check, their dialogs answered as a user does: the
+    /// inlet tool, the geometry check, the 2D simulation and its results, the laser-scan clipper,
+    /// the process window and the splitting of ground class areas with holes.
+    /// </summary>
+    [Collection("Host")]
+    public class Flooding2DResultsTests
+    {
+        [Fact]
+        public void TheInletToolPlacesAnInletWhereTheMapIsClicked()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Inlet");
+                IFogElement inlets = structure[Flooding2DStructureConstants.Inlets.ELEMENT_NAME];
+                AddLayer(structure, inlets);
+                var tool = new Fog.HystemExtran.Flooding2D.Extension.Model.CreateInletTool();
+                Click(environment, tool);
+                var context = new FOG.Common.ApplicationContext(Application(environment));
+
+                var messages = WhileAnswering(form => false, form => { }, () =>
+                {
+                    System.Drawing.Point mouse = context.DefaultMapContext.GetMouseCoordFromMapPoint(Environment.Point(1100, 2050));
+                    tool.OnMouseMove(0, 0, mouse.X, mouse.Y);
+                    tool.OnMouseDown(1, 0, mouse.X, mouse.Y);
+                });
+
+                Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
+                Assert.Equal(1, inlets.RowCount);
+                var inlet = (IPoint)inlets.ESRIFeatureClass.GetFeature(1).Shape;
+                // within a pixel of the click
+                Assert.Equal(1100.0, inlet.X, 0);
+                Assert.Equal(2050.0, inlet.Y, 0);
+                Assert.False(string.IsNullOrEmpty(Convert.ToString(inlets.GetRowValue(inlets.ESRIFeatureClass.GetFeature(1), inlets.Fields.IDFieldName))));
+            }
+        }
+
+        [Fact]
+        public void TheGeometryCheckFindsHolesOutliersAndManholesInsideBuildings()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Validate");
+                Edit(structure, () =>
+                {
+                    AddBoundary(structure, 1000, 2000, 1200, 2100);
+                    IFogElement buildings = structure[Flooding2DStructureConstants.Buildings.ELEMENT_NAME];
+                    // one building inside the model, one reaching out of it
+                    Environment.AddFeature(buildings.ESRIFeatureClass, Environment.Rectangle(1050, 2040, 1070, 2060));
+                    Environment.AddFeature(buildings.ESRIFeatureClass, Environment.Rectangle(1190, 2040, 1210, 2060));
+                    // a ground class area with a hole
+                    IFogElement areas = structure[Flooding2DStructureConstants.GroundclassAreas.ELEMENT_NAME];
+                    Environment.AddFeature(areas.ESRIFeatureClass, Donut(1100, 2010, 1150, 2030),
+                        Field(areas, Flooding2DStructureConstants.GroundclassAreas.GROUND_CLASS), 1);
+                    // a coupled manhole in the first building
+                    AddManhole(structure, "M1", 1060, 2050, true);
+                });
+
+                var messages = WhileAnswering(form => form is CalveNia.HE7Flooding2D.TopologyTools.IncorrectTopologyIdentifierForm,
+                    form => form.AcceptButton.PerformClick(),
+                    () => Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Model.ValidateGeometriesCommand()));
+
+                Assert.Equal(new[] { "Donuts found: 1\nOutliers found: 1\nInside buildings found: 1\nError layers have been loaded" }, messages);
+            }
+        }
+
+        [Fact]
+        public void GroundClassAreasWithHolesAreSplitIntoAreasWithoutHoles()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Donut");
+                IFogElement areas = structure[Flooding2DStructureConstants.GroundclassAreas.ELEMENT_NAME];
+                Edit(structure, () => Environment.AddFeature(areas.ESRIFeatureClass, Donut(1100, 2010, 1150, 2030),
+                    Field(areas, Flooding2DStructureConstants.GroundclassAreas.GROUND_CLASS), 3));
+
+                var messages = WhileAnswering(form => false, form => { },
+                    () => Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand()));
+
+                Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
+                var pieces = new List<IPolygon4>();
+                using (var cursor = FOGCursor.MakeSearchCursor(areas.ESRIFeatureClass, null, false))
+                {
+                    foreach (IFeature area in cursor.Features)
+                    {
+                        Assert.Equal(3, areas.GetNullableRowValue<int>(area, Flooding2DStructureConstants.GroundclassAreas.GROUND_CLASS));
+                        pieces.Add((IPolygon4)area.ShapeCopy);
+                    }
+                }
+                // two pieces without holes, together the donut's area (50 x 20 less the 10 x 10 hole)
+                Assert.Equal(2, pieces.Count);
+                Assert.All(pieces, piece => Assert.False(GeometryUtils.IsDonut(piece)));
+                Assert.Equal(900.0, pieces.Sum(piece => ((IArea)piece).Area), 3);
+            }
+        }
+
+        [Fact]
+        public void TheSimulation2DRunsFromTheParameterSetsAndItsResultIsLoaded()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Simulation");
+                Edit(structure, () =>
+                {
+                    AddBoundary(structure, 1000, 2000, 1200, 2100);
+                    AddManhole(structure, "M1", 1025, 2050, true);
+                    // a ten minute Extran run, and the 2D run on model "M" coupled to it, output every 5 minutes
+                    IFogElement extran = structure[He7StructureConstants.ExtranParameterSets.ELEMENT_NAME];
+                    AddRow(extran, He7StructureConstants.ExtranParameterSets.EXTRAN_PARAM_ID, "E1",
+                        He7StructureConstants.ExtranParameterSets.SIMULATION_START, new DateTime(2026, 1, 1, 8, 0, 0),
+                        He7StructureConstants.ExtranParameterSets.SIMULATION_END, new DateTime(2026, 1, 1, 8, 10, 0),
+                        He7StructureConstants.ExtranParameterSets.HYSTEM_PARAMETER_SET, "H1");
+                    AddRow(structure[Flooding2DStructureConstants.Simulation2DParameterSet.ELEMENT_NAME],
+                        Flooding2DStructureConstants.Simulation2DParameterSet.NAME, "S1",
+                        Flooding2DStructureConstants.Simulation2DParameterSet.MODEL_DIRECTORY, "M",
+                        Flooding2DStructureConstants.Simulation2DParameterSet.RESULT_DIRECTORY, "R",
+                        Flooding2DStructureConstants.Simulation2DParameterSet.EXTRAN_PARAMETER_SET, "E1",
+                        Flooding2DStructureConstants.Simulation2DParameterSet.MINIMUM_EXCHANGE_TIMESTEP, 0.5,
+                        Flooding2DStructureConstants.Simulation2DParameterSet.MAXIMUM_EXCHANGE_TIMESTEP, 5.0,
+                        Flooding2DStructureConstants.Simulation2DParameterSet.START_2D_LATER, false,
+                        Flooding2DStructureConstants.Simulation2DParameterSet.OUTPUT_TIMESTEPS_ACTIVE, true,
+                        Flooding2DStructureConstants.Simulation2DParameterSet.OUTPUT_TIMESTEP, 5.0);
+                });
+                CreateModel(structure, "M");
+
+                var messages = new List<string>();
+                // the 2D simulation's parameter set opens; its start button; the question whether to load the
+                // result answered with Yes, the result's dialog with OK
+                WhileAnswering(messages, form => form is CalveNia.HE7Flooding2D.ShapefileProcessing.LoadResultShapefileForm || YesButton(form) != null, form =>
+                {
+                    if (YesButton(form) != null)
+                    {
+                        messages.Add("asked: " + MessageText(form));
+                        YesButton(form).PerformClick();
+                    }
+                    else
+                    {
+                        form.AcceptButton.PerformClick();
+                    }
+                }, () =>
+                {
+                    Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Simulation.StartSimulationCommand());
+                    Form parameters = System.Windows.Forms.Application.OpenForms.OfType<FOG.Project.SpecificObjects.Parameters.FogMultipleParameterSetsDialog>().Single();
+                    var start = (Button)Descendants(parameters).Single(control => control.Name == "buttonSimulation");
+                    Assert.True(start.Enabled);
+                    start.PerformClick();
+                    WaitFor(() => ResultGroup(structure) != null);
+                    parameters.Close();
+                });
+
+                Assert.Equal(new[] { "asked: Question load results" }, messages);
+                var result = (ICompositeLayer)ResultGroup(structure);
+                Assert.Equal("Max waterlevel", result.get_Layer(0).Name);
+                var steps = (ICompositeLayer)result.get_Layer(1);
+                // 08:00, 08:05 and 08:10, the last one shown
+                Assert.Equal(3, steps.Count);
+                Assert.True(steps.get_Layer(2).Visible);
+                // in the manhole's cell the water rises from the ground (level 10)
+                IFeatureClass cells = ((IFeatureLayer)steps.get_Layer(2)).FeatureClass;
+                IFeature cell = cells.Search(null, false).NextFeature();
+                Assert.Equal(1, Convert.ToInt32(cell.get_Value(cells.FindField("ID"))));
+                Assert.Equal(10.0, Convert.ToDouble(cell.get_Value(cells.FindField("WL_0"))), 6);
+                Assert.True(Convert.ToDouble(cell.get_Value(cells.FindField("WL_2"))) > 10.0);
+            }
+        }
+
+        [Fact]
+        public void TheTimeStepsOfAResultBecomeImagesAndAMovie()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Movie");
+                // a loaded result's time steps: three layers in their group
+                IFogElement boundaries = structure[Flooding2DStructureConstants.Boundaries.ELEMENT_NAME];
+                IGroupLayer steps = CartoUtils.CreateGroupLayer("Grouplayer name timesteps", false, true);
+                for (int i = 0; i < 3; i++)
+                {
+                    steps.Add(CartoUtils.CreateFeatureLayer("step " + i, boundaries.ESRIFeatureClass));
+                }
+                ((IMxDocument)structure.Application.Document).FocusMap.AddLayer(steps);
+                string images = Path.Combine(Fog2DStructureContext.Instance.Workspace2D, "movie_images");
+
+                // both dialogs confirmed with what they offer, the animation's pointed at the images
+                var messages = WhileAnswering(form => form is CalveNia.HE7Flooding2D.ShapefileProcessing.CreateMovieForm
+                                                      || form is CalveNia.HE7Flooding2D.ShapefileProcessing.GenerateAnimationForm, form =>
+                {
+                    if (form is CalveNia.HE7Flooding2D.ShapefileProcessing.GenerateAnimationForm)
+                    {
+                        Descendants(form).OfType<TextBox>().First().Text = images;
+                    }
+                    form.AcceptButton.PerformClick();
+                }, () =>
+                {
+                    Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Results.ExportMovieCommand());
+                    Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Results.GenerateAnimationCommand());
+                });
+
+                Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
+                Assert.Equal(new[] { "timestep_0.png", "timestep_1.png", "timestep_2.png" }, Directory.GetFiles(images).Select(Path.GetFileName).OrderBy(file => file));
+                byte[] movie = File.ReadAllBytes(Path.Combine(Fog2DStructureContext.Instance.Workspace2D, "movie.avi"));
+                // an AVI of the three frames
+                Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(movie, 0, 4));
+                Assert.Equal(3, BitConverter.ToInt32(movie, 48));
+                // the layers shown as before
+                Assert.False(steps.Visible);
+            }
+        }
+
+        [Fact]
+        public void LaserScanPointsAreClippedToTheModelInTheProcessWindow()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Clip");
+                Edit(structure, () => AddBoundary(structure, 1000, 2000, 1200, 2100));
+                string scans = Path.Combine(Path.GetDirectoryName(structure.Project.ProjectPath), "Scans");
+                Directory.CreateDirectory(scans);
+                File.WriteAllLines(Path.Combine(scans, "tile.xyz"), new[] { "1050 2050 11.5", "1300 2050 12.0", "1199 2001 11.0" });
+
+                // the process window opened first, as a user watching the run does
+                Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.ProgressManagerCommand());
+                Form window = Fog2DStructureContext.Instance.ProcessManagerWindow;
+                Assert.True(window.Visible);
+
+                string clipped = Path.Combine(Fog2DStructureContext.Instance.Workspace2D, "elevation_clipped", "clipped.xyz");
+                var messages = new List<string>();
+                // the folder of the scans chosen, the output folder's name kept
+                WhileAnswering(messages, form => form is CalveNia.HE7Flooding2D.LaserscanTools.ClipLaserscanDataToModelBoundaryForm, form =>
+                {
+                    Descendants(form).OfType<TextBox>().First().Text = scans;
+                    form.AcceptButton.PerformClick();
+                }, () =>
+                {
+                    Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.LaserscanClipCommand());
+                    // the clipper runs beside the program; the window reports its end
+                    WaitFor(() => messages.Count > 0);
+                });
+
+                Assert.Equal(new[] { "Ready clipping elevation data" }, messages);
+                Assert.Equal(new[] { "1050 2050 11.5", "1199 2001 11" }, File.ReadAllLines(clipped));
+                window.Hide();
+            }
+        }
+
+        /// <summary>
+        /// A new project, opened as the repository opens it (its map document's layers in the map),
+        /// with the 2D plug-in the installation offers instantiated for it.
+        /// </summary>
+        private static IFogStructure Open(Environment environment, string name)
+        {
+            // the installation's configuration offers the plug-in factories found beside the program
+            var factories = new FogPluginFactories();
+            factories.AddPluginFactories(new IPluginFactory[] { new CalveNia.HE7Flooding2D.Factories.FogHe7Flooding2DFactory() });
+            FieldInfo configuration = typeof(Environment).GetField("m_configuration", BindingFlags.NonPublic | BindingFlags.Instance);
+            configuration.SetValue(environment, new PluginConfiguration((IFogConfigurationManager)configuration.GetValue(environment), factories).GetTransparentProxy());
+
+            IFogStructure structure = environment.CreateAndOpenProject(name).Structure;
+            Application(environment).OpenDocument(structure.Project.MxdFilePath);
+            factories.ExecuteInsertDefaultData();
+            return structure;
+        }
+
+        /// <summary>
+        /// The environment's configuration, offering the plug-in factories besides.
+        /// </summary>
+        private sealed class PluginConfiguration : RealProxy, IRemotingTypeInfo
+        {
+            private readonly IFogConfigurationManager m_configuration;
+            private readonly IFogPluginFactories m_factories;
+
+            public PluginConfiguration(IFogConfigurationManager configuration, IFogPluginFactories factories)
+                : base(typeof(IFogConfigurationManager))
+            {
+                m_configuration = configuration;
+                m_factories = factories;
+            }
+
+            public string TypeName { get; set; }
+
+            public bool CanCastTo(Type fromType, object o)
+            {
+                return fromType == typeof(IFogConfigurationManager) || fromType == typeof(IFogPluginFactoriesProvider);
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object result = call.MethodName == "get_PluginFactories" ? m_factories : call.MethodBase.Invoke(m_configuration, call.InArgs);
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// A generated 2D model as the model generator leaves it in the 2D workspace: the model
+        /// definition's files and the shapefile of the cells (four 50 x 100 m cells on ground level 10).
+        /// </summary>
+        private static void CreateModel(IFogStructure structure, string name)
+        {
+            var messages = WhileAnswering(form => form is CalveNia.HE7Flooding2D.Export.ExportModelDefinitionDialog,
+                form => form.Controls.Find("btnOk", true).OfType<Button>().Single().PerformClick(),
+                new CalveNia.HE7Flooding2D.Export.ModelDefinitionExportManager(structure).Export);
+            Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
+            string definition = Directory.GetDirectories(Fog2DStructureContext.Instance.Workspace2D, "*_definition").Single();
+            string model = Path.Combine(Fog2DStructureContext.Instance.Workspace2D, name + "_model");
+            Directory.CreateDirectory(model);
+            foreach (string file in new[] { "polyg.xml", "table.xml", "city.xml" })
+            {
+                File.Copy(Path.Combine(definition, file), Path.Combine(model, file));
+            }
+            var shapes = (IWorkspace)new ESRI.ArcGIS.DataSourcesFile.ShapefileWorkspaceFactoryClass().OpenFromFile(model, 0);
+            var edit = (IWorkspaceEdit)shapes;
+            edit.StartEditing(false);
+            IFeatureClass cells = GdbUtils.CreateFeatureClass(shapes, name + "_model", esriGeometryType.esriGeometryPolygon, Environment.SpatialReference,
+                new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeInteger, 0, null, true),
+                        GdbUtils.CreateField("Z", "Z", esriFieldType.esriFieldTypeDouble, 0, null, true),
+                        GdbUtils.CreateField("GROUNDTYPE", "GROUNDTYPE", esriFieldType.esriFieldTypeInteger, 0, null, true) });
+            for (int i = 0; i < 4; i++)
+            {
+                Environment.AddFeature(cells, Environment.Rectangle(1000 + 50 * i, 2000, 1050 + 50 * i, 2100), "ID", i + 1, "Z", 10.0, "GROUNDTYPE", 1);
+            }
+            edit.StopEditing(true);
+        }
+
+        private static void AddRow(IFogElement element, params object[] fieldAndValue)
+        {
+            IRow row = element.ESRITable.CreateRow();
+            for (int i = 0; i < fieldAndValue.Length; i += 2)
+            {
+                element.SetRowValue(row, (string)fieldAndValue[i], fieldAndValue[i + 1]);
+            }
+            row.Store();
+        }
+
+        /// <summary>
+        /// The group a loaded 2D result stands in, inside the map's group of 2D results.
+        /// </summary>
+        private static ILayer ResultGroup(IFogStructure structure)
+        {
+            IMap map = ((IMxDocument)structure.Application.Document).FocusMap;
+            for (int i = 0; i < map.LayerCount; i++)
+            {
+                var results = map.get_Layer(i) as ICompositeLayer;
+                if (map.get_Layer(i).Name == "Group layer 2D results" && results != null && results.Count > 0)
+                {
+                    return results.get_Layer(0);
+                }
+            }
+            return null;
+        }
+
+        private static Button YesButton(Form form)
+        {
+            return form.Controls.OfType<Button>().FirstOrDefault(button => button.Text.Replace("&", "") == "Yes");
+        }
+
+        private static string MessageText(Form form)
+        {
+            var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return text != null ? (string)text.GetValue(form) : form.Text;
+        }
+
+        private static void AddLayer(IFogStructure structure, IFogElement element)
+        {
+            ((IMxDocument)structure.Application.Document).FocusMap.AddLayer(CartoUtils.CreateFeatureLayer(element.LayerName, element.ESRIFeatureClass));
+        }
+
+        private static void AddBoundary(IFogStructure structure, double xMin, double yMin, double xMax, double yMax)
+        {
+            IFogElement boundaries = structure[Flooding2DStructureConstants.Boundaries.ELEMENT_NAME];
+            Environment.AddFeature(boundaries.ESRIFeatureClass, Environment.Rectangle(xMin, yMin, xMax, yMax),
+                Field(boundaries, Flooding2DStructureConstants.Boundaries.NAME), "B1",
+                Field(boundaries, Flooding2DStructureConstants.Boundaries.SEGMENT_CLASS), Flooding2DStructureConstants.SegmentClass.DEFAULT_CLASS_OPEN);
+        }
+
+        private static void AddManhole(IFogStructure structure, string id, double x, double y, bool coupled)
+        {
+            IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+            Environment.AddFeature(manholes.ESRIFeatureClass, Environment.Point(x, y),
+                Field(manholes, StructureConstants.Manholes.MANHOLE_ID), id,
+                Field(manholes, StructureConstants.Manholes.TOP_LEVEL), 12.0,
+                Field(manholes, StructureConstants.Manholes.BOTTOM_LEVEL), 10.0,
+                Field(manholes, He7StructureConstants.Manholes.COUPLING_ENABLED), (short)(coupled ? 1 : 0),
+                Field(manholes, He7StructureConstants.Manholes.NETWORK_TYPE), (short)He7StructureConstants.Manholes.CouplingNetworkType.Sewer,
+                Field(manholes, He7StructureConstants.Manholes.SURFACE_LEVEL), 12.0,
+                Field(manholes, He7StructureConstants.Manholes.SURFACE_AREA), 1.0,
+                Field(manholes, He7StructureConstants.Manholes.PLANNING_STATE), (short)1,
+                Field(manholes, FOG.Project.DorneTia.HeStructureConstants.Manholes.PRESSURE_TIGHT), (short)0,
+                Field(manholes, He7StructureConstants.Manholes.Q_MAX_TO_SEWER), 50.0);
+        }
+
+        /// <summary>
+        /// A rectangle with a 10 x 10 hole in its middle.
+        /// </summary>
+        private static IPolygon Donut(double xMin, double yMin, double xMax, double yMax)
+        {
+            IPolygon outer = Environment.Rectangle(xMin, yMin, xMax, yMax);
+            double x = (xMin + xMax) / 2, y = (yMin + yMax) / 2;
+            IPolygon hole = Environment.Rectangle(x - 5, y - 5, x + 5, y + 5);
+            return (IPolygon)((ITopologicalOperator)outer).Difference(hole);
+        }
+
+        private static string Field(IFogElement element, string field)
+        {
+            return element.Fields.FindESRIName(field);
+        }
+
+        private static void Edit(IFogStructure structure, Action action)
+        {
+            var edit = (IWorkspaceEdit)structure.Workspace;
+            edit.StartEditing(false);
+            action();
+            edit.StopEditing(true);
+        }
+
+        private static void Click(Environment environment, ICommand command)
+        {
+            command.OnCreate(Application(environment));
+            IFogExtension extension = environment.Repository.ConfigurationManager.Extension;
+            // the extension the licence check passes the click to
+            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, extension);
+            command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+        }
+
+        private static IApplication Application(Environment environment)
+        {
+            return environment.Repository.ConfigurationManager.Application;
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.OfType<Control>().SelectMany(Descendants));
+        }
+
+        /// <summary>
+        /// Lets the windows work (the process window hears of the outside programs through its
+        /// message queue) until the condition holds, for at most a minute.
+        /// </summary>
+        private static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (!condition() && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Runs the action; the modal windows the question picks are answered once, every other one (a
+        /// message box) is read into the list and closed.
+        /// </summary>
+        private static List<string> WhileAnswering(Func<Form, bool> isAnswered, Action<Form> answer, Action action)
+        {
+            var messages = new List<string>();
+            WhileAnswering(messages, isAnswered, answer, action);
+            return messages;
+        }
+
+        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
+        {
+            var timer = new Timer { Interval = 50 };
+            var answered = new HashSet<Form>();
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
+                {
+                    if (isAnswered(form))
+                    {
+                        if (answered.Add(form))
+                        {
+                            form.BeginInvoke(answer, form);
+                        }
+                    }
+                    else
+                    {
+                        // Mono's message box keeps its text in a field of its own
+                        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                        form.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+    }
+}
