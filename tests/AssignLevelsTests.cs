@@ -14,6 +14,7 @@ using FOG.GraphControls;
 using FOG.Interfaces;
 using Xunit;
 using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+using static FOG.Tests.NetworkEditingTests;
 
 namespace FOG.Tests
 {
@@ -308,46 +309,6 @@ namespace FOG.Tests
                 levels.Add(value == null || value is DBNull ? (double?)null : Convert.ToDouble(value));
             }
             return levels.ToArray();
-        }
-
-        /// <summary>
-        /// Runs the action; the modal windows the question picks are answered, every other one (a
-        /// message box) is read into the list and closed.
-        /// </summary>
-        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (isAnswered(form))
-                    {
-                        if (answered.Add(form))
-                        {
-                            form.BeginInvoke(answer, form);
-                        }
-                    }
-                    else
-                    {
-                        // Mono's message box keeps its text in a field of its own
-                        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
         }
     }
 }

@@ -153,7 +153,7 @@ namespace FOG.Tests
                 var messages = new List<string>();
                 // the 2D simulation's parameter set opens; its start button; the question whether to load the
                 // result answered with Yes, the result's dialog with OK
-                WhileAnswering(messages, form => form is CalveNia.HE7Flooding2D.ShapefileProcessing.LoadResultShapefileForm || YesButton(form) != null, form =>
+                NetworkEditingTests.WhileAnswering(messages, form => form is CalveNia.HE7Flooding2D.ShapefileProcessing.LoadResultShapefileForm || YesButton(form) != null, form =>
                 {
                     if (YesButton(form) != null)
                     {
@@ -252,7 +252,7 @@ namespace FOG.Tests
                 string clipped = Path.Combine(Fog2DStructureContext.Instance.Workspace2D, "elevation_clipped", "clipped.xyz");
                 var messages = new List<string>();
                 // the folder of the scans chosen, the output folder's name kept
-                WhileAnswering(messages, form => form is CalveNia.HE7Flooding2D.LaserscanTools.ClipLaserscanDataToModelBoundaryForm, form =>
+                NetworkEditingTests.WhileAnswering(messages, form => form is CalveNia.HE7Flooding2D.LaserscanTools.ClipLaserscanDataToModelBoundaryForm, form =>
                 {
                     Descendants(form).OfType<TextBox>().First().Text = scans;
                     form.AcceptButton.PerformClick();
@@ -479,44 +479,8 @@ namespace FOG.Tests
         private static List<string> WhileAnswering(Func<Form, bool> isAnswered, Action<Form> answer, Action action)
         {
             var messages = new List<string>();
-            WhileAnswering(messages, isAnswered, answer, action);
+            NetworkEditingTests.WhileAnswering(messages, isAnswered, answer, action);
             return messages;
-        }
-
-        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (isAnswered(form))
-                    {
-                        if (answered.Add(form))
-                        {
-                            form.BeginInvoke(answer, form);
-                        }
-                    }
-                    else
-                    {
-                        // Mono's message box keeps its text in a field of its own
-                        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
         }
     }
 }

@@ -290,7 +290,7 @@ namespace FOG.Tests
         /// Runs the action; the modal windows the question picks are answered, every other one (a
         /// message box) is read into the list and closed.
         /// </summary>
-        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
+        internal static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
         {
             var timer = new Timer { Interval = 50 };
             var answered = new HashSet<Form>();
