@@ -34,6 +34,38 @@ namespace FOG.Tests
     public class Flooding2DResultsTests
     {
         [Fact]
+        public void ANewProjectHasTheDefault2DGroundAndSegmentClasses()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Defaults");
+
+                IFogElement groundClasses = structure[Flooding2DStructureConstants.Groundclasses.ELEMENT_NAME];
+                IFogElement segmentClasses = structure[Flooding2DStructureConstants.SegmentClass.ELEMENT_NAME];
+                Assert.Contains(Flooding2DStructureConstants.Groundclasses.DEFAULT_CLASS, HeImportTests.Rows(groundClasses).Select(row => Convert.ToInt32(groundClasses.GetRowValue(row, Flooding2DStructureConstants.Groundclasses.ID))));
+                Assert.Contains(Flooding2DStructureConstants.SegmentClass.DEFAULT_CLASS_CLOSED, HeImportTests.Rows(segmentClasses).Select(row => Convert.ToInt32(segmentClasses.GetRowValue(row, Flooding2DStructureConstants.SegmentClass.ID))));
+            }
+        }
+
+        [Fact]
+        public void TheSimulationParametersCommandOpensTheManagerOnTheExtranParameterSets()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "Parameters");
+                ICommand command = new FOG.Project.HystemExtran7.Commands.SimulationParametersCommand();
+                command.OnCreate(Application(environment));
+                // the extension the licence check passes the click to
+                typeof(FOG.Common.FogMxGuiEntity).GetProperty("Extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, environment.Repository.ConfigurationManager.Extension);
+                command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+
+                var window = System.Windows.Forms.Application.OpenForms.OfType<FOG.Project.SpecificObjects.Parameters.FogMultipleParameterSetsDialog>().Single();
+                Assert.Equal(He7StructureConstants.ExtranParameterSets.ELEMENT_NAME, window.SelectedElementName);
+                window.Close();
+            }
+        }
+
+        [Fact]
         public void TheInletToolPlacesAnInletWhereTheMapIsClicked()
         {
             using (var environment = new Environment())
@@ -271,7 +303,7 @@ namespace FOG.Tests
 
         /// <summary>
         /// A new project, opened as the repository opens it (its map document's layers in the map),
-        /// with the 2D plug-in the installation offers instantiated for it.
+        /// with the 2D plug-in the installation offers instantiated for it and its default data.
         /// </summary>
         private static IFogStructure Open(Environment environment, string name)
         {
@@ -283,7 +315,6 @@ namespace FOG.Tests
 
             IFogStructure structure = environment.CreateAndOpenProject(name).Structure;
             Application(environment).OpenDocument(structure.Project.MxdFilePath);
-            factories.ExecuteInsertDefaultData();
             return structure;
         }
 

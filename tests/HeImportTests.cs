@@ -177,6 +177,71 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void TheRainGaugesOfAGeodatabaseAreImported()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Raingauges");
+                string folder = Path.Combine(Path.GetTempPath(), "fog-he7-gdb-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                try
+                {
+                    IWorkspaceName name = new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass().Create(folder, "Source.gdb", null, 0);
+                    var source = (IWorkspace)((ESRI.ArcGIS.esriSystem.IName)name).Open();
+                    ((IWorkspaceEdit)source).StartEditing(false);
+                    IFeatureClass gauges = GdbUtils.CreateFeatureClass(source, "Raingauge", esriGeometryType.esriGeometryPoint, He7Environment.SpatialReference,
+                        new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeString, 20, null, true) });
+                    He7Environment.AddFeature(gauges, He7Environment.Point(1000, 2000), "ID", "RG1");
+                    He7Environment.AddFeature(gauges, He7Environment.Point(1500, 2500), "ID", "RG2");
+                    ((IWorkspaceEdit)source).StopEditing(true);
+
+                    // the import wizard's auxiliary panel: the dataset and its columns as the rules of the element pick them
+                    var workspace = new ImportWorkspace(project, ImportWorkspaceType.FileGeodatabase, Path.Combine(folder, "Source.gdb"));
+                    IFogElement raingauges = project.Structure[He7StructureConstants.Raingauge.ELEMENT_NAME];
+                    var rules = (TableAssociations)workspace.Rules[raingauges.InternalName];
+                    var datasets = workspace.GetDatasetsTables(string.Empty);
+                    ITable table = datasets.Values.ElementAt(rules.GetAppropriateTableNameIndex(datasets.Keys.ToList()));
+                    var map = new Dictionary<string, string>();
+                    rules.MapFields(table, map);
+                    var parameters = new HeImportParameters
+                    {
+                        TransferMode = ImportDataTransferMode.All,
+                        ImportWorkspace = workspace,
+                        MaxStepsToImport = 2,
+                        MapSpatialReference = He7Environment.SpatialReference,
+                        AdditionalOptions = new ImportOptions(),
+                        Associations = new Dictionary<string, ICalveNiaTableImportInfo> { { raingauges.InternalName, new ImportInfo(raingauges, table, map) } }
+                    };
+
+                    project.DataTransferer.ImportData(parameters, null);
+
+                    Assert.Equal(new[] { "RG1", "RG2" }, Rows(raingauges).Select(row => raingauges.GetRowValue<string>(row, He7StructureConstants.Raingauge.RAINGAUGE_ID)).OrderBy(id => id));
+                    workspace.Clear();
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void AMissingNativeDatabaseIsReportedAndNotCreated()
+        {
+            using (var environment = new He7Environment())
+            {
+                var project = (FOGHystemExtranProject)environment.CreateAndOpenProject("Missing");
+                string database = Path.Combine(Path.GetTempPath(), "fog-he7-missing-" + Guid.NewGuid().ToString("N") + ".idbf");
+
+                var error = Assert.Throws<Evdania.Extran.Database.EvdaniaDatabaseException>(() =>
+                    project.ImportNativeDatabase(database, ImportDataTransferMode.All, new[] { HeNativeImportSection.NetworkElements }));
+
+                Assert.Contains(database, error.Message);
+                Assert.False(File.Exists(database));
+            }
+        }
+
         /// <summary>
         /// A personal geodatabase with two manholes (top levels 12.5 and 11.0) and the 100 m long
         /// pipe between them.

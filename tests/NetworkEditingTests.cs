@@ -240,7 +240,7 @@ namespace FOG.Tests
             return project;
         }
 
-        private static void Click(He7Environment environment, ICommand command)
+        internal static void Click(He7Environment environment, ICommand command)
         {
             command.OnCreate(Application(environment));
             IFogExtension extension = environment.Repository.ConfigurationManager.Extension;

@@ -138,23 +138,71 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// A dynamic layer of the pipe flows in two classes built from the values, made by the result
-        /// layer manager in the result group of the map; the extension environment that creates
-        /// the layers is the one the HystemExtran extension registers when the host creates it.
+        /// The project's registered layer of the pipe flows, in two classes built from the values,
+        /// shown by the result layer manager in the result group of the map; the extension
+        /// environment that creates the layers is the one the HystemExtran extension registers
+        /// when the host creates it.
         /// </summary>
         private static IDynamicResultLayer AddFlowLayer(He7ResultManager manager)
         {
             GC.KeepAlive(new Fog.HystemExtran.Extension.HeExtension());
             var layers = (FogResultLayersManager)manager.ResultLayerManager;
-            var info = new FogDynamicResultLayerConstructionParameters(new FogResultLayerFullName("Flow", "Flow", "Results", "l/s"),
-                StructureConstants.Pipes.ELEMENT_NAME, "Flow", 0, null) { IsVisible = true };
+            IFogResultLayerInfo info = layers.ResultLayers[He7ResultLayersManager.FLOW_LAYER];
+            info.IsVisible = true;
             ((IFOGClassBreaksResultLayerLegend)info.Legend).ClassBreaksAmount = 2;
-            layers.Add(info);
             layers.CreateLayers();
+            return (IDynamicResultLayer)ResultGroup(manager).get_Layer(0);
+        }
 
+        private static ICompositeLayer ResultGroup(He7ResultManager manager)
+        {
+            var layers = (FogResultLayersManager)manager.ResultLayerManager;
             var group = (ICompositeLayer)new ApplicationContext(manager.Project.Structure.Application).DefaultMapContext.FindGroupLayer(layers.ResultGroupLayerName);
             Assert.NotNull(group);
-            return (IDynamicResultLayer)group.get_Layer(0);
+            return group;
+        }
+
+        [Fact]
+        public void TheResultLayersCommandOffersTheExtranLayersAndShowsTheChosenOne()
+        {
+            using (var environment = new He7Environment())
+            {
+                He7ResultManager manager = LoadResult(environment.CreateAndOpenProject("Layers"));
+                GC.KeepAlive(new Fog.HystemExtran.Extension.HeExtension());
+
+                NetworkEditingTests.Click(environment, new Fog.HystemExtran.Extension.Results.ResultsLayersCommand());
+                Form dialog = Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "ResultLayersManagerDialog");
+                var grid = (DataGridView)dialog.Controls.Find("dataGrid", true).Single();
+                Assert.Equal(new[] { "Water level", "Flow rate Q" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[2].Value));
+                // the flows ticked and shown
+                grid.Rows[1].Cells[1].Value = true;
+                ((Button)dialog.Controls.Find("buttonShowLayers", true).Single()).PerformClick();
+
+                ILayer shown = ResultGroup(manager).get_Layer(0);
+                Assert.Equal(He7ResultLayersManager.FLOW_LAYER, shown.Name);
+                Assert.Equal(1, ResultGroup(manager).Count);
+                CloseForms();
+            }
+        }
+
+        [Fact]
+        public void AUniqueValuesLayerHasAClassForEachValueOfItsField()
+        {
+            using (var environment = new He7Environment())
+            {
+                He7ResultManager manager = LoadResult(environment.CreateAndOpenProject("Unique"));
+                GC.KeepAlive(new Fog.HystemExtran.Extension.HeExtension());
+                var layers = (FogResultLayersManager)manager.ResultLayerManager;
+                var info = new FogDynamicResultLayerConstructionParameters(new FogResultLayerFullName("Flows", "Flows", string.Empty, "l/s"),
+                    StructureConstants.Pipes.ELEMENT_NAME, "Flows", 0, SimulationResultsValueType.UniqueValues, null) { IsVisible = true };
+                layers.Add(info);
+                layers.CreateLayers();
+
+                Assert.Same(info, ((IDynamicResultLayer)ResultGroup(manager).get_Layer(0)).LayerInfo);
+                // the flows 250, 50 (R1) and 40, 60 (R2) l/s, a class each
+                Assert.Equal(new[] { "40", "50", "60", "250" }, Enumerable.Range(0, info.Legend.LegendItemsCount).Select(i => info.Legend[i].Label));
+                CloseForms();
+            }
         }
 
         private static string[] Labels(IValueClassBreaksRenderer renderer)

@@ -224,6 +224,15 @@ namespace FOG.Project.Results.ResultLayers
             esriGeometryType geometryType = resultLayer.SourceFeatureClass.ShapeType;
             // The default symbol draws values that match no legend item.
             renderer.DefaultSymbol = legend.DefaultSymbolProvider.MakeDefaultSymbol(geometryType, 0);
+            // A legend without items of its own takes the values of the layer, one class each.
+            var uniqueValuesLegend = legend as FOG.Project.ExportImport.ResultLayers.FOGUniqueValuesResultLayerLegend;
+            if (uniqueValuesLegend != null && legend.BuildRendererAutomatically)
+            {
+                double[] values;
+                long[] frequences;
+                CalculateFrequences(resultLayer, out values, out frequences);
+                uniqueValuesLegend.LoadValues(values.Cast<object>().ToArray());
+            }
             for (int index = 0; index < legend.LegendItemsCount; index++)
             {
                 var symbol = GetColoredSymbol(((IFogDataLayerSet)((IFogDbContext<IFogElement>)Structure)[fogFeatureClassName]).ESRIFeatureLayer, legend, geometryType, legend[index]);

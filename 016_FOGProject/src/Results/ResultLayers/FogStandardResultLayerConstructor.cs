@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using FOG.Interfaces;
 using FOG.Common;
 using ESRI.ArcGIS.Geodatabase;
@@ -266,6 +267,13 @@ namespace FOG.Project.Results.ResultLayers
             // Features whose value matches no legend item are not drawn, because the default
             // symbol is turned off.
             rend.UseDefaultSymbol = false;
+
+            // A legend without items of its own takes the values of its field, one class each.
+            var uniqueValuesLegend = legend as FOG.Project.ExportImport.ResultLayers.FOGUniqueValuesResultLayerLegend;
+            if (uniqueValuesLegend != null && legend.BuildRendererAutomatically)
+            {
+                uniqueValuesLegend.LoadValues(GdbUtils.GetUniqueValues<object>(esriTable, null, esriTable.FindField(fieldName)).OrderBy(value => value).ToArray());
+            }
 
             for (int i = 0; i < legend.LegendItemsCount; i++)
             {

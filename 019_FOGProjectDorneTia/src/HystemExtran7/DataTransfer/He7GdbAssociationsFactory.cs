@@ -34,6 +34,7 @@ namespace FOG.Project.HystemExtran7.DataTransfer
             CreateSanitaryTableRules();
             CreateSubcatchmentTableRules();
             CreateConnectionTableTableRules();
+            AddElementRules(He7StructureConstants.Raingauge.ELEMENT_NAME, "Raingauge");
         }
 
         protected override SmartImporter InstantiateImporter()

@@ -52,7 +52,8 @@ namespace FOG.Project.HystemExtran7.ExportImport
                 return;
             }
 
-            var database = new DirectDatabase();
+            // a missing file is reported, not created empty
+            var database = new DirectDatabase { AllowNew = false };
             database.Open(DatabasePath);
             try
             {

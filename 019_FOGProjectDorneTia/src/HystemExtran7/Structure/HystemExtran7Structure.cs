@@ -81,6 +81,18 @@ namespace FOG.Project.HystemExtran7.Structure
         }
 
         /// <summary>
+        /// A new project gets the plug-ins' default data besides (the 2D ground and segment classes).
+        /// </summary>
+        protected override void InitNew(bool useEditor)
+        {
+            base.InitNew(useEditor);
+            if (PluginFactories != null)
+            {
+                PluginFactories.ExecuteInsertDefaultData();
+            }
+        }
+
+        /// <summary>
         /// The series an Extran result holds: the water levels of the manholes and the flows of the pipes.
         /// </summary>
         protected override void InitSimulationTimeSerieTypes()
