@@ -205,6 +205,27 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void AUniqueValuesLayerOfATableFieldHasAClassForEachValue()
+        {
+            using (var environment = new He7Environment())
+            {
+                He7ResultManager manager = LoadResult(environment.CreateAndOpenProject("UniqueField"));
+                var layers = (FogResultLayersManager)manager.ResultLayerManager;
+                FogStandardResultLayerConstructionParameters info = FogResultLayerDefinitionBuilder.ForStandardLayer
+                    .WithFullName(new FogResultLayerFullName("Pipes", "Pipes", string.Empty, string.Empty))
+                    .BasedOnFeatureClass(StructureConstants.Pipes.ELEMENT_NAME)
+                    .WithUniqueValueLegendBasedOnField(StructureConstants.Pipes.PIPE_ID).Build();
+                info.IsVisible = true;
+                layers.Add(info);
+                layers.CreateLayers();
+
+                Assert.Equal("Pipes", ResultGroup(manager).get_Layer(0).Name);
+                Assert.Equal(new[] { "R1", "R2" }, Enumerable.Range(0, info.Legend.LegendItemsCount).Select(i => info.Legend[i].Label));
+                CloseForms();
+            }
+        }
+
         private static string[] Labels(IValueClassBreaksRenderer renderer)
         {
             return Enumerable.Range(0, renderer.IntervalCount).Select(i =>
