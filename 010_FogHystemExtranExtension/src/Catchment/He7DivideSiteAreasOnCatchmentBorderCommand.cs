@@ -12,7 +12,7 @@ namespace Fog.HystemExtran.Extension.Catchment
   [ClassInterface(ClassInterfaceType.None)]
   [ComVisible(true)]
   [Guid("215082d2-edea-4c4d-946f-15fa520bcd3a")]
-  public sealed class He7DivideSiteAreasOnCatchmentBorderCommand: Fog.Extension.Impl.FogMxCommand
+  public sealed class He7DivideSiteAreasOnCatchmentBorderCommand: He7CatchmentEngineCommand
   {
     public He7DivideSiteAreasOnCatchmentBorderCommand()
     {
@@ -28,32 +28,9 @@ namespace Fog.HystemExtran.Extension.Catchment
       });
     }
 
-    /// <summary>
-    /// NotApplicableDataException is reported as an info message instead of an error; any other
-    /// exception propagates.
-    /// </summary>
-    protected override void OnClicked()
+    protected override void Run(IHe7CatchmentEngine engine)
     {
-      try
-      {
-        if (CurrentProject.Structure.Catchment != null)
-          ((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment).DivideSiteAreasOnCatchmentBorder();
-      }
-      catch (global::FOG.Project.NotApplicableDataException exc)
-      {
-        Context.ShowInfoMessage(exc.Message);
-      }
-    }
-
-    /// <summary>
-    /// Only enabled in a HystemExtran 7 project whose workspace is in edit state, as the command
-    /// changes catchment data.
-    /// </summary>
-    protected override bool IsEnabled()
-    {
-      return base.IsEnabled()
-           && CurrentProjectType == ProjectTypes.HystemExtran7
-           && Context.IsWorkspaceInEditState(CurrentProject.Structure.Workspace);
+      engine.DivideSiteAreasOnCatchmentBorder();
     }
   }
 }

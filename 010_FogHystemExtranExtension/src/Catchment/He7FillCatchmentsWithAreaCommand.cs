@@ -12,7 +12,7 @@ namespace Fog.HystemExtran.Extension.Catchment
   [ClassInterface(ClassInterfaceType.None)]
   [ComVisible(true)]
   [Guid("044d107d-c48a-4986-ac64-c2a180092776")]
-  public sealed class He7FillCatchmentsWithAreaCommand: Fog.Extension.Impl.FogMxCommand
+  public sealed class He7FillCatchmentsWithAreaCommand: He7CatchmentEngineCommand
   {
     public He7FillCatchmentsWithAreaCommand()
     {
@@ -28,32 +28,9 @@ namespace Fog.HystemExtran.Extension.Catchment
       });
     }
 
-    /// <summary>
-    /// NotApplicableDataException is reported as an info message instead of an error; any other
-    /// exception propagates.
-    /// </summary>
-    protected override void OnClicked()
+    protected override void Run(IHe7CatchmentEngine engine)
     {
-      try
-      {
-        if (CurrentProject.Structure.Catchment != null)
-          ((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment).FillCatchmentsWithArea();
-      }
-      catch (global::FOG.Project.NotApplicableDataException exc)
-      {
-        Context.ShowInfoMessage(exc.Message);
-      }
-    }
-
-    /// <summary>
-    /// Only enabled in a HystemExtran 7 project whose workspace is in edit state, as the command
-    /// changes catchment data.
-    /// </summary>
-    protected override bool IsEnabled()
-    {
-      return base.IsEnabled()
-           && CurrentProjectType == ProjectTypes.HystemExtran7
-           && Context.IsWorkspaceInEditState(CurrentProject.Structure.Workspace);
+      engine.FillCatchmentsWithArea();
     }
   }
 }
