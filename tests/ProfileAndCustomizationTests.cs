@@ -85,15 +85,8 @@ namespace FOG.Tests
             using (var environment = new HystemExtranTests.He7Environment())
             {
                 ICalveNia project = Open(environment, "Arrows");
-                IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
-                var edit = (IWorkspaceEdit)project.Structure.Workspace;
-                edit.StartEditing(false);
-                // three pipes digitised eastwards: falling, rising and flat
-                foreach (var pipe in new[] { new { Id = "P1", Slope = 0.01 }, new { Id = "P2", Slope = -0.01 }, new { Id = "P3", Slope = 0.0 } })
-                {
-                    Add(pipes, HystemExtranTests.He7Environment.Line(1000, 2000, 1100, 2000), StructureConstants.Pipes.PIPE_ID, pipe.Id, StructureConstants.Pipes.SLOPE, pipe.Slope);
-                }
-                edit.StopEditing(true);
+                // three pipes: falling, rising and flat
+                IFogElement pipes = AddPipes(project, 0.01, -0.01, 0.0);
 
                 // the HystemExtran renderer and arrow symbol on the pipes' own renderer, as the pipe symbology sets them
                 // up; the direction field chosen on the renderer's property page
@@ -106,12 +99,7 @@ namespace FOG.Tests
                 renderer.DirectedSymbol = arrow;
                 using (var page = new Fog.HystemExtran.Extension.Customization.DirectionLine.FogDirectionLineRendererPropertyPage())
                 {
-                    ISet objects = new SetClass();
-                    objects.Add(renderer);
-                    objects.Add(pipes.ESRIFeatureClass);
-                    page.SetObjects(objects);
-                    ((System.Windows.Forms.ComboBox)page.Controls["cmbDirectionField"]).SelectedItem = pipes.Fields.FindESRIName(StructureConstants.Pipes.SLOPE);
-                    page.Apply();
+                    ApplyWithTheSlope(page, renderer, pipes);
                 }
                 Assert.Equal(pipes.Fields.FindESRIName(StructureConstants.Pipes.SLOPE), renderer.DirectionField);
 
@@ -212,6 +200,128 @@ namespace FOG.Tests
                     Assert.NotEmpty(elements);
                 }
             }
+        }
+
+        [Fact]
+        public void AConvertedHystemExtranProfileHoldsTheManholeNamesAndLevelsOfTheRoute()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                WithRouteOnTheLayout(environment, "Table", (manager, layout) =>
+                {
+                    // convert to graphics, ungrouped, replacing the profile element
+                    ConvertToGraphics(manager, false, true);
+
+                    string[] texts = Elements(layout).OfType<ITextElement>().Select(text => text.Text).ToArray();
+                    Assert.All(new[] { "L1", "L2", "L3", "L4" }, name => Assert.Contains(name, texts));
+                    // levels off the axis marks: the top levels of L1 and L3, the bottoms of L2 and L4 and the inverts at them
+                    Assert.All(new[] { 104.5, 103.9, 100.7, 100.1 }.Select(level => level.ToString()), level => Assert.Contains(level, texts));
+                });
+            }
+        }
+
+        [Fact]
+        public void AGroupedConvertToGraphicsHoldsTheProfilesElementsAndTheProfileConvertsAgain()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                WithRouteOnTheLayout(environment, "Group", (manager, layout) =>
+                {
+                    // the convert dialog's default: grouped, the profile element kept on the page
+                    ConvertToGraphics(manager, true, false);
+                    var group = Elements(layout).OfType<IGroupElement>().Single();
+                    IElement[] grouped = Enumerable.Range(0, group.ElementCount).Select(i => group.get_Element(i)).ToArray();
+                    Assert.NotEmpty(grouped.OfType<ILineElement>());
+                    Assert.NotEmpty(grouped.OfType<IFillShapeElement>());
+                    Assert.Contains("L1", grouped.OfType<ITextElement>().Select(text => text.Text));
+
+                    // a second convert finds the profile element among the converted graphics
+                    ConvertToGraphics(manager, true, false);
+                    Assert.Equal(2, Elements(layout).OfType<IGroupElement>().Count());
+                });
+            }
+        }
+
+        [Fact]
+        public void TheFlowDirectionPageAppliedToThePipesLayerGivesARendererDrawingEachPipe()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                IFogElement pipes = AddPipes(Open(environment, "Page"), 0.08, -0.04, 0.0, 0.003);
+
+                // the page on the layer's symbology tab: a renderer of its kind made from the layer's own, the slope as the
+                // direction field, applied and taken back into the layer
+                var layer = (IGeoFeatureLayer)pipes.ESRIFeatureLayer;
+                using (var page = new Fog.HystemExtran.Extension.Customization.DirectionLine.FogDirectionLineRendererPropertyPage())
+                {
+                    var embedded = (ESRI.ArcGIS.Framework.IComEmbeddedPropertyPage)page;
+                    object renderer = embedded.CreateCompatibleObject(layer.Renderer);
+                    ApplyWithTheSlope(page, renderer, pipes);
+                    embedded.QueryObject(renderer);
+                    layer.Renderer = (IFeatureRenderer)renderer;
+                }
+
+                IFeatureRenderer drawer = layer.Renderer;
+                Assert.True(drawer.CanRender(pipes.ESRIFeatureClass, null));
+                drawer.PrepareFilter(pipes.ESRIFeatureClass, new QueryFilterClass());
+                using (var cursor = FOGCursor.MakeSearchCursor(pipes.ESRIFeatureClass, null, false))
+                {
+                    Assert.All(cursor.Features.Cast<IFeature>().ToArray(), pipe => Assert.NotNull(drawer.get_SymbolByFeature(pipe)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Manholes L1–L4 along a street and the 180 m route of pipes Q1–Q3 between them, loaded into the profile window
+        /// from the map selection and inserted into the layout page, which the action is given with the window's manager.
+        /// </summary>
+        private static void WithRouteOnTheLayout(HystemExtranTests.He7Environment environment, string name, Action<ProfileManager, IPageLayout> action)
+        {
+            ICalveNia project = Open(environment, name);
+            IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+            IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+            var edit = (IWorkspaceEdit)project.Structure.Workspace;
+            edit.StartEditing(false);
+            for (int i = 0; i < 4; i++)
+            {
+                Add(manholes, HystemExtranTests.He7Environment.Point(1000 + 60 * i, 2000), StructureConstants.Manholes.MANHOLE_ID, "L" + (i + 1),
+                    StructureConstants.Manholes.TOP_LEVEL, 104.5 - 0.3 * i, StructureConstants.Manholes.BOTTOM_LEVEL, 101.0 - 0.3 * i);
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                Add(pipes, HystemExtranTests.He7Environment.Line(1000 + 60 * i, 2000, 1060 + 60 * i, 2000), StructureConstants.Pipes.PIPE_ID, "Q" + (i + 1),
+                    StructureConstants.Pipes.FROM_MANHOLE_ID, "L" + (i + 1), StructureConstants.Pipes.TO_MANHOLE_ID, "L" + (i + 2),
+                    StructureConstants.Pipes.FROM_LEVEL, 101.0 - 0.3 * i, StructureConstants.Pipes.TO_LEVEL, 100.7 - 0.3 * i, StructureConstants.Pipes.LENGTH, 60.0);
+            }
+            edit.StopEditing(true);
+            SelectAll(manholes);
+            SelectAll(pipes);
+
+            using (var window = new ProfileWindow(environment))
+            {
+                window.Manager.LoadMapSelectionToProfile();
+                var document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)environment.Repository.ConfigurationManager.Application.Document;
+                document.ActiveView = (IActiveView)document.PageLayout;
+                window.Manager.MirrorProfileToLayoutElement();
+                // the user draws the profile element out over the page, room for its table
+                Elements(document.PageLayout).Single().Geometry = document.PageLayout.Page.PrintableBounds;
+                action(window.Manager, document.PageLayout);
+            }
+        }
+
+        /// <summary>
+        /// Convert to graphics, as the window's action runs it, answered in its dialog; no other message.
+        /// </summary>
+        private static void ConvertToGraphics(ProfileManager manager, bool group, bool replace)
+        {
+            var messages = new System.Collections.Generic.List<string>();
+            NetworkEditingTests.WhileAnswering(messages, form => form.Name == "ConvertToGraphicsDialog", form =>
+            {
+                ((System.Windows.Forms.CheckBox)Find(form, "chkGroupGraphics")).Checked = group;
+                ((System.Windows.Forms.CheckBox)Find(form, "chkReplaceCurrentElement")).Checked = replace;
+                ((System.Windows.Forms.Button)Find(form, "btnConvertToGraphics")).PerformClick();
+            }, manager.ConvertSelectedOrDefaultProfileElementToGraphics);
+            Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
         }
 
         private static IElement[] Elements(IPageLayout layout)
@@ -397,6 +507,35 @@ namespace FOG.Tests
                 fieldAndValue[i] = element.Fields.FindESRIName((string)fieldAndValue[i]);
             }
             HystemExtranTests.He7Environment.AddFeature(element.ESRIFeatureClass, shape, fieldAndValue);
+        }
+
+        /// <summary>
+        /// The flow-direction page set up with the renderer and the pipes' class, the slope chosen as the direction field, applied.
+        /// </summary>
+        private static void ApplyWithTheSlope(Fog.Extension.Customization.DirectionLine.FogDirectionLineRendererPropertyPage page, object renderer, IFogElement pipes)
+        {
+            ISet objects = new SetClass();
+            objects.Add(renderer);
+            objects.Add(pipes.ESRIFeatureClass);
+            page.SetObjects(objects);
+            ((System.Windows.Forms.ComboBox)page.Controls["cmbDirectionField"]).SelectedItem = pipes.Fields.FindESRIName(StructureConstants.Pipes.SLOPE);
+            page.Apply();
+        }
+
+        /// <summary>
+        /// Pipes P1, P2, ... digitised eastwards, one over another, with the slopes given; the project's pipes.
+        /// </summary>
+        private static IFogElement AddPipes(ICalveNia project, params double[] slopes)
+        {
+            IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+            var edit = (IWorkspaceEdit)project.Structure.Workspace;
+            edit.StartEditing(false);
+            for (int i = 0; i < slopes.Length; i++)
+            {
+                Add(pipes, HystemExtranTests.He7Environment.Line(1000, 2000, 1100, 2000), StructureConstants.Pipes.PIPE_ID, "P" + (i + 1), StructureConstants.Pipes.SLOPE, slopes[i]);
+            }
+            edit.StopEditing(true);
+            return pipes;
         }
 
         private static void SelectAll(IFogElement element)

@@ -13,8 +13,8 @@ namespace FOG.Interfaces
         Normal = Horizontal,
         Raw = Horizontal,
         SingleValue = Horizontal,
-        // modes of the HystemExtran profile tables
-        DoubleData = 3,
+        // modes of the HystemExtran profile tables (their layout draws the upright rows, two values at a manhole's line, as DoubleData)
+        DoubleData = Vertical,
         ModuloArithmeticDoubleData = 4,
         VerticalMultiLine = 5,
         CaptionAndUnitInOneColumn = 6,

@@ -28,8 +28,18 @@ Namespace ESRI.ArcGIS.Carto
                 _featureClass = value
                 ' a layer is valid while it has its data source
                 Valid = value IsNot Nothing
+                ' a layer made for a feature class draws it with a simple renderer of a symbol for its shapes
+                If Renderer Is Nothing AndAlso value IsNot Nothing Then Renderer = New SimpleRendererClass With {.Symbol = DefaultSymbol(value.ShapeType)}
             End Set
         End Property
+
+        Private Shared Function DefaultSymbol(shapeType As esriGeometryType) As ISymbol
+            Select Case shapeType
+                Case esriGeometryType.esriGeometryPoint, esriGeometryType.esriGeometryMultipoint : Return New SimpleMarkerSymbolClass()
+                Case esriGeometryType.esriGeometryPolyline : Return New SimpleLineSymbolClass()
+                Case Else : Return New SimpleFillSymbolClass()
+            End Select
+        End Function
         Public Property Selectable As Boolean Implements IFeatureLayer.Selectable
 
         ''' <summary>The layer's extent: its feature class's (Nothing without one).</summary>

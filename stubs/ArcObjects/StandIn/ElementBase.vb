@@ -1,8 +1,9 @@
-' Plain stand-in for ESRI ArcObjects: the element members shared by the stand-in graphic element classes.
+' Plain stand-in for ESRI ArcObjects: the element members shared by the stand-in graphic element classes (IElement, and
+' IElementProperties: every element carries a name and a type).
 
 Namespace ArcObjectsStandIn
     Public MustInherit Class ElementBase
-        Implements IElement
+        Implements IElement, IElementProperties
 
         Public Sub Activate(Display As IDisplay) Implements IElement.Activate
         End Sub
@@ -20,5 +21,9 @@ Namespace ArcObjectsStandIn
         Public Sub QueryOutline(Display As IDisplay, Outline As IPolygon) Implements IElement.QueryOutline
         End Sub
         Public Property SelectionTracker As ISelectionTracker Implements IElement.SelectionTracker
+        Public Property AutoTransform As Boolean Implements IElementProperties.AutoTransform
+        Public Property CustomProperty As Object Implements IElementProperties.CustomProperty
+        Public Property Name As String Implements IElementProperties.Name
+        Public Property Type As String Implements IElementProperties.Type
     End Class
 End Namespace

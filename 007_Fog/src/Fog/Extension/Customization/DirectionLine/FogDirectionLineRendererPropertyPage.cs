@@ -282,8 +282,9 @@ namespace Fog.Extension.Customization.DirectionLine
             if (!(kind is IFOGDirectionLineRenderer))
             {
                 // Anything that is not already a direction-line renderer is replaced by a new
-                // default renderer; a matching object is returned as is.
+                // default renderer drawing with it as its base; a matching object is returned as is.
                 featureRenderer = CreateRenderer();
+                featureRenderer.BaseRenderer = kind as IFeatureRenderer;
             }
             else
             {
