@@ -117,6 +117,40 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheJoinedPartsOfASplitCatchmentKeepOneConnection()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "JoinParts");
+                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                Edit(structure, () => StoreConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1000, 2110, 1200, 2110)));
+
+                // a catchment drawn next to P1, connected to it, then split by a line 50 m from its west side
+                Session(environment, structure, () =>
+                {
+                    Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1200, 2000, 1200, 2100, 1000, 2100);
+                    Draw(environment, new SplitCatchmentsByPolylineTool(), 1050, 1990, 1050, 2110);
+                });
+                Dictionary<string, double> parts = Areas(catchments);
+                Assert.Equal(2, Connections(structure).Count());
+                string kept = parts.Single(part => Math.Round(part.Value, 3) == 15000.0).Key;
+
+                // the join command, its dialog answered with the larger part as the area to keep
+                Select(catchments, null);
+                Session(environment, structure, () => WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
+                {
+                    var list = form.Controls.OfType<ListBox>().Single();
+                    list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith(kept));
+                    form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
+                }, () => Click(environment, new JoinSelectedCatchmentsCommand())));
+
+                Assert.Equal(20000.0, Assert.Single(Areas(catchments)).Value, 3);
+                Assert.Equal(new[] { kept + " -> P1" }, Connections(structure));
+            }
+        }
+
+        [Fact]
         public void TheAutomaticAssignmentCommandConnectsTheCatchmentToThePipeInIt()
         {
             using (var environment = new He7Environment())
@@ -172,6 +206,39 @@ namespace FOG.Tests
                 });
 
                 Assert.Equal(new[] { "C1 -> P1" }, Connections(structure));
+            }
+        }
+
+        [Fact]
+        public void TheManualAssignmentMovesTheConnectedCatchmentToThePickedConnectionPoint()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "Reassign");
+                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                Edit(structure, () =>
+                {
+                    StoreConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1000, 2110, 1100, 2110));
+                    StoreConnectionPoint(structure, "P2", HeSewerType.Combined, He7Environment.Line(1000, 1950, 1100, 1950));
+                });
+                var tool = new ManualCatchmentAssignmentCommand();
+
+                Session(environment, structure, () =>
+                {
+                    // a catchment drawn between the two, connected to the nearer P1
+                    Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1100, 2000, 1100, 2100, 1000, 2100);
+                    Assert.Equal(new[] { Areas(catchments).Keys.Single() + " -> P1" }, Connections(structure));
+
+                    // P2 picked in the assignment window, then the catchment, then the assign button
+                    Click(environment, tool);
+                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "FogManualAssignmentDialog");
+                    Drag(environment, tool, 1040, 1940, 1060, 1960);
+                    Drag(environment, tool, 1040, 2040, 1060, 2060);
+                    Controls(dialog).OfType<Button>().Single(button => button.Name == "btnAssign").PerformClick();
+                });
+
+                Assert.Equal(new[] { Areas(catchments).Keys.Single() + " -> P2" }, Connections(structure));
             }
         }
 

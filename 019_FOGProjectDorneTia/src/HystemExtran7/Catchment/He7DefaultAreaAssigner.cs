@@ -78,13 +78,18 @@ namespace FOG.Project.HystemExtran7.Catchment
         }
 
         /// <summary>
-        /// The area is connected to the nearest of the connection points.
+        /// The area is connected to the nearest of the connection points, unless it keeps a
+        /// connection of its own (the area kept by a join).
         /// </summary>
         protected override IFogRunoffAreaAssignment AddConnectionIfRequired(HeSimplifiedRunoffSource runoffSource,
             Dictionary<string, IHeSimplifiedConnectionPointDistance> connectionPointIds)
         {
             IHeSimplifiedConnectionPointDistance nearest = connectionPointIds.Values.OrderBy(point => point.Distance).First();
             IFogConnectionRowEditingSession session = Catchment.ConnectionRowDataset.EditAllConnections();
+            if (((HeConnectionTableRowCollection)session.Connections).FindItemsByAreaID(runoffSource.AreaType.Element.DBName, runoffSource.AreaId).Any())
+            {
+                return null;
+            }
             session.Connections.Add(new HeConnectionVisualizationRow(-1, nearest.Id, runoffSource.AreaType.Element.DBName, runoffSource.AreaId, false, true));
             session.SaveChanges();
             return new HePartialRunoffAreaAssignment(runoffSource.AreaId) { InletId = nearest.Id, ConnectionPointType = nearest.SewerType };

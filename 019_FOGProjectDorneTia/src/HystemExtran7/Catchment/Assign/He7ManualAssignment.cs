@@ -236,9 +236,9 @@ namespace FOG.Project.HystemExtran7.Catchment.Assign
     }
 
     /// <summary>
-    /// Writes the assignments made in the tool into the connection table: new ones become rows,
-    /// removed ones lose their rows; site areas under catchments connected by them lose their own
-    /// connections.
+    /// Writes the assignments made in the tool into the connection table: new ones become rows in
+    /// place of the area's old ones (the area goes to its new target), removed ones lose their
+    /// rows; site areas under catchments connected by them lose their own connections.
     /// </summary>
     public sealed class He7ManualAssigner : HeManualAssigner
     {
@@ -264,6 +264,10 @@ namespace FOG.Project.HystemExtran7.Catchment.Assign
                 }
                 else if (row == null)
                 {
+                    foreach (IFogConnectionTableRow oldRow in ((HeConnectionTableRowCollection)session.Connections).FindItemsByAreaID(dataset, assignment.SourceId))
+                    {
+                        oldRow.Assigned = false;
+                    }
                     session.Connections.Add(new HeConnectionVisualizationRow(-1, assignment.InletId, dataset, assignment.SourceId, assignment.IsLocked, true));
                 }
                 else if (row.Locked != assignment.IsLocked)
