@@ -242,6 +242,42 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void TheDeleteCommandDeletesOnlyTheSelectedConnectionPoint()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "DeletePoint");
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                IFogElement points = structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                // two pipes, each with its connection point, each with a catchment north of it
+                Edit(structure, () =>
+                {
+                    foreach (string id in new[] { "P1", "P2" })
+                    {
+                        IPolyline line = id == "P1" ? He7Environment.Line(1000, 1990, 1100, 1990) : He7Environment.Line(1200, 1990, 1300, 1990);
+                        He7Environment.AddFeature(pipes.ESRIFeatureClass, line, pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), id);
+                        StoreConnectionPoint(structure, id, HeSewerType.Combined, line);
+                    }
+                });
+                Session(environment, structure, () =>
+                {
+                    Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1100, 2000, 1100, 2100, 1000, 2100);
+                    Draw(environment, new CreateCatchmentTool(), 1200, 2000, 1300, 2000, 1300, 2100, 1200, 2100);
+                });
+                Assert.Equal(2, Connections(structure).Count());
+
+                // P1 selected, the command's click
+                Select(points, "P1");
+                Session(environment, structure, () => Click(environment, new DeleteSelectedConnectionPointsCommand()));
+
+                Assert.Equal(1, points.RowCount);
+                Assert.Equal("P2", points.GetRowValue<string>(points.ESRIFeatureClass.GetFeature(2), StructureConstants.ConnectionPoints.CONNECTION_POINT_ID));
+                Assert.Equal(new[] { "P2" }, Connections(structure).Select(connection => connection.Split(' ').Last()));
+            }
+        }
+
         /// <summary>
         /// A new project, opened as the repository opens it: its map document's layers in the map,
         /// shown at one metre per pixel.

@@ -13,7 +13,8 @@ namespace FOG.Interfaces
         NONE = All,
         DEFAULT = All,
         Default = All,
-        ReadOnlyOptimization = All,
+        // the delete connection points command reads the selected parent features
+        ReadOnlyOptimization = Selected,
         Recycling = All,
         UseRecyclingCursor = All,
         SelectedOnly = Selected,

@@ -47,8 +47,8 @@ namespace Fog.Extension.Catchment
             FogWorkspaceEditingOperation editor = null;
             try
             {
-                // Ids of every parent feature with a non-empty id, read from the whole layer
-                // rather than only its selection.
+                // Ids of the selected parent features with a non-empty id, read from the layer's
+                // selection.
                 var roadsId = new HashSet<string>();
 
                 string parentName = CurrentProject.Structure.Catchment.ConnectionPointParent;
