@@ -134,6 +134,35 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheCompleteSelectionAddsTheManholesOfTheSelectedPipes()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = OpenedProject(environment, "Complete");
+                AddNetwork(structure, new[] { "M1", "M2", "M3", "M4" }, "P1 M1 M2", "P2 M2 M3", "P3 M3 M4");
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                // the first two pipes selected in the map
+                new FOG.Common.ApplicationContext(structure.Application).DefaultMapContext.SelectFeatures(pipes.ESRIFeatureLayer, new HashSet<int> { 1, 2 }, false);
+
+                // the command's click opens the options window; only the manholes of the selected pipes are checked, then OK
+                var messages = new List<string>();
+                var command = Created(new Fog.HystemExtran.Extension.Selection.CompleteSelectionCommand(), environment);
+                WhileClosingMessages(messages, () => Clicked(command));
+                var form = Application.OpenForms.OfType<FOG.Project.FOGCheckingForm>().Single();
+                var options = Descendants(form).OfType<CheckedListBox>().Single();
+                for (int i = 0; i < options.Items.Count; i++)
+                {
+                    options.SetItemChecked(i, i == 0);
+                }
+                WhileClosingMessages(messages, () => Descendants(form).OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick());
+
+                Assert.True(messages.Count == 0, string.Join("\n", messages));
+                Assert.Equal(new[] { 1, 2, 3 }, SelectedOids(structure[StructureConstants.Manholes.ELEMENT_NAME]));
+                Assert.Equal(new[] { 1, 2 }, SelectedOids(pipes));
+            }
+        }
+
+        [Fact]
         public void ASavedSelectionIsRestored()
         {
             using (var environment = new He7Environment())

@@ -15,7 +15,8 @@ namespace FOG.Interfaces
         Default = All,
         // the delete connection points command reads the selected parent features
         ReadOnlyOptimization = Selected,
-        Recycling = All,
+        // the selection completer and the batch connection point constructor read the selected features of a layer
+        Recycling = Selected,
         UseRecyclingCursor = All,
         SelectedOnly = Selected,
         // the network remover reads the selected features of a layer, sorted

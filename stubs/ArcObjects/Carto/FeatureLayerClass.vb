@@ -45,7 +45,17 @@ Namespace ESRI.ArcGIS.Carto
             End Get
         End Property
         Public Property Renderer As IFeatureRenderer Implements IGeoFeatureLayer.Renderer
+        Private _displayFeatureClass As IFeatureClass
+
+        ''' <summary>The joined feature class while a join is displayed, else the layer's own feature class.</summary>
         Public Property DisplayFeatureClass As IFeatureClass Implements IGeoFeatureLayer.DisplayFeatureClass
+            Get
+                Return If(_displayFeatureClass, _featureClass)
+            End Get
+            Set(value As IFeatureClass)
+                _displayFeatureClass = value
+            End Set
+        End Property
         Public Property AnnotationProperties As IAnnotateLayerPropertiesCollection Implements IGeoFeatureLayer.AnnotationProperties
         Public Property DisplayAnnotation As Boolean Implements IGeoFeatureLayer.DisplayAnnotation
         Public Property DefinitionExpression As String Implements IFeatureLayerDefinition.DefinitionExpression
