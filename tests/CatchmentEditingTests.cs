@@ -97,12 +97,7 @@ namespace FOG.Tests
                 Select(catchments, null);
 
                 // the join command, its dialog answered with C2 as the area to keep
-                Session(environment, structure, () => WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
-                {
-                    var list = form.Controls.OfType<ListBox>().Single();
-                    list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith("C2"));
-                    form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
-                }, () => Click(environment, new JoinSelectedCatchmentsCommand())));
+                Session(environment, structure, () => Join(environment, "C2"));
 
                 Dictionary<string, double> areas = Areas(catchments);
                 Assert.Equal(new[] { "C2" }, areas.Keys);
@@ -138,12 +133,7 @@ namespace FOG.Tests
 
                 // the join command, its dialog answered with the larger part as the area to keep
                 Select(catchments, null);
-                Session(environment, structure, () => WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
-                {
-                    var list = form.Controls.OfType<ListBox>().Single();
-                    list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith(kept));
-                    form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
-                }, () => Click(environment, new JoinSelectedCatchmentsCommand())));
+                Session(environment, structure, () => Join(environment, kept));
 
                 Assert.Equal(20000.0, Assert.Single(Areas(catchments)).Value, 3);
                 Assert.Equal(new[] { kept + " -> P1" }, Connections(structure));
@@ -311,6 +301,19 @@ namespace FOG.Tests
             // enabled for the project in its edit session
             Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
             command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+        }
+
+        /// <summary>
+        /// The join command's click, its dialog answered with the area of the given ID as the one to keep.
+        /// </summary>
+        private static void Join(He7Environment environment, string kept)
+        {
+            WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
+            {
+                var list = form.Controls.OfType<ListBox>().Single();
+                list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith(kept));
+                form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
+            }, () => Click(environment, new JoinSelectedCatchmentsCommand()));
         }
 
         /// <summary>
