@@ -97,12 +97,7 @@ namespace FOG.Tests
                 Select(catchments, null);
 
                 // the join command, its dialog answered with C2 as the area to keep
-                Session(environment, structure, () => WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
-                {
-                    var list = form.Controls.OfType<ListBox>().Single();
-                    list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith("C2"));
-                    form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
-                }, () => Click(environment, new JoinSelectedCatchmentsCommand())));
+                Session(environment, structure, () => Join(environment, "C2"));
 
                 Dictionary<string, double> areas = Areas(catchments);
                 Assert.Equal(new[] { "C2" }, areas.Keys);
@@ -113,6 +108,35 @@ namespace FOG.Tests
                 Session(environment, structure, () => Click(environment, new DeleteSelectedCatchmentsCommand()));
 
                 Assert.Empty(Areas(catchments));
+            }
+        }
+
+        [Fact]
+        public void TheJoinedPartsOfASplitCatchmentKeepOneConnection()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "JoinParts");
+                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                Edit(structure, () => StoreConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1000, 2110, 1200, 2110)));
+
+                // a catchment drawn next to P1, connected to it, then split by a line 50 m from its west side
+                Session(environment, structure, () =>
+                {
+                    Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1200, 2000, 1200, 2100, 1000, 2100);
+                    Draw(environment, new SplitCatchmentsByPolylineTool(), 1050, 1990, 1050, 2110);
+                });
+                Dictionary<string, double> parts = Areas(catchments);
+                Assert.Equal(2, Connections(structure).Count());
+                string kept = parts.Single(part => Math.Round(part.Value, 3) == 15000.0).Key;
+
+                // the join command, its dialog answered with the larger part as the area to keep
+                Select(catchments, null);
+                Session(environment, structure, () => Join(environment, kept));
+
+                Assert.Equal(20000.0, Assert.Single(Areas(catchments)).Value, 3);
+                Assert.Equal(new[] { kept + " -> P1" }, Connections(structure));
             }
         }
 
@@ -175,6 +199,75 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void TheManualAssignmentMovesTheConnectedCatchmentToThePickedConnectionPoint()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "Reassign");
+                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                Edit(structure, () =>
+                {
+                    StoreConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1000, 2110, 1100, 2110));
+                    StoreConnectionPoint(structure, "P2", HeSewerType.Combined, He7Environment.Line(1000, 1950, 1100, 1950));
+                });
+                var tool = new ManualCatchmentAssignmentCommand();
+
+                Session(environment, structure, () =>
+                {
+                    // a catchment drawn between the two, connected to the nearer P1
+                    Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1100, 2000, 1100, 2100, 1000, 2100);
+                    Assert.Equal(new[] { Areas(catchments).Keys.Single() + " -> P1" }, Connections(structure));
+
+                    // P2 picked in the assignment window, then the catchment, then the assign button
+                    Click(environment, tool);
+                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "FogManualAssignmentDialog");
+                    Drag(environment, tool, 1040, 1940, 1060, 1960);
+                    Drag(environment, tool, 1040, 2040, 1060, 2060);
+                    Controls(dialog).OfType<Button>().Single(button => button.Name == "btnAssign").PerformClick();
+                });
+
+                Assert.Equal(new[] { Areas(catchments).Keys.Single() + " -> P2" }, Connections(structure));
+            }
+        }
+
+        [Fact]
+        public void TheDeleteCommandDeletesOnlyTheSelectedConnectionPoint()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "DeletePoint");
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                IFogElement points = structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                // two pipes, each with its connection point, each with a catchment north of it
+                Edit(structure, () =>
+                {
+                    foreach (string id in new[] { "P1", "P2" })
+                    {
+                        IPolyline line = id == "P1" ? He7Environment.Line(1000, 1990, 1100, 1990) : He7Environment.Line(1200, 1990, 1300, 1990);
+                        He7Environment.AddFeature(pipes.ESRIFeatureClass, line, pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), id);
+                        StoreConnectionPoint(structure, id, HeSewerType.Combined, line);
+                    }
+                });
+                Session(environment, structure, () =>
+                {
+                    Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1100, 2000, 1100, 2100, 1000, 2100);
+                    Draw(environment, new CreateCatchmentTool(), 1200, 2000, 1300, 2000, 1300, 2100, 1200, 2100);
+                });
+                Assert.Equal(2, Connections(structure).Count());
+
+                // P1 selected, the command's click
+                Select(points, "P1");
+                Session(environment, structure, () => Click(environment, new DeleteSelectedConnectionPointsCommand()));
+
+                Assert.Equal(1, points.RowCount);
+                Assert.Equal("P2", points.GetRowValue<string>(points.ESRIFeatureClass.GetFeature(2), StructureConstants.ConnectionPoints.CONNECTION_POINT_ID));
+                Assert.Equal(new[] { "P2" }, Connections(structure).Select(connection => connection.Split(' ').Last()));
+            }
+        }
+
         /// <summary>
         /// A new project, opened as the repository opens it: its map document's layers in the map,
         /// shown at one metre per pixel.
@@ -208,6 +301,19 @@ namespace FOG.Tests
             // enabled for the project in its edit session
             Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
             command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+        }
+
+        /// <summary>
+        /// The join command's click, its dialog answered with the area of the given ID as the one to keep.
+        /// </summary>
+        private static void Join(He7Environment environment, string kept)
+        {
+            WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
+            {
+                var list = form.Controls.OfType<ListBox>().Single();
+                list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith(kept));
+                form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
+            }, () => Click(environment, new JoinSelectedCatchmentsCommand()));
         }
 
         /// <summary>

@@ -13,8 +13,10 @@ namespace FOG.Interfaces
         NONE = All,
         DEFAULT = All,
         Default = All,
-        ReadOnlyOptimization = All,
-        Recycling = All,
+        // the delete connection points command reads the selected parent features
+        ReadOnlyOptimization = Selected,
+        // the selection completer and the batch connection point constructor read the selected features of a layer
+        Recycling = Selected,
         UseRecyclingCursor = All,
         SelectedOnly = Selected,
         // the network remover reads the selected features of a layer, sorted
