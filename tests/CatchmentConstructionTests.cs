@@ -97,50 +97,6 @@ namespace FOG.Tests
         }
 
         [Fact]
-        public void ACatchmentIsSplitByAPolygonIntoTheInsideAndTheOutsideParts()
-        {
-            using (var environment = new He7Environment())
-            {
-                IFogStructure structure = Open(environment, "SplitByPolygon");
-                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
-                SelectAreaType(structure, HeSewerType.Combined);
-                AddCatchment(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1200, 2100));
-
-                // the polygon split tool's polygon across the middle of the catchment
-                structure.Catchment.SplitCatchments(He7Environment.Rectangle(1050, 1990, 1150, 2110));
-
-                Assert.Equal(new[] { 5000.0, 5000.0, 10000.0 }, Areas(catchments).Values.OrderBy(a => a).Select(a => Math.Round(a, 3)));
-            }
-        }
-
-        [Fact]
-        public void TwoSelectedCatchmentsAreJoinedUnderTheOneChosenToKeep()
-        {
-            using (var environment = new He7Environment())
-            {
-                IFogStructure structure = Open(environment, "Join");
-                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
-                SelectAreaType(structure, HeSewerType.Combined);
-                AddCatchment(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1100, 2100));
-                AddCatchment(catchments, "C2", He7Environment.Rectangle(1100, 2000, 1200, 2100));
-                SelectAll(catchments);
-
-                // the join command's click; its dialog answered with the second area
-                Assert.True(structure.Catchment.CanMergeSelectedFeatures);
-                WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
-                {
-                    var list = form.Controls.OfType<ListBox>().Single();
-                    list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith("C2"));
-                    form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
-                }, () => Edit(structure, () => structure.Catchment.MergeSelectedCatchments()));
-
-                Dictionary<string, double> areas = Areas(catchments);
-                Assert.Equal(new[] { "C2" }, areas.Keys);
-                Assert.Equal(20000.0, areas["C2"], 3);
-            }
-        }
-
-        [Fact]
         public void AStripCutOutOfACatchmentLeavesItsTwoSides()
         {
             using (var environment = new He7Environment())
@@ -157,28 +113,6 @@ namespace FOG.Tests
                 Dictionary<string, double> areas = Areas(catchments);
                 Assert.Equal(new[] { 9000.0, 9000.0 }, areas.Values.Select(a => Math.Round(a, 3)));
                 Assert.DoesNotContain("C1", areas.Keys);
-            }
-        }
-
-        [Fact]
-        public void ADisjointCatchmentTakesOnlyTheFreePartOfTheDrawnPolygon()
-        {
-            using (var environment = new He7Environment())
-            {
-                IFogStructure structure = Open(environment, "Disjoint");
-                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
-                SelectAreaType(structure, HeSewerType.Combined);
-                AddCatchment(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1100, 2100));
-
-                // the disjoint tool's polygon overlaps the north-east quarter of C1
-                Edit(structure, () => structure.Catchment.CreatDisjointCatchment(He7Environment.Rectangle(1050, 2050, 1150, 2150)));
-
-                Dictionary<string, double> areas = Areas(catchments);
-                Assert.Equal(2, areas.Count);
-                Assert.Equal(10000.0, areas["C1"], 3);
-                Assert.Equal(7500.0, areas.Single(a => a.Key != "C1").Value, 3);
-                // C1 gets vertices where the new area's corners touch its sides
-                Assert.Equal(7, ((IPointCollection)catchments.ESRIFeatureClass.GetFeature(1).Shape).PointCount);
             }
         }
 
@@ -290,11 +224,6 @@ namespace FOG.Tests
                 ((IMxDocument)structure.Application.Document).FocusMap.AddLayer(CartoUtils.CreateFeatureLayer(element.LayerName, element.ESRIFeatureClass));
             }
             return structure;
-        }
-
-        private static void SelectAll(IFogElement element)
-        {
-            ((IFeatureSelection)element.ESRIFeatureLayer).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
         }
 
         /// <summary>

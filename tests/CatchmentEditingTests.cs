@@ -44,6 +44,8 @@ namespace FOG.Tests
                 Dictionary<string, double> areas = Areas(catchments);
                 Assert.Equal(10000.0, areas["C1"], 3);
                 Assert.Equal(7500.0, areas.Single(a => a.Key != "C1").Value, 3);
+                // C1 gets vertices where the new area's corners touch its sides
+                Assert.Equal(7, ((IPointCollection)catchments.ESRIFeatureClass.GetFeature(1).Shape).PointCount);
             }
         }
 

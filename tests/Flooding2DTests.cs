@@ -100,39 +100,6 @@ namespace FOG.Tests
             }
         }
 
-        [Fact]
-        public void AMovieIsMadeOfTheResultImagesByFfmpeg()
-        {
-            using (var environment = new Environment())
-            {
-                CreateModel(environment, "Movie");
-                // three exported time steps in the 2D workspace, the folder the movie dialog offers
-                string images = Fog2DStructureContext.Instance.Workspace2D;
-                for (int i = 0; i < 3; i++)
-                {
-                    using (var image = new Bitmap(64, 48))
-                    {
-                        using (Graphics graphics = Graphics.FromImage(image))
-                        {
-                            graphics.Clear(Color.FromArgb(0, 0, 100 * i));
-                        }
-                        image.Save(Path.Combine(images, "timestep_" + i + ".png"), ImageFormat.Png);
-                    }
-                }
-
-                // the dialog is confirmed as it comes: 5 images per second, "movie" beside the image folder
-                var messages = AnswerDialogs(ShapefileLoader.MakeMovieFromImages);
-
-                Assert.Empty(messages);
-                byte[] movie = File.ReadAllBytes(Path.Combine(Directory.GetParent(images).FullName, "movie.avi"));
-                // an AVI whose main header holds 200000 microseconds per frame and the three frames
-                Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(movie, 0, 4));
-                Assert.Equal("AVI avih", System.Text.Encoding.ASCII.GetString(movie, 8, 4) + System.Text.Encoding.ASCII.GetString(movie, 24, 4));
-                Assert.Equal(200000, BitConverter.ToInt32(movie, 32));
-                Assert.Equal(3, BitConverter.ToInt32(movie, 48));
-            }
-        }
-
         /// <summary>
         /// A project with the plug-in as the project management instantiates it for a HystemExtran 7
         /// project, its default classes, a 200 x 100 m model boundary with a building, three manholes

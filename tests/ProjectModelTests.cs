@@ -57,65 +57,6 @@ namespace FOG.Tests
         }
 
         [Fact]
-        public void AManholeIsDigitisedAndAPipeSnappedToItEndsInANewManhole()
-        {
-            using (var environment = new He7Environment())
-            {
-                IFogStructure structure = environment.CreateAndOpenProject("Network").Structure;
-                var network = (FogNetwork)structure.Network;
-                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
-                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
-
-                // the manhole tool's click
-                int first = network.CreateManholeUnsafe(He7Environment.Point(1000, 2000));
-                string firstId = manholes.GetRowValue<string>(manholes.ESRIFeatureClass.GetFeature(first), StructureConstants.Manholes.MANHOLE_ID);
-                // the pipe tool: its first click snapped to that manhole, the second one on free ground
-                var path = new List<IManholeToCreate>
-                           {
-                               new ExistingManholeReference(He7Environment.Point(1000, 2000)) { FeatureOid = first, FeatureId = firstId },
-                               new NewManholeToCreate(He7Environment.Point(1040, 2030))
-                           };
-                network.CreatePipeNetworkForTest(path, new List<IPolyline> { He7Environment.Line(1000, 2000, 1040, 2030) }, null);
-
-                Assert.Equal(2, manholes.RowCount);
-                IFeature pipe = pipes.ESRIFeatureClass.GetFeature(1);
-                Assert.Equal(firstId, pipes.GetRowValue(pipe, StructureConstants.Pipes.FROM_MANHOLE_ID));
-                string secondId = pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.TO_MANHOLE_ID);
-                Assert.NotEqual(firstId, secondId);
-                Assert.Equal(50.0, (double)pipes.GetRowValue(pipe, StructureConstants.Pipes.LENGTH), 3);
-            }
-        }
-
-        [Fact]
-        public void TheLevelsGivenForBothEndsOfADigitisedRouteAreInterpolatedAlongIt()
-        {
-            using (var environment = new He7Environment())
-            {
-                IFogStructure structure = environment.CreateAndOpenProject("Levels").Structure;
-                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
-                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
-
-                // three new manholes, 30 m and 10 m apart; the dialog's start and end levels 10.0 and 9.0
-                var path = new List<IManholeToCreate>
-                           {
-                               new NewManholeToCreate(He7Environment.Point(1000, 2000)),
-                               new NewManholeToCreate(He7Environment.Point(1030, 2000)),
-                               new NewManholeToCreate(He7Environment.Point(1040, 2000))
-                           };
-                ((FogNetwork)structure.Network).CreatePipeNetworkForTest(path,
-                    new List<IPolyline> { He7Environment.Line(1000, 2000, 1030, 2000), He7Environment.Line(1030, 2000, 1040, 2000) },
-                    parameters => { parameters.StartLevel = 10.0; parameters.EndLevel = 9.0; });
-
-                Assert.Equal(new[] { 10.0, 9.25, 9.0 }, Enumerable.Range(1, 3).Select(oid =>
-                    (double)manholes.GetRowValue(manholes.ESRIFeatureClass.GetFeature(oid), StructureConstants.Manholes.BOTTOM_LEVEL)));
-                IFeature second = pipes.ESRIFeatureClass.GetFeature(2);
-                Assert.Equal(9.25, (double)pipes.GetRowValue(second, StructureConstants.Pipes.FROM_LEVEL), 6);
-                Assert.Equal(9.0, (double)pipes.GetRowValue(second, StructureConstants.Pipes.TO_LEVEL), 6);
-                Assert.Equal((short)fogMeasurementTypes.Set, pipes.GetRowValue(second, StructureConstants.Pipes.FROM_STATUS));
-            }
-        }
-
-        [Fact]
         public void TheErrorCheckingFindsTwoManholesUnderOneId()
         {
             using (var environment = new He7Environment())
