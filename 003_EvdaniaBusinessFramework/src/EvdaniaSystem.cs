@@ -1792,12 +1792,12 @@ namespace Evdania.Business.Framework
             }
 
             // Daten
-            bool success = !DoModelDatabase();
+            bool success = DoModelDatabase();
 
             //Modelldatenbank schließen
             CloseModelDatabase();
 
-            if (!success)
+            if (success)
             {
                 ModelDatabase.HasChanged = false;
             }

@@ -82,9 +82,10 @@ namespace PelraRo
             }
             else
             {
-                // The peak sits in the interval holding one third of the duration; the increments
-                // ranked after it rise towards the peak before it and fall after it.
-                int spitze = Math.Min(n - 1, (int)Math.Floor(n / 3.0));
+                // The peak sits in the interval ending at (or holding) one third of the duration
+                // (DWA-A 531); the increments ranked after it rise towards the peak before it and
+                // fall after it.
+                int spitze = Math.Min(n - 1, (int)Math.Ceiling(n / 3.0) - 1);
                 werte[spitze] = stufen[0];
                 int rang = 1;
                 for (int j = 1; j <= spitze; j++)

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using FirebirdSql.Data.FirebirdClient;
 
 namespace Evdania.Extran.Database
@@ -16,6 +17,8 @@ namespace Evdania.Extran.Database
         // Firebird status codes of a file that is not a (readable) database
         private const int IscBadDbFormat = 335544323;
         private const int IscWrongOds = 335544379;
+        // a file shorter than a database header: an I/O error whose detail is "File size is less than expected"
+        private const int IscFileTooShort = 335544382;
 
         private FbConnection connection;
         private FbTransaction transaction;
@@ -83,7 +86,7 @@ namespace Evdania.Extran.Database
                 Close();
                 // A file that is no database is reported as such; other failures (e.g. the file
                 // is in use) are read errors, which a caller may try again.
-                int code = e.ErrorCode == IscBadDbFormat || e.ErrorCode == IscWrongOds
+                int code = e.ErrorCode == IscBadDbFormat || e.ErrorCode == IscWrongOds || e.Errors.Any(error => error.Number == IscFileTooShort)
                     ? (int)EvdaniaDatabaseExceptionCode.DB_UNKNOWN
                     : (int)EvdaniaDatabaseExceptionCode.DB_READERROR;
                 throw new EvdaniaDatabaseException(e.Message, code, e);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Evdania.Business.Framework;
 using Evdania.Extran.Database;
@@ -9,7 +10,9 @@ namespace Evdania.Extran.Data.DataObjects
     /// <summary>
     /// A rainfall series: precipitation depths (mm) per interval of a fixed width, keyed by the
     /// start of each interval, with the rain gauge it belongs to and the bounds of the series.
+    /// Kept in the model database table REGENREIHE.
     /// </summary>
+    [DBModel("REGENREIHE")]
     public class RegenreiheDO : BusinessEntity
     {
         private string m_Station = string.Empty;
@@ -22,6 +25,7 @@ namespace Evdania.Extran.Data.DataObjects
         private List<EvdaniaKeyValuePair<DateTime, double?>> m_Niederschlag = new List<EvdaniaKeyValuePair<DateTime, double?>>();
 
         /// <summary>Name of the measuring station.</summary>
+        [DBModel("string")]
         public string Station
         {
             get { return m_Station; }
@@ -29,6 +33,7 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Name of the rain gauge the series is assigned to.</summary>
+        [DBModel("string")]
         public string Regenschreiber
         {
             get { return m_Regenschreiber; }
@@ -36,6 +41,7 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>Start of the first interval.</summary>
+        [DBModel("DateTime")]
         public DateTime Regenbeginn
         {
             get { return m_Regenbeginn; }
@@ -43,6 +49,7 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>End of the last interval.</summary>
+        [DBModel("DateTime")]
         public DateTime Regenende
         {
             get { return m_Regenende; }
@@ -51,6 +58,7 @@ namespace Evdania.Extran.Data.DataObjects
 
         /// <summary>Width of one interval in minutes.</summary>
         [Unit("min")]
+        [DBModel("int")]
         public int Intervallbreite
         {
             get { return m_Intervallbreite; }
@@ -58,12 +66,14 @@ namespace Evdania.Extran.Data.DataObjects
         }
 
         /// <summary>True for a design storm built by the wizard rather than a measured series.</summary>
+        [DBModel("bool")]
         public bool Modellregen
         {
             get { return m_Modellregen; }
             set { m_Modellregen = value; NotifyPropertyChanged("Modellregen"); }
         }
 
+        [DBModel("string")]
         public string Kommentar
         {
             get { return m_Kommentar; }
@@ -77,10 +87,58 @@ namespace Evdania.Extran.Data.DataObjects
             set { m_Niederschlag = value; NotifyPropertyChanged("Niederschlag"); }
         }
 
+        /// <summary>
+        /// Niederschlag as the model database keeps it (a BLOB, little-endian): the count, then per
+        /// interval its start (ticks, 8 bytes) and depth (double; NaN marks a gap).
+        /// </summary>
+        [DBModel("blob")]
+        public byte[] NiederschlagBLOB
+        {
+            get
+            {
+                MemoryStream stream = new MemoryStream();
+                using (BinaryWriter writer = new BinaryWriter(stream))
+                {
+                    List<EvdaniaKeyValuePair<DateTime, double?>> werte = m_Niederschlag ?? new List<EvdaniaKeyValuePair<DateTime, double?>>();
+                    writer.Write(werte.Count);
+                    foreach (EvdaniaKeyValuePair<DateTime, double?> wert in werte)
+                    {
+                        writer.Write(wert.Key.Ticks);
+                        writer.Write(wert.Value ?? double.NaN);
+                    }
+                }
+                return stream.ToArray();
+            }
+            set
+            {
+                // An empty BLOB is an empty series.
+                List<EvdaniaKeyValuePair<DateTime, double?>> werte = new List<EvdaniaKeyValuePair<DateTime, double?>>();
+                using (BinaryReader reader = new BinaryReader(new MemoryStream(value == null || value.Length == 0 ? new byte[4] : value)))
+                {
+                    int anzahl = reader.ReadInt32();
+                    for (int i = 0; i < anzahl; i++)
+                    {
+                        DateTime beginn = new DateTime(reader.ReadInt64());
+                        double tiefe = reader.ReadDouble();
+                        werte.Add(new EvdaniaKeyValuePair<DateTime, double?>(beginn, double.IsNaN(tiefe) ? (double?)null : tiefe));
+                    }
+                }
+                Niederschlag = werte;
+            }
+        }
+
         /// <summary>Total depth in mm of all values.</summary>
         public double Summe
         {
             get { return m_Niederschlag == null ? 0 : m_Niederschlag.Sum(n => n.Value ?? 0); }
+        }
+
+        /// <summary>
+        /// Every property set marks the series as changed, so the model database gets the change.
+        /// </summary>
+        protected override void InternalPropertyChanged(string property)
+        {
+            SetModified();
         }
 
         /// <summary>
