@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Evdania.Business.Framework;
 using Evdania.Extran.Database;
+using Evdania.Extran.Database.Migration;
 using Xunit;
 
 namespace FOG.Tests
@@ -13,8 +14,11 @@ namespace FOG.Tests
     [DBModel("TESTSCHACHT")]
     public class TestSchacht : BusinessEntity
     {
+        private double sohlhoehe;
+
+        /// <summary>As the README's example: the setter marks the change for the model database.</summary>
         [DBModel("double")]
-        public double Sohlhoehe { get; set; }
+        public double Sohlhoehe { get { return sohlhoehe; } set { sohlhoehe = value; SetModified(); } }
     }
 
     /// <summary>The object container of the tests; its model also knows the test objects.</summary>
@@ -166,6 +170,48 @@ namespace FOG.Tests
                 db.Close();
                 Assert.Equal("Projekt A", info.Projekt);
                 Assert.Equal(EvdaniaSystem.InfoDBVersion, version);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ExampleObjectsAreSavedAndReadBackThroughAModelDatabase()
+        {
+            // the README's 003 example: a system over the example's types, its table made by the schema step
+            string file = NewFile(".idbf");
+            try
+            {
+                TestSystem system = new TestSystem { Projektbezeichnung = "Beispiel" };
+                foreach (string name in new[] { "S1", "S2" })
+                {
+                    TestSchacht neu = new TestSchacht();
+                    system.AddNew(neu);
+                    neu.Name = name;
+                    neu.Sohlhoehe = name == "S1" ? 12.5 : 11.0;
+                }
+                system.NewModelDatabase(file, Guid.NewGuid().ToString());
+                // without the example's table every object fails, and the save says so
+                Assert.False(system.SaveModelDatabase());
+                Assert.Equal(2, system.Validator.GetListAll().Count(v => v.Typ == ValidationType.Fatal));
+
+                system.OpenModelDatabase();
+                SchemaMigration.Migrate<DBModelAttribute>(system.ModelDatabase, new[] { typeof(TestSchacht) }, true);
+                Assert.True(system.SaveModelDatabase());
+
+                TestSystem loaded = new TestSystem();
+                loaded.LoadModelDatabase(file);
+                Assert.Equal("Beispiel", loaded.Projektbezeichnung);
+                Assert.Equal(11.0, loaded.GetByName<TestSchacht>("S2").Sohlhoehe);
+                loaded.GetByName<TestSchacht>("S1").Sohlhoehe = 13.0;
+                Assert.True(loaded.SaveModelDatabase());
+
+                TestSystem again = new TestSystem();
+                again.LoadModelDatabase(file);
+                Assert.Equal(13.0, again.GetByName<TestSchacht>("S1").Sohlhoehe);
+                Assert.Equal(2, again.GetList<TestSchacht>().Count);
             }
             finally
             {

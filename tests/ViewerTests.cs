@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Evdania.Extran.Data.DataObjects;
 using Evdania.Extran.Data.ExtranIO;
 using Evdania.Extran.Database;
 using Evdania.Gui.Forms;
 using Evdania.Viewer.Core;
 using PelraRo;
+using PelraRo.Assistent;
 using Xunit;
 
 namespace FOG.Tests
@@ -29,9 +31,52 @@ namespace FOG.Tests
             Assert.Equal(anfang.AddMinutes(55), regen[11].Key);
             // T = 10 a lies halfway between 1 a and 100 a on the log scale: 17 + (52 - 17) / 2
             Assert.Equal(34.5, regen.Sum(r => r.Value.Value), 3);
-            // the largest increment sits in the fifth interval; the others rise towards it and fall after it
-            Assert.Equal(regen.Max(r => r.Value.Value), regen[4].Value.Value);
-            Assert.True(regen[3].Value >= regen[2].Value && regen[5].Value > regen[11].Value);
+            // the largest increment sits in the interval ending at a third of the duration (10:15-10:20, the
+            // fourth); the others rise towards it and fall after it
+            Assert.Equal(regen.Max(r => r.Value.Value), regen[3].Value.Value);
+            Assert.True(regen[2].Value >= regen[0].Value && regen[3].Value > regen[4].Value && regen[4].Value > regen[11].Value);
+        }
+
+        [Fact]
+        public void RainSeriesOfTheWizardIsStoredInAModelDatabaseAndReadBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "modell_" + Guid.NewGuid().ToString("N") + ".idbf");
+            try
+            {
+                // the model database gets table REGENREIHE: the data objects are the assembly Extran.Data.DataObjects
+                var system = new TestSystem();
+                system.NewModelDatabase(file, Guid.NewGuid().ToString());
+                RegenreiheDO erstellt;
+                using (var wizard = new FrmMainAssistent(system))
+                {
+                    wizard.Show();
+                    Application.DoEvents();
+                    ((TextBox)wizard.Controls.Find("txtName", true).Single()).Text = "Modellregen 1";
+                    wizard.NextButton.PerformClick();           // to the duration: 60 min at 5 min from the current hour
+                    wizard.NextButton.PerformClick();           // to the distribution: DVWK, 20 mm
+                    ((RadioButton)wizard.Controls.Find("rbDVWK", true).Single()).Checked = true;
+                    ((TextBox)wizard.Controls.Find("txtDVWK", true).Single()).Text = "20";
+                    wizard.NextButton.PerformClick();
+                    wizard.NextButton.PerformClick();           // the summary page builds the series
+                    Assert.Equal(DialogResult.OK, wizard.DialogResult);
+                    erstellt = system.GetByName<RegenreiheDO>("Modellregen 1");
+                }
+                Assert.True(system.SaveModelDatabase());
+
+                var geladen = new TestSystem();
+                geladen.LoadModelDatabase(file);
+                RegenreiheDO regen = geladen.GetByName<RegenreiheDO>("Modellregen 1");
+                Assert.True(regen.Modellregen);
+                Assert.Equal(5, regen.Intervallbreite);
+                Assert.Equal(erstellt.Regenbeginn, regen.Regenbeginn);
+                Assert.Equal(erstellt.Niederschlag.Select(n => n.Key), regen.Niederschlag.Select(n => n.Key));
+                Assert.Equal(erstellt.Niederschlag.Select(n => n.Value), regen.Niederschlag.Select(n => n.Value));
+                Assert.Equal(20, regen.Summe, 3);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
