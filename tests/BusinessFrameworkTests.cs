@@ -267,5 +267,22 @@ namespace FOG.Tests
             EvdaniaDatabaseException e = Assert.Throws<EvdaniaDatabaseException>(() => system.OpenModelDatabase(NewFile(".idbf")));
             Assert.Equal((int)EvdaniaDatabaseExceptionCode.DB_NOTFOUND, e.ErrorNumber);
         }
+
+        [Fact]
+        public void OpeningAFileThatIsNoDatabaseFailsAtOnce()
+        {
+            // DB_UNKNOWN, not a read error: the open is not tried again
+            string file = NewFile(".idbf");
+            try
+            {
+                File.WriteAllText(file, "kein Modell");
+                EvdaniaDatabaseException e = Assert.Throws<EvdaniaDatabaseException>(() => new TestSystem().OpenModelDatabase(file));
+                Assert.Equal((int)EvdaniaDatabaseExceptionCode.DB_UNKNOWN, e.ErrorNumber);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
