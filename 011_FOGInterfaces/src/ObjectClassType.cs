@@ -109,8 +109,10 @@ namespace FOG.Interfaces
         [XmlEnum("BackupPowerGeneratorClass")]
         [EnumMember(Value="BackupPowerGeneratorClass")]
         BackupPowerGeneratorClass = 22,
+        [XmlEnum("Catchments")]
+        [EnumMember(Value="Catchments")]
+        Catchments = 25,
         // other spellings the callers use
-        [XmlIgnore] Catchments = Catchment,
         [XmlIgnore] None = Unknown,
         [XmlIgnore] NoneClass = Unknown,
         [XmlIgnore] StructureClass = Structure,

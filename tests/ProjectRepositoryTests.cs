@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ArcMap;
+using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Geodatabase;
+using FOG.Common;
+using FOG.Common.ArcGisSystem;
+using FOG.Interfaces;
+using FOG.Project;
+using Fog.HystemExtran.Extension;
+using Xunit;
+using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+using static FOG.Tests.NetworkEditingTests;
+
+namespace FOG.Tests
+{
+    /// <summary>
+    /// Creating a project through the repository of the started extension (job 6), cutting a project to a smaller
+    /// one (job 9).
+    /// </summary>
+    [Collection("Host")]
+    public class ProjectRepositoryTests
+    {
+        [Fact]
+        public void AnEpanetProjectIsCreatedInItsProjectedDefaultReference()
+        {
+            var messages = new List<string>();
+            Host host = ExtensionTests.StartHost(messages);
+            IFogExtension extension = host.StartedExtensions.OfType<HeExtension>().Single();
+            IFogConfigurationManager configuration = extension.ConfigurationManager;
+            var repository = (CalveNiaRepository)extension.ProjectRepository;
+            string user = "creator" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string folder = Path.Combine(Path.GetTempPath(), "fog-new-" + Guid.NewGuid().ToString("N"));
+            // the template the repository makes for UTM 33N (the first project in that reference makes it)
+            string template = Path.Combine(Path.Combine(Path.Combine(configuration.ApplicationDataPath, "Templates"), "Epanet"), "WGS_1984_UTM_Zone_33N");
+            try
+            {
+                if (Directory.Exists(template))
+                {
+                    Directory.Delete(template, true);
+                }
+                Directory.CreateDirectory(folder);
+                // a logged-on user who last created a project in the folder
+                configuration.AddUser(user);
+                configuration.SetCurrentUserByName(user);
+                configuration.CurrentUser.SetValue("NewProjectDialog", "Model FullPath", folder);
+
+                // the new project dialog: EPANET with its default map reference (UTM 33N), the name, OK; the copy's
+                // progress windows run to their end
+                WhileAnswering(messages, form => form is NewProjectDialog || form.GetType().Name == "ProgressBar", form =>
+                {
+                    if (!(form is NewProjectDialog))
+                    {
+                        return;
+                    }
+                    form.Controls.Find("flpAvailableEngines", true).Single().Controls.OfType<RadioButton>()
+                        .Single(button => (ProjectTypes)button.Tag == ProjectTypes.Epanet).Checked = true;
+                    ((CheckBox)form.Controls.Find("chbAddTimeStamp", true).Single()).Checked = false;
+                    form.Controls.Find("txtProjectName", true).Single().Text = "Harbour";
+                    ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                }, repository.CreateNewProject);
+
+                ICalveNia project = repository.GetProject(Path.Combine(Path.Combine(folder, "Harbour"), "Harbour.mxd"));
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                // its opening is left to the licence check (the extension stays disabled): the project loads as the
+                // repository loads it once the check lets it through
+                project.LoadProject();
+                IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                Assert.NotNull(manholes.ESRIFeatureClass);
+                Assert.Equal(32633, manholes.ESRISpatialReference.FactoryCode);
+                Assert.Equal(32633, project.Metadata.MapSpatialReference.FactoryCode);
+            }
+            finally
+            {
+                configuration.RemoveUser(user);
+                Directory.Delete(folder, true);
+                ExtensionTests.StopHost(host, messages);
+            }
+        }
+
+        [Fact]
+        public void ACutOfASelectionCarriesOnlyTheSelectedCatchments()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia part = environment.CreateAndOpenProject("Part");
+                ICalveNia whole = environment.CreateAndOpenProject("Whole");
+                environment.Repository.ConfigurationManager.Application.OpenDocument(whole.MxdFilePath);
+                IFogElement pipes = whole.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                IFogElement catchments = whole.Structure[StructureConstants.Catchments.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)whole.Structure.Workspace;
+                edit.StartEditing(false);
+                // catchments C1 to C4 side by side, pipes P1 and P2 between manholes M1 to M3 along them
+                for (int i = 1; i <= 4; i++)
+                {
+                    He7Environment.AddFeature(catchments.ESRIFeatureClass, He7Environment.Rectangle(1000 + 100 * i, 2000, 1090 + 100 * i, 2100),
+                        catchments.Fields.FindESRIName(StructureConstants.Catchments.CATCHMENT_ID), "C" + i);
+                }
+                IFogElement manholes = whole.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                for (int i = 1; i <= 3; i++)
+                {
+                    He7Environment.AddFeature(manholes.ESRIFeatureClass, He7Environment.Point(1000 + 100 * i, 1990),
+                        manholes.Fields.FindESRIName(StructureConstants.Manholes.MANHOLE_ID), "M" + i);
+                }
+                for (int i = 1; i <= 2; i++)
+                {
+                    He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000 + 100 * i, 1990, 1100 + 100 * i, 1990),
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "P" + i,
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.FROM_MANHOLE_ID), "M" + i,
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.TO_MANHOLE_ID), "M" + (i + 1));
+                }
+                edit.StopEditing(true);
+                // both pipes and C1 selected on their layers
+                ((IFeatureSelection)pipes.ESRIFeatureLayer).SelectFeatures(null, esriSelectionResultEnum.esriSelectionResultNew, false);
+                ((IFeatureSelection)catchments.ESRIFeatureLayer).SelectFeatures(GdbUtils.CreateQueryFilter(string.Empty,
+                    FogQueryConstructor.FieldEquals(catchments, StructureConstants.Catchments.CATCHMENT_ID, "C1")), esriSelectionResultEnum.esriSelectionResultNew, false);
+
+                // what the repository's cut runs once its dialog is answered with the default options
+                whole.CutTo(part, new CutProjectOptions());
+
+                Assert.Equal(new[] { "P1", "P2" }, Ids(part.Structure[StructureConstants.Pipes.ELEMENT_NAME]));
+                Assert.Equal(new[] { "C1" }, Ids(part.Structure[StructureConstants.Catchments.ELEMENT_NAME]));
+            }
+        }
+
+        private static IEnumerable<string> Ids(IFogElement element)
+        {
+            using (var cursor = FOGCursor.MakeSearchCursor(element.ESRITable, null, false))
+            {
+                return cursor.Rows.Select(row => Convert.ToString(element.GetRowValue(row, element.Fields.IDFieldName))).OrderBy(id => id).ToList();
+            }
+        }
+    }
+}
