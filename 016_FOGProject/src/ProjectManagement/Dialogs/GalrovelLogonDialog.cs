@@ -79,8 +79,8 @@ namespace FOG.Project.ProjectManagement.Dialogs
 												box.Enabled = !settings.IsWorkspaceSessionSwitchProhibited;
 											},
 											(box, settings) => settings.IsWorkspaceSession = box.Checked,
-											settings => settings.IsWorkspaceSession,
-											settings => settings.IsWorkspaceSessionSwitchProhibited);
+											new System.Linq.Expressions.Expression<Func<FogLogonUserSettingsAdapter, object>>[] { settings => settings.IsWorkspaceSession,
+											settings => settings.IsWorkspaceSessionSwitchProhibited });
 			m_mediator.Bind(new FogRadioPairBinding<FogLogonUserSettingsAdapter>(singleUserRadioButton, multiUserRadioButton)
 			{
 				ControlSetter = (yesButton, noButton, settings) =>
@@ -148,7 +148,7 @@ namespace FOG.Project.ProjectManagement.Dialogs
 
 			var settings = LogonSessionSettings;
 
-			m_mediator.Bind(settings);
+			m_mediator.CurrentItem = settings;
 
 			// Any property change refreshes the bound controls first, so the state checks that
 			// follow read values that are already current.
