@@ -59,6 +59,36 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheFeatureClassXmlExportWritesTheRowsOfTheClass()
+        {
+            using (var model = new Model("XmlExport"))
+            {
+                IFogElement manholes = model.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                model.Edit(() =>
+                {
+                    AddManhole(manholes, "M1", 1050, 1, 0);
+                    AddManhole(manholes, "M2", 1150, 1, 0);
+                });
+                string file = Path.Combine(Path.GetTempPath(), "fog-export-" + Guid.NewGuid().ToString("N") + ".xml");
+
+                // the project's manhole class, one file
+                List<string> messages = model.Click(new FeatureClassToXmlExportCommand(), form =>
+                {
+                    form.Controls.Find("txtSourcePath", true).Single().Text = model.Structure.Workspace.PathName;
+                    form.Controls.Find("txtSourceName", true).Single().Text = manholes.DBName;
+                    form.Controls.Find("txtDestinationPath", true).Single().Text = file;
+                });
+
+                NoMessages(messages);
+                var records = System.Xml.Linq.XElement.Load(file).Descendants("Record").ToList();
+                File.Delete(file);
+                Assert.Equal(2, records.Count);
+                Assert.Contains(records, record => record.Elements().Any(value => value.Value == "M1"));
+                Assert.Contains(records, record => record.Elements().Any(value => value.Value == "M2"));
+            }
+        }
+
+        [Fact]
         public void SiteAreasLyingWhollyInsideTheModelBoundaryAreSelected()
         {
             using (var model = new Model("SiteAreas"))
@@ -396,7 +426,7 @@ namespace FOG.Tests
             /// <summary>
             /// The command's click once the licence check passes it on to the extension; each modal
             /// dialog it opens is filled by the given action (if any) and confirmed with its OK
-            /// button. Returns the texts of the message boxes shown.
+            /// button (btnOk, the accept button or the one reading "Ok"). Returns the texts of the message boxes shown.
             /// </summary>
             public List<string> Click(ESRI.ArcGIS.SystemUI.ICommand command, Action<Form> fill)
             {
@@ -452,7 +482,8 @@ namespace FOG.Tests
                 {
                     // Mono's message box keeps its text in a field of its own
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button;
+                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button
+                             ?? Descendants(form).OfType<Button>().FirstOrDefault(button => button.Text == "Ok");
                     if (text == null && ok != null)
                     {
                         answered.Add(form);

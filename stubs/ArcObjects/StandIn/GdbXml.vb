@@ -253,25 +253,61 @@ Namespace ArcObjectsStandIn
             For Each kv In t.Records.ToArray()
                 w.WriteStartElement("Record")
                 w.WriteAttributeString("oid", kv.Key.ToString(Inv))
-                Dim values = kv.Value
-                For i = 0 To values.Length - 1
-                    w.WriteStartElement("V")
-                    Dim v = values(i)
-                    If v Is Nothing OrElse TypeOf v Is DBNull Then
-                        w.WriteAttributeString("null", "1")
-                    ElseIf TypeOf v Is Geometry Then
-                        w.WriteString(writer.Write(DirectCast(v, Geometry)))
-                    Else
-                        w.WriteString(ValueToText(v))
-                    End If
-                    w.WriteEndElement()
-                Next
+                WriteValues(w, kv.Value, writer)
                 w.WriteEndElement()
             Next
             w.WriteEndElement()
             w.WriteEndElement()
             w.WriteEndElement()
         End Sub
+
+        ''' <summary>A record's values, one V element each; a shape as its WKT.</summary>
+        Private Sub WriteValues(w As XmlWriter, values As Object(), writer As WKTWriter)
+            For i = 0 To values.Length - 1
+                w.WriteStartElement("V")
+                Dim v = values(i)
+                If TypeOf v Is ESRI.ArcGIS.Geometry.IGeometry Then v = NtsBridge.ToNts(DirectCast(v, ESRI.ArcGIS.Geometry.IGeometry))
+                If v Is Nothing OrElse TypeOf v Is DBNull Then
+                    w.WriteAttributeString("null", "1")
+                ElseIf TypeOf v Is Geometry Then
+                    w.WriteString(writer.Write(DirectCast(v, Geometry)))
+                Else
+                    w.WriteString(ValueToText(v))
+                End If
+                w.WriteEndElement()
+            Next
+        End Sub
+
+        ''' <summary>An object as the XML serializer writes it: a record set as its fields and records, a dataset's data
+        ''' element as the dataset's definition.</summary>
+        Friend Function Serialize(obj As Object) As String
+            Dim text As New StringWriter(Inv)
+            Using w = XmlWriter.Create(text, New XmlWriterSettings With {.Indent = True, .CheckCharacters = False, .OmitXmlDeclaration = True})
+                Dim recordSet = TryCast(obj, RecordSetClass)
+                If recordSet Is Nothing Then
+                    WriteTableDefinition(w, DirectCast(DirectCast(obj, GdbDataElement).Dataset, GdbTable))
+                Else
+                    w.WriteStartElement("RecordSet")
+                    w.WriteStartElement("Fields")
+                    w.WriteStartElement("FieldArray")
+                    For i = 0 To recordSet.Fields.FieldCount - 1
+                        WriteField(w, recordSet.Fields.Field(i))
+                    Next
+                    w.WriteEndElement()
+                    w.WriteEndElement()
+                    w.WriteStartElement("Records")
+                    Dim writer As New WKTWriter(3)
+                    For Each values In recordSet.Records
+                        w.WriteStartElement("Record")
+                        WriteValues(w, values, writer)
+                        w.WriteEndElement()
+                    Next
+                    w.WriteEndElement()
+                    w.WriteEndElement()
+                End If
+            End Using
+            Return text.ToString()
+        End Function
 
         Private Function ValueToText(v As Object) As String
             If TypeOf v Is DateTime Then Return CDate(v).ToString("o", Inv)
