@@ -185,6 +185,41 @@ namespace FOG.Tests
             Assert.Equal(new[] { "J2 Population" }, allocated);
         }
 
+        [Fact]
+        public void TheNetworkErrorCheckingFindsAPipeWhoseNodeIsMissing()
+        {
+            // P9 from J4 to a node J9 the network does not have
+            IFogElement pipes = m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+            IFeature pipe = pipes.ESRIFeatureClass.CreateFeature();
+            ISpatialReference inpReference = new EpanetInpFileUtils(null, m_project).CommonSpatialReference;
+            IPolyline line = GeometryUtils.CreatePolyline(new[] { GeometryUtils.CreatePoint(2500, 1000, inpReference), GeometryUtils.CreatePoint(3000, 1000, inpReference) });
+            line.SpatialReference = inpReference;
+            pipe.Shape = GeometryUtils.Project(line, pipes.ESRISpatialReference);
+            pipes.SetRowValue(pipe, pipes.Fields.IDFieldName, "P9");
+            pipes.SetRowValue(pipe, StructureConstants.Pipes.FROM_MANHOLE_ID, "J4");
+            pipes.SetRowValue(pipe, StructureConstants.Pipes.TO_MANHOLE_ID, "J9");
+            pipe.Store();
+            var messages = new List<string>();
+
+            // the network error checking (what FogNetwork.PerformErrorChecking runs) with the check the EPANET network
+            // registers for pipes missing their nodes, on this project (the network itself reads the repository's current
+            // project, which this extension does not give); its dialog answered with the check chosen
+            var validations = new FOG.Project.Network.FogOldStyleValidations { Structure = m_project.Structure };
+            validations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_MISSING_MANHOLES,
+                new IFogLayerValidator[] { new FOG.Project.Validation.Layers.FogPipeMissingManholesValidator { Structure = m_project.Structure } }));
+            NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "FogOldStyleValidationSettingsDialog", form =>
+            {
+                ((CheckedListBox)ProfileAndCustomizationTests.Find(form, "clbCheckingItems")).SetItemChecked(0, true);
+                ((Button)ProfileAndCustomizationTests.Find(form, "btnOK")).PerformClick();
+            }, () => new FOG.Project.Validation.FogOldStyleLayerValidator { Structure = m_project.Structure, Context = new FOG.Common.ApplicationContext(m_host.Application) }
+                         .PerformErrorChecking(validations));
+
+            // the summary names the one pipe found
+            string summary = Assert.Single(messages);
+            Assert.Contains(FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_MISSING_MANHOLES, summary);
+            Assert.Contains(string.Format(FOG.Common.Properties.Resources.FOUND_ITEMS_TEMPLATE, 1), summary);
+        }
+
         private EpanetSimulation Run(FOGEpanetSimulationType type)
         {
             Directory.CreateDirectory(Path.Combine(m_folder, "Computations"));

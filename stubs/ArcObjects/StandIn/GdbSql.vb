@@ -357,9 +357,9 @@ Namespace ArcObjectsStandIn
                     Case "UPPER", "UCASE" : Return s.ToUpperInvariant()
                     Case "LOWER", "LCASE" : Return s.ToLowerInvariant()
                     Case "CHAR_LENGTH", "CHARACTER_LENGTH", "LEN", "LENGTH" : Return s.Length
-                    Case "TRIM" : Return s.Trim()
-                    Case "LTRIM" : Return s.TrimStart()
-                    Case "RTRIM" : Return s.TrimEnd()
+                    Case "TRIM" : Return s.Trim(TrimmedCharacters(a))
+                    Case "LTRIM" : Return s.TrimStart(TrimmedCharacters(a))
+                    Case "RTRIM" : Return s.TrimEnd(TrimmedCharacters(a))
                     Case "ABS" : Return Math.Abs(Convert.ToDouble(a(0), CultureInfo.InvariantCulture))
                     Case "ROUND"
                         Dim digits = If(a.Count > 1 AndAlso Not IsNull(a(1)), Convert.ToInt32(a(1)), 0)
@@ -373,6 +373,11 @@ Namespace ArcObjectsStandIn
                     Case Else
                         Throw Invalid("unknown function " & Name)
                 End Select
+            End Function
+
+            ''' <summary>The characters a TRIM names (its second argument), or Nothing for white space.</summary>
+            Private Shared Function TrimmedCharacters(a As List(Of Object)) As Char()
+                Return If(a.Count > 1, Convert.ToString(a(1), CultureInfo.InvariantCulture).ToCharArray(), Nothing)
             End Function
         End Class
 
@@ -571,6 +576,9 @@ Namespace ArcObjectsStandIn
 
             Private Function ParseFunction(name As String) As Node
                 Expect("(")
+                ' TRIM([BOTH | LEADING | TRAILING] [characters] FROM text), as file geodatabase SQL takes it
+                Dim trimSide = If(name = "TRIM" AndAlso (Current.IsWord("BOTH") OrElse Current.IsWord("LEADING") OrElse Current.IsWord("TRAILING")), Take().Text.ToUpperInvariant(), Nothing)
+                If trimSide IsNot Nothing AndAlso Current.IsWord("FROM") Then Take()
                 Dim args As New List(Of Node)
                 If Not Current.IsSym(")") Then
                     args.Add(ParseAdditive())
@@ -580,6 +588,12 @@ Namespace ArcObjectsStandIn
                     End While
                 End If
                 Expect(")")
+                If name = "TRIM" Then
+                    ' the text first, then the characters to trim
+                    args.Reverse()
+                    If trimSide = "LEADING" Then name = "LTRIM"
+                    If trimSide = "TRAILING" Then name = "RTRIM"
+                End If
                 Select Case name
                     Case "UPPER", "UCASE", "LOWER", "LCASE", "CHAR_LENGTH", "CHARACTER_LENGTH", "LEN", "LENGTH", "TRIM", "LTRIM", "RTRIM",
                          "ABS", "ROUND", "SUBSTRING", "MID", "SUBSTR"
