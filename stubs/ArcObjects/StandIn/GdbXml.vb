@@ -155,13 +155,7 @@ Namespace ArcObjectsStandIn
                 w.WriteElementString("ShapeFieldName", fc.ShapeFieldName)
                 If fc.Dataset IsNot Nothing Then w.WriteElementString("FeatureDataset", fc.Dataset.DatasetName)
             End If
-            w.WriteStartElement("Fields")
-            w.WriteStartElement("FieldArray")
-            For i = 0 To t.FieldsObj.FieldCount - 1
-                WriteField(w, t.FieldsObj.Field(i))
-            Next
-            w.WriteEndElement()
-            w.WriteEndElement()
+            WriteFields(w, t.FieldsObj)
             w.WriteStartElement("Indexes")
             w.WriteStartElement("IndexArray")
             For Each index In t.IndexList
@@ -195,6 +189,16 @@ Namespace ArcObjectsStandIn
                 w.WriteEndElement()
                 WriteSpatialReference(w, fc.SpatialReferenceValue)
             End If
+            w.WriteEndElement()
+        End Sub
+
+        Private Sub WriteFields(w As XmlWriter, fields As IFields)
+            w.WriteStartElement("Fields")
+            w.WriteStartElement("FieldArray")
+            For i = 0 To fields.FieldCount - 1
+                WriteField(w, fields.Field(i))
+            Next
+            w.WriteEndElement()
             w.WriteEndElement()
         End Sub
 
@@ -288,13 +292,7 @@ Namespace ArcObjectsStandIn
                     WriteTableDefinition(w, DirectCast(DirectCast(obj, GdbDataElement).Dataset, GdbTable))
                 Else
                     w.WriteStartElement("RecordSet")
-                    w.WriteStartElement("Fields")
-                    w.WriteStartElement("FieldArray")
-                    For i = 0 To recordSet.Fields.FieldCount - 1
-                        WriteField(w, recordSet.Fields.Field(i))
-                    Next
-                    w.WriteEndElement()
-                    w.WriteEndElement()
+                    WriteFields(w, recordSet.Fields)
                     w.WriteStartElement("Records")
                     Dim writer As New WKTWriter(3)
                     For Each values In recordSet.Records
