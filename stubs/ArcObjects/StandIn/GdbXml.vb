@@ -155,13 +155,7 @@ Namespace ArcObjectsStandIn
                 w.WriteElementString("ShapeFieldName", fc.ShapeFieldName)
                 If fc.Dataset IsNot Nothing Then w.WriteElementString("FeatureDataset", fc.Dataset.DatasetName)
             End If
-            w.WriteStartElement("Fields")
-            w.WriteStartElement("FieldArray")
-            For i = 0 To t.FieldsObj.FieldCount - 1
-                WriteField(w, t.FieldsObj.Field(i))
-            Next
-            w.WriteEndElement()
-            w.WriteEndElement()
+            WriteFields(w, t.FieldsObj)
             w.WriteStartElement("Indexes")
             w.WriteStartElement("IndexArray")
             For Each index In t.IndexList
@@ -195,6 +189,16 @@ Namespace ArcObjectsStandIn
                 w.WriteEndElement()
                 WriteSpatialReference(w, fc.SpatialReferenceValue)
             End If
+            w.WriteEndElement()
+        End Sub
+
+        Private Sub WriteFields(w As XmlWriter, fields As IFields)
+            w.WriteStartElement("Fields")
+            w.WriteStartElement("FieldArray")
+            For i = 0 To fields.FieldCount - 1
+                WriteField(w, fields.Field(i))
+            Next
+            w.WriteEndElement()
             w.WriteEndElement()
         End Sub
 
@@ -253,25 +257,55 @@ Namespace ArcObjectsStandIn
             For Each kv In t.Records.ToArray()
                 w.WriteStartElement("Record")
                 w.WriteAttributeString("oid", kv.Key.ToString(Inv))
-                Dim values = kv.Value
-                For i = 0 To values.Length - 1
-                    w.WriteStartElement("V")
-                    Dim v = values(i)
-                    If v Is Nothing OrElse TypeOf v Is DBNull Then
-                        w.WriteAttributeString("null", "1")
-                    ElseIf TypeOf v Is Geometry Then
-                        w.WriteString(writer.Write(DirectCast(v, Geometry)))
-                    Else
-                        w.WriteString(ValueToText(v))
-                    End If
-                    w.WriteEndElement()
-                Next
+                WriteValues(w, kv.Value, writer)
                 w.WriteEndElement()
             Next
             w.WriteEndElement()
             w.WriteEndElement()
             w.WriteEndElement()
         End Sub
+
+        ''' <summary>A record's values, one V element each; a shape as its WKT.</summary>
+        Private Sub WriteValues(w As XmlWriter, values As Object(), writer As WKTWriter)
+            For i = 0 To values.Length - 1
+                w.WriteStartElement("V")
+                Dim v = values(i)
+                If TypeOf v Is ESRI.ArcGIS.Geometry.IGeometry Then v = NtsBridge.ToNts(DirectCast(v, ESRI.ArcGIS.Geometry.IGeometry))
+                If v Is Nothing OrElse TypeOf v Is DBNull Then
+                    w.WriteAttributeString("null", "1")
+                ElseIf TypeOf v Is Geometry Then
+                    w.WriteString(writer.Write(DirectCast(v, Geometry)))
+                Else
+                    w.WriteString(ValueToText(v))
+                End If
+                w.WriteEndElement()
+            Next
+        End Sub
+
+        ''' <summary>An object as the XML serializer writes it: a record set as its fields and records, a dataset's data
+        ''' element as the dataset's definition.</summary>
+        Friend Function Serialize(obj As Object) As String
+            Dim text As New StringWriter(Inv)
+            Using w = XmlWriter.Create(text, New XmlWriterSettings With {.Indent = True, .CheckCharacters = False, .OmitXmlDeclaration = True})
+                Dim recordSet = TryCast(obj, RecordSetClass)
+                If recordSet Is Nothing Then
+                    WriteTableDefinition(w, DirectCast(DirectCast(obj, GdbDataElement).Dataset, GdbTable))
+                Else
+                    w.WriteStartElement("RecordSet")
+                    WriteFields(w, recordSet.Fields)
+                    w.WriteStartElement("Records")
+                    Dim writer As New WKTWriter(3)
+                    For Each values In recordSet.Records
+                        w.WriteStartElement("Record")
+                        WriteValues(w, values, writer)
+                        w.WriteEndElement()
+                    Next
+                    w.WriteEndElement()
+                    w.WriteEndElement()
+                End If
+            End Using
+            Return text.ToString()
+        End Function
 
         Private Function ValueToText(v As Object) As String
             If TypeOf v Is DateTime Then Return CDate(v).ToString("o", Inv)
