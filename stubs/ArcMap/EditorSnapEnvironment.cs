@@ -1,6 +1,6 @@
 // Plain stand-in for the ArcMap host: the editor's snap environment (ISnapEnvironment). Its feature snap agents
 // move a point onto the nearest vertex or boundary of their feature class's features within the snap tolerance
-// (pixels of the map pane or map units).
+// (pixels of the map pane or map units), measured in map units.
 using System;
 using System.Collections.Generic;
 using ESRI.ArcGIS.Editor;
@@ -39,18 +39,21 @@ namespace ArcMap
             foreach (IFeatureSnapAgent agent in m_snapAgents.FindAll(a => a is IFeatureSnapAgent && ((IFeatureSnapAgent)a).FeatureClass != null))
             {
                 IPoint local = Copy(point, ((IGeoDataset)agent.FeatureClass).SpatialReference);
-                IEnvelope area = local.Envelope;
+                // the tolerance and the distances are in map units, the search area in the layer's
+                IEnvelope area = point.Envelope;
                 area.Expand(tolerance, tolerance, false);
+                area.Project(local.SpatialReference);
                 IFeatureCursor cursor = agent.FeatureClass.Search(new SpatialFilterClass { Geometry = area, SpatialRel = esriSpatialRelEnum.esriSpatialRelIntersects }, false);
                 for (IFeature feature = cursor.NextFeature(); feature != null; feature = cursor.NextFeature())
                 {
                     foreach (IPoint hit in Hits(feature.Shape, local, agent.HitType))
                     {
-                        double distance = ((IProximityOperator)local).ReturnDistance(hit);
+                        IPoint mapHit = Copy(hit, point.SpatialReference);
+                        double distance = ((IProximityOperator)point).ReturnDistance(mapHit);
                         if (distance <= bestDistance)
                         {
                             bestDistance = distance;
-                            best = Copy(hit, point.SpatialReference);
+                            best = mapHit;
                         }
                     }
                 }

@@ -18,7 +18,6 @@ namespace FOG.GraphControls.Controls
         protected ICalveNia m_project;
         protected IFogUser m_user;
 
-        private IFOGEditorEvents_OnStartEditingEventHandler m_startEditingHandler;
         private IFOGEditorEvents_OnStopEditingEventHandler m_stopEditingHandler;
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -194,28 +193,23 @@ namespace FOG.GraphControls.Controls
         }
 
         /// <summary>
-        /// While shown, the editor reloads its data when an edit session starts or stops, so it
-        /// shows what the session reads and what stays after it.
+        /// While shown, the editor reloads its data when an edit session stops, so it shows what
+        /// stays after it. Starting a session changes no data: the edits not yet applied stay (Apply
+        /// starts a session and then saves them).
         /// </summary>
         protected void BindStartStopEditorEvents()
         {
             UnbindStartStopEditorEvents();
             if (m_fogExtension == null)
                 return;
-            m_startEditingHandler = ReloadEditor;
             m_stopEditingHandler = save => ReloadEditor();
-            m_fogExtension.Editor.EditorEvents.OnStartEditing += m_startEditingHandler;
             m_fogExtension.Editor.EditorEvents.OnStopEditing += m_stopEditingHandler;
         }
 
         protected void UnbindStartStopEditorEvents()
         {
-            if (m_fogExtension != null && m_startEditingHandler != null)
-            {
-                m_fogExtension.Editor.EditorEvents.OnStartEditing -= m_startEditingHandler;
+            if (m_fogExtension != null && m_stopEditingHandler != null)
                 m_fogExtension.Editor.EditorEvents.OnStopEditing -= m_stopEditingHandler;
-            }
-            m_startEditingHandler = null;
             m_stopEditingHandler = null;
         }
 

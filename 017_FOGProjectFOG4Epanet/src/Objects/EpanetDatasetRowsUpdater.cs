@@ -9,6 +9,7 @@ using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.Catchment;
 using FOG.Project.Objects;
 using FOG.Project.Objects.Synchronization;
+using FOG.Project.Objects.Synchronization.Rules;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
@@ -117,6 +118,36 @@ namespace FOG.Project.FOG4Epanet.Objects
             {
             }
             base.OnDeletingRow(row);
+        }
+
+        /// <summary>
+        /// The base's pipe length rule is replaced by one that also calculates the EPANET pipe
+        /// attributes below when the rule applies.
+        /// </summary>
+        protected override FogDatasetRowUpdateRuleCollection CreateExistingRowUpdateRules()
+        {
+            return WithPipeAttributesRule(base.CreateExistingRowUpdateRules(), new EpanetPipeAttributesRule(this));
+        }
+
+        protected override FogDatasetRowUpdateRuleCollection CreateNewRowInitializationRules()
+        {
+            return WithPipeAttributesRule(base.CreateNewRowInitializationRules(), new EpanetPipeAttributesRule(this));
+        }
+
+        private sealed class EpanetPipeAttributesRule : UpdatePipeLengthRule
+        {
+            private readonly EpanetDatasetRowsUpdater m_updater;
+
+            public EpanetPipeAttributesRule(EpanetDatasetRowsUpdater updater)
+            {
+                m_updater = updater;
+            }
+
+            protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer, IFogElement element)
+            {
+                base.CalculatePipeAttributes(pipeRowBuffer, element);
+                m_updater.CalculatePipeAttributes(pipeRowBuffer);
+            }
         }
 
         protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)

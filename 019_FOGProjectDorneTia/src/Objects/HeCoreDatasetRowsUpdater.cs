@@ -173,22 +173,12 @@ break;
 /// </summary>
 protected override FogDatasetRowUpdateRuleCollection CreateExistingRowUpdateRules()
 {
-return WithHePipeAttributesRule(base.CreateExistingRowUpdateRules());
+return WithPipeAttributesRule(base.CreateExistingRowUpdateRules(), new HePipeAttributesRule(this));
 }
 
 protected override FogDatasetRowUpdateRuleCollection CreateNewRowInitializationRules()
 {
-return WithHePipeAttributesRule(base.CreateNewRowInitializationRules());
-}
-
-private FogDatasetRowUpdateRuleCollection WithHePipeAttributesRule(FogDatasetRowUpdateRuleCollection rules)
-{
-var result = new FogDatasetRowUpdateRuleCollection();
-foreach (var rule in rules)
-{
-result.Add(rule is UpdatePipeLengthRule ? new HePipeAttributesRule(this) : rule);
-}
-return result;
+return WithPipeAttributesRule(base.CreateNewRowInitializationRules(), new HePipeAttributesRule(this));
 }
 
 private sealed class HePipeAttributesRule : UpdatePipeLengthRule

@@ -114,6 +114,19 @@ namespace FOG.Project.Objects.Synchronization
                        };
         }
 
+        /// <summary>
+        /// The rules with the pipe length rule replaced by a project's pipe attributes rule.
+        /// </summary>
+        protected static FogDatasetRowUpdateRuleCollection WithPipeAttributesRule(FogDatasetRowUpdateRuleCollection rules, UpdatePipeLengthRule pipeAttributesRule)
+        {
+            var result = new FogDatasetRowUpdateRuleCollection();
+            foreach (var rule in rules)
+            {
+                result.Add(rule is UpdatePipeLengthRule ? pipeAttributesRule : rule);
+            }
+            return result;
+        }
+
         protected IFogStructure Structure { get; private set; }
 
         protected FogDatasetChangesRegistrator ChangesRegistrator { get; private set; }

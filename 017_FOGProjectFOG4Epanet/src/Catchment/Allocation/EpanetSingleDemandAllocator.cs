@@ -168,20 +168,22 @@ namespace FOG.Project.FOG4Epanet.Catchment.Allocation
 			GeometryUtils.Project(shapeCopy, DemandNodeElement.ESRISpatialReference);
 			double distance;
 			IFeatureCursor enabledNodes = DemandNodeIndexQuery.GetClosestFeatures(shapeCopy, out distance);
-			// The closest distance returned by the index gates the whole search; beyond the radius
-			// no node is assigned.
-			if (enabledNodes != null && distance <= snappingRadius)
+			// The closest nodes are measured in DistanceSpatialReference, as SnapToPipeThenToNode
+			// measures; beyond the radius no node is assigned.
+			GeometryUtils.Project(shapeCopy, DistanceSpatialReference);
+			if (enabledNodes != null)
 			{
 				var foundFIDs = new SortedList<double, string>();
 				using (var searchCursor = FOGCursor.MakeSearchCursor(enabledNodes))
 				{
 					foreach (IFeature feature in searchCursor.Features)
 					{
-						var dist = GeometryUtils.GetDistanceBetweenTwoPoints((IPoint)shapeCopy, (IPoint)feature.Shape);
+						var dist = GeometryUtils.GetDistanceBetweenTwoPoints((IPoint)shapeCopy, (IPoint)GeometryUtils.CopyAndProject(feature.Shape, DistanceSpatialReference));
 						var fid = (string)GdbUtils.GetRowValue(feature, DemandNodeElement.Fields.FaceIDField.ESRIIndex);
 						// Keyed by distance, so two nodes at exactly the same distance keep only
 						// the last one read.
-						foundFIDs[dist] = fid;
+						if (dist <= snappingRadius)
+							foundFIDs[dist] = fid;
 					}
 				}
 				if (foundFIDs.Count > 0)
