@@ -126,6 +126,53 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void RunFromTheSettingsDialogLoadsItsResults()
+        {
+            Directory.CreateDirectory(Path.Combine(m_folder, "Computations"));
+            m_project.Metadata.SetValue("Computation Path", Path.Combine(m_folder, "Computations"));
+            var simulation = (EpanetSimulation)m_project.Structure.Simulation;
+
+            // the simulation start command opens the dialog; Start with a result file name, the check boxes saved with
+            // the other settings
+            simulation.StartSimulation(m_project, 0);
+            Form dialog = Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "EpanetSimulationSettingsDialog");
+            dialog.Controls.Find("txtResultFileName", true).Single().Text = "dialog";
+            var status = (ComboBox)dialog.Controls.Find("fdcStatusReport", true).Single();
+            status.SelectedIndex = status.FindStringExact("YES");
+            // the report not opened in Notepad
+            ((CheckBox)dialog.Controls.Find("chbOpenStatusReport", true).Single()).Checked = false;
+            WhileClosingMessages(() => ((Button)dialog.Controls.Find("btnStartSimulation", true).Single()).PerformClick());
+
+            // the status report of the Status chosen (YES: the normal one)
+            Assert.Contains("Balanced after", string.Join("", Directory.GetFiles(Path.Combine(m_folder, "Computations"), "*.rpt").Select(File.ReadAllText)));
+            Assert.True(simulation.ResultManager.SimulationResultExists);
+            EpanetSimulationResults results = simulation.Results;
+            using (results.PrepareResultsReading())
+            {
+                float[,] pressures = results.GetAllTimeValues(results.MakeHeaderSelection("J3", fogEpanetResultType.NodePressure));
+                // epanet-js 0.9.0 solving the network file on its own in node (openH, initH, runH) gives J3 15.633 m at the start
+                Assert.Equal(15.63, pressures[0, 0], 2);
+            }
+        }
+
+        [Fact]
+        public void AnEditedInnerDiameterSetsTheDiameter()
+        {
+            IFogElement pipes = m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+            var edit = (IWorkspaceEdit)m_project.Structure.Workspace;
+            edit.StartEditing(false);
+            IFeature pipe = pipes.ESRIFeatureClass.GetFeature(2);
+            pipes.SetRowValue(pipe, EpanetStructureConstants.Pipes.INNER_DIAMETER, 250.0);
+            // what the editor's change event hands the project's row updater
+            m_project.Structure.ObjectGroupFactory.DatasetRowsUpdater.OnChangingFeature(pipe);
+            pipe.Store();
+            edit.StopEditing(true);
+
+            // in metres
+            Assert.Equal(0.25, (double)pipes.GetRowValue(pipes.ESRIFeatureClass.GetFeature(2), StructureConstants.Pipes.DIAMETER), 6);
+        }
+
+        [Fact]
         public void FireFlowRunGivesEachJunctionTheFlowItCanTake()
         {
             EpanetSimulation simulation = Run(FOGEpanetSimulationType.FireFlow);
@@ -152,15 +199,13 @@ namespace FOG.Tests
         }
 
         [Fact]
-        public void ConsumerIsAllocatedToTheNearestDemandNode()
+        public void ConsumerIsAllocatedToTheNearestDemandNodeWithinTheRadius()
         {
             IFogElement population = m_project.Structure[EpanetStructureConstants.Populations.ELEMENT_NAME];
             // 10 m east of J2, in the coordinates of the imported file
-            IPoint location = GeometryUtils.CreatePoint(1510, 1000, new EpanetInpFileUtils(null, m_project).CommonSpatialReference);
-            IFeature consumer = population.ESRIFeatureClass.CreateFeature();
-            consumer.Shape = GeometryUtils.Project(location, population.ESRISpatialReference);
-            population.SetRowValue(consumer, population.Fields.IDFieldName, "C1");
-            consumer.Store();
+            IFeature consumer = AddConsumer(population, "C1", 1510, 1000);
+            // 5 km east of J4, the nearest junction: beyond the 100 m radius (the project's layers are in degrees)
+            IFeature far = AddConsumer(population, "C2", 7500, 1000);
 
             new EpanetConsumerAssigner { Structure = m_project.Structure }.AllocateDemandNodes(new AllocateDemandNodesToConsumersParameters
             {
@@ -170,6 +215,7 @@ namespace FOG.Tests
             });
 
             Assert.Equal("J2", population.GetRowValue<string>(population.ESRIFeatureClass.GetFeature(consumer.OID), EpanetStructureConstants.Consumer.DEMAND_NODE_ID));
+            Assert.True(string.IsNullOrEmpty(population.GetRowValue<string>(population.ESRIFeatureClass.GetFeature(far.OID), EpanetStructureConstants.Consumer.DEMAND_NODE_ID)));
             // the consumer's row of the demand node table, joining it to its node
             IFogElement demandNodes = m_project.Structure[EpanetStructureConstants.DemandNodeTable.ELEMENT_NAME];
             var allocated = new List<string>();
@@ -183,6 +229,19 @@ namespace FOG.Tests
                 }
             }
             Assert.Equal(new[] { "J2 Population" }, allocated);
+        }
+
+        /// <summary>
+        /// A consumer of the class at a place given in the coordinates of the imported file.
+        /// </summary>
+        private IFeature AddConsumer(IFogElement consumers, string id, double x, double y)
+        {
+            IPoint location = GeometryUtils.CreatePoint(x, y, new EpanetInpFileUtils(null, m_project).CommonSpatialReference);
+            IFeature consumer = consumers.ESRIFeatureClass.CreateFeature();
+            consumer.Shape = GeometryUtils.Project(location, consumers.ESRISpatialReference);
+            consumers.SetRowValue(consumer, consumers.Fields.IDFieldName, id);
+            consumer.Store();
+            return consumer;
         }
 
         private EpanetSimulation Run(FOGEpanetSimulationType type)
