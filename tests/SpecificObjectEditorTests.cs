@@ -73,6 +73,32 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ACurveAppliedOutsideAnEditSessionIsSaved()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Applied");
+                var messages = new List<string>();
+                using (var window = new EditorWindow(environment, new TabularDataEditorWindow()))
+                {
+                    project.Structure.TabularData.Editor.ShowWindow((short)HeTypeTabularData.FogBasinGeometry);
+                    window.Click("btnAddItem");
+                    window.AddRow(0.0, 40.0, 42.0);
+                    window.AddRow(2.5, 40.0, 55.0);
+                    // Apply asks to start an edit session: Yes; the session it started then saved
+                    NetworkEditingTests.WhileAnswering(messages, form => form.Controls.OfType<Button>().Any(button => button.Text.Replace("&", "") == "Yes"),
+                        form => form.Controls.OfType<Button>().First(button => button.Text.Replace("&", "") == "Yes").PerformClick(), () => window.Click("btnApply"));
+                    new FOG.Common.ApplicationContext(environment.Repository.ConfigurationManager.Application).StopEditing(project.Structure.Workspace, true);
+                }
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                IFOGSpecificObjectsCollection curves = project.Structure.TabularData;
+                Assert.True(curves.Load());
+                Assert.Equal(new[] { new[] { 0.0, 40.0, 42.0 }, new[] { 2.5, 40.0, 55.0 } }, Rows(curves.GetItems().Single().Table, 3));
+            }
+        }
+
+        [Fact]
         public void ATimeSeriesEnteredInTheEditorIsStoredInTheProject()
         {
             using (var environment = new He7Environment())
@@ -221,15 +247,13 @@ namespace FOG.Tests
             public EditorExtension(IFogExtension extension)
             {
                 m_extension = extension;
-                IFogEditorEvents events = Fake.Of<IFogEditorEvents>((member, args) => null);
-                Editor = Fake.Of<ICalveNiaEditingContext>((member, args) => member == "get_EditorEvents" ? events : null);
                 ButtonManager = Fake.Of<IFogButtonManager>((member, args) => null);
             }
 
             public IApplication Application => m_extension.Application;
             public IFogApplicationDescription ApplicationDescription => null;
             public IFogApplication FogApplication => new FogApplicationFactory().CreateApplication();
-            public ICalveNiaEditingContext Editor { get; }
+            public ICalveNiaEditingContext Editor => m_extension.Editor;
             public IFogDocumentEvents DocumentEvents => null;
             public IFogActiveViewEvents ActiveViewEvents => null;
             public bool Enabled => true;
