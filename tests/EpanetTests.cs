@@ -188,6 +188,39 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void InAUtmMapAClickAwayFromTheJunctionsIsNotSnappedOntoOne()
+        {
+            // the map in UTM (zone 31 N) showing the network; the junction layer is in the project's degrees
+            var document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)m_host.Application.Document;
+            document.FocusMap.SpatialReference = GeometryUtils.CreateSpatialReference(32631);
+            ISpatialReference network = new EpanetInpFileUtils(null, m_project).CommonSpatialReference;
+            IEnvelope extent = GeometryUtils.CreatePoint(1500, 1000, network).Envelope;
+            extent.Expand(1000, 1000, false);
+            extent.Project(document.FocusMap.SpatialReference);
+            document.ActiveView.Extent = extent;
+            var context = new FOG.Common.ApplicationContext(m_host.Application);
+            // the places clicked, in the coordinates of the imported file, as the map gives them back
+            Func<double, double, IPoint> click = (x, y) =>
+            {
+                System.Drawing.Point pixel = context.DefaultMapContext.GetMouseCoordFromMapPoint(GeometryUtils.CreatePoint(x, y, network));
+                return context.DefaultMapContext.GetMapPointFromMouseCoord(pixel.X, pixel.Y);
+            };
+
+            // as the new manholes tool snaps its clicks onto the junctions (20 pixels) in the host editor's session
+            var editor = (ESRI.ArcGIS.Editor.IEditor)m_host.Application.FindExtensionByName("ESRI Object Editor");
+            editor.StartEditing(m_project.Structure.Workspace);
+            var snapping = new FogSnappingAgent(context);
+            snapping.InitializeSnapping(m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME].ESRIFeatureClass);
+            bool away = snapping.SnapPoint(click(1500, 1250));
+            bool beside = snapping.SnapPoint(click(1503, 1002));
+            snapping.DisposeSnapping();
+            editor.StopEditing(false);
+
+            Assert.False(away);
+            Assert.True(beside);
+        }
+
+        [Fact]
         public void NewProjectHasTheDemandTypesInTheirGroups()
         {
             var types = ((EpanetCatchmentEngine)m_project.Structure.Catchment).LoadDemandTypeRows()
