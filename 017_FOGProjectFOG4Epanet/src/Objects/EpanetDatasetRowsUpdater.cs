@@ -121,33 +121,16 @@ namespace FOG.Project.FOG4Epanet.Objects
         }
 
         /// <summary>
-        /// The base's pipe length rule is replaced by one that also calculates the EPANET pipe
-        /// attributes below when the rule applies.
+        /// The base's pipe length rule is replaced by one that, after the length, also calculates
+        /// the EPANET pipe attributes below when the rule applies.
         /// </summary>
-        protected override FogDatasetRowUpdateRuleCollection CreateExistingRowUpdateRules()
+        protected override UpdatePipeLengthRule CreatePipeLengthRule()
         {
-            return WithPipeAttributesRule(base.CreateExistingRowUpdateRules(), new EpanetPipeAttributesRule(this));
-        }
-
-        protected override FogDatasetRowUpdateRuleCollection CreateNewRowInitializationRules()
-        {
-            return WithPipeAttributesRule(base.CreateNewRowInitializationRules(), new EpanetPipeAttributesRule(this));
-        }
-
-        private sealed class EpanetPipeAttributesRule : UpdatePipeLengthRule
-        {
-            private readonly EpanetDatasetRowsUpdater m_updater;
-
-            public EpanetPipeAttributesRule(EpanetDatasetRowsUpdater updater)
+            return new PipeAttributesRule((pipeRowBuffer, element, calculateLength) =>
             {
-                m_updater = updater;
-            }
-
-            protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer, IFogElement element)
-            {
-                base.CalculatePipeAttributes(pipeRowBuffer, element);
-                m_updater.CalculatePipeAttributes(pipeRowBuffer);
-            }
+                calculateLength();
+                CalculatePipeAttributes(pipeRowBuffer);
+            });
         }
 
         protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)

@@ -171,29 +171,9 @@ break;
 /// The base's pipe length rule is replaced by one that calculates the HE pipe attributes below
 /// (length and cross-section area) when the rule applies.
 /// </summary>
-protected override FogDatasetRowUpdateRuleCollection CreateExistingRowUpdateRules()
+protected override UpdatePipeLengthRule CreatePipeLengthRule()
 {
-return WithPipeAttributesRule(base.CreateExistingRowUpdateRules(), new HePipeAttributesRule(this));
-}
-
-protected override FogDatasetRowUpdateRuleCollection CreateNewRowInitializationRules()
-{
-return WithPipeAttributesRule(base.CreateNewRowInitializationRules(), new HePipeAttributesRule(this));
-}
-
-private sealed class HePipeAttributesRule : UpdatePipeLengthRule
-{
-private readonly HeCoreDatasetRowsUpdater m_updater;
-
-public HePipeAttributesRule(HeCoreDatasetRowsUpdater updater)
-{
-m_updater = updater;
-}
-
-protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer, IFogElement element)
-{
-m_updater.CalculatePipeAttributes(pipeRowBuffer);
-}
+return new PipeAttributesRule((pipeRowBuffer, element, calculateLength) => CalculatePipeAttributes(pipeRowBuffer));
 }
 
 protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)

@@ -93,7 +93,7 @@ namespace FOG.Project.Objects.Synchronization
             return new FogDatasetRowUpdateRuleCollection
                        {
                            new UpdateManholeCoordinatesRule(),
-                           new UpdatePipeLengthRule(),
+                           CreatePipeLengthRule(),
                            new UpdateConnectionPointPositionRule(),
                            new UpdateFogObjectGeometryRule(),
                            new MoveAssociatedFogObjectsRule(),
@@ -110,21 +110,17 @@ namespace FOG.Project.Objects.Synchronization
             return new FogDatasetRowUpdateRuleCollection
                        {
                            new UpdateManholeCoordinatesRule(),
-                           new UpdatePipeLengthRule(),
+                           CreatePipeLengthRule(),
                        };
         }
 
         /// <summary>
-        /// The rules with the pipe length rule replaced by a project's pipe attributes rule.
+        /// The pipe length rule of both rule sets; a project type's updater gives one that also
+        /// calculates its pipe attributes.
         /// </summary>
-        protected static FogDatasetRowUpdateRuleCollection WithPipeAttributesRule(FogDatasetRowUpdateRuleCollection rules, UpdatePipeLengthRule pipeAttributesRule)
+        protected virtual UpdatePipeLengthRule CreatePipeLengthRule()
         {
-            var result = new FogDatasetRowUpdateRuleCollection();
-            foreach (var rule in rules)
-            {
-                result.Add(rule is UpdatePipeLengthRule ? pipeAttributesRule : rule);
-            }
-            return result;
+            return new UpdatePipeLengthRule();
         }
 
         protected IFogStructure Structure { get; private set; }
