@@ -9,6 +9,7 @@ using FOG.Interfaces;
 using FOG.Project.FOG4Epanet.Catchment;
 using FOG.Project.Objects;
 using FOG.Project.Objects.Synchronization;
+using FOG.Project.Objects.Synchronization.Rules;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 
@@ -117,6 +118,19 @@ namespace FOG.Project.FOG4Epanet.Objects
             {
             }
             base.OnDeletingRow(row);
+        }
+
+        /// <summary>
+        /// The base's pipe length rule is replaced by one that, after the length, also calculates
+        /// the EPANET pipe attributes below when the rule applies.
+        /// </summary>
+        protected override UpdatePipeLengthRule CreatePipeLengthRule()
+        {
+            return new PipeAttributesRule((pipeRowBuffer, element, calculateLength) =>
+            {
+                calculateLength();
+                CalculatePipeAttributes(pipeRowBuffer);
+            });
         }
 
         protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)

@@ -171,39 +171,9 @@ break;
 /// The base's pipe length rule is replaced by one that calculates the HE pipe attributes below
 /// (length and cross-section area) when the rule applies.
 /// </summary>
-protected override FogDatasetRowUpdateRuleCollection CreateExistingRowUpdateRules()
+protected override UpdatePipeLengthRule CreatePipeLengthRule()
 {
-return WithHePipeAttributesRule(base.CreateExistingRowUpdateRules());
-}
-
-protected override FogDatasetRowUpdateRuleCollection CreateNewRowInitializationRules()
-{
-return WithHePipeAttributesRule(base.CreateNewRowInitializationRules());
-}
-
-private FogDatasetRowUpdateRuleCollection WithHePipeAttributesRule(FogDatasetRowUpdateRuleCollection rules)
-{
-var result = new FogDatasetRowUpdateRuleCollection();
-foreach (var rule in rules)
-{
-result.Add(rule is UpdatePipeLengthRule ? new HePipeAttributesRule(this) : rule);
-}
-return result;
-}
-
-private sealed class HePipeAttributesRule : UpdatePipeLengthRule
-{
-private readonly HeCoreDatasetRowsUpdater m_updater;
-
-public HePipeAttributesRule(HeCoreDatasetRowsUpdater updater)
-{
-m_updater = updater;
-}
-
-protected override void CalculatePipeAttributes(IRowBuffer pipeRowBuffer, IFogElement element)
-{
-m_updater.CalculatePipeAttributes(pipeRowBuffer);
-}
+return new PipeAttributesRule((pipeRowBuffer, element, calculateLength) => CalculatePipeAttributes(pipeRowBuffer));
 }
 
 protected virtual void CalculatePipeAttributes(IRowBuffer pipeRowBuffer)

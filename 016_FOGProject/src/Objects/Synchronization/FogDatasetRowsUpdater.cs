@@ -93,7 +93,7 @@ namespace FOG.Project.Objects.Synchronization
             return new FogDatasetRowUpdateRuleCollection
                        {
                            new UpdateManholeCoordinatesRule(),
-                           new UpdatePipeLengthRule(),
+                           CreatePipeLengthRule(),
                            new UpdateConnectionPointPositionRule(),
                            new UpdateFogObjectGeometryRule(),
                            new MoveAssociatedFogObjectsRule(),
@@ -110,8 +110,17 @@ namespace FOG.Project.Objects.Synchronization
             return new FogDatasetRowUpdateRuleCollection
                        {
                            new UpdateManholeCoordinatesRule(),
-                           new UpdatePipeLengthRule(),
+                           CreatePipeLengthRule(),
                        };
+        }
+
+        /// <summary>
+        /// The pipe length rule of both rule sets; a project type's updater gives one that also
+        /// calculates its pipe attributes.
+        /// </summary>
+        protected virtual UpdatePipeLengthRule CreatePipeLengthRule()
+        {
+            return new UpdatePipeLengthRule();
         }
 
         protected IFogStructure Structure { get; private set; }
