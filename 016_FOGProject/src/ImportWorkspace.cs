@@ -203,10 +203,10 @@ namespace FOG.Project
 
         public void RepairOriginalMdbTables()
         {
-            // Copies exist only for the FileGeodatabase type, because only OpenWorkspace renames
-            // for it. It reuses WorkspaceDirectory, which is the same path that was passed to
-            // RenameIncorrectMdbTables.
-            if ((!string.IsNullOrEmpty(WorkspaceDirectory)) && (WorkspaceType == ImportWorkspaceType.FileGeodatabase))
+            // Copies exist only for the MDB type (the Access file the Jet connection opens),
+            // because only OpenWorkspace renames for it. It reuses WorkspaceDirectory, which is
+            // the same path that was passed to RenameIncorrectMdbTables.
+            if ((!string.IsNullOrEmpty(WorkspaceDirectory)) && (WorkspaceType == ImportWorkspaceType.MDB))
             {
                 try
                 {
@@ -327,7 +327,7 @@ namespace FOG.Project
             Rules = Structure.ExternalDBFieldNames.GetDatabaseAssociations((int)WorkspaceType);
             // Renaming must happen before the workspace opens so that the copies appear in the
             // dataset enumeration.
-            if (WorkspaceType == ImportWorkspaceType.FileGeodatabase)
+            if (WorkspaceType == ImportWorkspaceType.MDB)
                 RenameIncorrectMdbTables(WorkspaceDirectory);
             IWorkspaceFactory factory = GetWorkspaceFactory();
             if (factory != null)

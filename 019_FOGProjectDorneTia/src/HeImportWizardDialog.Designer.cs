@@ -553,9 +553,6 @@ namespace FOG.Project.DorneTia {
             m_tbpIdbf.Controls.Add(m_pnlIdbf);
             m_tbpIdbf.Controls.Add(lblIdbfDatabase);
             m_tbpIdbf.Controls.Add(m_idbfFileName);
-            errorProvider.SetError(m_tbpIdbf, resources.GetString("m_tbpIdbf.Error"));
-            errorProvider.SetIconAlignment(m_tbpIdbf, ((ErrorIconAlignment)(resources.GetObject("m_tbpIdbf.IconAlignment"))));
-            errorProvider.SetIconPadding(m_tbpIdbf, ((int)(resources.GetObject("m_tbpIdbf.IconPadding"))));
             m_tbpIdbf.Name = "m_tbpIdbf";
             tltImportWizard.SetToolTip(m_tbpIdbf, resources.GetString("m_tbpIdbf.ToolTip"));
             m_tbpIdbf.UseVisualStyleBackColor = true;
@@ -948,9 +945,6 @@ namespace FOG.Project.DorneTia {
             m_tbpArea.Controls.Add(m_btnGetSpatialReference);
             m_tbpArea.Controls.Add(m_btnShowAreaOpenDialog);
             m_tbpArea.Controls.Add(m_pnlArea);
-            errorProvider.SetError(m_tbpArea, resources.GetString("m_tbpArea.Error"));
-            errorProvider.SetIconAlignment(m_tbpArea, ((ErrorIconAlignment)(resources.GetObject("m_tbpArea.IconAlignment"))));
-            errorProvider.SetIconPadding(m_tbpArea, ((int)(resources.GetObject("m_tbpArea.IconPadding"))));
             m_tbpArea.Name = "m_tbpArea";
             tltImportWizard.SetToolTip(m_tbpArea, resources.GetString("m_tbpArea.ToolTip"));
             m_tbpArea.UseVisualStyleBackColor = true;
@@ -1015,9 +1009,6 @@ namespace FOG.Project.DorneTia {
             m_tbpNewtorkAndStructures.Controls.Add(lblWorkspacePath);
             m_tbpNewtorkAndStructures.Controls.Add(txtNetworkWorkspacePath);
             m_tbpNewtorkAndStructures.Controls.Add(m_btnShowNetworkOpenDialog);
-            errorProvider.SetError(m_tbpNewtorkAndStructures, resources.GetString("m_tbpNewtorkAndStructures.Error"));
-            errorProvider.SetIconAlignment(m_tbpNewtorkAndStructures, ((ErrorIconAlignment)(resources.GetObject("m_tbpNewtorkAndStructures.IconAlignment"))));
-            errorProvider.SetIconPadding(m_tbpNewtorkAndStructures, ((int)(resources.GetObject("m_tbpNewtorkAndStructures.IconPadding"))));
             m_tbpNewtorkAndStructures.Name = "m_tbpNewtorkAndStructures";
             tltImportWizard.SetToolTip(m_tbpNewtorkAndStructures, resources.GetString("m_tbpNewtorkAndStructures.ToolTip"));
             m_tbpNewtorkAndStructures.UseVisualStyleBackColor = true;
@@ -1090,9 +1081,6 @@ namespace FOG.Project.DorneTia {
             m_tbpAuxiliaries.Controls.Add(m_txtAuxiliaryWorkspacePath);
             m_tbpAuxiliaries.Controls.Add(m_btnShowAuxiliaryOpenDialog);
             m_tbpAuxiliaries.Controls.Add(m_pnlAuxiliaries);
-            errorProvider.SetError(m_tbpAuxiliaries, resources.GetString("m_tbpAuxiliaries.Error"));
-            errorProvider.SetIconAlignment(m_tbpAuxiliaries, ((ErrorIconAlignment)(resources.GetObject("m_tbpAuxiliaries.IconAlignment"))));
-            errorProvider.SetIconPadding(m_tbpAuxiliaries, ((int)(resources.GetObject("m_tbpAuxiliaries.IconPadding"))));
             m_tbpAuxiliaries.Name = "m_tbpAuxiliaries";
             tltImportWizard.SetToolTip(m_tbpAuxiliaries, resources.GetString("m_tbpAuxiliaries.ToolTip"));
             m_tbpAuxiliaries.UseVisualStyleBackColor = true;

@@ -12,6 +12,7 @@ using FOG.Common.ProgressBars;
 using FOG.Common.Utilities;
 using FOG.Interfaces;
 using FOG.Project.DataTransfer;
+using FOG.Project.DataTransfer.Wizard;
 using FOG.Project.DataTransfer.Workspaces;
 using FOG.Project.DorneTia.Controls;
 using FOG.Project.DorneTia.DataTransfer;
@@ -801,14 +802,14 @@ namespace FOG.Project.DorneTia {
             var pipeFeatureClass = m_pnlNetwork.Controls.Find(StructureConstants.Pipes.ELEMENT_NAME, false).FirstOrDefault();
 
             return (pipeFeatureClass != null) &&
-                   ((CheckBox)pipeFeatureClass.Controls[0]).Checked &&
-                   (((ComboBox)pipeFeatureClass.Controls[1]).SelectedItem != null);
+                   ((CheckBox)pipeFeatureClass.Controls.Child(0)).Checked &&
+                   (((ComboBox)pipeFeatureClass.Controls.Child(1)).SelectedItem != null);
         }
 
         private void SetLayerEnabledState(Control panel, string layerName, bool enabled) {
             var layer = panel.Controls.Find(layerName, false).FirstOrDefault();
             if (layer != null) {
-                var lblFC = (layer.Controls[1] as ComboBox);
+                var lblFC = (layer.Controls.Child(1) as ComboBox);
                 // A layer is enabled only when it is requested and its combo offers at least one
                 // source to choose from.
                 layer.Enabled = enabled && lblFC != null && lblFC.Items.Count > 0;

@@ -496,9 +496,11 @@ namespace FOG.Project.DorneTia
             cell.Items.AddRange( values.ToArray() );
 
             int          maxDropDownWidth = 1;
+            // A new cell's style has no font of its own: it is measured in the default font, as .NET's
+            // TextRenderer does for a null font (Mono's throws).
             foreach( var item in cell.Items )
                 {
-                maxDropDownWidth = Math.Max( TextRenderer.MeasureText( item.ToString(), cell.Style.Font ).Width, maxDropDownWidth );
+                maxDropDownWidth = Math.Max( TextRenderer.MeasureText( item.ToString(), cell.Style.Font ?? Control.DefaultFont ).Width, maxDropDownWidth );
                 }
 
             // The drop-down shows at most 20 items. Fewer are shown only when the list itself is

@@ -396,13 +396,13 @@ namespace FOG.Project.DataTransfer.Wizard
             if (container.Controls.Count > 2)
             {
                 //  строка соответствия должна содержать все три контрола: чекбокс, комбобокс и кнопку
-                ((ComboBox) container.Controls[1]).Enabled  = associationInfo.Checked;
+                ((ComboBox) container.Controls.Child(1)).Enabled  = associationInfo.Checked;
                 
                 // The fields button is enabled only when the row is checked and a source table is
                 // already selected in the combobox; the same value is stored in ButtonEnabled so
                 // the association and the control stay in step.
-                associationInfo.ButtonEnabled               = ((Button) container.Controls[2]).Enabled 
-                                    = ((ComboBox) container.Controls[1]).SelectedItem != null 
+                associationInfo.ButtonEnabled               = ((Button) container.Controls.Child(2)).Enabled 
+                                    = ((ComboBox) container.Controls.Child(1)).SelectedItem != null 
                                         && associationInfo.Checked;
             }
         }
@@ -835,13 +835,13 @@ namespace FOG.Project.DataTransfer.Wizard
             {
                 // Each child is expected to be a row whose first control is the checkbox; for a
                 // child with no controls, Controls[0] throws.
-                CheckBox associateCheckBox          = control.Controls[0] as CheckBox;
+                CheckBox associateCheckBox          = control.Controls.Child(0) as CheckBox;
                 if (associateCheckBox == null || !associateCheckBox.Checked)
                     continue;
 
                 // The combobox's error holds the unmapped or required-field message, while the
                 // checkbox holds the coordinate system message.
-                Control associateControl            = control.Controls[1];
+                Control associateControl            = control.Controls.Child(1);
                 if (associateControl != null)
                     hasUnmappedFields               |= !string.IsNullOrEmpty(DialogErrorProvider.GetError(associateControl));
 
@@ -908,7 +908,7 @@ namespace FOG.Project.DataTransfer.Wizard
             foreach (Control control in controls)
             {
                 //  не импортим с выключенным чекбоксом или ошибки
-                Control currentComboBoxControl  = control.Controls[1];
+                Control currentComboBoxControl  = control.Controls.Child(1);
 
                 // Rows that are disabled or have a mapping error on the combobox are left out of
                 // the import.

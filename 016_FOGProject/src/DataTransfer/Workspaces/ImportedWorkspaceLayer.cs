@@ -85,7 +85,7 @@ namespace FOG.Project.DataTransfer.Workspaces {
 						AddData(dataEntry.Key, dataEntry.Value);
 					}
 				}
-			} else if (this.Workspace.WorkspaceType == ImportWorkspaceType.FileGeodatabase) {
+			} else if (this.Workspace.WorkspaceType == ImportWorkspaceType.ShapeFile) {
 				IDictionary<string, ITable> tables;
 				if (importWorkspace.FeatureClasses.TryGetValue(string.Empty, out tables)) {
 					foreach (KeyValuePair<string, ITable> dataEntry in tables) {

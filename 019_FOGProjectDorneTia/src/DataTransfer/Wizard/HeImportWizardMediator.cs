@@ -152,7 +152,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Wizard
 
                 if (NetworkWorkspaceSubset.Workspace.WorkspaceType == ImportWorkspaceType.IEXPORT)
                 {
-                    ImportAreaValuesCheckbox.Enabled = ((CheckBox)container.Controls[0]).Checked;
+                    ImportAreaValuesCheckbox.Enabled = ((CheckBox)container.Controls.Child(0)).Checked;
                     return;
                 }
             }
@@ -176,7 +176,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Wizard
 
                 if (NetworkWorkspaceSubset.Workspace.WorkspaceType == ImportWorkspaceType.IEXPORT)
                 {
-                    ImportAreaValuesCheckbox.Enabled = (((ComboBox)container.Controls[1]).SelectedItem != null);
+                    ImportAreaValuesCheckbox.Enabled = (((ComboBox)container.Controls.Child(1)).SelectedItem != null);
                     return;
                 }
             }
