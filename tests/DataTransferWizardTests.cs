@@ -149,7 +149,7 @@ namespace FOG.Tests
         /// is filled in by the action and closed, each field mapping dialog answered as the
         /// wizard's action last asked, and every message box read into the list.
         /// </summary>
-        private static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
+        internal static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
         {
             ESRI.ArcGIS.SystemUI.ICommand command = new Fog.HystemExtran.Extension.ImportExport.DataTransferCommand();
             command.OnCreate(Application(environment));
@@ -175,7 +175,7 @@ namespace FOG.Tests
         /// <summary>
         /// The path typed into the wizard's box, and the box left for the import mode.
         /// </summary>
-        private static void Type(Form wizard, string box, string path)
+        internal static void Type(Form wizard, string box, string path)
         {
             wizard.Activate();
             Control text = wizard.Controls.Find(box, true).Single();
@@ -186,16 +186,25 @@ namespace FOG.Tests
 
         /// <summary>
         /// The element's row ticked, the source class chosen in its combo box and its fields
-        /// button pressed: each of the element's fields given is set to the source field named
-        /// after it in the grid, then OK (or Cancel if the dialog refuses it).
+        /// button pressed, the mapping dialog answered with the fields given.
         /// </summary>
-        private static void Choose(Form wizard, string element, string source, params string[] fieldAndSourceField)
+        internal static void Choose(Form wizard, string element, string source, params string[] fieldAndSourceField)
         {
             Control row = wizard.Controls.Find(element, true).Single();
             row.Controls.OfType<CheckBox>().Single().Checked = true;
             ComboBox combo = row.Controls.OfType<ComboBox>().Single();
             combo.SelectedItem = combo.Items.Cast<object>().Single(item => item.ToString() == source);
-            s_mapping = dialog =>
+            s_mapping = Mapping(fieldAndSourceField);
+            row.Controls.OfType<Button>().Single().PerformClick();
+        }
+
+        /// <summary>
+        /// The field mapping dialog's answer: each of the element's fields given set to the source
+        /// field named after it in the grid, then OK (or Cancel if the dialog refuses it).
+        /// </summary>
+        internal static Action<Form> Mapping(params string[] fieldAndSourceField)
+        {
+            return dialog =>
             {
                 var grid = (DataGridView)dialog.Controls.Find("dgvFieldMapping", true).Single();
                 for (int i = 0; i < fieldAndSourceField.Length; i += 2)
@@ -210,10 +219,9 @@ namespace FOG.Tests
                     ((Button)dialog.Controls.Find("btnCancel", true).Single()).PerformClick();
                 }
             };
-            row.Controls.OfType<Button>().Single().PerformClick();
         }
 
-        private static void Ok(Form wizard)
+        internal static void Ok(Form wizard)
         {
             var ok = (Button)wizard.Controls.Find("btnOK", true).Single();
             Assert.True(ok.Enabled);

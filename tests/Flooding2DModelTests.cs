@@ -33,6 +33,48 @@ namespace FOG.Tests
     public class Flooding2DModelTests
     {
         [Fact]
+        public void ModelBoundariesAreImportedFromAShapefileThroughTheImportOfTheModelMenu()
+        {
+            using (var model = new Model("Import2D"))
+            {
+                string shapefile = model.Polygons("grenzen", He7Environment.Rectangle(1000, 2000, 1200, 2100), He7Environment.Rectangle(1300, 2000, 1400, 2100));
+                var messages = new List<string>();
+                Action<Form> mapping = null;
+
+                // the command opens the data transfer wizard at its 2D page: the shapefile chosen in
+                // the catalog dialog, the model boundaries as its target, their ID field mapped
+                NetworkEditingTests.WhileAnswering(messages, form => form.Name == "HeImportWizardDialog" || form.Name == "GxDialog" || form.Name == "FOGHEImportWizardFieldMappingDialog", form =>
+                {
+                    if (form.Name == "HeImportWizardDialog")
+                    {
+                        var page = (TabControl)form.Controls.Find("m_tcImport", true).Single();
+                        Assert.Equal(CalveNia.HE7Flooding2D.Properties.Resources.IMPORTNAME_2D, page.SelectedTab.Text);
+                        mapping = dialog =>
+                        {
+                            dialog.Controls.Find("txtCatalogPath", true).Single().Text = shapefile;
+                            ((Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick();
+                        };
+                        ((Button)form.Controls.Find("m_btnShowFileOpenDialog", true).Single()).PerformClick();
+                        form.Controls.Find("m_pnlTargetElement", true).Single().Controls.OfType<RadioButton>().Single(button => button.Text == "2D model boundaries").Checked = true;
+                        mapping = DataTransferWizardTests.Mapping(Flooding2DStructureConstants.Boundaries.NAME, "NAME");
+                        ((Button)form.Controls.Find("m_btnFieldMapping", true).Single()).PerformClick();
+                        DataTransferWizardTests.Ok(form);
+                        form.Close();
+                    }
+                    else
+                    {
+                        mapping(form);
+                    }
+                }, () => model.Open(new ImportCommand()));
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                IFogElement boundaries = model.Structure[Flooding2DStructureConstants.Boundaries.ELEMENT_NAME];
+                Assert.Equal(new[] { "B1", "B2" }, Features(boundaries).Select(boundary => boundaries.GetRowValue<string>(boundary, Flooding2DStructureConstants.Boundaries.NAME)));
+                Assert.Equal(20000.0, ((IArea)Features(boundaries)[0].Shape).Area, 3);
+            }
+        }
+
+        [Fact]
         public void ManholesWellInsideTheModelBoundaryAreSelected()
         {
             using (var model = new Model("Manholes"))
@@ -400,10 +442,38 @@ namespace FOG.Tests
             /// </summary>
             public List<string> Click(ESRI.ArcGIS.SystemUI.ICommand command, Action<Form> fill)
             {
+                return Answering(fill, () => Open(command));
+            }
+
+            /// <summary>
+            /// The command's click once the licence check passes it on to the extension.
+            /// </summary>
+            public void Open(ESRI.ArcGIS.SystemUI.ICommand command)
+            {
                 command.OnCreate(Application);
                 typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, m_extension);
                 Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
-                return Answering(fill, () => command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
+                command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+            }
+
+            /// <summary>
+            /// A shapefile of the polygons given, named B1, B2, ... in its field NAME, in a folder of
+            /// the model; its path.
+            /// </summary>
+            public string Polygons(string name, params IGeometry[] polygons)
+            {
+                Directory.CreateDirectory(m_root);
+                var workspace = (IWorkspace)new ESRI.ArcGIS.DataSourcesFile.ShapefileWorkspaceFactoryClass().OpenFromFile(m_root, 0);
+                var edit = (IWorkspaceEdit)workspace;
+                edit.StartEditing(false);
+                IFeatureClass shapes = GdbUtils.CreateFeatureClass(workspace, name, esriGeometryType.esriGeometryPolygon, He7Environment.SpatialReference,
+                    new[] { GdbUtils.CreateField("NAME", "NAME", esriFieldType.esriFieldTypeString, 20, null, true) });
+                for (int i = 0; i < polygons.Length; i++)
+                {
+                    He7Environment.AddFeature(shapes, polygons[i], "NAME", "B" + (i + 1));
+                }
+                edit.StopEditing(true);
+                return Path.Combine(m_root, name + ".shp");
             }
 
             /// <summary>
