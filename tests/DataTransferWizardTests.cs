@@ -149,7 +149,7 @@ namespace FOG.Tests
         /// is filled in by the action and closed, each field mapping dialog answered as the
         /// wizard's action last asked, and every message box read into the list.
         /// </summary>
-        internal static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
+        private static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
         {
             ESRI.ArcGIS.SystemUI.ICommand command = new Fog.HystemExtran.Extension.ImportExport.DataTransferCommand();
             command.OnCreate(Application(environment));
@@ -175,7 +175,7 @@ namespace FOG.Tests
         /// <summary>
         /// The path typed into the wizard's box, and the box left for the import mode.
         /// </summary>
-        internal static void Type(Form wizard, string box, string path)
+        private static void Type(Form wizard, string box, string path)
         {
             wizard.Activate();
             Control text = wizard.Controls.Find(box, true).Single();
@@ -188,7 +188,7 @@ namespace FOG.Tests
         /// The element's row ticked, the source class chosen in its combo box and its fields
         /// button pressed, the mapping dialog answered with the fields given.
         /// </summary>
-        internal static void Choose(Form wizard, string element, string source, params string[] fieldAndSourceField)
+        private static void Choose(Form wizard, string element, string source, params string[] fieldAndSourceField)
         {
             Control row = wizard.Controls.Find(element, true).Single();
             row.Controls.OfType<CheckBox>().Single().Checked = true;
