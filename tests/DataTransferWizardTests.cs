@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
@@ -135,16 +134,6 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// A new project, opened as the repository opens it: its map document's layers in the map.
-        /// </summary>
-        private static ICalveNia Open(He7Environment environment, string name)
-        {
-            ICalveNia project = environment.CreateAndOpenProject(name);
-            Application(environment).OpenDocument(project.MxdFilePath);
-            return project;
-        }
-
-        /// <summary>
         /// The data transfer command's click as the licence check passes it on; the wizard it opens
         /// is filled in by the action and closed, each field mapping dialog answered as the
         /// wizard's action last asked, and every message box read into the list.
@@ -231,11 +220,6 @@ namespace FOG.Tests
         private static List<T> Values<T>(IFogElement element, string field)
         {
             return HeImportTests.Rows(element).Select(row => element.GetRowValue(row, field)).Select(value => value is DBNull ? default(T) : (T)value).ToList();
-        }
-
-        private static IApplication Application(He7Environment environment)
-        {
-            return environment.Repository.ConfigurationManager.Application;
         }
     }
 }

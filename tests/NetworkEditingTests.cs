@@ -233,7 +233,7 @@ namespace FOG.Tests
         /// <summary>
         /// A new project, opened as the repository opens it: its map document's layers in the map.
         /// </summary>
-        private static ICalveNia Open(He7Environment environment, string name)
+        internal static ICalveNia Open(He7Environment environment, string name)
         {
             ICalveNia project = environment.CreateAndOpenProject(name);
             Application(environment).OpenDocument(project.MxdFilePath);
@@ -249,7 +249,7 @@ namespace FOG.Tests
             command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
         }
 
-        private static IApplication Application(He7Environment environment)
+        internal static IApplication Application(He7Environment environment)
         {
             return environment.Repository.ConfigurationManager.Application;
         }
