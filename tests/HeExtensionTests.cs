@@ -50,6 +50,49 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void BehindAGrantedLicenceTheExtensionIsEnabledAndStaysSoWhenADocumentOpens()
+        {
+            // the host's start with the extension's licence proxy over a granting checker: the host's enabling takes,
+            // and the profile window, made after the extensions, finds the extension's profile manager
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                IExtensionConfig extension = environment.Extension;
+                Assert.Equal(esriExtensionState.esriESEnabled, extension.State);
+                Assert.Contains(environment.Host.DockableWindows, window => window.Definition is Fog.HystemExtran.Extension.Dockables.FogLongitudinalProfile && window.Control != null);
+
+                // a project's map document opens (OnOpenDocument): the extension stays enabled and the project is current
+                ICalveNia project = environment.CreateAndOpenProject("Enabled");
+
+                Assert.Equal(esriExtensionState.esriESEnabled, extension.State);
+                Assert.Same(project, ((IFogExtension)environment.Extension).ProjectRepository.CurrentProject);
+            }
+        }
+
+        [Fact]
+        public void TheLicenceCommandStartsTheLicenceAssistantAndTheLicenceStaysRefused()
+        {
+            // the licence command is enabled whatever the licence; its click starts the licence assistant (the
+            // stand-in, which activates nothing) and re-reads the licence: no message, the extension stays unavailable
+            var messages = new List<string>();
+            Host host = ExtensionTests.StartHost(messages);
+            try
+            {
+                var extension = host.StartedExtensions.OfType<HeExtension>().Single();
+                CommandItem licence = host.CommandBars.Items.First(i => i.Command is Fog.HystemExtran.Extension.ProjectManagement.LicenseCommand);
+                Assert.True(licence.Enabled);
+
+                ExtensionTests.WhileClosingMessages(messages, licence.Execute);
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                Assert.Equal(esriExtensionState.esriESUnavailable, ((IExtensionConfig)extension).State);
+            }
+            finally
+            {
+                ExtensionTests.StopHost(host, messages);
+            }
+        }
+
+        [Fact]
         public void RainGaugesAreAssignedToThePipesOfAHystemExtran7Project()
         {
             // the worker of AssignRaingaugeCommand, which its click reaches once the licence check lets it through

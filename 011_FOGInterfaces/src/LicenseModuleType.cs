@@ -32,9 +32,9 @@ namespace FOG.Interfaces
         FogCore = Core,
         Modular = Core,
         DcfMapMaker = Core,
-        // no licence module (a project type without a factory)
-        LicenseModuleNone = 0,
-        BaseDevelop = LicenseModuleNone,
+        // no module of its own (a project type without a factory): the core licence answers for it
+        LicenseModuleNone = Core,
+        BaseDevelop = Core,
         // a module that needs no licence
         Free = 6,
     }

@@ -16,6 +16,8 @@ Namespace ESRI.ArcGIS.GeoDatabaseDistributed
         Public Sub ImportWorkspace(xmlFile As String, EnumNameMapping As IEnumNameMapping, targetWorkspace As IWorkspace, schemaOnly As Boolean) Implements IGdbXmlImport.ImportWorkspace
             Dim mapping = TryCast(EnumNameMapping, GdbNameMapping)
             GdbXml.ImportDocument(xmlFile, DirectCast(targetWorkspace, GdbWorkspace), schemaOnly, If(mapping Is Nothing, Nothing, New Func(Of String, String)(AddressOf mapping.TargetName)))
+            ' the imported datasets are on disk when the import returns (a template made this way is copied as files next)
+            DirectCast(targetWorkspace, GdbWorkspace).SaveNow()
         End Sub
     End Class
 End Namespace
