@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using Fog.Application;
 using Fog.Evdania.Application;
@@ -12,6 +10,7 @@ using Xunit;
 
 namespace FOG.Tests
 {
+    [Collection("Host")]
     public class ApplicationTests
     {
         [Fact]
@@ -71,13 +70,11 @@ namespace FOG.Tests
         [Fact]
         public void AboutDialogOpensAndCloses()
         {
-            IFogApplication app = new FogApplicationFactory().CreateApplication();
-            var license = Fake.Of<ILicenseProxy>(member => member == "get_LicenseVersion" ? "no licence" : null);
-            var extension = Fake.Of<IFogExtension>(member =>
-                member == "get_FogApplication" ? app : member == "get_License" ? (object)license : null);
-
-            using (var dialog = new He7AboutDialog(extension))
+            // the host-started extension behind the licence check: its licence proxy reports the checker's version
+            using (var environment = new HystemExtranTests.He7Environment())
+            using (var dialog = new He7AboutDialog(environment.Extension))
             {
+                IFogApplication app = environment.Extension.FogApplication;
                 dialog.Show();
                 Application.DoEvents();
 
@@ -85,7 +82,7 @@ namespace FOG.Tests
                 string versionText = dialog.Controls.Find("labelVersion", true).Single().Text;
                 Assert.Contains(typeof(He7AboutDialog).Assembly.GetName().Version.ToString(), versionText);
                 Assert.Contains(app.Version.MainApplicationReleaseVersionName, versionText);
-                Assert.Equal("no licence", dialog.Controls.Find("lblLicenseVersion", true).Single().Text);
+                Assert.Equal(environment.Extension.License.LicenseVersion, dialog.Controls.Find("lblLicenseVersion", true).Single().Text);
 
                 dialog.Close();
                 Application.DoEvents();
@@ -109,30 +106,6 @@ namespace FOG.Tests
                 {
                     return "FogApplicationLoadingException";
                 }
-            }
-        }
-
-        /// <summary>
-        /// An interface object that answers each member by name.
-        /// </summary>
-        private class Fake : RealProxy
-        {
-            private readonly Func<string, object> m_answer;
-
-            private Fake(Type type, Func<string, object> answer) : base(type)
-            {
-                m_answer = answer;
-            }
-
-            public static T Of<T>(Func<string, object> answer)
-            {
-                return (T)new Fake(typeof(T), answer).GetTransparentProxy();
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(m_answer(call.MethodName), null, 0, call.LogicalCallContext, call);
             }
         }
     }

@@ -247,16 +247,11 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// The command's click as the licence check passes it on, the named dialog answered and every
-        /// message box read into the list.
+        /// The command's click, the named dialog answered and every message box read into the list.
         /// </summary>
         private static void Click(He7Environment environment, ICommand command, List<string> messages, Action<Form> answer, string dialog = "FormAssignHeght")
         {
-            command.OnCreate(Application(environment));
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(command, environment.Repository.ConfigurationManager.Extension);
-            WhileAnswering(messages, form => answer != null && form.Name == dialog, answer ?? (form => { }),
-                () => command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
+            WhileAnswering(messages, form => answer != null && form.Name == dialog, answer ?? (form => { }), () => environment.Click(command));
         }
 
         private static IApplication Application(He7Environment environment)

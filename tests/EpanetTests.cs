@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
@@ -19,9 +17,9 @@ using Xunit;
 
 namespace FOG.Tests
 {
-    // 017: an EPANET project made from the installed template, loaded behind the extension (its configuration,
-    // extension and repository are answered here), the .inp reader/writer and the simulation through the
-    // toolkit stand-in (stubs/Epanet2).
+    // 017: an EPANET project made from the installed template through the host-started extension's repository
+    // (behind the licence check), the .inp reader/writer and the simulation through the toolkit stand-in
+    // (stubs/Epanet2).
     [Collection("Host")]
     public class EpanetTests : IDisposable
     {
@@ -44,42 +42,24 @@ namespace FOG.Tests
             "[END]"
         };
 
-        private readonly ArcMap.Host m_host = new ArcMap.Host(null) { Window = new Form() };
-        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "fog-epanet-" + Guid.NewGuid().ToString("N"));
+        private readonly HystemExtranTests.He7Environment m_environment = new HystemExtranTests.He7Environment();
+        private readonly string m_folder;
         private readonly EpanetProject m_project;
 
         public EpanetTests()
         {
-            m_host.CreateApplication();
-            object application = m_host.Application;
-            var extension = Fake.Of<IFogExtension>(member => member == "get_Application" ? application : null);
-            var structure = new FOGMetadataTableStructure(new[] { "Epanet" });
-            structure.LoadXmlConfiguration();
-            var configuration = Fake.Of<IFogConfigurationManager>(member =>
-                member == "get_Extension" ? extension :
-                member == "get_Application" ? application :
-                member == "get_MetadataTableStructure" ? structure :
-                member == "get_RepositoryDescription" ? (object)new FogInvariantRepositoryDescription() : null);
-
-            // a new project: the installed template copied as the project creation copies it
-            string template = Path.Combine(Path.GetDirectoryName(typeof(EpanetProject).Assembly.Location), "Templates", "Epanet", "WGS", "Model");
-            Directory.CreateDirectory(Path.Combine(m_folder, "Model.gdb"));
-            foreach (string file in Directory.GetFiles(Path.Combine(template, "Model.gdb")))
-                File.Copy(file, Path.Combine(m_folder, "Model.gdb", Path.GetFileName(file)));
-            File.Copy(Path.Combine(template, "metadata.xml"), Path.Combine(m_folder, "metadata.xml"));
-            File.Copy(Path.Combine(template, "Epanet.mxd"), Path.Combine(m_folder, "Town.mxd"));
+            // a new project from the installed template, in the type's default reference, made current by the repository
+            IFogConfigurationManager configuration = m_environment.Repository.ConfigurationManager;
+            ISpatialReference reference = GeometryUtils.CreateSpatialReference(configuration.GetDefaultSpatialReferenceCode(ProjectTypes.Epanet));
+            m_project = (EpanetProject)m_environment.CreateAndOpenProject("Town", ProjectTypes.Epanet, reference);
+            m_folder = Path.GetDirectoryName(m_project.MxdFilePath);
             File.WriteAllText(Path.Combine(m_folder, "town.inp"), string.Join("\r\n", Network) + "\r\n");
-
-            m_project = (EpanetProject)new FogEpanetProjectFactory().InstantiateProject();
-            m_project.Init(configuration, Path.Combine(m_folder, "Town.mxd"), null);
-            m_project.LoadProject();
             WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project).Import(Path.Combine(m_folder, "town.inp")));
         }
 
         public void Dispose()
         {
-            m_host.Window.Dispose();
-            Directory.Delete(m_folder, true);
+            m_environment.Dispose();
         }
 
         [Fact]
@@ -240,43 +220,6 @@ namespace FOG.Tests
             {
                 timer.Stop();
                 timer.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// Answers an interface's members: by name where given, else another such answer for members of the
-        /// program's interfaces, else the default value.
-        /// </summary>
-        private class Fake : RealProxy
-        {
-            private readonly Func<string, object> m_answer;
-            private readonly Dictionary<string, object> m_members = new Dictionary<string, object>();
-
-            private Fake(Type type, Func<string, object> answer) : base(type)
-            {
-                m_answer = answer;
-            }
-
-            public static T Of<T>(Func<string, object> answer)
-            {
-                return (T)new Fake(typeof(T), answer).GetTransparentProxy();
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                object result = m_answer(call.MethodName);
-                Type type = ((MethodInfo)call.MethodBase).ReturnType;
-                if (result == null && type.IsInterface && type.Namespace != null && type.Namespace.StartsWith("FOG"))
-                {
-                    if (!m_members.TryGetValue(call.MethodName, out result))
-                        m_members[call.MethodName] = result = new Fake(type, member => null).GetTransparentProxy();
-                }
-                else if (result == null && type.IsValueType && type != typeof(void))
-                {
-                    result = Activator.CreateInstance(type);
-                }
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
         }
     }

@@ -321,51 +321,14 @@ namespace FOG.Tests
         private sealed class Model : IDisposable
         {
             private readonly He7Environment m_environment = new He7Environment();
-            private readonly string m_root = Path.Combine(Path.GetTempPath(), "fog-2d-model-" + Guid.NewGuid().ToString("N"));
-            private readonly IFogExtension m_extension;
             private readonly ICalveNia m_project;
-            private CalveNiaEditingContext m_editor;
 
             public Model(string name)
             {
-                // the installation's plug-ins, offered by the configuration as the program's is
-                var factories = new FogPluginFactories();
-                factories.CollectAvailablePluginFactories();
-                IFogConfigurationManager original = m_environment.Repository.ConfigurationManager;
-                IFogConfigurationManager configuration = null;
-                ICalveNiaRepository repository = null;
-                IFogExtension extension = null;
-                configuration = Overriding.Of(original, typeof(IFogPluginFactoriesProvider), new Dictionary<string, Func<object>>
-                {
-                    { "get_PluginFactories", () => factories }, { "get_Extension", () => extension }
-                });
-                repository = Overriding.Of(original.Extension.ProjectRepository, null, new Dictionary<string, Func<object>>
-                {
-                    { "get_CurrentProject", () => m_project }, { "get_ConfigurationManager", () => configuration }
-                });
-                extension = Overriding.Of(original.Extension, null, new Dictionary<string, Func<object>>
-                {
-                    { "get_ConfigurationManager", () => configuration }, { "get_ProjectRepository", () => repository },
-                    { "get_Editor", () => m_editor ?? (m_editor = new CalveNiaEditingContext(Editor, m_extension)) }
-                });
-                m_extension = extension;
-
-                // as the environment's new project, loaded with that configuration
-                DirectoryInfo template = m_environment.Repository.GetCreateModelTemplate(ProjectTypes.HystemExtran7, He7Environment.SpatialReference, 0f);
-                var parameters = new FogNewProjectParameters
-                {
-                    NewProjectDir = new DirectoryInfo(Path.Combine(m_root, name)),
-                    ProjectType = ProjectTypes.HystemExtran7,
-                    SpatialReference = He7Environment.SpatialReference
-                };
-                string mxd = new CalveNiaDataCopier { Repository = m_environment.Repository }.CopyFromTemplate("Creating", template, parameters, true, false);
-                m_environment.Repository.LoadProject(mxd);
-                m_project = m_environment.Repository.GetProject(mxd);
-                ((FOG.Project.CalveNia)m_project).Init(configuration, m_project.MxdFilePath, m_project.Metadata);
-                m_project.UpdateProjectUiCulture();
-                m_project.LoadProject();
-                Application.OpenDocument(m_project.MxdFilePath);
-                factories.ExecuteInsertDefaultData();
+                // the environment's new project, current in the started extension, whose configuration manager
+                // collected the installation's plug-ins at its start
+                m_project = m_environment.CreateAndOpenProject(name);
+                ((IFogPluginFactoriesProvider)m_environment.Repository.ConfigurationManager).PluginFactories.ExecuteInsertDefaultData();
             }
 
             public IFogStructure Structure
@@ -375,7 +338,7 @@ namespace FOG.Tests
 
             public IApplication Application
             {
-                get { return m_extension.Application; }
+                get { return m_environment.Repository.ConfigurationManager.Application; }
             }
 
             private ESRI.ArcGIS.Editor.IEditor Editor
@@ -394,16 +357,13 @@ namespace FOG.Tests
             }
 
             /// <summary>
-            /// The command's click once the licence check passes it on to the extension; each modal
-            /// dialog it opens is filled by the given action (if any) and confirmed with its OK
-            /// button. Returns the texts of the message boxes shown.
+            /// The command's click as the host makes it; each modal dialog it opens is filled by the
+            /// given action (if any) and confirmed with its OK button. Returns the texts of the message
+            /// boxes shown.
             /// </summary>
             public List<string> Click(ESRI.ArcGIS.SystemUI.ICommand command, Action<Form> fill)
             {
-                command.OnCreate(Application);
-                typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, m_extension);
-                Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
-                return Answering(fill, () => command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
+                return Answering(fill, () => m_environment.Click(command));
             }
 
             /// <summary>
@@ -426,18 +386,7 @@ namespace FOG.Tests
 
             public void Dispose()
             {
-                if (m_editor != null)
-                {
-                    m_editor.Dispose();
-                }
                 m_environment.Dispose();
-                try
-                {
-                    Directory.Delete(m_root, true);
-                }
-                catch (IOException)
-                {
-                }
             }
         }
 
@@ -535,52 +484,6 @@ namespace FOG.Tests
             }
             return Features(element).Where(feature => selected.Contains(feature.OID))
                                     .Select(feature => element.GetRowValue<string>(feature, idField)).OrderBy(id => id).ToList();
-        }
-
-        /// <summary>
-        /// An object of the program answering as the given one, except for the named members; it
-        /// may be cast to one more interface (whose members are among the named ones).
-        /// </summary>
-        private sealed class Overriding : RealProxy, IRemotingTypeInfo
-        {
-            private readonly object m_target;
-            private readonly Type m_extra;
-            private readonly Dictionary<string, Func<object>> m_members;
-
-            private Overriding(Type type, object target, Type extra, Dictionary<string, Func<object>> members) : base(type)
-            {
-                m_target = target;
-                m_extra = extra;
-                m_members = members;
-            }
-
-            public static T Of<T>(T target, Type extra, Dictionary<string, Func<object>> members)
-            {
-                return (T)new Overriding(typeof(T), target, extra, members).GetTransparentProxy();
-            }
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o)
-            {
-                return fromType.IsAssignableFrom(GetProxiedType()) || (m_extra != null && fromType.IsAssignableFrom(m_extra));
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                Func<object> member;
-                object result;
-                try
-                {
-                    result = m_members.TryGetValue(call.MethodName, out member) ? member() : call.MethodBase.Invoke(m_target, call.Args);
-                }
-                catch (TargetInvocationException e)
-                {
-                    return new ReturnMessage(e.InnerException, call);
-                }
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }

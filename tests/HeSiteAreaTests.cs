@@ -145,16 +145,12 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// The command's click once the licence check passes it on to the extension.
+        /// The command's click as the host makes it.
         /// </summary>
         private static void Click(He7Environment environment, ESRI.ArcGIS.SystemUI.ICommand command)
         {
-            command.OnCreate(Application(environment));
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(command, environment.Repository.ConfigurationManager.Extension);
             // enabled for the project in its edit session
-            Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
-            command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+            environment.Click(command);
         }
 
         /// <summary>

@@ -242,11 +242,7 @@ namespace FOG.Tests
 
         private static void Click(He7Environment environment, ICommand command)
         {
-            command.OnCreate(Application(environment));
-            IFogExtension extension = environment.Repository.ConfigurationManager.Extension;
-            // the extension the licence check passes the click to
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(command, extension);
-            command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
+            environment.Click(command);
         }
 
         private static IApplication Application(He7Environment environment)

@@ -279,104 +279,28 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// The profile window as the host creates it (the HystemExtran extension's dockable window, OnCreate with the
-        /// application), with the extension's profile manager initialised as the extension's start does, once the
-        /// licence lets it through.
+        /// The profile window as the host made it at start (the HystemExtran extension's dockable window), shown, with
+        /// the extension's profile manager, which the extension's start initialised.
         /// </summary>
         internal sealed class ProfileWindow : IDisposable
         {
-            private readonly ArcMap.Host m_host;
-            private readonly ProfileExtension m_extension;
-            private readonly ArcMap.DockableWindow m_window;
-            private readonly IFogApplication m_fogApplication;
-            private readonly IFogExtensionEnvironment m_previousEnvironment;
-            private readonly System.Windows.Forms.Form m_form = new System.Windows.Forms.Form();
-            private readonly ESRI.ArcGIS.Framework.IDockableWindowDef m_definition;
+            private readonly System.Windows.Forms.Form m_form;
 
             public ProfileWindow(HystemExtranTests.He7Environment environment)
             {
-                ESRI.ArcGIS.Framework.IApplication application = environment.Repository.ConfigurationManager.Application;
-                m_host = ((ArcMap.MxApplication)application).Host;
                 // the user's settings as read from a settings file holding no tasks yet (an empty task list)
                 var settings = (FOG.Project.FOGUserSettings)environment.Repository.ConfigurationManager.CurrentUser.Settings;
                 settings.Tasks_2 = settings.Tasks_2 ?? new FOGTasks();
-                m_fogApplication = new Fog.Application.FogApplicationFactory().CreateApplication();
-                m_previousEnvironment = m_fogApplication.ExtensionEnvironment;
-                m_extension = new ProfileExtension(environment.Repository.ConfigurationManager.Extension, m_fogApplication);
-                m_host.Extensions.Add(m_extension);
-                m_fogApplication.RegisterExtensionEnvironment(new Fog.HystemExtran.Extension.HeExtensionEnvironment(
-                    HystemExtranTests.Fake.Of<IFogExtensionLocator>((member, args) => m_extension)));
-                Manager = new ProfileManager();
-                m_extension.Manager = Manager;
-                Manager.Initialize(m_extension);
-
-                m_definition = new Fog.HystemExtran.Extension.Dockables.FogLongitudinalProfile();
-                m_definition.OnCreate(application);
-                m_window = new ArcMap.DockableWindow(m_definition);
-                m_host.DockableWindows.Add(m_window);
-                System.Windows.Forms.Control control = System.Windows.Forms.Control.FromHandle(new IntPtr(m_definition.ChildHWND));
-                control.Dock = System.Windows.Forms.DockStyle.Fill;
-                m_form.Size = new System.Drawing.Size(900, 500);
-                m_form.Controls.Add(control);
-                m_form.Show();
+                Manager = (ProfileManager)((IFogExtension)environment.Extension).ProfileManager;
+                m_form = environment.ShowDockableWindow<Fog.HystemExtran.Extension.Dockables.FogLongitudinalProfile>(900, 500);
             }
 
             public ProfileManager Manager { get; private set; }
 
             public void Dispose()
             {
-                m_definition.OnDestroy();
-                m_host.DockableWindows.Remove(m_window);
-                m_host.Extensions.Remove(m_extension);
-                typeof(Fog.Application.FogAbstractApplication).GetProperty("ExtensionEnvironment").SetValue(m_fogApplication, m_previousEnvironment);
+                m_form.Controls.Clear();
                 m_form.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// The HystemExtran extension as the host lists it, with its profile manager, editing context and document events.
-        /// </summary>
-        private sealed class ProfileExtension : IFogExtension, ESRI.ArcGIS.esriSystem.IExtension
-        {
-            private readonly IFogExtension m_extension;
-
-            public ProfileExtension(IFogExtension extension, IFogApplication fogApplication)
-            {
-                m_extension = extension;
-                FogApplication = fogApplication;
-                IFogEditorEvents events = HystemExtranTests.Fake.Of<IFogEditorEvents>((member, args) => null);
-                Editor = HystemExtranTests.Fake.Of<ICalveNiaEditingContext>((member, args) => member == "get_EditorEvents" ? events : null);
-                DocumentEvents = HystemExtranTests.Fake.Of<IFogDocumentEvents>((member, args) => null);
-            }
-
-            public ProfileManager Manager { get; set; }
-            public ESRI.ArcGIS.Framework.IApplication Application => m_extension.Application;
-            public IFogApplicationDescription ApplicationDescription => null;
-            public IFogApplication FogApplication { get; }
-            public ICalveNiaEditingContext Editor { get; }
-            public IFogDocumentEvents DocumentEvents { get; }
-            public IFogActiveViewEvents ActiveViewEvents => null;
-            public bool Enabled => true;
-            public IFogButtonManager ButtonManager => null;
-            public IFogConfigurationManager ConfigurationManager => m_extension.ConfigurationManager;
-            public ICalveNiaRepository ProjectRepository => m_extension.ProjectRepository;
-            public IFogProfileManager ProfileManager => Manager;
-            public IFogVisualizer Visualizer => null;
-            public IFogSettingsManager Options => m_extension.Options;
-            public ILicenseProxy License => null;
-            public IHelpFactory HelpFactory => null;
-            public string Name => "FOG profile test extension";
-
-            public void ShowAbout()
-            {
-            }
-
-            public void Startup(ref object initializationData)
-            {
-            }
-
-            public void Shutdown()
-            {
             }
         }
 

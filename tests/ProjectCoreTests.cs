@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Xml.Serialization;
 using ESRI.ArcGIS.DataSourcesGDB;
 using ESRI.ArcGIS.esriSystem;
@@ -18,6 +16,7 @@ using Xunit;
 
 namespace FOG.Tests
 {
+    [Collection("Host")]
     public class ProjectCoreTests
     {
         // Manholes.ID is referred to by Pipes.UpstreamNode; a deleted manhole clears the pipe's reference.
@@ -101,25 +100,24 @@ namespace FOG.Tests
                 {
                     new XmlSerializer(typeof(FogMetadataFields)).Serialize(file, fields);
                 }
-                var structure = new FOGMetadataTableStructure(new[] { "Epanet" });
-                structure.LoadXmlConfiguration();
-                var configuration = Fake.Of<IFogConfigurationManager>(member =>
-                    member == "get_MetadataTableStructure" ? structure :
-                    member == "get_RepositoryDescription" ? new FogInvariantRepositoryDescription() :
-                    member == "get_LastUserName" ? (object)"tester" : null);
+                using (var environment = new HystemExtranTests.He7Environment())
+                {
+                    // the started extension's configuration manager, its user logged on
+                    IFogConfigurationManager configuration = environment.Repository.ConfigurationManager;
 
-                var metadata = new CalveNiaMetadata(projectPath, configuration);
-                Assert.True(metadata.SetValue("Description", "Harbour model"));
-                metadata.SetValue("Category", "Draft");
-                metadata.SetValue("Engine", "Hystem");   // outside the engine domain: not kept
-                metadata.SaveLastModifiedNow(true);
+                    var metadata = new CalveNiaMetadata(projectPath, configuration);
+                    Assert.True(metadata.SetValue("Description", "Harbour model"));
+                    metadata.SetValue("Category", "Draft");
+                    metadata.SetValue("Engine", "Hystem");   // outside the engine domain: not kept
+                    metadata.SaveLastModifiedNow(true);
 
-                var read = new CalveNiaMetadata(projectPath, configuration);
-                Assert.Equal("Harbour model", read.Description);
-                Assert.Equal("Draft", read.GetValue("Category"));
-                Assert.Null(read.GetValue("Engine"));
-                Assert.Equal("tester", read.LastUser);
-                Assert.False(string.IsNullOrEmpty(read.LastModified));
+                    var read = new CalveNiaMetadata(projectPath, configuration);
+                    Assert.Equal("Harbour model", read.Description);
+                    Assert.Equal("Draft", read.GetValue("Category"));
+                    Assert.Null(read.GetValue("Engine"));
+                    Assert.Equal(configuration.CurrentUser.UserName, read.LastUser);
+                    Assert.False(string.IsNullOrEmpty(read.LastModified));
+                }
             }
             finally
             {
@@ -194,27 +192,6 @@ namespace FOG.Tests
             string folder = Path.Combine(Path.GetTempPath(), prefix + "-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
-        }
-
-        private class Fake : RealProxy
-        {
-            private readonly Func<string, object> m_answer;
-
-            private Fake(Type type, Func<string, object> answer) : base(type)
-            {
-                m_answer = answer;
-            }
-
-            public static T Of<T>(Func<string, object> answer)
-            {
-                return (T)new Fake(typeof(T), answer).GetTransparentProxy();
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                return new ReturnMessage(m_answer(call.MethodName), null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }

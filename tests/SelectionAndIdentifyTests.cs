@@ -61,7 +61,7 @@ namespace FOG.Tests
 
                 var messages = new List<string>();
                 var command = Created(new Fog.HystemExtran.Extension.Network.Identify.GroupEditingCommand(), environment);
-                WhileClosingMessages(messages, () => Clicked(command));
+                WhileClosingMessages(messages, () => command.OnClick());
                 // the window lists the selected pipes on the pipes' page; the material is set in each row, then OK
                 var form = Application.OpenForms.OfType<FOG.Project.Objects.FogGroupEditingForm>().Single();
                 var tabs = form.Controls.OfType<TabControl>().Single();
@@ -95,7 +95,7 @@ namespace FOG.Tests
                 var tool = Created(new Fog.HystemExtran.Extension.Selection.RouteSelectionTool(), environment);
                 WhileClosingMessages(messages, () =>
                 {
-                    Clicked(tool);
+                    tool.OnClick();
                     // a click on the first manhole, then one on the last
                     tool.OnStopSelect(He7Environment.Rectangle(999, 1999, 1001, 2001));
                     tool.OnStopSelect(He7Environment.Rectangle(1099, 1999, 1101, 2001));
@@ -151,7 +151,7 @@ namespace FOG.Tests
 
                 // the selection manager: the selection saved under a name
                 var manager = Created(new Fog.HystemExtran.Extension.Selection.SelectionManagerCommand(), environment);
-                WhileClosingMessages(messages, () => Clicked(manager));
+                WhileClosingMessages(messages, () => manager.OnClick());
                 Form dialog = Application.OpenForms.OfType<FOG.Project.FogSelectionManagerDialog>().Single();
                 WhileAnswering(messages, "SelectionDetailsForm", form =>
                 {
@@ -217,14 +217,6 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// What the command's click reaches once the licence check lets it through.
-        /// </summary>
-        private static void Clicked(object command)
-        {
-            typeof(Fog.Extension.Impl.FogBaseMxCommandItem).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
-        }
-
-        /// <summary>
         /// The direction chosen in the above/below dialog, then OK.
         /// </summary>
         private static void Answer(Form dialog, RadioButton direction)
@@ -251,14 +243,11 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// A command or tool as the host creates it, on the environment's application and extension.
+        /// A command or tool as the host creates it, on the environment's application.
         /// </summary>
         private static T Created<T>(T command, He7Environment environment) where T : ICommand
         {
-            IFogConfigurationManager configuration = environment.Repository.ConfigurationManager;
-            command.OnCreate(configuration.Application);
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetProperty("Extension", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(command, configuration.Extension, null);
+            command.OnCreate(environment.Repository.ConfigurationManager.Application);
             return command;
         }
 

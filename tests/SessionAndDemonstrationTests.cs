@@ -30,8 +30,9 @@ namespace FOG.Tests
         [Fact]
         public void AUserAddedInTheLogonDialogLogsOnAndOff()
         {
-            // the program's start: the extension's configuration manager and project repository
+            // the program's start behind the licence check, nobody logged on: the extension's configuration manager
             var messages = new List<string>();
+            var licence = new HystemExtranTests.GrantedLicence();
             Host host = ExtensionTests.StartHost(messages);
             IFogConfigurationManager configuration = ((IFogExtension)host.StartedExtensions.OfType<HeExtension>().Single()).ConfigurationManager;
             string user = "logon" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -59,13 +60,13 @@ namespace FOG.Tests
                         }
                         ok.PerformClick();
                     }
-                }, () => OnClicked(Command<Fog.HystemExtran.Extension.Logon.LogonCommand>(host)));
+                }, Item<Fog.HystemExtran.Extension.Logon.LogonCommand>(host).Execute);
 
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
                 Assert.Equal(user, configuration.CurrentUser.UserName);
                 Assert.Equal(user, configuration.GlobalProperties.Get("Last User"));
 
-                OnClicked(Command<Fog.HystemExtran.Extension.Logon.LogoffCommand>(host));
+                Item<Fog.HystemExtran.Extension.Logon.LogoffCommand>(host).Execute();
 
                 Assert.Null(configuration.CurrentUser);
                 Assert.Equal(user, configuration.LastUserName);
@@ -83,6 +84,7 @@ namespace FOG.Tests
                     File.Delete(global);
                 }
                 ExtensionTests.StopHost(host, messages);
+                licence.Dispose();
             }
         }
 
@@ -92,18 +94,15 @@ namespace FOG.Tests
             using (var environment = new He7Environment())
             {
                 environment.CreateAndOpenProject("Help");
-                // the help of the project types, as the extension's start-up makes it on its configuration manager
-                IFogApplication application = new Fog.Application.FogApplicationFactory().CreateApplication();
-                var configuration = new FOG.Project.ProjectManagement.FogConfigurationManager(Forwarding(environment.Repository.ConfigurationManager.Extension,
-                    "get_FogApplication", application));
-                IHelpFactory help = FOG.Project.DefaultHelpFactory.Instantiate(environment.Repository, configuration);
+                // the help of the project types, as the extension's start-up made it on its configuration manager
+                IFogConfigurationManager configuration = environment.Repository.ConfigurationManager;
                 string file = Path.Combine((string)configuration.GlobalProperties.Get("Install path"), @"Help\foghilfe.chm");
                 ICommand[] commands = { new Fog.HystemExtran.Extension.Help.NetworkHelpCommand(), new Fog.HystemExtran.Flooding2D.Extension.Help.Flooding2DHelpCommand(),
                                         new Fog.HystemExtran.Extension.Help.HelpContentCommand() };
                 var messages = new List<string>();
 
                 // no help file is installed on this machine: the topics name the file they look for, the content says nothing
-                WhileAnswering(messages, form => false, form => { }, () => Array.ForEach(commands, command => Click(environment, command, "get_HelpFactory", help)));
+                WhileAnswering(messages, form => false, form => { }, () => Array.ForEach(commands, environment.Click));
                 Assert.Equal(new[] { 1, 2 }.Select(i => string.Format(FOG.Common.Properties.Resources.CANT_FIND_HELP_FILE_TEMPLATE, file)), messages);
 
                 // with a help file in its place the calls reach the help viewer (on Mono, Help.ShowHelp shows nothing)
@@ -113,7 +112,7 @@ namespace FOG.Tests
                 File.WriteAllBytes(file.Replace('\\', '/'), new byte[0]);
                 try
                 {
-                    WhileAnswering(messages, form => false, form => { }, () => Array.ForEach(commands, command => Click(environment, command, "get_HelpFactory", help)));
+                    WhileAnswering(messages, form => false, form => { }, () => Array.ForEach(commands, environment.Click));
                     Assert.Equal(2, messages.Count);
                 }
                 finally
@@ -149,7 +148,7 @@ namespace FOG.Tests
                 {
                     ((Button)form.Controls.Find("m_SelectioManager", true).Single()).PerformClick();
                     ((Button)form.Controls.Find("m_btnOK", true).Single()).PerformClick();
-                }, () => Click(environment, new Fog.HystemExtran.Extension.Network.NetworkStatisticsCommand()));
+                }, () => environment.Click(new Fog.HystemExtran.Extension.Network.NetworkStatisticsCommand()));
 
                 Form report = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(form => form.Name == "FOGNetworkStatisticsReportDialog");
                 var rows = ((DataGridView)report.Controls.Find("m_dataGrid", true).Single()).Rows.Cast<DataGridViewRow>()
@@ -179,27 +178,27 @@ namespace FOG.Tests
                     var units = (ComboBox)form.Controls.Find("cmbDemoStepUnits", true).Single();
                     units.SelectedIndex = 1;
                     ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
-                }, () => Click(environment, new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand()));
+                }, () => ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand()));
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
                 Assert.Equal(TimeSpan.FromSeconds(0.1), timer.AnimationTimerUpdateInterval);
                 Assert.Equal(TimeSpan.FromMinutes(5), timer.AnimationStep);
 
                 // run: the demonstration steps on to the last time and ends there
-                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
                 Assert.True(WaitUntil(() => !timer.IsAnimationMode && timer.CurrentTimeStep == start + 600));
 
                 // stop: back to the first time
                 timer.AnimationTimerUpdateInterval = TimeSpan.FromMinutes(1);
-                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
                 Assert.True(timer.IsAnimationMode);
-                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand());
+                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand());
                 Assert.False(timer.IsAnimationMode);
                 Assert.Equal(start, timer.CurrentTimeStep);
 
                 // pause: the time stays where it is
                 timer.GoToNextTimeStep();
-                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
-                Click(environment, new Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand());
+                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand());
                 Assert.False(timer.IsAnimationMode);
                 Assert.Equal(start + 300, timer.CurrentTimeStep);
             }
@@ -255,58 +254,21 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// The command of the started host's toolbars and menus.
+        /// 007's rule keeps the time management commands disabled for HystemExtran projects, so the host never clicks
+        /// them there: the click is made past that, through the licence check to the command's work.
         /// </summary>
-        private static ICommand Command<T>(Host host)
-        {
-            return host.CommandBars.Items.First(item => item.Command is T).Command;
-        }
-
-        /// <summary>
-        /// The command created by the host and clicked, its extension the one the licence check passes the click to.
-        /// </summary>
-        private static void Click(He7Environment environment, ICommand command)
+        private static void ClickDisabled(He7Environment environment, ICommand command)
         {
             command.OnCreate(environment.Repository.ConfigurationManager.Application);
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(command, environment.Repository.ConfigurationManager.Extension);
-            OnClicked(command);
+            command.OnClick();
         }
 
         /// <summary>
-        /// The command clicked, its extension the environment's one answering the member given with the value given.
+        /// The command's item on the started host's toolbars and menus.
         /// </summary>
-        private static void Click(He7Environment environment, ICommand command, string member, object value)
+        private static CommandItem Item<T>(Host host)
         {
-            command.OnCreate(environment.Repository.ConfigurationManager.Application);
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(command, Forwarding(environment.Repository.ConfigurationManager.Extension, member, value));
-            OnClicked(command);
-        }
-
-        /// <summary>
-        /// An extension answering the member given with the value given, every other member as the inner one does.
-        /// </summary>
-        private static IFogExtension Forwarding(IFogExtension inner, string member, object value)
-        {
-            return HystemExtranTests.Fake.Of<IFogExtension>((called, args) => called == member
-                ? value
-                : new[] { typeof(IFogExtension) }.Concat(typeof(IFogExtension).GetInterfaces()).Select(type => type.GetMethod(called)).First(method => method != null).Invoke(inner, args));
-        }
-
-        /// <summary>
-        /// What the command's click does once the licence check lets it through.
-        /// </summary>
-        private static void OnClicked(ICommand command)
-        {
-            try
-            {
-                command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null);
-            }
-            catch (TargetInvocationException exception)
-            {
-                throw exception.InnerException;
-            }
+            return host.CommandBars.Items.First(item => item.Command is T);
         }
 
         private static void Edit(IFogStructure structure, Action action)

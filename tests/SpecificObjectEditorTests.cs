@@ -12,7 +12,6 @@ using Fog.HystemExtran.Extension.Dockables;
 using FOG.Interfaces;
 using FOG.Project.DorneTia;
 using Xunit;
-using Fake = FOG.Tests.HystemExtranTests.Fake;
 using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
 
 namespace FOG.Tests
@@ -31,7 +30,7 @@ namespace FOG.Tests
             using (var environment = new He7Environment())
             {
                 ICalveNia project = environment.CreateAndOpenProject("Sections");
-                using (var window = new EditorWindow(environment, new FogCrossingSectionsEditor()))
+                using (var window = new EditorWindow<FogCrossingSectionsEditor>(environment))
                 {
                     project.Structure.CrossingSections.Editor.ShowWindow(true);
                     window.Click("btnAddItem");
@@ -53,7 +52,7 @@ namespace FOG.Tests
             using (var environment = new He7Environment())
             {
                 ICalveNia project = environment.CreateAndOpenProject("Curves");
-                using (var window = new EditorWindow(environment, new TabularDataEditorWindow()))
+                using (var window = new EditorWindow<TabularDataEditorWindow>(environment))
                 {
                     // as a basin's curve button opens it: at the type of curve the field asks for; a basin geometry
                     // has three columns (height, areas), the third kept in the Z of its points
@@ -78,7 +77,7 @@ namespace FOG.Tests
             using (var environment = new He7Environment())
             {
                 ICalveNia project = environment.CreateAndOpenProject("Series");
-                using (var window = new EditorWindow(environment, new FogTimeSeriesEditorWindow()))
+                using (var window = new EditorWindow<FogTimeSeriesEditorWindow>(environment))
                 {
                     project.Structure.TimeSeriesSet.Editor.ShowWindow((short)HeTypeTimeSeries.tsFlow);
                     window.Click("btnAddItem");
@@ -104,40 +103,17 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// A dockable window of the extension as the host creates it (OnCreate with the application), its
-        /// control shown in a window, with the extension environment the HystemExtran extension registers
-        /// at its start answering the extension of the test's project.
+        /// A dockable window of the extension as the host made it at start, its control shown in a window.
         /// </summary>
-        private sealed class EditorWindow : IDisposable
+        private sealed class EditorWindow<T> : IDisposable
         {
-            private readonly IDockableWindowDef m_definition;
             private readonly Host m_host;
-            private readonly EditorExtension m_extension;
-            private readonly DockableWindow m_window;
-            private readonly IFogExtensionEnvironment m_previousEnvironment;
-            private readonly IFogApplication m_fogApplication;
-            private readonly Form m_form = new Form();
+            private readonly Form m_form;
 
-            public EditorWindow(He7Environment environment, IDockableWindowDef definition)
+            public EditorWindow(He7Environment environment)
             {
-                IApplication application = environment.Repository.ConfigurationManager.Application;
-                m_host = ((MxApplication)application).Host;
-                m_extension = new EditorExtension(environment.Repository.ConfigurationManager.Extension);
-                m_host.Extensions.Add(m_extension);
-                m_fogApplication = new FogApplicationFactory().CreateApplication();
-                m_previousEnvironment = m_fogApplication.ExtensionEnvironment;
-                m_fogApplication.RegisterExtensionEnvironment(new HeExtensionEnvironment(
-                    Fake.Of<IFogExtensionLocator>((member, args) => m_extension)));
-
-                m_definition = definition;
-                m_definition.OnCreate(application);
-                m_window = new DockableWindow(m_definition);
-                m_host.DockableWindows.Add(m_window);
-                Control control = Control.FromHandle(new IntPtr(m_definition.ChildHWND));
-                control.Dock = DockStyle.Fill;
-                m_form.Size = new System.Drawing.Size(900, 700);
-                m_form.Controls.Add(control);
-                m_form.Show();
+                m_host = environment.Host;
+                m_form = environment.ShowDockableWindow<T>(900, 700);
             }
 
             public void Click(string name)
@@ -201,58 +177,8 @@ namespace FOG.Tests
 
             public void Dispose()
             {
-                m_definition.OnDestroy();
-                m_host.DockableWindows.Remove(m_window);
-                m_host.Extensions.Remove(m_extension);
-                // the environment the application had before (none, where no extension started yet)
-                typeof(FogAbstractApplication).GetProperty("ExtensionEnvironment").SetValue(m_fogApplication, m_previousEnvironment);
+                m_form.Controls.Clear();
                 m_form.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// The project's extension as the host lists it, with the editing context and the button
-        /// manager the editors bind to.
-        /// </summary>
-        private sealed class EditorExtension : IFogExtension, IExtension
-        {
-            private readonly IFogExtension m_extension;
-
-            public EditorExtension(IFogExtension extension)
-            {
-                m_extension = extension;
-                IFogEditorEvents events = Fake.Of<IFogEditorEvents>((member, args) => null);
-                Editor = Fake.Of<ICalveNiaEditingContext>((member, args) => member == "get_EditorEvents" ? events : null);
-                ButtonManager = Fake.Of<IFogButtonManager>((member, args) => null);
-            }
-
-            public IApplication Application => m_extension.Application;
-            public IFogApplicationDescription ApplicationDescription => null;
-            public IFogApplication FogApplication => new FogApplicationFactory().CreateApplication();
-            public ICalveNiaEditingContext Editor { get; }
-            public IFogDocumentEvents DocumentEvents => null;
-            public IFogActiveViewEvents ActiveViewEvents => null;
-            public bool Enabled => true;
-            public IFogButtonManager ButtonManager { get; }
-            public IFogConfigurationManager ConfigurationManager => m_extension.ConfigurationManager;
-            public ICalveNiaRepository ProjectRepository => m_extension.ProjectRepository;
-            public IFogProfileManager ProfileManager => null;
-            public IFogVisualizer Visualizer => null;
-            public IFogSettingsManager Options => m_extension.Options;
-            public ILicenseProxy License => null;
-            public IHelpFactory HelpFactory => null;
-            public string Name => "FOG editors test extension";
-
-            public void ShowAbout()
-            {
-            }
-
-            public void Startup(ref object initializationData)
-            {
-            }
-
-            public void Shutdown()
-            {
             }
         }
     }
