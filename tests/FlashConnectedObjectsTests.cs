@@ -48,12 +48,8 @@ namespace FOG.Tests
                 edit.StopEditing(true);
 
                 // the tool as the host creates it, made current; a click in the middle of the catchment
-                IFogConfigurationManager configuration = environment.Repository.ConfigurationManager;
                 var tool = new Fog.HystemExtran.Extension.Catchment.FlashConnectedObjectsTool();
-                ((ICommand)tool).OnCreate(configuration.Application);
-                typeof(Fog.Extension.Impl.FogMxGuiEntity).GetProperty("Extension", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tool, configuration.Extension, null);
-                Assert.True((bool)Invoke(tool, "IsEnabled"));
-                Invoke(tool, "OnClicked");
+                environment.Click(tool);
                 MapContext map = new ApplicationContext(structure.Application).DefaultMapContext;
                 map.ActiveView.Extent = He7Environment.Rectangle(900, 1900, 1300, 2300).Envelope;
                 System.Drawing.Point click = map.GetMouseCoordFromMapPoint(He7Environment.Point(1050, 2050));
@@ -66,14 +62,6 @@ namespace FOG.Tests
                 Assert.Same(pipes.ESRIFeatureClass, flashed.Class);
                 Assert.Equal("P1", pipes.GetRowValue<string>(flashed, StructureConstants.Pipes.PIPE_ID));
             }
-        }
-
-        /// <summary>
-        /// A method of the tool that its host's calls reach behind the licence check.
-        /// </summary>
-        private static object Invoke(object tool, string method)
-        {
-            return typeof(Fog.Extension.Impl.FogBaseMxCommandItem).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tool, null);
         }
     }
 }

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Windows.Forms;
 using CalveNia.HE7Flooding2D;
 using CalveNia.HE7Flooding2D.Structure;
@@ -42,14 +39,19 @@ namespace FOG.Tests
                 IFogElement inlets = structure[Flooding2DStructureConstants.Inlets.ELEMENT_NAME];
                 AddLayer(structure, inlets);
                 var tool = new Fog.HystemExtran.Flooding2D.Extension.Model.CreateInletTool();
-                Click(environment, tool);
                 var context = new FOG.Common.ApplicationContext(Application(environment));
 
-                var messages = WhileAnswering(form => false, form => { }, () =>
+                // in an edit session of the host's editor, as the tool asks
+                List<string> messages = null;
+                Session(environment, structure, () =>
                 {
-                    System.Drawing.Point mouse = context.DefaultMapContext.GetMouseCoordFromMapPoint(Environment.Point(1100, 2050));
-                    tool.OnMouseMove(0, 0, mouse.X, mouse.Y);
-                    tool.OnMouseDown(1, 0, mouse.X, mouse.Y);
+                    Click(environment, tool);
+                    messages = WhileAnswering(form => false, form => { }, () =>
+                    {
+                        System.Drawing.Point mouse = context.DefaultMapContext.GetMouseCoordFromMapPoint(Environment.Point(1100, 2050));
+                        tool.OnMouseMove(0, 0, mouse.X, mouse.Y);
+                        tool.OnMouseDown(1, 0, mouse.X, mouse.Y);
+                    });
                 });
 
                 Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
@@ -101,8 +103,9 @@ namespace FOG.Tests
                 Edit(structure, () => Environment.AddFeature(areas.ESRIFeatureClass, Donut(1100, 2010, 1150, 2030),
                     Field(areas, Flooding2DStructureConstants.GroundclassAreas.GROUND_CLASS), 3));
 
+                // in an edit session of the host's editor, as the command asks
                 var messages = WhileAnswering(form => false, form => { },
-                    () => Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand()));
+                    () => Session(environment, structure, () => Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand())));
 
                 Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
                 var pieces = new List<IPolygon4>();
@@ -271,50 +274,14 @@ namespace FOG.Tests
 
         /// <summary>
         /// A new project, opened as the repository opens it (its map document's layers in the map),
-        /// with the 2D plug-in the installation offers instantiated for it.
+        /// with the 2D plug-in the installation offers (the started extension's configuration manager
+        /// collected it) and its default data.
         /// </summary>
         private static IFogStructure Open(Environment environment, string name)
         {
-            // the installation's configuration offers the plug-in factories found beside the program
-            var factories = new FogPluginFactories();
-            factories.AddPluginFactories(new IPluginFactory[] { new CalveNia.HE7Flooding2D.Factories.FogHe7Flooding2DFactory() });
-            FieldInfo configuration = typeof(Environment).GetField("m_configuration", BindingFlags.NonPublic | BindingFlags.Instance);
-            configuration.SetValue(environment, new PluginConfiguration((IFogConfigurationManager)configuration.GetValue(environment), factories).GetTransparentProxy());
-
             IFogStructure structure = environment.CreateAndOpenProject(name).Structure;
-            Application(environment).OpenDocument(structure.Project.MxdFilePath);
-            factories.ExecuteInsertDefaultData();
+            ((IFogPluginFactoriesProvider)environment.Repository.ConfigurationManager).PluginFactories.ExecuteInsertDefaultData();
             return structure;
-        }
-
-        /// <summary>
-        /// The environment's configuration, offering the plug-in factories besides.
-        /// </summary>
-        private sealed class PluginConfiguration : RealProxy, IRemotingTypeInfo
-        {
-            private readonly IFogConfigurationManager m_configuration;
-            private readonly IFogPluginFactories m_factories;
-
-            public PluginConfiguration(IFogConfigurationManager configuration, IFogPluginFactories factories)
-                : base(typeof(IFogConfigurationManager))
-            {
-                m_configuration = configuration;
-                m_factories = factories;
-            }
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o)
-            {
-                return fromType == typeof(IFogConfigurationManager) || fromType == typeof(IFogPluginFactoriesProvider);
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                object result = call.MethodName == "get_PluginFactories" ? m_factories : call.MethodBase.Invoke(m_configuration, call.InArgs);
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
 
         /// <summary>
@@ -429,6 +396,14 @@ namespace FOG.Tests
         private static string Field(IFogElement element, string field)
         {
             return element.Fields.FindESRIName(field);
+        }
+
+        private static void Session(Environment environment, IFogStructure structure, Action action)
+        {
+            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
+            editor.StartEditing(structure.Workspace);
+            action();
+            editor.StopEditing(true);
         }
 
         private static void Edit(IFogStructure structure, Action action)

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using CalveNia.HE7Flooding2D.Factories;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
@@ -86,7 +83,7 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                ICalveNia source = With2DPlugin(environment.CreateAndOpenProject("Exported2D"));
+                ICalveNia source = environment.CreateAndOpenProject("Exported2D");
                 IFogElement sets = source.Structure[Set2D.ELEMENT_NAME];
                 var edit = (IWorkspaceEdit)source.Structure.Workspace;
                 edit.StartEditing(false);
@@ -106,7 +103,7 @@ namespace FOG.Tests
                 {
                     ((HystemExtran7Project)source).ExportNativeDatabase(database);
 
-                    var target = (FOGHystemExtranProject)With2DPlugin(environment.CreateAndOpenProject("Imported2D"));
+                    var target = (FOGHystemExtranProject)environment.CreateAndOpenProject("Imported2D");
                     target.ImportNativeDatabase(database, ImportDataTransferMode.All, new[] { HeNativeImportSection.Extran2DParameterSets });
 
                     sets = target.Structure[Set2D.ELEMENT_NAME];
@@ -233,50 +230,6 @@ namespace FOG.Tests
                 }
             }
             return rows;
-        }
-
-        /// <summary>
-        /// The project with the 2D plug-in, as an installation holding it instantiates the
-        /// plug-in for the project's structure and offers it through its configuration.
-        /// </summary>
-        private static ICalveNia With2DPlugin(ICalveNia project)
-        {
-            var factories = new FogPluginFactories();
-            factories.AddPluginFactories(new IPluginFactory[] { new FogHe7Flooding2DFactory() });
-            factories.InstantiatePlugins(project.Structure);
-            var configuration = (IFogConfigurationManager)new PluginConfiguration(project.ConfigurationManager, factories).GetTransparentProxy();
-            ((FOG.Project.CalveNia)project).Init(configuration, project.MxdFilePath, project.Metadata);
-            return project;
-        }
-
-        /// <summary>
-        /// The environment's configuration, offering the plug-in factories besides.
-        /// </summary>
-        private sealed class PluginConfiguration : RealProxy, IRemotingTypeInfo
-        {
-            private readonly IFogConfigurationManager m_configuration;
-            private readonly IFogPluginFactories m_factories;
-
-            public PluginConfiguration(IFogConfigurationManager configuration, IFogPluginFactories factories)
-                : base(typeof(IFogConfigurationManager))
-            {
-                m_configuration = configuration;
-                m_factories = factories;
-            }
-
-            public string TypeName { get; set; }
-
-            public bool CanCastTo(Type fromType, object o)
-            {
-                return fromType == typeof(IFogConfigurationManager) || fromType == typeof(IFogPluginFactoriesProvider);
-            }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                object result = call.MethodName == "get_PluginFactories" ? m_factories : call.MethodBase.Invoke(m_configuration, call.InArgs);
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
 
         private sealed class HeImportParameters : CalveNiaDataImportParameters, IHeProjectDataImportParameters

@@ -110,7 +110,8 @@ namespace FOG.Tests
                     pipe.Store();
                 });
 
-                Click(environment, new Fog.HystemExtran.Extension.Network.Design.RecalculateSlopeCommand());
+                // in an edit session of the host's editor, as the command asks
+                Session(environment, project.Structure, () => Click(environment, new Fog.HystemExtran.Extension.Network.Design.RecalculateSlopeCommand()));
 
                 // a HystemExtran slope is in percent: 0.4 m over 50 m; a pipe without levels has none
                 Assert.Equal(0.8, (double)pipes.GetRowValue(pipes.ESRIFeatureClass.GetFeature(1), StructureConstants.Pipes.SLOPE), 6);
@@ -199,17 +200,18 @@ namespace FOG.Tests
                     AddPipe(pipes, "P2", He7Environment.Line(1050, 2100, 1050, 2050), "M4", "M3");
                 });
                 var tool = new Fog.HystemExtran.Extension.Network.Design.SplitAndPasteTool();
-                Click(environment, tool);
                 var context = new FOG.Common.ApplicationContext(Application(environment));
 
-                // the dead end M3 picked, then the click beyond P1: the line from P2's other end to the click crosses P1
+                // in an edit session of the host's editor: the dead end M3 picked, then the click beyond P1: the line
+                // from P2's other end to the click crosses P1
                 var messages = new List<string>();
-                WhileAnswering(messages, form => false, form => { }, () =>
+                Session(environment, structure, () => WhileAnswering(messages, form => false, form => { }, () =>
                 {
+                    Click(environment, tool);
                     tool.OnStopSelect(He7Environment.Rectangle(1045, 2045, 1055, 2055));
                     System.Drawing.Point click = context.DefaultMapContext.GetMouseCoordFromMapPoint(He7Environment.Point(1050, 1950));
                     tool.OnMouseDown(1, 0, click.X, click.Y);
-                });
+                }));
 
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
 
@@ -248,6 +250,14 @@ namespace FOG.Tests
         private static IApplication Application(He7Environment environment)
         {
             return environment.Repository.ConfigurationManager.Application;
+        }
+
+        private static void Session(He7Environment environment, IFogStructure structure, Action action)
+        {
+            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
+            editor.StartEditing(structure.Workspace);
+            action();
+            editor.StopEditing(true);
         }
 
         private static void Edit(IFogStructure structure, Action action)

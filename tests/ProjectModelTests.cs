@@ -52,7 +52,7 @@ namespace FOG.Tests
                 ICalveNiaMetadata reopened = repository.GetProject(project.MxdFilePath).Metadata;
                 // the description is kept on one line
                 Assert.Equal("Harbour sewers, 2024 survey", reopened.Description);
-                Assert.Equal("tester", reopened.LastUser);
+                Assert.Equal(environment.Repository.ConfigurationManager.CurrentUser.UserName, reopened.LastUser);
             }
         }
 
