@@ -33,10 +33,12 @@ namespace FOG.Tests
                 using (var window = new EditorWindow<FogCrossingSectionsEditor>(environment))
                 {
                     project.Structure.CrossingSections.Editor.ShowWindow(true);
-                    window.Click("btnAddItem");
-                    window.AddRow(0.0, 0.0);
-                    window.AddRow(0.6, 1.2);
-                    window.Apply(project);
+                    window.Apply(project, () =>
+                    {
+                        window.Click("btnAddItem");
+                        window.AddRow(0.0, 0.0);
+                        window.AddRow(0.6, 1.2);
+                    });
                 }
 
                 IFOGSpecificObjectsCollection sections = project.Structure.CrossingSections;
@@ -56,11 +58,13 @@ namespace FOG.Tests
                 {
                     // as a basin's curve button opens it: at the type of curve the field asks for; a basin geometry
                     // has three columns (height, areas), the third kept in the Z of its points
-                    project.Structure.TabularData.Editor.ShowWindow((short)HeTypeTabularData.FogBasinGeometry);
-                    window.Click("btnAddItem");
-                    window.AddRow(0.0, 40.0, 42.0);
-                    window.AddRow(2.5, 40.0, 55.0);
-                    window.Apply(project);
+                    window.Apply(project, () =>
+                    {
+                        project.Structure.TabularData.Editor.ShowWindow((short)HeTypeTabularData.FogBasinGeometry);
+                        window.Click("btnAddItem");
+                        window.AddRow(0.0, 40.0, 42.0);
+                        window.AddRow(2.5, 40.0, 55.0);
+                    });
                 }
 
                 IFOGSpecificObjectsCollection curves = project.Structure.TabularData;
@@ -80,12 +84,14 @@ namespace FOG.Tests
                 using (var window = new EditorWindow<FogTimeSeriesEditorWindow>(environment))
                 {
                     project.Structure.TimeSeriesSet.Editor.ShowWindow((short)HeTypeTimeSeries.tsFlow);
-                    window.Click("btnAddItem");
-                    // a new series starts with a row at its start; the editor gives a new row the time a step (an hour)
-                    // after the last one, and the values are typed in
-                    window.Type(0, 1, 12.5);
-                    window.AddRow(null, 7.0);
-                    window.Apply(project);
+                    window.Apply(project, () =>
+                    {
+                        window.Click("btnAddItem");
+                        // a new series starts with a row at its start; the editor gives a new row the time a step (an
+                        // hour) after the last one, and the values are typed in
+                        window.Type(0, 1, 12.5);
+                        window.AddRow(null, 7.0);
+                    });
                 }
 
                 IFOGTimeSeriesSet set = project.Structure.TimeSeriesSet;
@@ -159,13 +165,15 @@ namespace FOG.Tests
             }
 
             /// <summary>
-            /// Apply, in an edit session on the project's workspace that is saved afterwards.
+            /// The entries, then Apply, in an edit session on the project's workspace that is saved afterwards (the
+            /// editors load their data afresh when a session starts).
             /// </summary>
-            public void Apply(ICalveNia project)
+            public void Apply(ICalveNia project, Action entries)
             {
                 IWorkspace workspace = project.Structure.Workspace;
                 var context = new FOG.Common.ApplicationContext(m_host.Application);
                 context.StartEditing(workspace);
+                entries();
                 Click("btnApply");
                 context.StopEditing(workspace, true);
             }

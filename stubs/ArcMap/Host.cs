@@ -183,6 +183,7 @@ namespace ArcMap
             foreach (DockableWindow window in DockableWindows)
             {
                 Try(() => window.Definition.OnDestroy(), "dockable window " + window.Name);
+                Try(() => window.Control?.Dispose(), "dockable window control");
             }
             foreach (IExtension extension in StartedExtensions.AsEnumerable().Reverse())
             {
