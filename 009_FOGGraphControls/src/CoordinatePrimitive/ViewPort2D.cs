@@ -55,7 +55,8 @@ namespace FOG.GraphControls.CoordinatePrimitive
         {
             get
             {
-                return DEFAULT_PHYSICAL_PORT;
+                // a copy: the view ports that take it zoom and extend it in place
+                return new Domain2D(DEFAULT_PHYSICAL_PORT);
             }
         }
 
