@@ -247,11 +247,16 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// The command's click, the named dialog answered and every message box read into the list.
+        /// The command's click in an edit session, the named dialog answered and every message box read into the
+        /// list.
         /// </summary>
         private static void Click(He7Environment environment, ICommand command, List<string> messages, Action<Form> answer, string dialog = "FormAssignHeght")
         {
+            // in an edit session of the host's editor, as the commands ask
+            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
+            editor.StartEditing(environment.Repository.CurrentProject.Structure.Workspace);
             WhileAnswering(messages, form => answer != null && form.Name == dialog, answer ?? (form => { }), () => environment.Click(command));
+            editor.StopEditing(true);
         }
 
         private static IApplication Application(He7Environment environment)
