@@ -134,17 +134,13 @@ namespace FOG.Tests
         }
 
         /// <summary>
-        /// The data transfer command's click as the licence check passes it on; the wizard it opens
+        /// The data transfer command's click as the host makes it; the wizard it opens
         /// is filled in by the action and closed, each field mapping dialog answered as the
         /// wizard's action last asked, and every message box read into the list.
         /// </summary>
         private static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
         {
             ESRI.ArcGIS.SystemUI.ICommand command = new Fog.HystemExtran.Extension.ImportExport.DataTransferCommand();
-            command.OnCreate(Application(environment));
-            typeof(Fog.Extension.Impl.FogMxGuiEntity).GetField("m_extension", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(command, environment.Repository.ConfigurationManager.Extension);
-            Assert.True((bool)command.GetType().GetMethod("IsEnabled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
             WhileAnswering(messages, form => form.GetType().Name == "HeImportWizardDialog" || form.GetType().Name == "HeImportWizardFieldMappingDialog", form =>
             {
                 if (form.GetType().Name == "HeImportWizardDialog")
@@ -156,7 +152,7 @@ namespace FOG.Tests
                 {
                     s_mapping(form);
                 }
-            }, () => command.GetType().GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, null));
+            }, () => environment.Click(command));
         }
 
         private static Action<Form> s_mapping;
