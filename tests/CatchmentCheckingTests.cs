@@ -39,7 +39,7 @@ namespace FOG.Tests
                 var messages = new List<string>();
 
                 // CatchmentCalculationCommand's click: the calculation dialog, answered with "Calculate"
-                WhileAnswering(messages, form => form.GetType().Name == "FOGHystemExtranCalculateAreaDialog",
+                NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "FOGHystemExtranCalculateAreaDialog",
                     form => ((Button)Find(form, "bttCalculate")).PerformClick(),
                     () => structure.Catchment.Calculate());
 
@@ -67,7 +67,7 @@ namespace FOG.Tests
                 var messages = new List<string>();
 
                 // CatchmentErrorCheckingCommand's click: the checks dialog, answered with every check chosen
-                WhileAnswering(messages, form => form.GetType().Name == "FogOldStyleValidationSettingsDialog", form =>
+                NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "FogOldStyleValidationSettingsDialog", form =>
                 {
                     var items = (CheckedListBox)Find(form, "clbCheckingItems");
                     for (int i = 0; i < items.Items.Count; i++)
@@ -106,7 +106,7 @@ namespace FOG.Tests
 
                 // StartTopologyCheckingCommand's click: in the checking dialog a rule is added (in the rule dialog: no
                 // overlaps among the catchments) and the whole project chosen
-                WhileAnswering(messages, form => form is FogCatchmentTopologyCheckingDialog || form is FogCatchmentTopologyRuleDialog, form =>
+                NetworkEditingTests.WhileAnswering(messages, form => form is FogCatchmentTopologyCheckingDialog || form is FogCatchmentTopologyRuleDialog, form =>
                 {
                     if (form is FogCatchmentTopologyRuleDialog)
                     {
@@ -210,46 +210,6 @@ namespace FOG.Tests
             using (var cursor = FOGCursor.MakeSearchCursor(element.ESRITable, filter, false))
             {
                 return cursor.Rows.ToList();
-            }
-        }
-
-        /// <summary>
-        /// Runs the action; the modal window it opens that the question picks is answered, every
-        /// other one (a message box) is read into the list and closed.
-        /// </summary>
-        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (isAnswered(form))
-                    {
-                        if (answered.Add(form))
-                        {
-                            form.BeginInvoke(answer, form);
-                        }
-                    }
-                    else
-                    {
-                        // Mono's message box keeps its text in a field of its own
-                        var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
             }
         }
     }

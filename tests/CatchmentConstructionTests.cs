@@ -180,9 +180,11 @@ namespace FOG.Tests
                 Edit(structure, () => structure.Catchment.CreateNewAreaFromUi(He7Environment.Rectangle(1000, 2000, 1100, 2100)));
 
                 // the build command's click, its dialog answered with OK
-                WhileAnswering(form => form.GetType().Name == "FOGHystemExtranBuildConnectionGeometriesDialog",
-                    form => ((Form)form).AcceptButton.PerformClick(),
+                bool answered = false;
+                NetworkEditingTests.WhileAnswering(new List<string>(), form => form.GetType().Name == "FOGHystemExtranBuildConnectionGeometriesDialog",
+                    form => { form.AcceptButton.PerformClick(); answered = true; },
                     () => structure.Catchment.BuildConnectionGeometries("Build connection geometries"));
+                Assert.True(answered);
 
                 IFogElement connections = structure[StructureConstants.ConnectionTable.ELEMENT_NAME];
                 var line = (IPolyline)connections.ESRIFeatureClass.GetFeature(1).Shape;
@@ -224,40 +226,6 @@ namespace FOG.Tests
                 ((IMxDocument)structure.Application.Document).FocusMap.AddLayer(CartoUtils.CreateFeatureLayer(element.LayerName, element.ESRIFeatureClass));
             }
             return structure;
-        }
-
-        /// <summary>
-        /// Runs the action, answering the modal dialog it shows; any other modal window is closed.
-        /// </summary>
-        private static void WhileAnswering(Func<Form, bool> isAnswered, Action<Form> answer, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (!isAnswered(form))
-                    {
-                        form.Close();
-                    }
-                    else if (answered.Add(form))
-                    {
-                        form.BeginInvoke(answer, form);
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            Assert.NotEmpty(answered);
         }
 
         private static void SelectAreaType(IFogStructure structure, HeSewerType type)

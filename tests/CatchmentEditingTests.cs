@@ -158,7 +158,7 @@ namespace FOG.Tests
                 Assert.Empty(Connections(structure));
 
                 var messages = new List<string>();
-                Session(environment, structure, () => WhileAnswering(form => false, form => { }, () => Click(environment, new AutomaticCatchmentAssignmentCommand()), messages));
+                Session(environment, structure, () => NetworkEditingTests.WhileAnswering(messages, form => false, form => { }, () => Click(environment, new AutomaticCatchmentAssignmentCommand())));
 
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
                 Assert.Equal(new[] { "C1 -> P1" }, Connections(structure));
@@ -306,12 +306,14 @@ namespace FOG.Tests
         /// </summary>
         private static void Join(He7Environment environment, string kept)
         {
-            WhileAnswering(form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
+            var messages = new List<string>();
+            NetworkEditingTests.WhileAnswering(messages, form => form is FOG.Project.Catchment.Construction.Merge.MergeFeaturesDialog, form =>
             {
                 var list = form.Controls.OfType<ListBox>().Single();
                 list.SelectedIndex = list.Items.Cast<object>().Select(item => item.ToString()).ToList().FindIndex(text => text.StartsWith(kept));
                 form.Controls.OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick();
             }, () => Click(environment, new JoinSelectedCatchmentsCommand()));
+            Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
         }
 
         /// <summary>
@@ -425,48 +427,6 @@ namespace FOG.Tests
             edit.StartEditing(false);
             action();
             edit.StopEditing(true);
-        }
-
-        /// <summary>
-        /// Runs the action; the modal windows the question picks are answered, every other one (a
-        /// message box) is read into the list and closed.
-        /// </summary>
-        private static void WhileAnswering(Func<Form, bool> isAnswered, Action<Form> answer, Action action, List<string> messages = null)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            var read = messages ?? new List<string>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (isAnswered(form))
-                    {
-                        if (answered.Add(form))
-                        {
-                            form.BeginInvoke(answer, form);
-                        }
-                    }
-                    else
-                    {
-                        // Mono's message box keeps its text in a field of its own
-                        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        read.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            Assert.True(messages != null || read.Count == 0, string.Join(Environment.NewLine, read));
         }
     }
 }

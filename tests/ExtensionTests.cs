@@ -63,34 +63,13 @@ namespace FOG.Tests
         /// </summary>
         internal static void WhileClosingMessages(List<string> messages, Action action)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (form.Modal)
-                    {
-                        messages.Add(MessageText(form));
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
+            NetworkEditingTests.WhileAnswering(messages, form => false, form => { }, action);
         }
 
         /// <summary>
         /// The text of a message box: Mono's message box form keeps it in a field of its own.
         /// </summary>
-        private static string MessageText(Form form)
+        internal static string MessageText(Form form)
         {
             FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             return text != null ? (string)text.GetValue(form) : form.Text;

@@ -488,55 +488,38 @@ namespace FOG.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the action; each dialog is filled in (where a fill is given) and confirmed with its OK button, each
+        /// message box read into the list, a question answered yes. Returns the texts of the message boxes.
+        /// </summary>
         private static List<string> Answering(Action<Form> fill, Action action)
         {
             var messages = new List<string>();
-            var answered = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
+            NetworkEditingTests.WhileAnswering(messages, form => OkButton(form) != null || YesButton(form) != null, form =>
             {
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible && !answered.Contains(form)).ToArray())
+                Button ok = OkButton(form);
+                if (ok != null)
                 {
-                    // Mono's message box keeps its text in a field of its own
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button
-                             ?? Descendants(form).OfType<Button>().FirstOrDefault(button => button.Text == "Ok");
-                    if (text == null && ok != null)
-                    {
-                        answered.Add(form);
-                        if (fill != null)
-                        {
-                            fill(form);
-                        }
-                        ok.PerformClick();
-                    }
-                    else
-                    {
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        // a question is answered yes
-                        Button yes = Descendants(form).OfType<Button>().FirstOrDefault(button => button.DialogResult == DialogResult.Yes || button.Text.Replace("&", "") == "Yes");
-                        if (yes != null)
-                        {
-                            yes.PerformClick();
-                        }
-                        else
-                        {
-                            form.Close();
-                        }
-                    }
+                    fill?.Invoke(form);
+                    ok.PerformClick();
                 }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
+                else
+                {
+                    messages.Add(ExtensionTests.MessageText(form));
+                    YesButton(form).PerformClick();
+                }
+            }, action);
             return messages;
+        }
+
+        private static Button OkButton(Form form)
+        {
+            return Flooding2DTests.OkButton(form) ?? Descendants(form).OfType<Button>().FirstOrDefault(button => button.Text == "Ok");
+        }
+
+        private static Button YesButton(Form form)
+        {
+            return Descendants(form).OfType<Button>().FirstOrDefault(button => button.DialogResult == DialogResult.Yes || button.Text.Replace("&", "") == "Yes");
         }
 
         private static IEnumerable<Control> Descendants(Control control)

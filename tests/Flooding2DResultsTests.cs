@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalveNia.HE7Flooding2D;
 using CalveNia.HE7Flooding2D.Structure;
@@ -189,7 +188,7 @@ namespace FOG.Tests
                 {
                     if (YesButton(form) != null)
                     {
-                        messages.Add("asked: " + MessageText(form));
+                        messages.Add("asked: " + ExtensionTests.MessageText(form));
                         YesButton(form).PerformClick();
                     }
                     else
@@ -373,12 +372,6 @@ namespace FOG.Tests
         private static Button YesButton(Form form)
         {
             return form.Controls.OfType<Button>().FirstOrDefault(button => button.Text.Replace("&", "") == "Yes");
-        }
-
-        private static string MessageText(Form form)
-        {
-            var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return text != null ? (string)text.GetValue(form) : form.Text;
         }
 
         private static void AddLayer(IFogStructure structure, IFogElement element)

@@ -168,35 +168,16 @@ namespace FOG.Tests
         private static List<string> AnswerDialogs(Action action)
         {
             var messages = new List<string>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToArray())
-                {
-                    var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                    var ok = form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button;
-                    if (text == null && ok != null)
-                    {
-                        ok.PerformClick();
-                    }
-                    else
-                    {
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
+            NetworkEditingTests.WhileAnswering(messages, form => OkButton(form) != null, form => OkButton(form).PerformClick(), action);
             return messages;
+        }
+
+        /// <summary>
+        /// The OK (accept) button of a dialog; a message box has none.
+        /// </summary>
+        internal static Button OkButton(Form form)
+        {
+            return form.GetType().DeclaringType == typeof(MessageBox) ? null : form.Controls.Find("btnOk", true).OfType<Button>().FirstOrDefault() ?? form.AcceptButton as Button;
         }
     }
 }

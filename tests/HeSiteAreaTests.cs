@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
@@ -41,7 +40,7 @@ namespace FOG.Tests
                 });
                 // without a selected catchment the click only tells so
                 var messages = new List<string>();
-                Session(environment, structure, () => WhileAnswering(messages, () => Click(environment, new CreateNewHousingEstateCommand())));
+                Session(environment, structure, () => ExtensionTests.WhileClosingMessages(messages, () => Click(environment, new CreateNewHousingEstateCommand())));
                 Assert.Single(messages);
                 ((IFeatureSelection)catchments.ESRIFeatureLayer).SelectFeatures(GdbUtils.CreateQueryFilter(string.Empty,
                     FogQueryConstructor.FieldEquals(catchments, StructureConstants.Catchments.CATCHMENT_ID, "C2")), esriSelectionResultEnum.esriSelectionResultNew, false);
@@ -151,34 +150,6 @@ namespace FOG.Tests
         {
             // enabled for the project in its edit session
             environment.Click(command);
-        }
-
-        /// <summary>
-        /// Runs the action, reading the text of each message box it shows into the list and closing it.
-        /// </summary>
-        private static void WhileAnswering(List<string> messages, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    // Mono's message box keeps its text in a field of its own
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
         }
 
         private static void Store(IFogElement element, string id, IGeometry shape)

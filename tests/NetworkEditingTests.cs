@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
@@ -306,6 +305,7 @@ namespace FOG.Tests
                 {
                     if (isAnswered(form))
                     {
+                        // answered after the tick, so that the ticks go on closing the messages the answer raises
                         if (answered.Add(form))
                         {
                             form.BeginInvoke(answer, form);
@@ -313,9 +313,7 @@ namespace FOG.Tests
                     }
                     else
                     {
-                        // Mono's message box keeps its text in a field of its own
-                        var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                        messages.Add(ExtensionTests.MessageText(form));
                         form.Close();
                     }
                 }

@@ -36,7 +36,7 @@ namespace FOG.Tests
 
                 // the dialog of the edit command, on the repository the project is current in (behind the licence
                 // check), answered as a user does: a description, then OK
-                WhileAnswering(messages, form => form.GetType().Name == "EditProjectDialog", form =>
+                NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "EditProjectDialog", form =>
                 {
                     form.Controls.Find("descriptionMultiEditBox", true).Single().Text = "Harbour sewers,\r\n2024 survey";
                     form.Controls.Find("newNotesMultiEditBox", true).Single().Text = "Survey of the quay imported";
@@ -191,7 +191,7 @@ namespace FOG.Tests
                 var manager = (He7ResultManager)structure.Simulation.ResultManager;
                 var messages = new List<string>();
                 IResultsImportOperationSummary summary = null;
-                WhileAnswering(messages, form => false, form => { }, () => summary = manager.ImportResult(file, new FOG.Project.Results.ResultImportOptions()));
+                NetworkEditingTests.WhileAnswering(messages, form => false, form => { }, () => summary = manager.ImportResult(file, new FOG.Project.Results.ResultImportOptions()));
                 Assert.Equal(new string[0], messages);
                 Assert.True(summary.IsSuccessful);
                 Assert.True(manager.SimulationResultExists);
@@ -235,47 +235,6 @@ namespace FOG.Tests
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
                 form.Close();
-            }
-        }
-
-        /// <summary>
-        /// Runs the action; the modal window it opens that the question picks is answered, every
-        /// other one (a message box) is read into the list and closed.
-        /// </summary>
-        private static void WhileAnswering(List<string> messages, Func<Form, bool> isAnswered, Action<Form> answer, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (isAnswered(form))
-                    {
-                        // answered after the tick, so that the ticks go on closing the messages the answer raises
-                        if (answered.Add(form))
-                        {
-                            form.BeginInvoke(answer, form);
-                        }
-                    }
-                    else
-                    {
-                        // Mono's message box keeps its text in a field of its own
-                        var text = form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        form.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.Geodatabase;
@@ -36,7 +35,7 @@ namespace FOG.Tests
 
                 var tool = Created(new Fog.HystemExtran.Extension.Network.Identify.ObjectInfoTool(), environment);
                 var messages = new List<string>();
-                WhileClosingMessages(messages, () => tool.OnStopSelect(He7Environment.Point(1000, 2000)));
+                ExtensionTests.WhileClosingMessages(messages, () => tool.OnStopSelect(He7Environment.Point(1000, 2000)));
 
                 Assert.True(messages.Count == 0, string.Join("\n", messages));
                 Form info = Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "FogObjectInfoTabDialog");
@@ -61,11 +60,11 @@ namespace FOG.Tests
 
                 var messages = new List<string>();
                 var command = Created(new Fog.HystemExtran.Extension.Network.Identify.GroupEditingCommand(), environment);
-                WhileClosingMessages(messages, () => command.OnClick());
+                ExtensionTests.WhileClosingMessages(messages, () => command.OnClick());
                 // the window lists the selected pipes on the pipes' page; the material is set in each row, then OK
                 var form = Application.OpenForms.OfType<FOG.Project.Objects.FogGroupEditingForm>().Single();
                 var tabs = form.Controls.OfType<TabControl>().Single();
-                WhileClosingMessages(messages, () => tabs.SelectedTab = tabs.TabPages.Cast<TabPage>()
+                ExtensionTests.WhileClosingMessages(messages, () => tabs.SelectedTab = tabs.TabPages.Cast<TabPage>()
                     .Single(page => ((IFogElementGroupEditing)page.Tag).Name == pipes.InternalName));
                 var grid = tabs.SelectedTab.Controls.OfType<DataGridView>().Single();
                 Assert.Equal(2, grid.Rows.Count);
@@ -73,7 +72,7 @@ namespace FOG.Tests
                 {
                     row.Cells[FOG.Project.DorneTia.HeStructureConstants.Pipes.MATERIAL].Value = "PVC";
                 }
-                WhileClosingMessages(messages, () => Descendants(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick());
+                ExtensionTests.WhileClosingMessages(messages, () => Descendants(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick());
 
                 Assert.True(messages.Count == 0, string.Join("\n", messages));
                 Assert.Equal(new object[] { "PVC", "PVC", null }, Enumerable.Range(1, 3).Select(oid =>
@@ -93,7 +92,7 @@ namespace FOG.Tests
 
                 var messages = new List<string>();
                 var tool = Created(new Fog.HystemExtran.Extension.Selection.RouteSelectionTool(), environment);
-                WhileClosingMessages(messages, () =>
+                ExtensionTests.WhileClosingMessages(messages, () =>
                 {
                     tool.OnClick();
                     // a click on the first manhole, then one on the last
@@ -121,12 +120,12 @@ namespace FOG.Tests
                 var messages = new List<string>();
                 var tool = Created(new Fog.HystemExtran.Extension.Selection.SelectAboveBelowCommand(), environment);
                 // a click on the middle of P2, the dialog answered: above
-                WhileAnswering(messages, "FogSelectAboveBelowDialog", form => Answer(form, Descendants(form).OfType<RadioButton>().First()),
+                NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "FogSelectAboveBelowDialog", form => Answer(form, Descendants(form).OfType<RadioButton>().First()),
                     () => tool.OnStopSelect(He7Environment.Rectangle(1074, 1999, 1076, 2001)));
                 Assert.True(messages.Count == 0, string.Join("\n", messages));
                 Assert.Equal(new[] { 1, 2, 4 }, SelectedOids(pipes));
                 // and below
-                WhileAnswering(messages, "FogSelectAboveBelowDialog", form => Answer(form, Descendants(form).OfType<RadioButton>().Last()),
+                NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "FogSelectAboveBelowDialog", form => Answer(form, Descendants(form).OfType<RadioButton>().Last()),
                     () => tool.OnStopSelect(He7Environment.Rectangle(1074, 1999, 1076, 2001)));
                 Assert.Equal(new[] { 2, 3 }, SelectedOids(pipes));
                 Assert.True(messages.Count == 0, string.Join("\n", messages));
@@ -147,14 +146,14 @@ namespace FOG.Tests
                 // the command's click opens the options window; only the manholes of the selected pipes are checked, then OK
                 var messages = new List<string>();
                 var command = Created(new Fog.HystemExtran.Extension.Selection.CompleteSelectionCommand(), environment);
-                WhileClosingMessages(messages, () => command.OnClick());
+                ExtensionTests.WhileClosingMessages(messages, () => command.OnClick());
                 var form = Application.OpenForms.OfType<FOG.Project.FOGCheckingForm>().Single();
                 var options = Descendants(form).OfType<CheckedListBox>().Single();
                 for (int i = 0; i < options.Items.Count; i++)
                 {
                     options.SetItemChecked(i, i == 0);
                 }
-                WhileClosingMessages(messages, () => Descendants(form).OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick());
+                ExtensionTests.WhileClosingMessages(messages, () => Descendants(form).OfType<Button>().Single(button => button.DialogResult == DialogResult.OK).PerformClick());
 
                 Assert.True(messages.Count == 0, string.Join("\n", messages));
                 Assert.Equal(new[] { 1, 2, 3 }, SelectedOids(structure[StructureConstants.Manholes.ELEMENT_NAME]));
@@ -175,14 +174,14 @@ namespace FOG.Tests
                 // the pipes chosen in the selectable layers' list; a rectangle over the first two pipes
                 structure.SelectableLayerCases.CurrentIndex = 1;
                 var rectangle = Created(new Fog.HystemExtran.Extension.Selection.RectSelectionTool(), environment);
-                WhileClosingMessages(messages, () => rectangle.OnStopSelect(He7Environment.Rectangle(1010, 1990, 1090, 2010)));
+                ExtensionTests.WhileClosingMessages(messages, () => rectangle.OnStopSelect(He7Environment.Rectangle(1010, 1990, 1090, 2010)));
                 Assert.Equal(new[] { 1, 2 }, SelectedOids(pipes));
 
                 // the selection manager: the selection saved under a name
                 var manager = Created(new Fog.HystemExtran.Extension.Selection.SelectionManagerCommand(), environment);
-                WhileClosingMessages(messages, () => manager.OnClick());
+                ExtensionTests.WhileClosingMessages(messages, () => manager.OnClick());
                 Form dialog = Application.OpenForms.OfType<FOG.Project.FogSelectionManagerDialog>().Single();
-                WhileAnswering(messages, "SelectionDetailsForm", form =>
+                NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "SelectionDetailsForm", form =>
                 {
                     Descendants(form).Single(control => control.Name == "m_txtName").Text = "Main line";
                     ((Button)Descendants(form).Single(control => control.Name == "m_btnOK")).PerformClick();
@@ -193,7 +192,7 @@ namespace FOG.Tests
                 var list = Descendants(dialog).OfType<ListView>().Single();
                 Assert.Equal("Main line", list.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
                 list.Items[0].Selected = true;
-                WhileClosingMessages(messages, () => ToolButton(dialog, "m_tsbApply").PerformClick());
+                ExtensionTests.WhileClosingMessages(messages, () => ToolButton(dialog, "m_tsbApply").PerformClick());
 
                 Assert.True(messages.Count == 0, string.Join("\n", messages));
                 Assert.Equal(new[] { 1, 2 }, SelectedOids(pipes));
@@ -297,49 +296,6 @@ namespace FOG.Tests
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
                 form.Close();
-            }
-        }
-
-        private static void WhileClosingMessages(List<string> messages, Action action)
-        {
-            WhileAnswering(messages, null, null, action);
-        }
-
-        /// <summary>
-        /// Runs the action; the modal window of the named type it opens is answered (after the
-        /// tick), every other one (a message box) is read into the list and closed.
-        /// </summary>
-        private static void WhileAnswering(List<string> messages, string windowType, Action<Form> answer, Action action)
-        {
-            var timer = new Timer { Interval = 50 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form.Visible).ToArray())
-                {
-                    if (form.GetType().Name == windowType)
-                    {
-                        if (answered.Add(form))
-                        {
-                            form.BeginInvoke(answer, form);
-                        }
-                        continue;
-                    }
-                    // Mono's message box keeps its text in a field of its own
-                    var text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
             }
         }
     }
