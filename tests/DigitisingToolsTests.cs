@@ -223,7 +223,14 @@ namespace FOG.Tests
         /// </summary>
         private static void Press(He7Environment environment, ITool tool, double x, double y)
         {
-            System.Drawing.Point point = Screen(environment, x, y);
+            Press(tool, Screen(environment, x, y));
+        }
+
+        /// <summary>
+        /// The mouse moved to the pixel and its left button pressed and let go there.
+        /// </summary>
+        internal static void Press(ITool tool, System.Drawing.Point point)
+        {
             tool.OnMouseMove(0, 0, point.X, point.Y);
             tool.OnMouseDown(1, 0, point.X, point.Y);
             tool.OnMouseUp(1, 0, point.X, point.Y);
@@ -238,7 +245,7 @@ namespace FOG.Tests
         /// <summary>
         /// The action in an edit session of the project started and saved in the host's editor, as a user does.
         /// </summary>
-        private static void Session(He7Environment environment, IFogStructure structure, Action action)
+        internal static void Session(He7Environment environment, IFogStructure structure, Action action)
         {
             var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
             editor.StartEditing(structure.Workspace);

@@ -179,25 +179,26 @@ namespace FOG.Tests
             extent.Project(document.FocusMap.SpatialReference);
             document.ActiveView.Extent = extent;
             var context = new FOG.Common.ApplicationContext(m_environment.Host.Application);
-            // the places clicked, in the coordinates of the imported file, as the map gives them back
-            Func<double, double, IPoint> click = (x, y) =>
+            IFogElement junctions = m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+            int count = junctions.RowCount;
+            var tool = new Fog.HystemExtran.Extension.Network.Design.NewManholesTool();
+            var messages = new List<string>();
+
+            // the new manholes tool in the host editor's session: a click 250 m from the junctions, one 3.6 m beside J2
+            // (within the tool's 20 pixels), both places given in the coordinates of the imported file
+            DigitisingToolsTests.Session(m_environment, m_project.Structure, () => NetworkEditingTests.WhileAnswering(messages, form => false, form => { }, () =>
             {
-                System.Drawing.Point pixel = context.DefaultMapContext.GetMouseCoordFromMapPoint(GeometryUtils.CreatePoint(x, y, network));
-                return context.DefaultMapContext.GetMapPointFromMouseCoord(pixel.X, pixel.Y);
-            };
+                m_environment.Click(tool);
+                DigitisingToolsTests.Press(tool, context.DefaultMapContext.GetMouseCoordFromMapPoint(GeometryUtils.CreatePoint(1500, 1250, network)));
+                DigitisingToolsTests.Press(tool, context.DefaultMapContext.GetMouseCoordFromMapPoint(GeometryUtils.CreatePoint(1503, 1002, network)));
+                ((ESRI.ArcGIS.SystemUI.ITool)tool).Deactivate();
+            }));
 
-            // as the new manholes tool snaps its clicks onto the junctions (20 pixels) in the host editor's session
-            var editor = (ESRI.ArcGIS.Editor.IEditor)m_environment.Host.Application.FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(m_project.Structure.Workspace);
-            var snapping = new FogSnappingAgent(context);
-            snapping.InitializeSnapping(m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME].ESRIFeatureClass);
-            bool away = snapping.SnapPoint(click(1500, 1250));
-            bool beside = snapping.SnapPoint(click(1503, 1002));
-            snapping.DisposeSnapping();
-            editor.StopEditing(false);
-
-            Assert.False(away);
-            Assert.True(beside);
+            // one junction added, where the first click was
+            Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+            Assert.Equal(count + 1, junctions.RowCount);
+            var added = (IPoint)GeometryUtils.Project(junctions.ESRIFeatureClass.GetFeature(count + 1).Shape, network);
+            Assert.True(((IProximityOperator)added).ReturnDistance(GeometryUtils.CreatePoint(1500, 1250, network)) < 5);
         }
 
         [Fact]
@@ -260,18 +261,13 @@ namespace FOG.Tests
             pipe.Store();
             var messages = new List<string>();
 
-            // the network error checking (what FogNetwork.PerformErrorChecking runs) with the check the EPANET network
-            // registers for pipes missing their nodes, on this project (the network itself reads the repository's current
-            // project, which this extension does not give); its dialog answered with the check chosen
-            var validations = new FOG.Project.Network.FogOldStyleValidations { Structure = m_project.Structure };
-            validations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_MISSING_MANHOLES,
-                new IFogLayerValidator[] { new FOG.Project.Validation.Layers.FogPipeMissingManholesValidator { Structure = m_project.Structure } }));
+            // the network error checking clicked; its dialog answered with the check for pipes missing their nodes chosen
             NetworkEditingTests.WhileAnswering(messages, form => form.GetType().Name == "FogOldStyleValidationSettingsDialog", form =>
             {
-                ((CheckedListBox)ProfileAndCustomizationTests.Find(form, "clbCheckingItems")).SetItemChecked(0, true);
+                var items = (CheckedListBox)ProfileAndCustomizationTests.Find(form, "clbCheckingItems");
+                items.SetItemChecked(items.Items.Cast<object>().Select(item => item.ToString()).ToList().IndexOf(FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_MISSING_MANHOLES), true);
                 ((Button)ProfileAndCustomizationTests.Find(form, "btnOK")).PerformClick();
-            }, () => new FOG.Project.Validation.FogOldStyleLayerValidator { Structure = m_project.Structure, Context = new FOG.Common.ApplicationContext(m_environment.Host.Application) }
-                         .PerformErrorChecking(validations));
+            }, () => m_environment.Click(new Fog.HystemExtran.Extension.Network.Design.NetworkErrorCheckingCommand()));
 
             // the summary names the one pipe found
             string summary = Assert.Single(messages);

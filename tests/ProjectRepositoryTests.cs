@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ArcMap;
 using ESRI.ArcGIS.Carto;
@@ -86,9 +87,7 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                ICalveNia part = environment.CreateAndOpenProject("Part");
-                ICalveNia whole = environment.CreateAndOpenProject("Whole");
-                environment.Repository.ConfigurationManager.Application.OpenDocument(whole.MxdFilePath);
+                ICalveNia whole = Open(environment, "Whole");
                 IFogElement pipes = whole.Structure[StructureConstants.Pipes.ELEMENT_NAME];
                 IFogElement catchments = whole.Structure[StructureConstants.Catchments.ELEMENT_NAME];
                 var edit = (IWorkspaceEdit)whole.Structure.Workspace;
@@ -118,12 +117,54 @@ namespace FOG.Tests
                 ((IFeatureSelection)catchments.ESRIFeatureLayer).SelectFeatures(GdbUtils.CreateQueryFilter(string.Empty,
                     FogQueryConstructor.FieldEquals(catchments, StructureConstants.Catchments.CATCHMENT_ID, "C1")), esriSelectionResultEnum.esriSelectionResultNew, false);
 
-                // what the repository's cut runs once its dialog is answered with the default options
-                whole.CutTo(part, new CutProjectOptions());
+                var messages = new List<string>();
+                string folder = Directory.CreateDirectory(Path.Combine(environment.Folder, "Cuts")).FullName;
 
+                // the cut command clicked; its dialog answered with a folder picked in the folder browser and the name
+                // "Part" (the options as they stand), the copy's progress windows run to their end, and the new project
+                // opened when asked
+                WhileAnswering(messages, form => form is CopyProjectDialog || form.Controls.OfType<TreeView>().Any() || form.GetType().Name == "ProgressBar"
+                    || form.Controls.OfType<Button>().Any(button => button.Text.Replace("&", "") == "Yes"), form =>
+                {
+                    if (form is CopyProjectDialog)
+                    {
+                        ((Button)form.Controls.Find("projectSelectPathButton", true).Single()).PerformClick();
+                        form.Controls.Find("modelNameEditBox", true).Single().Text = "Part";
+                        ((Button)form.Controls.Find("okButton", true).Single()).PerformClick();
+                    }
+                    else if (form.Controls.OfType<TreeView>().Any())
+                    {
+                        Browse(form, folder);
+                    }
+                    else if (form.GetType().Name != "ProgressBar")
+                    {
+                        form.Controls.OfType<Button>().First(button => button.Text.Replace("&", "") == "Yes").PerformClick();
+                    }
+                }, () => environment.Click(new Fog.HystemExtran.Extension.ProjectManagement.CutProjectCommand()));
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                ICalveNia part = environment.Repository.CurrentProject;
+                Assert.Equal(Path.Combine(Path.Combine(folder, "Part"), "Part.mxd"), part.MxdFilePath);
                 Assert.Equal(new[] { "P1", "P2" }, Ids(part.Structure[StructureConstants.Pipes.ELEMENT_NAME]));
                 Assert.Equal(new[] { "C1" }, Ids(part.Structure[StructureConstants.Catchments.ELEMENT_NAME]));
             }
+        }
+
+        /// <summary>
+        /// Mono's folder browser answered: its tree opened node by node down to the folder, the folder's node clicked, OK.
+        /// </summary>
+        private static void Browse(Form browser, string folder)
+        {
+            TreeView tree = browser.Controls.OfType<TreeView>().Single();
+            PropertyInfo path = tree.Nodes[0].GetType().GetProperty("RealPath");
+            TreeNode node = tree.Nodes[0];
+            while (Convert.ToString(path.GetValue(node)) != folder)
+            {
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().First(child => (folder + "/").StartsWith(Convert.ToString(path.GetValue(child)).TrimEnd('/') + "/"));
+            }
+            tree.SelectedNode = node;
+            browser.AcceptButton.PerformClick();
         }
 
         private static IEnumerable<string> Ids(IFogElement element)
