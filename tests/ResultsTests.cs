@@ -325,7 +325,6 @@ namespace FOG.Tests
             {
                 ICalveNia project = environment.CreateAndOpenProject("Viewer");
                 He7ResultManager manager = LoadResult(project);
-                UseViewerWindows(project);
 
                 // the pipe flows chosen in the result type combobox; what the tool's click on R1 reaches
                 IFogTimeSeriesDescriptions types = project.Structure.SimulationTimeSeriesTypes;
@@ -340,36 +339,6 @@ namespace FOG.Tests
                 Assert.Equal(new[] { 250.0, 50.0 }, new[] { series.GetDataValue(0), series.GetDataValue(1) });
                 Assert.Same(viewer.CurrentData, viewer.Viewer.TimeSeriesDataSet);
                 CloseForms();
-            }
-        }
-
-        /// <summary>
-        /// The viewer windows of the simulation, as the extension environment's collection makes
-        /// them (the harness's application has no environment): a window of the time series viewer
-        /// with the viewer control of the project's configuration.
-        /// </summary>
-        private static void UseViewerWindows(ICalveNia project)
-        {
-            typeof(FogSimulation).GetField("m_timeSeriesViewerWindows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(project.Structure.Simulation, new ViewerWindows(project));
-        }
-
-        private sealed class ViewerWindows : FogWindowCollection
-        {
-            private readonly ICalveNia m_project;
-
-            public ViewerWindows(ICalveNia project)
-            {
-                m_project = project;
-            }
-
-            public override IFOGWindow CreateNewWindow()
-            {
-                ITimeSerieViewerControl control = m_project.GuiConfiguration.TimeSeriesViewerControl;
-                control.Project = m_project;
-                var window = new FOGWindowDialog(new FOG.GraphControls.FormTimeSeriesViewer { Viewer = control });
-                AvailableWindows.Add(window);
-                return window;
             }
         }
 

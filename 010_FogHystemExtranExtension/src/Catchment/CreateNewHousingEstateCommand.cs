@@ -9,7 +9,7 @@ namespace Fog.HystemExtran.Extension.Catchment
   [ClassInterface(ClassInterfaceType.None)]
   [ComVisible(true)]
   [Guid("1a1cea95-0a69-4c8a-a7b8-6956bbbf190d")]
-  public class CreateNewHousingEstateCommand: Fog.Extension.Impl.FogMxCommand
+  public class CreateNewHousingEstateCommand: He7CatchmentEngineCommand
   {
     public CreateNewHousingEstateCommand()
     {
@@ -26,32 +26,9 @@ namespace Fog.HystemExtran.Extension.Catchment
       });
     }
 
-    /// <summary>
-    /// NotApplicableDataException is reported as an info message instead of an error; any other
-    /// exception propagates.
-    /// </summary>
-    protected override void OnClicked()
+    protected override void Run(IHe7CatchmentEngine engine)
     {
-      try
-      {
-        if (CurrentProject.Structure.Catchment != null)
-          ((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment).CreateNewHousingEstate();
-      }
-      catch (global::FOG.Project.NotApplicableDataException exc)
-      {
-        Context.ShowInfoMessage(exc.Message);
-      }
-    }
-
-    /// <summary>
-    /// Only enabled while the project workspace is in edit state, as creating an estate changes
-    /// catchment data.
-    /// </summary>
-    protected override bool IsEnabled()
-    {
-      return base.IsEnabled()
-           && CurrentProjectType == ProjectTypes.Project
-           && Context.IsWorkspaceInEditState(CurrentProject.Structure.Workspace);
+      engine.CreateNewHousingEstate();
     }
   }
 }

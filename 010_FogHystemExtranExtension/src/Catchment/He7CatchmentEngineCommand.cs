@@ -29,7 +29,7 @@ namespace Fog.HystemExtran.Extension.Catchment
 
     /// <summary>
     /// Only enabled in a HystemExtran 7 project whose workspace is in edit state, as the command
-    /// changes catchment data.
+    /// changes catchment data (creating an estate, filling or dividing areas).
     /// </summary>
     protected override bool IsEnabled()
     {
