@@ -145,7 +145,6 @@ namespace FOG.Tests
         /// </summary>
         private static IDynamicResultLayer AddFlowLayer(He7ResultManager manager)
         {
-            GC.KeepAlive(new Fog.HystemExtran.Extension.HeExtension());
             var layers = (FogResultLayersManager)manager.ResultLayerManager;
             IFogResultLayerInfo info = layers.ResultLayers[He7ResultLayersManager.FLOW_LAYER];
             info.IsVisible = true;
@@ -168,7 +167,6 @@ namespace FOG.Tests
             using (var environment = new He7Environment())
             {
                 He7ResultManager manager = LoadResult(environment.CreateAndOpenProject("Layers"));
-                GC.KeepAlive(new Fog.HystemExtran.Extension.HeExtension());
 
                 NetworkEditingTests.Click(environment, new Fog.HystemExtran.Extension.Results.ResultsLayersCommand());
                 Form dialog = Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "ResultLayersManagerDialog");
@@ -191,7 +189,6 @@ namespace FOG.Tests
             using (var environment = new He7Environment())
             {
                 He7ResultManager manager = LoadResult(environment.CreateAndOpenProject("Unique"));
-                GC.KeepAlive(new Fog.HystemExtran.Extension.HeExtension());
                 var layers = (FogResultLayersManager)manager.ResultLayerManager;
                 var info = new FogDynamicResultLayerConstructionParameters(new FogResultLayerFullName("Flows", "Flows", string.Empty, "l/s"),
                     StructureConstants.Pipes.ELEMENT_NAME, "Flows", 0, SimulationResultsValueType.UniqueValues, null) { IsVisible = true };

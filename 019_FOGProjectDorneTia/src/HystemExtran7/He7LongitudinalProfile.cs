@@ -53,7 +53,6 @@ namespace FOG.Project.HystemExtran7
                 SecondRowPart = new ProfileManholeRowInfo(LongitudinalProfileConstants.ManholeBottom, FOG.Common.Properties.Resources.MANHOLE_BOTTOM_CURVE_NAME,
                     UNIT_M, StructureConstants.Manholes.BOTTOM_LEVEL)
             });
-            Add(new ProfileManholeAccumulatedLengthRowInfo(LongitudinalProfileConstants.AccumulatedLengthAtManhole, Resources.PROFILE_MANHOLE_LENGTH, UNIT_M));
             Add(new ProfilePipeRowInfo(LongitudinalProfileConstants.PipeID, Resources.PROFILE_PIPE_ID, null, StructureConstants.Pipes.PIPE_ID));
             // at each manhole the invert of the pipe coming in and that of the pipe going out
             Add(new ProfilePipeTwoSidesVerticalRowInfo(LongitudinalProfileConstants.PipeLevels, Resources.PROFILE_PIPE_LEVELS, UNIT_M,
