@@ -204,11 +204,8 @@ namespace FOG.Tests
         /// </summary>
         private static void Apply(He7Environment environment, IFogStructure structure, LongitudalProfileDialog dialog, List<string> messages)
         {
-            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(structure.Workspace);
-            WhileAnswering(messages, form => false, form => { },
-                () => ((ToolStrip)dialog.Controls.Find("toolBar", true).Single()).Items["btnApplyChanges"].PerformClick());
-            editor.StopEditing(true);
+            DigitisingToolsTests.Session(environment, structure, () => WhileAnswering(messages, form => false, form => { },
+                () => ((ToolStrip)dialog.Controls.Find("toolBar", true).Single()).Items["btnApplyChanges"].PerformClick()));
         }
 
         private static void Status(Form form)
@@ -253,10 +250,8 @@ namespace FOG.Tests
         private static void Click(He7Environment environment, ICommand command, List<string> messages, Action<Form> answer, string dialog = "FormAssignHeght")
         {
             // in an edit session of the host's editor, as the commands ask
-            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(environment.Repository.CurrentProject.Structure.Workspace);
-            WhileAnswering(messages, form => answer != null && form.Name == dialog, answer ?? (form => { }), () => environment.Click(command));
-            editor.StopEditing(true);
+            DigitisingToolsTests.Session(environment, environment.Repository.CurrentProject.Structure,
+                () => WhileAnswering(messages, form => answer != null && form.Name == dialog, answer ?? (form => { }), () => environment.Click(command)));
         }
 
         private static IApplication Application(He7Environment environment)

@@ -39,7 +39,7 @@ namespace FOG.Tests
                 Edit(structure, () => Store(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1100, 2100)));
 
                 // the polygon drawn over the north-east quarter of C1
-                Session(environment, structure, () => Draw(environment, new CreateDisjointCatchmentTool(), 1050, 2050, 1150, 2050, 1150, 2150, 1050, 2150));
+                DigitisingToolsTests.Session(environment, structure, () => Draw(environment, new CreateDisjointCatchmentTool(), 1050, 2050, 1150, 2050, 1150, 2150, 1050, 2150));
 
                 Dictionary<string, double> areas = Areas(catchments);
                 Assert.Equal(10000.0, areas["C1"], 3);
@@ -60,7 +60,7 @@ namespace FOG.Tests
                 Edit(structure, () => Store(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1200, 2100)));
 
                 // a hole 20 m by 20 m inside C1
-                Session(environment, structure, () => Draw(environment, new CutAreaOutFromCatchmentTool(), 1090, 2040, 1110, 2040, 1110, 2060, 1090, 2060));
+                DigitisingToolsTests.Session(environment, structure, () => Draw(environment, new CutAreaOutFromCatchmentTool(), 1090, 2040, 1110, 2040, 1110, 2060, 1090, 2060));
 
                 Assert.Equal(new[] { 19600.0 }, Areas(catchments).Values.Select(a => Math.Round(a, 3)));
             }
@@ -77,7 +77,7 @@ namespace FOG.Tests
                 Edit(structure, () => Store(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1200, 2100)));
 
                 // a polygon across the middle of C1
-                Session(environment, structure, () => Draw(environment, new SplitCatchmentsByPolygonTool(), 1050, 1990, 1150, 1990, 1150, 2110, 1050, 2110));
+                DigitisingToolsTests.Session(environment, structure, () => Draw(environment, new SplitCatchmentsByPolygonTool(), 1050, 1990, 1150, 1990, 1150, 2110, 1050, 2110));
 
                 Assert.Equal(new[] { 5000.0, 5000.0, 10000.0 }, Areas(catchments).Values.OrderBy(a => a).Select(a => Math.Round(a, 3)));
             }
@@ -99,7 +99,7 @@ namespace FOG.Tests
                 Select(catchments, null);
 
                 // the join command, its dialog answered with C2 as the area to keep
-                Session(environment, structure, () => Join(environment, "C2"));
+                DigitisingToolsTests.Session(environment, structure, () => Join(environment, "C2"));
 
                 Dictionary<string, double> areas = Areas(catchments);
                 Assert.Equal(new[] { "C2" }, areas.Keys);
@@ -107,7 +107,7 @@ namespace FOG.Tests
 
                 // the delete command on the joined area, selected again
                 Select(catchments, "C2");
-                Session(environment, structure, () => Click(environment, new DeleteSelectedCatchmentsCommand()));
+                DigitisingToolsTests.Session(environment, structure, () => Click(environment, new DeleteSelectedCatchmentsCommand()));
 
                 Assert.Empty(Areas(catchments));
             }
@@ -124,7 +124,7 @@ namespace FOG.Tests
                 Edit(structure, () => StoreConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1000, 2110, 1200, 2110)));
 
                 // a catchment drawn next to P1, connected to it, then split by a line 50 m from its west side
-                Session(environment, structure, () =>
+                DigitisingToolsTests.Session(environment, structure, () =>
                 {
                     Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1200, 2000, 1200, 2100, 1000, 2100);
                     Draw(environment, new SplitCatchmentsByPolylineTool(), 1050, 1990, 1050, 2110);
@@ -135,7 +135,7 @@ namespace FOG.Tests
 
                 // the join command, its dialog answered with the larger part as the area to keep
                 Select(catchments, null);
-                Session(environment, structure, () => Join(environment, kept));
+                DigitisingToolsTests.Session(environment, structure, () => Join(environment, kept));
 
                 Assert.Equal(20000.0, Assert.Single(Areas(catchments)).Value, 3);
                 Assert.Equal(new[] { kept + " -> P1" }, Connections(structure));
@@ -158,7 +158,7 @@ namespace FOG.Tests
                 Assert.Empty(Connections(structure));
 
                 var messages = new List<string>();
-                Session(environment, structure, () => NetworkEditingTests.WhileAnswering(messages, form => false, form => { }, () => Click(environment, new AutomaticCatchmentAssignmentCommand())));
+                DigitisingToolsTests.Session(environment, structure, () => NetworkEditingTests.WhileAnswering(messages, form => false, form => { }, () => Click(environment, new AutomaticCatchmentAssignmentCommand())));
 
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
                 Assert.Equal(new[] { "C1 -> P1" }, Connections(structure));
@@ -180,7 +180,7 @@ namespace FOG.Tests
                 });
                 var tool = new ManualCatchmentAssignmentCommand();
 
-                Session(environment, structure, () =>
+                DigitisingToolsTests.Session(environment, structure, () =>
                 {
                     // the click opens the assignment window, offering the combined connection points first
                     Click(environment, tool);
@@ -216,7 +216,7 @@ namespace FOG.Tests
                 });
                 var tool = new ManualCatchmentAssignmentCommand();
 
-                Session(environment, structure, () =>
+                DigitisingToolsTests.Session(environment, structure, () =>
                 {
                     // a catchment drawn between the two, connected to the nearer P1
                     Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1100, 2000, 1100, 2100, 1000, 2100);
@@ -253,7 +253,7 @@ namespace FOG.Tests
                         StoreConnectionPoint(structure, id, HeSewerType.Combined, line);
                     }
                 });
-                Session(environment, structure, () =>
+                DigitisingToolsTests.Session(environment, structure, () =>
                 {
                     Draw(environment, new CreateCatchmentTool(), 1000, 2000, 1100, 2000, 1100, 2100, 1000, 2100);
                     Draw(environment, new CreateCatchmentTool(), 1200, 2000, 1300, 2000, 1300, 2100, 1200, 2100);
@@ -262,7 +262,7 @@ namespace FOG.Tests
 
                 // P1 selected, the command's click
                 Select(points, "P1");
-                Session(environment, structure, () => Click(environment, new DeleteSelectedConnectionPointsCommand()));
+                DigitisingToolsTests.Session(environment, structure, () => Click(environment, new DeleteSelectedConnectionPointsCommand()));
 
                 Assert.Equal(1, points.RowCount);
                 Assert.Equal("P2", points.GetRowValue<string>(points.ESRIFeatureClass.GetFeature(2), StructureConstants.ConnectionPoints.CONNECTION_POINT_ID));
@@ -413,14 +413,6 @@ namespace FOG.Tests
         /// <summary>
         /// The action in an edit session of the project started and saved in the host's editor, as a user does.
         /// </summary>
-        private static void Session(He7Environment environment, IFogStructure structure, Action action)
-        {
-            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(structure.Workspace);
-            action();
-            editor.StopEditing(true);
-        }
-
         private static void Edit(IFogStructure structure, Action action)
         {
             var edit = (IWorkspaceEdit)structure.Workspace;

@@ -71,7 +71,7 @@ namespace FOG.Tests
 
                 // in an edit session of the host's editor, as the tool asks
                 List<string> messages = null;
-                Session(environment, structure, () =>
+                DigitisingToolsTests.Session(environment, structure, () =>
                 {
                     Click(environment, tool);
                     messages = WhileAnswering(form => false, form => { }, () =>
@@ -133,7 +133,7 @@ namespace FOG.Tests
 
                 // in an edit session of the host's editor, as the command asks
                 var messages = WhileAnswering(form => false, form => { },
-                    () => Session(environment, structure, () => Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand())));
+                    () => DigitisingToolsTests.Session(environment, structure, () => Click(environment, new Fog.HystemExtran.Flooding2D.Extension.Tools.SplitDonutGroundclassAreasCommand())));
 
                 Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
                 var pieces = new List<IPolygon4>();
@@ -417,14 +417,6 @@ namespace FOG.Tests
         private static string Field(IFogElement element, string field)
         {
             return element.Fields.FindESRIName(field);
-        }
-
-        private static void Session(Environment environment, IFogStructure structure, Action action)
-        {
-            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(structure.Workspace);
-            action();
-            editor.StopEditing(true);
         }
 
         private static void Edit(IFogStructure structure, Action action)

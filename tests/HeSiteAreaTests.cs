@@ -40,12 +40,12 @@ namespace FOG.Tests
                 });
                 // without a selected catchment the click only tells so
                 var messages = new List<string>();
-                Session(environment, structure, () => ExtensionTests.WhileClosingMessages(messages, () => Click(environment, new CreateNewHousingEstateCommand())));
+                DigitisingToolsTests.Session(environment, structure, () => ExtensionTests.WhileClosingMessages(messages, () => Click(environment, new CreateNewHousingEstateCommand())));
                 Assert.Single(messages);
                 ((IFeatureSelection)catchments.ESRIFeatureLayer).SelectFeatures(GdbUtils.CreateQueryFilter(string.Empty,
                     FogQueryConstructor.FieldEquals(catchments, StructureConstants.Catchments.CATCHMENT_ID, "C2")), esriSelectionResultEnum.esriSelectionResultNew, false);
 
-                Session(environment, structure, () => Click(environment, new CreateNewHousingEstateCommand()));
+                DigitisingToolsTests.Session(environment, structure, () => Click(environment, new CreateNewHousingEstateCommand()));
 
                 IFogElement sites = structure[((IHe7RunoffDataset)structure.RunoffDataset).PointSourceElementName];
                 IFeature site = Features(sites).Single();
@@ -64,7 +64,7 @@ namespace FOG.Tests
                 Edit(structure, () => Store(structure[StructureConstants.Manholes.ELEMENT_NAME], "M1", He7Environment.Point(1000, 2000)));
                 var tool = new CreateConsumerTool();
 
-                Session(environment, structure, () =>
+                DigitisingToolsTests.Session(environment, structure, () =>
                 {
                     Click(environment, tool);
                     var context = new FOG.Common.ApplicationContext(Application(environment));
@@ -97,7 +97,7 @@ namespace FOG.Tests
                     Store(structure[He7StructureConstants.Roads.ELEMENT_NAME], "R1", He7Environment.Rectangle(1050, 2000, 1100, 2020));
                 });
 
-                Session(environment, structure, () => Click(environment, new He7FillCatchmentsWithAreaCommand()));
+                DigitisingToolsTests.Session(environment, structure, () => Click(environment, new He7FillCatchmentsWithAreaCommand()));
 
                 IFeature green = Features(greens).Single();
                 Assert.Equal(4000.0, ((IArea)green.Shape).Area, 3);
@@ -119,7 +119,7 @@ namespace FOG.Tests
                     Store(roads, "R1", He7Environment.Rectangle(1040, 2040, 1120, 2060));
                 });
 
-                Session(environment, structure, () => Click(environment, new He7DivideSiteAreasOnCatchmentBorderCommand()));
+                DigitisingToolsTests.Session(environment, structure, () => Click(environment, new He7DivideSiteAreasOnCatchmentBorderCommand()));
 
                 // the larger part keeps the road's ID
                 Dictionary<string, double> parts = Features(roads).ToDictionary(road => roads.GetRowValue<string>(road, roads.Fields.IDFieldName),
@@ -171,14 +171,6 @@ namespace FOG.Tests
         /// <summary>
         /// The action in an edit session of the project started and saved in the host's editor, as a user does.
         /// </summary>
-        private static void Session(He7Environment environment, IFogStructure structure, Action action)
-        {
-            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(structure.Workspace);
-            action();
-            editor.StopEditing(true);
-        }
-
         private static void Edit(IFogStructure structure, Action action)
         {
             var edit = (IWorkspaceEdit)structure.Workspace;

@@ -110,7 +110,7 @@ namespace FOG.Tests
                 });
 
                 // in an edit session of the host's editor, as the command asks
-                Session(environment, project.Structure, () => Click(environment, new Fog.HystemExtran.Extension.Network.Design.RecalculateSlopeCommand()));
+                DigitisingToolsTests.Session(environment, project.Structure, () => Click(environment, new Fog.HystemExtran.Extension.Network.Design.RecalculateSlopeCommand()));
 
                 // a HystemExtran slope is in percent: 0.4 m over 50 m; a pipe without levels has none
                 Assert.Equal(0.8, (double)pipes.GetRowValue(pipes.ESRIFeatureClass.GetFeature(1), StructureConstants.Pipes.SLOPE), 6);
@@ -204,7 +204,7 @@ namespace FOG.Tests
                 // in an edit session of the host's editor: the dead end M3 picked, then the click beyond P1: the line
                 // from P2's other end to the click crosses P1
                 var messages = new List<string>();
-                Session(environment, structure, () => WhileAnswering(messages, form => false, form => { }, () =>
+                DigitisingToolsTests.Session(environment, structure, () => WhileAnswering(messages, form => false, form => { }, () =>
                 {
                     Click(environment, tool);
                     tool.OnStopSelect(He7Environment.Rectangle(1045, 2045, 1055, 2055));
@@ -249,14 +249,6 @@ namespace FOG.Tests
         internal static IApplication Application(He7Environment environment)
         {
             return environment.Repository.ConfigurationManager.Application;
-        }
-
-        private static void Session(He7Environment environment, IFogStructure structure, Action action)
-        {
-            var editor = (ESRI.ArcGIS.Editor.IEditor)Application(environment).FindExtensionByName("ESRI Object Editor");
-            editor.StartEditing(structure.Workspace);
-            action();
-            editor.StopEditing(true);
         }
 
         private static void Edit(IFogStructure structure, Action action)
