@@ -7,10 +7,12 @@ using System.Threading;
 using System.Windows.Forms;
 using ArcMap;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.SystemUI;
 using FOG.Common;
 using FOG.Interfaces;
 using FOG.Project;
+using FOG.Project.FOG4Epanet;
 using FOG.Project.HystemExtran7;
 using Fog.HystemExtran.Extension;
 using Xunit;
@@ -20,9 +22,9 @@ using static FOG.Tests.NetworkEditingTests;
 namespace FOG.Tests
 {
     /// <summary>
-    /// The session (log on, log off), help, network statistics and the time demonstration of a HystemExtran 7
-    /// project: the commands' clicks as the host makes them once the licence check lets them through, their dialogs
-    /// answered as a user does.
+    /// The session (log on, log off), help and network statistics of a HystemExtran 7 project and the time
+    /// demonstration of an EPANET one: the commands' clicks as the host makes them once the licence check lets
+    /// them through, their dialogs answered as a user does.
     /// </summary>
     [Collection("Host")]
     public class SessionAndDemonstrationTests
@@ -165,9 +167,18 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                ICalveNia project = environment.CreateAndOpenProject("Demonstration");
-                ISimulationTimer timer = LoadResult(project);
-                long start = new DateTime(2020, 6, 1, 10, 0, 0).Ticks / TimeSpan.TicksPerSecond;
+                // a HystemExtran project with a result: 007 keeps the time management commands disabled there
+                LoadResult(environment.CreateAndOpenProject("Demonstration"));
+                foreach (ICommand command in new ICommand[] { new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand(),
+                    new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand(), new Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand(),
+                    new Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand() })
+                {
+                    command.OnCreate(environment.Host.Application);
+                    Assert.False(command.Enabled, command.GetType().Name + " is enabled");
+                }
+
+                ISimulationTimer timer = RunEpanet(environment);
+                long start = timer.FirstTimeStep;
                 var messages = new List<string>();
 
                 // the settings dialog: an update every tenth of a second, a step of 5 minutes
@@ -178,37 +189,60 @@ namespace FOG.Tests
                     var units = (ComboBox)form.Controls.Find("cmbDemoStepUnits", true).Single();
                     units.SelectedIndex = 1;
                     ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
-                }, () => ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand()));
+                }, () => environment.Click(new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand()));
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
                 Assert.Equal(TimeSpan.FromSeconds(0.1), timer.AnimationTimerUpdateInterval);
                 Assert.Equal(TimeSpan.FromMinutes(5), timer.AnimationStep);
 
                 // run: the demonstration steps on to the last time and ends there
-                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                environment.Click(new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
                 Assert.True(WaitUntil(() => !timer.IsAnimationMode && timer.CurrentTimeStep == start + 600));
 
                 // stop: back to the first time
                 timer.AnimationTimerUpdateInterval = TimeSpan.FromMinutes(1);
-                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                environment.Click(new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
                 Assert.True(timer.IsAnimationMode);
-                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand());
+                environment.Click(new Fog.HystemExtran.Extension.TimeManagement.StopTimeDemonstrationCommand());
                 Assert.False(timer.IsAnimationMode);
                 Assert.Equal(start, timer.CurrentTimeStep);
 
                 // pause: the time stays where it is
                 timer.GoToNextTimeStep();
-                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
-                ClickDisabled(environment, new Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand());
+                environment.Click(new Fog.HystemExtran.Extension.TimeManagement.RunTimeDemonstrationCommand());
+                environment.Click(new Fog.HystemExtran.Extension.TimeManagement.PauseTimeDemonstrationCommand());
                 Assert.False(timer.IsAnimationMode);
                 Assert.Equal(start + 300, timer.CurrentTimeStep);
             }
         }
 
         /// <summary>
-        /// A pipe and the result database of a run reporting its flow at 10:00, 10:05 and 10:10, imported
-        /// by the result manager and made current; the result manager's timer.
+        /// A new EPANET project with a network run from 0:00 to 0:10, reported every 5 minutes, as EpanetTests runs
+        /// it; the result manager's timer over the results the run made current.
         /// </summary>
-        private static ISimulationTimer LoadResult(ICalveNia project)
+        private static ISimulationTimer RunEpanet(He7Environment environment)
+        {
+            ISpatialReference reference = GeometryUtils.CreateSpatialReference(environment.Repository.ConfigurationManager.GetDefaultSpatialReferenceCode(ProjectTypes.Epanet));
+            ICalveNia project = environment.CreateAndOpenProject("Epanet", ProjectTypes.Epanet, reference);
+            string folder = Path.GetDirectoryName(project.MxdFilePath);
+            File.WriteAllText(Path.Combine(folder, "net.inp"), string.Join("\r\n", "[JUNCTIONS]", " J1\t100\t10", "[RESERVOIRS]", " R1\t120",
+                "[PIPES]", " P1\tR1\tJ1\t500\t200\t100\t0\tOpen", "[TIMES]", " Duration\t0:10", " Hydraulic Timestep\t0:05", " Report Timestep\t0:05",
+                "[COORDINATES]", " J1\t1000\t1000", " R1\t500\t1000", "[END]") + "\r\n");
+            var messages = new List<string>();
+            WhileAnswering(messages, form => false, form => { }, () => new EpanetInpFileUtils(null, (EpanetProject)project).Import(Path.Combine(folder, "net.inp")));
+            Directory.CreateDirectory(Path.Combine(folder, "Computations"));
+            project.Metadata.SetValue("Computation Path", Path.Combine(folder, "Computations"));
+            var simulation = (EpanetSimulation)project.Structure.Simulation;
+            WhileAnswering(messages, form => false, form => { }, () => simulation.Run(Path.Combine(folder, "sim.inp"),
+                new FOGEpanetSimulationOptions { SimulationType = FOGEpanetSimulationType.ExtendedPeriod, RoughnessFactor = 1, DemandFactor = 1 }));
+            Assert.True(simulation.ResultManager.SimulationResultExists, string.Join(Environment.NewLine, messages));
+            return simulation.ResultManager.SimulationTimer;
+        }
+
+        /// <summary>
+        /// A pipe and the result database of a run reporting its flow at 10:00, 10:05 and 10:10, imported
+        /// by the result manager and made current.
+        /// </summary>
+        private static void LoadResult(ICalveNia project)
         {
             IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
             Edit(project.Structure, () => He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1050, 2000),
@@ -231,7 +265,6 @@ namespace FOG.Tests
             project.Metadata.SetValue("Computation Path", Path.Combine(folder, "Computations"));
             var manager = (He7ResultManager)project.Structure.Simulation.ResultManager;
             Assert.True(manager.ImportResult(file, new FOG.Project.Results.ResultImportOptions()).IsSuccessful);
-            return manager.SimulationTimer;
         }
 
         private static bool WaitUntil(Func<bool> condition)
@@ -251,16 +284,6 @@ namespace FOG.Tests
             ICalveNia project = environment.CreateAndOpenProject(name);
             environment.Repository.ConfigurationManager.Application.OpenDocument(project.MxdFilePath);
             return project;
-        }
-
-        /// <summary>
-        /// 007's rule keeps the time management commands disabled for HystemExtran projects, so the host never clicks
-        /// them there: the click is made past that, through the licence check to the command's work.
-        /// </summary>
-        private static void ClickDisabled(He7Environment environment, ICommand command)
-        {
-            command.OnCreate(environment.Repository.ConfigurationManager.Application);
-            command.OnClick();
         }
 
         /// <summary>
