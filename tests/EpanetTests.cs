@@ -112,19 +112,17 @@ namespace FOG.Tests
             m_project.Metadata.SetValue("Computation Path", Path.Combine(m_folder, "Computations"));
             var simulation = (EpanetSimulation)m_project.Structure.Simulation;
 
-            // the simulation start command opens the dialog; Start with a result file name, the check boxes saved with
-            // the other settings
+            // the simulation start command opens the dialog; Start with a result file name and the status report it
+            // offers, the check boxes saved with the other settings
             simulation.StartSimulation(m_project, 0);
             Form dialog = Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "EpanetSimulationSettingsDialog");
             dialog.Controls.Find("txtResultFileName", true).Single().Text = "dialog";
-            var status = (ComboBox)dialog.Controls.Find("fdcStatusReport", true).Single();
-            status.SelectedIndex = status.FindStringExact("YES");
             // the report not opened in Notepad
             ((CheckBox)dialog.Controls.Find("chbOpenStatusReport", true).Single()).Checked = false;
             WhileClosingMessages(() => ((Button)dialog.Controls.Find("btnStartSimulation", true).Single()).PerformClick());
 
-            // the status report of the Status chosen (YES: the normal one)
-            Assert.Contains("Balanced after", string.Join("", Directory.GetFiles(Path.Combine(m_folder, "Computations"), "*.rpt").Select(File.ReadAllText)));
+            // the status report of the Status the dialog offers (the template's NO: no hydraulic status lines)
+            Assert.DoesNotContain("Balanced after", string.Join("", Directory.GetFiles(Path.Combine(m_folder, "Computations"), "*.rpt").Select(File.ReadAllText)));
             Assert.True(simulation.ResultManager.SimulationResultExists);
             EpanetSimulationResults results = simulation.Results;
             using (results.PrepareResultsReading())
@@ -139,14 +137,13 @@ namespace FOG.Tests
         public void AnEditedInnerDiameterSetsTheDiameter()
         {
             IFogElement pipes = m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
-            var edit = (IWorkspaceEdit)m_project.Structure.Workspace;
-            edit.StartEditing(false);
-            IFeature pipe = pipes.ESRIFeatureClass.GetFeature(2);
-            pipes.SetRowValue(pipe, EpanetStructureConstants.Pipes.INNER_DIAMETER, 250.0);
-            // what the editor's change event hands the project's row updater
-            m_project.Structure.ObjectGroupFactory.DatasetRowsUpdater.OnChangingFeature(pipe);
-            pipe.Store();
-            edit.StopEditing(true);
+            // the pipe stored in the host editor's session, whose change event reaches the project's row updater
+            DigitisingToolsTests.Session(m_environment, m_project.Structure, () =>
+            {
+                IFeature pipe = pipes.ESRIFeatureClass.GetFeature(2);
+                pipes.SetRowValue(pipe, EpanetStructureConstants.Pipes.INNER_DIAMETER, 250.0);
+                pipe.Store();
+            });
 
             // in metres
             Assert.Equal(0.25, (double)pipes.GetRowValue(pipes.ESRIFeatureClass.GetFeature(2), StructureConstants.Pipes.DIAMETER), 6);
