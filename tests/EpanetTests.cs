@@ -54,7 +54,8 @@ namespace FOG.Tests
             m_project = (EpanetProject)m_environment.CreateAndOpenProject("Town", ProjectTypes.Epanet, reference);
             m_folder = Path.GetDirectoryName(m_project.MxdFilePath);
             File.WriteAllText(Path.Combine(m_folder, "town.inp"), string.Join("\r\n", Network) + "\r\n");
-            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project).Import(Path.Combine(m_folder, "town.inp")));
+            // the file read in the reference the import dialog offers: the project's calculation reference
+            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project) { CommonSpatialReference = m_project.Structure.CalculationSpatialReference }.Import(Path.Combine(m_folder, "town.inp")));
         }
 
         public void Dispose()
@@ -84,7 +85,9 @@ namespace FOG.Tests
             Assert.Equal(new[] { "C1 50 40" }, Lines(sections["CURVES"]));
             Assert.Contains("DURATION 24:00", Lines(sections["TIMES"]));
             Assert.Contains("UNITS LPS", Lines(sections["OPTIONS"]));
-            Assert.Contains("J4 2500 1000", Lines(sections["COORDINATES"]));
+            // J4 back in the file's coordinates, to the millimetre (the junction layer keeps degrees)
+            string[] j4 = sections["COORDINATES"].Single(tokens => tokens[0] == "J4");
+            Assert.Equal(new[] { 2500.0, 1000.0 }, new[] { Math.Round(double.Parse(j4[1]), 3), Math.Round(double.Parse(j4[2]), 3) });
         }
 
         [Fact]
@@ -173,7 +176,7 @@ namespace FOG.Tests
             // the map in UTM (zone 31 N) showing the network; the junction layer is in the project's degrees
             var document = (ESRI.ArcGIS.ArcMapUI.IMxDocument)m_environment.Host.Application.Document;
             document.FocusMap.SpatialReference = GeometryUtils.CreateSpatialReference(32631);
-            ISpatialReference network = new EpanetInpFileUtils(null, m_project).CommonSpatialReference;
+            ISpatialReference network = m_project.Structure.CalculationSpatialReference;
             IEnvelope extent = GeometryUtils.CreatePoint(1500, 1000, network).Envelope;
             extent.Expand(1000, 1000, false);
             extent.Project(document.FocusMap.SpatialReference);
@@ -251,7 +254,7 @@ namespace FOG.Tests
             // P9 from J4 to a node J9 the network does not have
             IFogElement pipes = m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
             IFeature pipe = pipes.ESRIFeatureClass.CreateFeature();
-            ISpatialReference inpReference = new EpanetInpFileUtils(null, m_project).CommonSpatialReference;
+            ISpatialReference inpReference = m_project.Structure.CalculationSpatialReference;
             IPolyline line = GeometryUtils.CreatePolyline(new[] { GeometryUtils.CreatePoint(2500, 1000, inpReference), GeometryUtils.CreatePoint(3000, 1000, inpReference) });
             line.SpatialReference = inpReference;
             pipe.Shape = GeometryUtils.Project(line, pipes.ESRISpatialReference);
@@ -280,7 +283,7 @@ namespace FOG.Tests
         /// </summary>
         private IFeature AddConsumer(IFogElement consumers, string id, double x, double y)
         {
-            IPoint location = GeometryUtils.CreatePoint(x, y, new EpanetInpFileUtils(null, m_project).CommonSpatialReference);
+            IPoint location = GeometryUtils.CreatePoint(x, y, m_project.Structure.CalculationSpatialReference);
             IFeature consumer = consumers.ESRIFeatureClass.CreateFeature();
             consumer.Shape = GeometryUtils.Project(location, consumers.ESRISpatialReference);
             consumers.SetRowValue(consumer, consumers.Fields.IDFieldName, id);

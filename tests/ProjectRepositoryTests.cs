@@ -49,20 +49,8 @@ namespace FOG.Tests
                 configuration.SetCurrentUserByName(user);
                 configuration.CurrentUser.SetValue("NewProjectDialog", "Model FullPath", folder);
 
-                // the new project dialog: EPANET with its default map reference (UTM 33N), the name, OK; the copy's
-                // progress windows run to their end
-                WhileAnswering(messages, form => form is NewProjectDialog || form.GetType().Name == "ProgressBar", form =>
-                {
-                    if (!(form is NewProjectDialog))
-                    {
-                        return;
-                    }
-                    form.Controls.Find("flpAvailableEngines", true).Single().Controls.OfType<RadioButton>()
-                        .Single(button => (ProjectTypes)button.Tag == ProjectTypes.Epanet).Checked = true;
-                    ((CheckBox)form.Controls.Find("chbAddTimeStamp", true).Single()).Checked = false;
-                    form.Controls.Find("txtProjectName", true).Single().Text = "Harbour";
-                    ((Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
-                }, repository.CreateNewProject);
+                // the new project dialog: EPANET with its default map reference (UTM 33N), the name, OK
+                He7Environment.WhileAnsweringNewProjectDialog(messages, "Harbour", ProjectTypes.Epanet, repository.CreateNewProject);
 
                 ICalveNia project = repository.GetProject(Path.Combine(Path.Combine(folder, "Harbour"), "Harbour.mxd"));
                 Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
