@@ -138,7 +138,7 @@ namespace FOG.Tests
         /// is filled in by the action and closed, each field mapping dialog answered as the
         /// wizard's action last asked, and every message box read into the list.
         /// </summary>
-        private static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
+        internal static void Transfer(He7Environment environment, List<string> messages, Action<Form> fill)
         {
             ESRI.ArcGIS.SystemUI.ICommand command = new Fog.HystemExtran.Extension.ImportExport.DataTransferCommand();
             WhileAnswering(messages, form => form.GetType().Name == "HeImportWizardDialog" || form.GetType().Name == "HeImportWizardFieldMappingDialog", form =>
@@ -160,7 +160,7 @@ namespace FOG.Tests
         /// <summary>
         /// The path typed into the wizard's box, and the box left for the import mode.
         /// </summary>
-        private static void Type(Form wizard, string box, string path)
+        internal static void Type(Form wizard, string box, string path)
         {
             wizard.Activate();
             Control text = wizard.Controls.Find(box, true).Single();
@@ -173,7 +173,7 @@ namespace FOG.Tests
         /// The element's row ticked, the source class chosen in its combo box and its fields
         /// button pressed, the mapping dialog answered with the fields given.
         /// </summary>
-        private static void Choose(Form wizard, string element, string source, params string[] fieldAndSourceField)
+        internal static void Choose(Form wizard, string element, string source, params string[] fieldAndSourceField)
         {
             Control row = wizard.Controls.Find(element, true).Single();
             row.Controls.OfType<CheckBox>().Single().Checked = true;

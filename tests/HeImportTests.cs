@@ -2,19 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using CalveNia.HE7Flooding2D.Factories;
 using ESRI.ArcGIS.Geodatabase;
 using ESRI.ArcGIS.Geometry;
 using FOG.Common;
 using FOG.Interfaces;
-using FOG.Project;
-using FOG.Project.DataTransfer;
 using FOG.Project.DorneTia;
 using FOG.Project.DorneTia.DataTransfer;
 using FOG.Project.HystemExtran7;
 using FOG.Project.ProjectManagement;
 using Xunit;
 using He7Environment = FOG.Tests.HystemExtranTests.He7Environment;
+using Wizard = FOG.Tests.DataTransferWizardTests;
 using Set2D = CalveNia.HE7Flooding2D.Structure.Flooding2DStructureConstants.Simulation2DParameterSet;
 
 namespace FOG.Tests
@@ -131,46 +131,27 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                ICalveNia project = environment.CreateAndOpenProject("Mdb");
-                string folder = Path.Combine(Path.GetTempPath(), "fog-he7-mdb-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(folder);
-                try
-                {
-                    string source = CreateSourceMdb(folder);
-                    var workspace = new ImportWorkspace(project, ImportWorkspaceType.MDB, source);
-                    IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
-                    IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
-                    var parameters = new HeImportParameters
-                    {
-                        TransferMode = ImportDataTransferMode.All,
-                        ImportWorkspace = workspace,
-                        MaxStepsToImport = 3,
-                        MapSpatialReference = He7Environment.SpatialReference,
-                        AdditionalOptions = new ImportOptions { ConvertValues = true },
-                        Associations = new Dictionary<string, ICalveNiaTableImportInfo>
-                        {
-                            { manholes.InternalName, new ImportInfo(manholes, workspace.GetTable(string.Empty, "Manhole"), Map(manholes,
-                                StructureConstants.Manholes.MANHOLE_ID, "ID", StructureConstants.Manholes.TOP_LEVEL, "TOPLEVEL")) },
-                            { pipes.InternalName, new ImportInfo(pipes, workspace.GetTable(string.Empty, "Pipe"), Map(pipes,
-                                StructureConstants.Pipes.PIPE_ID, "ID", StructureConstants.Pipes.FROM_MANHOLE_ID, "FROMMANHOLEID",
-                                StructureConstants.Pipes.TO_MANHOLE_ID, "TOMANHOLEID")) },
-                        }
-                    };
+                ICalveNia project = NetworkEditingTests.Open(environment, "Mdb");
+                string source = CreateSourceMdb(Path.GetDirectoryName(project.MxdFilePath));
+                var messages = new List<string>();
 
-                    project.DataTransferer.ImportData(parameters, null);
-
-                    var manholeRows = Rows(manholes).ToList();
-                    Assert.Equal(new object[] { "M1", "M2" }, manholeRows.Select(row => manholes.GetRowValue(row, StructureConstants.Manholes.MANHOLE_ID)));
-                    Assert.Equal(new double?[] { 12.5, 11.0 }, manholeRows.Select(row => manholes.GetNullableRowValue<double>(row, StructureConstants.Manholes.TOP_LEVEL)));
-                    IRow pipe = Assert.Single(Rows(pipes));
-                    Assert.Equal("M2", pipes.GetRowValue(pipe, StructureConstants.Pipes.TO_MANHOLE_ID));
-                    Assert.Equal(100.0, (double)pipes.GetRowValue(pipe, StructureConstants.Pipes.LENGTH), 3);
-                    workspace.Clear();
-                }
-                finally
+                Wizard.Transfer(environment, messages, wizard =>
                 {
-                    Directory.Delete(folder, true);
-                }
+                    Wizard.Type(wizard, "txtNetworkWorkspacePath", source);
+                    Wizard.Choose(wizard, "Manhole", "Manhole", "ManholeID", "ID", "TopLevel", "TOPLEVEL");
+                    Wizard.Choose(wizard, "Pipe", "Pipe", "PipeID", "ID", "FromManholeID", "FROMMANHOLEID", "ToManholeID", "TOMANHOLEID");
+                    Wizard.Ok(wizard);
+                });
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                IFogElement manholes = project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var manholeRows = Rows(manholes).ToList();
+                Assert.Equal(new object[] { "M1", "M2" }, manholeRows.Select(row => manholes.GetRowValue(row, StructureConstants.Manholes.MANHOLE_ID)));
+                Assert.Equal(new double?[] { 12.5, 11.0 }, manholeRows.Select(row => manholes.GetNullableRowValue<double>(row, StructureConstants.Manholes.TOP_LEVEL)));
+                IRow pipe = Assert.Single(Rows(pipes));
+                Assert.Equal("M2", pipes.GetRowValue(pipe, StructureConstants.Pipes.TO_MANHOLE_ID));
+                Assert.Equal(100.0, (double)pipes.GetRowValue(pipe, StructureConstants.Pipes.LENGTH), 3);
             }
         }
 
@@ -179,47 +160,28 @@ namespace FOG.Tests
         {
             using (var environment = new He7Environment())
             {
-                ICalveNia project = environment.CreateAndOpenProject("Raingauges");
-                string folder = Path.Combine(Path.GetTempPath(), "fog-he7-gdb-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(folder);
-                try
+                ICalveNia project = NetworkEditingTests.Open(environment, "Raingauges");
+                string folder = Path.GetDirectoryName(project.MxdFilePath);
+                IWorkspaceName name = new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass().Create(folder, "Source.gdb", null, 0);
+                var source = (IWorkspace)((ESRI.ArcGIS.esriSystem.IName)name).Open();
+                ((IWorkspaceEdit)source).StartEditing(false);
+                IFeatureClass gauges = GdbUtils.CreateFeatureClass(source, "Raingauge", esriGeometryType.esriGeometryPoint, He7Environment.SpatialReference,
+                    new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeString, 20, null, true) });
+                He7Environment.AddFeature(gauges, He7Environment.Point(1000, 2000), "ID", "RG1");
+                He7Environment.AddFeature(gauges, He7Environment.Point(1500, 2500), "ID", "RG2");
+                ((IWorkspaceEdit)source).StopEditing(true);
+
+                // the import wizard's auxiliary page: the dataset and its columns as the rules of the element pick them
+                Wizard.Transfer(environment, new List<string>(), wizard =>
                 {
-                    IWorkspaceName name = new ESRI.ArcGIS.DataSourcesGDB.FileGDBWorkspaceFactoryClass().Create(folder, "Source.gdb", null, 0);
-                    var source = (IWorkspace)((ESRI.ArcGIS.esriSystem.IName)name).Open();
-                    ((IWorkspaceEdit)source).StartEditing(false);
-                    IFeatureClass gauges = GdbUtils.CreateFeatureClass(source, "Raingauge", esriGeometryType.esriGeometryPoint, He7Environment.SpatialReference,
-                        new[] { GdbUtils.CreateField("ID", "ID", esriFieldType.esriFieldTypeString, 20, null, true) });
-                    He7Environment.AddFeature(gauges, He7Environment.Point(1000, 2000), "ID", "RG1");
-                    He7Environment.AddFeature(gauges, He7Environment.Point(1500, 2500), "ID", "RG2");
-                    ((IWorkspaceEdit)source).StopEditing(true);
+                    var pages = (TabControl)wizard.Controls.Find("m_tcImport", true).Single();
+                    pages.SelectedTab = (TabPage)pages.Controls.Find("m_tbpAuxiliaries", false).Single();
+                    Wizard.Type(wizard, "m_txtAuxiliaryWorkspacePath", Path.Combine(folder, "Source.gdb"));
+                    Wizard.Ok(wizard);
+                });
 
-                    // the import wizard's auxiliary panel: the dataset and its columns as the rules of the element pick them
-                    var workspace = new ImportWorkspace(project, ImportWorkspaceType.FileGeodatabase, Path.Combine(folder, "Source.gdb"));
-                    IFogElement raingauges = project.Structure[He7StructureConstants.Raingauge.ELEMENT_NAME];
-                    var rules = (TableAssociations)workspace.Rules[raingauges.InternalName];
-                    var datasets = workspace.GetDatasetsTables(string.Empty);
-                    ITable table = datasets.Values.ElementAt(rules.GetAppropriateTableNameIndex(datasets.Keys.ToList()));
-                    var map = new Dictionary<string, string>();
-                    rules.MapFields(table, map);
-                    var parameters = new HeImportParameters
-                    {
-                        TransferMode = ImportDataTransferMode.All,
-                        ImportWorkspace = workspace,
-                        MaxStepsToImport = 2,
-                        MapSpatialReference = He7Environment.SpatialReference,
-                        AdditionalOptions = new ImportOptions(),
-                        Associations = new Dictionary<string, ICalveNiaTableImportInfo> { { raingauges.InternalName, new ImportInfo(raingauges, table, map) } }
-                    };
-
-                    project.DataTransferer.ImportData(parameters, null);
-
-                    Assert.Equal(new[] { "RG1", "RG2" }, Rows(raingauges).Select(row => raingauges.GetRowValue<string>(row, He7StructureConstants.Raingauge.RAINGAUGE_ID)).OrderBy(id => id));
-                    workspace.Clear();
-                }
-                finally
-                {
-                    Directory.Delete(folder, true);
-                }
+                IFogElement raingauges = project.Structure[He7StructureConstants.Raingauge.ELEMENT_NAME];
+                Assert.Equal(new[] { "RG1", "RG2" }, Rows(raingauges).Select(row => raingauges.GetRowValue<string>(row, He7StructureConstants.Raingauge.RAINGAUGE_ID)).OrderBy(id => id));
             }
         }
 
@@ -274,16 +236,6 @@ namespace FOG.Tests
             He7Environment.AddFeature(element.ESRIFeatureClass, shape, values);
         }
 
-        private static IDictionary<string, string> Map(IFogElement element, params string[] fieldAndColumn)
-        {
-            var map = new Dictionary<string, string>();
-            for (int i = 0; i < fieldAndColumn.Length; i += 2)
-            {
-                map[element.Fields.FindESRIName(fieldAndColumn[i])] = fieldAndColumn[i + 1];
-            }
-            return map;
-        }
-
         internal static IEnumerable<IRow> Rows(IFogElement element)
         {
             var rows = new List<IRow>();
@@ -295,10 +247,6 @@ namespace FOG.Tests
                 }
             }
             return rows;
-        }
-
-        private sealed class HeImportParameters : CalveNiaDataImportParameters, IHeProjectDataImportParameters
-        {
         }
     }
 }
