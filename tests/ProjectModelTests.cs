@@ -11,7 +11,6 @@ using FOG.Interfaces;
 using FOG.Project;
 using FOG.Project.Network;
 using FOG.Extension.Network;
-using FOG.Project.DataTransfer;
 using FOG.Project.HystemExtran7;
 using FOG.Project.ProjectManagement;
 using Xunit;
@@ -123,23 +122,18 @@ namespace FOG.Tests
                 edit.StopEditing(true);
                 Assert.True(File.Exists(Path.Combine(folder, "houses.shp")));
 
-                // the data transfer wizard's source: the folder of shapefiles, the houses chosen for the buildings
-                var workspace = new ImportWorkspace(project, ImportWorkspaceType.Shapefile, folder);
-                IFogElement buildings = project.Structure[He7StructureConstants.Buildings.ELEMENT_NAME];
-                var parameters = new HeImportParameters
+                // the data transfer wizard's area page: the folder of shapefiles, the houses chosen for the buildings
+                var messages = new List<string>();
+                DataTransferWizardTests.Transfer(environment, messages, wizard =>
                 {
-                    TransferMode = ImportDataTransferMode.All,
-                    ImportWorkspace = workspace,
-                    MaxStepsToImport = 2,
-                    MapSpatialReference = He7Environment.SpatialReference,
-                    AdditionalOptions = new ImportOptions { ConvertValues = true },
-                    Associations = new Dictionary<string, ICalveNiaTableImportInfo>
-                    {
-                        { buildings.InternalName, new ImportInfo(buildings, workspace.GetTable(string.Empty, "houses"),
-                            new Dictionary<string, string> { { buildings.Fields.FindESRIName(He7StructureConstants.Buildings.ID), "ID" } }) }
-                    }
-                };
-                project.DataTransferer.ImportData(parameters, null);
+                    var pages = (TabControl)wizard.Controls.Find("m_tcImport", true).Single();
+                    pages.SelectedTab = (TabPage)pages.Controls.Find("m_tbpArea", false).Single();
+                    DataTransferWizardTests.Type(wizard, "m_txtAreaWorkspacePath", folder);
+                    DataTransferWizardTests.Choose(wizard, He7StructureConstants.Buildings.ELEMENT_NAME, "houses", He7StructureConstants.Buildings.ID, "ID");
+                    DataTransferWizardTests.Ok(wizard);
+                });
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                IFogElement buildings = project.Structure[He7StructureConstants.Buildings.ELEMENT_NAME];
 
                 var areas = new Dictionary<string, double>();
                 using (var cursor = FOGCursor.MakeSearchCursor(buildings.ESRIFeatureClass, null, false))
@@ -236,10 +230,6 @@ namespace FOG.Tests
             {
                 form.Close();
             }
-        }
-
-        private sealed class HeImportParameters : CalveNiaDataImportParameters, FOG.Project.DorneTia.DataTransfer.IHeProjectDataImportParameters
-        {
         }
     }
 }
