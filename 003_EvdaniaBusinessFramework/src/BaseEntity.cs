@@ -582,8 +582,8 @@ namespace Evdania.Business.Framework
             byte byte2;
             // The unboxing cast throws unless wert is a boxed short.
             FromShort((short)wert, out byte1, out byte2);
-            // byte1 equals the value only when the short is in the range 0 to 15; for example 9
-            // gives byte2 0 and byte1 9, so a byte is stored. For 20, byte2 is 1 and byte1 is 4,
+            // byte1 equals the value only when the short is in the range 0 to 255; for example 9
+            // gives byte2 0 and byte1 9, so a byte is stored. For 300, byte2 is 1 and byte1 is 44,
             // so the boxed short is passed on unchanged instead.
             SetPropertyValue(p, (short)wert == byte1 ? (object)byte1 : wert);
         }
@@ -596,9 +596,9 @@ namespace Evdania.Business.Framework
         /// <param name="byte2">das erzeugte position 1 Byte</param>
         private void FromShort(short number, out byte byte1, out byte byte2)
         {
-            // The split is by 4 bits, not 8; for example 0x2A gives byte2 2 and byte1 10.
-            byte2 = (byte)(number >> 4);
-            short x = (short)(byte2 << 4);
+            // The split is by 8 bits; for example 0x012A gives byte2 1 and byte1 42.
+            byte2 = (byte)(number >> 8);
+            short x = (short)(byte2 << 8);
             byte1 = (byte)(number - x);
         }
         #endregion Read from db
