@@ -48,10 +48,9 @@ namespace Evdania.Business.Framework
             // Temporary ids count downward from -2, so they stay negative and never equal the
             // unassigned marker -1. Example: with nextId at -2, the first call returns -3 and the
             // next returns -4.
-            Interlocked.Decrement(ref nextId);
-            // Reads the shared field after the decrement instead of using the value Interlocked
-            // returned, so a parallel caller can change it in between.
-            return nextId;
+            int newId = Interlocked.Decrement(ref nextId);
+            // Uses the value Interlocked returned, so a parallel caller cannot change it in between.
+            return newId;
         }
 
         /// <summary>
@@ -679,8 +678,7 @@ namespace Evdania.Business.Framework
                 if (valNew is string)
                 {
                     // Always true inside this branch, since "is string" fails for null. Null
-                    // strings therefore fall through to the final else and are written even when
-                    // bAllowSetNull is false.
+                    // strings are handled by the null branch further below.
                     if (valNew != null || bAllowSetNull)
                     {
                         if (string.IsNullOrEmpty(valOwn as string))
@@ -710,8 +708,16 @@ namespace Evdania.Business.Framework
                     }
                 }
                 else
+                if (valNew == null)
                 {
-                    // Any other type, including boxed non-nullable values and nulls, is always
+                    if (bAllowSetNull && (!bOnlyEmptyFields || valOwn == null || (valOwn is string ownString && ownString.Length == 0)))
+                    {
+                        thisProps[i].SetValue(this, valNew, null);
+                    }
+                }
+                else
+                {
+                    // Any other type, including boxed non-nullable values, is always
                     // overwritten, whatever the merge options say.
                     thisProps[i].SetValue(this, valNew, null);
                 }
@@ -744,7 +750,7 @@ namespace Evdania.Business.Framework
             {
                 for (int j = 0; j < tProps.Length; j++)
                 {
-                    if (sProps[i].Name == tProps[j].Name && sProps[i].Name != "Item")
+                    if (sProps[i].Name == tProps[j].Name && sProps[i].Name != "Item" && sProps[i].Name != "EvdaniaSystem")
                     {
                         // With newName, the freshly assigned name, id and handles stay in place.
                         // Without newName, they are copied from the source.
