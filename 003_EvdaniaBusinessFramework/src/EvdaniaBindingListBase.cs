@@ -188,8 +188,8 @@ namespace Evdania.Business.Framework
 				{
 					T ent=this.Items[i];
 					object value = pInfo.GetValue(ent, null);
-					// A null property value throws here.
-					if (value.Equals(key))
+					// A null property value never matches.
+					if (value != null && value.Equals(key))
 						return i;
 				}
 			}
@@ -344,7 +344,7 @@ namespace Evdania.Business.Framework
 			//  z.B.  ObjectType in (fine, finetiming)
             listStringId.Clear(); 
             // Quoted strings are swapped for their index so that spaces and operators inside them
-            // do not break parsing; "'a b'" becomes "0".
+            // do not break parsing; "'a b'" becomes a marker character followed by "0".
             Regex rg = new Regex("'[^']+'");
             Match ma = rg.Match(filter);
             if (ma.Success)
@@ -356,14 +356,12 @@ namespace Evdania.Business.Framework
                 }
                 for (int i = 0; i < listStringId.Count; i++)
                 {
-                    // The replacement also changes matching digits elsewhere in the filter, e.g.
-                    // numeric operands.
-                    filter = filter.Replace(listStringId[i], i.ToString());
+                    filter = filter.Replace(listStringId[i], "\u0001" + i.ToString());
                 }
        
             }
 
-            Regex r = new Regex(@"^((((\w+)\s*(>|<|>=|<=|<>|=|like|is)\s*(\S+))|(\s*(\w+)\s*in\s*\((.*)\)))(\sAND\s)?)+",RegexOptions.IgnoreCase);
+            Regex r = new Regex(@"^((((\w+)\s*(>=|<=|<>|>|<|=|like|is)\s*(\S+))|(\s*(\w+)\s*in\s*\((.*)\)))(\sAND\s)?)+",RegexOptions.IgnoreCase);
             Match m = r.Match(filter);
 
             if (m.Success && m.Groups.Count > 2)
@@ -374,7 +372,7 @@ namespace Evdania.Business.Framework
                 {
 
                     filter = c.Value.Trim();
-                    Regex r1 = new Regex(@"^(\w+)\s*(>|<|>=|<=|<>|=|like|is)\s*(\S+)", RegexOptions.IgnoreCase);
+                    Regex r1 = new Regex(@"^(\w+)\s*(>=|<=|<>|>|<|=|like|is)\s*(\S+)", RegexOptions.IgnoreCase);
                     Match m1 = r1.Match(filter);
                     if (m1.Success)
                     {
@@ -405,10 +403,10 @@ namespace Evdania.Business.Framework
                                 // the raw text is compared.
                                 if (pInfo.PropertyType == typeof(string))
                                 {
-                                    if (int.TryParse(matchVal, out i))
+                                    if (TryGetStringId(matchVal, out i))
                                     {
-                                        // A number that did not come from a quoted string is also
-                                        // treated as an index, and throws when out of range.
+                                        // Only markers that stand for a quoted string are looked
+                                        // up by index.
                                         matchVal = listStringId[i];
                                     }
                                 }
@@ -461,7 +459,7 @@ namespace Evdania.Business.Framework
             if (m.Success)
             {
                 string propName = m.Groups[1].Value;
-                string operand= m.Groups[2].Value;
+                string operand= m.Groups[2].Value.ToLowerInvariant();
                 string compareVal = m.Groups[3].Value;
                 PropertyInfo pInfo = value.GetType().GetProperty(propName);
                 object propValObj = pInfo.GetValue(value, null);
@@ -498,6 +496,15 @@ namespace Evdania.Business.Framework
    
         }
 
+        private bool TryGetStringId(string text, out int index)
+        {
+            index = 0;
+            text = text.Trim();
+            return text.Length > 1 && text[0] == '\u0001'
+                && int.TryParse(text.Substring(1), NumberStyles.None, CultureInfo.InvariantCulture, out index)
+                && index < listStringId.Count;
+        }
+
         private bool NumCompare(string op, double propVal, double compareVal)
         {
             switch (op)
@@ -522,13 +529,13 @@ namespace Evdania.Business.Framework
             else
                 propVal = propValObj.ToString();
 
-            // A numeric operand is taken as a string placeholder index, so "x = 5" compares
-            // against the sixth quoted string.
-            if (int.TryParse(compareVal, out i))
+            // A string placeholder marker is replaced by the quoted string it stands for,
+            // without its quotes.
+            if (TryGetStringId(compareVal, out i))
             {
                 // Wir müssen die String-Positionsmarke 
                 // zurückverlängern
-                compareVal = listStringId[i];
+                compareVal = listStringId[i].Trim(new char[] { '\'' });
             }
 
             switch (op)
@@ -551,7 +558,7 @@ namespace Evdania.Business.Framework
                         catch
                         {
                             // Only a null propVal gets here, from Regex.Match; the equality check
-                            // then compares the still quoted text.
+                            // then compares the operand text.
                             match=(propVal == compareVal);
                         }
                         return match;
