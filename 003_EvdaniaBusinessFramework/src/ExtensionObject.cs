@@ -30,12 +30,13 @@ namespace Evdania.Business.Framework
 		}
 
 		/// <summary>
-		/// Dispose assumes an entity; objects made with the parameterless constructor have none and
-		/// throw here.
+		/// Objects made with the parameterless constructor have no entity; Dispose then does
+		/// nothing.
 		/// </summary>
 		public void Dispose()
 		{
-			m_Entity.Extensions.Remove(this);
+			if (m_Entity != null)
+				m_Entity.Extensions.Remove(this);
 		}
 
 		/// <summary>
