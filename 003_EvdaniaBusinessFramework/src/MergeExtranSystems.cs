@@ -48,6 +48,8 @@ namespace Evdania.Business.Framework
                 m_bAppend = true;
             if (option == EMergeOption.UpdateOnly || option == EMergeOption.Full)
                 m_bUpdate = true;
+            if (bOnlyEmptyFields)
+                m_bOnlyEmptyFields = true;
             // Deletion runs before DoWork so entities removed here are not matched or updated
             // afterwards. Delete is only set through the property; the option argument never turns
             // it on.
