@@ -154,7 +154,7 @@ namespace Evdania.Business.Framework
                 // A line reads "Feld<op>Wert" or "Feld:Parameter<op>Wert", e.g. "Summe >= 10,5".
                 // The text after the colon is handed to the field's SQL as its parameter.
                 Regex regex1 = new Regex(@"(\w+\s*)(<=|>=|<>|<|>|=)(.+)");
-                Regex regex2 = new Regex(@"(\w+\s*)[:](.+)(<=|>=|<>|<|>|=)(.+)");
+                Regex regex2 = new Regex(@"(\w+\s*)[:](.+?)(<=|>=|<>|<|>|=)(.+)");
 
                 while (p != null)
                 {
@@ -311,7 +311,7 @@ namespace Evdania.Business.Framework
                 // Unlike RunTest, the value part may be empty here, so a line such as "Summe>=" is
                 // filled in with the computed value.
                 Regex regex1 = new Regex(@"(\w+\s*)(<=|>=|<>|<|>|=)(.*)");
-                Regex regex2 = new Regex(@"(\w+\s*)[:](.+)(<=|>=|<>|<|>|=)(.*)");
+                Regex regex2 = new Regex(@"(\w+\s*)[:](.+?)(<=|>=|<>|<|>|=)(.*)");
 
                 while (p != null)
                 {
@@ -453,7 +453,7 @@ namespace Evdania.Business.Framework
             configFilename = reportDB.DatabaseName;
             configFilename = configFilename.Replace(".idbf", ".test");
 
-            if (!File.Exists(configFilename))
+            if (!File.Exists(configFilename) || string.Equals(configFilename, reportDB.DatabaseName, StringComparison.Ordinal))
             {
                 return false;
             }
