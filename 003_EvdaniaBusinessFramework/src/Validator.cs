@@ -472,6 +472,7 @@ namespace Evdania.Business.Framework
                 // Removes any equal entry first so that the moved finding replaces it.
                 if (results.Contains(eachResult))
                 {
+                    DecrementCounter(results.First(ent => ent.Equals(eachResult)));
                     results.Remove(eachResult);
                 }
 
@@ -487,8 +488,10 @@ namespace Evdania.Business.Framework
                 // is ignored. By then the counter has already been raised.
                 try
                 {
-                    results.Add(eachResult);
-                    IncreaseCounter(eachResult);
+                    if (results.Add(eachResult))
+                    {
+                        IncreaseCounter(eachResult);
+                    }
                     eachResult.Source.InternalAddError(eachResult);
                 }
                 catch (ArgumentException)
@@ -509,8 +512,10 @@ namespace Evdania.Business.Framework
             {
                 try
                 {
-                    results.Add(eachResult);
-                    IncreaseCounter(eachResult);
+                    if (results.Add(eachResult))
+                    {
+                        IncreaseCounter(eachResult);
+                    }
                 }
                 catch (ArgumentException)
                 { }
