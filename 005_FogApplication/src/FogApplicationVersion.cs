@@ -60,9 +60,9 @@ namespace Fog.Application
         /// </summary>
         private void DeriveFullApplicationVersion()
         {
-            // GetExecutingAssembly is the assembly containing this base class, not the assembly of
-            // a derived application.
-            Assembly executingAssembly = Assembly.GetExecutingAssembly();
+            // The assembly of the runtime type is that of the derived application, not the
+            // assembly containing this base class.
+            Assembly executingAssembly = GetType().Assembly;
             FullApplicationVersion = executingAssembly.GetName().Version;
             if (FullApplicationVersion.Major == 0)
             {
