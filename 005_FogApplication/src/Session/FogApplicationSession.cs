@@ -52,7 +52,10 @@ namespace Fog.Application.Session
         {
             if (disposing)
             {
-                ApplicationWorkflow.Dispose();
+                if (ApplicationWorkflow != null)
+                {
+                    ApplicationWorkflow.Dispose();
+                }
                 GC.SuppressFinalize(this);
             }
             Extension = null;
