@@ -58,7 +58,7 @@ namespace Fog.Application.Session
             if (disposing)
             {
                 // Triggers are disposed in array order.
-                foreach (var trigger in Triggers)
+                foreach (var trigger in Triggers ?? new IFogApplicationTrigger[0])
                 {
                     trigger.Dispose();
                 }
