@@ -63,10 +63,10 @@ namespace FOG.Common.ArcGisSystem.Containers
 
         public virtual void Push(T obj)
         {
-            // Only equality is checked, so maxSize 0 never evicts anything and the stack grows
-            // without bound. Changing the public m_maxSize below the current count also stops
-            // eviction.
-            if (m_list.Count == m_maxSize)
+            // Eviction needs a non-empty list whose count equals maxSize, so maxSize 0 never evicts
+            // anything and the stack grows without bound. Changing the public m_maxSize below the
+            // current count also stops eviction.
+            if (m_list.Count > 0 && m_list.Count == m_maxSize)
             {
                 // Removing index 0 shifts the whole list, so each push on a full stack costs O(n).
                 m_list.RemoveAt(0);
