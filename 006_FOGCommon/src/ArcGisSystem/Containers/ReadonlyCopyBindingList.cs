@@ -25,9 +25,9 @@ namespace FOG.Common.ArcGisSystem.Containers
             m_additionalItems = additionalItems;
             m_originList = originList;
 
-            // When the origin adds a new object, it is also appended here. Note that the origin's
-            // later ItemAdded event inserts it again through the handler below.
-            m_originList.AddingNew += (sender, args) => { Add((T) args.NewObject); };
+            // When the origin adds a new object, it is also appended here. The origin's later
+            // ItemAdded event replaces it with the added item through the handler below.
+            m_originList.AddingNew += (sender, args) => { Add((T) args.NewObject); m_hasPendingNewItem = true; };
             m_originList.ListChanged += OriginListOnListChanged;
         }
 
@@ -47,6 +47,7 @@ namespace FOG.Common.ArcGisSystem.Containers
         #region Origin list on list changed handler
 
         private bool m_isListResetting;
+        private bool m_hasPendingNewItem;
 
         private void OriginListOnListChanged(object sender, ListChangedEventArgs args)
         {
@@ -86,7 +87,18 @@ namespace FOG.Common.ArcGisSystem.Containers
             }
             else if (args.ListChangedType == ListChangedType.ItemAdded)
             {
+                if (m_hasPendingNewItem)
+                {
+                    // The item appended on AddingNew is replaced by the item the origin actually added.
+                    m_hasPendingNewItem = false;
+                    RemoveAt(Count - 1);
+                }
                 Insert(ConvertToLocalIndex(args.NewIndex), m_originList[args.NewIndex]);
+            }
+            else if (args.ListChangedType == ListChangedType.ItemChanged && args.PropertyDescriptor == null
+                     && args.NewIndex >= 0)
+            {
+                this[ConvertToLocalIndex(args.NewIndex)] = m_originList[args.NewIndex];
             }
         }
 
