@@ -34,6 +34,7 @@ namespace FOG.Common.ArcGisSystem.MapSelection
                     IPoint mapPoint = m_appContext.DefaultMapContext.GetMapPointFromMouseCoord(x, y);
                     GeometryUtils.Project(mapPoint, m_appContext.FocusMap);
                     m_startPoint = mapPoint;
+                    m_isInSelectByRectangleMode = true;
                     // A zero-size rectangle at the press point, so m_selection is not null before
                     // the first move.
                     m_selection = GeometryUtils.CreateRectanglePolygon(mapPoint.X, mapPoint.Y, mapPoint.X, mapPoint.Y, m_appContext.FocusMap.SpatialReference);
@@ -50,8 +51,8 @@ namespace FOG.Common.ArcGisSystem.MapSelection
         {
             try
             {
-                // After one finished drag this flag stays false until BreakSelect, so later drags
-                // draw no outline.
+                // After one finished drag this flag stays false until the next left press or BreakSelect,
+                // so moves in between draw no outline.
                 if (button == 1 && m_isInSelectByRectangleMode)
                 {
                     IPoint mapPoint = m_appContext.DefaultMapContext.GetMapPointFromMouseCoord(x, y);
