@@ -34,7 +34,7 @@ namespace FOG.Common.ArcGisSystem.MapSelection
                         // yet, so the press point is used.
                         if (ActivePoint == null)
                         {
-                            ActivePoint = Editor.Display.DisplayTransformation.ToMapPoint(x, y);
+                            ActivePoint = MxApplication.Display.FocusScreen.DisplayTransformation.ToMapPoint(x, y);
                         }
                         DisplayFeedback.Start(ActivePoint);
                         NotifyToolThatStartHappened();
