@@ -87,7 +87,7 @@ namespace FOG.Common.ArcGisSystem
             }
 
             /// <summary>
-            /// A provider that is never disposed returns its filter when it is finalized.
+            /// A provider that is never disposed does not return its filter to the pool.
             /// </summary>
             ~QueryFilterProvider()
             {
@@ -108,7 +108,7 @@ namespace FOG.Common.ArcGisSystem
                     GC.SuppressFinalize(this);
                 }
 
-                if (m_pool != null)
+                if (disposing && m_pool != null)
                 {
                     m_pool.FreeQueryFilter(Filter);
                 }
