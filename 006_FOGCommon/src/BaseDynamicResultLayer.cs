@@ -328,7 +328,7 @@ namespace FOG.Common
             // known direction and the renderer draws line direction.
             if (TreatResultsAsAbsolute || (null != this.PipeDirections && this.PipeDirections.HasPipeDirection(id) && (this.DynamicValueBasedRenderer is IValueLineDirectionRenderer)))
             {
-                bool orientedAlongGeometry = PipeDirections.IsOrientedAlongGeometry(id);
+                bool orientedAlongGeometry = null == PipeDirections || PipeDirections.IsOrientedAlongGeometry(id);
 
                 double doubleValue = FogValuesConverter.ToDouble(value, double.MinValue);
                 // A positive value keeps the geometry orientation and a negative one reverses it.
