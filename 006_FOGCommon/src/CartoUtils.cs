@@ -162,8 +162,10 @@ namespace FOG.Common
 
             foreach (IFeatureLayer2 featureLayer in featureLayers)
             {
-                // This throws if a layer's FeatureClass is null, as happens with a broken data
-                // source.
+                // A layer whose FeatureClass is null, as happens with a broken data
+                // source, is skipped.
+                if (featureLayer.FeatureClass == null)
+                    continue;
                 IWorkspace workspace = featureLayer.FeatureClass.GetWorkspaceByFeatureClass();
                 if (workspace != null && !workspaceSet.Contains(workspace.PathName))
                 {
@@ -541,6 +543,7 @@ namespace FOG.Common
                 inputFeatureLayer.SelectFeatures(filterGeom, true, spatialRelation);
                 filterFeature = featureCursor.NextFeature();
             }
+            CommonUtils.ReleaseComObject(featureCursor);
         }
 
         /// <summary>
