@@ -42,7 +42,8 @@ namespace FOG.Common
         {
             if (m_xmlReader != null)
                 m_xmlReader.Close();
-            m_xmlDictionaryReader.Close();
+            if (m_xmlDictionaryReader != null)
+                m_xmlDictionaryReader.Close();
 
             base.Close();
         }
