@@ -97,7 +97,8 @@ namespace FOG.Common
         {
             // The dictionary writer wraps m_xmlWriter, so it is closed first. The base class
             // closes the stream last.
-            m_xmlDictionaryWriter.Close();
+            if (m_xmlDictionaryWriter != null)
+                m_xmlDictionaryWriter.Close();
             if (m_xmlWriter != null)
                 m_xmlWriter.Close();
 
