@@ -698,6 +698,9 @@ namespace FOG.Common
         /// <param name="e">The <see cref="System.Windows.Forms.DataGridViewCellEventArgs"/> instance containing the event data.</param>
         private void EditSymbol(DataGridView dataGrid, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0)
+                return;
+
             ISymbol currentSymbol
                 = dataGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Tag as ISymbol;
 
