@@ -59,6 +59,7 @@ public class ExcelDocument : IDisposable, IEnumerable<ExcelWorksheet>
         // The layout is applied only when worksheets are wrapped, which happens lazily on first
         // access.
         Layout = layout;
+        DisposeWorksheetCollection();
 
         // Opens the workbook writable (read-only is false); the tab delimiter and other arguments
         // are positional Open parameters.
@@ -81,7 +82,7 @@ public class ExcelDocument : IDisposable, IEnumerable<ExcelWorksheet>
     /// </summary>
     public void SaveWorkbook()
     {
-        // Save failures are swallowed, so callers cannot tell whether the workbook was written.
+        // Save failures are passed on to the caller.
         try
         {
             if (m_workbook != null)
@@ -89,6 +90,7 @@ public class ExcelDocument : IDisposable, IEnumerable<ExcelWorksheet>
         }
         catch
         {
+            throw;
         }
     }
 
