@@ -181,7 +181,7 @@ public class ExcelWorksheet : IExcelWorksheet, IDisposable
         int lastNotEmptyRowIndex = this.GetLastNotEmptyRowIndex(columnIndex);
 
         // if worksheet is empty, return 0
-        return Math.Max(lastNotEmptyRowIndex - Layout.MinimumRowIndex, 0);
+        return Math.Max(lastNotEmptyRowIndex - Layout.MinimumRowIndex + 1, 0);
     }
 
     /// <summary>
