@@ -37,13 +37,17 @@ namespace FOG.Common
                 yield return prop;
             }
 
-            // For classes this walks the base chain up to object, so inherited properties may show
-            // up again and the collection can hold duplicate names.
+            // For classes this walks the base chain up to object, yielding only base properties
+            // whose names are not already reported for this type.
             if (t.IsClass && (t.BaseType != null) && (t.BaseType != t))
             {
+                PropertyDescriptorCollection own = TypeDescriptor.GetProperties(t);
                 foreach (PropertyDescriptor prop in GetPropertiesRecursive(t.BaseType))
                 {
-                    yield return prop;
+                    if (own.Find(prop.Name, false) == null)
+                    {
+                        yield return prop;
+                    }
                 }
             }
             else if (t.IsInterface)
