@@ -65,9 +65,9 @@ namespace FOG.Common
                 return;
             }
 
-            // The current drop-down width is the starting floor, so this only ever widens the list
-            // and never narrows it.
-            int maxItemWidth = this.DropDownWidth;
+            // The control width is the starting floor, so the list is never narrower than the
+            // control.
+            int maxItemWidth = this.Width;
             using (Graphics g = this.CreateGraphics())
             {
                 Font font = this.Font;
@@ -107,7 +107,7 @@ namespace FOG.Common
 
             // A list with zero items is skipped, since a MaxDropDownItems of zero is not a valid
             // value.
-            this.MaxDropDownItems = this.Items.Count;
+            this.MaxDropDownItems = System.Math.Min(this.Items.Count, 100);
         }
 
         /// <summary>
