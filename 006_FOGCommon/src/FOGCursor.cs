@@ -214,11 +214,12 @@ namespace FOG.Common {
         #region Init methods implementation
 
         public void InitSearchCursor(IFeatureLayer layer, IQueryFilter queryFilter, bool recycling, CursorOptions options) {
+            QueryFilterProvider filterProvider = null;
             if (queryFilter == null) {
                 // With no filter given, one is taken from the pool and kept in m_filterProvider so
                 // DisposeInternal can dispose it.
-                m_filterProvider = GdbUtils.GetQueryFilterProvider();
-                queryFilter = m_filterProvider.Filter;
+                filterProvider = GdbUtils.GetQueryFilterProvider();
+                queryFilter = filterProvider.Filter;
             }
             // Select reads only the layer's selected features and SelectInversion only the
             // unselected ones. Any other option reads the whole feature class and ignores the
@@ -234,6 +235,7 @@ namespace FOG.Common {
                     Cursor = (ICursor)GdbUtils.GetSearchFeatureCursor(layer.FeatureClass, queryFilter, recycling);
                     break;
             }
+            m_filterProvider = filterProvider;
             ReleaseRowAfterStep = false;
         }
 
@@ -489,6 +491,7 @@ namespace FOG.Common {
             catch (Exception exception) {
                 Trace.WriteLine(exception.ToString());
             }
+            m_filterProvider = null;
             m_cursor = null;
             CurrentRow = null;
             ReleaseRowAfterStep = false;
