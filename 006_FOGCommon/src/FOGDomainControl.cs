@@ -202,9 +202,7 @@ namespace FOG.Common
       {
         if (m_names != null && base.SelectedIndex >= 0)
         {
-          // Item index maps to domain position by removing only the null entry, so this matches
-          // the domain only when no filter is applied.
-          return CanNullValue ? (base.SelectedIndex > 0 ? m_names[base.SelectedIndex - 1] : null) : m_names[base.SelectedIndex];
+          return SelectedDomainIndex >= 0 ? m_names[SelectedDomainIndex] : null;
         }
         
         return null;
@@ -215,9 +213,9 @@ namespace FOG.Common
         {
           for (int i = 0; i < m_names.Count; i++)
           {
-            if (m_names[i] == value)
+            if (m_names[i] == value && m_indices.ContainsKey(i))
             {
-              base.SelectedIndex = CanNullValue ? i + 1 : i;
+              base.SelectedIndex = m_indices[i];
               return;
             }
           }
@@ -240,7 +238,7 @@ namespace FOG.Common
       {
         if (m_values != null && base.SelectedIndex >= 0)
         {
-          return CanNullValue ? (base.SelectedIndex > 0 ? m_values[base.SelectedIndex - 1]: null) : m_values[base.SelectedIndex];
+          return SelectedDomainIndex >= 0 ? m_values[SelectedDomainIndex] : null;
         }
         
         return null;
@@ -261,9 +259,9 @@ namespace FOG.Common
             {
               for (int i = 0; i < m_values.Count; i++)
               {
-                if (CommonUtils.AreObjectsEqual(value, m_values[i]))
+                if (CommonUtils.AreObjectsEqual(value, m_values[i]) && m_indices.ContainsKey(i))
                 {
-                  int newSelectedIndex = CanNullValue ? i + 1 : i;
+                  int newSelectedIndex = m_indices[i];
                   if (newSelectedIndex != base.SelectedIndex)
                   {
                     base.SelectedIndex = newSelectedIndex;
