@@ -659,7 +659,7 @@ namespace FOG.Common
                                                          classBreaksRenderer.get_Break(i));
                     }
                     // symbo-specific ramps
-                    uiProperties.set_LowBreak(i, classBreaksRenderer.get_Break(i));
+                    uiProperties.set_LowBreak(i, classBreaksRenderer.get_Break(i - 1));
                 }
 
                 // create a new symbol with the specified color and outline
