@@ -53,21 +53,21 @@ namespace FOG.Common
         /// <param name="value">Значение, которое будем сравнивать</param>
         public void SelectItemByValue(object value)
         {
-            // Every item is cast to ValueInfo here, so plain objects in Items throw an
-            // InvalidCastException.
-            foreach (ValueInfo item in Items)
+            // Plain objects in Items are compared as values themselves, as in GetSelectedValue.
+            foreach (object item in Items)
             {
+                object itemValue = item is ValueInfo ? ((ValueInfo) item).Value : item;
                 // A null value matches the first item whose value is null.
                 if (value == null)
                 {
-                    if (item.Value != null)
+                    if (itemValue != null)
                         continue;
 
                     SelectedItem = item;
                     return;
                 }
                 // When values are duplicated, the first matching item wins.
-                if (value.Equals(item.Value))
+                if (value.Equals(itemValue))
                 {
                     SelectedItem = item;
                     return;
