@@ -31,6 +31,7 @@ namespace FOG.Common
         private string m_nullValue = NULL_VALUE_TEXT;
         private int m_sortedColumn = -1;
         private IComparer comparer = null;
+        private readonly List<ComboBoxObject> m_outOfTableItems = new List<ComboBoxObject>();
         #endregion
 
         #region Helper classes
@@ -77,7 +78,9 @@ namespace FOG.Common
 
         public void AddOutOfTableValue(string name, object value)
         {
-            Items.Add(new ComboBoxObject(-1, name, value));
+            ComboBoxObject item = new ComboBoxObject(-1, name, value);
+            m_outOfTableItems.Add(item);
+            Items.Add(item);
         }
 
         public void FillValues()
@@ -166,6 +169,10 @@ namespace FOG.Common
                     }
                     CommonUtils.ReleaseComObject(filter);
                     AutoAdjustSizeToFit();
+                }
+                foreach (ComboBoxObject outOfTableItem in m_outOfTableItems)
+                {
+                    Items.Add(outOfTableItem);
                 }
                 // Setting the OID after the reload keeps the previous choice when that row still
                 // exists, otherwise falls back to the null entry or no selection.
