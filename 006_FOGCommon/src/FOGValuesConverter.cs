@@ -342,10 +342,10 @@ namespace FOG.Common
                 else if (typeof(T).Equals(typeof(bool)))
                     tmpObject = FogValuesConverter.ToBoolean(value, (bool)retObject);
                 else if (typeof(T).IsEnum)
-                    tmpObject = FogValuesConverter.ToEnum<T>(value, default(T));
+                    tmpObject = FogValuesConverter.ToEnum<T>(value, defaultValue);
 
-                // For enum T a failed conversion yields default(T), the zero member, and not the
-                // caller's defaultValue. Any cast failure here lands in the catch and returns
+                // For enum T a failed conversion yields the caller's defaultValue. Any cast
+                // failure here lands in the catch and returns
                 // defaultValue.
                 return (T)tmpObject;
             }
