@@ -274,7 +274,7 @@ namespace FOG.Common
             // the replace and the decode below restore a b.mxd with Windows separators.
             string relativizedPath = relativizedUri.ToString().Replace('/', Path.DirectorySeparatorChar);
             
-            relativizedPath = System.Web.HttpUtility.UrlDecode(relativizedPath);
+            relativizedPath = Uri.UnescapeDataString(relativizedPath);
 
             return relativizedPath;
         }
