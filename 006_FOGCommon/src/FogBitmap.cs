@@ -134,11 +134,16 @@ namespace FOG.Common
                 Bitmap bitmap;
 
                 // An existing bitmap of the same size is reused and only cleared, keeping the
-                // object and its handle.
+                // object; its cached handle is released and created again on the next read.
                 if (m_bitmap != null && m_bitmap.Size.Width == bitmapWidth &&
                     m_bitmap.Size.Height == bitmapHeight)
                 {
                     bitmap = m_bitmap;
+                    if (m_hBitmap != IntPtr.Zero)
+                    {
+                        DeleteObject(m_hBitmap);
+                        m_hBitmap = IntPtr.Zero;
+                    }
                 }
                 else
                 {
@@ -165,7 +170,7 @@ namespace FOG.Common
             {
                 // Any failure, such as running out of memory, leaves a 1x1 transparent bitmap
                 // instead of throwing.
-                CreateDefaultBitmap(graphics);
+                CreateDefaultBitmap(null);
             }
         }
         public void CreateTransparentBitmap(Size size)
@@ -245,9 +250,12 @@ namespace FOG.Common
                 if (resourceStream == null)
                     return null;
 
-                // A new Bitmap may depend on its stream staying open, and this stream is closed
-                // right after.
-                return new Bitmap(resourceStream);
+                // A Bitmap read from a stream may depend on it staying open, so an independent
+                // copy is returned before this stream is closed.
+                using (Bitmap loaded = new Bitmap(resourceStream))
+                {
+                    return new Bitmap(loaded);
+                }
             }
         }
 
