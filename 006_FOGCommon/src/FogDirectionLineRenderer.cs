@@ -81,7 +81,8 @@ namespace FOG.Common {
 
       // The second pass draws the features left out by the layer's where clause, using the
       // exclusion symbol. It relies on PrepareFilter having stored both the class and the filter.
-      if ((m_dataExclusion != null) && (m_dataExclusion.ShowExclusionClass) && (m_featureClass != null))
+      if ((m_dataExclusion != null) && (m_dataExclusion.ShowExclusionClass) && (m_featureClass != null) &&
+        !string.IsNullOrEmpty(m_queryFilter.WhereClause))
       {
         // This negates the stored where clause to select the other features: "A > 1" becomes
         // "NOT(A > 1)".
