@@ -119,9 +119,8 @@ namespace FOG.Common
 		public bool CheckFeatureClassGeometry(IFeatureClass inputFeatureClass, IWorkspace outputWorkspace, string outputTableName)
 		{
 			var outputTablePath = Path.Combine(outputWorkspace.PathName, outputTableName);
-			// The input path is built from the workspace path and the alias name, so it depends on
-			// the alias matching the dataset name.
-			var inputFeatureClassPath = Path.Combine(((IDataset)inputFeatureClass).Workspace.PathName, inputFeatureClass.AliasName);
+			// The input path is built from the workspace path and the dataset name.
+			var inputFeatureClassPath = Path.Combine(((IDataset)inputFeatureClass).Workspace.PathName, ((IDataset)inputFeatureClass).Name);
 
 			var p = new CheckGeometry();
 			p.in_features = inputFeatureClassPath;
