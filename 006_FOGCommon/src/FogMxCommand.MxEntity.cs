@@ -227,10 +227,10 @@ namespace FOG.Common
         private void DeriveButtonProgIdFromClassAttributes()
         {
             AttributeCollection attributes = TypeDescriptor.GetAttributes(this);
-            // If the concrete class has no ProgId attribute, the cast gives null and reading Value
-            // throws; OnMxEntityCreate catches that, and ButtonProgID stays empty.
+            // If the concrete class has no ProgId attribute, the cast gives null and ButtonProgID
+            // stays empty.
             var progIdAttribute = (System.Runtime.InteropServices.ProgIdAttribute)attributes[typeof(System.Runtime.InteropServices.ProgIdAttribute)];
-            this.ButtonProgID = progIdAttribute.Value;
+            this.ButtonProgID = progIdAttribute != null ? progIdAttribute.Value : string.Empty;
         }
 
         /// <summary>
