@@ -203,6 +203,7 @@ namespace FOG.Common
                     catch
                     {
                         StopEditingViaEditor(false);
+                        throw;
                     }
                 }
                 else if ( mustClosedEditOperation ) {
