@@ -1946,7 +1946,7 @@ namespace FOG.Common
                         /////////////////////////////////////////////////////////
                         //// Do not use single quotes in the where clause for numerical values.
                         /////////////////////////////////////////////////////////
-                        fieldValueAsString = value.ToString();
+                        fieldValueAsString = Convert.ToString(value, CultureInfo.InvariantCulture);
                         break;
                     case esriFieldType.esriFieldTypeString:
                         // Single quotes are doubled for the SQL string literal. For example, it's
