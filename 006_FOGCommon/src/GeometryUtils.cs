@@ -372,12 +372,12 @@ namespace FOG.Common
                     IPolygon original = (IPolygon)geometry;
 
                     // The split happens only with two or more exterior rings. The loop then walks
-                    // every ring in the collection, holes included, and each ring becomes a
-                    // polygon of its own with the source reference.
+                    // the exterior rings, and each one becomes a polygon of its own with its holes
+                    // and the source reference.
                     if (original.ExteriorRingCount > 1)
                     {
                         List<IGeometry> result = new List<IGeometry>();
-                        IGeometryCollection origRings = (IGeometryCollection)original;
+                        IGeometryCollection origRings = (IGeometryCollection)((IPolygon4)original).ExteriorRingBag;
                         for (int i = 0; i < origRings.GeometryCount; i++)
                         {
                             IGeometry ring = origRings.get_Geometry(i);
@@ -387,6 +387,12 @@ namespace FOG.Common
                                 SpatialReference = geometry.SpatialReference
                             };
                             ((IGeometryCollection)clone).AddGeometry(CreateCopy(ring), ref Missing, ref Missing);
+                            IGeometryCollection holes = (IGeometryCollection)((IPolygon4)original).get_InteriorRingBag((IRing)ring);
+                            for (int j = 0; j < holes.GeometryCount; j++)
+                            {
+                                ((IGeometryCollection)clone).AddGeometry(CreateCopy(holes.get_Geometry(j)), ref Missing, ref Missing);
+                            }
+
                             result.Add(clone);
                         }
 
@@ -3014,6 +3020,7 @@ namespace FOG.Common
             catch (Exception)
             {
                 IGeometry geometry;
+                geometryBag.Reset();
 
                 // may be throw error on union, we have to perfrm union in buffer, but
                 // before we have to apply some major cleaning
@@ -3039,6 +3046,7 @@ namespace FOG.Common
                 }
 
                 // may be throws the error again
+                geometryBag.Reset();
                 try
                 {
                     ((ITopologicalOperator)union).ConstructUnion(geometryBag);
@@ -3131,8 +3139,17 @@ namespace FOG.Common
 
                 if (innerRingCollection != null && innerRingCollection.GeometryCount > 0)
                 {
-                    // The holes are removed from the bag returned for each exterior ring.
-                    innerRingCollection.RemoveGeometries(0, innerRingCollection.GeometryCount);
+                    // The holes are removed from the polygon itself, all of them at once.
+                    var allRings = (IGeometryCollection)polygon;
+                    for (int j = allRings.GeometryCount - 1; j >= 0; j--)
+                    {
+                        if (!((IRing)allRings.get_Geometry(j)).IsExterior)
+                        {
+                            allRings.RemoveGeometries(j, 1);
+                        }
+                    }
+
+                    return;
                 }
             }
         }
@@ -3159,7 +3176,7 @@ namespace FOG.Common
                 {
                     for (int j = 0; j < innerRingCollection.GeometryCount; j++)
                     {
-                        IGeometry innerRing = innerRingCollection.get_Geometry(j);
+                        IGeometry innerRing = CreateCopy(innerRingCollection.get_Geometry(j));
                         if (innerRing != null)
                         {
                             IPolygon polygon = new PolygonClass()
@@ -3217,7 +3234,7 @@ namespace FOG.Common
             }
             
             // Empty polygons give null, not an empty bag. Every caller checks for null before
-            // looping, except GetExteriorAndInteriorGeometryCollections.
+            // looping.
             if (polygon.IsEmpty)
             {
                 return null;
@@ -3246,7 +3263,7 @@ namespace FOG.Common
         /// <param name="interiorRings">The interior rings.</param>
         public static void GetExteriorAndInteriorGeometryCollections(IPolygon4 polygon, out IGeometryCollection exteriorRings, out IGeometryCollection interiorRings)
         {
-            exteriorRings = GetExteriorRingGeometryCollection(polygon);
+            exteriorRings = GetExteriorRingGeometryCollection(polygon) ?? new GeometryBagClass();
             interiorRings = new GeometryBagClass();
 
             for (int i = 0; i < exteriorRings.GeometryCount; ++i)
