@@ -1265,14 +1265,40 @@ namespace FOG.Common
             IGroupLayer parentGroupLayer = FindGroupLayer(parentGroupLayerName);
             if (parentGroupLayer != null)
             {
-                // The layer found may sit in a nested group. Delete is still called on the top
-                // parent.
+                // The layer found may sit in a nested group. Delete is called on the group that
+                // directly holds it.
                 ILayer layer = FindLayer(parentGroupLayer, layerName);
                 if (layer != null)
                 {
-                    parentGroupLayer.Delete(layer);
+                    FindOwnerGroupLayer(parentGroupLayer, layer).Delete(layer);
                 }
             }
+        }
+
+        private static IGroupLayer FindOwnerGroupLayer(IGroupLayer groupLayer, ILayer layer)
+        {
+            var compositeLayer = groupLayer as ICompositeLayer;
+            if (compositeLayer != null)
+            {
+                for (int i = 0; i < compositeLayer.Count; i++)
+                {
+                    ILayer subLayer = compositeLayer.get_Layer(i);
+                    if (subLayer == layer)
+                    {
+                        return groupLayer;
+                    }
+                    var subGroupLayer = subLayer as IGroupLayer;
+                    if (subGroupLayer != null)
+                    {
+                        IGroupLayer owner = FindOwnerGroupLayer(subGroupLayer, layer);
+                        if (owner != null)
+                        {
+                            return owner;
+                        }
+                    }
+                }
+            }
+            return null;
         }
 
         #region Selection, restricted
