@@ -142,6 +142,7 @@ namespace FOG.Common.ProgressBars
             if (m_trackCancel == null && m_stepProgressDialog == null)
             {
                 m_trackCancel = new CancelTracker();
+                m_wasCanceled = false;
 
                 // creates a new progress dialog
                 IProgressDialogFactory progressDialogFactory = new ProgressDialogFactory();
