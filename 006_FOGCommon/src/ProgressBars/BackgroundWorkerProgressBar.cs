@@ -50,7 +50,7 @@ namespace FOG.Common.ProgressBars
             if (Worker.WorkerReportsProgress)
             {
                 // Reports a percentage. For example, Current 30 of Maximum 60 reports 50.
-                Worker.ReportProgress((int)(m_current / Maximum * STANDARD_MAX_VALUE));
+                Worker.ReportProgress(Maximum == 0 ? 0 : (int)(m_current / Maximum * STANDARD_MAX_VALUE));
             }
         }
 
