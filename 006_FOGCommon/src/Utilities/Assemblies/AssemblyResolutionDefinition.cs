@@ -39,7 +39,7 @@ namespace FOG.Common.Utilities.Assemblies {
 				return String.IsNullOrEmpty(RequestingAssemblyName);
 			}
 			var assemblyName = assembly.GetName();
-			return assemblyName.Name == RequestingAssemblyName;
+			return String.IsNullOrEmpty(RequestingAssemblyName) || assemblyName.Name == RequestingAssemblyName;
 		}
 
 		/// <summary>
