@@ -62,14 +62,14 @@ namespace FOG.Common.Utilities
 
             // check if we don't already have some locks
             IEnumSchemaLockInfo pLocks;
-            // Any existing lock, shared or exclusive, counts, so the first Next result is enough.
+            // Our own shared lock is always listed, so only a lock beyond that one counts.
             m_schemaLock.GetCurrentSchemaLocks(out pLocks);
-            bool hasLocks = false;
+            int lockCount = 0;
             while ((pLocks.Next()) != null)
             {
-                hasLocks = true;
-                break;
+                lockCount++;
             }
+            bool hasLocks = lockCount > 1;
 
             if (hasLocks)
             {
