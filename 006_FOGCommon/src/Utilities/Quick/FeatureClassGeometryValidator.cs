@@ -42,7 +42,7 @@ namespace FOG.Common.Utilities.Quick {
 					// reuse one table; OverwriteOutput lets that happen.
 					var checkTableName = featureClass.AliasName + "_check";
 					var checkTablePath = Path.Combine(workspacePath, checkTableName);
-					string featureClassPath = Path.Combine(((IDataset)featureClass).Workspace.PathName, featureClass.AliasName);
+					string featureClassPath = Path.Combine(((IDataset)featureClass).Workspace.PathName, ((IDataset)featureClass).Name);
 					var check = new CheckGeometry {in_features = featureClassPath, out_table = checkTablePath};
 					progressBar.Message = string.Format(Properties.Resources.CHECKING_GEOMETRY_FOR_FEATURE_CLASS, featureClass.AliasName);
 					using(var shareCoverer = progressBar.CreateShareCoverer()) {
