@@ -209,6 +209,7 @@ namespace FOG.Common.Utilities
                         true);
 
                     fieldsCopy.Add(field, i);
+                    continue;
                 }
                
                 if (this.AttributeJoiningPolicy == QuickIntersectionAttributes.AllAttributes)
