@@ -67,7 +67,11 @@ namespace FOG.Common.Utilities
 
     private void OnNonStopTimerElapsed(object state)
     {
-      lock (m_callback)
+      TimerCallback callback = m_callback;
+      if (callback == null)
+        return;
+
+      lock (callback)
       {
         try
         {
