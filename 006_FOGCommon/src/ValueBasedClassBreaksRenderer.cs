@@ -78,9 +78,8 @@ namespace FOG.Common
         {
             m_intervals = new SortedList<double, ValueInterval>();
             // Interval i runs from break i-1 (or MinimumBreak for i = 0) to break i, e.g.
-            // MinimumBreak 0 and breaks 10, 20, 30 give [0,10] and (10,20]; the class ending at
-            // the last break is not copied.
-            for (int i = 0; i < esriRenderer.BreakCount - 1; i++) // It is iterated through all classes except the last one 
+            // MinimumBreak 0 and breaks 10, 20, 30 give [0,10], (10,20] and (20,30].
+            for (int i = 0; i < esriRenderer.BreakCount; i++) // It is iterated through all classes
             {
                 double from = i == 0 ? esriRenderer.MinimumBreak : esriRenderer.get_Break(i - 1);
                 double to = esriRenderer.get_Break(i);
@@ -118,9 +117,9 @@ namespace FOG.Common
                 int max = m_intervals.Count - 1;
 
                 ValueInterval firstKey = m_intervals.Values[0];
-                // The first and last intervals are tested with both ends inclusive, so a value
-                // equal to a shared break can match the first interval rather than the one after
-                // it.
+                // The first interval is tested with both ends inclusive, so a value equal to a
+                // shared break can match the first interval rather than the one after it; the
+                // last interval excludes its lower bound.
                 if (firstKey.FromValue <= val && firstKey.ToValue >= val)
                 {
                     result = firstKey.Symbol;
@@ -128,7 +127,7 @@ namespace FOG.Common
                 if (result == null && m_intervals.Count > 1)
                 {
                     ValueInterval lastKey = m_intervals.Values[m_intervals.Count - 1];
-                    if (lastKey.FromValue <= val && lastKey.ToValue >= val)
+                    if (lastKey.FromValue < val && lastKey.ToValue >= val)
                     {
                         result = lastKey.Symbol;
                     }
