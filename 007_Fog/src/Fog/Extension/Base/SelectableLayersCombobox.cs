@@ -77,6 +77,7 @@ namespace FOG.Extension.Base
             else
             {
                 m_combobox.Items.Clear();
+                m_selectableLayerCases = null;
             }
             return tmp;
         }
