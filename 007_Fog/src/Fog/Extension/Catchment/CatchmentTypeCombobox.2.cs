@@ -208,6 +208,15 @@ namespace FOG.Extension.Catchment
                 // If there is no selection, the checkbox is turned off and disabled.
                 m_toolControl.IsComboboxOnlyMode = selectedItem == null;
             }
+            else
+            {
+                m_catchmentTypes = null;
+                if (m_toolControl != null)
+                {
+                    m_toolControl.CatchmentTypes = null;
+                    m_toolControl.IsSimple = true;
+                }
+            }
         }
 
         protected override void OnCurrentProjectChanged()
