@@ -139,15 +139,17 @@ namespace Fog.Extension.Catchment
 
         #region IsSimple
 
+        private bool m_isSimple;
 
         /// <summary>
         /// Gets or sets the value indicating whether the simple view is enabled
         /// </summary>
         public bool IsSimple
         {
-            get { return cmbMain.Visible && !cmbCustomDropDown.Visible; }
+            get { return m_isSimple; }
             set
             {
+                m_isSimple = value;
                 cmbMain.Visible = value;
                 cmbCustomDropDown.Visible = !value;
             }
@@ -342,10 +344,15 @@ namespace Fog.Extension.Catchment
         {
             get
             {
+                DisplayedItem item = (DisplayedItem)(IsSimple ? this.cmbMain.SelectedItem : this.cmbCustomDropDown.SelectedItem);
+                if (item == null)
+                {
+                    return null;
+                }
                 return
                     IsSimple ?
-                    ((DisplayedItem)this.cmbMain.SelectedItem).AreaTypes.FirstOrDefault() :
-                    ((DisplayedItem)this.cmbCustomDropDown.SelectedItem).AreaType;
+                    item.AreaTypes.FirstOrDefault() :
+                    item.AreaType;
             }
             set
             {
