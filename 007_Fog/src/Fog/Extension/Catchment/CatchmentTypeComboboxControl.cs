@@ -18,6 +18,8 @@ namespace FOG.Extension.Catchment
     {
         private bool m_isComboboxOnlyMode;
 
+        private bool m_isSimple;
+
         public event EventHandler SelectedCatchmentTypeChanged;
 
         public event EventHandler VisibilityCheckboxValueChanged;
@@ -176,10 +178,10 @@ namespace FOG.Extension.Catchment
 
         public bool IsSimple
         {
-            get { return cmbMain.Visible && !cmbCustomDropDown.Visible; }
+            get { return m_isSimple; }
             // Exactly one of the two comboboxes is visible; the assignment makes cmbMain match the
             // value and cmbCustomDropDown the opposite.
-            set { cmbCustomDropDown.Visible = !(cmbMain.Visible = value); }
+            set { m_isSimple = value; cmbCustomDropDown.Visible = !(cmbMain.Visible = value); }
         }
 
         #region Layout methods
@@ -319,9 +321,9 @@ namespace FOG.Extension.Catchment
             get
             {
                 if (IsSimple)
-                    return ((DisplayedItem)cmbMain.SelectedItem).AreaTypes.FirstOrDefault();
+                    return (cmbMain.SelectedItem as DisplayedItem)?.AreaTypes?.FirstOrDefault();
                 // Group nodes carry no AreaType, so selecting a group in tree mode returns null.
-                return ((DisplayedItem)cmbCustomDropDown.SelectedItem).AreaType;
+                return (cmbCustomDropDown.SelectedItem as DisplayedItem)?.AreaType;
             }
             set
             {
