@@ -71,6 +71,7 @@ namespace FOG.Extension.Catchment
                 isEnabled = this.Extension.Editor.IsEditingCurrentProject;
                 if (isEnabled)
                 {
+                    isEnabled = false;
                     IFogElement fogNodeContainer = this.CurrentProject.Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
                     if (fogNodeContainer != null && fogNodeContainer.ESRIFeatureLayer != null)
                     {
@@ -82,11 +83,11 @@ namespace FOG.Extension.Catchment
                                 IFogElement fogPipesElement = this.CurrentProject.Structure[StructureConstants.Pipes.ELEMENT_NAME];
                                 // In Pipes projects, a selection on the pipes element is also
                                 // enough.
-                                isEnabled &= fogPipeContainer.IsExistSelection || (fogPipesElement != null && fogPipesElement.IsExistSelection); 
+                                isEnabled = fogPipeContainer.IsExistSelection || (fogPipesElement != null && fogPipesElement.IsExistSelection); 
                             }
                             else
                             {
-                                isEnabled &= fogPipeContainer.IsExistSelection; 
+                                isEnabled = fogPipeContainer.IsExistSelection; 
                             }
                         }
                     }
