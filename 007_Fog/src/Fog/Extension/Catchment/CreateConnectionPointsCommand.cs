@@ -76,6 +76,7 @@ namespace Fog.Extension.Catchment
                 if (isenabled)
                 {
                     IFogElement cppELement = this.CurrentProject.Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
+                    isenabled = false;
                     if (cppELement != null && cppELement.ESRIFeatureLayer != null)
                     {
                         IFogElement cppParentElement = this.CurrentProject.Structure[CurrentProject.Structure.Catchment.ConnectionPointParent];
@@ -86,11 +87,11 @@ namespace Fog.Extension.Catchment
                             if (CurrentProject.ProjectType == ProjectTypes.Waste)
                             {
                                 IFogElement pipesElement = this.CurrentProject.Structure[StructureConstants.Pipes.ELEMENT_NAME];
-                                isenabled &= cppParentElement.IsExistSelection || (pipesElement != null && pipesElement.IsExistSelection);
+                                isenabled = cppParentElement.IsExistSelection || (pipesElement != null && pipesElement.IsExistSelection);
                             }
                             else
                             {
-                                isenabled &= cppParentElement.IsExistSelection;
+                                isenabled = cppParentElement.IsExistSelection;
                             }
                         }
                     }
