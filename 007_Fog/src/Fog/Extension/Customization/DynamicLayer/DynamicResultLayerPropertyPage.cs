@@ -452,7 +452,7 @@ namespace Fog.Extension.Customization.DynamicLayer
 
     private void dgvClasses_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
-      if (e.ColumnIndex == colSymbol.Index)
+      if (e.ColumnIndex == colSymbol.Index && e.RowIndex >= 0)
       {
         EditSymbol(dgvClasses, e);
       }
@@ -460,7 +460,7 @@ namespace Fog.Extension.Customization.DynamicLayer
 
     private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
-      if (e.ColumnIndex == colUniqueSymbol.Index)
+      if (e.ColumnIndex == colUniqueSymbol.Index && e.RowIndex >= 0)
       {
         EditSymbol(dgvUniqueValues, e);
       }
