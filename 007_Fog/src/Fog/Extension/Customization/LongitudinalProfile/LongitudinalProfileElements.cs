@@ -93,7 +93,7 @@ namespace Fog.Extension.Customization.LongitudinalProfile
             base.Assign(src);
             if (src is LongitudinalProfileIndependentElement)
             {
-                AssignCurrentValuesToElement((LongitudinalProfileIndependentElement)src);
+                ((LongitudinalProfileIndependentElement)src).AssignCurrentValuesToElement(this);
             }
 
         }
@@ -281,8 +281,8 @@ namespace Fog.Extension.Customization.LongitudinalProfile
             ILongitudinalProfileDataset newData = SynchronizeByDataset == true ? m_profileMirrorSource.ProfileDataset.ShallowClone()
                 : m_profileMirrorSource.ProfileDataset.Clone();
 
-            ILongitudinalProfileDataset newBackgroundData = SynchronizeByDataset == true ? m_profileMirrorSource.BackgroundProfileDataset.ShallowClone() 
-                : m_profileMirrorSource.BackgroundProfileDataset.Clone();
+            ILongitudinalProfileDataset newBackgroundData = m_profileMirrorSource.BackgroundProfileDataset != null ? (SynchronizeByDataset == true ? m_profileMirrorSource.BackgroundProfileDataset.ShallowClone() 
+                : m_profileMirrorSource.BackgroundProfileDataset.Clone()) : null;
 
             // Layout conversion runs only on a copy, so the source's own dataset is never
             // converted here.
@@ -362,7 +362,7 @@ namespace Fog.Extension.Customization.LongitudinalProfile
             base.Assign(src);
             if (src is LongitudinalProfileDispayElement)
             {
-                AssignCurrentValuesToElement((LongitudinalProfileDispayElement)src);
+                ((LongitudinalProfileDispayElement)src).AssignCurrentValuesToElement(this);
             }
 
         }
@@ -620,8 +620,8 @@ namespace Fog.Extension.Customization.LongitudinalProfile
             if (src is LongitudinalProfileSimpleMirrorElement)
             {
                 LongitudinalProfileSimpleMirrorElement mirrorSrc = (LongitudinalProfileSimpleMirrorElement)src;
-                // Assign writes this element's provider into the source.
-                mirrorSrc.ProfileProvider = this.ProfileProvider;
+                // Assign takes the source's provider onto this element.
+                this.ProfileProvider = mirrorSrc.ProfileProvider;
             }       
 
         }
