@@ -77,6 +77,7 @@ namespace Fog.Extension.Customization.LongitudinalProfile
             if (objects == null || objects.Count == 0) return;
 
             m_profileElement = null;
+            ReplaceCurrentElement = false;
             objects.Reset();
 
             object obj;
@@ -157,6 +158,7 @@ namespace Fog.Extension.Customization.LongitudinalProfile
                             if (isIndependentElement)
                             {
                                 ((IGraphicsContainer)m_activeView).DeleteElement((IElement)m_profileElement);
+                                ReplaceCurrentElement = false;
                             }
                         }
                     }
