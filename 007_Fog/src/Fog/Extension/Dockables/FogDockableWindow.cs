@@ -183,6 +183,12 @@ namespace Fog.Extension.Dockables
         /// </summary>
         public void OnDestroy()
         {
+            if (m_fogExtension != null)
+            {
+                m_fogExtension.ProjectRepository.OnCurrentProjectChanged -=
+                    OnCurrentProjectChanged;
+            }
+
             m_fogExtension = null;
             m_implementation = null;
         }
