@@ -29,7 +29,7 @@ namespace FOG.Extension.LongitudinalProfile
 			try
 			{
 								// The null check guards the window reference; IsEnabled calls
-								// IsVisible without such a check.
+								// IsVisible behind the same check.
 								if (base.CurrentProject.Structure.LongitudinalSections.EditorDockableWindow!=null && base.CurrentProject.Structure.LongitudinalSections.EditorDockableWindow.IsVisible())
 				{
 					try
@@ -57,7 +57,7 @@ namespace FOG.Extension.LongitudinalProfile
 		protected override bool IsEnabled()
 		{
 			// Requires the profile manager to exist and the profile window to be visible.
-			return base.IsEnabled() && base.Extension.ProfileManager != null && base.CurrentProject.Structure.LongitudinalSections.EditorDockableWindow.IsVisible();
+			return base.IsEnabled() && base.Extension.ProfileManager != null && base.CurrentProject.Structure.LongitudinalSections.EditorDockableWindow != null && base.CurrentProject.Structure.LongitudinalSections.EditorDockableWindow.IsVisible();
 		}
 	}
 }
