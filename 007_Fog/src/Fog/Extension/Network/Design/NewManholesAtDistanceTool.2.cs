@@ -260,13 +260,13 @@ namespace FOG.Extension.Network.Design
 		{
 			ISpatialReference calculationSpatialReference = base.CurrentProject.Structure.CalculationSpatialReference;
 			double result = this.m_distance;
-			// For a projected system the distance is multiplied by MetersPerUnit. For example, 10
-			// with a unit of 0.3048 gives 3.048. A null or unprojected reference leaves the
+			// For a projected system the distance is divided by MetersPerUnit. For example, 10
+			// with a unit of 0.3048 gives about 32.8. A null or unprojected reference leaves the
 			// distance unchanged.
 			if (calculationSpatialReference != null && calculationSpatialReference is IProjectedCoordinateSystem)
 			{
 				IProjectedCoordinateSystem projectedCoordinateSystem = (IProjectedCoordinateSystem)calculationSpatialReference;
-				result = this.m_distance * projectedCoordinateSystem.CoordinateUnit.MetersPerUnit;
+				result = this.m_distance / projectedCoordinateSystem.CoordinateUnit.MetersPerUnit;
 			}
 			return result;
 		}
