@@ -329,9 +329,9 @@ namespace Fog.Extension.Network.Design
                 calcSR is IProjectedCoordinateSystem)
             {
                 IProjectedCoordinateSystem pcs = (IProjectedCoordinateSystem)calcSR;
-                // For a projected calculation reference, the distance is multiplied by the unit's
-                // meters-per-unit. Example: distance 10 with a unit of 0.3048 m gives 3.048.
-                distInSrCalcUnits = m_distance * pcs.CoordinateUnit.MetersPerUnit;
+                // For a projected calculation reference, the distance is divided by the unit's
+                // meters-per-unit. Example: distance 10 with a unit of 0.3048 m gives about 32.81.
+                distInSrCalcUnits = m_distance / pcs.CoordinateUnit.MetersPerUnit;
             }
 
             return distInSrCalcUnits;
