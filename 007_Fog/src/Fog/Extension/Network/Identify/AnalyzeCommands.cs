@@ -50,8 +50,9 @@ namespace FOG.Extension.Network.Identify
             if (base.IsEnabled() && CurrentProject.Structure.IdentifiableLayerCases != null)
             {
                 // The list is rebuilt only when the project structure hands out a different cases
-                // object, so the selection survives repeated enable polling.
-                if (m_identifiableLayerCases == null || m_identifiableLayerCases != CurrentProject.Structure.IdentifiableLayerCases)
+                // object or the list is empty, so the selection survives repeated enable polling.
+                if (m_identifiableLayerCases == null || m_identifiableLayerCases != CurrentProject.Structure.IdentifiableLayerCases
+                    || m_combobox.Items.Count == 0)
                 {
                     m_identifiableLayerCases = CurrentProject.Structure.IdentifiableLayerCases;
 
@@ -207,7 +208,8 @@ namespace FOG.Extension.Network.Identify
 
         protected override void OnSelectedIndexChanged(object sender, EventArgs e)
         {
-            if (m_combobox != null && CurrentProject != null)
+            if (m_combobox != null && CurrentProject != null
+                && CurrentProject.Structure.SimulationTimeSeriesTypes != null)
             {
                 // An index of -1 is also passed on when the selection is cleared.
                 CurrentProject.Structure.SimulationTimeSeriesTypes.CurrentIndex = m_combobox.SelectedIndex;
