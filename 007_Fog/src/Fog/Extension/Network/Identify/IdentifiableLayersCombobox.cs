@@ -57,12 +57,13 @@ namespace Fog.Extension.Network.Identify
 
       // Empty the combobox
 		  m_combobox.Items.Clear();
+      m_identifiableLayerCases = null;
       return false;
 		}
 
     protected override void OnSelectedIndexChanged(object sender, EventArgs e)
     {
-      if (m_combobox != null)
+      if (m_combobox != null && CurrentProjectStructure != null && CurrentProjectStructure.IdentifiableLayerCases != null)
       { // update current selection in the project
         // SelectedIndex is -1 when nothing is chosen, and that value is passed on unchanged.
         CurrentProject.Structure.IdentifiableLayerCases.CurrentIndex = m_combobox.SelectedIndex;
