@@ -305,7 +305,7 @@ namespace FOG.Extension.Network.Identify
                         GeometryUtils.Project(selectionGeometry, fogElement.ESRISpatialReference);
 
                         var spatialFilter = GdbUtils.CreateSpatialFilter(
-                            FOGCursor.MakeFieldsList(fogElement, true, true, fogElement.Fields.IDFieldName),
+                            FOGCursor.MakeFieldsList(fogElement, true, true, fogElement.Fields.FaceIDFieldName),
                             string.Empty, selectionGeometry, fogElement.Fields.ShapeFieldName,
                             esriSpatialRelEnum.esriSpatialRelIntersects);
 
