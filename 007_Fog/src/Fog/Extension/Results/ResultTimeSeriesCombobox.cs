@@ -79,7 +79,8 @@ namespace Fog.Extension.Results
 
     protected override void OnSelectedIndexChanged(object sender, EventArgs e)
     {
-      if (m_combobox != null && CurrentProject != null)
+      if (m_combobox != null && CurrentProject != null && CurrentProject.Structure != null &&
+        CurrentProject.Structure.SimulationTimeSeriesTypes != null)
       {  // update current selection in the project
         CurrentProject.Structure.SimulationTimeSeriesTypes.CurrentIndex = m_combobox.SelectedIndex;
       }
