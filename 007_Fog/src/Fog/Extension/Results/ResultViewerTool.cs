@@ -150,7 +150,7 @@ namespace Fog.Extension.Results
 	            return result;
 
 	        var group = fogElement.FogObjectGroup;
-	        var idFieldIndex = fogElement.Fields.FaceIDField.ESRIIndex;
+	        var idFieldIndex = fogElement.Fields.IDField.ESRIIndex;
 	        if (@group == null
 	            || idFieldIndex <= -1)
 	            return result;
