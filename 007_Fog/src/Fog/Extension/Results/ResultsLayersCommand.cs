@@ -47,6 +47,7 @@ namespace Fog.Extension.Results
             // Enabled only when simulation results exist, since without results there are no
             // result layers to manage.
             return base.IsEnabled() && this.CurrentProject.Structure.Simulation != null &&
+                this.CurrentProject.Structure.Simulation.ResultManager != null &&
                 this.CurrentProject.Structure.Simulation.ResultManager.SimulationResultExists;
         }
 
