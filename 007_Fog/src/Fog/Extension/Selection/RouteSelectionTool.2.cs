@@ -91,7 +91,10 @@ namespace FOG.Extension.Selection
             switch (keyCode)
             {
                 case (int)Keys.Escape:
-                    m_routeFunctionality.ClearSelection();
+                    if (m_routeFunctionality != null)
+                    {
+                        m_routeFunctionality.ClearSelection();
+                    }
                     break;
             }
         }
