@@ -55,6 +55,7 @@ namespace Fog.Extension.Selection
       // With no cases the list is emptied, and a later valid state refills it because the
       // reference no longer matches.
       m_combobox.Items.Clear();
+      m_selectableLayerCases = null;
       return false;
     }
 
