@@ -64,9 +64,10 @@ namespace FOG.Extension.Selection
 			{
 				// 27 is the Escape key code; it discards the route built so far.
 				case 27:
-					// This throws if the tool was released or never clicked, since the route state
-					// is then null.
-					m_routeFunctionality.ClearSelection();
+					// If the tool was released or never clicked, the route state is null and there
+					// is nothing to discard.
+					if (m_routeFunctionality != null)
+						m_routeFunctionality.ClearSelection();
 					break;
 			}
 		}
