@@ -150,7 +150,6 @@ namespace FOG.Extension.TimeManagement
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            this.DialogResult = DialogResult.OK;
             var numberFormat = CultureInfo.CurrentCulture.NumberFormat;
             double dDemoUpdatePeriod = 0;
             double dDemoStep = 0;
@@ -186,6 +185,7 @@ namespace FOG.Extension.TimeManagement
                         this.m_demoStepTimeSpan = TimeSpan.FromDays(dDemoStep);
                         break;
                 }
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
             else
@@ -232,7 +232,6 @@ namespace FOG.Extension.TimeManagement
             //btnOK
             //
             componentResourceManager.ApplyResources(this.btnOK, "btnOK");
-            this.btnOK.DialogResult = DialogResult.OK;
             this.btnOK.Name = "btnOK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new EventHandler(this.btnOK_Click);
