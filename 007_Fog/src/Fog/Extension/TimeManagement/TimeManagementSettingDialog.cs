@@ -151,8 +151,6 @@ namespace Fog.Extension.TimeManagement
     /// </summary>
     private void btnOK_Click(object sender, EventArgs e)
     {
-      DialogResult = DialogResult.OK;
-
       NumberFormatInfo numInfo = CultureInfo.CurrentCulture.NumberFormat;
       double newDemoUpdateSeconds = 0, newDemoStep = 0;
       // Both boxes must parse as floats in the current culture. NumberStyles.Float accepts a sign,
@@ -186,6 +184,7 @@ namespace Fog.Extension.TimeManagement
           break;
       }
 
+      DialogResult = DialogResult.OK;
       this.Close();
     }
 
@@ -225,7 +224,6 @@ namespace Fog.Extension.TimeManagement
       // btnOK
       // 
       resources.ApplyResources(this.btnOK, "btnOK");
-      this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
       this.btnOK.Name = "btnOK";
       this.btnOK.UseVisualStyleBackColor = true;
       this.btnOK.Click += new System.EventHandler(btnOK_Click);
