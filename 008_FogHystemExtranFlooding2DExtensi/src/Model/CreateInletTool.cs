@@ -114,9 +114,10 @@ namespace Fog.HystemExtran.Flooding2D.Extension.Model
             try
             {
 
-                // The raw click point is used here and SnapPoint is not called, so the stored
-                // inlet can differ from the snapped preview.
+                // The click point is passed to SnapPoint, so the stored inlet matches the snapped
+                // preview.
                 IPoint pointOriginal = Context.DefaultMapContext.GetMapPointFromMouseCoord(x, y);
+                m_snappingEnvironment.SnapPoint(pointOriginal);
                 Context.DefaultMapContext.UpdateScreen();
 
              
