@@ -119,7 +119,7 @@ namespace AxisArea
 			return 0;
 		}
 		internal override bool CanDrawArea()
-		{ return base.CanDrawArea() && Settings != null && Settings.IsVisible.Value; }
+		{ return base.CanDrawArea() && Settings != null && Settings.IsVisible != null && Settings.IsVisible.Value; }
 		#endregion
 		#region Transfer
 		/// <summary>
