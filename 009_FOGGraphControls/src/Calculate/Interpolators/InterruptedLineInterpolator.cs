@@ -57,10 +57,10 @@ namespace FOG.GraphControls.Calculate.Interpolators
                 // Left of the first point, the first segment is extrapolated. A single point gives
                 // a constant.
                 if (x <= m_points[0].X)
-                    value = (Count > 1) ?
+                    value = (Count > 1 && m_points[1].X != m_points[0].X) ?
                         GetSimpleElementary(m_points[0], m_points[1], x) : m_points[0].Y;
                 else if (x > m_points[Count - 1].X)
-                    value = (Count > 1) ?
+                    value = (Count > 1 && m_points[Count - 2].X != m_points[Count - 1].X) ?
                         GetSimpleElementary(m_points[Count - 2], m_points[Count - 1], x) : m_points[Count - 1].Y;
                 else
                     for (int i = 1; i < Count; i++)
