@@ -79,7 +79,7 @@ namespace FOG.GraphControls.Controls.Layout
             {
                 var clone = (LongitudinalProfileDispayElement)src;
 
-                AssignCurrentValuesToElement(clone);
+                clone.AssignCurrentValuesToElement(this);
             }
         }
 
