@@ -94,7 +94,8 @@ namespace FOG.GraphControls.Controls.Layout
             {
                 var clone = (LongitudinalProfileIndependentElement)src;
 
-                AssignCurrentValuesToElement(clone);
+                SynchronizeByDataset = clone.SynchronizeByDataset;
+                SynchronizeByExtent = clone.SynchronizeByExtent;
             }
         }
 
