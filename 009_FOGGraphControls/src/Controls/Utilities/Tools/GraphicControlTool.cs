@@ -272,7 +272,7 @@ namespace FOG.GraphControls.Controls.Utilities.Tools
         /// <returns>Point selected</returns>
         protected Point GetSelectLocalPoint(Control sender, MouseEventArgs e)
         {
-            return sender.PointToClient(new Point(e.X, e.Y));
+            return new Point(e.X, e.Y);
         }
 
         /// <summary>
