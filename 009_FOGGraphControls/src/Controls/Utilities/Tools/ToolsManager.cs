@@ -85,8 +85,9 @@ namespace FOG.GraphControls.Controls.Utilities.Tools
                         button.Checked = false;
                     }
                 }
-            	// Throws if no tool has been made current yet.
-            	m_drawingContainerControl.Cursor = m_currentTool.Cursor;
+            	// Skipped if no tool is current.
+            	if (m_currentTool != null)
+            	    m_drawingContainerControl.Cursor = m_currentTool.Cursor;
             }
         }
 
@@ -144,10 +145,11 @@ namespace FOG.GraphControls.Controls.Utilities.Tools
                 if (button.Checked)
                 {
                     // Unchecking a disabled button raises this handler again and clears the
-                    // current tool, but the code below still runs for this call.
+                    // current tool; nothing else runs for this call.
                     if (!button.Enabled)
                     {
                         button.Checked = false;
+                        return;
                     }
 
                     // The current tool is overwritten by the lookup and becomes null when the
