@@ -821,10 +821,12 @@ namespace FOG.GraphControls.CoordinatePrimitive
             // InvalidCastException here.
             Domain2D domain2D = (Domain2D)obj;
 
-            // Size2D defines == as reference equality, so separate Domain2D objects compare equal
-            // only if they share point and size objects, which the constructors never do.
-            return (domain2D.m_point == m_point)
-                && (domain2D.m_size == m_size);
+            // Size2D defines == as reference equality, so the point and size are compared by
+            // their coordinate values.
+            return (domain2D.m_point.X == m_point.X)
+                && (domain2D.m_point.Y == m_point.Y)
+                && (domain2D.m_size.SizeX == m_size.SizeX)
+                && (domain2D.m_size.SizeY == m_size.SizeY);
         }
 
         public override int GetHashCode()
