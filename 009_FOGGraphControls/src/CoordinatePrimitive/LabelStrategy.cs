@@ -374,6 +374,10 @@ namespace FOG.GraphControls.CoordinatePrimitive
 
 		private static int CalculateSafetyAreasForAxisLabels(IViewPort1D viewPort, ISimpleDrawer simpleDrawer, Font font, string markText, string titleText, bool isVertical)
 		{
+			if (simpleDrawer == null)
+			{
+				return 0;
+			}
 			Size markSize = simpleDrawer.GetStringSize(markText, font);
 			Size titleSize = simpleDrawer.GetStringSize(titleText, font);
 			// Space kept clear so a label is not clipped by the axis title.
