@@ -8,21 +8,20 @@ namespace FOG.GraphControls.CoordinatePrimitive
 {
     /// <summary>
     /// Maps a physical data window onto a device pixel rectangle. The two ratios m_deltaX and
-    /// m_deltaY are physical units per pixel and are refreshed only by the DevicePort and
-    /// PhysicalPort setters, so conversions read stale ratios until one of those setters runs.
+    /// m_deltaY are physical units per pixel and are refreshed whenever the device port or the
+    /// physical window changes.
     /// </summary>
     public sealed class ViewPort2D : IViewPort2D, IViewPortDeviceConverter
     {
         #region Constructors
 
         public ViewPort2D()
-            : this(DEFAULT_PHYSICAL_PORT, DEFAULT_DEVICE_PORT)
+            : this(new Domain2D(DEFAULT_PHYSICAL_PORT.MinX, DEFAULT_PHYSICAL_PORT.MinY, DEFAULT_PHYSICAL_PORT.SizeX, DEFAULT_PHYSICAL_PORT.SizeY), DEFAULT_DEVICE_PORT)
         {
         }
 
         /// <summary>
-        /// The constructor does not compute the ratios, so m_deltaX and m_deltaY stay zero until a
-        /// port setter is called. Converting to device before then divides by zero.
+        /// The constructor computes the ratios m_deltaX and m_deltaY from the given ports.
         /// </summary>
         public ViewPort2D(IDomain2D physicalPort, Rectangle devicePort)
         {
@@ -30,6 +29,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
             m_devicePort = NormRect(devicePort);
             // Size limits are on by default, and nothing shown turns them off.
             IsRestrictionUsed = true;
+            RecalculatePhysicalToDeviceRatio();
         }
 
         #endregion
@@ -263,11 +263,11 @@ namespace FOG.GraphControls.CoordinatePrimitive
         {
             if (point2D != null)
             {
-                // The physical port is widened in place, so m_deltaX and m_deltaY are not
-                // recalculated here. The next DevicePort or PhysicalPort assignment is needed
-                // before conversions are correct again.
+                // The physical port is widened in place, so m_deltaX and m_deltaY are
+                // recalculated here as well.
                 PhysicalPort.UnionWith(point2D);
                 m_isNeedRecalcMarks = true;
+                RecalculatePhysicalToDeviceRatio();
             }
         }
         /// <summary>
@@ -280,6 +280,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
             {
                 PhysicalPort.UnionWith(domain2D);
                 m_isNeedRecalcMarks = true;
+                RecalculatePhysicalToDeviceRatio();
             }
         }
 
@@ -476,7 +477,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
         /// <param name="alpha">Коэффициент масштабирования</param>
         public bool Zoom(double alpha)
         {
-            return PhysicalPort.Zoom(alpha);
+            return AfterPhysicalChange(PhysicalPort.Zoom(alpha));
         }
         /// <summary>
         /// Масштабирование по горизонтальной оси
@@ -484,7 +485,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
         /// <param name="alpha">Коэффициент масштабирования</param>
         public bool ZoomX(double alpha)
         {
-            return PhysicalPort.ZoomX(alpha);
+            return AfterPhysicalChange(PhysicalPort.ZoomX(alpha));
         }
         /// <summary>
         /// Масштабирование по вертикальной оси
@@ -492,7 +493,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
         /// <param name="alpha">Коэффициент масштабирования</param>
         public bool ZoomY(double alpha)
         {
-            return PhysicalPort.ZoomY(alpha);
+            return AfterPhysicalChange(PhysicalPort.ZoomY(alpha));
         }
 
         /// <summary>
@@ -505,7 +506,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
             {
                 return false;
             }
-            return PhysicalPort.ZoomIn(domain2D);
+            return AfterPhysicalChange(PhysicalPort.ZoomIn(domain2D));
         }
         /// <summary>
         /// Растяжение области
@@ -517,7 +518,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
             {
                 return false;
             }
-            return PhysicalPort.ZoomOut(domain2D);
+            return AfterPhysicalChange(PhysicalPort.ZoomOut(domain2D));
         }
 
         public bool ZoomToSize(ISize2D size)
@@ -526,7 +527,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
             {
                 return false;
             }
-            return PhysicalPort.ZoomToSize(size);
+            return AfterPhysicalChange(PhysicalPort.ZoomToSize(size));
         }
 
         /// <summary>
@@ -540,7 +541,14 @@ namespace FOG.GraphControls.CoordinatePrimitive
             {
                 return false;
             }
-            return PhysicalPort.Translate(from, to);
+            return AfterPhysicalChange(PhysicalPort.Translate(from, to));
+        }
+
+        private bool AfterPhysicalChange(bool changed)
+        {
+            m_isNeedRecalcMarks = true;
+            RecalculatePhysicalToDeviceRatio();
+            return changed;
         }
 
         public override string ToString()
@@ -617,7 +625,7 @@ namespace FOG.GraphControls.CoordinatePrimitive
             #region Check required environment
             if (m_physicalPort == null)
             {
-                m_physicalPort = DefaultPhysicalPort;
+                m_physicalPort = new Domain2D(DEFAULT_PHYSICAL_PORT.MinX, DEFAULT_PHYSICAL_PORT.MinY, DEFAULT_PHYSICAL_PORT.SizeX, DEFAULT_PHYSICAL_PORT.SizeY);
             }
             // A zero width or height would make the ratios infinite, so the default device port is
             // used instead. The branches below that fall back to 1 therefore never run.
