@@ -152,8 +152,10 @@ namespace FOG.GraphControls
                 }
                 catch (Exception Ex)
                 {
-                    // If creating the bitmap fails, a 1x1 transparent bitmap is returned instead,
-                    // so callers always get an image back.
+                    // If creating a larger bitmap fails, a 1x1 transparent bitmap is returned
+                    // instead; a failure at 1x1 itself is passed on to the caller.
+                    if (width == 1 && height == 1)
+                        throw;
                     return GetBitmap(graphics);
                 }
             }
