@@ -54,7 +54,7 @@ namespace FOG.GraphControls.Drawers
 
             // Rows linked to manholes hold one more item, for the last manhole, which has no span
             // to its right; it gets a cell past the last X, drawn without a frame.
-            if (row.RowLinkTarget == RowLinkTarget.LinkTargetManholeIndex)
+            if (row.RowLinkTarget == RowLinkTarget.LinkTargetManholeIndex && pointsX.Count > 1)
             {
                 Rectangle rect = CreateLastManholeCellRectangle(currentRowContext);
                 int lastManholeIndex = pointsX.Count - 1;
