@@ -17,11 +17,11 @@ namespace FOG.GraphControls
         private Point m_end;
         
         /// <summary>
-        /// Captured once in the constructor; the setters below change the end points and
-        /// coefficient but not this anchor, so GetX and GetY use the original start.
+        /// Captured in the constructor and kept in step by SetStartX and SetStartY; clipping moves
+        /// the end points but not this anchor, so GetX and GetY use the unclipped start.
         /// </summary>
-        private readonly double m_startX;
-        private readonly double m_startY;
+        private double m_startX;
+        private double m_startY;
         /// <summary>
         /// This is dx/dy, not dy/dx. A value of 0 means a vertical segment (equal X) and infinity
         /// means a horizontal segment (equal Y).
@@ -64,6 +64,7 @@ namespace FOG.GraphControls
         public void SetStartY(int newValue)
         {
             m_start.Y = newValue;
+            m_startY = newValue;
             UpdateCoefficient();
         }
 
@@ -76,6 +77,7 @@ namespace FOG.GraphControls
         public void SetStartX(int newValue)
         {
             m_start.X = newValue;
+            m_startX = newValue;
             UpdateCoefficient();
         }
 
@@ -169,17 +171,19 @@ namespace FOG.GraphControls
                 return Point.Empty;
 
             // When this segment is vertical, the other line is evaluated at this X and the result
-            // is accepted only strictly between the ends.
+            // is accepted only strictly between the ends and where this X lies within the other segment.
             if (m_coefficient == 0)
             {
                 double y = line.GetY(Start.X);
-                if ((y > Start.Y && y < End.Y) || (y < Start.Y && y > End.Y))
+                if (((y > Start.Y && y < End.Y) || (y < Start.Y && y > End.Y))
+                    && Start.X >= Math.Min(line.Start.X, line.End.X) && Start.X <= Math.Max(line.Start.X, line.End.X))
                     return new Point(Start.X, (int)y);
             }
             else if (double.IsInfinity(m_coefficient))
             {
                 double x = line.GetX(Start.Y);
-                if ((x > Start.X && x < End.X) || (x < Start.X && x > End.X))
+                if (((x > Start.X && x < End.X) || (x < Start.X && x > End.X))
+                    && Start.Y >= Math.Min(line.Start.Y, line.End.Y) && Start.Y <= Math.Max(line.Start.Y, line.End.Y))
                     return new Point((int)x, Start.Y);
             }
             else if (double.IsInfinity(line.Coefficient))
