@@ -981,6 +981,9 @@ namespace FOG.GraphControls
         /// </summary>
         private void dgvValues_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
         {
+            // Column 0 holds the time text, which is left to the grid as typed.
+            if (e.ColumnIndex == 0)
+                return;
             double value;
             if (Double.TryParse((string)e.Value, NumberStyles.Float, 
                 CultureInfo.CurrentCulture, out value) || 
@@ -1027,7 +1030,8 @@ namespace FOG.GraphControls
                             #region Check selection
                             int minX = int.MaxValue, curColumn = -1, startY = -1, endY = -1;
                             // The paste target is the topmost selected cell that is not in a
-                            // read-only column. Its column becomes the only column written.
+                            // read-only column or the time column. Its column becomes the only
+                            // column written.
                             if (dgvValues.SelectedCells.Count > 0)
                             {
                                 int curX, curColumn0;
@@ -1035,6 +1039,7 @@ namespace FOG.GraphControls
                                 {
                                     curColumn0 = dgvValues.SelectedCells[curX].ColumnIndex;
                                     if ((minX > dgvValues.SelectedCells[curX].RowIndex) && 
+                                        (curColumn0 != 0) &&
                                         (!dgvValues.Columns[curColumn0].ReadOnly))
                                     {
                                         minX = dgvValues.SelectedCells[curX].RowIndex;
@@ -1181,11 +1186,11 @@ namespace FOG.GraphControls
             for (int i = 0; i < dgvValues.SelectedCells.Count; i++)
             {
                 DataGridViewCell cell = dgvValues.SelectedCells[i];
-                string timeSaver = cell.ColumnIndex == clmTime.Index ? cell.Value.ToString() : "\t" + cell.Value;
+                string timeSaver = cell.ColumnIndex == 0 ? cell.Value.ToString() : "\t" + cell.Value;
                 if (!list.ContainsKey(cell.RowIndex))
                     list.Add(cell.RowIndex, timeSaver);
                 else
-                    list[cell.RowIndex] = cell.ColumnIndex == clmTime.Index ?
+                    list[cell.RowIndex] = cell.ColumnIndex == 0 ?
                         timeSaver + list[cell.RowIndex] : list[cell.RowIndex] + timeSaver;
             }
             StringBuilder sb = new StringBuilder();
