@@ -189,6 +189,7 @@ namespace FOG.GraphControls
 				var item = ObjectCollection.Get(oid);
 				if (item != null)
 				{
+					ltbItems.SelectedIndex = -1;
 					foreach (TypeInfo typeInfo in cmbType.Items)
 						if (item.RenderingType == typeInfo.Type)
 						{
@@ -202,6 +203,7 @@ namespace FOG.GraphControls
 		public void ShowWindow(short type)
 		{
 			ShowWindow(true);
+			ltbItems.SelectedIndex = -1;
 
 			foreach (TypeInfo typeInfo in cmbType.Items)
 				if (typeInfo.Type == type)
@@ -220,6 +222,7 @@ namespace FOG.GraphControls
 			IFOGSpecificObject item = ObjectCollection.Get(ObjectCollection.FindOidById(id));
 			if (item == null)
 				return;
+			ltbItems.SelectedIndex = -1;
 
 			foreach (TypeInfo typeInfo in cmbType.Items)
 				if (item.RenderingType == typeInfo.Type)
@@ -271,8 +274,7 @@ namespace FOG.GraphControls
 		private void Initialize()
 		{
 			#region Устанавливаем доступность управляющих элементов
-			// Load errors are swallowed, so ObjectCollection may stay null and the UpdateListBox
-			// call below would then throw.
+			// Load errors are reported and leave the window empty.
 			try
 			{
 				m_user = m_fogExtension.ConfigurationManager.CurrentUser;
@@ -284,7 +286,12 @@ namespace FOG.GraphControls
 				if (m_user != null)
 					m_user.LoadSettings();
 			}
-			catch (Exception) {}
+			catch (Exception exception)
+			{
+				ObjectCollection = null;
+				m_appContext.ShowErrorMessage(exception.ToString());
+				return;
+			}
 
 			cmbType.BeginUpdate();
 			try
@@ -383,9 +390,11 @@ namespace FOG.GraphControls
 		#region события использующие в своей основе события контролов
 		private void btnOK_Click(Object sender, EventArgs e)
 		{
-			// Apply runs first and the window closes even if Apply was refused or failed, which
-			// drops any unsaved changes through Uninitialize.
+			// Apply runs first and the window stays open if Apply was refused or failed, so
+			// unsaved changes are kept.
 			btnApply_Click(btnApply, e);
+			if (ObjectCollection != null && ObjectCollection.IsExistChanges)
+				return;
 			ShowWindow(false);
 		}
 		private void btnApply_Click(Object sender, EventArgs e)
@@ -418,9 +427,18 @@ namespace FOG.GraphControls
 						startOperation = true;
 					}
 
-					// If Save throws, the operation started above is not stopped, and the error is
+					// If Save throws, the operation started above is aborted, and the error is
 					// shown in the catch.
-					ObjectCollection.Save();
+					try
+					{
+						ObjectCollection.Save();
+					}
+					catch
+					{
+						if (startOperation)
+							m_appContext.AbortEditOperation();
+						throw;
+					}
 
 					if (startOperation)
 						m_appContext.StopEditOperation(FOG.Common.Properties.Resources.UNDO_REDO_TABULAR_DATA_UPDATING);
@@ -467,8 +485,8 @@ namespace FOG.GraphControls
 			chart.CrossingSection = item;
 		}
 		/// <summary>
-		/// The combo box is also changed in code by ShowWindow and by selecting a profile, and this
-		/// still writes the type back to the profile.
+		/// The combo box is also changed in code: ShowWindow clears the profile selection first, and
+		/// selecting a profile writes the profile's own type back to it.
 		/// </summary>
 		private void cmbType_SelectedIndexChanged(object sender, EventArgs e)
 		{
