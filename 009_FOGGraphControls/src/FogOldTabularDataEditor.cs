@@ -689,6 +689,7 @@ namespace FOG.GraphControls
 			if (ObjectCollection != null)
 			{
 				TypeInfo selType = (TypeInfo)cmbType.SelectedItem;
+				if (selType == null) return;
 				// Add returns an OID. The list is rebuilt so that the new object appears in sorted
 				// order, and then it is selected.
 				IFOGSpecificObject obj = ObjectCollection.Get(ObjectCollection.Add(selType.Type));
