@@ -44,9 +44,8 @@ namespace FOG.GraphControls
 		/// <param name="rectangle">area boundary rectangle.</param>
 		public GraphArea(Rectangle rectangle)
 		{
-			// Unlike the parameterless constructor, this one leaves BackColor and
-			// TransparencyCoefficient at their defaults, so TransparencyCoefficient is 0 and
-			// IsFrontArea is false.
+			// Unlike the parameterless constructor, this one leaves BackColor at its default.
+			TransparencyCoefficient = 1;
 			ChildAreas = new List<IGraphArea>();
 			m_areaBoundary = new Rectangle(rectangle.X,rectangle.Y,rectangle.Width,rectangle.Height);
 			m_bufferBitmap.Bitmap=DrawGp.Bitmaps.GetTransparentBitmap(rectangle.Width,rectangle.Height,null);
@@ -60,6 +59,7 @@ namespace FOG.GraphControls
 		/// <param name="height">height of the area</param>
 		public GraphArea(int x, int y, int width, int height)
 		{
+			TransparencyCoefficient = 1;
 			ChildAreas = new List<IGraphArea>();
 			m_areaBoundary = new Rectangle(x,y,width,height);
 			m_bufferBitmap.Bitmap=DrawGp.Bitmaps.GetTransparentBitmap(width,height,null);
