@@ -198,7 +198,7 @@ namespace FOG.GraphControls
 
         private void OnDoubleClick(GraphicControlTool sender, Point point)
         {
-            if (sender.Mode != FogChartToolCode.Select)
+            if (sender.Mode != FogChartToolCode.Select || ProfileDataset == null)
             {
                 return;
             }
@@ -228,7 +228,7 @@ namespace FOG.GraphControls
 
         private void OnClick(GraphicControlTool sender, Point point)
         {
-            if (sender.Mode != FogChartToolCode.Select)
+            if (sender.Mode != FogChartToolCode.Select || ProfileDataset == null)
             {
                 return;
             }
