@@ -211,10 +211,12 @@ namespace FOG.GraphControls
                 id = this.NodeElement.GetRowValue<string>(feature, StructureConstants.Manholes.MANHOLE_ID) ?? UNKNOWN_ID;
                 x = NodeElement.GetNullableRowValue<double>(feature, StructureConstants.Manholes.X_COORD) ?? 0;
                 y = NodeElement.GetNullableRowValue<double>(feature, StructureConstants.Manholes.Y_COORD) ?? 0;
-                // Manhole levels default to 0 rather than NaN, so the NaN checks below only catch
-                // NaN values that are actually stored in the field.
-                topLevel = NodeElement.GetNullableRowValue<double>(feature, ManholeTopLevelFieldName) ?? 0;
-                bottomLevel = NodeElement.GetNullableRowValue<double>(feature, ManholeBottomLevelFieldName) ?? 0;
+                // A missing level is absent: 0 with the status "no value" (set below), which the
+                // profile neither draws at zero nor uses for interpolation.
+                double? topValue = NodeElement.GetNullableRowValue<double>(feature, ManholeTopLevelFieldName);
+                double? bottomValue = NodeElement.GetNullableRowValue<double>(feature, ManholeBottomLevelFieldName);
+                topLevel = topValue ?? 0;
+                bottomLevel = bottomValue ?? 0;
 
                 //using fields, e.g. name to validate fields' existence looks more hacky, but at least doesn't generate try/catch errors (and, likely, debug prompts from ArcEngine) all over the place
                 if (this.NodeElement.Fields.FindESRIIndex(ManholeTopStatusFieldName) >= 0)
@@ -242,6 +244,14 @@ namespace FOG.GraphControls
                 if (double.IsNaN(bottomLevel))
                 {
                     bottomStatus = fogMeasurementTypes.CALCULATED;
+                }
+                if (topValue == null)
+                {
+                    topStatus = fogMeasurementTypes.No;
+                }
+                if (bottomValue == null)
+                {
+                    bottomStatus = fogMeasurementTypes.No;
                 }
             }
             catch (System.Exception)
