@@ -255,10 +255,9 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.ShowReferenceHeight = chkReferenceHeight.Checked;
-                // The Save state is taken from the section's own change flags rather than always
-                // enabled. Reverting a value may therefore disable Save again if the section
-                // reports no change.
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                // Save stays enabled if it already was, since other sections may hold pending
+                // changes; otherwise it follows the section's own change flags.
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -268,7 +267,7 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.Start = numSectionStart.DoubleValue;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -280,7 +279,7 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.Start = numSectionStart.DoubleValue;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -291,7 +290,7 @@ namespace FOG.GraphControls
         {
             if (m_currentSection != null)
             {
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -301,7 +300,7 @@ namespace FOG.GraphControls
             {
                 IFOGLongitudinalSection backSection = cmbLongitudinalBackSections.SelectedItem as IFOGLongitudinalSection;
                 m_currentSection.BackgroundSectionID = (backSection != null) ? backSection.ID : null;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -310,7 +309,7 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.BackgroundStart = numBackSectionStart.DoubleValue;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -319,7 +318,7 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.BackgroundBase = numBackSectionBase.DoubleValue;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -328,7 +327,7 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.ReferenceHeight = txtReferenceHeight.DoubleValue;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -340,7 +339,7 @@ namespace FOG.GraphControls
             if (m_currentSection != null)
             {
                 m_currentSection.BackgroundStart = m_currentSection.BackgroundBase = numBackSectionStart.DoubleValue;
-                btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
             }
         }
 
@@ -431,7 +430,7 @@ namespace FOG.GraphControls
                 {
                     m_currentSection.SectionContent = sectionContent;
                     LoadSectionContent();
-                    btnSave.Enabled = m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
+                    btnSave.Enabled = btnSave.Enabled || m_currentSection.IsUpdated || m_currentSection.IsAdded || m_currentSection.IsDeleted;
                 }
                 else
                 {
@@ -495,7 +494,7 @@ namespace FOG.GraphControls
 
             // Trimming needs at least three manholes and two pipes, so that a valid chain of two
             // manholes and one pipe can remain afterwards.
-            btnDeleteAfter.Enabled = btnDeleteBefore.Enabled = m_currentSection != null && m_currentSection.SectionContent.Manholes.Count > 2 && m_currentSection.SectionContent.Pipes.Count > 1;
+            btnDeleteAfter.Enabled = btnDeleteBefore.Enabled = m_currentSection != null && m_currentSection.SectionContent != null && m_currentSection.SectionContent.Manholes.Count > 2 && m_currentSection.SectionContent.Pipes.Count > 1;
         }
 
         private void btnDeleteAfter_Click(object sender, EventArgs e)
