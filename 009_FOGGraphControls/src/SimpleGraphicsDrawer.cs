@@ -15,6 +15,7 @@ namespace FOG.GraphControls
             Graphics = graphics;
             Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             ScaleSymbolsAccordingToUnits = true;
+            Transparency = 1;
         }
 
         public bool ScaleSymbolsAccordingToUnits { get; set; }
@@ -696,15 +697,15 @@ namespace FOG.GraphControls
         }
 
         /// <summary>
-        /// Points per page unit. In pixel-like units this is dpi/72, for example 96 dpi gives
-        /// 1.333.
+        /// Points per page unit. In pixel-like units this is 72/dpi, for example 96 dpi gives
+        /// 0.75.
         /// </summary>
         private static float CalculatePointsInUnit(GraphicsUnit unit, float dpi)
         {
             float result = 1;
             if (unit == GraphicsUnit.Display || unit == GraphicsUnit.Pixel || unit == GraphicsUnit.World)
             {
-                result = dpi / 72f;
+                result = 72f / dpi;
             }
             else if (unit == GraphicsUnit.Inch)
             {
