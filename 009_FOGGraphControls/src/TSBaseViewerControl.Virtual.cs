@@ -109,7 +109,8 @@ namespace FOG.GraphControls
                     // into one row per line.
                     clipboardString.AppendLine(line);
                 }
-                Clipboard.SetText(clipboardString.ToString());
+                if (clipboardString.Length > 0)
+                    Clipboard.SetText(clipboardString.ToString());
             }
 
             void ValuesGrid_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
