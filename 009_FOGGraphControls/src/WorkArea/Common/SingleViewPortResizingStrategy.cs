@@ -61,6 +61,10 @@ namespace FOG.GraphControls.WorkArea.Common
                 return physicalPortExtent;
             }
             var viewPortRect = ((IViewPortDeviceConverter)ViewPort).DevicePort;
+            if (viewPortRect.Width <= 0 || viewPortRect.Height <= 0)
+            {
+                return physicalPortExtent;
+            }
             double viewPortPropotion = (double)viewPortRect.Width / (double)viewPortRect.Height;
             double phisPData = physicalPortExtent.SizeX / physicalPortExtent.SizeY;
             if (viewPortPropotion == phisPData)
