@@ -70,9 +70,9 @@ namespace Fog.HystemExtran.Extension.Network.Design
             base.OnFormClosing(e);
             if (DialogResult == DialogResult.OK)
             {
-                // An empty distance passes; only a set value of zero or less is rejected, for
+                // An empty distance is rejected, as is a set value of zero or less, for
                 // example 0 or -5.
-                if (!txtDistance.IsNull && txtDistance.DoubleValue <= 0)
+                if (txtDistance.IsNull || txtDistance.DoubleValue <= 0)
                 {
                     CommonUtils.ShowErrorMessage(this, FOG.Common.Properties.Resources.DISTANCE_MUST_BE_SPECIFIED);
                     // Keeps the dialog open and refocuses the field so the user can correct the
