@@ -361,10 +361,11 @@ namespace FOG.Project
                             object projectValue = m_displayedProjects[i].Metadata.GetValue(filter.MetadataFieldName);
                             if (projectValue == null)
                             {
-                                // A project with no value for this field stops the scan: it and
-                                // every later project stay listed, so the result depends on list
-                                // order.
-                                break;
+                                // A project with no value for this field does not match the
+                                // selected value, so it is removed like any other mismatch.
+                                m_displayedProjects.RemoveAt(i--);
+                                filtered = true;
+                                continue;
                             }
                             if (!projectValue.Equals(selectedValue))
                             {
