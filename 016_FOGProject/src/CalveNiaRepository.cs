@@ -1160,6 +1160,9 @@ namespace FOG.Project
 
             if (!string.IsNullOrEmpty(logonSessionSettings.MyPcPath))
             {
+                // Only the folders checked above are kept; one left over from an earlier session is not.
+                DirectoryInfo verifiedExternalDir = string.IsNullOrEmpty(logonSessionSettings.ExternalPath) ? null : ExternalDir;
+                DirectoryInfo verifiedServerDir = string.IsNullOrEmpty(logonSessionSettings.ServerPath) ? null : ServerDir;
                 if (WorkspaceDir != null)
                 {
                     // If the requested workspace folder is already loaded, nothing is reloaded and
@@ -1174,8 +1177,11 @@ namespace FOG.Project
                     {
                         return false;
                     }
-                    // UnLoadWorkspace resets IsWorkspace to false, so it is set again here.
+                    // UnLoadWorkspace resets the mode flags and the folders, so they are set again here.
                     IsWorkspace = true;
+                    MultiUserMode = !logonSessionSettings.IsSingleUserSession;
+                    ExternalDir = verifiedExternalDir;
+                    ServerDir = verifiedServerDir;
                 }
                 else
                 {
@@ -1190,9 +1196,12 @@ namespace FOG.Project
                             return false;
                         }
 
-                        // MultiUserMode is restored here because UnLoadWorkspace cleared it after
-                        // it was set at the start of this method.
+                        // The mode flags and the folders are restored here because UnLoadWorkspace
+                        // cleared them after they were set at the start of this method.
+                        IsWorkspace = true;
                         MultiUserMode = !logonSessionSettings.IsSingleUserSession;
+                        ExternalDir = verifiedExternalDir;
+                        ServerDir = verifiedServerDir;
                     }
                 }
                 WorkspaceDir = CreateAndVerifyDirectoryInfo(
