@@ -221,8 +221,8 @@ namespace FOG.Project.Catchment.Assignment.Manual
 				else
 				{
 					IFogConnectionTableRow row = e.NewItem.ConnectionRow;
-					((IManualAssignmentComponent) mainTreeNode.Tag).ConnectionRow.Assigned =
-						mainTreeNode.Checked = row.Assigned;
+					((IManualAssignmentComponent) mainTreeNode.Tag).ConnectionRow.Assigned |= row.Assigned;
+					mainTreeNode.Checked |= row.Assigned;
 
 					TreeNode childTreeNode = CreateTreeNode
 						(key, e.NewItem.ID, row.Locked, row.Assigned, row.Created, e.NewItem);
