@@ -719,7 +719,7 @@ namespace FOG.Project.Catchment.Assignment.Manual
                 IFogElement element = group.Element;
                 IQueryFilter filter = GdbUtils.CreateQueryFilter(string.Empty,
                                                                  string.Format("{0}='{1}'",
-                                                                               element.Fields.FaceIDField.ESRIName,
+                                                                               element.Fields.IDField.ESRIName,
                                                                                (group.ID ?? string.Empty).Replace("'", "''")));
                 using (FOGCursor cursor = FOGCursor.MakeSearchCursor(element.ESRIFeatureClass, filter, true))
                 {
