@@ -475,7 +475,7 @@ namespace FOG.Project.Catchment.Assignment.Manual.Ui
         private void AfterTreeNodeCheckBoxChecked(object sender, TreeViewEventArgs e)
         {
             // Sets IsAssigned on the target first, then cascades to children and parent, whose own
-            // AfterCheck calls repeat this per node.
+            // AfterCheck calls repeat this per node but do not cascade to children again.
             TreeNode node = e.Node;
             var assignmentComponent = node.Tag as IManualAssignmentComponent;
             // Checked state processed only by target.
@@ -490,7 +490,7 @@ namespace FOG.Project.Catchment.Assignment.Manual.Ui
                 }
 
                 // recursively enable all children:
-                if (node.GetNodeCount(false) > 0)
+                if (!m_reentrancyLocker && node.GetNodeCount(false) > 0)
                 {
                     // avoid re-entrancy in case of parent/child node!
                     m_reentrancyLocker = true;
