@@ -52,7 +52,7 @@ namespace FOG.Project.Catchment
 
             // A point intersection is the most basic form of intersection.  Don't need to take the L/W ratio into account.
             constructor.OutputGeometryType = runoffSourceElement.GeometryType == GeometryType.Point ? 
-                QuickIntersectionOutputGeometry.Lines : QuickIntersectionOutputGeometry.Polygons;
+                QuickIntersectionOutputGeometry.Points : QuickIntersectionOutputGeometry.Polygons;
             // The progress bar must not be null, because the constructor is given it directly.
             constructor.ProgressBar = progressBar;
             return constructor;
