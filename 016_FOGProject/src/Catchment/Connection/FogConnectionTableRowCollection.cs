@@ -220,11 +220,12 @@ namespace FOG.Project.Catchment.Connection
                 if (approximateRequestCount > MIN_REQUESTS_COUNT_FOR_REAL_INDEX_BUILDING)
                 {
                     var rows = m_parent.m_connectionTableRows;
-                    // Buckets take every row as it stands now, including unassigned ones. Rows
-                    // added to the parent later do not appear.
+                    // Buckets take every assigned row as it stands now. Rows added to the parent
+                    // later do not appear.
                     for (int rowIndex = 0; rowIndex < rows.Count; rowIndex++)
                     {
                         var row = rows[rowIndex];
+                        if (!row.Assigned) { continue; }
                         IFogConnectionTableRowCollection connectionRowsWhereConnectionPoint;
                         var key = m_keySelector(row);
                         if (!m_collectionsByConnectionPointId.TryGetValue(key, out connectionRowsWhereConnectionPoint))
