@@ -113,8 +113,12 @@ namespace FOG.Project.Catchment
             /// </summary>
             public void Apply()
             {
-                // Calling Apply with nothing pending still calls MoveConnectionPoints, with an
-                // empty array.
+                // Calling Apply with nothing pending does nothing.
+                if (this.m_connectionPointParents.Count == 0)
+                {
+                    return;
+                }
+
                 this.m_geometrySynchronizer.MoveConnectionPoints(this.m_connectionPointParents.ToArray());
                 // The list is cleared only after the move returns. If the move throws, the pending
                 // parents stay queued and are sent again on the next Apply.
