@@ -60,9 +60,8 @@ namespace FOG.Project.Catchment
                 interClass.OidFieldNameInIntersection1
             };
 
-            // The filter works on the OID field that belongs to element1, because the pair was
-            // stored in the order element1, element2; looking up as (element2, element1) returns
-            // the same class with the field names unchanged.
+            // The filter works on the OID field that belongs to element1; the repository stores
+            // the reverse order with the field names swapped, so either lookup order fits.
             string whereClause = string.Format("{0}= {1}", interClass.OidFieldNameInIntersection1, oid1);
             IQueryFilter queryFilter =
                 GdbUtils.CreateQueryFilter(FOGCursor.MakeFieldsList(visibleFieldNames.ToArray()), whereClause);
@@ -146,7 +145,14 @@ namespace FOG.Project.Catchment
                 #endregion
                 // A later call for the same pair, in either order, replaces the earlier class.
                 m_intersectionClasses[element1][element2] = intersectionClass;
-                m_intersectionClasses[element2][element1] = intersectionClass;
+                m_intersectionClasses[element2][element1] = Equals(element1, element2)
+                    ? intersectionClass
+                    : new IntersectionFeatureClass
+                      {
+                          FeatureClass = intersectionClass.FeatureClass,
+                          OidFieldNameInIntersection1 = oid2,
+                          OidFieldNameInIntersection2 = oid1
+                      };
             }
 
             /// <summary>
