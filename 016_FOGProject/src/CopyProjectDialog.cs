@@ -458,9 +458,12 @@ namespace FOG.Project
                     NewProjectDir = m_fileSystem.CreateNewModelDatabaseDirectory(Path.Combine(((DirectoryInfo)modelCatalogueComboBox.SelectedItem).FullName, modelNameEditBox.Text)).Parent;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 m_fileSystem.UndoDirectoryCreation();
+                CommonUtils.ShowErrorMessage(this, ex.ToString());
+                this.DialogResult = DialogResult.None;
+                return;
             }
             m_fileSystem.AcceptDirectoryCreation();
         }
