@@ -20,7 +20,7 @@ namespace FOG.Project.Customization {
             this.m_intervals = new SortedList<double, ValueInterval>();
             // Break i is taken as the upper end of class i and break i-1 as its lower end, with
             // MinimumBreak below the first class.
-            for (var i = 0; i < esriRenderer.BreakCount - 1; i++) {
+            for (var i = 0; i < esriRenderer.BreakCount; i++) {
                 var from = (i == 0) ? esriRenderer.MinimumBreak : esriRenderer.get_Break(i - 1);
                 var to = esriRenderer.get_Break(i);
                 ISymbol symbol = esriRenderer.Symbol[i];
