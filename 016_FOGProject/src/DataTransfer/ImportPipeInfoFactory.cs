@@ -18,10 +18,10 @@ namespace FOG.Project.DataTransfer
             }
 
             // Uses the stored length when present; otherwise it measures the shape in the
-            // calculation spatial reference. A null shape here would throw before the empty check
-            // below.
+            // calculation spatial reference. A null or empty shape gives a length of 0.
             double length = pipeElement.GetNullableRowValue<double>(feature, StructureConstants.Pipes.LENGTH) ??
-                            GeometryUtils.CopyAndProject((IPolyline)feature.Shape, pipeElement.Structure.CalculationSpatialReference).Length;
+                            (feature.Shape.IsNullOrEmpty() ? 0 :
+                            GeometryUtils.CopyAndProject((IPolyline)feature.Shape, pipeElement.Structure.CalculationSpatialReference).Length);
             
             string fromId = pipeElement.GetRowValue<string>(feature, StructureConstants.Pipes.FROM_MANHOLE_ID);
             string toId = pipeElement.GetRowValue<string>(feature, StructureConstants.Pipes.TO_MANHOLE_ID);
