@@ -50,8 +50,8 @@ namespace FOG.Project.DataTransfer.IntegrityChecking
             if (string.IsNullOrEmpty(fromManholeId) || string.IsNullOrEmpty(toManholeId) ||
                 !m_existingManholeIds.Contains(fromManholeId) || !m_existingManholeIds.Contains(toManholeId))
             {
-                // A bad pipe with no id is added as null or empty, and the report still counts it.
-                BadObjects.Add(m_element.GetRowValue<string>(featureBuffer, StructureConstants.Pipes.PIPE_ID));
+                // A bad pipe with no id is added as an empty string, and the report still counts it.
+                BadObjects.Add(m_element.GetRowValue<string>(featureBuffer, StructureConstants.Pipes.PIPE_ID) ?? string.Empty);
             }
         }  
     }
