@@ -105,7 +105,7 @@ namespace FOG.Project
             else
             {
                 // default type for the current culture
-                return CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower() == "de"
+                return CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower() == "de" && this.HelpSystems.ContainsKey(ProjectTypes.ProjectsGW)
                     ? ProjectTypes.ProjectsGW
                     : ProjectTypes.None;
             }
