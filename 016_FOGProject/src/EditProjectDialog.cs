@@ -1793,9 +1793,8 @@ namespace FOG.Project
     }
 
     /// <summary>
-    /// Standalone mode. A browsed folder is existing data only when it is consistent and differs
-    /// from the saved path. Re-picking the saved path sets both flags false, so on OK the site
-    /// fields are cleared.
+    /// Standalone mode. A browsed folder is existing data when it is consistent. An inconsistent
+    /// folder that differs from the saved path is new data and is created on OK.
     /// </summary>
     void siteSelectPathButton_Click(object sender, EventArgs e)
     {
@@ -1809,7 +1808,7 @@ namespace FOG.Project
           if (dlg.ShowDialog(m_currentProject.OwnerHWnd) == DialogResult.OK)
           {
             this.m_standaloneSiteDir = new DirectoryInfo(dlg.SelectedPath);
-            this.m_siteDataExists = ((this.m_fileSytem.IsSiteFolderConsistent(this.m_standaloneSiteDir)) && (!EqualValues("Site Path", this.m_standaloneSiteDir.FullName)));
+            this.m_siteDataExists = (this.m_fileSytem.IsSiteFolderConsistent(this.m_standaloneSiteDir));
             this.m_isNewSiteData = (!EqualValues("Site Path", this.m_standaloneSiteDir.FullName) && !this.m_siteDataExists);
             this.UpdateSiteFullPathEditBox();
           }
@@ -1886,7 +1885,7 @@ namespace FOG.Project
           try
           {
             this.m_standaloneComputationDir = new DirectoryInfo(dlg.SelectedPath);
-            this.m_computationDataExists = ((this.m_fileSytem.IsComputationFolderConsistent(this.m_standaloneComputationDir)) && (!EqualValues("Computation Path", this.m_standaloneComputationDir.FullName)));
+            this.m_computationDataExists = (this.m_fileSytem.IsComputationFolderConsistent(this.m_standaloneComputationDir));
             this.m_isNewComputationData = (!EqualValues("Computation Path", this.m_standaloneComputationDir.FullName) && !this.m_computationDataExists);
             this.UpdateComputationFullPathEditBox();
           }
