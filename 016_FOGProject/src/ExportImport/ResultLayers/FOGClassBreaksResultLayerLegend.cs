@@ -77,7 +77,7 @@ namespace FOG.Project.ExportImport.ResultLayers
             }
             else
             {
-                if (BuildRendererAutomatically)
+                if (BuildRendererAutomatically || m_legendItems.Count < ClassBreaksAmount)
                 {
                     m_legendItems.Clear();
 
