@@ -96,9 +96,8 @@ namespace FOG.Project.ExportImport.Results
                 var t = (double)TimesAsSeconds[i];
                 if (time <= t)
                 {
-                    // The first time is also chosen when the previous time is 0 or less, since
-                    // prev starts at -1.
-                    if (prev > 0.0)
+                    // The first time is chosen when there is no previous time.
+                    if (i > 0)
                     {
                         if (System.Math.Abs(t - time) < System.Math.Abs(prev - time))
                         {
