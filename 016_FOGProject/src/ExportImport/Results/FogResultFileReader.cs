@@ -84,8 +84,8 @@ namespace FOG.Project.ExportImport.Results
             {
                 throw new FogResultReadingException(string.Format(Resources.CANT_FIND_RESULT_FILE_TEMPLATE, DataPath));
             }
-            // Opened with default read-write access and no sharing.
-            var stream = File.Open(DataPath, FileMode.Open);
+            // Opened read-only, allowing other readers and writers to share the file.
+            var stream = File.Open(DataPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             m_binaryReader = new BinaryReader(stream);
             return new ReaderToken(this);
         }
