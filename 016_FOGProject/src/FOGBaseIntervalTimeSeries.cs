@@ -106,11 +106,12 @@ namespace FOG.Project
                 int num = 0;
                 if (timeInSeconds < newTimeDuration)
                 {
-                    // A step of 0 would never end this loop.
+                    // A step of 0 uses the default step of GetNextTime.
+                    timeInSeconds = this.GetNextTime();
                     while (timeInSeconds < newTimeDuration)
                     {
                         this.Add(timeInSeconds, 1.0);
-                        timeInSeconds += this.TimeStep;
+                        timeInSeconds = this.GetNextTime();
                     }
                 }
                 else
