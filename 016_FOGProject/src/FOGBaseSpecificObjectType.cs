@@ -122,7 +122,7 @@ namespace FOG.Project
 
 		#endregion
 
-		protected SpecificObjectTypesCollection m_types;
+		protected SpecificObjectTypesCollection m_types = new SpecificObjectTypesCollection();
 		private short m_id;
 
 		public FOGBaseSpecificObjectType()
