@@ -168,9 +168,9 @@ namespace FOG.Project
             {
                 double nextTime = this.GetNextTime();
                 double num2 = -1.0;
-                // Count is re-read each pass, so rows appended here are visited as well; the
-                // copies are kept out only while GetDay gives them a different day.
-                for (int i = 0; i < this.Count; i++)
+                // Count is taken once before the pass, so rows appended here are not visited.
+                int count = this.Count;
+                for (int i = 0; i < count; i++)
                 {
                     double num3 = this.GetTimeInSeconds(i);
                     if ((num2 < 0.0) && (this.GetDay(i) == dayIndex))
@@ -201,7 +201,8 @@ namespace FOG.Project
             try
             {
                 double timeInSeconds = startTime;
-                for (int i = 0; i < this.Count; i++)
+                int count = this.Count;
+                for (int i = 0; i < count; i++)
                 {
                     if (this.GetDay(i) == dayIndex)
                     {
