@@ -373,10 +373,11 @@ namespace FOG.Project
 			foreach (FOG.Interfaces.IFogRow row in (IEnumerable<FOG.Interfaces.IFogRow>)rowCollection)
 			{
 				// Get the identifier
-				id = (row[m_idIndex] as string);
+				object idValue = row[m_idIndex];
+				id = idValue != null ? idValue.ToString() : null;
 
 				// Store the id only one time
-				if (!m_rowsById.ContainsKey(id)) 
+				if (id != null && !m_rowsById.ContainsKey(id)) 
 				{
                     // Store the row with the id
 					m_rowsById[id] = row;
@@ -430,7 +431,8 @@ namespace FOG.Project
                     text = value.ToString();
 
                 // Get the selected item
-                FOG.Interfaces.IFogRow row = m_rowsById[text];
+                FOG.Interfaces.IFogRow row;
+                if (text == null || !m_rowsById.TryGetValue(text, out row)) { SelectFirstItem(); return; }
                 // Select the item
                 SelectItemByValue(row);
             }
