@@ -159,11 +159,11 @@ namespace FOG.Project
                     }
                 }
 
-                // The result of the inner write is ignored, so this returns true even if the write
+                // The result of the inner write is passed on, so this returns false if the write
                 // failed.
-                WriteTextField(semiRead);
+                bool written = WriteTextField(semiRead);
 
-                f = true;
+                f = written;
             }
             catch (Exception)
             {
@@ -367,7 +367,7 @@ namespace FOG.Project
                                 if (value is DateTime)
                                     dt = (DateTime)value;
                                 else if (value is string)
-                                    DateTime.TryParse((string)value, out dt);
+                                    if (!DateTime.TryParse((string)value, out dt)) dt = DateTime.Now;
                             }
                             f = WriteDateTime(dt);
                             break;
