@@ -5,7 +5,7 @@ using FOG.Interfaces;
 namespace FOG.Project
 {
     /// <summary>
-    /// Interpolates with a Lagrange polynomial through the first PolynomialDegree points after
+    /// Interpolates with a Lagrange polynomial through the first PolynomialDegree + 1 points after
     /// sorting by x.
     /// </summary>
     public sealed class FOGLagrangePolynomialInterpolator : IFOGInterpolator
@@ -77,9 +77,9 @@ namespace FOG.Project
         private double Interpolate(double x, int i)
         {
             double value1 = 1, value2 = 1;
-            // Uses points 0 to PolynomialDegree-1, so PolynomialDegree cannot exceed the point
+            // Uses points 0 to PolynomialDegree, so PolynomialDegree must be less than the point
             // count, or X[j] is read out of range.
-            for (int j = 0; j < PolynomialDegree; j++)
+            for (int j = 0; j <= PolynomialDegree; j++)
             {
                 if (j != i)
                     value1 *= x - X[j];
@@ -94,8 +94,8 @@ namespace FOG.Project
         public double GetApproximatedValue(double x)
         {
             double interpolatedValue = 0;
-            // With degree 0 the loop never runs and the result is always 0.
-            for (int i = 0; i != PolynomialDegree; i++)
+            // With degree 0 the loop runs once and the result is the first y value.
+            for (int i = 0; i <= PolynomialDegree; i++)
                 interpolatedValue += Y[i] * Interpolate(x, i);
             return interpolatedValue;
         }
