@@ -26,7 +26,7 @@ namespace FOG.Project
         private readonly List<IFOGLongitudinalSection> m_sections;
         /// <summary>
         /// Kept apart from m_sections.Count because that list still holds sections flagged as
-        /// deleted until Save runs. Every path that adds, flags or drops a section must adjust this
+        /// deleted until Save runs. Every path that adds or flags a section must adjust this
         /// counter too, or Count drifts.
         /// </summary>
         private int m_count;
@@ -220,7 +220,6 @@ namespace FOG.Project
 
                                             // Removes section from a list
                                             m_sections.Remove(curSec);
-                                            m_count--;
                                             break;
                                         }
                                     }
@@ -273,7 +272,7 @@ namespace FOG.Project
                             // takes the row OID. Once InsertRow returns a real OID, a later Save
                             // sends the section down the update path instead of inserting it
                             // again.
-                            return (item != null) && (item.IsAdded) && (item.OID < 0);
+                            return (item != null) && (item.IsAdded) && (!item.IsDeleted) && (item.OID < 0);
                         });
                         if (secList.Count > 0)
                         {
