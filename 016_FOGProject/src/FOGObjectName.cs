@@ -38,7 +38,8 @@ namespace FOG.Project
             var item = (IFOGObjectName) obj;
             // Names are equal when they are in the same group and share either a non-negative OID
             // or a non-empty ID; one matching key is enough.
-            return item.ParentGroup.GroupName == this.ParentGroup.GroupName &&
+            return (item.ParentGroup == null ? null : item.ParentGroup.GroupName) ==
+                   (this.ParentGroup == null ? null : this.ParentGroup.GroupName) &&
                    ((item.OID >= 0 && item.OID == this.OID) ||
                     (!string.IsNullOrEmpty(item.ID) && item.ID == this.ID));
         }
@@ -48,7 +49,7 @@ namespace FOG.Project
             // A name without a parent group hashes to 0.
             return ParentGroup == null
                 ? 0
-                : ParentGroup.GroupName.GetHashCode() ^ OID.GetHashCode() ^ (ID == null ? 0 : ID.GetHashCode());
+                : ParentGroup.GroupName.GetHashCode();
         }
     }
 }
