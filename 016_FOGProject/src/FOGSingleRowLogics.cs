@@ -331,7 +331,15 @@ namespace FOG.Project
         var currentRow = CurrentRow;
         ControlBinding controlBinding = new ControlBinding(senderControl.Name);
         if (m_fieldIndexByControlName.ContainsKey(controlBinding))
-          currentRow[m_fieldIndexByControlName[controlBinding]] = GetControlValue(senderControl, null);
+        {
+          object value = GetControlValue(senderControl, null);
+          foreach (ControlBinding key in m_fieldIndexByControlName.Keys)
+          {
+            if (key.Equals(controlBinding) && key is ControlBindingWithSetters && ((ControlBindingWithSetters)key).ControlValueDeriver != null)
+              value = ((ControlBindingWithSetters)key).ControlValueDeriver(senderControl);
+          }
+          currentRow[m_fieldIndexByControlName[controlBinding]] = value;
+        }
         List<ControlBinding> dependentControls;
         // After the sender is written, each bound dependent is read again and stored, so changes
         // cascade one level only.
