@@ -139,6 +139,8 @@ namespace FOG.Project
         double oldValue = m_timeInSeconds[rowIndex];
         m_timeInSeconds[rowIndex] = timeInSeconds;
         OptionalBorderRefresh(oldValue);
+        m_maxTime = Math.Max(m_maxTime, timeInSeconds);
+        m_minTime = Math.Min(m_minTime, timeInSeconds);
       }
     }
 
