@@ -131,6 +131,11 @@ namespace FOG.Project
 		/// </summary>
 		public void SaveSettings()
 		{
+			if (m_userSettings == null)
+			{
+				return;
+			}
+
             XmlSerializer serializer = new XmlSerializer(typeof(FOGUserSettings));
 			// The profile file is overwritten completely, because the append argument is false.
 			using (TextWriter textWriter = new StreamWriter(m_xmlFilePath, false))
