@@ -752,10 +752,9 @@ namespace FOG.Project
         ///<param name="userName">Sets username</param>
         public bool AddUser(string userName)
         {
-            // m_users is only filled by UpdateUsersIfNecessary. This method reads it without
-            // calling that first, so it relies on a lookup such as GetUser or GetAllUserNames
-            // having run before.
-            if (userName != null && !m_users.ContainsKey(userName))
+            // m_users is only filled by UpdateUsersIfNecessary, so this method calls it before
+            // reading the dictionary.
+            if (userName != null && UpdateUsersIfNecessary() && !m_users.ContainsKey(userName))
             {
                 try
                 {
