@@ -65,8 +65,12 @@ namespace FOG.Project
         public void Remove(IFOGObjectName name)
         {
             IFOGObjectName actualName = GetByNameAsItIs(name);
+            if (actualName == null)
+            {
+                return;
+            }
             UnregisterName(actualName);
-            m_namesAsList.Remove(name);
+            m_namesAsList.Remove(actualName);
         }
 
         /// <summary>
