@@ -1787,9 +1787,9 @@ namespace FOG.Project
                                 continue;
                             }
 
-                            // The object is modified only when the stored key differs from the
-                            // referenced object's current value.
-                            IsModified = !String.Equals((String)value, externalValue);
+                            // The object is also marked modified when the stored key differs from
+                            // the referenced object's current value.
+                            IsModified |= !String.Equals((String)value, externalValue);
                             value = externalValue;
                         }
                     }
