@@ -288,9 +288,18 @@ namespace FOG.Project
                             IRowBuffer rowBuff = ((IFogDataLayerSet)element).ESRITable.CreateRowBuffer();
                             row.ToRowBuffer(rowBuff);
                             int newOId = cursor.InsertRow(rowBuff);
+                            IFogRow registered;
+                            if (m_rowByOid.TryGetValue(row.OID, out registered) && registered == row)
+                            {
+                                m_rowByOid.Remove(row.OID);
+                            }
                             // The row takes its new record number here. The Valid status is set
                             // only after every insert has succeeded.
                             row.OnNewRowInserted(newOId);
+                            if (m_idFieldIndex >= 0 && newOId >= 0)
+                            {
+                                m_rowByOid[newOId] = row;
+                            }
                         }
                     }
                     foreach (IFogRow row in toInsert)
@@ -310,6 +319,17 @@ namespace FOG.Project
                             // Lookup is done on the filtered set, so each returned table row
                             // matches a ToUpdate row from the query.
                             IFogRow fogRow = toUpdate.GetByOID(row.OID);
+                            if (fogRow == null)
+                            {
+                                foreach (IFogRow candidate in toUpdate)
+                                {
+                                    if (candidate.OID == row.OID)
+                                    {
+                                        fogRow = candidate;
+                                        break;
+                                    }
+                                }
+                            }
                             fogRow.ToRowBuffer(row);
                             c.UpdateCurrent();
                         }
