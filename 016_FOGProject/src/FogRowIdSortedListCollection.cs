@@ -85,6 +85,11 @@ namespace FOG.Project
             object v = row[m_idFieldIndex];
             // IDs are compared as ToString text, so an int 5 and the string "5" share a bucket.
             var id = v == null ? null : v.ToString();
+            if (id == null)
+            {
+                base.Add(row);
+                return;
+            }
             var sortingValue = row[m_sortingFieldIndex] as IComparable;
 
             if (sortingValue == null)
@@ -138,7 +143,7 @@ namespace FOG.Project
                 }
 
                 SortedList<IComparable, IFogRow> rowSortedList;
-                if (m_rowsById.TryGetValue(id, out rowSortedList))
+                if (id != null && m_rowsById.TryGetValue(id, out rowSortedList))
                 {
                     rowSortedList.Remove(sortingValue);
                     // Empty buckets are dropped so that UniqueIdCount and IdCollection list only
