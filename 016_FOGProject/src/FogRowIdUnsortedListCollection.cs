@@ -50,15 +50,18 @@ namespace FOG.Project
             object v = row[m_idFieldIndex];
             // IDs are compared as ToString text, so 5 and "5" fall under one key.
             var id = v == null ? null : v.ToString();
-            IList<IFogRow> lst;
-            if (!m_rowsById.TryGetValue(id, out lst))
+            IList<IFogRow> lst = null;
+            if (id != null && !m_rowsById.TryGetValue(id, out lst))
             {
                 lst = new List<IFogRow>();
                 m_rowsById[id] = lst;
             }
 
             RegisterNewRow(row);
-            lst.Add(row);
+            if (lst != null)
+            {
+                lst.Add(row);
+            }
             row.RowValueChanged += OnRowValueChanged;
         }
 
@@ -71,7 +74,7 @@ namespace FOG.Project
                 object v = row[m_idFieldIndex];
                 var id = v == null ? null : v.ToString();
                 IList<IFogRow> lst;
-                if (m_rowsById.TryGetValue(id, out lst))
+                if (id != null && m_rowsById.TryGetValue(id, out lst))
                 {
                     lst.Remove(row);
                     // Empty lists are dropped so that UniqueIdCount counts only IDs that still
@@ -138,7 +141,7 @@ namespace FOG.Project
                 {
                     var newId = sender[valueIndex];
                     IList<IFogRow> lst;
-                    if (m_rowsById.TryGetValue(previousValue.ToString(), out lst))
+                    if (previousValue != null && m_rowsById.TryGetValue(previousValue.ToString(), out lst))
                     {
                         lst.Remove(sender);
                         if (lst.Count == 0)
