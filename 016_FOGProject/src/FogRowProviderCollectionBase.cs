@@ -553,9 +553,9 @@ namespace FOG.Project
         {
             var element = Element;
 
-            IFogRowProviderCollection<T> rowProvidersForDelete;
-            IFogRowProviderCollection<T> rowProvidersForUpdate;
-            IFogRowProviderCollection<T> rowProvidersForInsertion;
+            IFogRowProviderCollection<T> rowProvidersForDelete = null;
+            IFogRowProviderCollection<T> rowProvidersForUpdate = null;
+            IFogRowProviderCollection<T> rowProvidersForInsertion = null;
 
             try
             {
@@ -647,6 +647,12 @@ namespace FOG.Project
                 }
 
                 throw new FogApplyRowsException (message, ex);
+            }
+            finally
+            {
+                (rowProvidersForDelete as FogRowProviderCollectionBase<T>)?.Dispose ();
+                (rowProvidersForUpdate as FogRowProviderCollectionBase<T>)?.Dispose ();
+                (rowProvidersForInsertion as FogRowProviderCollectionBase<T>)?.Dispose ();
             }
         }
 
