@@ -228,8 +228,8 @@ namespace FOG.Project
 
                     m_lvSelections.BeginUpdate();
 
-                    // DeleteSelections swallows its own exceptions. A failed delete therefore does
-                    // not stop the insert that follows.
+                    // DeleteSelections passes its exceptions on. A failed delete therefore stops
+                    // the insert that follows and the edit is aborted.
                     DeleteSelections(new String[] { selection.ID.ToString() });
 
                     Int32 oid = AddSelection(selection.ID, selection.Name, selection.Description);
@@ -279,19 +279,22 @@ namespace FOG.Project
                     else
                     {
                         List<String> list = new List<String>(m_lvSelections.SelectedItems.Count);
-                        m_lvSelections.BeginUpdate();
                         // The IDs come from the item text, which holds the selection ID. Items are
-                        // removed from the view before the database delete runs, so if the delete
-                        // throws, the view no longer matches the tables until the dialog is
-                        // reopened.
+                        // removed from the view only after the database delete has run, so if the
+                        // delete throws, the view still matches the tables.
                         foreach (ListViewItem item in m_lvSelections.SelectedItems)
                         {
                             list.Add(item.Text);
+                        }
+
+                        DeleteSelections(list);
+
+                        m_lvSelections.BeginUpdate();
+                        foreach (ListViewItem item in m_lvSelections.SelectedItems)
+                        {
                             m_lvSelections.Items.Remove(item);
                         }
                         m_lvSelections.EndUpdate();
-
-                        DeleteSelections(list);
                     }
 
                     m_wsEditingOperation.StopEditing(Common.Properties.Resources.SELECTION_DELETING);
@@ -710,8 +713,13 @@ namespace FOG.Project
 
                 Dictionary<String, HashSet<Int32>> selFeatures = GetSelectionFeatures(selection.ID.ToString());
 
-                // No edit operation is started here, unlike the other writes in this dialog, and
-                // exceptions are not caught.
+                // The inserts run inside an edit operation, like the other writes in this dialog,
+                // and the whole edit is aborted on an exception.
+                ESRI.ArcGIS.esriSystem.IStepProgressor stepPro = null;
+                try
+                {
+                m_wsEditingOperation.StartEditing();
+
                 using (var cursor = FOGCursor.MakeInsertCursor(elem.ESRITable, true))
                 {
                     IFogField selIdFld = elem.Fields[StructureConstants.SelectionFeatures.SELECTION_ID];
@@ -729,7 +737,7 @@ namespace FOG.Project
                         }
                     }
 
-                    var stepPro = m_appContext.ShowProgressBar(Common.Properties.Resources.SELECTION_ADDING + "...", 0, total);
+                    stepPro = m_appContext.ShowProgressBar(Common.Properties.Resources.SELECTION_ADDING + "...", 0, total);
 
                     foreach (IFogElement appElem in m_project.Structure.Elements)
                     {
@@ -757,13 +765,25 @@ namespace FOG.Project
                     }
                     stepPro.Hide();
                 }
+
+                m_wsEditingOperation.StopEditing(Common.Properties.Resources.SELECTION_ADDING);
+                }
+                catch (Exception ex)
+                {
+                    if (stepPro != null)
+                    {
+                        stepPro.Hide();
+                    }
+                    m_wsEditingOperation.AbortEditing();
+                    CommonUtils.ShowMessage(this, Common.Properties.Resources.ERROR_CANNOT_ADD_SELECTION + Environment.NewLine + ex.Message, Common.Properties.Resources.ERROR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
         /// <summary>
         /// A null or empty list clears both tables completely. Otherwise feature rows are deleted
         /// one ID at a time and the header rows in one IN query. IDs are placed in SQL unquoted, so
-        /// they must be numeric text. All exceptions are swallowed.
+        /// they must be numeric text. Exceptions are passed on to the caller.
         /// </summary>
         private void DeleteSelections(IList<String> ids)
         {
@@ -801,6 +821,7 @@ namespace FOG.Project
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
