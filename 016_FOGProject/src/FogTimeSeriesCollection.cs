@@ -709,10 +709,11 @@ namespace FOG.Project
         }
         catch (Exception )
         {
+          throw;
         }
 
-        // Deleted items leave memory only after the database pass. They are removed even if that
-        // pass threw, since the exception is swallowed above.
+        // Deleted items leave memory only after the database pass. They stay in memory if that
+        // pass threw, since the exception is passed on above.
         List<IFOGTimeSeries> tsValues = new List<IFOGTimeSeries>(m_objects.Values);
         foreach (IFOGTimeSeries series in tsValues)
           if (series.IsDeleted)
@@ -734,13 +735,14 @@ namespace FOG.Project
             foreach (IFOGTimeSeries timeSeries in tsValues)
               if (timeSeries.IsRowAdded && !timeSeries.IsDeleted)
               {
-                // The entry must be removed under its temporary OID before the insert, because the
+                // The entry must be removed under its temporary OID after the insert, because the
                 // geodatabase assigns a new OID and the entry is then re-keyed under it. The loop
                 // runs over a copy of the values, since the dictionary changes during iteration.
-                m_objects.Remove(timeSeries.OID);
                 IFeatureBuffer feature = GdbUtils.CreateFeatureBuffer(featureClass);
                 SetObject(fogElement, feature, timeSeries);
-                timeSeries.OID = cursor.InsertFeature(feature);
+                int newOID = cursor.InsertFeature(feature);
+                m_objects.Remove(timeSeries.OID);
+                timeSeries.OID = newOID;
                 timeSeries.IsRowAdded = timeSeries.IsUpdated = timeSeries.Table.IsUpdated = false;
                 m_objects[timeSeries.OID] = timeSeries;
               }
@@ -748,6 +750,7 @@ namespace FOG.Project
         }
         catch (Exception )
         {
+          throw;
         }
       }
     }
@@ -806,6 +809,7 @@ namespace FOG.Project
       }
       catch (Exception )
       {
+        throw;
       }
     }
 
