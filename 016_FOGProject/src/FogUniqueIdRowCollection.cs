@@ -86,7 +86,7 @@ namespace FOG.Project
         {
             // Only New rows are taken out of the id index; a persisted row stays there and still
             // answers lookups by its id.
-            if (row.RowStatus == FogRowStatuses.New)
+            if (m_idFieldIndex >= 0 && row.RowStatus == FogRowStatuses.New)
             {
                 object value = row[m_idFieldIndex];
                 string id = value == null ? null : value.ToString();
