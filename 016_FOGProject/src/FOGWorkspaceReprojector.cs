@@ -72,8 +72,8 @@ namespace FOG.Project
             {
                 IGeoDataset geoDataset = pEnDataset as IGeoDataset;
                 IFeatureClass curFeatureClass = pEnDataset as IFeatureClass;
-                // Only feature classes listed at the workspace root are matched; the dataset type
-                // filter does not search inside feature datasets.
+                // Feature classes listed at the workspace root are matched here; those inside
+                // feature datasets are handled below.
                 if (geoDataset != null && geoDataset.SpatialReference != null && geoDataset.SpatialReference.FactoryCode == fromCoordinateSystemCode)
                 {
                     errorMessages += ChangeFeatureClassProjection(curFeatureClass, newSpatialReference, workspacePath, recommendedGridSize, trackCancel) + Environment.NewLine;
@@ -81,6 +81,29 @@ namespace FOG.Project
                 // Each enumerated dataset is released, so no file geodatabase locks are left open.
                 CommonUtils.ReleaseComObject(pEnDataset);
             }
+
+            IEnumDataset pEnumFeatureDatasets = ifOpenWorkspace.get_Datasets(esriDatasetType.esriDTFeatureDataset);
+            pEnumFeatureDatasets.Reset();
+            IDataset pFeatureDataset = null;
+            while ((pFeatureDataset = pEnumFeatureDatasets.Next()) != null)
+            {
+                IEnumDataset pSubsets = ((IFeatureDataset)pFeatureDataset).Subsets;
+                pSubsets.Reset();
+                IDataset pSubset = null;
+                while ((pSubset = pSubsets.Next()) != null)
+                {
+                    IGeoDataset subGeoDataset = pSubset as IGeoDataset;
+                    IFeatureClass subFeatureClass = pSubset as IFeatureClass;
+                    if (subFeatureClass != null && subGeoDataset != null && subGeoDataset.SpatialReference != null && subGeoDataset.SpatialReference.FactoryCode == fromCoordinateSystemCode)
+                    {
+                        errorMessages += ChangeFeatureClassProjection(subFeatureClass, newSpatialReference, workspacePath, recommendedGridSize, trackCancel) + Environment.NewLine;
+                    }
+                    CommonUtils.ReleaseComObject(pSubset);
+                }
+                CommonUtils.ReleaseComObject(pSubsets);
+                CommonUtils.ReleaseComObject(pFeatureDataset);
+            }
+            CommonUtils.ReleaseComObject(pEnumFeatureDatasets);
 
             CommonUtils.ReleaseComObject(pEnumDataset);
             pEnumDataset = null;
