@@ -436,8 +436,7 @@ namespace FOG.GraphControls.Controls.Layout.Base
 
         #region IClone
         /// <summary>
-        /// This copies this element's values onto src, the reverse of the usual Assign direction;
-        /// the border object is shared, not copied.
+        /// This copies src's values onto this element; the border object is shared, not copied.
         /// </summary>
         public virtual void Assign(IClone src)
         {
@@ -445,13 +444,13 @@ namespace FOG.GraphControls.Controls.Layout.Base
             {
                 var clone = (BaseLongitudinalProfileElement)src;
 
-                clone.Name = Name;
-                clone.Type = Type;
-                clone.Geometry = Geometry;
-                clone.FixedAspectRatio = FixedAspectRatio;
-                clone.ReferenceScale = ReferenceScale;
-                clone.SpatialReference = SpatialReference;
-                clone.Border = Border;
+                Name = clone.Name;
+                Type = clone.Type;
+                Geometry = clone.Geometry;
+                FixedAspectRatio = clone.FixedAspectRatio;
+                ReferenceScale = clone.ReferenceScale;
+                SpatialReference = clone.SpatialReference;
+                Border = clone.Border;
             }
         }
 
