@@ -38,10 +38,10 @@ namespace Fog.Extension.Network.Design
         {
             base.OnFormClosing(e);
 
-            // Only an OK close with a value of zero or less is blocked; an empty field or a cancel
+            // An OK close with an empty field or a value of zero or less is blocked; a cancel
             // closes without this check. The field is then selected and focused so the user can
             // retype at once.
-            if (DialogResult == DialogResult.OK && !txtDistance.IsNull && txtDistance.DoubleValue <= 0)
+            if (DialogResult == DialogResult.OK && (txtDistance.IsNull || txtDistance.DoubleValue <= 0))
             {
                 FOG.Common.CommonUtils.ShowErrorMessage(this, FOG.Common.Properties.Resources.DISTANCE_MUST_BE_SPECIFIED);
                 e.Cancel = true;
