@@ -67,9 +67,9 @@ namespace FOG.Extension.Network.Design
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
 			base.OnFormClosing(e);
-			// OK is refused only for a distance of zero or less. An empty field is not rejected
-			// here, and Cancel closes with no check at all.
-			if (base.DialogResult == DialogResult.OK && !this.txtDistance.IsNull && this.txtDistance.DoubleValue <= 0.0)
+			// OK is refused for an empty field or a distance of zero or less, and Cancel closes
+			// with no check at all.
+			if (base.DialogResult == DialogResult.OK && (this.txtDistance.IsNull || this.txtDistance.DoubleValue <= 0.0))
 			{
 				CommonUtils.ShowErrorMessage(this, FOG.Common.Properties.Resources.DISTANCE_MUST_BE_SPECIFIED);
 				e.Cancel = true;
