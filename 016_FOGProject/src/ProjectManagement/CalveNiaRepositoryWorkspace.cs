@@ -125,7 +125,9 @@ namespace FOG.Project.ProjectManagement
             if (!string.IsNullOrEmpty(logonSessionSettings.MyPcPath))
             {
                 // Switching to a different folder unloads the current one first. UnLoadWorkspace
-                // clears IsWorkspace, so it is set back to true.
+                // clears the mode flags and the folders, so the ones checked above are set back.
+                DirectoryInfo verifiedExternalDir = string.IsNullOrEmpty(logonSessionSettings.ExternalPath) ? null : ExternalDir;
+                DirectoryInfo verifiedServerDir = string.IsNullOrEmpty(logonSessionSettings.ServerPath) ? null : ServerDir;
                 if (WorkspaceDir != null)
                 {
                     if (WorkspaceDir.FullName != logonSessionSettings.MyPcPath)
@@ -133,6 +135,9 @@ namespace FOG.Project.ProjectManagement
                         if (!UnLoadWorkspace()) return false;
 
                         IsWorkspace = true;
+                        MultiUserMode = !logonSessionSettings.IsSingleUserSession;
+                        ExternalDir = verifiedExternalDir;
+                        ServerDir = verifiedServerDir;
                     }
                     else return true;
                 }
@@ -140,7 +145,10 @@ namespace FOG.Project.ProjectManagement
                 {
                     if (!UnLoadWorkspace()) return false;
 
+                    IsWorkspace = true;
                     MultiUserMode = !logonSessionSettings.IsSingleUserSession; 
+                    ExternalDir = verifiedExternalDir;
+                    ServerDir = verifiedServerDir;
                 }
 
                 WorkspaceDir = CreateAndVerifyDirectoryInfo(logonSessionSettings.MyPcPath, 
