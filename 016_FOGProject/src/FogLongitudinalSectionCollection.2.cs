@@ -205,9 +205,7 @@ namespace FOG.Project
 											// loop walks temp, not m_sections; the break then
 											// moves on to the next row.
 											this.m_sections.Remove(section);
-											// The counter was already lowered by Remove, so a
-											// section deleted that way is counted down twice.
-											this.m_count--;
+											// The counter was already lowered by Remove.
 											break;
 										}
 									}
@@ -258,7 +256,7 @@ namespace FOG.Project
 						temp = this.m_sections.FindAll(delegate(IFOGLongitudinalSection item) {
 						                               	// A negative OID marks a section that has no table
 						                               	// row yet.
-						                               	return (item != null && (item.IsAdded && item.OID < 0));
+						                               	return (item != null && (item.IsAdded && !item.IsDeleted && item.OID < 0));
 						                               });
 						
 						if(temp.Count > 0)
