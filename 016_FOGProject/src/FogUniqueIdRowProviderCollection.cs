@@ -44,7 +44,10 @@ namespace FOG.Project
         protected override void RemoveCreatedRowProviderAction(T rowProvider)
         {
             base.RemoveCreatedRowProviderAction(rowProvider);
-            m_rowProviderByStringId.Remove(GetId(rowProvider));
+            if (m_idFieldIndex >= 0)
+            {
+                m_rowProviderByStringId.Remove(GetId(rowProvider));
+            }
         }
 
         protected override void UpdateRowAction(IRow row, T fogRow)
