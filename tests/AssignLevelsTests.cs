@@ -129,6 +129,35 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void AManholeTopWithNeitherLevelNorStatusIsInterpolatedAndNotTakenAsZero()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "NoStatus").Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                Route(structure);
+                // M2's top status cleared as well
+                Edit(structure, () =>
+                {
+                    IFeature m2 = manholes.ESRIFeatureClass.GetFeature(2);
+                    m2.set_Value(m2.Fields.FindField(manholes.Fields.FindESRIName(StructureConstants.Manholes.TOP_STATUS)), DBNull.Value);
+                    m2.Store();
+                });
+
+                using (var window = new ProfileAndCustomizationTests.ProfileWindow(environment))
+                {
+                    var messages = new List<string>();
+                    LongitudalProfileDialog dialog = ShowProfile(window, structure);
+                    Click(environment, new Fog.HystemExtran.Extension.Network.Interpolate.TopLevelOfManholesCommand(), messages, null);
+                    Apply(environment, structure, dialog, messages);
+                    Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                }
+
+                Assert.Equal(new double?[] { 103.0, 102.5, 102.0 }, Levels(manholes, StructureConstants.Manholes.TOP_LEVEL));
+            }
+        }
+
+        [Fact]
         public void TheUndoCommandsTurnTheInterpolatedLevelsBackToLevelsWithoutValue()
         {
             using (var environment = new He7Environment())

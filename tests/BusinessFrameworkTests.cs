@@ -88,6 +88,39 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void FindingsTakenOverTwiceFromAnotherValidatorAreCountedOnce()
+        {
+            Validator source = new TestSystem().Validator;
+            source.AddErrorMessage(ValidationType.Error, "S1", "Schacht", "Sohle fehlt");
+            Validator target = new TestSystem().Validator;
+
+            target.MergeRest(source);
+            target.MergeRest(source);
+
+            Assert.Single(target.GetListAll());
+            Assert.Equal(1, target.AnzahlFehler);
+        }
+
+        [Fact]
+        public void BindingListFilterFindsQuotedNamesAndTwoCharacterOperators()
+        {
+            TestSystem system = new TestSystem();
+            foreach (string name in new[] { "S1", "S2" })
+            {
+                TestSchacht neu = new TestSchacht();
+                system.AddNew(neu);
+                neu.Name = name;
+                neu.Sohlhoehe = name == "S1" ? 12.5 : 11.0;
+            }
+            EvdaniaBindingList<TestSchacht> list = system.GetBindingList<TestSchacht>();
+
+            list.Filter = "Name = 'S2'";
+            Assert.Equal("S2", Assert.Single(list).Name);
+            list.Filter = "Sohlhoehe >= 11 AND Name <> 'S2'";
+            Assert.Equal("S1", Assert.Single(list).Name);
+        }
+
+        [Fact]
         public void SystemFindsObjectsAfterRenameAndUndelete()
         {
             TestSystem system = new TestSystem();
@@ -250,6 +283,39 @@ namespace FOG.Tests
                 DataRow failure = Assert.Single(failures.Rows.Cast<DataRow>());
                 Assert.Equal("Fehler", failure["FELD"]);
                 Assert.Equal("2", failure["WERT"]);
+            }
+            finally
+            {
+                File.Delete(report);
+                File.Delete(conditions);
+                File.Delete(testFile);
+            }
+        }
+
+        [Fact]
+        public void TestRunHandsTheParameterToTheSqlBeforeATwoCharacterOperator()
+        {
+            string report = NewFile(".idbf");
+            string conditions = report.Replace(".idbf", ".test");
+            string testFile = NewFile(".idbf");
+            try
+            {
+                TestSystem system = new TestSystem();
+                system.CreateReportDatabase(report);
+                system.Validator.AddErrorMessage(ValidationType.Error, "S1", "Schacht", "Sohle fehlt");
+                system.Validator.AddErrorMessage(ValidationType.Error, "S2", "Schacht", "Deckel fehlt");
+                Assert.True(system.DoReportDatabase());
+                File.WriteAllLines(conditions, new[] { "MeldungenTyp:" + (int)ValidationType.Error + " >= 2" });
+
+                system.RunTest(testFile);
+                system.CloseReportDatabase();
+
+                DirectDatabase db = new DirectDatabase { AllowNew = false };
+                db.Open(testFile);
+                DataRow row = Assert.Single(db.GetTable("TESTS").Rows.Cast<DataRow>());
+                db.Close();
+                Assert.Equal(1, row["ANZAHLBEDINGUNGEN"]);
+                Assert.Equal(0, row["ANZAHLFEHLER"]);
             }
             finally
             {

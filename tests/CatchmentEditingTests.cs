@@ -202,6 +202,48 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void CheckingOneCatchmentInTheManualAssignmentWindowLeavesItsSiblingUnchecked()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "Siblings");
+                IFogElement catchments = structure[StructureConstants.Catchments.ELEMENT_NAME];
+                SelectAreaType(structure, HeSewerType.Combined);
+                Edit(structure, () =>
+                {
+                    Store(catchments, "C1", He7Environment.Rectangle(1000, 2000, 1100, 2100));
+                    Store(catchments, "C2", He7Environment.Rectangle(1200, 2000, 1300, 2100));
+                    StoreConnectionPoint(structure, "P1", HeSewerType.Combined, He7Environment.Line(1000, 1950, 1100, 1950));
+                });
+                var tool = new ManualCatchmentAssignmentCommand();
+
+                DigitisingToolsTests.Session(environment, structure, () =>
+                {
+                    // P1 picked, then both catchments
+                    Click(environment, tool);
+                    Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().Single(form => form.GetType().Name == "FogManualAssignmentDialog");
+                    Drag(environment, tool, 1040, 1940, 1060, 1960);
+                    Drag(environment, tool, 1040, 2040, 1060, 2060);
+                    Drag(environment, tool, 1240, 2040, 1260, 2060);
+                    TreeNode source = Controls(dialog).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().Single();
+                    TreeNode[] targets = source.Nodes.Cast<TreeNode>().ToArray();
+                    Assert.Equal(2, targets.Length);
+
+                    // both unchecked, then the first checked again: only it is to be assigned
+                    targets[0].Checked = false;
+                    targets[1].Checked = false;
+                    targets[0].Checked = true;
+                    Assert.True(source.Checked);
+                    Assert.False(targets[1].Checked);
+
+                    Controls(dialog).OfType<Button>().Single(button => button.Name == "btnAssign").PerformClick();
+                });
+
+                Assert.Equal(new[] { "C1 -> P1" }, Connections(structure));
+            }
+        }
+
+        [Fact]
         public void TheManualAssignmentMovesTheConnectedCatchmentToThePickedConnectionPoint()
         {
             using (var environment = new He7Environment())

@@ -175,6 +175,57 @@ namespace FOG.Tests
             Assert.Equal(0.01 * degreesPerMetre, GeometryUtils.GetFogTolerance(wgs84), 12);
         }
 
+        [Fact]
+        public void SplittingATwoPartPolygonKeepsTheHoleInsideItsPart()
+        {
+            // a 100 x 100 square with a 20 x 20 hole, and a 10 x 10 square beside it
+            IPolygon square = Polygon(m_reference, 0, 0, 100, 0, 100, 100, 0, 100);
+            IPolygon hole = Polygon(m_reference, 40, 40, 60, 40, 60, 60, 40, 60);
+            IPolygon beside = Polygon(m_reference, 200, 0, 210, 0, 210, 10, 200, 10);
+            var polygon = (IGeometry)((ITopologicalOperator)((ITopologicalOperator)square).Difference(hole)).Union(beside);
+
+            IGeometry[] parts = polygon.SplitMultipartGeometry();
+
+            Assert.Equal(new[] { 100.0, 9600.0 }, parts.Select(part => Math.Round(((IArea)part).Area, 3)).OrderBy(a => a));
+        }
+
+        [Fact]
+        public void ADomainComboListingOnlySomeValuesGivesTheValueOfTheChosenItem()
+        {
+            var domain = new CodedValueDomainClass();
+            domain.AddCode(1, "Pipe then node");
+            domain.AddCode(2, "Node");
+            domain.AddCode(3, "User pipe");
+            using (var combo = new FOGDomainControl { DomainValuesFilter = new object[] { 2, 3 } })
+            {
+                combo.Domain = domain;
+                // the user picks the first item listed, "Node"
+                combo.SelectedIndex = 0;
+                Assert.Equal(2, combo.SelectedDomainValue);
+
+                combo.SelectedDomainValue = 3;
+                Assert.Equal("User pipe", combo.SelectedDomainName);
+            }
+        }
+
+        [Fact]
+        public void AComboOfManyItemsFitsItsListOnceAndAgain()
+        {
+            using (var combo = new FOGBaseCombobox())
+            {
+                for (int i = 0; i < 150; i++)
+                    combo.Items.Add("Time step " + i);
+
+                combo.AutoAdjustControl();
+                int width = combo.DropDownWidth;
+                // called again, as after each refill of the list
+                combo.AutoAdjustControl();
+
+                Assert.Equal(100, combo.MaxDropDownItems);
+                Assert.Equal(width, combo.DropDownWidth);
+            }
+        }
+
         private static int[] Select(IFeatureClass featureClass, string whereClause)
         {
             return GdbUtils.GetOids(featureClass, GdbUtils.CreateQueryFilter(string.Empty, whereClause)).OrderBy(o => o).ToArray();

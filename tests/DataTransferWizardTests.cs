@@ -101,6 +101,33 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void APipeOfTheProjectWithoutShapeAndLengthDoesNotStopTheImport()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = Open(environment, "NoShape");
+                IFogElement pipes = project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)project.Structure.Workspace;
+                edit.StartEditing(false);
+                He7Environment.AddFeature(pipes.ESRIFeatureClass, null, pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "P0");
+                edit.StopEditing(true);
+                string geodatabase = environment.CreateSourceGeodatabase();
+                var messages = new List<string>();
+
+                Transfer(environment, messages, wizard =>
+                {
+                    Type(wizard, "txtNetworkWorkspacePath", geodatabase);
+                    Choose(wizard, "Manhole", "Manhole", "ManholeID", "ID", "TopLevel", "TOPLEVEL");
+                    Choose(wizard, "Pipe", "Pipe", "PipeID", "ID", "FromManholeID", "FROMMANHOLEID", "ToManholeID", "TOMANHOLEID");
+                    Ok(wizard);
+                });
+
+                Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+                Assert.Equal(new[] { "M1", "M2" }, Values<string>(project.Structure[StructureConstants.Manholes.ELEMENT_NAME], StructureConstants.Manholes.MANHOLE_ID));
+            }
+        }
+
         /// <summary>
         /// A folder of shapefiles: three manholes (S1 to S3, with their top levels) and the two
         /// pipes between them; the manholes' ID field NAME only if asked for.

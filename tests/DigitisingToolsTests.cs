@@ -150,6 +150,37 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void OkOnAnEmptyDistanceIsRefusedWithAMessage()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "NoDistance");
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                Edit(structure, () => AddManhole(manholes, "M1", 1000, 2000));
+                var tool = new NewManholesAtDistanceTool();
+                var messages = new List<string>();
+
+                // M1 picked by a rectangle, OK pressed with the distance emptied, then Cancel
+                Session(environment, structure, () => WhileAnswering(messages, form => form.Name == "NewManholeAtDistanceDialog", form =>
+                {
+                    ((FogNumericControl)form.Controls.Find("txtDistance", true).Single()).Value = null;
+                    ((Button)form.Controls.Find("btnOk", true).Single()).PerformClick();
+                    ((Button)form.Controls.Find("btnCancel", true).Single()).PerformClick();
+                }, () =>
+                {
+                    Click(environment, tool);
+                    System.Drawing.Point corner = Screen(environment, 995, 1995), opposite = Screen(environment, 1005, 2005);
+                    tool.OnMouseDown(1, 0, corner.X, corner.Y);
+                    tool.OnMouseMove(1, 0, opposite.X, opposite.Y);
+                    tool.OnMouseUp(1, 0, opposite.X, opposite.Y);
+                    ((ITool)tool).Deactivate();
+                }));
+
+                Assert.Contains(messages, message => message.Contains(FOG.Common.Properties.Resources.DISTANCE_MUST_BE_SPECIFIED));
+            }
+        }
+
+        [Fact]
         public void AClickBesideAPipeSplitsItByANewManholeOnIt()
         {
             using (var environment = new He7Environment())

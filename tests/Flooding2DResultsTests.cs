@@ -93,6 +93,41 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheInletToolPlacesAnInletOnTheCornerItSnapsTo()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "InletSnap");
+                IFogElement inlets = structure[Flooding2DStructureConstants.Inlets.ELEMENT_NAME];
+                IFogElement buildings = structure[Flooding2DStructureConstants.Buildings.ELEMENT_NAME];
+                AddLayer(structure, inlets);
+                Edit(structure, () => Environment.AddFeature(buildings.ESRIFeatureClass, Environment.Rectangle(1100, 2050, 1120, 2070)));
+                var tool = new Fog.HystemExtran.Flooding2D.Extension.Model.CreateInletTool();
+                var context = new FOG.Common.ApplicationContext(Application(environment));
+                // snapping to the corners of the buildings, as set in the editor's snapping window
+                new FOG.Common.ArcGisSystem.FogSnappingEnvironment(context).CreateFeatureSnapAgent(buildings.ESRIFeatureClass, esriGeometryHitPartType.esriGeometryPartVertex);
+
+                List<string> messages = null;
+                DigitisingToolsTests.Session(environment, structure, () =>
+                {
+                    Click(environment, tool);
+                    messages = WhileAnswering(form => false, form => { }, () =>
+                    {
+                        // a few pixels beside the building's corner
+                        System.Drawing.Point mouse = context.DefaultMapContext.GetMouseCoordFromMapPoint(Environment.Point(1100, 2050));
+                        tool.OnMouseMove(0, 0, mouse.X - 3, mouse.Y + 3);
+                        tool.OnMouseDown(1, 0, mouse.X - 3, mouse.Y + 3);
+                    });
+                });
+
+                Assert.True(messages.Count == 0, string.Join(System.Environment.NewLine, messages));
+                // where the preview showed it: on the corner
+                var inlet = (IPoint)inlets.ESRIFeatureClass.GetFeature(1).Shape;
+                Assert.Equal(new[] { 1100.0, 2050.0 }, new[] { Math.Round(inlet.X, 3), Math.Round(inlet.Y, 3) });
+            }
+        }
+
+        [Fact]
         public void TheGeometryCheckFindsHolesOutliersAndManholesInsideBuildings()
         {
             using (var environment = new Environment())

@@ -145,6 +145,27 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void ADrawingMadeThroughABufferKeepsItsColourAndTenPointsAreThirteenPixelsAt96Dpi()
+        {
+            var buffer = new FOG.Common.FogBitmap();
+            using (var bitmap = new Bitmap(100, 100))
+            {
+                bitmap.SetResolution(96, 96);
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    var drawer = new SimpleGraphicsDrawer(graphics);
+                    drawer.DrawViaBuffer(inner => ((SimpleGraphicsDrawer)inner).Graphics.FillRectangle(Brushes.Red, 20, 20, 40, 40), buffer, true, new Rectangle(0, 0, 100, 100));
+
+                    Color drawn = bitmap.GetPixel(40, 40);
+                    Assert.True(drawn.R > 200 && drawn.G < 80 && drawn.B < 80, drawn.ToString());
+                    Assert.Equal(13, drawer.ConvertFromPointsToUnits(10));
+                }
+            }
+            buffer.Dispose();
+        }
+
         private static bool HasDarkPixelBetween(Bitmap bitmap, Point top, Point bottom)
         {
             return Enumerable.Range(top.Y, bottom.Y - top.Y + 1).Select(y => bitmap.GetPixel(top.X, y))

@@ -203,6 +203,28 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ASavedSectionRemovedStaysGoneAndANewSectionRemovedBeforeSavingIsNotStored()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                IFOGLongitudinalSectionCollection sections = Open(environment, "Sections").Structure.LongitudinalSections;
+                sections.Load();
+                sections.Add().Name = "Quay";
+                Assert.True(sections.Save());
+                sections.Load();
+
+                // the stored section removed and a new one added and removed again before the save
+                sections.Remove(sections.Single());
+                sections.Remove(sections.Add());
+                Assert.True(sections.Save());
+                Assert.Equal(0, sections.Count);
+
+                sections.Load();
+                Assert.Empty(sections);
+            }
+        }
+
+        [Fact]
         public void AConvertedHystemExtranProfileHoldsTheManholeNamesAndLevelsOfTheRoute()
         {
             using (var environment = new HystemExtranTests.He7Environment())
@@ -238,6 +260,52 @@ namespace FOG.Tests
                     // a second convert finds the profile element among the converted graphics
                     ConvertToGraphics(manager, true, false);
                     Assert.Equal(2, Elements(layout).OfType<IGroupElement>().Count());
+                });
+            }
+        }
+
+        [Fact]
+        public void AProfileElementAssignedFromAnotherTakesItsSynchronisationAndLeavesTheSourceAlone()
+        {
+            // the layout's profile element: the source follows its window's extent, the target follows nothing
+            var source = new Fog.HystemExtran.Extension.Customization.LongitudinalProfile.LongitudinalProfileDispayElement();
+            source.Geometry = HystemExtranTests.He7Environment.Rectangle(0, 0, 200, 100);
+            source.SynchronizeByExtent = true;
+            var target = new Fog.HystemExtran.Extension.Customization.LongitudinalProfile.LongitudinalProfileDispayElement();
+            target.Geometry = HystemExtranTests.He7Environment.Rectangle(0, 0, 50, 50);
+
+            target.Assign(source);
+
+            Assert.True(target.SynchronizeByExtent);
+            Assert.False(target.SynchronizeByDataset);
+            Assert.True(source.SynchronizeByExtent);
+            Assert.Equal(200, target.Geometry.Envelope.Width);
+            Assert.Equal(200, source.Geometry.Envelope.Width);
+        }
+
+        [Fact]
+        public void ThePropertyPageAppliedToAnotherProfileElementAfterAnUnappliedReplaceKeepsThatElement()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                WithRouteOnTheLayout(environment, "Replace", (manager, layout) =>
+                {
+                    IElement first = Elements(layout).Single();
+                    var second = (IElement)((IClone)first).Clone();
+                    ((IGraphicsContainer)layout).AddElement(second, 0);
+                    using (var page = new Fog.HystemExtran.Extension.Customization.LongitudinalProfile.ProfileElementPropertyPage())
+                    {
+                        // the page of the first element: converted to graphics with replace checked, the page not applied
+                        page.SetObjects(Objects(first, layout));
+                        ((System.Windows.Forms.CheckBox)Find(page, "chkReplaceCurrentElement")).Checked = true;
+                        ((System.Windows.Forms.Button)Find(page, "btnConvertToGraphics")).PerformClick();
+                        // the page of the second element: its data link switched and applied
+                        page.SetObjects(Objects(second, layout));
+                        var link = (System.Windows.Forms.CheckBox)Find(page, "chkLinkToData");
+                        link.Checked = !link.Checked;
+                        page.Apply();
+                    }
+                    Assert.Contains(second, Elements(layout));
                 });
             }
         }
@@ -322,6 +390,16 @@ namespace FOG.Tests
                 ((System.Windows.Forms.Button)Find(form, "btnConvertToGraphics")).PerformClick();
             }, manager.ConvertSelectedOrDefaultProfileElementToGraphics);
             Assert.True(messages.Count == 0, string.Join(Environment.NewLine, messages));
+        }
+
+        private static ISet Objects(params object[] items)
+        {
+            ISet objects = new SetClass();
+            foreach (object item in items)
+            {
+                objects.Add(item);
+            }
+            return objects;
         }
 
         private static IElement[] Elements(IPageLayout layout)
@@ -411,6 +489,33 @@ namespace FOG.Tests
             {
                 m_form.Controls.Clear();
                 m_form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AChangedSectionStaysSaveableWhenAnUnchangedOneIsSelectedInTheSectionManager()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                ICalveNia project = Open(environment, "Sections");
+                IFOGLongitudinalSectionCollection sections = project.Structure.LongitudinalSections;
+                sections.Load();
+                sections.Add().Name = "A";
+                sections.Add().Name = "B";
+                Assert.True(sections.Save());
+                sections.Load();
+                using (var manager = new LongitudinalSectionManager { Sections = sections })
+                {
+                    manager.Initialize(sections.Single(s => s.Name == "A"));
+                    System.Windows.Forms.Control Find(string name) => manager.Controls.Find(name, true).Single();
+
+                    // A's reference height switched on, then B picked in the list
+                    ((System.Windows.Forms.CheckBox)Find("chkReferenceHeight")).Checked = true;
+                    ((System.Windows.Forms.ComboBox)Find("cmbLongitudinalSections")).SelectedItem = sections.Single(s => s.Name == "B");
+
+                    Assert.True(sections.Single(s => s.Name == "A").IsUpdated);
+                    Assert.True(Find("btnSave").Enabled);
+                }
             }
         }
 

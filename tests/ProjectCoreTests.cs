@@ -89,6 +89,19 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ATimeSeriesRowMovedPastTheLastTimeWidensTheTablesTimeRange()
+        {
+            var table = new FOGTable4TimeSeries(new FOG.Project.SpecificObjects.TimeSeries.FogRelativeTimeInfoConverter());
+            table.Add(0, 1.0);
+            table.Add(3600, 2.0);
+            table.Add(7200, 3.0);
+
+            table.SetTime(1, 10800);
+
+            Assert.Equal(10800.0, table.MaxTime);
+        }
+
+        [Fact]
         public void MetadataIsWrittenAndReadBack()
         {
             string projectPath = NewFolder("fog-metadata");

@@ -138,6 +138,41 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void ACopyWhoseFolderCannotBeMadeIsReportedAndTheDialogStaysOpen()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia whole = Open(environment, "Whole");
+                var messages = new List<string>();
+                string folder = Directory.CreateDirectory(Path.Combine(environment.Folder, "Cuts")).FullName;
+                // a file where the new project's folder is to be made
+                File.WriteAllText(Path.Combine(folder, "Part"), "");
+                bool stayedOpen = false;
+
+                WhileAnswering(messages, form => form is CopyProjectDialog || form.Controls.OfType<TreeView>().Any(), form =>
+                {
+                    if (form is CopyProjectDialog)
+                    {
+                        ((Button)form.Controls.Find("projectSelectPathButton", true).Single()).PerformClick();
+                        form.Controls.Find("modelNameEditBox", true).Single().Text = "Part";
+                        ((Button)form.Controls.Find("okButton", true).Single()).PerformClick();
+                        // given up with Cancel
+                        stayedOpen = form.Visible && form.DialogResult == DialogResult.None;
+                        ((Button)form.Controls.Find("cancelButton", true).Single()).PerformClick();
+                    }
+                    else
+                    {
+                        Browse(form, folder);
+                    }
+                }, () => environment.Click(new Fog.HystemExtran.Extension.ProjectManagement.CopyProjectCommand()));
+
+                Assert.True(stayedOpen);
+                Assert.Contains(Path.Combine(folder, "Part"), Assert.Single(messages));
+                Assert.Same(whole, environment.Repository.CurrentProject);
+            }
+        }
+
         /// <summary>
         /// Mono's folder browser answered: its tree opened node by node down to the folder, the folder's node clicked, OK.
         /// </summary>

@@ -100,6 +100,24 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void DeletingALayerOfTheResultGroupRemovesItFromTheGroupNestedThere()
+        {
+            using (var environment = new He7Environment())
+            {
+                MapContext map = new ApplicationContext(environment.Host.Application).DefaultMapContext;
+                IGroupLayer results = CartoUtils.CreateGroupLayer("Results", true, true);
+                IGroupLayer flows = CartoUtils.CreateGroupLayer("Flows", true, true);
+                flows.Add(new FeatureLayerClass { Name = "Flow" });
+                results.Add((ILayer)flows);
+                map.Map.AddLayer((ILayer)results);
+
+                map.DeleteLayer("Results", "Flow");
+
+                Assert.Null(map.FindLayer(results, "Flow"));
+            }
+        }
+
         /// <summary>
         /// A manhole and two pipes, and the result database of a run: the flows of R1 (250, then
         /// 50 l/s) and R2 (40, then 60 l/s), imported by the result manager and made current.

@@ -108,6 +108,37 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheRouteToolTakesEachBoxDraggedAroundAManhole()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = OpenedProject(environment, "RouteDrag");
+                // M1 - M2 - M3 along a line, a branch from M2 to M5 to the north
+                AddNetwork(structure, new[] { "M1", "M2", "M3", "M4", "M5" }, "P1 M1 M2", "P2 M2 M3", "P3 M2 M5");
+                var map = new FOG.Common.ApplicationContext(environment.Repository.ConfigurationManager.Application).DefaultMapContext;
+
+                var messages = new List<string>();
+                var tool = Created(new Fog.HystemExtran.Extension.Selection.RouteSelectionTool(), environment);
+                ExtensionTests.WhileClosingMessages(messages, () =>
+                {
+                    tool.OnClick();
+                    // a box dragged around M1, one around M5, then one around M3 (pressed beyond M5)
+                    foreach (double[] box in new[] { new[] { 990.0, 1990, 1010, 2010 }, new[] { 1040.0, 2040, 1060, 2060 }, new[] { 1060.0, 2060, 1140, 1940 } })
+                    {
+                        System.Drawing.Point from = map.GetMouseCoordFromMapPoint(He7Environment.Point(box[0], box[1]));
+                        System.Drawing.Point to = map.GetMouseCoordFromMapPoint(He7Environment.Point(box[2], box[3]));
+                        tool.OnMouseDown(1, 0, from.X, from.Y);
+                        tool.OnMouseMove(1, 0, to.X, to.Y);
+                        tool.OnMouseUp(1, 0, to.X, to.Y);
+                    }
+                });
+
+                Assert.True(messages.Count == 0, string.Join("\n", messages));
+                Assert.Equal(new[] { 1, 2 }, SelectedOids(structure[StructureConstants.Pipes.ELEMENT_NAME]));
+            }
+        }
+
+        [Fact]
         public void ThePipesAboveAndBelowAClickedPipeAreSelected()
         {
             using (var environment = new He7Environment())

@@ -215,6 +215,39 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void AStepThatIsNoNumberIsReportedAndTheSettingsDialogStaysOpenForTheCorrection()
+        {
+            using (var environment = new He7Environment())
+            {
+                ISimulationTimer timer = RunEpanet(environment);
+                var messages = new List<string>();
+
+                // OK with "seven" as the step: the error is shown; the step corrected to 7 minutes in the still open dialog
+                WhileAnswering(messages, form => form.Name == "TimeManagementSettingDialog", form =>
+                {
+                    Control step = form.Controls.Find("txtDemoStep", true).Single();
+                    var ok = (Button)form.Controls.Find("btnOK", true).Single();
+                    step.Text = "seven";
+                    ok.PerformClick();
+                    var later = new System.Windows.Forms.Timer { Interval = 200 };
+                    later.Tick += (sender, e) =>
+                    {
+                        later.Dispose();
+                        if (form.Visible)
+                        {
+                            step.Text = "7";
+                            ((ComboBox)form.Controls.Find("cmbDemoStepUnits", true).Single()).SelectedIndex = 1;
+                            ok.PerformClick();
+                        }
+                    };
+                    later.Start();
+                }, () => environment.Click(new Fog.HystemExtran.Extension.TimeManagement.TimeManagementSettingsCommand()));
+                Assert.Single(messages);
+                Assert.Equal(TimeSpan.FromMinutes(7), timer.AnimationStep);
+            }
+        }
+
         /// <summary>
         /// A new EPANET project with a network run from 0:00 to 0:10, reported every 5 minutes, as EpanetTests runs
         /// it; the result manager's timer over the results the run made current.

@@ -129,6 +129,34 @@ namespace FOG.Tests
             }
         }
 
+        [Fact]
+        public void TheCopyDayButtonAppendsTheDaysRowsOnce()
+        {
+            using (var environment = new He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("CopyDay");
+                using (var window = new EditorWindow<FogTimeSeriesEditorWindow>(environment))
+                {
+                    project.Structure.TimeSeriesSet.Editor.ShowWindow((short)HeTypeTimeSeries.tsFlow);
+                    window.Apply(project, () =>
+                    {
+                        window.Click("btnAddItem");
+                        window.Type(0, 1, 12.5);
+                        window.AddRow(null, 7.0);
+                        // the first row's day copied after the last row
+                        window.Select(0);
+                        window.Click("btnCopyDay");
+                    });
+                }
+
+                IFOGTimeSeriesSet set = project.Structure.TimeSeriesSet;
+                Assert.True(set.Load());
+                IFOGTimeSeries series = set.GetItems().Single();
+                Assert.Equal(new[] { 0.0, 3600.0, 7200.0, 10800.0 }, Enumerable.Range(0, series.Table.RowCount).Select(series.GetTimeInSeconds));
+                Assert.Equal(new[] { 12.5, 7.0, 12.5, 7.0 }, Enumerable.Range(0, series.Table.RowCount).Select(series.GetDataValue));
+            }
+        }
+
         private static IEnumerable<double[]> Rows(IFOGSpecificObjectTable table, int columns)
         {
             return Enumerable.Range(0, table.RowCount).Select(row => table.Get(row).Take(columns).ToArray()).ToList();
@@ -183,6 +211,14 @@ namespace FOG.Tests
             public void Type(int row, int column, double value)
             {
                 Grid[column, row].Value = value;
+            }
+
+            /// <summary>
+            /// A cell of the row made the current one.
+            /// </summary>
+            public void Select(int row)
+            {
+                Grid.CurrentCell = Grid.Rows[row].Cells.Cast<DataGridViewCell>().First(cell => cell.Visible);
             }
 
             private DataGridView Grid
