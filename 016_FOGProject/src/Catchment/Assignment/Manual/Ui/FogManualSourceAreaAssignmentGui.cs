@@ -546,7 +546,7 @@ namespace FOG.Project.Catchment.Assignment.Manual.Ui
 			{
 				var element = assignmentComponent.Element;
 				IQueryFilter queryFilter = GdbUtils.CreateQueryFilter( String.Empty,
-					FogQueryConstructor.FieldEquals( element.Fields.FaceIDField.ESRIName, assignmentComponent.ID ) );
+					FogQueryConstructor.FieldEquals( element.Fields.IDField.ESRIName, assignmentComponent.ID ) );
 				using (FOGCursor cursor = FOGCursor.MakeSearchCursor( element.ESRIFeatureClass, queryFilter, true ))
 				{
 					if (cursor.GetNext())
