@@ -718,55 +718,55 @@ namespace FOG.Project
                 ESRI.ArcGIS.esriSystem.IStepProgressor stepPro = null;
                 try
                 {
-                m_wsEditingOperation.StartEditing();
+                    m_wsEditingOperation.StartEditing();
 
-                using (var cursor = FOGCursor.MakeInsertCursor(elem.ESRITable, true))
-                {
-                    IFogField selIdFld = elem.Fields[StructureConstants.SelectionFeatures.SELECTION_ID];
-                    IFogField dbNameFld = elem.Fields[StructureConstants.SelectionFeatures.DB_NAME];
-                    IFogField selOidFld = elem.Fields[StructureConstants.SelectionFeatures.SELECTED_OID];
-
-                    IRowBuffer rowBuffer = GdbUtils.CreateRowBuffer(elem.ESRITable);
-
-                    Int32 total = 0;
-                    foreach (IFogElement appElem in m_project.Structure.Elements)
+                    using (var cursor = FOGCursor.MakeInsertCursor(elem.ESRITable, true))
                     {
-                        if (appElem.IsExistSelection)
-                        {
-                            total += appElem.SelectedFeatureCount;
-                        }
-                    }
+                        IFogField selIdFld = elem.Fields[StructureConstants.SelectionFeatures.SELECTION_ID];
+                        IFogField dbNameFld = elem.Fields[StructureConstants.SelectionFeatures.DB_NAME];
+                        IFogField selOidFld = elem.Fields[StructureConstants.SelectionFeatures.SELECTED_OID];
 
-                    stepPro = m_appContext.ShowProgressBar(Common.Properties.Resources.SELECTION_ADDING + "...", 0, total);
+                        IRowBuffer rowBuffer = GdbUtils.CreateRowBuffer(elem.ESRITable);
 
-                    foreach (IFogElement appElem in m_project.Structure.Elements)
-                    {
-                        if (appElem.IsExistSelection)
+                        Int32 total = 0;
+                        foreach (IFogElement appElem in m_project.Structure.Elements)
                         {
-                            String dbName = appElem.DBName;
-                            HashSet<Int32> fIds;
-                            // When no stored features exist for this layer, fIds stays null and
-                            // every selected feature is inserted.
-                            selFeatures.TryGetValue(dbName, out fIds);
-                            foreach (Int32 oidValue in CartoUtils.GetSelectedOids(appElem.ESRIFeatureLayer))
+                            if (appElem.IsExistSelection)
                             {
-                                if (fIds == null || !fIds.Contains(oidValue))
-                                {
-                                    GdbUtils.SetRowValue(rowBuffer, selIdFld.ESRIIndex, selection.ID);
-                                    GdbUtils.SetRowValue(rowBuffer, dbNameFld.ESRIIndex, dbName);
-                                    GdbUtils.SetRowValue(rowBuffer, selOidFld.ESRIIndex, oidValue);
-                                    cursor.InsertRow(rowBuffer);
-                                }
-                                // The bar steps for skipped features too, so it matches the total
-                                // of all selected features.
-                                stepPro.Step();
+                                total += appElem.SelectedFeatureCount;
                             }
                         }
-                    }
-                    stepPro.Hide();
-                }
 
-                m_wsEditingOperation.StopEditing(Common.Properties.Resources.SELECTION_ADDING);
+                        stepPro = m_appContext.ShowProgressBar(Common.Properties.Resources.SELECTION_ADDING + "...", 0, total);
+
+                        foreach (IFogElement appElem in m_project.Structure.Elements)
+                        {
+                            if (appElem.IsExistSelection)
+                            {
+                                String dbName = appElem.DBName;
+                                HashSet<Int32> fIds;
+                                // When no stored features exist for this layer, fIds stays null and
+                                // every selected feature is inserted.
+                                selFeatures.TryGetValue(dbName, out fIds);
+                                foreach (Int32 oidValue in CartoUtils.GetSelectedOids(appElem.ESRIFeatureLayer))
+                                {
+                                    if (fIds == null || !fIds.Contains(oidValue))
+                                    {
+                                        GdbUtils.SetRowValue(rowBuffer, selIdFld.ESRIIndex, selection.ID);
+                                        GdbUtils.SetRowValue(rowBuffer, dbNameFld.ESRIIndex, dbName);
+                                        GdbUtils.SetRowValue(rowBuffer, selOidFld.ESRIIndex, oidValue);
+                                        cursor.InsertRow(rowBuffer);
+                                    }
+                                    // The bar steps for skipped features too, so it matches the total
+                                    // of all selected features.
+                                    stepPro.Step();
+                                }
+                            }
+                        }
+                        stepPro.Hide();
+                    }
+
+                    m_wsEditingOperation.StopEditing(Common.Properties.Resources.SELECTION_ADDING);
                 }
                 catch (Exception ex)
                 {
@@ -818,10 +818,6 @@ namespace FOG.Project
                     GdbUtils.ClearTable(selFeatElem.ESRITable, qf);
                     GdbUtils.ClearTable(selElem.ESRITable, qf);
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
             finally
             {
