@@ -288,9 +288,9 @@ namespace FOG.Project.GUI.DataGrid
                 return;
             }
             var newPoints = ParsePoints(stringRows);
-            // Clamps the end of the range to PointCount; with 10 points, a selection ending at 12
-            // becomes 10.
-            lastPosition = Math.Min(lastPosition, CurrentCrossSection.TableValues.PointCount);
+            // Clamps the end of the range to the last point index; with 10 points, a selection ending at 12
+            // becomes 9.
+            lastPosition = Math.Min(lastPosition, CurrentCrossSection.TableValues.PointCount - 1);
 
             //removing existing points
             CommandEngine.DoCommand(
