@@ -141,7 +141,10 @@ namespace FOG.Project.GUI.RowProviderStrategies
                 checkedValueBinding = ValueBindings[0];
             }
 
-            ValueSetter(Item, checkedValueBinding.Value);
+            if (ValueSetter != null)
+            {
+                ValueSetter(Item, checkedValueBinding.Value);
+            }
         }
 
         protected override void TransferItemValuesToControl()
