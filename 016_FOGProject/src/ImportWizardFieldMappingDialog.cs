@@ -397,7 +397,7 @@ namespace FOG.Project
           itemWidth = Math.Max(itemSize.Width + (externalFieldsInfo.Count > cellDropDown.MaxDropDownItems ? SystemInformation.VerticalScrollBarWidth : 0), itemWidth);
           cellDropDown.Items.Add(externalPair.Value);
         }
-        cellDropDown.DropDownWidth = itemWidth;
+        if (itemWidth > 0) { cellDropDown.DropDownWidth = itemWidth; }
         string externalFieldName;
         WizardFieldInfo fieldInfo;
         // A previous association is restored only if the external field still exists; otherwise
