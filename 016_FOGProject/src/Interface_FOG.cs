@@ -628,7 +628,7 @@ namespace FOG.Project
                     hasChanges = true;
                 }
                 // References are updated and listeners notified only when at least one phase ran.
-                // Each phase swallows its own exceptions, so true is returned even when a write
+                // A phase that fails passes its exception on, so false is returned when a write
                 // failed part-way.
                 if (hasChanges) {
                     m_refUpdater.UpdateReferences();
@@ -752,10 +752,9 @@ namespace FOG.Project
                             if (m_objects.TryGetValue(feature.OID, out fOGSpecificObject) && fOGSpecificObject.IsDelete)
                             {
                                 refIdOnDelete = (string)Common.GdbUtils.GetRowValue(feature, fogElement.Fields.FindESRIIndex(m_fogIDFieldName));
-                                // The value is recorded as a deleted reference only when the
-                                // stored ID differs from the in-memory ID, that is, when the
-                                // object was renamed before it was deleted.
-                                if (refIdOnDelete != null && !string.Equals(refIdOnDelete, fOGSpecificObject.ID)) {
+                                // The stored ID is recorded as a deleted reference, since other
+                                // objects refer to the value saved in the database.
+                                if (refIdOnDelete != null) {
                                     m_refUpdater.AddDeletedValue(refIdOnDelete);
                                 }
                                 featureCursor.DeleteCurrent();
@@ -766,6 +765,7 @@ namespace FOG.Project
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
                 // The values are copied first because removing items from a Dictionary while
                 // enumerating it would throw.
@@ -794,10 +794,11 @@ namespace FOG.Project
                             // holds the old OID can no longer find the object.
                             if (section.IsAdd)
                             {
-                                m_objects.Remove(section.OID);
                                 featureBuffer = Common.GdbUtils.CreateFeatureBuffer(featureClass);
                                 SetObject(fogElement, featureBuffer, section);
-                                section.OID = featureCursor.InsertFeature(featureBuffer);
+                                int newOid = featureCursor.InsertFeature(featureBuffer);
+                                m_objects.Remove(section.OID);
+                                section.OID = newOid;
                                 // The flags are cleared so that this object does not count as an
                                 // addition or an update on the next save.
                                 section.IsUpdate = section.IsAdd = section.Table.IsUpdate = false;
@@ -809,6 +810,7 @@ namespace FOG.Project
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
@@ -840,6 +842,7 @@ namespace FOG.Project
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
