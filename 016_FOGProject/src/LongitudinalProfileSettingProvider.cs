@@ -230,7 +230,7 @@ namespace FOG.Project
                     {
                         // The current culture is tried first and the invariant culture is used as
                         // a fallback, so both "1,5" and "1.5" can be read back.
-                        value = Convert.ToSingle(valueStr);  
+                        value = float.Parse(valueStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture);  
                     }
                     catch
                     {
