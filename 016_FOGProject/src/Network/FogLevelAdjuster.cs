@@ -480,7 +480,7 @@ namespace FOG.Project.Network
                             double pipeLevel;
                             // A value still at double.MaxValue means no attached pipe end had a
                             // usable level, so the manhole is left as it is.
-                            if (pipeManholeThatNeedsLevelIDs.TryGetValue(id, out pipeLevel) && pipeLevel != double.MaxValue)
+                            if (id != null && pipeManholeThatNeedsLevelIDs.TryGetValue(id, out pipeLevel) && pipeLevel != double.MaxValue)
                             {
                                 //Write level
                                 GdbUtils.SetRowValue(manholeFeature, manholeBottomLevelField.ESRIIndex, pipeLevel);
@@ -564,9 +564,9 @@ namespace FOG.Project.Network
                         {
                             var fromManholeId = (string)GdbUtils.GetRowValue(pipeFeature, pipeFromIdField.ESRIIndex);
                             var toManholeId = (string)GdbUtils.GetRowValue(pipeFeature, pipeToIdField.ESRIIndex);
-                            if (!manholesWithNoLevels.ContainsKey(fromManholeId))
+                            if (fromManholeId != null && !manholesWithNoLevels.ContainsKey(fromManholeId))
                                 manholesWithNoLevels.Add(fromManholeId, double.NaN);
-                            if (!manholesWithNoLevels.ContainsKey(toManholeId))
+                            if (toManholeId != null && !manholesWithNoLevels.ContainsKey(toManholeId))
                                 manholesWithNoLevels.Add(toManholeId, double.NaN);
                             StepIfNotCanceled(progressDialogManager);
                         }
@@ -584,7 +584,7 @@ namespace FOG.Project.Network
                         foreach (var manholeFeature in cursor.Features)
                         {
                             var id = (string)GdbUtils.GetRowValue(manholeFeature, manholeIdField.ESRIIndex);
-                            if (manholesWithNoLevels.ContainsKey(id))
+                            if (id != null && manholesWithNoLevels.ContainsKey(id))
                             {
                                 var status = FogValuesConverter.ToMeasurementType(
                                     GdbUtils.GetRowValue(manholeFeature, manholeStatusField.ESRIIndex));
@@ -629,7 +629,7 @@ namespace FOG.Project.Network
                                 // If no level was found, only the status is reset to not measured.
                                 // The old level value stays in the field, and the row still counts
                                 // as adjusted.
-                                if (manholesWithNoLevels.TryGetValue(fromManholeId, out fromLevel) && !Double.IsNaN(fromLevel))
+                                if (fromManholeId != null && manholesWithNoLevels.TryGetValue(fromManholeId, out fromLevel) && !Double.IsNaN(fromLevel))
                                 {
                                     GdbUtils.SetRowValue(pipeFeature, pipeFromLevelField.ESRIIndex, fromLevel);
                                     GdbUtils.SetRowValue(pipeFeature, pipeFromLevelStatusField.ESRIIndex,
@@ -647,7 +647,7 @@ namespace FOG.Project.Network
                                    GdbUtils.GetRowValue(pipeFeature, pipeToLevelStatusField.ESRIIndex)) != fogMeasurementTypes.fogMeasured)
                             {
                                 double toLevel;
-                                if (manholesWithNoLevels.TryGetValue(toManholeId, out toLevel) && !Double.IsNaN(toLevel))
+                                if (toManholeId != null && manholesWithNoLevels.TryGetValue(toManholeId, out toLevel) && !Double.IsNaN(toLevel))
                                 {
                                     GdbUtils.SetRowValue(pipeFeature, pipeToLevelField.ESRIIndex, toLevel);
                                     GdbUtils.SetRowValue(pipeFeature, pipeToLevelStatusField.ESRIIndex,
@@ -809,7 +809,7 @@ namespace FOG.Project.Network
                         double value;
                         // A pipe can join two selected manholes, so both ends are checked
                         // independently.
-                        if (selectedManholes.TryGetValue(pipeFromId, out value))
+                        if (pipeFromId != null && selectedManholes.TryGetValue(pipeFromId, out value))
                         {
                             object levelObject = GdbUtils.GetRowValue(pipeFeature, pipeFromLevelField.ESRIIndex);
                             if (levelObject != null
@@ -821,7 +821,7 @@ namespace FOG.Project.Network
                                                     FogValuesConverter.ToDouble(levelObject));
                             }
                         }
-                        if (selectedManholes.TryGetValue(pipeToId, out value))
+                        if (pipeToId != null && selectedManholes.TryGetValue(pipeToId, out value))
                         {
                             object levelObject = GdbUtils.GetRowValue(pipeFeature, pipeToLevelField.ESRIIndex);
                             if (levelObject != null
