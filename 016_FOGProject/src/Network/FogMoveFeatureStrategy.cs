@@ -332,7 +332,7 @@ namespace FOG.Project.Network
           {
              var geometriesPerGroups = new Dictionary<string, List<IGeometry>>();
              // Only groups with a feature layer get a bucket. A dependent from a group without a
-             // layer would not find one when it is added below.
+             // layer is not drawn below.
              foreach (var group in m_participatingGroupsByGroupName.Values)
                 if (group.FeatureLayer != null)
                    geometriesPerGroups.Add(group.Name, new List<IGeometry>());
@@ -350,8 +350,11 @@ namespace FOG.Project.Network
                    {
                       var linkedGroupName = linkType.Key;
                       var movedLinkedObjects = linkType.Value;
+                      List<IGeometry> linkedGeometries;
+                      if (!geometriesPerGroups.TryGetValue(linkedGroupName, out linkedGeometries))
+                         continue;
                       foreach (var movedLinkedObject in movedLinkedObjects)
-                         geometriesPerGroups[linkedGroupName].Add(movedLinkedObject.Geometry);
+                         linkedGeometries.Add(movedLinkedObject.Geometry);
                    }
                 }
              }
