@@ -430,9 +430,9 @@ namespace FOG.Project.Network.Selection
 
         private void SelectFeaturesInMap(IFogElement element, int[] selectedOids)
         {
-            // When there are no OIDs the layer selection is left as it is, even for a New or
-            // Subtract combination. AddList reads from the first element, so an empty array cannot
-            // be passed.
+            // When there are no OIDs the layer selection is cleared for a New or And combination
+            // and otherwise left as it is. AddList reads from the first element, so an empty array
+            // cannot be passed.
             if (selectedOids.Length > 0)
             {
                 var featureSelection = (IFeatureSelection)element.ESRIFeatureLayer;
@@ -451,6 +451,11 @@ namespace FOG.Project.Network.Selection
                 {
                     featureSelection.SelectionSet = selectionSet;
                 }
+            }
+            else if (SelectionCombinationMethod == esriSelectionResultEnum.esriSelectionResultNew
+                || SelectionCombinationMethod == esriSelectionResultEnum.esriSelectionResultAnd)
+            {
+                ((IFeatureSelection)element.ESRIFeatureLayer).Clear();
             }
         }
 
