@@ -352,6 +352,10 @@ namespace FOG.Project.Network.Selection
                     // The OIDs are captured before the query, so that points already selected are
                     // not passed to SelectFeatures again.
                     HashSet<int> alreadySelectedCOnnectionPointsOids = new HashSet<int>(connectionsLayer.GetSelectedOids());
+                    filter.SubFields = FOGCursor.MakeFieldsList(connectionPoints.Fields.OIDFieldName, connIdField.ESRIName);
+                    filter.WhereClause = string.Format("{0} IS NOT NULL AND ({1}({0})>0)",
+                                                       connIdField.ESRIName,
+                                                       subtype);
                     using (var cursor = FOGCursor.MakeSearchCursor(connectionPoints.ESRIFeatureClass, filter, true))
                     {
                         foreach (IFeature feature in cursor.Features.Where(feature => !alreadySelectedCOnnectionPointsOids.Contains(feature.OID)))
