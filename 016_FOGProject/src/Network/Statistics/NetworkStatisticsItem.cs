@@ -61,10 +61,17 @@ namespace FOG.Project.Network.Statistics
         /// <returns>Results of collect</returns>
         public IDictionary<string, object> CollectStatisticsDataForSelection(IFogStructure structure)
         {
-	        // The flag is never reset, so every later CollectStatisticsData call on this instance
-	        // also counts only the selection.
+	        // The flag is reset afterwards, so later CollectStatisticsData calls on this instance
+	        // count the whole network again.
 	        CalculateForSelectionOnly = true;
-	        return CollectStatisticsData(structure);
+	        try
+	        {
+		        return CollectStatisticsData(structure);
+	        }
+	        finally
+	        {
+		        CalculateForSelectionOnly = false;
+	        }
         }
 
 	    /// <summary>
