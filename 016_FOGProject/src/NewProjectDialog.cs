@@ -405,7 +405,8 @@ namespace FOG.Project {
 					projType = defaultProjectType;
 				}
 			}
-			projectTypeName = m_configManager.GetProjectTypeConfiguration(projType).Name;
+			var projTypeConfiguration = m_configManager.GetProjectTypeConfiguration(projType);
+			projectTypeName = projTypeConfiguration != null ? projTypeConfiguration.Name : string.Empty;
 
 			this.SelectedEngineTypeInternal = projType;
 			// The type name becomes the initial project name. txtProjectName_TextChanged treats a
@@ -505,6 +506,9 @@ namespace FOG.Project {
 					this.NewProjectParameters.NewProjectDir = this.m_fileSystem.CreateNewModelDatabaseDirectory(this.txtFullPath.Text).Parent;
 				} catch(Exception) {
 					this.m_fileSystem.UndoDirectoryCreation();
+					CommonUtils.ShowErrorMessage(this, Resources.ERROR_CANT_CREATE_NEW_PROJECT);
+					this.DialogResult = DialogResult.Cancel;
+					return;
 				}
 				try {
 					string fileName = this.m_configManager.GetTemplateWGSModelGDBPath(this.SelectedEngineTypeInternal);
@@ -513,6 +517,9 @@ namespace FOG.Project {
 					}
 				} catch(Exception) {
 					this.m_fileSystem.UndoDirectoryCreation();
+					CommonUtils.ShowWarningMessage(this, Resources.CANT_FIND_TEMPLATES);
+					this.DialogResult = DialogResult.Cancel;
+					return;
 				}
 				// Keeps the folders created during this dialog, so a later rollback no longer
 				// removes them.
@@ -610,7 +617,6 @@ namespace FOG.Project {
 		}
 
 		void btnOK_Click(object sender, EventArgs e) {
-			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 
