@@ -137,8 +137,8 @@ namespace FOG.Project.Objects
             IQueryFilter queryFilter = GdbUtils.CreateQueryFilter(oidFieldName, string.Empty);
             int rowCount = 0;
 
-            // A row count above zero means the row still exists. Such objects, and any whose query
-            // fails, are dropped from the cache below; objects whose row is gone stay cached.
+            // A row count above zero means the row still exists. Such objects stay cached; objects
+            // whose row is gone, and any whose query fails, are dropped from the cache below.
             foreach (IFogObject obj in m_objects)
             {
                 try
@@ -153,7 +153,7 @@ namespace FOG.Project.Objects
                     queryFilter.WhereClause = string.Format("{0}={1}", oidFieldName, obj.OID);
                     rowCount = GdbUtils.GetRowCount(m_element.ESRITable, queryFilter);
 
-                    if (rowCount <= 0)
+                    if (rowCount > 0)
                     {
                         continue;
                     }
