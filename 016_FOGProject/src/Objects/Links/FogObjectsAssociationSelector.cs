@@ -316,7 +316,8 @@ namespace FOG.Project.Objects.Links
                     foreach (IRow row in cursor.Rows)
                     {
                         var name = GdbUtils.GetRowValue(row, currentElement, idFieldName) as string;
-                        var id = GdbUtils.GetRowValue(row, idFieldIndex) as string;
+                        var idValue = GdbUtils.GetRowValue(row, idFieldIndex);
+                        var id = idValue == null ? null : Convert.ToString(idValue, System.Globalization.CultureInfo.InvariantCulture);
                         result.Add(id);
 
                         // Collect fromIds By Name
