@@ -247,7 +247,7 @@ namespace FOG.Project.Objects.Object
             IFogObject newObject = objectGroup.CreateNewDependentObject(OriginObjects[0]);
             if (newObject != null)
             {
-                AllObjects.Add(newObject);
+                AddObject(newObject);
             }
             else
             {
