@@ -40,10 +40,10 @@ namespace FOG.Project.Objects.ObjectControl.Events
         }
 
         /// <summary>
-        /// Static, so the cache is shared by all collections and survives Clear. A cached name
-        /// missing from this collection's dictionary makes the lookup throw KeyNotFoundException.
+        /// Per collection, and emptied by Clear, so a cached name always belongs to this collection's
+        /// own ordered scan.
         /// </summary>
-        private static readonly Dictionary<System.Type, string> CachedInterpretorNameByControlType = new Dictionary<System.Type, string>();
+        private readonly Dictionary<System.Type, string> CachedInterpretorNameByControlType = new Dictionary<System.Type, string>();
 
         public IControlEventInterpreter FirstOrDefaultInterpretorForControl(Control control)
         {
@@ -79,6 +79,7 @@ namespace FOG.Project.Objects.ObjectControl.Events
         {
             m_controlInterpretors.Clear();
             m_controlInterpretorsByName.Clear();
+            CachedInterpretorNameByControlType.Clear();
         }
 
         public void SetIgnoreAllChangeEvents()
