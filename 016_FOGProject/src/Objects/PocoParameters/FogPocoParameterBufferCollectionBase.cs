@@ -52,22 +52,26 @@ namespace FOG.Project.Objects.PocoParameters
         public void Add(T item)
         {
             m_itemList.Add(item);
+            // An item arriving with Stale status is subscribed and then removed straight away, so
+            // it ends up in the delete list unless it was New.
+            if (item.Status == FogRowStatuses.Stale)
+            {
+                Remove(item);
+            }
         }
 
         protected virtual void OnItemAddedToCollection(T item)
         {
             SubscribeToChangedEvent(item);
-            // An item arriving with Stale status is subscribed and then removed straight away, so
-            // it ends up in the delete list unless it was New.
-            if (item.Status == FogRowStatuses.Stale)
-            {
-            	Remove(item);
-            }
         }
 
         public void Insert(int position, T item)
         {
             m_itemList.Insert(position, item);
+            if (item.Status == FogRowStatuses.Stale)
+            {
+                Remove(item);
+            }
         }
 
         public void Remove(T item)

@@ -30,8 +30,6 @@ namespace FOG.Project.Catchment.Assignment.Manual
 
         protected override void OnItemAddedToCollection(IFogRunoffSourceAssignment item)
         {
-            // The base call may already have removed a Stale item, so a Stale item with non-null
-            // ids is still indexed here after that removal.
             base.OnItemAddedToCollection(item);
 
             // Items without both ids cannot be indexed; the exception comes after the item is
