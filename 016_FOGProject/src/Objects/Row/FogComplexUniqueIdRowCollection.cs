@@ -111,13 +111,16 @@ namespace FOG.Project.Objects.Row
                 return;
 
             // The key map is changed inside the row's internal update session. The old key is
-            // rebuilt from the previous value before the row's current key replaces it in the map.
+            // rebuilt from the previous value; the row's entry moves to its current key unless another row holds it.
             using (sender.CreateInternalUpdateSession())
             {
                 TRowId oldId = RowIdProvider.CreateOldRowId(sender, valueIndex, previousValue);
                 TRowId newId = RowIdProvider.CreateRowId(sender);
-                m_rowById.Remove(oldId);
-                m_rowById[newId] = sender;
+                IFogRow current;
+                if (m_rowById.TryGetValue(oldId, out current) && current == sender)
+                    m_rowById.Remove(oldId);
+                if (!m_rowById.ContainsKey(newId))
+                    m_rowById[newId] = sender;
             }
         }
 
