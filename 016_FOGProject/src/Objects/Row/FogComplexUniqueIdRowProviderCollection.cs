@@ -108,6 +108,8 @@ namespace FOG.Project.Objects.Row
             // Throws KeyNotFoundException when oldName is unknown. The index itself is updated
             // later, through OnRowValueChanged, once the row reports the changed id value.
             var rowProvider = m_rowProviderById[oldName];
+            if (!oldName.Equals(newName) && m_rowProviderById.ContainsKey(newName))
+                throw new ArgumentException();
             RowIdProvider.ApplyId(rowProvider.Row, newName);
         }
 
