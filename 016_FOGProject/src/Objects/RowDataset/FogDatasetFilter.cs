@@ -89,7 +89,7 @@ namespace FOG.Project.Objects.RowDataset
             var escapedId = id == null ? null : id.Replace("'", "''");
             return Common.GdbUtils.CreateQueryFilter(
                 string.Empty,
-                string.Format("({0} = '{1}') AND ({2} = {3})", idField.ESRIName, escapedId, subtypeField.ESRIName, SubtypeValue));
+                string.Format("({0} = '{1}') AND ({2} = {3})", idField.ESRIName, escapedId, subtypeField.ESRIName, Convert.ToInt32(SubtypeValue)));
         }
 
         public override IQueryFilter CreateFilterForDatasetItems(System.Collections.Generic.IEnumerable<string> ids)
@@ -99,7 +99,7 @@ namespace FOG.Project.Objects.RowDataset
             var subtypeField = Element.Fields[SubtypeFieldName];
             return Common.GdbUtils.CreateQueryFilter(
                 string.Empty,
-                string.Format("({0} IN ({1})) AND ({2} = {3})", idField.ESRIName, idsString, subtypeField.ESRIName, SubtypeValue));
+                string.Format("({0} IN ({1})) AND ({2} = {3})", idField.ESRIName, idsString, subtypeField.ESRIName, Convert.ToInt32(SubtypeValue)));
         }
     }
 
@@ -127,7 +127,7 @@ namespace FOG.Project.Objects.RowDataset
             var subtypeField = Element.Fields[SubtypeFieldName];
             return Common.GdbUtils.CreateQueryFilter(
                 string.Empty,
-                string.Format("({0} = {1})", subtypeField.ESRIName, SubtypeValue.ToString()));
+                string.Format("({0} = {1})", subtypeField.ESRIName, Convert.ToInt32(SubtypeValue)));
         }
 
         #endregion
