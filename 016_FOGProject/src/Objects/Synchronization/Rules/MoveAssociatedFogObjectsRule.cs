@@ -142,6 +142,7 @@ namespace FOG.Project.Objects.Synchronization.Rules
                 if (parentObject == null)
                     return;
 
+                m_parentObjects.RemoveAll(o => o.Oid == parentObject.Oid && Equals(o.Element, parentObject.Element));
                 m_parentObjects.Add(parentObject);
 
                 // Flushes on the 1001st queued parent, which bounds memory use and the size of
