@@ -13,7 +13,8 @@ namespace FOG.Project.Objects.Synchronization.Rules
 
             // Only shape changes matter. Edits to attributes alone leave the loaded object
             // untouched.
-            return ((IFeatureChanges)row).ShapeChanged;
+            var changes = row as IFeatureChanges;
+            return changes != null && changes.ShapeChanged;
         }
 
         public override void Apply(IRowBuffer row, IFogElement element)
