@@ -855,9 +855,10 @@ namespace FOG.Project
         
         this.Cursor = Cursors.Default;
       }
-      catch (System.Exception)
+      catch (System.Exception ex)
       {
         this.Cursor = Cursors.Default;
+        MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 
@@ -1881,9 +1882,10 @@ namespace FOG.Project
 
         workspace.StopEditing(Common.Properties.Resources.UNDO_REDO_PARAMETERS_DIALOG_FORM);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
         workspace.AbortEditing();
+        MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 
