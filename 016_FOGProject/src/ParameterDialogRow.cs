@@ -149,8 +149,7 @@ namespace FOG.Project
         }
         
         /// <summary>
-        /// canDelete decides whether a delete button exists. Without it, DeleteButton stays null
-        /// and the row counts as IsEmpty.
+        /// canDelete decides whether a delete button exists. Without it, DeleteButton stays null.
         /// </summary>
         public virtual void InitializeRow(int rowIndex, int positionY, Size parameterPanelSize, Size keyPanelSize, Panel parameterPanel, Panel keyPanel, bool canDelete, Image deleteButtonImage)
         {
@@ -188,8 +187,9 @@ namespace FOG.Project
         
         public virtual void RemoveControls()
         {
-            // DeleteButton must exist here, otherwise this throws.
-            this.DeleteButton.Parent.Controls.Remove(this.DeleteButton);
+            // DeleteButton exists only for rows that can be deleted.
+            if (this.DeleteButton != null)
+                this.DeleteButton.Parent.Controls.Remove(this.DeleteButton);
 
             foreach (Control c in this.Controls)
             {
@@ -203,7 +203,7 @@ namespace FOG.Project
         {
             get
             {
-                return this.DeleteButton == null || this.Panel == null || this.Controls == null;
+                return this.Panel == null || this.Controls == null;
             }
         }
 
@@ -216,7 +216,8 @@ namespace FOG.Project
         {
             if (!IsEmpty)
             {
-                this.DeleteButton.Top += deltaY;
+                if (this.DeleteButton != null)
+                    this.DeleteButton.Top += deltaY;
                 this.Panel.Top += deltaY;
                 for (int i = 0; i < this.m_keyControlCount; i++)
                 {
