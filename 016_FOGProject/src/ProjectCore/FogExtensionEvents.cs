@@ -89,6 +89,7 @@ namespace FOG.Project.ProjectCore
             // FogDocumentEvents, for example one from a factory that wraps another type.
             var documentEvents = (FogDocumentEvents) DocumentEvents;
             documentEvents.OnSaveDocument();
+            ((ExternalDocumentEventsRetranslator) ExternalDocumentEvents).OnSaveDocument();
         }
         private void OnOpenDocument()
         {
