@@ -344,10 +344,9 @@ namespace FOG.Project.ProjectManagement
                 #endregion
 
                 #region Create New Project Geodatabase Folder
-                // The model database folder is resolved from the source project, not from
-                // newProjectDir, so the model files land wherever that project's database path
-                // points.
-                DirectoryInfo newModelDatabase = GetOrCreateProjectGeodatabaseFolder(sourceProject);
+                // The model database folder is created under newProjectDir, with the folder name
+                // taken from the source project's repository description.
+                DirectoryInfo newModelDatabase = GetOrCreateNewProjectGeodatabaseFolder(sourceProject, newProjectDir.FullName);
                 if (newModelDatabase == null)
                 {
                     return;
