@@ -116,11 +116,11 @@ namespace FOG.Project.ProjectManagement
                 siteCopier.StartProcess(Resources.COPYING_SITE_TEMPLATE);
 
 				var customSiteTemplateLocation = GetSourceSiteTemplatePath(newTemplateName);
-				if (customSiteTemplateLocation.Parent == null)
+				if (customSiteTemplateLocation != null && customSiteTemplateLocation.Parent == null)
 				{
 					throw new Exception("Invalid site data templates location");
 				}
-				var newCustomSiteTemplateLocation = customSiteTemplateLocation.Parent.Parent;
+				var newCustomSiteTemplateLocation = customSiteTemplateLocation == null ? null : customSiteTemplateLocation.Parent.Parent;
 				if (newCustomSiteTemplateLocation == null || !newCustomSiteTemplateLocation.Exists)
                 {
                     siteTemplateGeneratedCorrectly = false;
