@@ -64,10 +64,9 @@ namespace FOG.Project.ProjectManagement.Dialogs
                 {
                     this.FormBorderStyle = FormBorderStyle.FixedDialog;
 
-                    // The form loses the designer height of openProjectControl, which is read
-                    // before ShowMxdPath is assigned. For example, a 400 px form with a 250 px
-                    // control becomes 150 px, and that height is also the minimum.
-                    int fixedHeightDiff = this.Height - initialHeight;
+                    // The form loses the height that openProjectControl gives up once ShowMxdPath
+                    // is assigned, and the resulting height is also the minimum.
+                    int fixedHeightDiff = this.Height - (initialHeight - this.openProjectControl.Height);
                     this.MinimumSize = new System.Drawing.Size(this.Width, fixedHeightDiff);
                     this.Height = fixedHeightDiff;
                 }
@@ -198,7 +197,12 @@ namespace FOG.Project.ProjectManagement.Dialogs
         {
             openProjectControl.UpdateRecentProjectsListControl();
 
-            if (okButton.Enabled)
+            if (openProjectControl.RecentProjectList.Enabled)
+            {
+                return;
+            }
+
+            if (LogonSessionSettings.AreSettingsEnoughForLogon())
             {
                 okButton.Select();
             }
