@@ -982,7 +982,7 @@ namespace FOG.Project.ProjectManagement.Dialogs
 			// okButton
 			// 
 			resources.ApplyResources(okButton, "okButton");
-			okButton.DialogResult = DialogResult.OK;
+			okButton.DialogResult = DialogResult.None;
 			okButton.Name = "okButton";
 			okButton.UseVisualStyleBackColor = true;
 			okButton.Click += okButton_Click;
