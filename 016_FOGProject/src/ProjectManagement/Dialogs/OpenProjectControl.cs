@@ -346,9 +346,9 @@ namespace FOG.Project.ProjectManagement.Dialogs
             // openProjectGroupBox
             // 
             this.openProjectGroupBox.Controls.Add(this.createNewProjectRadioButton);
-            this.openProjectGroupBox.Controls.Add(this.PathLabel);
+            this.Controls.Add(this.PathLabel);
             this.openProjectGroupBox.Controls.Add(this.openRecentProjectFromListRadioButton);
-            this.openProjectGroupBox.Controls.Add(this.mxdFilePath);
+            this.Controls.Add(this.mxdFilePath);
             this.openProjectGroupBox.Controls.Add(this.openProjectCheckBox);
             this.openProjectGroupBox.Controls.Add(this.recentProjectListView);
             this.openProjectGroupBox.Controls.Add(this.openWorkspaceRadioButton);
