@@ -21,6 +21,7 @@ namespace FOG.Project.ProjectManagement
         private readonly Dictionary<string, object> m_globalProperties = new Dictionary<string, object>();
         private readonly string m_globalSettingsDirectoryPath;
         private readonly string m_registrySubnodePath;
+        private bool m_settingsFileLoaded;
 
         public FogGlobalProperties(FogRepositoryDescription repositoryDescription, string applicationDataPath)
         {
@@ -97,6 +98,7 @@ namespace FOG.Project.ProjectManagement
             {
                 string settingsFileName = this.GetSettingsFileName();
                 IFogTask task = ReadSettingsAsTask(settingsFileName);
+                this.m_settingsFileLoaded = true;
                 // The file must be a task with ID "Settings"; any other content is ignored, and
                 // read errors are only traced.
                 if ((task != null) && (task.ID == "Settings"))
@@ -140,11 +142,15 @@ namespace FOG.Project.ProjectManagement
         }
 
         /// <summary>
-        /// Every Set rewrites the whole file from the cache, so it holds only values loaded or set
-        /// in this session; file entries never read are dropped.
+        /// Every Set rewrites the whole file from the cache; the file is loaded into the cache
+        /// first if it has not been read yet, so its entries are kept.
         /// </summary>
         public void Set(string propertyName, object value)
         {
+            if (!this.m_settingsFileLoaded)
+            {
+                this.LoadFromGlobalSettingsFile();
+            }
             this.m_globalProperties[propertyName] = value;
             this.SaveValues();
         }
