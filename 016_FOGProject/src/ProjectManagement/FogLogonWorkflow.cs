@@ -74,12 +74,16 @@ namespace FOG.Project.ProjectManagement
             try
             {
                 FogLogonUserSettingsAdapter logonSessionSettings;
+                bool isFirstPass = true;
 
                 do
                 {
-                    // Each pass retries the automatic logon first, then the dialog, until project
-                    // loading succeeds or the user cancels.
-                    logonSessionSettings = EditLogonSettings(showWithCurrentMxd);
+                    // The first pass tries the automatic logon first, later passes use the dialog,
+                    // until project loading succeeds or the user cancels.
+                    logonSessionSettings = isFirstPass
+                        ? EditLogonSettings(showWithCurrentMxd)
+                        : EditLogonSettingsViaDialog(showWithCurrentMxd);
+                    isFirstPass = false;
 
                     if (logonSessionSettings == null)
                     {
