@@ -79,9 +79,9 @@ namespace FOG.Project.ProjectManagement.Update.Subtasks
 
     private string CreateShortHash(string name)
     {
-      // Slashes and equals signs are dropped so the suffix is a valid name part; the first five
-      // characters that remain are used.
-      return m_hasher.GetSHA1HashData(name).Replace("/", "").Replace("=", "").Substring(0, 5);
+      // Slashes, plus signs and equals signs are dropped so the suffix is a valid name part; the
+      // first five characters that remain are used.
+      return m_hasher.GetSHA1HashData(name).Replace("/", "").Replace("+", "").Replace("=", "").Substring(0, 5);
     }
 
     private IFeatureClass CopyDatasetToWorkspace(IDataset dataset, IWorkspace workspace)
