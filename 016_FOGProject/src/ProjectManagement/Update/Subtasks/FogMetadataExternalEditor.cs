@@ -41,10 +41,9 @@ namespace FOG.Project.ProjectManagement.Update.Subtasks {
                 XmlNode tasksElement = metadataXml.SelectSingleNode("//TASKS/TASK[@id='Metadata fields']");
                 if ( tasksElement == null)
                     throw new Exception("Invalid metadata file format");
-                // A newly created element carries its name in "id" while the lookup above matches
-                // on "name".
+                // A newly created element carries its name in "name", matching the lookup above.
                 propertyElement = metadataXml.CreateElement("SIMPLE_PROPERTY");
-                var idProperty = metadataXml.CreateAttribute("id");
+                var idProperty = metadataXml.CreateAttribute("name");
                 idProperty.Value = propertyName;
                 propertyElement.Attributes.Append(idProperty);
                 var valueProperty = metadataXml.CreateAttribute("value");
