@@ -73,18 +73,25 @@ namespace FOG.Project.ProjectManagement.Update.Subtasks
         private void CopyFieldForAllDatabaseRows(ITable table, int oldIndex, int newIndex)
         {
             ICursor cursor = GdbUtils.GetUpdateCursor(table, null, false);
-            IRow row = cursor.NextRow();
-
-            while (row != null)
+            try
             {
-                row.Value[newIndex] = row.Value[oldIndex];
-                cursor.UpdateRow(row);
+                IRow row = cursor.NextRow();
 
-                row = cursor.NextRow();
+                while (row != null)
+                {
+                    row.Value[newIndex] = row.Value[oldIndex];
+                    cursor.UpdateRow(row);
+
+                    row = cursor.NextRow();
+                }
+
+                // Flush writes any buffered updates before the old field is deleted.
+                cursor.Flush();
             }
-
-            // Flush writes any buffered updates before the old field is deleted.
-            cursor.Flush();
+            finally
+            {
+                CommonUtils.ReleaseComObject(cursor);
+            }
         }
 
         private List<RenameRule> m_renameRules = new List<RenameRule>();
