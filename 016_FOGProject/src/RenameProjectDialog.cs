@@ -141,7 +141,7 @@ namespace FOG.Project
    
     private void UpdateOKButtonStatus()
     {
-      okButton.Enabled = (modelNameEditBox.Text.Length > 0) && (!m_serverProjectExists) && (!m_myPCProjectExists);
+      okButton.Enabled = (modelNameEditBox.Text.Length > 0) && (modelCatalogueComboBox.SelectedItem != null) && (!m_serverProjectExists) && (!m_myPCProjectExists);
     }
     private void modelNameEditBox_TextChanged(object sender, EventArgs e)
     {
