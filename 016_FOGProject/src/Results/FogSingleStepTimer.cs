@@ -39,8 +39,9 @@ namespace FOG.Project.Results {
       m_callback = null;
     }
     private void OnAnimationTimerElapsed(object state) {
-      if (m_callback != null && IsInitialized && IsActive) {
-        m_callback(state);
+      TimerCallback callback = m_callback;
+      if (callback != null && IsInitialized && IsActive) {
+        callback(state);
       }
     }
     public bool IsInitialized {
