@@ -167,7 +167,8 @@ namespace FOG.Project.Results.ResultLayers
         private void LoadUniqueValuesLegendToLayer(IFeatureLayer featureLayer, IFogStandardResultLayerInfo standardResultLayer, string esriFieldName)
         {
             string featureClassName = standardResultLayer.FeatureClassName;
-            bool noJoin = string.IsNullOrEmpty(standardResultLayer.TableName);
+            bool noJoin = string.IsNullOrEmpty(standardResultLayer.TableName)
+                || (featureLayer as IDisplayRelationshipClass).RelationshipClass == null;
             IFOGResultLayerLegend legend = standardResultLayer.Legend;
 
             ITable esriTable;
@@ -195,7 +196,8 @@ namespace FOG.Project.Results.ResultLayers
         /// </summary>
         private void LoadClassBreaksLegendToLayer(IFeatureLayer featureLayer, IFogStandardResultLayerInfo standardResultLayer, string esriFieldName)
         {
-            bool isJoin = !string.IsNullOrEmpty(standardResultLayer.TableName);
+            bool isJoin = !string.IsNullOrEmpty(standardResultLayer.TableName)
+                && (featureLayer as IDisplayRelationshipClass).RelationshipClass != null;
 
             ITable esriTable = null;
             IRelationshipClass esriRelationshipClass = null;
