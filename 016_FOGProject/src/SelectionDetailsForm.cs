@@ -11,9 +11,9 @@ namespace FOG.Project
 	public class SelectionDetailsForm : StandardApplicationDialog
 	{
 		/// <summary>
-		/// Set to true by every change to the name text, including changes made in code. The
-		/// SelectionName setter clears it after writing the text, so the automatic "Sel_" name
-		/// keeps following the ID until the user types a name.
+		/// Set to true by every change to the name text, including changes made in code. The ID
+		/// change handler clears it after writing the automatic "Sel_" name, so that name keeps
+		/// following the ID until a name is typed or set.
 		/// </summary>
 		private bool m_nameWasChanged;
 		private System.ComponentModel.IContainer components;
@@ -40,11 +40,11 @@ namespace FOG.Project
 		/// <summary>
 		/// Gets or sets the ID of the selection.
 		/// </summary>
-		public int SelectionID { get { return FogValuesConverter.ToInteger(m_ncID.Value, -1); } set { m_nameWasChanged = false; m_ncID.Value = value; } }
+		public int SelectionID { get { return FogValuesConverter.ToInteger(m_ncID.Value, -1); } set { m_ncID.Value = value; } }
 		/// <summary>
 		/// Gets or sets the name of the selection.
 		/// </summary>
-		public string SelectionName { get { return m_txtName.Text; } set { m_txtName.Text = value; m_nameWasChanged = false; } }
+		public string SelectionName { get { return m_txtName.Text; } set { m_txtName.Text = value; } }
 		/// <summary>
 		/// Gets or sets the description of the selection.
 		/// </summary>
@@ -105,9 +105,10 @@ namespace FOG.Project
 				m_btnOK.Enabled = true;
 				if (!m_nameWasChanged)
 				{
-					// For example, ID 12 gives "Sel_12". The setter then clears the flag again, so
+					// For example, ID 12 gives "Sel_12". The flag is then cleared again, so
 					// later ID edits rename the selection once more.
 					this.SelectionName = "Sel_" + m_ncID.Value;
+					m_nameWasChanged = false;
 				}
 			}
 			else
