@@ -253,9 +253,10 @@ namespace FOG.Project.Settings.Manager
                     fs.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                //ignore exceptions At the moment
+                // the user is told that the settings could not be written
+                CommonUtils.ShowErrorMessage(m_parentWnd, ex.Message);
             }
         }
 
