@@ -75,10 +75,12 @@ namespace FOG.Project
                 maxIndex = minIndex;
                 if (minIndex >= 0)
                 {
-                    for (; maxIndex < dataGrid.RowCount; maxIndex++)
+                    for (int i = 0, n2 = dataGrid.SelectedCells.Count; i < n2; i++)
                     {
+                        int q = dataGrid.SelectedCells[i].RowIndex;
+                        if (maxIndex < q)
+                            maxIndex = q;
                     }
-                    maxIndex--;
                 }
             }
             else
