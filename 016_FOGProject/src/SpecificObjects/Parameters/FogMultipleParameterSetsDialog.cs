@@ -145,11 +145,15 @@ namespace FOG.Project.SpecificObjects.Parameters
                     currentParameterSet.DisconnectControls();
                 }
 
-                // Only OK saves on close. Cancel and the close box leave unsaved edits in the sets
-                // without calling Abort.
+                // Only OK saves on close. Cancel and the close box discard unsaved edits in the sets
+                // by calling Abort.
                 if (DialogResult == DialogResult.OK)
                 {
                     ApplyChanges();
+                }
+                else
+                {
+                    AbortChanges();
                 }
 
                 base.OnFormClosed(e);
@@ -213,7 +217,7 @@ namespace FOG.Project.SpecificObjects.Parameters
         /// </summary>
         private void SelectItemInCurrentNode(string itemId)
         {
-            if (trvSettings.SelectedNode == null)
+            if (trvSettings.SelectedNode == null || !pnlPlaceHolder.HasChildren)
             {
                 return;
             }
