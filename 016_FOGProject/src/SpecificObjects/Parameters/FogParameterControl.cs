@@ -44,8 +44,8 @@ namespace FOG.Project.SpecificObjects.Parameters
         /// </value>
         public bool IsInitialized
         {
-            // Always false, whether or not Initialize has been called.
-            get { return false; }
+            // True once Initialize has supplied a parameter set.
+            get { return ParameterSet != null; }
         }
 
         /// <summary>
