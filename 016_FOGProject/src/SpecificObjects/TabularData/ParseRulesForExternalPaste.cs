@@ -237,8 +237,8 @@ namespace FOG.Project.SpecificObjects.TabularData
             {
                 double value;
                 bool parsingResult = true;
-                if (!Double.TryParse(valueAsString, NumberStyles.Any, CultureInfo.CurrentCulture, out value) &&
-                    !Double.TryParse(valueAsString, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
+                if (!Double.TryParse(valueAsString, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out value) &&
+                    !Double.TryParse(valueAsString, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                 {
                     value = 0;
                     parsingResult = false;
