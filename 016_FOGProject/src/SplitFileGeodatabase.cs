@@ -185,10 +185,9 @@ namespace FOG.Project
                 ColumnName = (string) columnRow["ColumnName"];
                 ColumnOrdinal = (int) columnRow["ColumnOrdinal"];
                 ColumnSize = (int) columnRow["ColumnSize"];
-                // Direct unboxing casts: the row value must be exactly short, and an int or a
-                // DBNull value throws.
-                NumericPrecision = (short) columnRow["NumericPrecision"];
-                NumericScale = (short) columnRow["NumericScale"];
+                // A DBNull value is read as zero, and any other numeric type is converted to short.
+                NumericPrecision = Convert.IsDBNull(columnRow["NumericPrecision"]) ? (short) 0 : Convert.ToInt16(columnRow["NumericPrecision"]);
+                NumericScale = Convert.IsDBNull(columnRow["NumericScale"]) ? (short) 0 : Convert.ToInt16(columnRow["NumericScale"]);
                 ProviderType = (int) columnRow["ProviderType"];
                 IsLong = (bool) columnRow["IsLong"];
                 AllowDBNull = (bool) columnRow["AllowDBNull"];
