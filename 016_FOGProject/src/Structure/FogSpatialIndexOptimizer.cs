@@ -265,7 +265,7 @@ namespace FOG.Project.Structure
                 if (gridSize > 0)
                 {
                     DropSpatialIndex(featureClass);
-                    ChangeSpatialIndex(featureClass, 0);
+                    ChangeSpatialIndex(featureClass, gridSize);
                 }
 
                 ProgressBar.Step();
