@@ -463,9 +463,11 @@ namespace FOG.Project.Structure
             try
             {
                 // With a metadata raster, failures are rethrown inside but swallowed by the outer
-                // catch, and m_rasterLoaded is never set, so every read tries again.
+                // catch, so the next read tries again.
                 if (!string.IsNullOrEmpty(Project.Metadata.RasterDatasetName) && !string.IsNullOrEmpty(Project.Metadata.RasterDatasetWorkspacePath))
                 {
+                    CommonUtils.ReleaseComObject(m_rasterLayer);
+                    m_rasterLayer = null;
                     try
                     {
                         IRasterWorkspace workspace = GdbUtils.OpenRasterWorkspace(Project.Metadata.RasterDatasetWorkspacePath);
@@ -486,6 +488,7 @@ namespace FOG.Project.Structure
                         m_rasterLayer = null;
                         throw;
                     }
+                    m_rasterLoaded = true;
                     return;
                 }
 
