@@ -86,12 +86,12 @@ namespace FOG.Project.Structure
                                                          OriginFilteringField = relationship.OriginFilteringFieldName,
                                                      };
             // A filtering value can be a single object or an enumerable. Both are stored as a
-            // list, e.g. {1,2} gives two entries and 5 gives one. Strings are enumerable, so a
-            // string value would be split into its characters.
+            // list, e.g. {1,2} gives two entries and 5 gives one. A string is kept whole as a
+            // single entry.
             if (relationship.OriginFilteringValue != null)
             {
                 result.OriginFilteringValues = new System.Collections.Generic.List<object>();
-                if(relationship.OriginFilteringValue is IEnumerable)
+                if(relationship.OriginFilteringValue is IEnumerable && !(relationship.OriginFilteringValue is string))
                 {
                     // ReSharper disable PossibleNullReferenceException
                     foreach (object value in (IEnumerable) relationship.OriginFilteringValue)
