@@ -76,9 +76,8 @@ namespace FOG.Project
                 FieldDataConverter res;
                 if (!m_fieldRules.TryGetValue(fogFieldName, out res))
                 {
-                    // This uses m_fogElement directly, not the lazy FogElement property, so it
-                    // fails if the element was never resolved.
-                    m_fieldRules[fogFieldName] = res = new FieldDataConverter(m_fogElement.Fields[fogFieldName]);
+                    // This uses the lazy FogElement property so the element is resolved on demand.
+                    m_fieldRules[fogFieldName] = res = new FieldDataConverter(FogElement.Fields[fogFieldName]);
                 }
                 return res;
             }
@@ -128,10 +127,9 @@ namespace FOG.Project
                         int extSourceIndex = fieldMapping.GetSourceIndex(targetIndex);
                         IField extSField = extFields.get_Field(extSourceIndex);
                         object value = GdbUtils.GetRowValue(extFeature, extSourceIndex);
-                        // m_fieldRules is indexed directly here, so every mapped target field must
-                        // already have a rule, or a KeyNotFoundException sends the copy to the
-                        // catch.
-                        value = m_fieldRules[FogElement.Fields[targetIndex].InternalName].ConvertFieldValue(value, extSField, fogTField, options.ConvertValues);
+                        // The indexer supplies a default rule for a mapped target field that has
+                        // none yet.
+                        value = this[FogElement.Fields[targetIndex].InternalName].ConvertFieldValue(value, extSField, fogTField, options.ConvertValues);
                         GdbUtils.SetRowValue(fogFBuffer, targetIndex, value);
                     }
 
@@ -209,7 +207,7 @@ namespace FOG.Project
             FieldDataConverter res;
             if (!m_fieldRules.TryGetValue(fogFieldName, out res))
             {
-                m_fieldRules[fogFieldName] = res = new FieldDataConverter(m_fogElement.Fields[fogFieldName]);
+                m_fieldRules[fogFieldName] = res = new FieldDataConverter(FogElement.Fields[fogFieldName]);
             }
             return res;
         }
@@ -238,7 +236,7 @@ namespace FOG.Project
             FieldDataConverter res;
             if (!m_fieldRules.TryGetValue(fogFieldName, out res))
             {
-                m_fieldRules[fogFieldName] = res = new FieldDataConverter(m_fogElement.Fields[fogFieldName], extFieldNames);
+                m_fieldRules[fogFieldName] = res = new FieldDataConverter(FogElement.Fields[fogFieldName], extFieldNames);
             }
             return res;
         }
