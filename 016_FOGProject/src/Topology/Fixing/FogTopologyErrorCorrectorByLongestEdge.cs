@@ -36,9 +36,9 @@ namespace FOG.Project.Topology.Fixing
                     foreach ( IFeature feature in cursor.Features ) {
                         if ( !GeometryUtils.IsNullOrEmpty ( feature.Shape ) ) {
                             var featureShape = feature.ShapeCopy;
-                            // The unprojected error shape is subtracted here, while the
-                            // intersection below uses the projected copy.
-                            featureShape = ( (ITopologicalOperator)featureShape ).Difference ( error.Shape );
+                            // The projected error shape is subtracted here, as it is in the
+                            // intersection below.
+                            featureShape = ( (ITopologicalOperator)featureShape ).Difference ( errorShape );
                             // Dimension 1 asks for the shared edge as lines, not the overlapping
                             // area.
                             var intersection = ( (ITopologicalOperator)errorShape ).Intersect (
