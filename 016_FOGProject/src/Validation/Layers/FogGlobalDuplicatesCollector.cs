@@ -137,7 +137,6 @@ namespace FOG.Project.Validation.Layers
             progressBar.Step();
             string curValue = (string)GdbUtils.GetRowValue(ipRow, idField.ESRIIndex);
             m_collectDuplicates.IncrementSharedOccurences(element.DBName, otherElement.DBName, curValue);
-            m_collectDuplicates.IncrementSharedOccurences(element.DBName, otherElement.DBName, curValue);
           }
         }
       }
