@@ -55,6 +55,11 @@ namespace FOG.Project.Validation.Layers
                     string.Format(
                         "({0} IS NULL) OR ({1}(TRIM(BOTH ' ' FROM {0}))=0) OR ({0} NOT IN ({3})) OR ({2} IS NULL) OR ({1}(TRIM(BOTH ' ' FROM {2}))=0 OR ({2} NOT IN ({3})))",
                         fromManholeIdField, trimFuncName, toManholeIdField, encodedManHolesString);
+            // With no manhole identifier at all, every pipe is shown.
+            if (manholeIdentifiers.Count == 0)
+            {
+                definitionQuery = string.Empty;
+            }
 
             ((IFeatureLayerDefinition)featureLayer).DefinitionExpression = definitionQuery;
             featureLayer.Renderer = new SimpleRendererClass();
