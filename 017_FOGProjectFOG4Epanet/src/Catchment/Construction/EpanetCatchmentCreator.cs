@@ -106,7 +106,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.Construction
 
 				// The demand rows come as a dictionary keyed by connection point face id. Rows for
 				// points outside the zone shape are ignored.
-				if ( !parameters.OtherParameters.ContainsKey( "DemandNodeTableRows" ) )
+				if ( parameters == null || !parameters.OtherParameters.ContainsKey( "DemandNodeTableRows" ) )
 					return demandZoneID; // no key, do nothing more for parameters
 
 				// Convert to dictionary and check that it has some data
