@@ -169,7 +169,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.DemandReference
                         HashSet<string> ids;
                         if (!map.TryGetValue(demandType, out ids))
                         {
-                            map[demandType] = ids = new HashSet<string>();
+                            map[demandType] = ids = new HashSet<string>(StringComparer.CurrentCultureIgnoreCase);
                         }
                         ids.Add(consumerID);
                     }
