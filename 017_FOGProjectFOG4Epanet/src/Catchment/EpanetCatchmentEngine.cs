@@ -295,7 +295,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
 
                 string subFields = FOGCursor.MakeFieldsList(manholesElement, true, true, idField.InternalName, demandLockfield.InternalName, catchmentIdField.InternalName);
                 // Features already in MainD are left out, so they are not rewritten.
-                string whereClause = string.Format("({0}<>'{1}')", catchmentIdField.ESRIName, MAIN_D_CATCHMENT_ID);
+                string whereClause = string.Format("(({0} IS NULL) OR ({0}<>'{1}'))", catchmentIdField.ESRIName, MAIN_D_CATCHMENT_ID);
 
                 if (!overrideLockedRelationships)
                 {
@@ -929,10 +929,10 @@ namespace FOG.Project.FOG4Epanet.Catchment
 
                     // Disallow demands on the selected pipes and on the pipes connected to the manholes
                     IFogElement pipesElement = Structure[StructureConstants.Pipes.ELEMENT_NAME];
-                    // The pipe step, including the zone recalculation at its end, runs only when
-                    // some pipes are selected in the layer.
+                    // The pipe step, including the zone recalculation at its end, runs when some
+                    // pipes are selected in the layer or some manholes were given.
                     HashSet<int> selectedPipesOids = new HashSet<int>(CartoUtils.GetSelectedOids(pipesElement.ESRIFeatureLayer));
-                    if (selectedPipesOids.Count > 0)
+                    if (selectedPipesOids.Count > 0 || conPointNames.Count > 0)
                     {
                         IFogField fromManholeField = pipesElement.Fields[StructureConstants.Pipes.FROM_MANHOLE_ID];
                         IFogField toManholeField = pipesElement.Fields[StructureConstants.Pipes.TO_MANHOLE_ID];
@@ -1702,6 +1702,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                     {
                         operation.AbortEditing();
                     }
+                    throw;
                 }
             }
         }
