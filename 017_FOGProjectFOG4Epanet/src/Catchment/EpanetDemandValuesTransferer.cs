@@ -160,11 +160,13 @@ namespace FOG.Project.FOG4Epanet.Catchment
                                                                "({0} IS NOT NULL) AND (CHAR_LENGTH({0})>0) AND ({1} IS NOT NULL)",
                                                                dmdNodeIdField.ESRIName,
                                                                idField.ESRIName));
-                using (FOGCursor cnsCursor = FOGCursor.MakeSearchCursor(
-                    eConsumer.ESRIFeatureLayer,
-                    cnsFilter,
-                    true,
-                    selectedConsumersOnly ? CursorOptions.SelectionSet : CursorOptions.None))
+                using (FOGCursor cnsCursor = eConsumer.ESRIFeatureLayer != null
+                    ? FOGCursor.MakeSearchCursor(
+                        eConsumer.ESRIFeatureLayer,
+                        cnsFilter,
+                        true,
+                        selectedConsumersOnly ? CursorOptions.SelectionSet : CursorOptions.None)
+                    : FOGCursor.MakeSearchCursor(eConsumer.ESRIFeatureClass, cnsFilter, true))
                     foreach (IRow consumerRow in cnsCursor.Rows)
                     {
                         string consumerID = (string)GdbUtils.GetRowValue(consumerRow, idField.ESRIIndex);
