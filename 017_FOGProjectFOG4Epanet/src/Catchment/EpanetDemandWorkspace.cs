@@ -41,8 +41,8 @@ namespace FOG.Project.FOG4Epanet.Catchment
             }
             catch (Exception)
             {
+                throw;
             }
-            return null;
         }
     }
 }
