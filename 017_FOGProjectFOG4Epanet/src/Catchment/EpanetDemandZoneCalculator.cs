@@ -287,7 +287,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
         private bool IsNotDistributedOrInvalidType(string demandType)
         {
             // Types unknown to the workspace count as invalid, so their rows are deleted.
-            return !m_demandTypes.ContainsKey(demandType) ||
+            return demandType == null || !m_demandTypes.ContainsKey(demandType) ||
                 m_demandTypes[demandType] != EpanetDemandGroup.Distributed;
         }
 
