@@ -56,7 +56,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
 			tableAssociation.ContentType = (short)(FieldClasses.Relationship);
 
 			TableFieldAssociations tableFieldsAssociations = new TableFieldAssociations(
-				StructureConstants.Pipes.ELEMENT_NAME, "Manhole", Structure);
+				StructureConstants.Pipes.ELEMENT_NAME, "Pipe", Structure);
 			tableFieldsAssociations.Add(StructureConstants.Pipes.PIPE_ID, new string[]{"ID", "P_ID", "MUID"});
 			tableFieldsAssociations.Add(StructureConstants.Pipes.FROM_MANHOLE_ID, new string[]{"FM_ID", "FMID", "FROMNODE"});
 			tableFieldsAssociations.Add(StructureConstants.Pipes.TO_MANHOLE_ID, new string[]{"TM_ID", "TMID", "TONODE"});
