@@ -185,6 +185,11 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
 
             // 1a. A zero elevation counts as non-existing
             bool hasElevation = elevation.GetValueOrDefault() != 0;
+            if (!hasElevation)
+            {
+                elevation = null;
+                manholeElement.SetRowValue(featureBuffer, EpanetStructureConstants.Manholes.ELEVATION, null);
+            }
 
             // 1b. Check anomalous elevation status value
             fogMeasurementTypes? elevationStatus = manholeElement.GetNullableRowValue<fogMeasurementTypes>(featureBuffer, EpanetStructureConstants.Manholes.ELEVATION_STATUS);
@@ -393,6 +398,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
             #region Find pipe-valve shared fields and get points
 
             IFogElement valveElement = Structure[EpanetStructureConstants.Valves.ELEMENT_NAME];
+            bool pipeValvesRead = false;
             {
                 try
                 {
@@ -425,6 +431,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
                         }
 
                     CommonUtils.ReleaseComObject(pipeValveQueryDef);
+                    pipeValvesRead = true;
                 }
                 catch (Exception) { }
             }
@@ -439,7 +446,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
                     foreach (IFeature valveFeature in fogCursor.Features)
                     {
                         string valveId = valveElement.GetRowValue<string>(valveFeature, EpanetStructureConstants.Valves.VALVE_ID);
-                        if (!pipeValveGeometryDictionary.ContainsKey(valveId))
+                        if (pipeValvesRead && !pipeValveGeometryDictionary.ContainsKey(valveId))
                             fogCursor.DeleteCurrent();
                     }
             }
@@ -454,7 +461,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
                     {
                         string valveId = valveElement.GetRowValue<string>(valveFeature, EpanetStructureConstants.Valves.VALVE_ID);
                         IGeometry middlePointGeometry;
-                        if (pipeValveGeometryDictionary.TryGetValue(valveId, out middlePointGeometry))
+                        if (valveId != null && pipeValveGeometryDictionary.TryGetValue(valveId, out middlePointGeometry))
                         {
                             GeometryUtils.Project(middlePointGeometry, valveElement.ESRISpatialReference);
                             valveFeature.Shape = middlePointGeometry;
@@ -479,6 +486,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
             IQueryFilter manholeQueryFilter;
             int manholeIdFieldIndex;
             string manholeId;
+            bool manholesRead = false;
 
             try
             {
@@ -499,6 +507,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
                     }
                 }
                 CommonUtils.ReleaseComObject(manholeQueryFilter);
+                manholesRead = true;
             }
             catch (Exception) { }
             #endregion
@@ -521,7 +530,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
                             connectionPointId = (string)GdbUtils.GetRowValue(connectionPointFeature, connectionPointIdField.ESRIIndex);
                             // Connection points whose id matches no kept manhole are removed, so
                             // the set follows the imported manholes.
-                            if (!manholeGeometryDictionary.ContainsKey(connectionPointId))
+                            if (manholesRead && !manholeGeometryDictionary.ContainsKey(connectionPointId))
                                 fogCursor.DeleteCurrent();
                         }
                     }
@@ -539,7 +548,7 @@ namespace FOG.Project.FOG4Epanet.DataTransferWizard
                         foreach (IFeature connectionPointFeature in fogCursor.Features)
                         {
                             connectionPointId = (string)GdbUtils.GetRowValue(connectionPointFeature, connectionPointIdField.ESRIIndex);
-                            if (manholeGeometryDictionary.TryGetValue(connectionPointId, out manholeMiddlePoint))
+                            if (connectionPointId != null && manholeGeometryDictionary.TryGetValue(connectionPointId, out manholeMiddlePoint))
                             {
                                 GeometryUtils.Project(manholeMiddlePoint, connectionPointsElement.ESRISpatialReference);
                                 connectionPointFeature.Shape = manholeMiddlePoint;
