@@ -197,9 +197,9 @@ namespace FOG.Project.FOG4Epanet
                 var demandNodeTable = ConsumerObject.Structure[EpanetStructureConstants.DemandNodeTable.ELEMENT_NAME];
                 var demandNodeTableFC = demandNodeTable.ESRIFeatureClass;
 
-                // A consumer never stored before has no prior key and gets no link row here.
+                // A consumer never stored before has no prior key, so its current key is used.
                 if (String.IsNullOrEmpty(m_prevСonsumerID))
-                { return; }
+                { m_prevСonsumerID = (string)ConsumerObject.GetValue(ConsumerObject.Group.KeyField); }
 
                 // The filter matches by the old key so a renamed consumer's existing row is found
                 // and updated to the new key.
@@ -342,10 +342,9 @@ namespace FOG.Project.FOG4Epanet
                 IFogField cathcmentIDField = manholesElement.Fields[EpanetStructureConstants.Manholes.CATCHMENT_ID];
                 IFogField demandFactorField = manholesElement.Fields[EpanetStructureConstants.Manholes.DEMAND_FACTOR];
 
-                // Only the ID and catchment fields are named in the field list, while the demand
-                // factor is also read from the row.
+                // The ID, catchment and demand factor fields are named in the field list.
                 IQueryFilter queryFilter = GdbUtils.CreateQueryFilter(FOGCursor.MakeFieldsList(manholesElement, true, true,
-                    idField.InternalName, cathcmentIDField.InternalName),
+                    idField.InternalName, cathcmentIDField.InternalName, demandFactorField.InternalName),
                     String.Format("{0}='{1}'", idField.ESRIName, EscapeQuotes(Convert.ToString(demandNodeID))));
                 using (FOGCursor featureCursor = FOGCursor.MakeSearchCursor(manholesElement.ESRIFeatureClass, queryFilter, true))
                 {
