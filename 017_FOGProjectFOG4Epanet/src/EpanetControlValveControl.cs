@@ -179,8 +179,9 @@ namespace FOG.Project.FOG4Epanet
             }
 
             // The handler is attached after Init, so selection changes raised while Init loads the
-            // values do not reach it.
+            // values do not reach it. It is called once here to apply the loaded valve type.
             cmbValveType.SelectedIndexChanged += cmbValveType_SelectedIndexChanged;
+            cmbValveType_SelectedIndexChanged(cmbValveType, EventArgs.Empty);
 
             // All six valve-type inputs share the PRV position. They stay stacked because the
             // valve type handler makes at most one of them visible at a time.
