@@ -86,7 +86,7 @@ namespace FOG.Project.FOG4Epanet
         private readonly Dictionary<InputSections, EpanetInpImportSection> m_importedSections = new Dictionary<InputSections, EpanetInpImportSection>();
 
 
-        private static readonly Encoding              DEFAULT_EPANET_READING_ENCODING = Encoding.UTF7;
+        private static readonly Encoding              DEFAULT_EPANET_READING_ENCODING = Encoding.Default;
         private static readonly Encoding              DEFAULT_EPANET_WRITING_ENCODING = Encoding.Default;
 
         public EpanetInpFileUtils(IDictionary<string, Double> globalFactors, ICalveNia project)
