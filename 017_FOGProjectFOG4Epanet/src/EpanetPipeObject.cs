@@ -285,49 +285,54 @@ namespace FOG.Project.FOG4Epanet
 			if (m_saving)
 				return;
 			m_saving = true;
-
 			try
 			{
-			
-				// Linked manholes are reverted only when a level, status or inner diameter change
-				// has been pushed to them. A failure while reverting them is ignored, so the
-				// valves and the pipe itself are still reverted.
-				if (IsInnerDiameterChanged || IsFromLevelChanged || IsToLevelChanged || IsFromStatusChanged || IsToStatusChanged)
+
+				try
 				{
-					IList<IFogObject> assocManholes = GetAssociatedObjects(StructureConstants.Manholes.ELEMENT_NAME);
-					foreach (IFogObject obj in assocManholes)
+			
+					// Linked manholes are reverted only when a level, status or inner diameter change
+					// has been pushed to them. A failure while reverting them is ignored, so the
+					// valves and the pipe itself are still reverted.
+					if (IsInnerDiameterChanged || IsFromLevelChanged || IsToLevelChanged || IsFromStatusChanged || IsToStatusChanged)
 					{
-						obj.Group.ResetObject(obj);
+						IList<IFogObject> assocManholes = GetAssociatedObjects(StructureConstants.Manholes.ELEMENT_NAME);
+						foreach (IFogObject obj in assocManholes)
+						{
+							obj.Group.ResetObject(obj);
+						}
 					}
 				}
-			}
-			catch (System.Exception)
-			{
-			}
+				catch (System.Exception)
+				{
+				}
 
-			IList<IFogObject> assoc = GetAllAssociatedValves(this);
-			IFogObject agreOneModified = null;
-			foreach (IFogObject obj in assoc)
-			{
-				// A valve that is new or modified is kept aside and mirrored onto this pipe. Other
-				// valves are reverted. When several valves are new or modified, only the last one
-				// found is used.
-				if (obj.Status == FogObjectStatus.Modified || obj.Status == FogObjectStatus.New)
-					agreOneModified = obj;
-				else
-					obj.Group.ResetObject(obj);
-			}
+				IList<IFogObject> assoc = GetAllAssociatedValves(this);
+				IFogObject agreOneModified = null;
+				foreach (IFogObject obj in assoc)
+				{
+					// A valve that is new or modified is kept aside and mirrored onto this pipe. Other
+					// valves are reverted. When several valves are new or modified, only the last one
+					// found is used.
+					if (obj.Status == FogObjectStatus.Modified || obj.Status == FogObjectStatus.New)
+						agreOneModified = obj;
+					else
+						obj.Group.ResetObject(obj);
+				}
 
-			UpdateExternalPropertiesByObject(agreOneModified);
+				UpdateExternalPropertiesByObject(agreOneModified);
 			
-			// The flags and the reentry guard are cleared only after base.Reset. An exception
-			// before that point leaves m_saving set.
-			base.Reset();
+				// The flags are cleared only after base.Reset. The reentry guard is always cleared.
+				base.Reset();
 
-			IsInnerDiameterChanged = false;
-			IsFromLevelChanged = false; IsToLevelChanged = false;
-            IsFromStatusChanged = false; IsToStatusChanged = false;
-			m_saving = false;
+				IsInnerDiameterChanged = false;
+				IsFromLevelChanged = false; IsToLevelChanged = false;
+	            IsFromStatusChanged = false; IsToStatusChanged = false;
+			}
+			finally
+			{
+				m_saving = false;
+			}
 		}
 
 		public override bool Store()
@@ -336,55 +341,60 @@ namespace FOG.Project.FOG4Epanet
 			if (m_saving)
 				return m_saving;
 			m_saving = true;
-
 			try
 			{
-				if (IsInnerDiameterChanged || IsFromLevelChanged || IsToLevelChanged || IsFromStatusChanged || IsToStatusChanged)
+
+				try
 				{
-					IList<IFogObject> assocManholes = GetAssociatedObjects(StructureConstants.Manholes.ELEMENT_NAME);
-					foreach (IFogObject obj in assocManholes)
+					if (IsInnerDiameterChanged || IsFromLevelChanged || IsToLevelChanged || IsFromStatusChanged || IsToStatusChanged)
 					{
+						IList<IFogObject> assocManholes = GetAssociatedObjects(StructureConstants.Manholes.ELEMENT_NAME);
+						foreach (IFogObject obj in assocManholes)
+						{
+							obj.Group.StoreObject(obj);
+						}
+					}
+				}
+				catch (System.Exception)
+				{
+				}
+
+				IList<IFogObject> assoc = GetAllAssociatedValves(this);
+				IFogObject agreOneModified = null;
+				foreach (IFogObject obj in assoc)
+				{
+					if (obj.Status == FogObjectStatus.Modified || obj.Status == FogObjectStatus.New)
+						agreOneModified = obj;
+					else
 						obj.Group.StoreObject(obj);
-					}
 				}
-			}
-			catch (System.Exception)
-			{
-			}
-
-			IList<IFogObject> assoc = GetAllAssociatedValves(this);
-			IFogObject agreOneModified = null;
-			foreach (IFogObject obj in assoc)
-			{
-				if (obj.Status == FogObjectStatus.Modified || obj.Status == FogObjectStatus.New)
-					agreOneModified = obj;
-				else
-					obj.Group.StoreObject(obj);
-			}
-			// The pipe's copies of the valve fields are written back onto the pending valve before
-			// that valve is stored.
-			if (agreOneModified != null)
-			{
-                foreach (IObjectProperty property in ExternallyInitializedProperties)
+				// The pipe's copies of the valve fields are written back onto the pending valve before
+				// that valve is stored.
+				if (agreOneModified != null)
 				{
-					IExternalPropertyValueSource valueSource = (IExternalPropertyValueSource)property.ValueSource;
-					if (valueSource.GroupName == EpanetStructureConstants.Valves.ELEMENT_NAME)
+	                foreach (IObjectProperty property in ExternallyInitializedProperties)
 					{
-						agreOneModified.SetValue(valueSource.PropertyName, property.Value);
+						IExternalPropertyValueSource valueSource = (IExternalPropertyValueSource)property.ValueSource;
+						if (valueSource.GroupName == EpanetStructureConstants.Valves.ELEMENT_NAME)
+						{
+							agreOneModified.SetValue(valueSource.PropertyName, property.Value);
+						}
 					}
+					agreOneModified.Group.StoreObject(agreOneModified);
 				}
-				agreOneModified.Group.StoreObject(agreOneModified);
+
+				// The base Store result is returned once this method gets this far.
+				bool stored = base.Store();
+
+				IsInnerDiameterChanged = false;
+				IsFromLevelChanged = false; IsToLevelChanged = false;
+	            IsFromStatusChanged = false; IsToStatusChanged = false;
+	            return stored;
 			}
-
-			// The base Store result is ignored, and this method always returns true once it gets
-			// this far.
-			base.Store();
-
-			IsInnerDiameterChanged = false;
-			IsFromLevelChanged = false; IsToLevelChanged = false;
-            IsFromStatusChanged = false; IsToStatusChanged = false;
-			m_saving = false;
-            return true;
+			finally
+			{
+				m_saving = false;
+			}
 		}
 
 		/// <summary>
