@@ -41,6 +41,7 @@ namespace FOG.Project.FOG4Epanet
                     !layerCollection.ContainsKey(layerName))
                 {
                     layerCollection.Add(layerName, layerDescription);
+                    m_currentLayerCollection = null;
                 }
             }
         }
