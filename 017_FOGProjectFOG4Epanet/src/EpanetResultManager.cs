@@ -480,9 +480,9 @@ namespace FOG.Project.FOG4Epanet
               resultEntries = simResult.MakeHeaderSelection(
                 nodeId, ffResultTypes, "Nodes");
               ffResultValues = simResult.GetFireFlowValues(resultEntries);
-              // Index 4 is read below, but this guard only rejects arrays of length 3 or less.
+              // Index 4 is read below, so this guard rejects arrays of length 4 or less.
               // Five entries are expected, one per type in ffResultTypes, in that order.
-              if ((ffResultValues == null) || (ffResultValues.Length <= 3))
+              if ((ffResultValues == null) || (ffResultValues.Length <= 4))
               {
                 continue;
               }
@@ -860,7 +860,8 @@ namespace FOG.Project.FOG4Epanet
       {
         return;
       }
-      int maxProgress = simulationResults.Links.Count + simulationResults.Nodes.Count;
+      int maxProgress = ((simulationResults.Links != null) ? simulationResults.Links.Count : 0) +
+        ((simulationResults.Nodes != null) ? simulationResults.Nodes.Count : 0);
       m_appContext.ShowProgressBar(Resources.CURRENT_RESULTS_LOADING_PROGRESS, 0, maxProgress);
       var dynamicLayers = m_appContext.DefaultMapContext.GetLayers(ArcMapLayerType.All)
         .OfType<IDynamicResultLayer>();
