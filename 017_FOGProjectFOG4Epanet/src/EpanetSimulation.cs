@@ -228,9 +228,9 @@ namespace FOG.Project.FOG4Epanet {
 				"out");
 			IResultsImportOperationSummary result = ResultManager.ImportResult(
 				resFile, new ResultImportOptions() { LoadResultsImmediately = true });
-			// Info or error text is shown only when the summary says no message is required. A
+			// Info or error text is shown only when the summary says a message is required. A
 			// result that is neither successful nor a failure shows nothing.
-			if(result.IsNoMessageRequired) {
+			if(!result.IsNoMessageRequired) {
 				if(result.IsSuccessful) {
 					m_appContext.ShowInfoMessage(result.MessageToPublish);
 				} else if(result.IsFailure) {
