@@ -125,7 +125,7 @@ namespace FOG.Project.FOG4Epanet.ExportImport.InpFile
                                     case "pm":
                                         // Clock times like "1:30 PM" give seconds since midnight,
                                         // here 48600.
-                                        DateTime dT = DateTime.Parse(tokens[0] + tokens[1]);
+                                        DateTime dT = DateTime.Parse(tokens[0] + tokens[1], CultureInfo.InvariantCulture);
                                         TimeSpan time = dT.TimeOfDay;
                                         return Convert.ToInt32(time.TotalSeconds);
 
