@@ -154,8 +154,8 @@ namespace FOG.Project.FOG4Epanet.ExportImport.InpFile
 
             try
             {
-                // Any exception from here on is swallowed, so a failure part way through leaves
-                // the rows already inserted and no error is reported.
+                // Any exception from here on is passed on to the caller; a failure part way
+                // through leaves the rows already inserted.
                 IFogElement sourceElement = m_project.Structure[FogElementName];
 
                 using (FOGCursor cursor = FOGCursor.MakeInsertCursor(sourceElement.ESRITable))
@@ -245,7 +245,7 @@ namespace FOG.Project.FOG4Epanet.ExportImport.InpFile
                     GdbUtils.UpdateFeatureClassExtent(sourceElement.ESRIFeatureClass);
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         /// <summary>
@@ -397,9 +397,8 @@ namespace FOG.Project.FOG4Epanet.ExportImport.InpFile
                 string fText = fields[fieldIndex];
                 try
                 {
-                    // A line with more tokens than Fields runs into an index error here, which is
-                    // rethrown below as a parsing exception.
-                    if (Fields == null || Fields.Count < fieldIndex) continue;
+                    // Tokens beyond the defined Fields are skipped.
+                    if (Fields == null || Fields.Count <= fieldIndex) continue;
                     EpanetInpImportField field = Fields[fieldIndex];
 
                     // A field with embedded fields takes all remaining tokens as key/value pairs,
