@@ -61,7 +61,7 @@ namespace FOG.Project.FOG4Epanet
                 EpanetStructureConstants.Pumps.ENERGY_PRICE);
 
             string pumpPatternGDBFieldName = fogElement.Fields.FindESRIName(
-                EpanetStructureConstants.Pumps.PUMP_PATTERN);
+                EpanetStructureConstants.Pumps.PRICE_PATTERN);
 
             string pumpEfficiencyGDBFieldName = fogElement.Fields.FindESRIName(
                 EpanetStructureConstants.Pumps.EFFICIENCY_CURVE);
@@ -135,13 +135,13 @@ namespace FOG.Project.FOG4Epanet
                                             {
                                                 pumpVariableName = "Efficiency";
                                             }
-                                            else if (column.IndexOf("price", System.StringComparison.OrdinalIgnoreCase) >= 0)
-                                            {
-                                                pumpVariableName = "Price";
-                                            }
                                             else if (column.IndexOf("pattern", System.StringComparison.OrdinalIgnoreCase) >= 0)
                                             {
                                                 pumpVariableName = "Pattern";
+                                            }
+                                            else if (column.IndexOf("price", System.StringComparison.OrdinalIgnoreCase) >= 0)
+                                            {
+                                                pumpVariableName = "Price";
                                             }
 
                                             strBuilder.AppendFormat(
