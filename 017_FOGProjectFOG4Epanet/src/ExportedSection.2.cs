@@ -41,8 +41,8 @@ namespace FOG.Project.FOG4Epanet
         protected override void UpdateRows(string tableName, IDictionary<string, string[]> inpRows, IList<IDictionary<string, string>> tableValues)
         {
             base.UpdateRows(tableName, inpRows, tableValues);
-            // Any failure in the zone or catchment scaling is swallowed. The rows are left as far
-            // as they got, and the junctions are still exported.
+            // Any failure in the zone or catchment scaling is passed on to the caller, so a
+            // partly scaled section is not exported as if it were complete.
             try
             {
                 if (inpRows != null && tableValues != null && tableValues.Count > 0)
@@ -85,8 +85,7 @@ namespace FOG.Project.FOG4Epanet
                                             // the base constructor. The current demand is parsed
                                             // with the invariant culture, so it must already hold
                                             // a '.'-separated number, or the exception is
-                                            // swallowed by the outer catch and the remaining rows
-                                            // keep their values.
+                                            // passed on by the outer catch.
                                             inpRows[nodeID][2] = ConvertToString(Convert.ToDouble(inpRows[nodeID][2], System.Globalization.NumberFormatInfo.InvariantInfo), coeff);
                                             list.Add(nodeID, null);
                                         }
@@ -203,7 +202,7 @@ namespace FOG.Project.FOG4Epanet
             }
             catch (Exception)
             {
-                // DO NOTHING
+                throw;
             }
         }
     }
