@@ -496,6 +496,7 @@ namespace FOG.Project.FOG4Epanet {
                     this.IsEmptySection = true;
                 }
             } catch(Exception) {
+                throw;
             }
             return sectionText.ToString();
         }
