@@ -32,7 +32,7 @@ namespace FOG.Project.FOG4Epanet {
 			// non-default states and NULL statuses must not match.
 			string valveStatusFilter = string.Format("{0} IS NOT NULL AND {0}={1}", valveStatusField, (int)CheckValveTypes.Closed);
 			m_queryFiltersData.Add(EpanetStructureConstants.Valves.ELEMENT_NAME, 
-				new ExportedSection.QueryFilterData(StructureConstants.Pipes.ELEMENT_NAME, valveStatusFilter, null));
+				new ExportedSection.QueryFilterData(EpanetStructureConstants.Valves.ELEMENT_NAME, valveStatusFilter, null));
 
 			//International things. Don't try to change values in database. No need to in this case.
 			IFogElement pumps = m_calveNia.Structure[StructureConstants.Pumps.ELEMENT_NAME];
