@@ -468,9 +468,11 @@ namespace FOG.Project.FOG4Epanet
                     }
                     catch
                     {
+                        CommonUtils.ReleaseComObject(rowBuffer);
+                        throw;
                     }
-                    // The row buffer is released after the try/catch, so it is freed whether or
-                    // not the insert succeeded.
+                    // The row buffer is released in the catch or after it, so it is freed whether
+                    // or not the insert succeeded.
                     CommonUtils.ReleaseComObject(rowBuffer);
                     rowBuffer = null;
                 }
@@ -534,6 +536,8 @@ namespace FOG.Project.FOG4Epanet
                     }
                     catch
                     {
+                        CommonUtils.ReleaseComObject(rowBuffer);
+                        throw;
                     }
                     CommonUtils.ReleaseComObject(rowBuffer);
                     rowBuffer = null;
@@ -744,10 +748,10 @@ namespace FOG.Project.FOG4Epanet
                                     else if (AreStringsEqual("clocktime", splitted[i - 1]) && i + 1 < splitted.Length) //Check for out of bounds error
                                     {
                                         DateTime dateTime;
-                                        // DateTime.TryParse uses the current culture, so whether a
-                                        // clock time is accepted can depend on the machine's
+                                        // DateTime.TryParse uses the invariant culture, so whether a
+                                        // clock time is accepted does not depend on the machine's
                                         // regional settings.
-                                        Boolean tmpValue = DateTime.TryParse(trimmedToken + " " + splitted[i + 1].Trim(), out dateTime);
+                                        Boolean tmpValue = DateTime.TryParse(trimmedToken + " " + splitted[i + 1].Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime);
                                         // The clock time is stored in 24-hour form. For example,
                                         // "6 PM" becomes "18:00". The AM/PM token is still kept as
                                         // m_extraParameter, so Statement writes both.
@@ -838,9 +842,9 @@ namespace FOG.Project.FOG4Epanet
 
         private Boolean AreStringsEqual(String str1, String str2)
         {
-            // Keywords are compared without regard to case, using the current culture, so "link",
+            // Keywords are compared without regard to case, using an ordinal comparison, so "link",
             // "Link" and "LINK" are all accepted.
-            return String.Equals(str1, str2, StringComparison.CurrentCultureIgnoreCase);
+            return String.Equals(str1, str2, StringComparison.OrdinalIgnoreCase);
         }
         private void Clear()
         {
