@@ -145,11 +145,17 @@ namespace FOG.Project.FOG4Epanet
                         }
                     }
                     // Stopping here saves the edit under this message; on any exception the edit
-                    // operation is aborted instead, yet the dialog still closes with OK.
+                    // operation is aborted instead and the dialog stays open.
                     wsEdit.StopEditing(Properties.Resources.MESSAGE_CONTROLS_EDITOR_STATEMENTS_UPDATE);
                 }
             }
-            catch { wsEdit.AbortEditing(); }
+            catch (Exception ex)
+            {
+                wsEdit.AbortEditing();
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                DialogResult = DialogResult.None;
+                return;
+            }
             DialogResult = DialogResult.OK;
             Close();
         }
