@@ -95,13 +95,13 @@ namespace FOG.Project.FOG4Epanet
                     nmSlope.ReadOnly = true;
                 }
             }
-            // Falls back to the stored parameters only when the field is still null and the
-            // parameter is not NaN.
-            if (this.nmStartLevel.Value == null && !double.IsNaN(Parameters.StartLevel))
+            // Falls back to the stored parameters only when the level was not fixed by the path
+            // and the parameter is not NaN.
+            if (!this.nmStartLevel.ReadOnly && !double.IsNaN(Parameters.StartLevel))
             {
                 this.nmStartLevel.Value = Parameters.StartLevel;
             }
-            if (nmEndLevel.Value == null && !double.IsNaN(Parameters.EndLevel))
+            if (!nmEndLevel.ReadOnly && !double.IsNaN(Parameters.EndLevel))
             {
                 nmEndLevel.Value = Parameters.EndLevel;
             }
