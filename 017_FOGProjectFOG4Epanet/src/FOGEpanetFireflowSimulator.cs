@@ -154,6 +154,7 @@ namespace FOG.Project.FOG4Epanet
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
