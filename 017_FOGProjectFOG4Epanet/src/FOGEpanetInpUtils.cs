@@ -37,7 +37,7 @@ namespace FOG.Project.FOG4Epanet
         /// <summary>
         /// Encoding used to read EPANET input files.
         /// </summary>
-        private static readonly Encoding DEFAULT_EPANET_READING_ENCODING = Encoding.UTF7;
+        private static readonly Encoding DEFAULT_EPANET_READING_ENCODING = Encoding.Default;
 
         /// <summary>
         /// Be careful with encoding. This parameter should not conflict with the code page 
@@ -339,8 +339,7 @@ namespace FOG.Project.FOG4Epanet
             Cursor.Current = Cursors.WaitCursor;
             m_appContext.StatusBarText = Resources.READING_FILE_PROGRESS;
             string inputFileContent;
-            // Reading and writing use different encodings; the writing one follows the system
-            // default code page.
+            // Reading and writing both use the system default code page.
             using (StreamReader sr = new StreamReader(fullFileName, DEFAULT_EPANET_READING_ENCODING))
             {
                 inputFileContent = sr.ReadToEnd();
@@ -523,17 +522,21 @@ namespace FOG.Project.FOG4Epanet
                 int pos;
                 StringCollection result = new StringCollection();
 
-                // A section begins at a bracket and ends just before the next bracket that starts
-                // a line after CRLF.
+                // A section begins at a bracket and ends just before the line break that precedes
+                // the next bracket starting a line; the last section runs to the end of the content.
                 while ((pos = inpFileContent.IndexOf("[", nPos)) != -1)
                 {
-                    nPos = inpFileContent.IndexOf("\r\n[", pos + 1);
-                    // The last section has no following header and is never added; files with
-                    // LF-only line endings yield no sections at all.
+                    nPos = inpFileContent.IndexOf("\n[", pos + 1);
                     if (nPos == -1)
+                    {
+                        result.Add(inpFileContent.Substring(pos));
                         break;
+                    }
 
-                    result.Add(inpFileContent.Substring(pos, nPos - pos));
+                    int end = nPos;
+                    if (inpFileContent[end - 1] == '\r')
+                        end--;
+                    result.Add(inpFileContent.Substring(pos, end - pos));
                 }
 
                 return result;
