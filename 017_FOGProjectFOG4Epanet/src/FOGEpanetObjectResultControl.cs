@@ -493,17 +493,17 @@ namespace FOG.Project.FOG4Epanet
                     this.MaximumSize = new Size(0, 0);
                     // m_controlLogics is still null when the group matches none of the six known
                     // names, so this dereference throws for any other group.
+                    int lBaseHeight = m_initHeight;
+                    this.pnNodes.Visible = this.m_controlLogics.HasAuxiliaryItems;
                     if (!this.m_controlLogics.HasAuxiliaryItems)
                     {
-                        this.pnNodes.Visible = false;
-                        // m_initHeight is reduced permanently. Assigning another object without an
-                        // auxiliary panel subtracts the panel height again.
-                        m_initHeight -= pnNodes.Height;
+                        // The base height is reduced by the hidden panel height for this object only.
+                        lBaseHeight -= pnNodes.Height;
                     }
                     // Every unused row slot shrinks the control by one combo box height. For
                     // example, a manhole uses 5 of 7 slots and loses 2 heights. This assumes all
                     // rows share the height of cmbCalibrationData1.
-                    this.Height = m_initHeight - cmbCalibrationData1.Height * (titleLabels.Count- this.m_countValues);
+                    this.Height = lBaseHeight - cmbCalibrationData1.Height * (titleLabels.Count- this.m_countValues);
                     this.trcCurrentTime.Height = this.Height;
                     if (this.calibrationComboBoxes.Count >= this.m_countValues)
                     {
