@@ -418,7 +418,7 @@ namespace FOG.Project.FOG4Epanet
 							FOGEpanetResultEntriesCollection fOGEpanetResultEntriesCollection = simResult.MakeHeaderSelection(nodeId, types, "Nodes");
 							float[] fireFlowValues = simResult.GetFireFlowValues(fOGEpanetResultEntriesCollection);
 							// Entries with too few values are skipped.
-							if (fireFlowValues == null || fireFlowValues.Length <= 3)
+							if (fireFlowValues == null || fireFlowValues.Length <= 4)
 							{
 								continue;
 							}
