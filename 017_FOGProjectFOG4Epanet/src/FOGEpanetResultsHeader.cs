@@ -164,6 +164,7 @@ namespace FOG.Project.FOG4Epanet
             using (XmlReader xmlReader = XmlReader.Create(reader, readerSettings))
             {
                 header = (FOGEpanetResultsHeader)serializer.Deserialize(xmlReader);
+                header.UpdateObjectInternalLinks();
                 reader.Close();
             }
             return header;
