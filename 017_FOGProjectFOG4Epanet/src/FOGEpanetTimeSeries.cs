@@ -39,7 +39,7 @@ namespace FOG.Project.FOG4Epanet
 
                     TypeEpanetTimeSeries timeSeriesType = (TypeEpanetTimeSeries)Type;
 
-                    if (timeSeriesType == TypeEpanetTimeSeries.Demand || timeSeriesType == TypeEpanetTimeSeries.ReservoirHead)
+                    if ((timeSeriesType == TypeEpanetTimeSeries.Demand || timeSeriesType == TypeEpanetTimeSeries.ReservoirHead) && Table.RowCount > 0)
                     {
                         series.Add(new[] { GetTimeInSeconds(0), GetDataValue(0) });
 
