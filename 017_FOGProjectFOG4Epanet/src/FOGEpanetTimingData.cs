@@ -125,7 +125,7 @@ namespace FOG.Project.FOG4Epanet {
             // StepCount is included, which gives StepCount+1 valid indices. An out-of-range index
             // returns StartTime−1 as a marker value.
             if (index >= 0 && index <= StepCount)
-                return StartTime + (ImpliedStep * index);
+                return StartTime + ((ImpliedStep > 0 ? ImpliedStep : 3600) * index);
             else
                 return StartTime - 1;
         }
@@ -137,13 +137,12 @@ namespace FOG.Project.FOG4Epanet {
         /// <param name="time">Вакъыт</param>
         /// <returns>Индекс</returns>
         public int GetNearestIndex(long time) {
-            // Unlike StepCount, there is no fallback to 3600 here; with ImpliedStep 0 the division
-            // gives infinity or NaN.
-            double num = (double)(time - StartTime) / (double)ImpliedStep;
+            // As in StepCount, a 3600 s step is used when ImpliedStep is 0 or less.
+            double num = (double)(time - StartTime) / (double)(ImpliedStep > 0 ? ImpliedStep : 3600);
             if (num < 0)
                 num = 0;
             else if (num > StepCount)
-                num = StepCount - 1;
+                num = StepCount;
             else
                 num = Math.Round(num);
             // Casting NaN to int gives an unspecified value.
