@@ -108,6 +108,7 @@ namespace FOG.Project.FOG4Epanet
 
         private void SaveData()
         {
+            bool hadChanges = m_hasChanges;
             m_hasChanges = true;
             
             FogWorkspaceEditingOperation edit = null;
@@ -157,9 +158,14 @@ namespace FOG.Project.FOG4Epanet
                     OnSaveData(this, EventArgs.Empty);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                edit.AbortEditing();
+                m_hasChanges = hadChanges;
+                if (edit != null)
+                {
+                    edit.AbortEditing();
+                }
+                m_appContext.ShowErrorMessage(ex.Message);
             }
         }
 
