@@ -16,6 +16,7 @@ namespace FOG.Project.FOG4Epanet {
         #region Fields
         private EpanetTabularDataType m_tabularDataType;
         private string m_description;
+        private string m_commentCurveId;
         /// <summary>
         /// Holds curve IDs by the type deduced from how tanks, pumps, GPV valves and energy
         /// settings use them. Each list holds an ID only once, ignoring case.
@@ -209,6 +210,7 @@ namespace FOG.Project.FOG4Epanet {
         /// station" gives the pump type and the description "main station".
         /// </summary>
         protected override void ParseComment(string line) {
+            m_commentCurveId = null;
             string[] descr = line.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             if(descr.Length>0) {
                 try {
@@ -226,11 +228,20 @@ namespace FOG.Project.FOG4Epanet {
             }
         }
         /// <summary>
-        /// Each point line takes the description and type from the most recent comment line, so
-        /// that state carries on to the following curves until another comment changes it.
+        /// Each point line takes the description and type from the most recent comment line, as
+        /// long as it belongs to the curve that followed that comment.
         /// </summary>
         protected override void UpdateLine(IDictionary<string, object> parsedValues) {
             if(null!=parsedValues) {
+                object id;
+                string curveId = parsedValues.TryGetValue(StructureConstants.TabularData.CURVE_ID, out id) ? id as string : null;
+                if(null==m_commentCurveId) {
+                    m_commentCurveId = curveId;
+                } else if(!string.Equals(m_commentCurveId, curveId, StringComparison.CurrentCultureIgnoreCase)) {
+                    m_commentCurveId = curveId;
+                    m_description = null;
+                    m_tabularDataType = EpanetTabularDataType.Unknown;
+                }
                 parsedValues[m_commentFOGFieldName] = m_description;
                 if(EpanetTabularDataType.Unknown!=m_tabularDataType) {
                     object val = Convert.ChangeType(m_tabularDataType, Enum.GetUnderlyingType(typeof(EpanetTabularDataType)));
