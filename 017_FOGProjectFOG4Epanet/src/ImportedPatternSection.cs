@@ -303,8 +303,8 @@ namespace FOG.Project.FOG4Epanet
 					}
 					using (FOGCursor cursor = FOGCursor.MakeInsertCursor(patternFc, true))
 					{
-						// One buffer is reused for every pattern, so a pattern with no points
-						// keeps the shape and values of the previous one.
+						// One buffer is reused for every pattern; a pattern with no points
+						// is not inserted.
 						IFeatureBuffer fb = patternFc.CreateFeatureBuffer();
 
 						foreach (PatternInfo info in m_patterns.Values)
@@ -327,7 +327,7 @@ namespace FOG.Project.FOG4Epanet
 							}
 
 							// Without geometry there is no importing.
-							if (false == fb.Shape.IsNullOrEmpty())
+							if (info.Points.Count > 0 && false == fb.Shape.IsNullOrEmpty())
 							{
 								// no need to go through the complexities of having a large dictionary.
 								fb.SetRowValue(patternElement.Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID), info.Id);
