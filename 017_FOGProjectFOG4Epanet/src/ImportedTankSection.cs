@@ -103,7 +103,7 @@ namespace FOG.Project.FOG4Epanet
                                     //se abbiamo dati di qualità
                                     if ((qualityValues != null) && (qualityValues.Count > 0))
                                     {
-                                        parsedValues.Add(EpanetStructureConstants.Tanks.INITIAL_QUALITY, (qualityValues.TryGetValue(tankID, out fieldValue) ? fieldValue : 0d));
+                                        parsedValues[EpanetStructureConstants.Tanks.INITIAL_QUALITY] = (qualityValues.TryGetValue(tankID, out fieldValue) ? fieldValue : 0d);
                                     }
 
                                     //se abbiamo dati di reazioni
@@ -129,7 +129,7 @@ namespace FOG.Project.FOG4Epanet
                                         KeyValuePair<double, double> pointValue;
                                         if (pointValues.TryGetValue(tankID, out pointValue))
                                         {
-                                            parsedValues.Add("Points", new KeyValuePair<double, double>[] { pointValue });
+                                            parsedValues["Points"] = new KeyValuePair<double, double>[] { pointValue };
                                         }
                                     }
 
@@ -138,14 +138,16 @@ namespace FOG.Project.FOG4Epanet
                                     {
                                         if (mixingValues.TryGetValue(tankID, out fieldValue))
                                         {
-                                            // Direct cast: each mixing entry is assumed to be a
-                                            // field dictionary, and any other type aborts the rest
-                                            // of the update through the outer catch.
-                                            IDictionary<string, object> mixingDatas = (IDictionary<string, object>)fieldValue;
-                                            // A tank listed in the mixing section with no model
-                                            // gets model 1 as an Int16, and its fraction is null.
-                                            parsedValues.Add(EpanetStructureConstants.Tanks.MIXING_MODEL, (mixingDatas.TryGetValue(EpanetStructureConstants.Tanks.MIXING_MODEL, out fieldValue) ? fieldValue : (Int16)1));
-                                            parsedValues.Add(EpanetStructureConstants.Tanks.MIXING_FRACTION, (mixingDatas.TryGetValue(EpanetStructureConstants.Tanks.MIXING_FRACTION, out fieldValue) ? fieldValue : null));
+                                            // Each mixing entry is expected to be a field
+                                            // dictionary; any other type is skipped for this tank.
+                                            IDictionary<string, object> mixingDatas = fieldValue as IDictionary<string, object>;
+                                            if (mixingDatas != null)
+                                            {
+                                                // A tank listed in the mixing section with no model
+                                                // gets model 1 as an Int16, and its fraction is null.
+                                                parsedValues[EpanetStructureConstants.Tanks.MIXING_MODEL] = (mixingDatas.TryGetValue(EpanetStructureConstants.Tanks.MIXING_MODEL, out fieldValue) ? fieldValue : (Int16)1);
+                                                parsedValues[EpanetStructureConstants.Tanks.MIXING_FRACTION] = (mixingDatas.TryGetValue(EpanetStructureConstants.Tanks.MIXING_FRACTION, out fieldValue) ? fieldValue : null);
+                                            }
                                         }
                                     }
                                 }
