@@ -142,8 +142,8 @@ namespace FOG.Project.FOG4Epanet.Network
 								if (excluded.Contains(id))
 								{
 									// For manholes whose IDs match reservoir IDs the top level is
-									// also set to the computed bottom level.
-									GdbUtils.SetRowValue(feature, groundTopLevelField.ESRIIndex, newLevel - height);
+									// also set to the sampled terrain level.
+									GdbUtils.SetRowValue(feature, groundTopLevelField.ESRIIndex, newLevel);
 									GdbUtils.SetRowValue(feature, groundTopStatusField.ESRIIndex, fogMeasurementTypes.Calculated);
 								}
 
