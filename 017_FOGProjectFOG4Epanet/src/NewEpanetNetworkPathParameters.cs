@@ -31,9 +31,9 @@ namespace FOG.Project.FOG4Epanet
 
 		public NewEpanetNetworkPathParameters()
 		{
-			// NaN marks the diameter as not given. RoughnessCoefficient is not set here, so it
-			// starts at 0 and not at NaN.
+			// NaN marks the diameter and the roughness coefficient as not given.
 			this.InnerDiameter = double.NaN;
+			this.RoughnessCoefficient = double.NaN;
 		}
 
 		protected override INewPipeParameters InstantiatePipeParameters()

@@ -29,7 +29,6 @@ namespace FOG.Project.FOG4Epanet
 		public NewEpanetPipeParameters()
 		{
 			this.InnerDiameter = double.NaN;
-			// Unlike the path settings, roughness here also defaults to NaN.
 			this.RoughnessCoefficient = double.NaN;
 		}
 	}
