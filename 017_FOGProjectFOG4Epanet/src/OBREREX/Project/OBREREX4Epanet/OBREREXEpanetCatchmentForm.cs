@@ -76,6 +76,10 @@ namespace FOG.Project.FOG4Epanet
 		/// Flag to edit per edit operation
 		/// </summary>
 		private readonly bool m_useEditOperation = true;
+		/// <summary>
+		/// Flag set when the last save did not complete
+		/// </summary>
+		private bool m_saveFailed;
 
 		#endregion
 
@@ -294,6 +298,7 @@ namespace FOG.Project.FOG4Epanet
 		/// </summary>
 		private void SaveData(bool onlyDistribute)
 		{
+			m_saveFailed = false;
 			// Check for deleted rows
 			bool distributedDemandChanged = IsDestributedDemandsChanged();
 
@@ -353,15 +358,19 @@ namespace FOG.Project.FOG4Epanet
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
 				if (m_useEditOperation && editing != null)
 				{
 					editing.AbortEditing();
 				}
+				m_catchmentId = oldCatchmentId;
+				m_saveFailed = true;
+				CommonUtils.ShowErrorMessage(this, ex.ToString());
+				return;
 			}
 
-			// Shown after the edit operation has ended, including when it was aborted; count stays
+			// Shown after the edit operation has ended; count stays
 			// 0 if no distribution ran.
 			if (distributedDemandChanged)
 			{
@@ -1227,8 +1236,9 @@ namespace FOG.Project.FOG4Epanet
 		{
 			// First save
 			SaveData(false);
-			// Set after SaveData, which catches its own errors, so OK closes the dialog even if
-			// saving was aborted.
+			// Set after SaveData, which catches its own errors; the dialog stays open if saving
+			// was aborted.
+			if (m_saveFailed) return;
 			DialogResult = DialogResult.OK;
 			Close();
 		}
