@@ -316,9 +316,9 @@ namespace FOG.Project.FOG4Epanet.Objects
                 return;
 
             var innerDiameterIndex = pipeElement.Fields.FindESRIIndex(EpanetStructureConstants.Pipes.INNER_DIAMETER);
-            // Casting to IRowChanges assumes the buffer tracks changes; a plain row buffer throws
-            // here.
-            if (((IRowChanges)pipeRow).get_ValueChanged(innerDiameterIndex))
+            // Buffers that do not track changes always have the diameter recomputed.
+            if (!(pipeRow is IRowChanges) ||
+                ((IRowChanges)pipeRow).get_ValueChanged(innerDiameterIndex))
             {
                 var innerDiameter = pipeElement.GetNullableRowValue<double>(pipeRow,
                     EpanetStructureConstants.Pipes.INNER_DIAMETER) ?? 0;
