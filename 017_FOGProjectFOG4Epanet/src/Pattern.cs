@@ -135,7 +135,7 @@ namespace FOG.Project.FOG4Epanet
         public void Interpolate(double patternTimeStep)
         {
             // only positive time steps supported
-            if (patternTimeStep <= 0)
+            if (patternTimeStep <= 0 || m_times.Count == 0)
             {
                 return;
             }
