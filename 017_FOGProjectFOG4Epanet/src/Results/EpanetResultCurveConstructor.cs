@@ -269,8 +269,10 @@ namespace FOG.Project.FOG4Epanet.Results
                         TrySetPredefinedNodeMinAndMax(
                             manholeIDs, manholeResultType, manholeResultCurves[manholeResultType]);
                     }
-                    // The header selection runs even for result types without a layer, so the
-                    // batch may hold entries that have no curve.
+                    // Result types without a layer are skipped, so every entry in the batch has
+                    // a curve.
+                    if (curveResultInfo == null)
+                        continue;
                     FOGEpanetResultEntriesCollection newEntries = SimulationResults.MakeHeaderSelection(
                             manholeIDs,
                             manholeResultType,
@@ -307,8 +309,6 @@ namespace FOG.Project.FOG4Epanet.Results
                             {
                                 value = (float)Math.Round(value, decimals);
                             }
-                            // If an entry's type has no curve, this lookup throws and the rest of
-                            // the batch is dropped.
                             manholeResultCurves[entry.EntryType].AddResultValue(entry.ParentId, value);
                         }
                     }
@@ -381,6 +381,8 @@ namespace FOG.Project.FOG4Epanet.Results
                         pipeResultCurves[pipeResultType].Clear();
                         TrySetPredefinedPipeMinAndMax(pipeIDs, pipeResultType, pipeResultCurves[pipeResultType]);
                     }
+                    if (curveResultInfo == null)
+                        continue;
                     FOGEpanetResultEntriesCollection newEntries = SimulationResults.MakeHeaderSelection(
                             pipeIDs,
                             pipeResultType,
