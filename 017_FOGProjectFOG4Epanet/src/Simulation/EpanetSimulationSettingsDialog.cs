@@ -1230,7 +1230,7 @@ namespace FOG.Project.FOG4Epanet.Simulation
             var options = new FOGEpanetSimulationOptions { SimulationType = simType };
             // The status domain values 1, 2 and 3 map to none, normal and full. Any other value
             // means none.
-            switch ((int)System.Convert.ChangeType(fdcStatusReport.SelectedDomainValue, typeof(int)))
+            switch (System.Convert.ToInt32(fdcStatusReport.SelectedDomainValue))
             {
                 case 1:
                     options.StatusReport = FOGEpanetStatusReportLevel.None;
