@@ -298,6 +298,8 @@ namespace FOG.Project.FOG4Epanet.Simulation
             if (IsValid(Text))
             {
                 m_second = ParseText(Text);
+                if (!IsDuration && DayPart == EpanetDayParts.PM && m_second < TimeSpan.FromHours(12).TotalSeconds)
+                    m_second += TimeSpan.FromHours(12).TotalSeconds;
                 BackColor = m_basicColor;
                 base.OnLostFocus(e);
             }
@@ -318,9 +320,9 @@ namespace FOG.Project.FOG4Epanet.Simulation
                 IDataObject dataObject = Clipboard.GetDataObject();
                 // If the clipboard has no object, dataObject is null. If it holds no text, the
                 // cast yields null and concatenation treats that null as empty.
-                string text = Text.Substring(0, SelectionStart) + (string)dataObject.GetData(DataFormats.Text) +
+                string text = Text.Substring(0, SelectionStart) + (dataObject == null ? null : (string)dataObject.GetData(DataFormats.Text)) +
                     Text.Substring(SelectionStart + SelectionLength);
-                if (IsValid(text))
+                if (!IsValid(text))
                 {
                     // Returning true marks the key as handled, so the paste is not performed by
                     // the base control.
