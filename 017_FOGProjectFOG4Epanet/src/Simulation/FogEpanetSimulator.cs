@@ -33,6 +33,7 @@ namespace FOG.Project.FOG4Epanet.Simulation
         protected readonly string m_inputFileName;
         protected readonly ICalveNia m_project;
         protected FOGEpanetSimulationOptions m_options;        
+        private bool m_toolkitOpen;
 
         /// <summary>
         /// Fails fast: the input file must exist and the project must be non-null before any solver
@@ -83,7 +84,9 @@ namespace FOG.Project.FOG4Epanet.Simulation
             // extension.
             string outputFilePath = Path.ChangeExtension(m_inputFileName, "out");
             string reportFilePath = GetReportFilePath();
-            AssertSucceeded(FOGEpanetUtils.OpenToolkit(m_inputFileName, reportFilePath, outputFilePath));
+            int errorCode = FOGEpanetUtils.OpenToolkit(m_inputFileName, reportFilePath, outputFilePath);
+            m_toolkitOpen = true;
+            AssertSucceeded(errorCode);
         }
 
         private void CloseToolkit()
@@ -140,12 +143,23 @@ namespace FOG.Project.FOG4Epanet.Simulation
         }
 
         /// <summary>
-        /// CloseToolkit runs on both the dispose and finalize paths; calling Dispose twice calls it
-        /// twice.
+        /// The toolkit is closed once, and only if this instance opened it; the finalize path
+        /// does not throw on a failure code.
         /// </summary>
         private void Dispose(bool disposing)
         {
-            CloseToolkit();
+            if (m_toolkitOpen)
+            {
+                m_toolkitOpen = false;
+                if (disposing)
+                {
+                    CloseToolkit();
+                }
+                else
+                {
+                    FOGEpanetUtils.CloseToolkit();
+                }
+            }
             if (disposing)
             {
                 GC.SuppressFinalize(this);
