@@ -138,6 +138,8 @@ namespace CalveNia.HE7Flooding2D.AutomaticAssignment
                         {
                             workspaceEditor.AbortEditing();
                             Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(ex.Message);
+                            progressBar.Hide();
+                            return;
                         }
                         if (foundIndex >= 0)
                         {
