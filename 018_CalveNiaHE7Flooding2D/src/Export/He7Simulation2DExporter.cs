@@ -27,9 +27,9 @@ namespace CalveNia.HE7Flooding2D.Export
       entity.ExtranParametersatz = this.ExportedElement.GetRowValue<string>(row, Flooding2DStructureConstants.Simulation2DParameterSet.EXTRAN_PARAMETER_SET);
       // A null start does not raise an error; it becomes default(DateTime).
       entity.SimulationAnfang = this.ExportedElement.GetNullableRowValue<DateTime>(row, Flooding2DStructureConstants.Simulation2DParameterSet.SIMULATION_2D_START).GetValueOrDefault();
-      // A null maximum exchange timestep becomes 1 and a null minimum becomes 10.
-      entity.TimeStepMax = this.ExportedElement.GetNullableRowValue<double>(row, Flooding2DStructureConstants.Simulation2DParameterSet.MAXIMUM_EXCHANGE_TIMESTEP) ?? 1d;
-      entity.TimeStepMin = this.ExportedElement.GetNullableRowValue<double>(row, Flooding2DStructureConstants.Simulation2DParameterSet.MINIMUM_EXCHANGE_TIMESTEP) ?? 10d;
+      // A null maximum exchange timestep becomes 10 and a null minimum becomes 1.
+      entity.TimeStepMax = this.ExportedElement.GetNullableRowValue<double>(row, Flooding2DStructureConstants.Simulation2DParameterSet.MAXIMUM_EXCHANGE_TIMESTEP) ?? 10d;
+      entity.TimeStepMin = this.ExportedElement.GetNullableRowValue<double>(row, Flooding2DStructureConstants.Simulation2DParameterSet.MINIMUM_EXCHANGE_TIMESTEP) ?? 1d;
       entity.Kommentar = this.ExportedElement.GetRowValue<string>(row, Flooding2DStructureConstants.Simulation2DParameterSet.COMMENT);
       // A missing flag counts as false.
       entity.Starte2DSpaeter =
