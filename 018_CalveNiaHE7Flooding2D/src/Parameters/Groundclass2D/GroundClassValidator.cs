@@ -50,7 +50,7 @@ namespace CalveNia.HE7Flooding2D.Parameters.Groundclass2D
         {
             FOGValidationResult validationResult = null;
 
-            if (value <= 1)
+            if (value <= 1 || value > manningStricklerCoef_MaxValue)
             {
                 if (value < manningStricklerCoef_MinValue || value > manningStricklerCoef_MaxValue)
                 {
