@@ -173,9 +173,11 @@ namespace CalveNia.HE7Flooding2D.Parameters.ModelGeneration
         {
             folderBrowserDialog.SelectedPath = Fog2DStructureContext.Instance.Workspace2D;
 
-            // The dialog result is ignored, so after Cancel the text box receives whatever
-            // SelectedPath holds, which starts out as the workspace path set above.
-            folderBrowserDialog.ShowDialog();
+            // After Cancel the text box and the current item keep the previously chosen directory.
+            if (folderBrowserDialog.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             textBoxElevationDataDirectory.Text = folderBrowserDialog.SelectedPath;
             // Text set from code goes through OnControlUpdatedFromCode so the item mediator pushes
