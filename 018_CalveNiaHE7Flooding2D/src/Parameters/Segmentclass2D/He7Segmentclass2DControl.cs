@@ -85,7 +85,7 @@ namespace CalveNia.HE7Flooding2D.Parameters.Segmentclass2D
       // null value becomes a null ClassID. The ID itself is changed through the Rename button.
       itemControlsMediator.BindNumericControlToProperty(numID,
         (numericControl, item) => { numericControl.Value = item.ClassID; },
-        (numericControl, item) => { item.ClassID = ((object)numericControl.Value).ToString().ConvertStringToNullable<int>(); });
+        (numericControl, item) => { item.ClassID = numericControl.Value == null ? (int?)null : ((object)numericControl.Value).ToString().ConvertStringToNullable<int>(); });
 
       // The control allows any double; the non-negative rule is shown as an error in
       // ValidateControl rather than enforced.
