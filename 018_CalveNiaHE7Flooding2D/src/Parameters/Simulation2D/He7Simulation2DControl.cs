@@ -225,10 +225,13 @@ namespace CalveNia.HE7Flooding2D.Parameters.Simulation2D
 				using (FOGCursor cursor = FOGCursor.MakeSearchCursor(element, qf, false))
 				{
 
-					// If no row matches, the method returns without touching the fields, so they
-					// keep whatever the last successful lookup stored.
+					// If no row matches, all three cached values are reset before the method
+					// returns.
 					if (!cursor.GetNext())
 					{
+						m_hystemParameterSet = null;
+						m_extranStartTime = DateTime.MinValue;
+						m_extranEndTime = DateTime.MinValue;
 						return;
 					}
 
