@@ -121,8 +121,8 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
 
             // load projection from polyg.xml control file
             string polygFilePath = Path.Combine(modelInputDirectory, "polyg.xml");
-            // GetSpatialReferenceFromPolygFile loads polyg.xml without a try block, so a missing
-            // or malformed file throws out of this method after the layer group was already added.
+            // A missing or malformed polyg.xml gives an unknown coordinate system with a warning,
+            // and the feature class then keeps its stored reference.
             ISpatialReference spatialReference = GetSpatialReferenceFromPolygFile(polygFilePath);
             AlterSpatialReference(modelFeatureClass, spatialReference);
 
@@ -381,11 +381,10 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
             tagRECT rect = new tagRECT();
 
             rect.left = 0;
-            // outputResolution / dpi is integer division, so the scale factor is truncated: with
-            // dpi 96, an outputResolution of 300 gives 3 and 150 gives 1, and anything below dpi
-            // gives 0 and an empty pixel rectangle.
-            rect.right = activeView.ExportFrame.right * (outputResolution / dpi);
-            rect.bottom = activeView.ExportFrame.bottom * (outputResolution / dpi);
+            // The scale factor outputResolution / dpi is computed in floating point: with dpi 96,
+            // an outputResolution of 300 gives 3.125 and 150 gives 1.5625.
+            rect.right = (int)Math.Round(activeView.ExportFrame.right * (outputResolution / (double)dpi));
+            rect.bottom = (int)Math.Round(activeView.ExportFrame.bottom * (outputResolution / (double)dpi));
             rect.top = 0;
 
             EnvelopeClass env = new EnvelopeClass();
@@ -461,9 +460,8 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
                 // block.
                 string line = process.StandardError.ReadLine();
 
-                // Reading stops at the first empty line as well as at end of stream, so any output
-                // after a blank line is not logged.
-                while (!String.IsNullOrEmpty(line))
+                // Reading stops only at end of stream; empty lines are logged as well.
+                while (line != null)
                 {
                     log.WriteLine(line);
                     line = process.StandardError.ReadLine();
@@ -806,10 +804,14 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
                 return;
             }
 
-            // If the two references are equal, nothing is rewritten. Otherwise the dataset's
-            // stored reference is changed on disk, including when an unknown coordinate system is
-            // passed in.
-            if (ds.SpatialReference.Equals(spatialReference))
+            // If the two references are equal, or an unknown coordinate system is passed in,
+            // nothing is rewritten. Otherwise the dataset's stored reference is changed on disk.
+            if (spatialReference is IUnknownCoordinateSystem)
+            {
+                return;
+            }
+
+            if (((IClone)ds.SpatialReference).IsEqual((IClone)spatialReference))
             {
                 // if feature class has same spatial reference then do nothing
                 return;
@@ -832,7 +834,15 @@ namespace CalveNia.HE7Flooding2D.ShapefileProcessing
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(polygFilePath);
+            try
+            {
+                doc.Load(polygFilePath);
+            }
+            catch
+            {
+                m_appContext.ShowWarningMessage(string.Format(Resources.COORDINATE_SYSTEM_NOT_SPECIFIED, polygFilePath));
+                return new UnknownCoordinateSystemClass();
+            }
             XPathNavigator nav = doc.CreateNavigator();
             nav.MoveToRoot();
 
