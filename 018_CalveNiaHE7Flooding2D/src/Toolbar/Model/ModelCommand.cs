@@ -267,6 +267,7 @@ namespace CalveNia.HE7Flooding2D.Toolbar.Model
         public override void OnMouseDown(int button, int shift, int x, int y)
         {
             IPoint mapPoint = Context.DefaultMapContext.GetMapPointFromMouseCoord(x, y);
+            m_snappingEnvironment.SnapPoint(mapPoint);
             // This clears the last preview point before the inlet is created.
             Context.DefaultMapContext.UpdateScreen();
             var inletElement = CurrentProject.Structure[Flooding2DStructureConstants.Inlets.ELEMENT_NAME] as IFogElement;
