@@ -21,6 +21,7 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
         public void SplitDonutGroundclassAreas()
         {
             FogWorkspaceEditingOperation operation = FogWorkspaceEditingOperation.Create(((IFogDbContext)Fog2DStructureContext.Instance.Structure).Workspace);
+            bool autoAssignCatchments = Fog2DStructureContext.Instance.Structure.Catchment.CatchmentEditor.Creator.AutoAssignCatchmentsAfterCreating;
             operation.StartEditing();
             try
             {
@@ -30,6 +31,10 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
             {
                 operation.AbortEditing();
                 throw;
+            }
+            finally
+            {
+                Fog2DStructureContext.Instance.Structure.Catchment.CatchmentEditor.Creator.AutoAssignCatchmentsAfterCreating = autoAssignCatchments;
             }
             operation.StopEditing(Properties.Resources.SPLIT_DONUT_GROUNDCLASS_AREAS_COMMAND);
         }
