@@ -75,8 +75,9 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
                 }
                 catch (Exception ex)
                 {
-                    // Any other exception is shown, but the close is not cancelled, so the dialog
-                    // closes with OK and the caller receives the parameters as they stand.
+                    // Any other exception is shown and the close is cancelled, so the dialog
+                    // stays open and the caller never receives unvalidated parameters.
+                    e.Cancel = true;
                     CommonUtils.ShowErrorMessage(this, ex.ToString());
                 }
             }
