@@ -170,8 +170,9 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
                     // the count found so far is still returned.
                     m_applicationContext.ShowInfoMessage(Resources.USER_CANCELED);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(ex.Message);
                 }
                 finally
                 {
@@ -307,7 +308,7 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
                 }
                 catch (Exception ex)
                 {
-                    // Unlike CheckDonut, errors here are shown to the user. The layer is not
+                    // As in CheckDonut, errors here are shown to the user. The layer is not
                     // applied, and the partial count is returned.
                     Fog2DStructureContext.Instance.GetApplicationContext().ShowErrorMessage(ex.Message);
                 }
