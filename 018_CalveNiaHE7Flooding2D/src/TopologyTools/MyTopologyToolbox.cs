@@ -274,6 +274,8 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
             GdbUtils.DeleteFeatureClassInWorkspaceIfExists(m_scratchWorkspace, newName);
 
             IFeatureClass boundaryClone = GetBufferedBoundaryFeatureClass(distance, newName);
+            if (boundaryClone == null)
+                return;
 
             // The counts are compared to detect boundary polygons lost by the inward buffer, e.g.
             // 3 polygons before and 2 after triggers the warning.
@@ -309,10 +311,13 @@ namespace CalveNia.HE7Flooding2D.TopologyTools
             edit.StartEditing();
             foreach (string elementName in elementNames)
             {
-                // A failed element aborts the edit session, while the loop still visits the
-                // remaining elements.
+                // A failed element aborts the edit session and ends the tool, so the remaining
+                // elements are not visited.
                 if (!ClipElementToFeatureClass(elementName, boundaryClone, explode))
+                {
                     edit.AbortEditing();
+                    return;
+                }
             }
             edit.StopEditing(Resources.CLIP_TO_MODEL_BOUNDARY_OPERATION);
 
