@@ -131,8 +131,8 @@ namespace CalveNia.HE7Flooding2D.Validation.Manhole
 
             // +++ 2D coupling element id may not contain blanks
             string id = ((IFOGDynamicObject)sender).GetValue<string>(FOG.Interfaces.StructureConstants.Manholes.MANHOLE_ID);
-            // A null manhole ID throws here instead of producing a validation result.
-            if (id.Contains(" "))
+            // A null manhole ID contains no blanks and passes this rule.
+            if (id != null && id.Contains(" "))
             {
               return new FOGValidationResult(
                 Resources.ERROR_NAME_OF_2D_COUPLING_ELEMENT_MUST_NOT_CONTAIN_SPACES,
@@ -266,10 +266,9 @@ namespace CalveNia.HE7Flooding2D.Validation.Manhole
                       bool isCoupling = FogValuesConverter.ToBoolean((sender.GetValue(FOG.Project.HystemExtran7.He7StructureConstants.Manholes.COUPLING_ENABLED)));
                       if (isCoupling)
                       {
-                        // The direct cast throws if the value is not a string, and Contains throws
-                        // if it is null.
+                        // The direct cast throws if the value is not a string; a null value passes.
                         string text = (string)value;
-                        if (text.Contains(" "))
+                        if (text != null && text.Contains(" "))
                         {
                           return new FOGValidationResult(
                             Resources.ERROR_NAME_OF_2D_COUPLING_ELEMENT_MUST_NOT_CONTAIN_SPACES,
