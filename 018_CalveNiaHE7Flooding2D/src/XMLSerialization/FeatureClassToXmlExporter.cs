@@ -26,9 +26,13 @@ namespace CalveNia.HE7Flooding2D.XMLSerialization
       var exportEntireWorkspace = form.ExportEntireWorkspace;
       form.Close();
 
-      // A workspace that cannot be opened gives null here, and both export branches then fail on
-      // it.
+      // A workspace that cannot be opened gives null here, and is reported to the user.
       IWorkspace workspace = GdbUtils.TryOpenWorkspaceFromFile(workspacePath, WorkspaceType.GdbWorkspace);
+      if (workspace == null)
+      {
+        MessageBox.Show("The source workspace could not be opened: " + workspacePath);
+        return;
+      }
 
       if (exportEntireWorkspace)
       {
