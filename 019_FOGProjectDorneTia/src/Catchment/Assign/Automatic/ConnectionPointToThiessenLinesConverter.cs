@@ -64,7 +64,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
                 var feShape = connectionPointFeature.ShapeCopy as IPolyline;
 
                 bool isLineWithinBoundary = true;
-                IGeometry intersectedGeometry = null;
+                IGeometry intersectedGeometry = feShape;
                 if (boundaryTopologicalOperator != null)
                 {
                     intersectedGeometry = IntersectGeometrySafe(boundaryTopologicalOperator, feShape);
@@ -77,8 +77,8 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
                     }
                 }
 
-                // Only a polyline result is kept. Without a boundary, intersectedGeometry stays
-                // null, so no line is added in that case either.
+                // Only a polyline result is kept. Without a boundary, intersectedGeometry is the
+                // unclipped feature shape, so the whole line is added.
                 if (isLineWithinBoundary && (intersectedGeometry is IPolyline))
                 {
                     ((ISpatialIndex)intersectedGeometry).AllowIndexing = true;
