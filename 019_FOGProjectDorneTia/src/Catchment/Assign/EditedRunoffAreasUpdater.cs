@@ -88,8 +88,8 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
                     list.Add(roofArea);
                 }
             }
-            // Changes are applied before creation. Any exception is swallowed here, so callers get
-            // no error and a store can stop partway; the progress bar is hidden in either case.
+            // Changes are applied before creation. Any exception is passed on to the caller; the
+            // progress bar is hidden in either case.
             try {
                 // The progress maximum is the total count of descriptions, and each created,
                 // updated or deleted feature steps it once.
@@ -97,6 +97,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
                 this.UpdateChangedAreas(groupedByElementNameForChange);
                 this.CreateNewAreas(groupedByElementNameForCreate);
             } catch (Exception) {
+                throw;
             } finally {
                 // hide 
                 this.ProgressBar.Hide();
