@@ -105,21 +105,21 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Collectors
 						}
 					}
 
-					for (int i = 0, j = namesToSitesByGeometry.Count; i < j; i++)
+					for (int i = namesToSitesByGeometry.Count - 1; i >= 0; i--)
 					{
 						if (namesToSitesByGeometry.Count <= 0) break;
 
-						if (!IsIndependentlyAssignableArea(selectedNames[i]))
+						if (!IsIndependentlyAssignableArea(namesToSitesByGeometry[i].Name))
 						{
-							var geometry = siteGeometryCollection.Geometry[i];
+							var geometry = namesToSitesByGeometry[i].AdaptedGeometry;
 							if (geometry.IsReallyIntersectingArea(area))
-								selectedNames.RemoveAt(i);
+								namesToSitesByGeometry.RemoveAt(i);
 						}
 					}
 
 					CommonUtils.ReleaseComObject(area);
 					// Stop reading catchments once no name is left to test.
-					if (selectedNames.Count == 0)
+					if (namesToSitesByGeometry.Count == 0)
 						break;
 				}
 			}
