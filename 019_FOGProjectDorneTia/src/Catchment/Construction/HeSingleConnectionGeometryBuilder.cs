@@ -93,9 +93,10 @@ namespace FOG.Project.DorneTia.Catchment.Construction
                 {
                     // cut lug (polygon with height=0) geometry: use middle of bottom line
                     var cutLug = catchmentOrSiteGeometry as IPolygon;
+                    IEnvelope cutLugExtent = cutLug.Envelope;
                     projectedRunoffSource = GeometryUtils.CreatePoint(
-                        cutLug.FromPoint.X + (cutLug.ToPoint.X - cutLug.FromPoint.X) / 2,
-                        cutLug.FromPoint.Y + (cutLug.ToPoint.Y - cutLug.FromPoint.Y) / 2,
+                        cutLugExtent.XMin + (cutLugExtent.XMax - cutLugExtent.XMin) / 2,
+                        cutLugExtent.YMin + (cutLugExtent.YMax - cutLugExtent.YMin) / 2,
                         cutLug.SpatialReference);
                 }
                 else
