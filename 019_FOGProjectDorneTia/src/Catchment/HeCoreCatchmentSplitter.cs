@@ -90,9 +90,8 @@ namespace FOG.Project.DorneTia.Catchment
 							{
 								continue;
 							}
-							// The points are inserted into a copy, and that copy is not written
-							// back in this method.
-							var modifiablegeometry = (existinggeometry.CreateCopy() as IPolycurve);
+							// The points are inserted into the stored new geometry itself.
+							var modifiablegeometry = (existinggeometry as IPolycurve);
 							CatchmentShapeDensifier.TryExtraBoundaryPointsToArea(modifiablegeometry, pointcollection as IPointCollection);
 						}
 					}
@@ -318,8 +317,8 @@ namespace FOG.Project.DorneTia.Catchment
 		}
 
 		/// <summary>
-		/// A polygon with several exterior rings becomes one polygon per ring. Interior rings also
-		/// become separate polygons here, since every ring is copied.
+		/// A polygon with several exterior rings becomes one polygon per exterior ring. Interior
+		/// rings stay with the exterior ring that contains them.
 		/// </summary>
 		protected override IGeometry[] SplitMultipartGeometry(IGeometry geometry)
 		{
@@ -329,12 +328,17 @@ namespace FOG.Project.DorneTia.Catchment
 				if (originalPolygon.ExteriorRingCount > 1)
 				{
 					var outputpolygons = new List<IGeometry>();
-					var geometrycollection = (IGeometryCollection)originalPolygon;
+					var geometrycollection = (IGeometryCollection)((IPolygon4)originalPolygon).ExteriorRingBag;
 					for (int i = 0; i < geometrycollection.GeometryCount; i++)
 					{
 						var currentsubgeometry = geometrycollection.Geometry[i];
 						var newpolygon = new PolygonClass { SpatialReference = geometry.SpatialReference };
 						((IGeometryCollection)newpolygon).AddGeometry(currentsubgeometry.CreateCopy(), ref GeometryUtils.Missing, ref GeometryUtils.Missing);
+						var interiorrings = (IGeometryCollection)((IPolygon4)originalPolygon).get_InteriorRingBag((IRing)currentsubgeometry);
+						for (int j = 0; j < interiorrings.GeometryCount; j++)
+						{
+							((IGeometryCollection)newpolygon).AddGeometry(interiorrings.Geometry[j].CreateCopy(), ref GeometryUtils.Missing, ref GeometryUtils.Missing);
+						}
 						outputpolygons.Add(newpolygon);
 					}
 					return outputpolygons.ToArray();
