@@ -138,9 +138,9 @@ namespace FOG.Project.DorneTia.Catchment.Split
                                 continue;
                             }
 
-                            // Points are added to a copy, so the stored geometry in the context is
-                            // left as it was.
-                            IPolycurve clonedPolycurve = areaGeometry.CreateCopy() as IPolycurve;
+                            // Points are added to the stored geometry in the context, so the
+                            // neighbour gets matching vertices.
+                            IPolycurve clonedPolycurve = areaGeometry as IPolycurve;
 
                             CatchmentShapeDensifier.TryExtraBoundaryPointsToArea(clonedPolycurve, commonGeometryForBoundaryPoints as IPointCollection);
                         }
