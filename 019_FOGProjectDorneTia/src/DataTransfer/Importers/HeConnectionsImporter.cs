@@ -277,13 +277,13 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers {
          }
 
          // Without a locked column, rows are imported as locked. Any value whose text is not "0"
-         // counts as locked, so "false" or null, which throws on ToString, are not handled as
+         // counts as locked, so "false" or an empty value are not handled as
          // unlocked.
          object locked
             = connectionLockedIndex < 0
                  ? ( object ) true
                  : externalRow.GetRowValue( connectionLockedIndex );
-         bool isLocked = locked.ToString() != "0";
+         bool isLocked = Convert.ToString( locked ) != "0";
          if ( correspondingConnection == null ) {
             // An id of -1 marks a row that has not been stored yet.
             correspondingConnection = new HeConnectionVisualizationRow( -1, conPointID, areaType, areaPointID, isLocked, true );
