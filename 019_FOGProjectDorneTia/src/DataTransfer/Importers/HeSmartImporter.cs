@@ -609,8 +609,8 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         /// <summary>
         /// Shared handler for basins, outlets and other manhole-attached elements. The element's ID
         /// field holds the owning manhole's ID, and the manhole must already be cached. Basins and
-        /// outlets mark opposite flags, so the last element imported for a manhole decides which
-        /// flag is true.
+        /// outlets each set their own flag and mark the other as false only when it is not already
+        /// true.
         /// </summary>
         protected virtual bool ManholeElementCustomAction(IFogElement fogElement, IFeatureBuffer featureBuffer, IRow extenrnalRow)
         {
@@ -624,17 +624,17 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
             if (fogElement.InternalName == HeStructureConstants.Basins.ELEMENT_NAME)
             {
                 fromManhole.HasImportedBasin = true;
-                fromManhole.HasImportedOutlet = false;
+                fromManhole.HasImportedOutlet = fromManhole.HasImportedOutlet == true;
             }
             else if (fogElement.InternalName == HeStructureConstants.Outlets.ELEMENT_NAME)
             {
                 fromManhole.HasImportedOutlet = true;
-                fromManhole.HasImportedBasin = false;
+                fromManhole.HasImportedBasin = fromManhole.HasImportedBasin == true;
             }
             else
             {
                 fromManhole.HasImportedOutlet = true;
-                fromManhole.HasImportedBasin = false;
+                fromManhole.HasImportedBasin = fromManhole.HasImportedBasin == true;
             }
             /*для случая когда смотровой элемент без геометрии у него генерим
               точку по установленным координатам смотровой*/
