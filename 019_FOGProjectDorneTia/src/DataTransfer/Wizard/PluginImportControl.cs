@@ -241,10 +241,13 @@ namespace FOG.Project.DorneTia.DataTransfer.Wizard
                 }
                 if (dataTransferInfo != null)
                 {
-                    // Only the first plugin dataset name of the opened workspace is used as the
+                    // The plugin dataset name matching the chosen source table is used as the
                     // source for every target.
                     IEnumerable<string> names = m_pluginWorkspaceLayer.GetDatasetNamesByType(ImportContentType.FogPlugins);
-                    dataTransferInfo.ExternalFeatureClassName = names.FirstOrDefault();
+                    var chosenDataset = sourceFeatureClass as IDataset;
+                    dataTransferInfo.ExternalFeatureClassName = chosenDataset != null
+                        ? names.FirstOrDefault(name => string.Equals(name, chosenDataset.Name, StringComparison.OrdinalIgnoreCase)) ?? chosenDataset.Name
+                        : names.FirstOrDefault();
                     dataTransferInfo.ButtonEnabled = isShapeTypeCompatible;
                 }
             }
