@@ -114,9 +114,10 @@ namespace FOG.Project.DorneTia.DataTransferWizard.Importers
                 var weirFromManholeId = WeirElement.GetRowValue<string>(weirFeatureBuffer, HeStructureConstants.Weirs.FROM_MANHOLE_ID);
                 var fromManhole = ExistingManholesCache.TryGet(weirFromManholeId);
                 
-                // The new manhole is placed next to the weir's source manhole, which must already
-                // be cached; otherwise fromManhole is null.
-                newlyCreatedOutlet = CreateWeirOutletWithManhole(weirToManholeId, fromManhole.X, fromManhole.Y);
+                // The new manhole is placed next to the weir's source manhole; when that is not
+                // cached, fromManhole is null and no outlet manhole is created.
+                if (fromManhole != null)
+                    newlyCreatedOutlet = CreateWeirOutletWithManhole(weirToManholeId, fromManhole.X, fromManhole.Y);
             }
             else if ((TransferMode != ImportDataTransferMode.FogOnly) && 
                      string.IsNullOrEmpty(toManholeExternalId))
