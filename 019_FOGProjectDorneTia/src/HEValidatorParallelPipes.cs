@@ -170,7 +170,8 @@ namespace FOG.Project.DorneTia
                     string from = GdbUtils.GetRowValue(row, sfromAreaId.ESRIIndex) as string;
                     string to = GdbUtils.GetRowValue(row, sToAreaId.ESRIIndex) as string;
                     Dictionary<string, int> tmpDictionaryOfmanholes;
-                    // A pair is counted under its from manhole when that is already an outer key.
+                    // A pair is counted under its to manhole when that entry already holds the
+                    // reversed pair, else under its from manhole when that is already an outer key.
                     // Otherwise it is counted under its to manhole when that is a key, as a
                     // reversed pair. Otherwise a new entry is added under the from manhole.
                     // Example: A→B, B→A, A→B gives counts["A"]["B"] = 3.
@@ -188,7 +189,15 @@ namespace FOG.Project.DorneTia
                     }
                     else
                     {
-                        tmpDictionaryOfmanholes[to] = tmpDictionaryOfmanholes.ContainsKey(to) ? tmpDictionaryOfmanholes[to] + 1 : 1;
+                        Dictionary<string, int> reversedDictionaryOfmanholes;
+                        if (dictionaryOfmanholes.TryGetValue(to, out reversedDictionaryOfmanholes) && reversedDictionaryOfmanholes.ContainsKey(from))
+                        {
+                            reversedDictionaryOfmanholes[from] = reversedDictionaryOfmanholes[from] + 1;
+                        }
+                        else
+                        {
+                            tmpDictionaryOfmanholes[to] = tmpDictionaryOfmanholes.ContainsKey(to) ? tmpDictionaryOfmanholes[to] + 1 : 1;
+                        }
                     }
                 }
             }
