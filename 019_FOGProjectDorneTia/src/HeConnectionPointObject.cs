@@ -55,9 +55,10 @@ namespace FOG.Project.DorneTia
                 }
             }
             catch(Exception)
-            {}
-            // Also reached after an exception, so a failure in storing or in remapping still
-            // reports success.
+            {
+                return false;
+            }
+            // Reached only when storing and remapping both completed.
             return true;
         }
         //Store
@@ -66,7 +67,7 @@ namespace FOG.Project.DorneTia
         {
             try
             {
-                // Dependent stores can change the ID too; any exception is dropped.
+                // Dependent stores can change the ID too; any exception is passed on to the caller.
                 string oldId = ID;
                 base.StoreDependentExternalData(callingGroup, callingObjectId);
                 string newId = ID;
@@ -76,7 +77,9 @@ namespace FOG.Project.DorneTia
                 }
             }
             catch(Exception)
-            {}
+            {
+                throw;
+            }
         }
         //StoreDependentExternalData
     }
