@@ -160,8 +160,7 @@ namespace FOG.Project.DorneTia {
                 tabpage.Text = importProvider.ImportName;
                 tabpage.Tag = importProvider;
                 // Plugin tabs are added after the four built-in pages, so their indexes are 4 and
-                // up. SetTabPageOptions treats every index past 2 as the plugin case, and that
-                // includes the auxiliary page at index 3.
+                // up. SetTabPageOptions treats every index past 3 as the plugin case.
                 m_tcImport.Controls.Add(tabpage);
 
                 tabpage.SuspendLayout();
@@ -437,6 +436,11 @@ namespace FOG.Project.DorneTia {
                     btnOK.Enabled = true;
                     cmbImportMode.Enabled = true;
                     pnlMainImportSettings.Enabled = false;
+                    break;
+                case (3): // auxiliaries
+                    btnOK.Enabled = (m_auxiliaryWorkspaceLayer != null) && m_auxiliaryWorkspaceLayer.ExternalFeatureClasses.Count > 0;
+                    cmbImportMode.Enabled = true;
+                    pnlMainImportSettings.Enabled = true;
                     break;
                 default: // plugin
                     // Plugin imports always run with the first import mode.
