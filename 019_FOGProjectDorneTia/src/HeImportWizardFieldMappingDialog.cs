@@ -280,7 +280,8 @@ namespace FOG.Project.DorneTia
                 // Percentage of matched rows among visible rows, truncated by integer division;
                 // for example, 7 matched of 10 visible rows gives 70, and 2 of 3 gives 66. After
                 // this line MatchCount is a share, no longer a count.
-                MatchCount = 100 * MatchCount / dgvFieldMapping.Rows.GetRowCount( DataGridViewElementStates.Visible );
+                var visibleRowCount = dgvFieldMapping.Rows.GetRowCount( DataGridViewElementStates.Visible );
+                MatchCount = ( visibleRowCount > 0 ) ? 100 * MatchCount / visibleRowCount : 0;
 
                 if( !AreRequiredFieldsAssociated )
                     {
