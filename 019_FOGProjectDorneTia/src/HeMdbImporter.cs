@@ -190,10 +190,12 @@ namespace FOG.Project.DorneTia
 
       IFogElement manholeElement = Structure[StructureConstants.Manholes.ELEMENT_NAME];
 
-      // Both end manholes must already be cached because their coordinates are read without a null
-      // check, so manholes have to be imported before pipes.
+      // Both end manholes must already be cached, and a pipe with a missing end manhole is
+      // rejected, so manholes have to be imported before pipes.
       ImportManholeInfo fromManhole = Cache.TryGetManhole((string)pipeElement.GetRowValue(featureBuffer, StructureConstants.Pipes.FROM_MANHOLE_ID));
       ImportManholeInfo toManhole = Cache.TryGetManhole((string)pipeElement.GetRowValue(featureBuffer, StructureConstants.Pipes.TO_MANHOLE_ID));
+      if( fromManhole == null || toManhole == null )
+        return false;
       IPolyline pipePolyline = GeometryUtils.CreatePolyline(new[]
                                   {
                                     GeometryUtils.CreatePoint(fromManhole.X, fromManhole.Y, manholeElement.ESRISpatialReference),
@@ -247,6 +249,8 @@ namespace FOG.Project.DorneTia
       IFogElement manholeElement = Structure[StructureConstants.Manholes.ELEMENT_NAME];
 
       ImportManholeInfo manhole = Cache.TryGetManhole(manholeId);
+      if( manhole == null )
+        return false;
       IPoint manholePoint = GeometryUtils.CreatePoint(manhole.X, manhole.Y, manholeElement.ESRISpatialReference);
       featureBuffer.Shape = GeometryUtils.Project(manholePoint, fogElement.ESRISpatialReference);
       return true;
@@ -263,7 +267,7 @@ namespace FOG.Project.DorneTia
 
     /// <summary>
     /// Turns a weir row into a pipe-structure entry between two manholes and places the weir at the
-    /// midpoint of its ends. Returns false when the ID or start manhole is missing or, in update
+    /// midpoint of its ends. Returns false when the ID or an end manhole is missing or, in update
     /// mode, when no pipe carries it.
     /// </summary>
     private bool ValidateWier(IFogElement weirElement, IFeatureBuffer weirFeatureBuffer, IRow extenrnalRow)
@@ -288,10 +292,14 @@ namespace FOG.Project.DorneTia
       if( m_weirOutletStrategy.IsWeirOutlet(toId) )
       {
         toManhole = m_weirOutletStrategy.TryCreateOutletManholeForWeir(weirFeatureBuffer, extenrnalRow);
+        if( toManhole == null )
+          return false;
         toId = toManhole.ID;
       }
       else
         toManhole = Cache.TryGetManhole(toId);
+      if( toManhole == null )
+        return false;
 
       HeImportPipeInfo pipe = (HeImportPipeInfo)Cache.TryGetPipe(weirId);
 
