@@ -23,6 +23,8 @@ namespace FOG.Project.DorneTia
 
         IFogStructure Structure { get; set; }
 
+        IFogLayerValidator FoundUniqueIdValidator { get; set; }
+
         protected override void OnLoad(EventArgs e)
         {
             // The clone keeps the grid's default font and colours for group rows and changes only
@@ -228,7 +230,10 @@ namespace FOG.Project.DorneTia
                 {
                     object[] attrs = validator.GetType().GetCustomAttributes(false);
                     if (attrs.Any(attribute => attribute is FogUniqueIdValidatorAttribute && ((FogUniqueIdValidatorAttribute)attribute).IsGlobal == isGlobal))
+                    {
+                        this.FoundUniqueIdValidator = validator;
                         return errorChecker;
+                    }
                 }
             }
             return null;
@@ -243,10 +248,8 @@ namespace FOG.Project.DorneTia
                 ILayerValidationResult result;
                 using (IFogProgressBar progressBar = new ArcMapProgressDialogProgressBar(this.Handle.ToInt32()))
                 {
-                    // Only the definition's first validator is run, even though the match above
-                    // may have come from a later one; First throws on an empty list and that ends
-                    // up in the general error message.
-                    var validator = errorChecker.Validators.First();
+                    // The validator whose attribute matched in GetUniqueIdValidator is run.
+                    var validator = this.FoundUniqueIdValidator;
                     // The progress dialog is owned by this window's handle and is disposed before
                     // the result message appears, so the two never overlap.
                     result = validator.ValidateLayer(null, progressBar);
