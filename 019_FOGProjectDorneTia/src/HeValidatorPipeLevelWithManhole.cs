@@ -186,6 +186,7 @@ namespace FOG.Project.DorneTia
                 if (checkFrom || checkTo)
                 {
                     var fromManholeId = sender.GetValue(StructureConstants.Pipes.FROM_MANHOLE_ID) as string;
+                    var toManholeId = sender.GetValue(StructureConstants.Pipes.TO_MANHOLE_ID) as string;
 
                     var manholes = sender.GetAssociatedObjects(StructureConstants.Manholes.ELEMENT_NAME);
 
@@ -196,8 +197,8 @@ namespace FOG.Project.DorneTia
                             var manholeLevel = FogValuesConverter.ToDouble(manhole.GetValue(m_manholeLevelField));
                             if (FogBaseValidator.IsLevelValid(manholeLevel) && FogBaseValidator.IsStatusDetermined(FogValuesConverter.ToShort(manhole.GetValue(m_manholeLevelStatusField))))
                             {
-                                // The FROM end is matched by id. Every other associated manhole
-                                // with a usable level is compared against the TO end.
+                                // The FROM end and the TO end are each matched by id. Other
+                                // associated manholes are ignored.
                                 if (fromManholeId == manhole.ID)
                                 {
                                     if (checkFrom)
@@ -218,7 +219,7 @@ namespace FOG.Project.DorneTia
 
                                     }
                                 }
-                                else
+                                else if (toManholeId == manhole.ID)
                                 {
                                     if (checkTo && !ValidateLevels(manholeLevel, ModifyPipeLevel(values, toLevel)))
                                     {
