@@ -47,8 +47,8 @@ namespace FOG.Project.DorneTia.Project.Updater.HeRenaming
             };
             addMissing.Perform(workspaceName);
             TransferDataBetweenTables(rules, workspaceName.Workspace);
-            // This still runs after a failed transfer, because TransferDataBetweenTables logs and
-            // swallows the exception.
+            // This does not run after a failed transfer, because TransferDataBetweenTables logs and
+            // rethrows the exception.
             DeleteOldDatasets(rules, workspaceName.Workspace);
         }
 
@@ -72,6 +72,7 @@ namespace FOG.Project.DorneTia.Project.Updater.HeRenaming
                     EventType.Error);
                 ((IWorkspaceEdit)workspace).AbortEditOperation();
                 ((IWorkspaceEdit)workspace).StopEditing(false);
+                throw;
             }
         }
         private void TransferDataBetweenTablesWithinEditing(RenamingRules rules, IWorkspace workspace)
