@@ -29,7 +29,7 @@ namespace FOG.Project.DorneTia.Project.Updater.HeRenaming
         {
             // FileMode.Open throws when the file does not exist. The stream is kept so Close can
             // release it.
-            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             Open(m_serializationStream);
         }
 
