@@ -68,8 +68,11 @@ namespace FOG.Project.DorneTia.Settings.Labelling
                             FeatureLayerName = e.geoFeatureLayer.Name, 
                             AnnotationProperties = e.geoFeatureLayer.AnnotationProperties as IAnnotateLayerPropertiesCollection2 
                         };
+            bool mixedRanges = false;
             foreach (var o in annotationSettings)
             {
+                if (mixedRanges)
+                    break;
                 IAnnotateLayerPropertiesCollection2 annotationColl = o.AnnotationProperties;
                 for (int i = 0; i < annotationColl.Count; i++)
                 {
@@ -87,10 +90,10 @@ namespace FOG.Project.DorneTia.Settings.Labelling
                     else if (m_scales.MinScale.Value != minimumScale || m_scales.MaxScale.Value != maximumScale)
                     {
                         // A class with a different range clears both values, so the control shows
-                        // empty fields. The break only leaves this layer's class loop, so a later
-                        // layer can seed a range again. For example, ranges 500-5000, 500-5000 and
-                        // 100-2000 clear to null, then a next layer with 300-3000 sets 300-3000.
+                        // empty fields. Reading stops there, so no later layer can seed a range
+                        // again.
                         m_scales.MaxScale = m_scales.MinScale = null;
+                        mixedRanges = true;
                         break;
                     }
                 }
