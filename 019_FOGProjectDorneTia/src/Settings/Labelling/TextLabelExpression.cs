@@ -34,9 +34,8 @@ namespace FOG.Project.DorneTia.Settings.Labelling
 
         public override string ToVbExpression(IFogElement targetElement)
         {
-            // Text is inserted as is, so a double quote in Text would end the VB string literal
-            // early.
-            return string.Format("\"{0}\"", Text);
+            // Double quotes in Text are doubled so they stay inside the VB string literal.
+            return string.Format("\"{0}\"", (Text ?? string.Empty).Replace("\"", "\"\""));
         }
 
         public override void Assign(IFogClone originalObject)
