@@ -155,9 +155,9 @@ namespace FOG.Project.DorneTia.SpecificObjects.ProfileDrawers
       {
         string[] rowCaptionParts 
           = row.Caption.Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.RemoveEmptyEntries);
-        // A caption made of several lines is drawn vertically, with its first two parts placed on
-        // either side of the left edge of the unit rectangle, and the unit is omitted.
-        if(rowCaptionParts.Length > 1)
+        // A caption made of several lines is drawn vertically when there is a unit rectangle, with its
+        // first two parts placed on either side of the left edge of the unit rectangle, and the unit is omitted.
+        if(rowCaptionParts.Length > 1 && !unitRectangle.IsEmpty)
         {
           DrawMultipartCaptionVerticalWithoutUnits(simpleDrawer, 
             unitRectangle, rowCaptionParts, settings.CellSetting);
