@@ -1477,6 +1477,9 @@ namespace Evdania.Viewer.Core
                     status.Abschnitt = Resources.StatusIndexAnlegen;
                 }
 
+                if (viewModus.Config == null)
+                    continue;
+
                 XmlNodeList nodes = viewModus.Config.SelectNodes("Viewdefinition/Index");
 
                 // Views are only created for modes that define at least one Index. A mode with
