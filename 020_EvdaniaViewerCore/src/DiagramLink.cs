@@ -429,16 +429,18 @@ namespace Evdania.Viewer.Core
             }
         }
         private static DataTable _dtTooltipTypeElse;
+        private static DatenbankManager _dbTooltipTypeElse = null;
         private DataTable TooltipTypeElseFilled
         {
             get
             {
-                // Unlike the EXTRAN cache, this table is loaded only once and is never refreshed
-                // when the database switches.
-                if (_dtTooltipTypeElse == null)
+                // Like the EXTRAN cache, this table is reloaded whenever the database switches.
+                if (_dtTooltipTypeElse == null
+                    || ViewerManager.Manager.AktuelleDatenbank != _dbTooltipTypeElse)
                 {
                     _dtTooltipTypeElse = ViewerManager.Manager.AktuelleDatenbank.DB.GetTableBySQL(
                         "SELECT NAME, PROFILTYP, GEOMETRIE1 * 1000 AS GEOM1, GEOMETRIE2 * 1000 AS GEOM2 FROM ROHR");
+                    _dbTooltipTypeElse = ViewerManager.Manager.AktuelleDatenbank;
                 }
                 return _dtTooltipTypeElse;
             }
