@@ -393,10 +393,12 @@ namespace Evdania.Viewer.Core
                                     if (listeKanten.Count < 50)
                                     {
                                         //recurrence
-                                        pathFound = GetListPaths(foundNode as DiagramNode, ende, nurRohre,
-                                            listeKnoten, listeKanten, link, ref gefundenePfade, ref grenzeErreicht);
+                                        if (GetListPaths(foundNode as DiagramNode, ende, nurRohre,
+                                            listeKnoten, listeKanten, link, ref gefundenePfade, ref grenzeErreicht))
+                                        {
+                                            pathFound = true;
+                                        }
 
-                                        if (!pathFound)
                                         {
                                             // Remove the node only if this branch added one, which
                                             // keeps nodes = links + 1 on the stack.
@@ -533,17 +535,19 @@ namespace Evdania.Viewer.Core
         {
             get
             {
-                // Loaded once and never refreshed when the database switches.
-                if (_dtTooltipTypeElse == null)
+                // Reloaded when the active database changes.
+                if (_dtTooltipTypeElse == null || ViewerManager.Manager.AktuelleDatenbank != tooltipDBElse)
                 {
                     _dtTooltipTypeElse = ViewerManager.Manager.AktuelleDatenbank.DB.GetTableBySQL(
                         "SELECT NAME, DECKELHOEHE, SOHLHOEHE FROM SCHACHT");
+                    tooltipDBElse = ViewerManager.Manager.AktuelleDatenbank;
                 }
                 return _dtTooltipTypeElse;
             }
         }
 
         private static DatenbankManager tooltipDB = null;
+        private static DatenbankManager tooltipDBElse = null;
 
         #endregion
 
