@@ -692,6 +692,8 @@ namespace Evdania.Viewer.Core
                             {
                                 this.xmlTabelle = this.viewMode.Config.SelectSingleNode(string.Format("/Viewdefinition/Ansicht[@Name=\"{0}\"]", masterTabelle));
                             }
+                            // Kopie, damit die gemeinsame Masterdefinition unverändert bleibt
+                            this.xmlTabelle = this.xmlTabelle.Clone();
 
                             // Letzte Spalte im Masterlayout ermitteln
                             XmlNode xmlLastMaster = null;
@@ -714,7 +716,7 @@ namespace Evdania.Viewer.Core
                                 xmlDetailTabelle = this.viewMode.Config.SelectSingleNode(string.Format("/Viewdefinition/Ansicht[@Name=\"{0}\"]", detailTabelle));
                             }
                             List<XmlNode> lDetail = new List<XmlNode>();
-                            foreach (XmlNode nd in xmlDetailTabelle.ChildNodes)
+                            foreach (XmlNode nd in xmlDetailTabelle.Clone().ChildNodes)
                             {
                                 if (nd.Name == "Spalte")
                                 {
@@ -752,9 +754,8 @@ namespace Evdania.Viewer.Core
 
                             foreach (XmlNode nd in lDetail)
                             {
-                                // This moves the detail nodes out of the detail table definition
-                                // into the master definition, and it modifies the shared config
-                                // document.
+                                // This moves copies of the detail nodes into the copy of the
+                                // master definition; the shared config document stays unchanged.
                                 xmlLastMaster = this.xmlTabelle.InsertAfter(nd, xmlLastMaster);
                             }
                         }
@@ -1054,6 +1055,11 @@ namespace Evdania.Viewer.Core
             if (this.dataReader != null)
             {
                 tableControl.Table.BeginLoadData();
+                Dictionary<DataColumn, int> ordinals = new Dictionary<DataColumn, int>();
+                foreach (DataColumn dataColumn in tableControl.Table.Columns)
+                {
+                    ordinals[dataColumn] = GetReaderOrdinal(dataColumn);
+                }
                 while (this.dataReader.Read())
                 {
                     //Neue Datenzeile anlegen
@@ -1063,10 +1069,10 @@ namespace Evdania.Viewer.Core
                     {
                         // The ordinal is looked up by Caption, not by column name, because renamed
                         // duplicate columns keep the reader's name only in their caption.
-                        int columnOrdinal = this.dataReader.GetOrdinal(dataColumn.Caption);
+                        int columnOrdinal = ordinals[dataColumn];
                         if (this.dataReader.IsDBNull(columnOrdinal))
                         {
-                            dataRow[dataColumn.Caption] = DBNull.Value;
+                            dataRow[dataColumn] = DBNull.Value;
                         }
                         else
                         {
@@ -1080,14 +1086,14 @@ namespace Evdania.Viewer.Core
                                     // A double equal to double.MaxValue is stored as DBNull
                                     // instead of the value, so such cells show empty and are
                                     // skipped by the factor conversion and the aggregate footers.
-                                    dataRow[dataColumn.Caption] = DBNull.Value;
+                                    dataRow[dataColumn] = DBNull.Value;
                                     b = false;
                                 }
                             }
                             // wenn double mit MaxWert, dann gar nicht erst einfügen
                             if (b)
                             {
-                                dataRow[dataColumn.Caption] = o;
+                                dataRow[dataColumn] = o;
                             }
                         }
                     }
@@ -1096,6 +1102,35 @@ namespace Evdania.Viewer.Core
                 tableControl.Table.EndLoadData();
                 this.dataReader.Close();
             }
+        }
+
+        // Ordinal des Readerfelds zur Spalte, bei gleichen Namen nach Vorkommen
+        private int GetReaderOrdinal(DataColumn dataColumn)
+        {
+            int vorkommen = 0;
+            foreach (DataColumn c in dataColumn.Table.Columns)
+            {
+                if (c == dataColumn)
+                {
+                    break;
+                }
+                if (c.Caption == dataColumn.Caption)
+                {
+                    vorkommen++;
+                }
+            }
+            for (int i = 0; i < this.dataReader.FieldCount; i++)
+            {
+                if (this.dataReader.GetName(i) == dataColumn.Caption)
+                {
+                    if (vorkommen == 0)
+                    {
+                        return i;
+                    }
+                    vorkommen--;
+                }
+            }
+            return this.dataReader.GetOrdinal(dataColumn.Caption);
         }
 
         // Um Spalten mit entsprechendem Faktor umzurechnen
@@ -1263,11 +1298,11 @@ namespace Evdania.Viewer.Core
                 XmlNode xmlNodeAttribute = xmlNode.SelectSingleNode("@Faktor");
                 if (xmlNodeAttribute != null)
                 {
-                    // The dot is swapped for a comma before parsing with the current culture, so
-                    // "0.001" parses as 0.001 under a comma-decimal culture. If parsing fails,
+                    // The comma is swapped for a dot before parsing with the invariant culture, so
+                    // "0.001" parses as 0.001 under any culture. If parsing fails,
                     // TryParse sets d to 0, not 1, and every value of that column is then
                     // multiplied by zero.
-                    double.TryParse(xmlNodeAttribute.Value.Replace('.', ','), out d);
+                    double.TryParse(xmlNodeAttribute.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out d);
                 }
             }
             return d;
@@ -1671,10 +1706,10 @@ namespace Evdania.Viewer.Core
             }
             else
             {
-                // With the group filter empty, index 0 "(Alle)" and index 1 still show all rows.
-                // Any higher group that yields no matching element adds "1 = 0", which hides every
+                // With the group filter empty, only index 0 "(Alle)" shows all rows.
+                // Any group that yields no matching element adds "1 = 0", which hides every
                 // row.
-                if (this.tableControl.ComboBoxGruppen.Enabled && this.tableControl.ComboBoxGruppen.SelectedIndex > 1)
+                if (this.tableControl.ComboBoxGruppen.Enabled && this.tableControl.ComboBoxGruppen.SelectedIndex > 0)
                 {
                     if (regularFilter.Length > 0)
                     {
