@@ -374,7 +374,7 @@ namespace Evdania.Viewer.Core
                                     // returns several rows gives only its last value.
                                     while (rdo.Read())
                                     {
-                                        tmpVal = rdo.GetString(0);
+                                        tmpVal = rdo.GetValue(0);
                                     }
                                     // A null or empty result leaves the cell as DBNull, so the
                                     // column keeps its type.
