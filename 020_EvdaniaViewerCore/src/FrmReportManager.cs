@@ -109,6 +109,12 @@ namespace Evdania.Viewer.Core
                 // _bericht is set. _reportEinst must already be assigned, because the handler
                 // reads it.
                 lstBerichte.SelectedIndex = 0;
+                // If the first report could not be loaded, the handler has already shown the
+                // reason, and the dialog cannot be used.
+                if (_bericht == null)
+                {
+                    throw new InvalidOperationException(Properties.Resources.KeineBerichte);
+                }
             }
             else
             {
