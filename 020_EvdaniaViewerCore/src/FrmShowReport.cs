@@ -269,6 +269,7 @@ namespace Evdania.Viewer.Core
             // A fresh table of contents for every build; CreateAbschnitt adds one entry per
             // rendered section.
             inhaltsverzeichnis = new RenderToc();
+            ersterAbschnitt = true;
 
             CreatePageHeader();
             try
@@ -1171,7 +1172,7 @@ namespace Evdania.Viewer.Core
                 double? predTableWidth = null;
                 if (tabelle.BreiteSpecified)
                 {
-                    predTableWidth = tabelle.Breite * 10;
+                    predTableWidth = tabelle.Breite;
                 }
 
                 BerichtsTabellenTyp defaultTableTyp =
@@ -1205,7 +1206,7 @@ namespace Evdania.Viewer.Core
                 // falls vorgegeben, dann Breite im Prototypen (sonst keine Breite gesetzt!)
                 if (tabelle.BreiteSpecified && !tableTypToUse.IgnorePredefinedWidth)
                 {
-                    rtab.Width = string.Format("{0}cm", tabelle.Breite);
+                    rtab.Width = string.Format(CultureInfo.InvariantCulture, "{0}cm", tabelle.Breite);
                 }
 
                 // Tabelle der Vergleichsdaten wird für den paarweisen Vergleich in eine Liste überführt
@@ -1858,15 +1859,15 @@ namespace Evdania.Viewer.Core
                     foreach (TypGanglinieKonstante gck in ganglinie.Konstante)
                     {
                         string eigenbezeichnung;
-                        // The query must return a double; the unboxing cast throws for any other
-                        // type, int included.
+                        // Numeric results are converted to double; null and DBNull results are
+                        // skipped.
                         eigenbezeichnung = gck.Abfrage.Replace("@1", MaskiereSqlWert(r[0].ToString()));
                         object wert = db.ReadSingleValue(eigenbezeichnung);
-                        if (wert != null)
+                        if (wert != null && wert != DBNull.Value)
                         {
                             Konstante tempKon = new Konstante();
                             tempKon.Bezeichnung = gck.Bezeichnung;
-                            tempKon.wert = (double)wert;
+                            tempKon.wert = Convert.ToDouble(wert);
                             tempKon.linieZeichnen = gck.LinieZeichnen;
                             listeKonstanten.Add(tempKon);
 
@@ -3338,7 +3339,7 @@ namespace Evdania.Viewer.Core
                                     {
                                         string tempbreite = info.breite.Replace("cm", "");
                                         double tempbreitedouble;
-                                        if (double.TryParse(tempbreite, out tempbreitedouble))
+                                        if (double.TryParse(tempbreite, NumberStyles.Float, CultureInfo.InvariantCulture, out tempbreitedouble))
                                         {
                                             widthTableInCm += tempbreitedouble;
                                         }
