@@ -252,11 +252,11 @@ namespace Evdania.Viewer.Core
         XmlNode attrSingleRow = this.tableManager.XmlTabelle.Attributes.GetNamedItem("SingleRow");
         if (attrSingleRow != null)
         {
-          // When SingleRow is present and parses, the key search below is skipped.
+          // When SingleRow is present, parses and is true, the key search below is skipped.
           // CreateVergleichsDataTable then pairs the two rows directly, but only if the table
           // holds exactly two rows. Otherwise it uses pKeySpalte, which stays null, and reports a
           // missing key.
-          attrOK = Boolean.TryParse(attrSingleRow.Value, out this.isSingleRowTab);
+          attrOK = Boolean.TryParse(attrSingleRow.Value, out this.isSingleRowTab) && this.isSingleRowTab;
         }
 
         if (!attrOK)
@@ -787,13 +787,14 @@ namespace Evdania.Viewer.Core
     public override void SetTabellenfussInfos()
     {
       lblAnzahl.Text = string.Empty;
+      string vglBasename = (wrapper.dbVergleich != null) ? wrapper.dbVergleich.Basename : string.Empty;
       if (HelperClassGeneral.HE7intern())
       {
-        lblDatenbank.Text = "A:" + aktDatenbank.Basename + "  -  B:" + wrapper.dbVergleich.Basename;
+        lblDatenbank.Text = "A:" + aktDatenbank.Basename + "  -  B:" + vglBasename;
       }
       else
       {
-        lblDatenbank.Text = aktDatenbank.Basename + "  -  " + wrapper.dbVergleich.Basename;
+        lblDatenbank.Text = aktDatenbank.Basename + "  -  " + vglBasename;
       }
       
       lblDatenbank.Text += "   " + wrapper.anzeigeModus;
