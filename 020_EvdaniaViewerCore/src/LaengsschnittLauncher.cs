@@ -136,9 +136,9 @@ namespace Evdania.Viewer.Core
             // posX and ends at posX + laenge.
             double posX = 0;
 
-            // One start station per edge that is found, plus the final end. Edges of 10, 20 and 30
+            // One start station per edge, plus the final end. Edges of 10, 20 and 30
             // give 0, 10, 30, 60. Node i is drawn at entry i, so Knotenliste is expected to hold
-            // one more entry than the edges that are found.
+            // one more entry than Kantenliste.
             List<double> entfernungList = new List<double>();
 
             // Read lines
@@ -151,9 +151,9 @@ namespace Evdania.Viewer.Core
 
                 // An edge with no result row is skipped. It adds no points and does not advance
                 // posX, so the stations after it move closer together.
+                entfernungList.Add(posX);
                 if (reader.Read())
                 {
-                    entfernungList.Add(posX);
 
                     // Column layout of the edge query: 3 length, 4 profile height, 5/6 inverts at
                     // the two ends, 7/8 water levels at the two ends.
@@ -611,6 +611,7 @@ namespace Evdania.Viewer.Core
                                     // they can differ from those of the main series.
                                     posX += laenge;
                                 }
+                                reader.Close();
                             }
 
                             #endregion
@@ -663,6 +664,7 @@ namespace Evdania.Viewer.Core
                         {
                             listKantenMissing.Add(element);
                         }
+                        reader.Close();
                     }
                 }
 
@@ -678,6 +680,7 @@ namespace Evdania.Viewer.Core
                         {
                             listKnotenMissing.Add(element);
                         }
+                        reader.Close();
                     }
                 }
             }
