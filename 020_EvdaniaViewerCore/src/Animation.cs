@@ -299,7 +299,8 @@ namespace Evdania.Viewer.Core
 
         public void Close()
         {
-            foreach (IUcManager ucManager in dbManager.fensterListe)
+            // A copy, because a closed bar chart removes itself from fensterListe.
+            foreach (IUcManager ucManager in new List<IUcManager>(dbManager.fensterListe))
             {
                 // In this else-if chain a graph seen while ganglinien is false is tested against
                 // the later branches. Bar charts are always closed, whatever the flags.

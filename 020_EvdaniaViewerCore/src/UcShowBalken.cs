@@ -577,6 +577,7 @@ namespace Evdania.Viewer.Core
             Controls.Add(menuStrip1);
             Name = "UcShowBalken";
             this.Load += new EventHandler(UcShowGraph_Load);
+            this.Disposed += delegate { UcShowGraph_FormClosing(this, null); };
             menuStrip1.ResumeLayout(false);
             menuStrip1.PerformLayout();
             ((ISupportInitialize)c1Chart1).EndInit();
