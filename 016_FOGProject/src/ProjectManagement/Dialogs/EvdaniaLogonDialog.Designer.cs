@@ -54,7 +54,7 @@ namespace FOG.Project.ProjectManagement.Dialogs
             // okButton
             // 
             resources.ApplyResources(this.okButton, "okButton");
-            this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.okButton.DialogResult = System.Windows.Forms.DialogResult.None;
             this.okButton.Name = "okButton";
             this.okButton.UseVisualStyleBackColor = true;
             this.okButton.Click += new System.EventHandler(this.okButton_Click);
