@@ -364,7 +364,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                     IFogField catIdField = demandNodesElement.Fields[EpanetStructureConstants.DemandNodeTable.DEMAND_ZONE_ID];
                     // Rows already in MainD are excluded here. Rows in other zones are matched to
                     // the moved manholes in memory.
-                    IQueryFilter selectQuery = GdbUtils.CreateQueryFilter(FOGCursor.MakeFieldsList(demandNodesElement, true, false, manholeIdField.InternalName, catIdField.InternalName), string.Format("({0} IS NOT NULL) AND ({1}<>'{2}')", manholeIdField.ESRIName, catIdField.ESRIName, MAIN_D_CATCHMENT_ID));
+                    IQueryFilter selectQuery = GdbUtils.CreateQueryFilter(FOGCursor.MakeFieldsList(demandNodesElement, true, false, manholeIdField.InternalName, catIdField.InternalName), string.Format("({0} IS NOT NULL) AND (({1} IS NULL) OR ({1}<>'{2}'))", manholeIdField.ESRIName, catIdField.ESRIName, MAIN_D_CATCHMENT_ID));
                     using (FOGCursor cursor = FOGCursor.MakeUpdateCursor(demandNodesElement.ESRITable, selectQuery))
                     {
                         foreach (IRow row in cursor.Rows)
@@ -396,7 +396,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                 IFogField pipeDemandZoneField = pipesElement.Fields[EpanetStructureConstants.Pipes.DEMAND_ZONE];
                 
                 string pipeSubFields = FOGCursor.MakeFieldsList(pipesElement, true, true, pipeDemandZoneLockField.InternalName, pipeDemandZoneField.InternalName);
-                string pipeWhereClause = string.Format("{0}<>'{1}'", pipeDemandZoneField.ESRIName, MAIN_D_CATCHMENT_ID);
+                string pipeWhereClause = string.Format("(({0} IS NULL) OR ({0}<>'{1}'))", pipeDemandZoneField.ESRIName, MAIN_D_CATCHMENT_ID);
                 if (!overrideLockedRelationships)
                 {
                     pipeWhereClause += string.Format(" AND (({0} IS NULL) OR ({0}={1}))", pipeDemandZoneLockField.ESRIName, 0);
@@ -490,7 +490,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                     // that literal name.
                     IFogField demandZoneIdField = element.Fields["DemandZoneID"];
 
-                    string consumerWhereClause = string.Format("{0}<>'{1}'", demandZoneIdField.ESRIName, MAIN_D_CATCHMENT_ID);
+                    string consumerWhereClause = string.Format("(({0} IS NULL) OR ({0}<>'{1}'))", demandZoneIdField.ESRIName, MAIN_D_CATCHMENT_ID);
                     string consumerSubFields = FOGCursor.MakeFieldsList(element, true, true, demandZoneIdField.InternalName);
                     IGeometry consumerProjectedGeometry = null;
                     IQueryFilter consumerQuery;
