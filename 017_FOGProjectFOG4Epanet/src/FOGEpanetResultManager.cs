@@ -716,8 +716,9 @@ namespace FOG.Project.FOG4Epanet
 			if (simulationResults != null)
 			{
 				// This counts every node and link for the progress bar, but only rows that are
-				// updated step it. It also throws if Links or Nodes is null.
-				int itemCount = simulationResults.Links.Count + simulationResults.Nodes.Count;
+				// updated step it. A null Links or Nodes counts as none.
+				int itemCount = ((simulationResults.Links != null) ? simulationResults.Links.Count : 0) +
+					((simulationResults.Nodes != null) ? simulationResults.Nodes.Count : 0);
 				m_appContext.ShowProgressBar(Resources.CURRENT_RESULTS_LOADING_PROGRESS, 0, itemCount);
 				// Every dynamic layer in the table of contents is moved to the nearest reported
 				// time, not the raw timer step, so layers only show times that have stored data.
