@@ -462,7 +462,8 @@ namespace FOG.Project.FOG4Epanet
         }
 
         /// <summary>
-        /// A section runs from one '[' up to the CRLF that comes before the next '['.
+        /// A section runs from one '[' up to the line break that comes before the next '[' starting a line;
+        /// the last section runs to the end of the content.
         /// </summary>
         private static StringCollection GetSections(String inpFileContent)
         {
@@ -474,11 +475,15 @@ namespace FOG.Project.FOG4Epanet
                 StringCollection sections = new StringCollection();
                 while ((nextSectionStart = inpFileContent.IndexOf(@"[", sectionStart, StringComparison.Ordinal)) != -1)
                 {
-                    sectionStart = inpFileContent.IndexOf("\r\n[", nextSectionStart + 1, StringComparison.Ordinal);
+                    sectionStart = inpFileContent.IndexOf("\n[", nextSectionStart + 1, StringComparison.Ordinal);
                     if (sectionStart == -1)
+                    {
+                        sections.Add(inpFileContent.Substring(nextSectionStart));
                         break;
+                    }
 
-                    sections.Add(inpFileContent.Substring(nextSectionStart, sectionStart - nextSectionStart));
+                    int sectionEnd = inpFileContent[sectionStart - 1] == '\r' ? sectionStart - 1 : sectionStart;
+                    sections.Add(inpFileContent.Substring(nextSectionStart, sectionEnd - nextSectionStart));
                 }
                 return sections;
             }
