@@ -22,6 +22,7 @@ namespace FOG.Project.FOG4Epanet
 	internal sealed class ImportedPatternSection : EpanetInpImportSection
 	{
 		private string m_description;
+		private string m_commentPatternId;
 		/// <summary>
 		/// Fallbacks of 86400 and 3600 seconds are kept when the times section is absent or lacks
 		/// duration or pattern step.
@@ -402,11 +403,12 @@ namespace FOG.Project.FOG4Epanet
 			m_parsedSection.Add(parsedValues);
 		}
 		/// <summary>
-		/// Keeps the latest comment line; UpdateLine attaches it to each following row until
-		/// another comment replaces it.
+		/// Keeps the latest comment line; UpdateLine attaches it to the rows of the pattern that
+		/// follows it.
 		/// </summary>
 		protected override void ParseComment(string line)
 		{
+			m_commentPatternId = null;
 			m_description = line.Substring(1).TrimStart();
 		}
 
@@ -414,6 +416,17 @@ namespace FOG.Project.FOG4Epanet
 		{
 			if (null != parsedValues)
 			{
+				object id;
+				string patternId = parsedValues.TryGetValue(StructureConstants.TimeSeries.TIME_SERIES_ID, out id) ? id as string : null;
+				if (null == m_commentPatternId)
+				{
+					m_commentPatternId = patternId;
+				}
+				else if (false == String.Equals(m_commentPatternId, patternId))
+				{
+					m_commentPatternId = patternId;
+					m_description = null;
+				}
 				parsedValues[m_commentFOGFieldName] = m_description;
 			}
 		}
