@@ -55,7 +55,7 @@ namespace CalveNia.HE7Flooding2D.Parameters.Groundclass2D
             // The ID is shown read-only in the numeric control and parsed back to a nullable int
             // through its text form.
             mediator.BindNumericControlToProperty(this.numID, (numericControl, item) => numericControl.Value = item.ClassID,
-                (numericControl, item) => item.ClassID = ConversionTools.ConvertStringToNullable<int>(numericControl.Value.ToString()));
+                (numericControl, item) => item.ClassID = numericControl.Value == null ? (int?)null : ConversionTools.ConvertStringToNullable<int>(numericControl.Value.ToString()));
 
             // Roughness is bound as a nullable double so an empty field stores null rather than 0.
             mediator.BindNumericControlToProperty(this.numManningStrickler, (numericControl, item) => numericControl.Value = item.ManningStricklerValue,
