@@ -2448,6 +2448,7 @@ namespace Evdania.Viewer.Core
 			this.Controls.Add( this.menuStrip1 );
 			this.Name = "UcShowGraph";
 			this.Load += new System.EventHandler( this.UcShowGraph_Load );
+			this.Disposed += delegate { UcShowGraph_FormClosing(this, null); };
 			this.menuStrip1.ResumeLayout( false );
 			this.menuStrip1.PerformLayout();
 			( (System.ComponentModel.ISupportInitialize)( this.c1Chart1 ) ).EndInit();
