@@ -126,7 +126,7 @@ namespace FOG.Common
 
     public void Open(string serializationFilePath)
     {
-      m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+      m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
       Open(m_serializationStream);
     }
 
@@ -259,7 +259,7 @@ namespace FOG.Common
         throw new ArgumentNullException("serializationFilePath");
       }
 
-      m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+      m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
       Open(m_serializationStream);
     }
 
