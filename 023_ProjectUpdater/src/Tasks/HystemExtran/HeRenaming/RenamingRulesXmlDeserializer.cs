@@ -92,7 +92,7 @@ namespace ProjectUpdater.Tasks.HystemExtran.HeRenaming
         public void Open(string serializationFilePath)
         {
             // Opens the file as an existing file. A missing file throws FileNotFoundException.
-            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             Open(m_serializationStream);
         }
         
