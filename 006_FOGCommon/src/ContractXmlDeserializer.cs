@@ -12,7 +12,7 @@ namespace FOG.Common
 
         public void Open(String serializationFilePath)
         {
-            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+            m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
             Open(m_serializationStream);
         }
 
