@@ -88,7 +88,7 @@ namespace FOG.Common
   {
     public void Open(string serializationFilePath)
     {
-      m_serializationStream = new FileStream(serializationFilePath, FileMode.Open);
+      m_serializationStream = new FileStream(serializationFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
     }
 
     public object Deserialize()
