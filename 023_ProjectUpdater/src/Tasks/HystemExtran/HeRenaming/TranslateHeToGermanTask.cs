@@ -56,7 +56,8 @@ namespace ProjectUpdater.Tasks.HystemExtran.HeRenaming
             ((IWorkspaceEdit) workspace).StartEditing(false);
             ((IWorkspaceEdit) workspace).StartEditOperation();
             // Every copy runs inside one edit operation. If any step fails, the operation is
-            // aborted, none of the copied rows are saved, and the error is only logged.
+            // aborted, none of the copied rows are saved, and the error is logged and passed on, so
+            // the old tables are not deleted.
             try
             {
                 TransferDataBetweenTablesWithinEditing(rules, workspace);
@@ -70,6 +71,7 @@ namespace ProjectUpdater.Tasks.HystemExtran.HeRenaming
 
                 ((IWorkspaceEdit) workspace).AbortEditOperation();
                 ((IWorkspaceEdit)workspace).StopEditing(false);
+                throw;
             }
         }
 
