@@ -65,12 +65,12 @@ namespace FOG.Project.DorneTia.Network
                         string toId = (string)feature.GetRowValue(pipeManholeIdTo.ESRIIndex);
                         // Two pipes can share a manhole, and Add throws on a key that already
                         // exists, so each id is checked first.
-                        if (!allManholesUnderExistingPipes.ContainsKey(fromId))
+                        if (fromId != null && !allManholesUnderExistingPipes.ContainsKey(fromId))
                         {
                             allManholesUnderExistingPipes.Add(fromId, double.NaN);
                         }
 
-                        if (!allManholesUnderExistingPipes.ContainsKey(toId))
+                        if (toId != null && !allManholesUnderExistingPipes.ContainsKey(toId))
                         {
                             allManholesUnderExistingPipes.Add(toId, double.NaN);
                         }
@@ -90,7 +90,7 @@ namespace FOG.Project.DorneTia.Network
                     foreach (var feature in cursor.Features)
                     {
                         string id = (string)feature.GetRowValue(manholeIdField.ESRIIndex);
-                        if (allManholesUnderExistingPipes.ContainsKey(id))
+                        if (id != null && allManholesUnderExistingPipes.ContainsKey(id))
                         {
                             var status = FogValuesConverter.ToMeasurementType(feature.GetRowValue(manholeInvertStatusField.ESRIIndex));
                             double value = FogValuesConverter.ToDouble(feature.GetRowValue(manholeLevelField.ESRIIndex));
@@ -132,7 +132,7 @@ namespace FOG.Project.DorneTia.Network
                         // marked interpolated if its manhole gave a level, else not set.
                         if (fromLevelSt != fogMeasurementTypes.fogMeasured)
                         {
-                            if (allManholesUnderExistingPipes.TryGetValue(fromId, out var val) && !double.IsNaN(val))
+                            if (fromId != null && allManholesUnderExistingPipes.TryGetValue(fromId, out var val) && !double.IsNaN(val))
                             {
                                 feature.SetRowValue(fromLevels.ESRIIndex, val);
                                 feature.SetRowValue(fromLevelStatus.ESRIIndex, fogMeasurementTypes.fogInterpolated);
@@ -150,7 +150,7 @@ namespace FOG.Project.DorneTia.Network
 
                         if (toLevelSt != fogMeasurementTypes.fogMeasured)
                         {
-                            if (allManholesUnderExistingPipes.TryGetValue(toId, out var val) && !double.IsNaN(val))
+                            if (toId != null && allManholesUnderExistingPipes.TryGetValue(toId, out var val) && !double.IsNaN(val))
                             {
                                 feature.SetRowValue(toLevels.ESRIIndex, val);
                                 feature.SetRowValue(toLevelStatus.ESRIIndex, fogMeasurementTypes.fogInterpolated);
