@@ -162,8 +162,11 @@ namespace FOG.Project
                     newValue = sender[valueIndex];
                     // The internal session mutes further change events while the index is
                     // re-keyed.
-                    m_rowById.Remove(previousValue.ToString());
-                    m_rowById[newValue.ToString()] = sender;
+                    IFogRow current;
+                    if (m_rowById.TryGetValue(previousValue.ToString(), out current) && current == sender)
+                        m_rowById.Remove(previousValue.ToString());
+                    if (!m_rowById.ContainsKey(newValue.ToString()))
+                        m_rowById[newValue.ToString()] = sender;
                 }
             }
         }
