@@ -116,7 +116,12 @@ namespace FOG.Project
         {
             // Assigning the ID field raises OnRowValueChanged, which moves the index entry to
             // newName through OnRename.
-            m_rowProviderByStringId[oldName].Row[m_idFieldIndex] = newName;
+            var rowProvider = m_rowProviderByStringId[oldName];
+            if (oldName != newName && m_rowProviderByStringId.ContainsKey(newName))
+            {
+                throw new ArgumentException();
+            }
+            rowProvider.Row[m_idFieldIndex] = newName;
         }
 
         public event EventHandler ItemRenamed;
