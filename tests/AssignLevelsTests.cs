@@ -97,6 +97,37 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void APipeWithoutAnEndManholeDoesNotStopTheLevelsFollowingEachOther()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = Open(environment, "OpenEnd").Structure;
+                IFogElement manholes = structure[StructureConstants.Manholes.ELEMENT_NAME];
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                Edit(structure, () =>
+                {
+                    AddManhole(manholes, "M1", 1000, StructureConstants.Manholes.BOTTOM_STATUS, NotSet);
+                    AddManhole(manholes, "M2", 1050, StructureConstants.Manholes.BOTTOM_LEVEL, 99.0, StructureConstants.Manholes.BOTTOM_STATUS, Measured);
+                    AddPipe(pipes, "P1", 1000, 1050, "M1", "M2", StructureConstants.Pipes.FROM_LEVEL, 100.2, StructureConstants.Pipes.TO_LEVEL, 99.6,
+                        StructureConstants.Pipes.FROM_STATUS, Measured, StructureConstants.Pipes.TO_STATUS, Measured);
+                    // P2 leaves M2 and ends in the open, without a manhole at its end
+                    AddPipe(pipes, "P2", 1050, 1100, "M2", null,
+                        StructureConstants.Pipes.FROM_STATUS, NotSet, StructureConstants.Pipes.TO_STATUS, NotSet);
+                });
+                SelectAll(manholes);
+                SelectAll(pipes);
+                var messages = new List<string>();
+
+                Click(environment, new Fog.HystemExtran.Extension.Network.AssignValues.ManholeLevelEqualToPipeLevelCommand(), messages, null);
+                Assert.Equal(new double?[] { 100.2, 99.0 }, Levels(manholes, StructureConstants.Manholes.BOTTOM_LEVEL));
+
+                Click(environment, new Fog.HystemExtran.Extension.Network.AssignValues.PipeLevelEqualToManholeLevelCommand(), messages, null);
+                Assert.Equal(new double?[] { 100.2, 99.0 }, Levels(pipes, StructureConstants.Pipes.FROM_LEVEL));
+                Assert.Equal((short)fogMeasurementTypes.fogInterpolated, pipes.GetRowValue(pipes.ESRIFeatureClass.GetFeature(2), StructureConstants.Pipes.FROM_STATUS));
+            }
+        }
+
+        [Fact]
         public void TheTopLevelsOfTheManholesAndTheInvertLevelsOfThePipesAreInterpolatedAlongTheProfile()
         {
             using (var environment = new He7Environment())

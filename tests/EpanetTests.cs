@@ -91,6 +91,74 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void AnElevationWrittenWithAnExponentIsImportedAsItsNumber()
+        {
+            // J4's elevation of 95 m written as 9.5E+1
+            File.WriteAllText(Path.Combine(m_folder, "exponent.inp"), string.Join("\r\n", Network).Replace(" J4\t95\t", " J4\t9.5E+1\t") + "\r\n");
+            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project) { CommonSpatialReference = m_project.Structure.CalculationSpatialReference }.Import(Path.Combine(m_folder, "exponent.inp")));
+
+            string exported = Path.Combine(m_folder, "export.inp");
+            new EpanetInpFileUtils(null, m_project).Export(exported);
+            Assert.Contains("J4 95 20 DAY", Lines(ReadSections(exported)["JUNCTIONS"]));
+        }
+
+        [Fact]
+        public void InpFileWithLfLineEndsIsImportedUpToItsLastSection()
+        {
+            // a smaller network, its lines ending in LF only and its coordinates the last section (no [END])
+            string[] network =
+            {
+                "[JUNCTIONS]", " J1\t100\t10", " J2\t98\t15", "", "[RESERVOIRS]", " R1\t120", "",
+                "[PIPES]", " P1\tR1\tJ1\t500\t200\t100\t0\tOpen", " P2\tJ1\tJ2\t400\t150\t100\t0\tOpen", "",
+                "[COORDINATES]", " J1\t1000\t1000", " J2\t1500\t1000", " R1\t500\t1000"
+            };
+            File.WriteAllText(Path.Combine(m_folder, "lf.inp"), string.Join("\n", network) + "\n");
+
+            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project) { CommonSpatialReference = m_project.Structure.CalculationSpatialReference }.Import(Path.Combine(m_folder, "lf.inp")));
+
+            // the file's network in place of the one imported before
+            Assert.Equal(3, m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME].ESRITable.RowCount(null));
+            Assert.Equal(2, m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME].ESRITable.RowCount(null));
+        }
+
+        [Fact]
+        public void APumpPricePatternIsExportedWithItsKeyword()
+        {
+            // the network with an energy section giving the pump only a price pattern
+            string[] network = Network.Take(Network.Length - 1).Concat(new[] { "[ENERGY]", " Pump PU1 Pattern DAY", "", "[END]" }).ToArray();
+            File.WriteAllText(Path.Combine(m_folder, "energy.inp"), string.Join("\r\n", network) + "\r\n");
+            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project) { CommonSpatialReference = m_project.Structure.CalculationSpatialReference }.Import(Path.Combine(m_folder, "energy.inp")));
+
+            string exported = Path.Combine(m_folder, "export.inp");
+            new EpanetInpFileUtils(null, m_project).Export(exported);
+
+            Assert.Contains("Pump PU1 Pattern DAY", Lines(ReadSections(exported)["ENERGY"]));
+        }
+
+        [Fact]
+        public void ACommentLineDescribesOnlyTheCurveAndPatternThatFollowIt()
+        {
+            // the tank takes C2 as its volume curve; the pump comment stands before C1 only, the demand comment
+            // before DAY only
+            string[] network = Network.Select(line => line == " T1\t110\t5\t1\t10\t15\t0" ? line + "\tC2" : line)
+                .SelectMany(line => line == " C1\t50\t40" ? new[] { ";PUMP: main station", line, " C2\t0\t0", " C2\t10\t100" }
+                    : line == " DAY\t0.8\t1.0\t1.2\t1.0" ? new[] { ";Demand", line, " NIGHT\t0.5\t0.5" } : new[] { line })
+                .ToArray();
+            File.WriteAllText(Path.Combine(m_folder, "curves.inp"), string.Join("\r\n", network) + "\r\n");
+            WhileClosingMessages(() => new EpanetInpFileUtils(null, m_project) { CommonSpatialReference = m_project.Structure.CalculationSpatialReference }.Import(Path.Combine(m_folder, "curves.inp")));
+
+            IFogElement curves = m_project.Structure[StructureConstants.TabularData.ELEMENT_NAME];
+            IFeature c1 = Row(curves, StructureConstants.TabularData.CURVE_ID, "C1");
+            IFeature c2 = Row(curves, StructureConstants.TabularData.CURVE_ID, "C2");
+            Assert.Equal("main station", curves.GetRowValue(c1, StructureConstants.TabularData.DESCRIPTION));
+            Assert.Equal((short)EpanetTabularDataType.Volume, Convert.ToInt16(curves.GetRowValue(c2, StructureConstants.TabularData.TYPE)));
+            Assert.Null(curves.GetRowValue(c2, StructureConstants.TabularData.DESCRIPTION));
+            IFogElement patterns = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME];
+            Assert.Equal("Demand", patterns.GetRowValue(Row(patterns, StructureConstants.TimeSeries.TIME_SERIES_ID, "DAY"), StructureConstants.TimeSeries.DESCRIPTION));
+            Assert.Null(patterns.GetRowValue(Row(patterns, StructureConstants.TimeSeries.TIME_SERIES_ID, "NIGHT"), StructureConstants.TimeSeries.DESCRIPTION));
+        }
+
+        [Fact]
         public void SimulationWritesTheOutputTheResultsAreReadFrom()
         {
             EpanetSimulation simulation = Run(FOGEpanetSimulationType.ExtendedPeriod);
@@ -213,6 +281,22 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ReassigningPutsTheJunctionsAndPipesOfNoZoneIntoTheMainZone()
+        {
+            // the imported network has no demand zone: its junctions and pipes have none
+            ((EpanetCatchmentEngine)m_project.Structure.Catchment).AutomaticAssign(new EpanetAssignmentParameters
+            {
+                ReassignFeaturesToDemandZones = true,
+                Reassign = new ReassignFeaturesToDemandZoneParameters()
+            });
+
+            IFogElement junctions = m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+            IFogElement pipes = m_project.Structure[StructureConstants.Pipes.ELEMENT_NAME];
+            Assert.All(Enumerable.Range(1, junctions.RowCount), oid => Assert.Equal("MainD", junctions.GetRowValue<string>(junctions.ESRIFeatureClass.GetFeature(oid), EpanetStructureConstants.Manholes.CATCHMENT_ID)));
+            Assert.All(Enumerable.Range(1, pipes.RowCount), oid => Assert.Equal("MainD", pipes.GetRowValue<string>(pipes.ESRIFeatureClass.GetFeature(oid), EpanetStructureConstants.Pipes.DEMAND_ZONE)));
+        }
+
+        [Fact]
         public void ConsumerIsAllocatedToTheNearestDemandNodeWithinTheRadius()
         {
             IFogElement population = m_project.Structure[EpanetStructureConstants.Populations.ELEMENT_NAME];
@@ -286,6 +370,19 @@ namespace FOG.Tests
             consumers.SetRowValue(consumer, consumers.Fields.IDFieldName, id);
             consumer.Store();
             return consumer;
+        }
+
+        /// <summary>
+        /// The one row of the class whose field holds the value.
+        /// </summary>
+        private static IFeature Row(IFogElement element, string field, string value)
+        {
+            var rows = new List<IFeature>();
+            IFeatureCursor cursor = element.ESRIFeatureClass.Search(null, false);
+            for (IFeature row = cursor.NextFeature(); row != null; row = cursor.NextFeature())
+                if (Equals(element.GetRowValue(row, field), value))
+                    rows.Add(row);
+            return Assert.Single(rows);
         }
 
         private EpanetSimulation Run(FOGEpanetSimulationType type)

@@ -300,6 +300,31 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void AModelWithoutItsPolygFileIsLoadedWithAWarningAndKeepsItsProjection()
+        {
+            using (var environment = new Environment())
+            {
+                IFogStructure structure = Open(environment, "NoPolyg");
+                Edit(structure, () => AddBoundary(structure, 1000, 2000, 1200, 2100));
+                CreateModel(structure, "M");
+                string polyg = Path.Combine(Fog2DStructureContext.Instance.Workspace2D, "M_model", "polyg.xml");
+                File.Delete(polyg);
+
+                // the load dialog confirmed with the model it offers
+                var messages = WhileAnswering(form => form is CalveNia.HE7Flooding2D.ShapefileProcessing.LoadModelShapefileForm,
+                    form => form.AcceptButton.PerformClick(),
+                    () => new CalveNia.HE7Flooding2D.ShapefileProcessing.ShapefileLoader().LoadModelShapefileToGroupLayer("M"));
+
+                Assert.Equal(new[] { "Coordinate system not specified: " + polyg }, messages);
+                IMap map = ((IMxDocument)structure.Application.Document).FocusMap;
+                var models = (ICompositeLayer)Enumerable.Range(0, map.LayerCount).Select(i => map.get_Layer(i)).Single(layer => layer.Name == "Group layer 2D models");
+                var cells = (IFeatureLayer)models.get_Layer(0);
+                Assert.Equal(4, cells.FeatureClass.FeatureCount(null));
+                Assert.Equal(Environment.SpatialReference.FactoryCode, ((IGeoDataset)cells.FeatureClass).SpatialReference.FactoryCode);
+            }
+        }
+
+        [Fact]
         public void LaserScanPointsAreClippedToTheModelInTheProcessWindow()
         {
             using (var environment = new Environment())

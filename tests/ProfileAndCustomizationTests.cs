@@ -225,6 +225,27 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void AProfileSettingStoredWithADecimalPointIsReadBackWhereTheDecimalSignIsAComma()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                var provider = environment.Repository.ConfigurationManager.Extension.Options.LongitudinalProfileSettingsProvider;
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                    provider.SetValue("Profile.Title", "Size", 8.5f);
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    Assert.Equal(8.5f, provider.GetValue("Profile.Title", "Size", 10f));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
+
+        [Fact]
         public void AConvertedHystemExtranProfileHoldsTheManholeNamesAndLevelsOfTheRoute()
         {
             using (var environment = new HystemExtranTests.He7Environment())

@@ -139,6 +139,23 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void SavingTheMapDocumentMarksTheOpenProjectModified()
+        {
+            using (var environment = new HystemExtranTests.He7Environment())
+            {
+                ICalveNia project = environment.CreateAndOpenProject("Saved");
+                string metadataFile = CalveNiaFileStructureHelper.GetMetadataFileLocation(project);
+                var longAgo = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                File.SetLastWriteTimeUtc(metadataFile, longAgo);
+
+                // the host saves the document's extension state, as it does when the user saves the map
+                ((IPersistVariant)environment.Extension).Save(null);
+
+                Assert.True(File.GetLastWriteTimeUtc(metadataFile) > longAgo);
+            }
+        }
+
+        [Fact]
         public void UpdateBackupIsUndoneOnTheGeodatabase()
         {
             string projectPath = NewFolder("fog-backup");

@@ -105,6 +105,35 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void TheErrorCheckingFindsTwoPipesBetweenTheSameManholesLaidInOppositeDirections()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = environment.CreateAndOpenProject("Parallel").Structure;
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)structure.Workspace;
+                edit.StartEditing(false);
+                // A to B, then B on to C, then B back to A: A and B are joined by two pipes
+                foreach (var pipe in new[] { new { Id = "P1", From = "A", To = "B", X = 1000.0 }, new { Id = "P2", From = "B", To = "C", X = 1050.0 }, new { Id = "P3", From = "B", To = "A", X = 1050.0 } })
+                {
+                    He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(pipe.X, 2000, pipe.X + 50, 2000),
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), pipe.Id,
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.FROM_MANHOLE_ID), pipe.From,
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.TO_MANHOLE_ID), pipe.To);
+                }
+                edit.StopEditing(true);
+
+                // the error checking's search for parallel pipes, drawn into a layer of its own
+                var validator = structure.Validators.GetAllGroups().SelectMany(group => structure.Validators.GetGroupValidations(group))
+                    .SelectMany(definition => definition.Validators).OfType<FOG.Project.DorneTia.HEValidatorParallelPipes>().Single();
+                ILayerValidationResult result = validator.ValidateLayer(new ESRI.ArcGIS.Carto.FeatureLayerClass(), new DummyProgressBar());
+
+                Assert.Equal(2, result.InvalidItemsCount);
+                CloseForms();
+            }
+        }
+
+        [Fact]
         public void AShapefileOfBuildingsIsImportedIntoTheBuildingAreas()
         {
             using (var environment = new He7Environment())
@@ -209,6 +238,38 @@ namespace FOG.Tests
                 IFeature drawn = display.Search(null, false).NextFeature();
                 Assert.Equal(0.25, Convert.ToDouble(drawn.get_Value(display.FindField(renderer.Field))), 6);
                 Assert.Equal(0.25, renderer.MinimumBreak, 6);
+                CloseForms();
+            }
+        }
+
+        [Fact]
+        public void AResultLayerOnATableTheProjectDoesNotHaveIsDrawnFromThePipes()
+        {
+            using (var environment = new He7Environment())
+            {
+                IFogStructure structure = environment.CreateAndOpenProject("NoTable").Structure;
+                IFogElement pipes = structure[StructureConstants.Pipes.ELEMENT_NAME];
+                var edit = (IWorkspaceEdit)structure.Workspace;
+                edit.StartEditing(false);
+                He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1050, 2000), pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "R1",
+                    pipes.Fields.FindESRIName(StructureConstants.Pipes.LENGTH), 50.0);
+                edit.StopEditing(true);
+
+                // a layer of the pipes' lengths, then one on a result table the project does not have, so no join is made
+                var layers = (FogResultLayersManager)((He7ResultManager)structure.Simulation.ResultManager).ResultLayerManager;
+                var lengths = new FogStandardResultLayerConstructionParameters(new FOG.Project.Results.ResultLayers.FogResultLayerFullName("Length", "Length", "Results", "m"),
+                    StructureConstants.Pipes.ELEMENT_NAME, null, StructureConstants.Pipes.LENGTH, null);
+                var info = new FogStandardResultLayerConstructionParameters(new FOG.Project.Results.ResultLayers.FogResultLayerFullName("NoTable", "No table", "Results", "m"),
+                    StructureConstants.Pipes.ELEMENT_NAME, "NoResultTable", StructureConstants.Pipes.LENGTH, null);
+                lengths.IsVisible = info.IsVisible = true;
+                layers.Add(lengths);
+                layers.Add(info);
+                layers.CreateLayers();
+
+                ESRI.ArcGIS.Carto.IMap map = new FOG.Common.ApplicationContext(structure.Application).DefaultMapContext.Map;
+                var group = (ESRI.ArcGIS.Carto.ICompositeLayer)Enumerable.Range(0, map.LayerCount).Select(i => map.get_Layer(i))
+                    .Single(l => l.Name == layers.ResultGroupLayerName);
+                Assert.Equal(new[] { lengths.Name, info.Name }, Enumerable.Range(0, group.Count).Select(i => group.get_Layer(i).Name));
                 CloseForms();
             }
         }

@@ -26,6 +26,32 @@ namespace FOG.Tests
     public class ProjectRepositoryTests
     {
         [Fact]
+        public void ANewProjectWhoseFolderCannotBeMadeIsReportedAndNothingIsCopied()
+        {
+            using (var environment = new He7Environment())
+            {
+                // a file already named as the project in the folder of the user's last project
+                string folder = Path.Combine(Path.GetTempPath(), "fog-blocked-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "Quay"), string.Empty);
+                IFogUser user = environment.Repository.ConfigurationManager.CurrentUser;
+                user.SetValue("NewProjectDialog", "Model FullPath", folder);
+                var messages = new List<string>();
+                try
+                {
+                    He7Environment.WhileAnsweringNewProjectDialog(messages, "Quay", ProjectTypes.HystemExtran7, environment.Repository.CreateNewProject);
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+
+                Assert.Equal(new[] { FOG.Common.Properties.Resources.ERROR_CANT_CREATE_NEW_PROJECT }, messages);
+                Assert.Null(environment.Repository.CurrentProject);
+            }
+        }
+
+        [Fact]
         public void AnEpanetProjectIsCreatedInItsProjectedDefaultReference()
         {
             var messages = new List<string>();

@@ -91,6 +91,25 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ASettingWrittenBeforeAnyIsReadKeepsTheOtherGlobalSettings()
+        {
+            using (var environment = new He7Environment())
+            {
+                var description = (FOG.Project.ProjectManagement.FogRepositoryDescription)environment.Repository.ConfigurationManager.RepositoryDescription;
+                string folder = Path.Combine(environment.Folder, "Global");
+                Directory.CreateDirectory(folder);
+                new FOG.Project.ProjectManagement.FogGlobalProperties(description, folder).Set("Last User", "anna");
+
+                // the next session writes another setting first
+                new FOG.Project.ProjectManagement.FogGlobalProperties(description, folder).Set("Last Project", "Harbour");
+
+                var settings = new FOG.Project.ProjectManagement.FogGlobalProperties(description, folder);
+                Assert.Equal("anna", settings.Get("Last User"));
+                Assert.Equal("Harbour", settings.Get("Last Project"));
+            }
+        }
+
+        [Fact]
         public void TheHelpCommandsOpenTheHystemExtranHelpFileOfTheInstallation()
         {
             using (var environment = new He7Environment())

@@ -109,6 +109,58 @@ namespace FOG.Tests
                          Values(((IFeatureWorkspace)project).OpenTable("Zuordnung"), "Layer_Flaeche").OrderBy(v => v));
         }
 
+        [Fact]
+        public void AMetadataPropertyWrittenTwiceIsKeptOnceWithTheLastValue()
+        {
+            // the project's metadata as the template has it; the update writes the version twice
+            string metadata = Path.Combine(m_folder.DirectoryPath, "metadata.xml");
+            File.WriteAllText(metadata, "<METADATA><TASKS><TASK id=\"Metadata fields\"><SIMPLE_PROPERTY name=\"Engine\" value=\"Epanet\" /></TASK></TASKS></METADATA>");
+            var editor = new FOG.Project.ProjectManagement.Update.Subtasks.FogMetadataExternalEditor(metadata);
+
+            editor.InsertOrUpdateSingleProperty("Build", "1.0.0.0");
+            editor.InsertOrUpdateSingleProperty("Build", "1.0.0.1");
+
+            var document = new System.Xml.XmlDocument();
+            document.Load(metadata);
+            System.Xml.XmlNodeList builds = document.SelectNodes("//TASKS/TASK[@id='Metadata fields']/SIMPLE_PROPERTY[@name='Build']");
+            Assert.Equal(1, builds.Count);
+            Assert.Equal("1.0.0.1", builds[0].Attributes["value"].Value);
+            Assert.Equal(2, document.SelectNodes("//SIMPLE_PROPERTY").Count);
+        }
+
+        [Fact]
+        public void HeUpdaterKeepsTheEnglishDatasetsWhenTheirRowsCannotBeCopied()
+        {
+            IWorkspace project = GdbUtils.CreateWorkspace(Path.Combine(m_folder.DirectoryPath, "Model.gdb"), WorkspaceType.FileBased);
+            AddPoint(CreatePointClass(project, "Manhole"), "M1", 1, 1);
+
+            // the template's manhole class holds NAME as a number, so the manhole's text does not fit it
+            IWorkspace template = GdbUtils.CreateWorkspace(Path.Combine(m_folder.DirectoryPath, "Template.gdb"), WorkspaceType.FileBased);
+            GdbUtils.CreateFeatureClass(template, "Schacht", esriGeometryType.esriGeometryPoint, m_reference, new[]
+            {
+                GdbUtils.CreateField("NAME", "NAME", esriFieldType.esriFieldTypeDouble, 0, DBNull.Value, true)
+            });
+
+            var updater = new He7Updater
+            {
+                TemplateDataset = new TemplateWorkspace(template),
+                RepositoryLayout = new FogInvariantRepositoryDescription(),
+                ProjectContext = new ExternalProjectUpdaterProjectContext(new FogApplicationFactory().CreateApplication())
+            };
+            updater.WorkspaceName = new CalveNiaWorkspaceName { Workspace = project, ProjectType = updater.ProjectType };
+            foreach (var task in updater.UpdateTasks)
+            {
+                task.IsIncluded = task.GetType().Name == "TranslateHeToGermanTask";
+            }
+
+            updater.Perform();
+
+            // the failed copy is reported and the manholes stay where they were
+            Assert.Contains(updater.Log, entry => entry.Type == EventType.Error);
+            Assert.True(((IWorkspace2)project).get_NameExists(esriDatasetType.esriDTFeatureClass, "Manhole"));
+            Assert.Equal(new[] { "M1" }, Values(((IFeatureWorkspace)project).OpenTable("Manhole"), "NAME"));
+        }
+
         private IFeatureClass CreatePointClass(IWorkspace workspace, string name)
         {
             return GdbUtils.CreateFeatureClass(workspace, name, esriGeometryType.esriGeometryPoint, m_reference, new[]

@@ -186,5 +186,33 @@ namespace FOG.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void TableWithTwoColumnsOfTheSameNameShowsTheValuesOfBoth()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ergebnis_" + Guid.NewGuid().ToString("N") + ".idbf");
+            var db = new DirectDatabase();
+            try
+            {
+                db.Create(file);
+                db.ExecuteDirectNonQuery("CREATE TABLE SCHACHT (NAME VARCHAR(40), X DOUBLE PRECISION)");
+                db.Commit();
+                db.ExecuteDirectNonQuery("INSERT INTO SCHACHT VALUES ('S1', 10)");
+                db.Commit();
+
+                // the second NAME column is renamed by the table, its value must still land in it
+                var tabelle = new FrmShowTable(null, db.ReadSelect("SELECT NAME, X AS NAME FROM SCHACHT"), "Schächte", "SCHACHT", null, "Tabelle", file);
+                tabelle.Show();
+                System.Data.DataRow row = tabelle.Table.Rows[0];
+                Assert.Equal("S1", row[0].ToString().Trim());
+                Assert.Equal(10.0, Convert.ToDouble(row[1]));
+                tabelle.Close();
+            }
+            finally
+            {
+                db.Close();
+                File.Delete(file);
+            }
+        }
     }
 }
