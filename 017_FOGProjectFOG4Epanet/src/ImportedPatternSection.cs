@@ -22,6 +22,7 @@ namespace FOG.Project.FOG4Epanet
 	internal sealed class ImportedPatternSection : EpanetInpImportSection
 	{
 		private string m_description;
+		private string m_commentPatternId;
 		/// <summary>
 		/// Fallbacks of 86400 and 3600 seconds are kept when the times section is absent or lacks
 		/// duration or pattern step.
@@ -303,8 +304,8 @@ namespace FOG.Project.FOG4Epanet
 					}
 					using (FOGCursor cursor = FOGCursor.MakeInsertCursor(patternFc, true))
 					{
-						// One buffer is reused for every pattern, so a pattern with no points
-						// keeps the shape and values of the previous one.
+						// One buffer is reused for every pattern; a pattern with no points
+						// is not inserted.
 						IFeatureBuffer fb = patternFc.CreateFeatureBuffer();
 
 						foreach (PatternInfo info in m_patterns.Values)
@@ -327,7 +328,7 @@ namespace FOG.Project.FOG4Epanet
 							}
 
 							// Without geometry there is no importing.
-							if (false == fb.Shape.IsNullOrEmpty())
+							if (info.Points.Count > 0 && false == fb.Shape.IsNullOrEmpty())
 							{
 								// no need to go through the complexities of having a large dictionary.
 								fb.SetRowValue(patternElement.Fields.FindESRIIndex(StructureConstants.TimeSeries.TIME_SERIES_ID), info.Id);
@@ -402,11 +403,12 @@ namespace FOG.Project.FOG4Epanet
 			m_parsedSection.Add(parsedValues);
 		}
 		/// <summary>
-		/// Keeps the latest comment line; UpdateLine attaches it to each following row until
-		/// another comment replaces it.
+		/// Keeps the latest comment line; UpdateLine attaches it to the rows of the pattern that
+		/// follows it.
 		/// </summary>
 		protected override void ParseComment(string line)
 		{
+			m_commentPatternId = null;
 			m_description = line.Substring(1).TrimStart();
 		}
 
@@ -414,6 +416,17 @@ namespace FOG.Project.FOG4Epanet
 		{
 			if (null != parsedValues)
 			{
+				object id;
+				string patternId = parsedValues.TryGetValue(StructureConstants.TimeSeries.TIME_SERIES_ID, out id) ? id as string : null;
+				if (null == m_commentPatternId)
+				{
+					m_commentPatternId = patternId;
+				}
+				else if (false == String.Equals(m_commentPatternId, patternId))
+				{
+					m_commentPatternId = patternId;
+					m_description = null;
+				}
 				parsedValues[m_commentFOGFieldName] = m_description;
 			}
 		}
