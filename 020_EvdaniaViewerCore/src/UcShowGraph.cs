@@ -321,6 +321,7 @@ namespace Evdania.Viewer.Core
             this.istSekunde = false;
             this.xIstZahl = false;
             reduziereAnzGanglinien = 0;
+            bool isSql2TabelleNeuGeladen = isTabelleNeuGeladen;
             // The table is loaded only when the constructor supplied none, as happens after
             // switching the curve type. Loaded tables are cached in auswahlisten under their table
             // identifier, so switching back does not query the database again.
@@ -364,10 +365,12 @@ namespace Evdania.Viewer.Core
 							sql2Table.TableName += GetTabellenKennungSQL2( ganglinie );
 							ViewerManager.Manager.Cursor = Cursors.Default;
 							auswahlisten.Add( sql2TableName, sql2Table );
+							isSql2TabelleNeuGeladen = true;
 						}
 						else
 						{
 							sql2Table = auswahlisten[ sql2TableName ];
+							isSql2TabelleNeuGeladen = false;
 						}
 						currentTables.Add( sql2Table );
 					}
@@ -681,6 +684,8 @@ namespace Evdania.Viewer.Core
 				// Min/Max-Werte aller Kurven finden
 				foreach ( DataTable table in currentTables )
 				{
+					dY = 0;
+					bool tabelleNeu = table == currentTables[ 0 ] ? isTabelleNeuGeladen : isSql2TabelleNeuGeladen;
 					foreach ( DataRow datensatz in table.Rows )
 					{
 						// Rundungsungenauigkeit => Wert wird sowieso auf den darzustellenden Wert gerundet
@@ -694,7 +699,7 @@ namespace Evdania.Viewer.Core
 							dtXMin = dt;
 						}
 
-						if ( istSumme && isTabelleNeuGeladen )
+						if ( istSumme && tabelleNeu )
 						{
 							dY += (double)datensatz[ 0 ];
 							datensatz[ 0 ] = dY;
@@ -1945,6 +1950,11 @@ namespace Evdania.Viewer.Core
 		private string GetTabellenKennungSQL2(KeyValuePair<string, XmlNode> ganglinie)
 		{
 			var sql2TableName = ganglinie.Value.Attributes[ "InternerName" ].Value + "_SQL2";
+			var sql2Node = ganglinie.Value.SelectSingleNode( "SQL2" );
+			if ( ganglinie.Key != null && sql2Node != null && sql2Node.InnerText.Contains( "@2" ) && ganglinie.Key.Contains( "::" ) )
+			{
+				sql2TableName += GetStringNachDoppelDoppelpunkt( ganglinie.Key );
+			}
 			return sql2TableName;
 		}
 
