@@ -679,7 +679,7 @@ namespace Evdania.Viewer.Core
                 // Reselecting the database that is already current only refreshes the error status
                 // label and skips notifying the GUI. This early return exists only when a main
                 // form is present; without one, the delegate is called even for the same database.
-                if (AktuelleDatenbank == db)
+                if (AktuelleDatenbank == db && db != null)
                 {
                     mainForm.UpdateLabelFehlerStatus();
                     return;
