@@ -194,10 +194,9 @@ namespace PelraRo
         public void RemoveLast()
         {
 
-            // Visible and inner items are removed separately, so both must end on the same entry,
-            // which holds only when unfiltered or when the filter includes the last value.
-            this.RemoveAt(this.Count - 1);
+            // The last inner value is removed and the visible items are rebuilt from the inner list.
             m_InnerList.RemoveAt(m_InnerList.Count - 1);
+            CopyList(GetList());
             this.OnFilterChanged();
             this.OnRangeChanged();        
         }
@@ -298,7 +297,7 @@ namespace PelraRo
              
                 // Without a filter start the padding begins at the first visible value; with an
                 // interval of 0 all 20 padding dates fall on the same time, so only one is added.
-                if (m_dtBegin == DateTime.MinValue && this.Count>0)
+                if ((!m_bFilterd || m_dtBegin == DateTime.MinValue) && this.Count>0)
                 {
                     // Example: first value 10:00, interval 5 gives padding times 10:00, 10:05 up
                     // to 11:35.
