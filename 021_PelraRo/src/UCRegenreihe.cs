@@ -98,12 +98,13 @@ namespace PelraRo
             if (e.Button == MouseButtons.Right)
             {
                 DataGridView.HitTestInfo hit = gridRegen.HitTest(e.X, e.Y);
-                // The grid context menu only opens on the time column. The clicked time is kept in
-                // Tag so mnuContextGrid_Filter can use it as the filter start.
+                // A click on the time column keeps the clicked time in Tag before the menu opens, so
+                // mnuContextGrid_Filter can use it as the filter start. Other clicks clear Tag.
+                gridRegen.ContextMenu.Tag = null;
                 if (hit.Type == DataGridViewHitTestType.Cell && hit.ColumnIndex == 0)
                 {
-                    gridRegen.ContextMenu.Show(gridRegen, new Point(e.X, e.Y));
                     gridRegen.ContextMenu.Tag = gridRegen[hit.ColumnIndex, hit.RowIndex].Value;
+                    gridRegen.ContextMenu.Show(gridRegen, new Point(e.X, e.Y));
                 }
             }
         }
@@ -400,6 +401,7 @@ namespace PelraRo
                 panelFilter.Enabled =
                 cmdAnfuegen.Enabled =
                 cmdDelete.Enabled =
+                cmdSetIntervallbreite.Enabled =
                 cmdEinfuegen.Enabled = false;
             }
             else
