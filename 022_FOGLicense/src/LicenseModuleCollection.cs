@@ -29,9 +29,9 @@ namespace FOG.License
     /// <param name="module">Module to add.</param>
     public void Add(LicenseModule module)
     {
-      // A second module of the same type throws ArgumentException, and a null module throws
+      // A second module of the same type replaces the first one, and a null module throws
       // NullReferenceException.
-      m_modules.Add(module.ModuleType, module);
+      m_modules[module.ModuleType] = module;
     }
 
     /// <summary>
