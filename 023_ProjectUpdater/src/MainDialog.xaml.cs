@@ -28,7 +28,6 @@ namespace ProjectUpdater
         public MainDialog()
         {
             Thread.CurrentThread.CurrentUICulture = FogCultureProvider.GetUiCulture();
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
             InitializeComponent();
 
             DataContext = m_databaseUpdator;
