@@ -30,7 +30,10 @@ namespace ProjectUpdater
 							Workspace = gxDatabase.Workspace;
 							Marshal.ReleaseComObject(gxDatabase);
 						}
-						Marshal.ReleaseComObject(gxDatabase);
+						else
+						{
+							Marshal.ReleaseComObject(gxObject);
+						}
 					}
 					Marshal.ReleaseComObject(names);
 				}
