@@ -15,7 +15,7 @@ namespace ProjectUpdater.Tasks
 
 		/// <summary>
 		/// Only the first .mxd in the project root is opened. If none is found, a message is logged
-		/// and First() then throws.
+		/// and null is returned.
 		/// </summary>
 		protected override IMap OpenMap(ICalveNiaWorkspaceName workspaceName)
 		{
@@ -24,6 +24,7 @@ namespace ProjectUpdater.Tasks
 			if (mapFiles == null || mapFiles.Length == 0)
 			{
 				Log.AddEntry(TaskName, Resources.CAN_T_FIND_MAP_DOCUMENT_TO_UPDATE, EventType.Message);
+				return null;
 			}
 			m_mapDocument = new MapDocument();
 			m_mapDocument.Open(mapFiles.First(), string.Empty);
