@@ -203,11 +203,13 @@ namespace Thiessen.Construction.Components
         /// </summary>
         protected GeometryLine GetSubEdgeAtDistance(int distanceIndex)
         {
-            double distance = distanceIndex * DistanceStep;
+            // A non-positive step means a single sub-edge spanning the whole edge.
+            double step = DistanceStep > 0 ? DistanceStep : Length;
+            double distance = distanceIndex * step;
             double startX, startY;
             GetPointAtDistance(distance, out startX, out startY);
             double endX, endY;
-            GetPointAtDistance(distance + DistanceStep, out endX, out endY);
+            GetPointAtDistance(distance + step, out endX, out endY);
             m_subedgeTemporaryLine.Initialize(startX, startY, endX, endY);
             return m_subedgeTemporaryLine;
         }
