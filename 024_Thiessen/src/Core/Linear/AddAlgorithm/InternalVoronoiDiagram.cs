@@ -283,13 +283,16 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 Double x = point2d.GetX();
                 Double y = point2d.GetY();
-                // Each endpoint may grow the box and trigger a rebuild before it is pasted. The
-                // start element found here is therefore taken after any rebuild the start point
-                // caused, and the end point's growth can rebuild again before the segment is
-                // added.
+                // Each endpoint may grow the box and trigger a rebuild. Both endpoints grow the
+                // box before the start point is pasted, so the start element found here is taken
+                // after every rebuild the segment causes.
                 if (this.XMin > x || this.XMax < x || this.YMin > y || this.YMax < y)
                 {
                     this.neueGrenzen(x, y);
+                }
+                if (point2d1 != null && (this.XMin > point2d1.GetX() || this.XMax < point2d1.GetX() || this.YMin > point2d1.GetY() || this.YMax < point2d1.GetY()))
+                {
+                    this.neueGrenzen(point2d1.GetX(), point2d1.GetY());
                 }
                 cElement = this.PastePoint(point2d);
                 if (cElement == null)
@@ -336,9 +339,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 // inserted and the call still returns true.
                 if (x >= this.XMin && x <= this.XMax && y >= this.YMin && y <= this.YMax)
                 {
-                    // PastePoint is the permanent path. If a temporary phase is active, it is
-                    // rolled back first (TemporalEnd(false)).
-                    cElement = this.PastePoint(point2d);
+                    // The endpoints are pasted temporarily, so they belong to the active
+                    // temporary phase.
+                    cElement = this.PasteTemporaryPoint(point2d);
                     if (cElement == null)
                         return false;
                 }
@@ -349,7 +352,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Double y = point2d1.GetY();
                 if (x >= this.XMin && x <= this.XMax && y >= this.YMin && y <= this.YMax)
                 {
-                    cElement1 = this.PastePoint(point2d1);
+                    cElement1 = this.PasteTemporaryPoint(point2d1);
                     if (cElement1 == null)
                         return false;
                 }
@@ -422,6 +425,8 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         {
             // ElementList must hold at least one element for this. The frame elements made in the
             // constructor ensure that.
+            if (TempAktiv)
+                TemporalEnd(false);
             Element celement = this.ElementList.GetNearestElementToPoint(point2d);
             Site csite = celement.Sites.FindNearestSite(point2d);
             celement = this.PastePoint(point2d, csite);
@@ -616,11 +621,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 {
 
                     // The cast below relies on both endpoints being point sites.
-                    // InsertSegmentToSite rejects line sites and returns null, which is then added
+                    // InsertSegmentToSite rejects line sites and returns null, which is not added
                     // to ElementList.
                     cElement = this.InsertSegment(Punkt1, Punkt2, false);
 
-                    this.ElementList.Add(cElement);
+                    if (cElement != null)
+                        this.ElementList.Add(cElement);
 
                 }
             }
@@ -828,7 +834,8 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 {
                     cElement = this.InsertSegment(Punkt1, Punkt2, false);
 
-                    this.ElementList.Add(cElement);
+                    if (cElement != null)
+                        this.ElementList.Add(cElement);
                 }
             }
 
@@ -1115,10 +1122,16 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             catch (Exception)
             {
-                // An exception leaves the graph as far as it got, with no rebuild here.
+                // An exception in a permanent insert rebuilds the graph, unless a rebuild is
+                // already running. Temporary callers rebuild themselves.
                 Trace.WriteLine("unkontrollierter Abbruch ");
+                if (!flag && !HasCrashed)
+                    NewConstruction();
                 return null;
             }
+
+            if (newPointSite == null)
+                return null;
 
             if (newSite)
             {
@@ -2454,7 +2467,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 castbranch4 = new Branch();
                 castbranch5 = new Branch();
-                ChangeRecursively(node, cedge, site, castbranch4, castbranch5, flag);
+                flag1 = ChangeRecursively(node, cedge, site, castbranch4, castbranch5, flag);
             }
             //Hier erzeuge den Neuen Graph dazu muss eine rekursive Strategie 
             // und den Neuen Knoten (Button) anlegen .Falls dies nicht gelingt
@@ -4385,7 +4398,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 // true and stops nested rebuilds.
                 HasCrashed = false;
             }
-            return !HasCrashed;
+            return cNeuesDiagramm != null;
         }
 
         /// Es wird versucht eine exakte Kopie des Voronoi-Diagram - Objectes
