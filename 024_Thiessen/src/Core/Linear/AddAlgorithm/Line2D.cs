@@ -140,17 +140,17 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         }
 
         /// <summary>
-        /// The rectangle spans x..x+w and y..y+h. An edge crossing is judged only by the one-sided
-        /// IntersectsLine test against each edge's infinite line.
+        /// The rectangle spans x..x+w and y..y+h. An edge crossing requires the segment and the
+        /// edge each to separate the other's endpoints.
         /// </summary>
         public bool IntersectsRectangle(double x, double y, double w, double h) {
             if (Start.IsInsideRectangle(x, y, w, h) || End.IsInsideRectangle(x, y, w, h)) {
                 return true;
             }
-            bool intersectsTop = IntersectsLine(x, y, x + w, y);
-            bool intersectsLeft = IntersectsLine(x, y, x, y + h);
-            bool intersectsRight = IntersectsLine(x + w, y, x + w, y + h);
-            bool intersectsBottom = IntersectsLine(x, y + h, x + w, y + h);
+            bool intersectsTop = IntersectsLine(x, y, x + w, y) && new Line2D(x, y, x + w, y).IntersectsLine(this);
+            bool intersectsLeft = IntersectsLine(x, y, x, y + h) && new Line2D(x, y, x, y + h).IntersectsLine(this);
+            bool intersectsRight = IntersectsLine(x + w, y, x + w, y + h) && new Line2D(x + w, y, x + w, y + h).IntersectsLine(this);
+            bool intersectsBottom = IntersectsLine(x, y + h, x + w, y + h) && new Line2D(x, y + h, x + w, y + h).IntersectsLine(this);
             return intersectsTop || intersectsLeft || intersectsRight || intersectsBottom;
         }
 
@@ -254,7 +254,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             // kept. The yMax and xMin edges are only tried while a slot is free.
             Point2D[] intersections_points = new Point2D[2];
             int index = 0;
-            if (this.IntersectsLine(xMin, yMin, xMax, yMin))
+            if (this.IntersectsLine(xMin, yMin, xMax, yMin) && new Line2D(xMin, yMin, xMax, yMin).IntersectsLine(this))
             {
                 // Schnittpunkt liegt Oben
                 double x = pointsX[1]
@@ -266,7 +266,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             }
 
-            if (this.IntersectsLine(xMax, yMin, xMax, yMax))
+            if (this.IntersectsLine(xMax, yMin, xMax, yMax) && new Line2D(xMax, yMin, xMax, yMax).IntersectsLine(this))
             {
                 // Schnittunkt liegt rechts
                 double y = pointsY[1]
@@ -277,7 +277,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             }
             if (index < 2)
-                if (this.IntersectsLine(xMin, yMax, xMax, yMax))
+                if (this.IntersectsLine(xMin, yMax, xMax, yMax) && new Line2D(xMin, yMax, xMax, yMax).IntersectsLine(this))
                 {
                     // Schnittpunkt liegt unten
                     double x = pointsX[1]
@@ -289,7 +289,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             if (index < 2)
             {
-                if (this.IntersectsLine(xMin, yMin, xMin, yMax))
+                if (this.IntersectsLine(xMin, yMin, xMin, yMax) && new Line2D(xMin, yMin, xMin, yMax).IntersectsLine(this))
                 {
                     // Schnitt links
                     double y = pointsY[1]
