@@ -225,7 +225,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// <summary>
         /// Nulls and repeated references are skipped and the rest are packed from slot 0. Passing
         /// (a, null, a) stores only a, and TotalNumber becomes 1. Slots at or beyond the new
-        /// TotalNumber are not cleared.
+        /// TotalNumber are cleared.
         /// </summary>
         public void SetEdgeReferences(Edge edge1, Edge edge2, Edge edge3)
         {
@@ -244,6 +244,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 this.Edges[this.TotalNumber] = edge3;
                 this.TotalNumber++;
+            }
+            for (int i = this.TotalNumber; i < 3; i++)
+            {
+                this.Edges[i] = null;
             }
         }
 
