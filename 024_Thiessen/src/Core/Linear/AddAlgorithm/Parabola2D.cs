@@ -697,7 +697,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             if (Math.Abs(aux) <= EPSILON)
             {
                 var xlin = 2 * r * -(fpit / ipit);
-                var ylin = r * (1 - (fpit * fpit) / (ipit * ipit));
+                var ylin = r * (1 + (fpit * fpit) / (ipit * ipit));
                 var res = new Point2D[1];
                 res[0] = new Point2D(cpX + ylin * rx + xlin * ry, cpY + ylin * ry - xlin * rx);
                 return res;
@@ -844,12 +844,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             double p1y = LineStartY + (LineEndY - LineStartY) * u;
             double dpcp, d;
 
-            double px = FocusX - 2.0 * RadiusX;
-            double py = FocusY;
+            double px = FocusX - 2.0 * Radius * RadiusX;
+            double py = FocusY - 2.0 * Radius * RadiusY;
             double rx = RadiusX;
             double ry = RadiusY;
 
-            dpcp = Parabola2D.Distance(px, px, p1x, p1y);
+            dpcp = Parabola2D.Distance(px, py, p1x, p1y);
             d = 0.25 * dpcp * dpcp / Radius + Radius;
             var p = new Point2D(p1x + d * rx, p1y + d * ry);
             return p;
