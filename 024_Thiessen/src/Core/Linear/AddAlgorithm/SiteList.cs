@@ -18,23 +18,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
 
             foreach (var csite in this) {
                 if (csite == null) continue;
-                // The first non-null site is the starting candidate even if its distance is a
-                // negative error code or its stripe check would fail.
-                if (flag) {
-                    site = csite;
-                    d = csite.Distance(point);
-                    flag = false;
-                }
+                // The first site that passes the distance and stripe checks is the starting
+                // candidate.
                 var d1 = csite.Distance(point);
                 // Ties keep the earlier site, because only a strictly smaller distance replaces
                 // it.
-                if (d1 < 0.0D || !(d1 < d)) continue;
+                if (d1 < 0.0D || !(flag || d1 < d)) continue;
                 // A segment only counts when the point lies in its perpendicular stripe, so it
                 // cannot win by distance to the segment's extension alone.
                 if (!csite.IsPointSite() &&
                     !ThiessenUtils.IsPointInLineStripe(point, (Line2D)csite.Position)) continue;
                 site = csite;
                 d = d1;
+                flag = false;
             }
             return site;
         }
