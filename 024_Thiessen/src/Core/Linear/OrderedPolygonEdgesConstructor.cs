@@ -162,9 +162,9 @@ namespace Thiessen.Core.Linear
                                 {
                                     minDistance = minDistanceLocal;
                                     indexToConnect = i;
-                                    // The flags record which endpoint pair won. Every branch below
-                                    // only prepends or appends the part in its stored order, so
-                                    // checkStart does not change the result.
+                                    // The flags record which endpoint pair won. The branches below
+                                    // take the part in stored or reversed order so that the
+                                    // nearest endpoints end up adjacent.
                                     checkStart = (minDistanceLocal == distance1) || (minDistanceLocal == distance4);
                                     indexToConnectForEnd = (minDistanceLocal == distance2) || (minDistanceLocal == distance1);
                                 }
@@ -182,12 +182,12 @@ namespace Thiessen.Core.Linear
                                     }
                                     else
                                     {
-                                        currentPolygonOrderedVertices.Insert(0, currnetPolygonForConnect[i]);
+                                        currentPolygonOrderedVertices.Insert(0, currnetPolygonForConnect[currnetPolygonForConnect.Count - 1 - i]);
                                     }
                                 }
                                 else if (checkStart)
                                 {
-                                    currentPolygonOrderedVertices.Add(currnetPolygonForConnect[i]);
+                                    currentPolygonOrderedVertices.Add(currnetPolygonForConnect[currnetPolygonForConnect.Count - 1 - i]);
                                 }
                                 else
                                 {
