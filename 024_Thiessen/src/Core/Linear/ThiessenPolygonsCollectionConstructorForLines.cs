@@ -117,8 +117,8 @@ namespace Thiessen.Core.Linear
             
             boundaryPolygonCopy.Simplify();
             var simplifiedBondaryCopy = boundaryPolygonCopy.CreateClone<IEnginePolygon>();
-            // The extent is computed in the calculation reference, while clipping below uses the
-            // unprojected simplified copy.
+            // The extent is computed in the calculation reference, and clipping below uses the
+            // same projected simplified copy.
             simplifiedBondaryCopy.Project(CalculationSpatialReference);
 
             var modelExtent = CalculateModelExtent(thiessenLineCollection, simplifiedBondaryCopy.ShapeExtent);
@@ -128,7 +128,7 @@ namespace Thiessen.Core.Linear
             // Construct polygon group (several polygons form one pair of points)
             // Iterate for every input line and their paired 2 points
             // Join separate polygon if its line presents several polygons or several ouput polygons
-            var unjoinablePolygonCollectionsForEachLine = CollectUnjoinablePolygonCollectionsForEachLine(boundaryPolygonCopy, voronoiDiagramsBySegments);
+            var unjoinablePolygonCollectionsForEachLine = CollectUnjoinablePolygonCollectionsForEachLine(simplifiedBondaryCopy, voronoiDiagramsBySegments);
 
             // Join several polygons to one polygon by one input feature (input line with two separate points)
             JoinPolygonsByConnectionPoints(polygonCollection, unjoinablePolygonCollectionsForEachLine);
