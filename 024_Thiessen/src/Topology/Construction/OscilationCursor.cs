@@ -163,7 +163,7 @@ namespace Thiessen.Topology.Construction
                 double currentTolerance = System.Math.Max(connectingLine.GetDistanceFromPoint(c.X, c.Y),
                     connectingLine.GetDistanceFromPoint(n.X, n.Y));
                 double dist = FortuneComputation.Dist(intersectionX, intersectionY, connectingLine.StartX, connectingLine.StartY);
-                if (dist - refLength > OscilationTolerance)
+                if (dist - refLength > OscilationTolerance || dist < refLength)
                     return false;
                 if (dist - refLength >= 4 * currentTolerance) return false;
                 refLength = dist;
@@ -175,7 +175,7 @@ namespace Thiessen.Topology.Construction
             double currentTolerance1 = System.Math.Max(connectingLine.GetDistanceFromPoint(fc.X, fc.Y),
                 connectingLine.GetDistanceFromPoint(fn.X, fn.Y));
 
-            if (dist1 - refLength > OscilationTolerance)
+            if (dist1 - refLength > OscilationTolerance || dist1 < refLength)
                 return false;
             if (dist1 - refLength >= 4 * currentTolerance1) return false;
             return true;
