@@ -215,7 +215,7 @@ namespace Thiessen.Topology
 				i++;
 			}
 
-            return replacement;
+            return equivalentEdge;
         }
 
         private ISimpleTopologyEdge ReplaceCurrentEdge(ISimpleTopologyEdge edge, ISimpleTopologyEdge replacement)
