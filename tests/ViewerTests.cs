@@ -115,6 +115,21 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ChartPaddingStartsAtTheFirstValueOnceTheFilterIsCleared()
+        {
+            var t0 = new DateTime(2020, 1, 1, 0, 0, 0);
+            var werte = Enumerable.Range(0, 5).Select(i => new EvdaniaKeyValuePair<DateTime, double?>(t0.AddMinutes(5 * i), i)).ToList();
+            var list = new PelraRoBindingList(werte, 5);
+            list.SetFilter(t0.AddMinutes(60), t0.AddMinutes(120));
+            list.ClearFilter();
+
+            var chart = list.GetChartList();
+
+            Assert.Equal(20, chart.Count);
+            Assert.Equal(t0, chart[0].Key);
+        }
+
+        [Fact]
         public void RainFileImportMergesValuesAndReportsTimesOffTheGrid()
         {
             string file = Path.Combine(Path.GetTempPath(), "regen_" + Guid.NewGuid().ToString("N") + ".txt");
