@@ -19,8 +19,8 @@ using static FOG.Tests.NetworkEditingTests;
 namespace FOG.Tests
 {
     /// <summary>
-    /// Creating a project through the repository of the started extension (job 6), cutting a project to a smaller
-    /// one (job 9).
+    /// Creating a project through the repository of the started extension, cutting a project to a smaller
+    /// one.
     /// </summary>
     [Collection("Host")]
     public class ProjectRepositoryTests
