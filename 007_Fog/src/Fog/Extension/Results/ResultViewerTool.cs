@@ -196,10 +196,10 @@ namespace Fog.Extension.Results
 	        if (list.Count == 1)
 	            return list[0].ID;
 
-	        var s = new FOGObjectNameSelection();
-	        s.Add(list);
+	        var nameSelection = new FOGObjectNameSelection();
+	        nameSelection.Add(list);
 
-	        using (var idDialog = new FOGIntermediateIdentifyForm(CurrentProject, s))
+	        using (var idDialog = new FOGIntermediateIdentifyForm(CurrentProject, nameSelection))
 	        {
 	            idDialog.Text = ChooseSingleElementDialogCaption;
 	            if (idDialog.ShowDialog(Context.ApplicationWnd) != DialogResult.OK)
