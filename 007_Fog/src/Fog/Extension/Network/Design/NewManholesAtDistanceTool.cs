@@ -316,8 +316,7 @@ namespace Fog.Extension.Network.Design
             IPoint resultPoint = GeometryUtils.CreatePoint(0, 0, calcSR);
             projectedLine.QueryPoint(esriSegmentExtension.esriExtendTangents, distInSrCalcUnits, false, resultPoint);
 
-            mousePointInFocusMap = resultPoint.CreateCopy().Project(Context.FocusMap);
-            return mousePointInFocusMap;
+            return resultPoint.CreateCopy().Project(Context.FocusMap);
         }
 
         private double GetDistanceInCalculationSpatialReferenceUnits()
