@@ -2706,8 +2706,7 @@ namespace FOG.Common
         public static IRasterWorkspaceEx OpenGeodatabaseBasedRaterWorkspace(string path)
         {
             object workspace = OpenWorkspaceFromFile(path, WorkspaceType.FileBased);
-            var result = workspace as IRasterWorkspaceEx;
-            return result;
+            return workspace as IRasterWorkspaceEx;
         }
 
         /// <summary>
@@ -4320,8 +4319,7 @@ namespace FOG.Common
         {
             var queryFilter = new SpatialFilterClass { Geometry = searchGeometry, GeometryField = featureClass.ShapeFieldName, SpatialRel = spatialRelation, WhereClause = whereClause };
 
-            IFeatureCursor resultCursor = featureClass.Search(queryFilter, false);
-            return resultCursor;
+            return featureClass.Search(queryFilter, false);
         }
     }
 }

@@ -86,8 +86,7 @@ namespace FOG.Common
         /// <returns>The instance of the geometry environment</returns>
         public static IGeometryEnvironment GetGeometryEnvironment()
         {
-            var fact = (IGeometryEnvironment)new GeometryEnvironmentClass();
-            return fact;
+            return (IGeometryEnvironment)new GeometryEnvironmentClass();
         }
 
         /// <summary>
@@ -2399,8 +2398,7 @@ namespace FOG.Common
         /// </returns>
         public static ISpatialReferenceFactory GetSpatialReferenceFactory()
         {
-            var fact = (ISpatialReferenceFactory)new SpatialReferenceEnvironmentClass();
-            return fact;
+            return (ISpatialReferenceFactory)new SpatialReferenceEnvironmentClass();
         }
 
         /// <summary>

@@ -455,22 +455,19 @@ namespace FOG.Common
         public bool ExistElements()
         {
             // Stops at the first element, so this does not walk the whole container.
-            bool result = GetElements().Any();
-            return result;
+            return GetElements().Any();
         }
 
         public bool ExistElements(string type)
         {
             // Only elements that implement IElementProperties can match a type. The comparison is
             // ordinal and case-sensitive.
-            bool result = GetElements().OfType<IElementProperties>().Any(elementProperties => elementProperties.Type == type);
-            return result;
+            return GetElements().OfType<IElementProperties>().Any(elementProperties => elementProperties.Type == type);
         }
 
         public int GetElementCount()
         {
-            int result = GetElements().Count();
-            return result;
+            return GetElements().Count();
         }
 
         public int GetElementCount(string type)
@@ -531,8 +528,7 @@ namespace FOG.Common
             }
             int x, y;
             ActiveView.ScreenDisplay.DisplayTransformation.FromMapPoint(point, out x, out y);
-            var result = new System.Drawing.Point(x, y);
-            return result;
+            return new System.Drawing.Point(x, y);
         }
 
         /// <summary>
@@ -868,8 +864,7 @@ namespace FOG.Common
             {
                 throw new ArgumentNullException("featureLayer");
             }
-            bool result = ((IEditLayers)m_appContext.Editor).IsEditable(featureLayer);
-            return result;
+            return ((IEditLayers)m_appContext.Editor).IsEditable(featureLayer);
         }
 
         public IList<IWorkspace> GetWorkspaces(IWorkspace workspaceToExclude)

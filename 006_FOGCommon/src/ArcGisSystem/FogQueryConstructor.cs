@@ -23,8 +23,7 @@ namespace FOG.Common.ArcGisSystem
         /// </summary>
         public static String MakeFieldsList(params String[] fieldNames)
         {
-            String res = String.Join(",", fieldNames);
-            return res;
+            return String.Join(",", fieldNames);
         }
 
         /// <summary>

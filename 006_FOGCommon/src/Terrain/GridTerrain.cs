@@ -388,8 +388,7 @@ namespace FOG.Common.Terrain
             {
                 throw new InvalidOperationException("Pixel block doesn't support this point");
             }
-            double result = z / distancesSum;
-            return result;
+            return z / distancesSum;
         }
 
         private IEnumerable<GridPoint> GetNeighbourGridPoints(double row, double column, GridPixelBlock pixelBlock)

@@ -22,14 +22,12 @@ namespace FOG.Common.Utilities {
 
 		public IEnumerable<T> Load() {
 			var container = GetContainer();
-			var resultEnumerable = container.GetExportedValues<T>();
-			return resultEnumerable;
+			return container.GetExportedValues<T>();
 		}
 
 		public IEnumerable<T> LoadByContract(string contractName) {
 			var container = GetContainer();
-			var resultEnumerable = container.GetExportedValues<T>(contractName);
-			return resultEnumerable;
+			return container.GetExportedValues<T>(contractName);
 		}
 
 		private CompositionContainer GetContainer() {
@@ -44,8 +42,7 @@ namespace FOG.Common.Utilities {
 					Trace.WriteLine("Available applications loading: " + ex);
 				}
 			}
-			var container = new CompositionContainer(catalog);
-			return container;
+			return new CompositionContainer(catalog);
 		}
 	}
 }

@@ -145,8 +145,7 @@ namespace FOG.Common.Utilities
         /// <returns>Activated COM object</returns>
         private static IExport InstantiateInternalExporter()
         {
-            var exporter = (IExport)new ExportPDFClass();
-            return exporter;
+            return (IExport)new ExportPDFClass();
         }
 
         #region Nested types
