@@ -36,15 +36,15 @@ namespace FOG.GraphControls.ConstructPrimitive
         /// <returns></returns>
         public bool AcceptChanges()
         {
-            bool flag = true;
+            bool allAccepted = true;
             for (int i = 0; i < m_objects.Count; i++)
             {
                 // Only changed items are touched. The result is false if any of them fails, and
                 // the loop still processes the rest.
                 if (m_objects[i].IsChanged)
-                    flag &= m_objects[i].AcceptChanges();
+                    allAccepted &= m_objects[i].AcceptChanges();
             }
-            return flag;
+            return allAccepted;
         }
 
         /// <summary>
@@ -53,15 +53,15 @@ namespace FOG.GraphControls.ConstructPrimitive
         /// <returns></returns>
         public bool DeclineChanges()
         {
-            bool flag = true;
+            bool allDeclined = true;
             for (int i = 0; i < m_objects.Count; i++)
             {
                 // Declining stops at nothing: every changed item is reverted even after one
                 // returns false.
                 if (m_objects[i].IsChanged)
-                    flag &= m_objects[i].DeclineChanges();
+                    allDeclined &= m_objects[i].DeclineChanges();
             }
-            return flag;
+            return allDeclined;
         }
 
         /// <summary>

@@ -76,13 +76,13 @@ namespace FOG.GraphControls.ConstructPrimitive
         /// <returns></returns>
         public bool AcceptChanges()
         {
-            bool flag = true;
+            bool allAccepted = true;
             for (int i = 0; i < m_objects.Count; i++)
             {
                 if (m_objects[i].IsChanged)
-                    flag &= m_objects[i].AcceptChanges();
+                    allAccepted &= m_objects[i].AcceptChanges();
             }
-            return flag;
+            return allAccepted;
         }
 
         /// <summary>
@@ -91,13 +91,13 @@ namespace FOG.GraphControls.ConstructPrimitive
         /// <returns></returns>
         public bool DeclineChanges()
         {
-            bool flag = true;
+            bool allDeclined = true;
             for (int i = 0; i < m_objects.Count; i++)
             {
                 if (m_objects[i].IsChanged)
-                    flag &= m_objects[i].DeclineChanges();
+                    allDeclined &= m_objects[i].DeclineChanges();
             }
-            return flag;
+            return allDeclined;
         }
 
         /// <summary>
