@@ -468,8 +468,7 @@ namespace FOG.GraphControls
 			else
 			{
 				var spatialOperator = this.ClipEnvelope as IRelationalOperator;
-				bool result = spatialOperator.Contains(point);
-				return result;
+				return spatialOperator.Contains(point);
 			}
 		}
 
@@ -714,8 +713,7 @@ namespace FOG.GraphControls
 			var color = CreateColor(rgbColor);
 			// Measurement symbols are always centred and unrotated. Callers that need rotation
 			// apply the angle afterwards.
-			var result = GraphicalUtils.CreateTextSymbol(font, color, esriTextHorizontalAlignment.esriTHACenter, esriTextVerticalAlignment.esriTVACenter);
-			return result;
+			return GraphicalUtils.CreateTextSymbol(font, color, esriTextHorizontalAlignment.esriTHACenter, esriTextVerticalAlignment.esriTVACenter);
 		}
 
 		protected IMarkerSymbol ConvertToMarkerSymbol(int symbolSize, IFOGLineSetting setting)

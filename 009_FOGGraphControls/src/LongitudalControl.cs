@@ -377,8 +377,7 @@ namespace FOG.GraphControls
         {
             coefficient = 1;
             // The coefficient is reset first because GetRestrictSize takes it by ref.
-            Size retValue = GetRestrictSize(GetWorkArea().Size, size, ref coefficient);
-            return retValue;
+            return GetRestrictSize(GetWorkArea().Size, size, ref coefficient);
         }
 
         public FogChartToolCode Mode

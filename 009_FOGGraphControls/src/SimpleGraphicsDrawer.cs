@@ -465,8 +465,7 @@ namespace FOG.GraphControls
             int x = GetTextNearCoordinate(location.X, width, stringFormat.Alignment);
             int y = GetTextNearCoordinate(location.Y, height, stringFormat.LineAlignment);
 
-            Rectangle result = new Rectangle(x, y, textSize.Width, textSize.Height);
-            return result;
+            return new Rectangle(x, y, textSize.Width, textSize.Height);
         }
 
         /// <summary>
@@ -553,8 +552,7 @@ namespace FOG.GraphControls
             double bb3 = Math.Abs(bb1 * Math.Cos(angleInDegrees * Math.PI / 180)) + Math.Abs(bb2 * Math.Cos((angleInDegrees - 90) * Math.PI / 180));
             double bb4 = Math.Abs(bb1 * Math.Sin(angleInDegrees * Math.PI / 180)) + Math.Abs(bb2 * Math.Sin((angleInDegrees - 90) * Math.PI / 180));
 
-            Size result = new Size((int)bb3, (int)bb4);
-            return result;
+            return new Size((int)bb3, (int)bb4);
         }
 
         /// <summary>

@@ -267,8 +267,7 @@ namespace FOG.GraphControls.Settings
             int red = m_randomObject.Next(255);
             int green = m_randomObject.Next(255);
             int blue = m_randomObject.Next(255);
-            Color result = Color.FromArgb(red, green, blue);
-            return result;
+            return Color.FromArgb(red, green, blue);
         }
 
         /// <summary>
