@@ -336,34 +336,34 @@ namespace FOG.Common
             screenDisplay.SetSymbol(symbol);
             foreach (IGeometry geom in geometries)
             {
-                IGeometry geom2 = geom;
+                IGeometry drawnGeometry = geom;
                 // In an unknown coordinate system no projection can reconcile units, so the
                 // coordinates are rescaled around the origin by the inverse of the
                 // map-unit-to-meter factor. A copy is scaled, so the caller's geometry stays
                 // unchanged.
-                if (geom2.SpatialReference is IUnknownCoordinateSystem && Units != esriUnits.esriMeters)
+                if (drawnGeometry.SpatialReference is IUnknownCoordinateSystem && Units != esriUnits.esriMeters)
                 {
-                    geom2 = GeometryUtils.CreateCopy(geom2);
+                    drawnGeometry = GeometryUtils.CreateCopy(drawnGeometry);
                     // Значения координат геометрии необходимо отобразить так, будто карта в метрах (так, как задумал разработчик).
                     double factor = 1 / CommonUtils.ConvertUnit(1, Units, esriUnits.esriMeters);
-                    ((ITransform2D)geom2).Scale(GeometryUtils.CreatePoint(0, 0, geom2.SpatialReference), factor, factor);
+                    ((ITransform2D)drawnGeometry).Scale(GeometryUtils.CreatePoint(0, 0, drawnGeometry.SpatialReference), factor, factor);
                 }
-                switch (geom2.GeometryType)
+                switch (drawnGeometry.GeometryType)
                 {
                     case esriGeometryType.esriGeometryEnvelope:
-                        screenDisplay.DrawRectangle((IEnvelope)geom2);
+                        screenDisplay.DrawRectangle((IEnvelope)drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryMultipoint:
-                        screenDisplay.DrawMultipoint(geom2);
+                        screenDisplay.DrawMultipoint(drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryPoint:
-                        screenDisplay.DrawPoint(geom2);
+                        screenDisplay.DrawPoint(drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryPolygon:
-                        screenDisplay.DrawPolygon(geom2);
+                        screenDisplay.DrawPolygon(drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryPolyline:
-                        screenDisplay.DrawPolyline(geom2);
+                        screenDisplay.DrawPolyline(drawnGeometry);
                         break;
                 }
             }

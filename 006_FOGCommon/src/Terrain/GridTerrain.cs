@@ -281,10 +281,10 @@ namespace FOG.Common.Terrain
 
         public double GetValue(double x, double y)
         {
-            double y1 = double.NaN;
+            double value = double.NaN;
             if (m_raster == null)
             {
-                return y1;
+                return value;
             }
 
             // try to use pixel blocks to obtain values
@@ -300,15 +300,15 @@ namespace FOG.Common.Terrain
                     block.SetTopLeftXy(m_rasterXMin, m_rasterYMax - m_cellHeight * cursor.TopLeft.Y);
                     if (block.ContainsPoint(point.X, point.Y)) // if the point is in block bound
                     {
-                        y1 = GetValueOfPointInBlock(x, y, block);
+                        value = GetValueOfPointInBlock(x, y, block);
                     }
-                } while (cursor.Next() && double.IsNaN(y1));
+                } while (cursor.Next() && double.IsNaN(value));
             }
             finally
             {
                 Marshal.ReleaseComObject(cursor);
             }
-            return y1;
+            return value;
         }
 
         /// <summary>
