@@ -547,12 +547,12 @@ namespace FOG.GraphControls
         /// </summary>
         private static Size GetRotatedSize(Size sourceSize, double angleInDegrees)
         {
-            double bb1 = sourceSize.Width;
-            double bb2 = sourceSize.Height;
-            double bb3 = Math.Abs(bb1 * Math.Cos(angleInDegrees * Math.PI / 180)) + Math.Abs(bb2 * Math.Cos((angleInDegrees - 90) * Math.PI / 180));
-            double bb4 = Math.Abs(bb1 * Math.Sin(angleInDegrees * Math.PI / 180)) + Math.Abs(bb2 * Math.Sin((angleInDegrees - 90) * Math.PI / 180));
+            double width = sourceSize.Width;
+            double height = sourceSize.Height;
+            double rotatedWidth = Math.Abs(width * Math.Cos(angleInDegrees * Math.PI / 180)) + Math.Abs(height * Math.Cos((angleInDegrees - 90) * Math.PI / 180));
+            double rotatedHeight = Math.Abs(width * Math.Sin(angleInDegrees * Math.PI / 180)) + Math.Abs(height * Math.Sin((angleInDegrees - 90) * Math.PI / 180));
 
-            return new Size((int)bb3, (int)bb4);
+            return new Size((int)rotatedWidth, (int)rotatedHeight);
         }
 
         /// <summary>

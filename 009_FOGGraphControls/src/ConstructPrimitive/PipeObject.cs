@@ -655,9 +655,9 @@ namespace FOG.GraphControls.ConstructPrimitive
 
             // The backing fields are swapped directly. Going through the setters would let the
             // first assignment overwrite a pending copy before the second could be read.
-            var l = m_toLevel;
+            var level = m_toLevel;
             m_toLevel = m_fromLevel;
-            m_fromLevel = l;
+            m_fromLevel = level;
 
             var angle = ToGeometryAngle;
             ToGeometryAngle = FromGeometryAngle;
@@ -667,13 +667,13 @@ namespace FOG.GraphControls.ConstructPrimitive
             m_toLevelStatus = m_fromLevelStatus;
             m_fromLevelStatus = status;
 
-            var l1 = m_toLevelChanged;
+            var pendingLevel = m_toLevelChanged;
             m_toLevelChanged = m_fromLevelChanged;
-            m_fromLevelChanged = l1;
+            m_fromLevelChanged = pendingLevel;
 
-            var status1 = m_toLevelStatusChanged;
+            var pendingStatus = m_toLevelStatusChanged;
             m_toLevelStatusChanged = m_fromLevelStatusChanged;
-            m_fromLevelStatusChanged = status1;
+            m_fromLevelStatusChanged = pendingStatus;
         }
 
         /// <summary>
