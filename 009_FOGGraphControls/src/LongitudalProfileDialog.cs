@@ -1057,7 +1057,7 @@ namespace FOG.GraphControls
 			// and they are set only here.
 			m_appContext = new ApplicationContext(application);
 
-			IFogExtension ext = (IFogExtension)m_fogApplication.ExtensionEnvironment.GetExtension(application);
+			IFogExtension ext = m_fogApplication.ExtensionEnvironment.GetExtension(application);
 			// Assigning the project runs its setter, which loads settings for a non-null project,
 			// picks the drawer factory and re-localizes the toolbar.
 			CurrentProject = ext.ProjectRepository.CurrentProject;
@@ -1076,18 +1076,18 @@ namespace FOG.GraphControls
             // message goes straight to the base handler.
             if (m.Msg == 0x0210)
             {
-				if (((IntPtr)(m.WParam)).ToInt32() == 0x0201)
+				if (m.WParam.ToInt32() == 0x0201)
 				{
 					// When the host application window is not the foreground window, the toolbar
 					// item under the pointer is clicked directly, so the toolbar command runs from
 					// this click.
-					if (m_appContext.Application.hWnd != ((IntPtr)(CommonUtils.GetForegroundWindow())).ToInt32())
+					if (m_appContext.Application.hWnd != CommonUtils.GetForegroundWindow().ToInt32())
 					{
 						// LParam carries the point with X in the low word and Y in the high word,
 						// which Point(int) unpacks. The point is then mapped from this control's
 						// coordinates to the toolbar's.
 						System.Drawing.Point point = toolBar.PointToClient(
-							this.PointToScreen(new System.Drawing.Point(((IntPtr)(m.LParam)).ToInt32())));
+							this.PointToScreen(new System.Drawing.Point(m.LParam.ToInt32())));
 						ToolStripItem items = toolBar.GetItemAt(point);
                         if (items != null)
                         {

@@ -323,10 +323,10 @@ namespace FOG.GraphControls
         {
             if (m_workAreaSettings != null)
             {
-                checkBoxFullExtentByY.Checked = (bool)m_workAreaSettings.IsZoomFullExtentByY.Value;
-                checkBoxFullExtentByX.Checked = (bool)m_workAreaSettings.IsZoomFullExtentByX.Value;
-                checkBoxRestrictFullExtent.Checked = (bool)m_workAreaSettings.IsZoomNoValueInFullExtent.Value;
-                checkBoxRelationFactor.Checked = (bool)m_workAreaSettings.IsZoomOverHeightFactor.Value;
+                checkBoxFullExtentByY.Checked = m_workAreaSettings.IsZoomFullExtentByY.Value;
+                checkBoxFullExtentByX.Checked = m_workAreaSettings.IsZoomFullExtentByX.Value;
+                checkBoxRestrictFullExtent.Checked = m_workAreaSettings.IsZoomNoValueInFullExtent.Value;
+                checkBoxRelationFactor.Checked = m_workAreaSettings.IsZoomOverHeightFactor.Value;
                 // The stored factor is cast to int to suit the integer numeric control.
                 numRelationFactor.Value = (int)m_workAreaSettings.ValueZoomOverHeightFactor.Value;
 
@@ -442,29 +442,29 @@ namespace FOG.GraphControls
         private void LoadAxisGridPage()
         {
             //горизонтальная ось
-            checkBoxShowHorizontalAxis.Checked = (bool)m_axisXSetting.IsVisible.Value;
-            checkBoxMajorMarksByX.Checked = (bool)m_axisXSetting.AxisRuler.IsDrawMajorMarks.Value;
-            checkBoxMinorMarksByX.Checked = (bool)m_axisXSetting.AxisRuler.IsDrawMinorMarks.Value;
-            checkBoxValuesByX.Checked = (bool)m_axisXSetting.AxisRuler.IsDrawValues.Value;
-            checkBoxUnitsByX.Checked = (bool)m_axisXSetting.AxisRuler.IsDrawUnits.Value;
+            checkBoxShowHorizontalAxis.Checked = m_axisXSetting.IsVisible.Value;
+            checkBoxMajorMarksByX.Checked = m_axisXSetting.AxisRuler.IsDrawMajorMarks.Value;
+            checkBoxMinorMarksByX.Checked = m_axisXSetting.AxisRuler.IsDrawMinorMarks.Value;
+            checkBoxValuesByX.Checked = m_axisXSetting.AxisRuler.IsDrawValues.Value;
+            checkBoxUnitsByX.Checked = m_axisXSetting.AxisRuler.IsDrawUnits.Value;
             fontSettingsHorizontalAxis.Font4Edit = m_axisXSetting.AxisRuler.Text.Font.Font;
 
             //вертикальная ось
-            checkBoxShowVerticalAxis.Checked = (bool)m_axisYSetting.IsVisible.Value;
-            checkBoxMajorMarksByY.Checked = (bool)m_axisYSetting.AxisRuler.IsDrawMajorMarks.Value;
-            checkBoxMinorMarksByY.Checked = (bool)m_axisYSetting.AxisRuler.IsDrawMinorMarks.Value;
-            checkBoxValuesByY.Checked = (bool)m_axisYSetting.AxisRuler.IsDrawValues.Value;
-            checkBoxUnitsByY.Checked = (bool)m_axisYSetting.AxisRuler.IsDrawUnits.Value;
+            checkBoxShowVerticalAxis.Checked = m_axisYSetting.IsVisible.Value;
+            checkBoxMajorMarksByY.Checked = m_axisYSetting.AxisRuler.IsDrawMajorMarks.Value;
+            checkBoxMinorMarksByY.Checked = m_axisYSetting.AxisRuler.IsDrawMinorMarks.Value;
+            checkBoxValuesByY.Checked = m_axisYSetting.AxisRuler.IsDrawValues.Value;
+            checkBoxUnitsByY.Checked = m_axisYSetting.AxisRuler.IsDrawUnits.Value;
             fontSettingsVerticalAxis.Font4Edit = m_axisYSetting.AxisRuler.Text.Font.Font;
 
             //сетка
-            checkBoxGridlinesByX.Checked = (bool)m_settingBackgroundArea.IsVisibleLineX.Value;
-            checkBoxGridlinesByY.Checked = (bool)m_settingBackgroundArea.IsVisibleLineY.Value;
+            checkBoxGridlinesByX.Checked = m_settingBackgroundArea.IsVisibleLineX.Value;
+            checkBoxGridlinesByY.Checked = m_settingBackgroundArea.IsVisibleLineY.Value;
 
-            checkBoxMinorGridlinesByX.Checked = (bool)m_settingBackgroundArea.IsDrawMarkLineX.Value;
-            checkBoxMinorGridlinesByY.Checked = (bool)m_settingBackgroundArea.IsDrawMarkLineY.Value;
-            checkBoxMajorGridlinesByX.Checked = (bool)m_settingBackgroundArea.IsDrawSignedMarkLineX.Value;
-            checkBoxMajorGridlinesByY.Checked = (bool)m_settingBackgroundArea.IsDrawSignedMarkLineY.Value;
+            checkBoxMinorGridlinesByX.Checked = m_settingBackgroundArea.IsDrawMarkLineX.Value;
+            checkBoxMinorGridlinesByY.Checked = m_settingBackgroundArea.IsDrawMarkLineY.Value;
+            checkBoxMajorGridlinesByX.Checked = m_settingBackgroundArea.IsDrawSignedMarkLineX.Value;
+            checkBoxMajorGridlinesByY.Checked = m_settingBackgroundArea.IsDrawSignedMarkLineY.Value;
 
             lineSettingGridlinesMinorByX.Settings = m_settingBackgroundArea.MarkLineX;
             lineSettingGridlinesMinorByY.Settings = m_settingBackgroundArea.MarkLineY;

@@ -38,7 +38,7 @@ namespace FOG.GraphControls.Controls
         public void Initialize(IFogApplication fogApplication, IApplication application)
         {
             m_appContext = new ApplicationContext(application);
-            m_fogExtension = (IFogExtension)fogApplication.ExtensionEnvironment.GetExtension(application);
+            m_fogExtension = fogApplication.ExtensionEnvironment.GetExtension(application);
             m_fogExtension.ButtonManager.AddControl(this);
             PerformProjectIndependentControlInitialization();
         }
