@@ -2346,7 +2346,7 @@ namespace FOG.Common
                     // geodatabase and uses IRasterWorkspaceEx.
                     rasterWorkspaceEx = OpenGeodatabaseBasedRaterWorkspace(sourceRasterWorkspacePath);
                     IRasterDataset rasterDatasetEx =
-                        ((IRasterWorkspaceEx)rasterWorkspaceEx).OpenRasterDataset(sourceRasterName);
+                        rasterWorkspaceEx.OpenRasterDataset(sourceRasterName);
 
                     return rasterDatasetEx; 
                 }

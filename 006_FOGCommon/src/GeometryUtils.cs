@@ -3267,7 +3267,7 @@ namespace FOG.Common
             for (int i = 0; i < exteriorRings.GeometryCount; ++i)
             {
                 IGeometry ring = exteriorRings.get_Geometry(i);
-                IGeometryBag innerRings = (IGeometryBag)polygon.get_InteriorRingBag((IRing)ring);
+                IGeometryBag innerRings = polygon.get_InteriorRingBag((IRing)ring);
                 IGeometryCollection innerRingCollection = innerRings as IGeometryCollection;
 
                 interiorRings.AddGeometryCollection(innerRingCollection);

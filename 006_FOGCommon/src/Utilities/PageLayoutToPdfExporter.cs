@@ -59,7 +59,7 @@ namespace FOG.Common.Utilities
             }
 
             // Instantiate PDF exporter class
-            var exporter = (IExport)InstantiateInternalExporter();
+            var exporter = InstantiateInternalExporter();
             IMxDocument mxDoc = m_appContext.MxDocument;
             IPageLayout pageLayout = mxDoc.PageLayout;
             var mapActiveView = (IActiveView)mxDoc.FocusMap;
@@ -120,7 +120,7 @@ namespace FOG.Common.Utilities
                 Thread.Sleep(200);
 
                 // Draws the layout into the exporter's device context over the scaled frame.
-                layoutActiveView.Output(hDC, (int)exportDpi, ref rectInPixels, null, trackCancel);
+                layoutActiveView.Output(hDC, exportDpi, ref rectInPixels, null, trackCancel);
             }
             finally
             {
