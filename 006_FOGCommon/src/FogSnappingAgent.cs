@@ -59,7 +59,7 @@ namespace FOG.Common
             SaveOriginalSnapToleranceData();
             // Pixel tolerance of 20, the same value as TOLERANCE, which ProjectSnappingTolerance
             // converts to map units.
-            m_snappingEnvironment.SetSnapTolerance(20, esriSnapToleranceUnits.esriSnapTolerancePixels);
+            m_snappingEnvironment.SetSnapTolerance(TOLERANCE, esriSnapToleranceUnits.esriSnapTolerancePixels);
         }
 
         private void SaveOriginalSnapToleranceData()
