@@ -279,8 +279,8 @@ namespace FOG.Common
         {
             try
             {
-                Object retObject = defaultValue;
-                Object tmpObject = defaultValue;
+                Object boxedDefault = defaultValue;
+                Object converted = defaultValue;
 
                 ////we can't covert know types
                 if (type.IsInstanceOfType(value))
@@ -289,15 +289,15 @@ namespace FOG.Common
                 // The casts of defaultValue throw when its type does not match the requested type.
                 // The catch below then returns defaultValue as it is.
                 if (type.Equals(typeof(short)))
-                    tmpObject = FogValuesConverter.ToShort(value, (short)retObject);
+                    converted = FogValuesConverter.ToShort(value, (short)boxedDefault);
                 else if (type.Equals(typeof(int)))
-                    tmpObject = FogValuesConverter.ToInteger(value, (int)retObject);
+                    converted = FogValuesConverter.ToInteger(value, (int)boxedDefault);
                 else if (type.Equals(typeof(double)))
-                    tmpObject = FogValuesConverter.ToDouble(value, (double)retObject);
+                    converted = FogValuesConverter.ToDouble(value, (double)boxedDefault);
                 else if (type.Equals(typeof(bool)))
-                    tmpObject = FogValuesConverter.ToBoolean(value, (bool)retObject);
+                    converted = FogValuesConverter.ToBoolean(value, (bool)boxedDefault);
 
-                return tmpObject;
+                return converted;
             }
             catch
             {
@@ -325,29 +325,29 @@ namespace FOG.Common
                 }
 
                 // Both start as the caller's default. For a T that matches no branch below,
-                // tmpObject is never replaced and the default comes back unchanged.
-                Object retObject = defaultValue;
-                Object tmpObject = defaultValue;
+                // converted is never replaced and the default comes back unchanged.
+                Object boxedDefault = defaultValue;
+                Object converted = defaultValue;
 
                 //we can't covert know types
                 if (value is T)
                     return (T)value;
 
                 if (typeof(T).Equals(typeof(short)))
-                    tmpObject = FogValuesConverter.ToShort(value, (short)retObject);
+                    converted = FogValuesConverter.ToShort(value, (short)boxedDefault);
                 else if (typeof(T).Equals(typeof(int)))
-                    tmpObject = FogValuesConverter.ToInteger(value, (int)retObject);
+                    converted = FogValuesConverter.ToInteger(value, (int)boxedDefault);
                 else if (typeof(T).Equals(typeof(double)))
-                    tmpObject = FogValuesConverter.ToDouble(value, (double)retObject);
+                    converted = FogValuesConverter.ToDouble(value, (double)boxedDefault);
                 else if (typeof(T).Equals(typeof(bool)))
-                    tmpObject = FogValuesConverter.ToBoolean(value, (bool)retObject);
+                    converted = FogValuesConverter.ToBoolean(value, (bool)boxedDefault);
                 else if (typeof(T).IsEnum)
-                    tmpObject = FogValuesConverter.ToEnum<T>(value, defaultValue);
+                    converted = FogValuesConverter.ToEnum<T>(value, defaultValue);
 
                 // For enum T a failed conversion yields the caller's defaultValue. Any cast
                 // failure here lands in the catch and returns
                 // defaultValue.
-                return (T)tmpObject;
+                return (T)converted;
             }
             catch
             {
