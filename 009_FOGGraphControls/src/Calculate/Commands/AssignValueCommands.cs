@@ -268,23 +268,23 @@ namespace FOG.GraphControls.Calculate.Commands
                         {
                             // MaxValue marks a side with no usable pipe end, so Math.Min picks
                             // whichever side has a value.
-                            double t = double.MaxValue;
-                            double s = double.MaxValue;
+                            double incomingPipeLevel = double.MaxValue;
+                            double outgoingPipeLevel = double.MaxValue;
 
                             if (i > 0 && GetToLevelStatusPipe(pipeArray[i - 1]) != fogMeasurementTypes.Undefined)
-                                t = GetToLevelPipe(pipeArray[i - 1]);
+                                incomingPipeLevel = GetToLevelPipe(pipeArray[i - 1]);
 
                             if (i < pipeArray.Count && GetFromLevelStatusPipe(pipeArray[i]) != fogMeasurementTypes.Undefined)
-                                s = GetFromLevelPipe(pipeArray[i]);
+                                outgoingPipeLevel = GetFromLevelPipe(pipeArray[i]);
 
                             // When both pipe ends are known the lower one wins. For example,
                             // 101.20 and 100.95 give 100.95.
-                            double val = Math.Min(t, s);
+                            double lowestPipeLevel = Math.Min(incomingPipeLevel, outgoingPipeLevel);
                             // If neither neighbouring pipe has a level, the manhole bottom is left
                             // unchanged.
-                            if (val != double.MaxValue)
+                            if (lowestPipeLevel != double.MaxValue)
                             {
-                                ChangeBottomLevelManhole(manhole, val);
+                                ChangeBottomLevelManhole(manhole, lowestPipeLevel);
                             }
                         }
                     }
