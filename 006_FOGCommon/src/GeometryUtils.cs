@@ -718,8 +718,8 @@ namespace FOG.Common
                 // instead of throwing.
                 if (Enum.IsDefined(typeof(esriGeometryType), geometryType))
                 {
-                    var factory1 = (IGeometryFactory3)Environment.Instance;
-                    factory1.CreateEmptyGeometryByType(geometryType, out newGeometry);
+                    var geometryFactory = (IGeometryFactory3)Environment.Instance;
+                    geometryFactory.CreateEmptyGeometryByType(geometryType, out newGeometry);
                     // A null reference leaves the new geometry without one, because Project does
                     // nothing on null.
                     GeometryUtils.Project(newGeometry, sr);

@@ -697,30 +697,30 @@ namespace FOG.Common
                 switch (geomType)
                 {
                     case esriGeometryType.esriGeometryPoint:
-                        ISymbol symbol1 =
+                        ISymbol pointSymbol =
                             GraphicalUtils.CreateSimpleMarkerSymbol(esriSimpleMarkerStyle.esriSMSCircle, 12,
                                 fillRgbColor, lineRgbColor, 1);
-                        screenDisplay.SetSymbol(symbol1);
+                        screenDisplay.SetSymbol(pointSymbol);
                         screenDisplay.DrawPoint(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(13);
                         break;
                     case esriGeometryType.esriGeometryMultipoint:
-                        ISymbol symbol2 =
+                        ISymbol multipointSymbol =
                             GraphicalUtils.CreateSimpleMarkerSymbol(esriSimpleMarkerStyle.esriSMSCircle, 12,
                                 fillRgbColor, lineRgbColor, 1);
-                        screenDisplay.SetSymbol(symbol2);
+                        screenDisplay.SetSymbol(multipointSymbol);
                         screenDisplay.DrawMultipoint(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(13);
                         break;
                     case esriGeometryType.esriGeometryPolyline:
-                        ISymbol symbol3 = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 4, fillRgbColor);
-                        screenDisplay.SetSymbol(symbol3);
+                        ISymbol lineSymbol = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 4, fillRgbColor);
+                        screenDisplay.SetSymbol(lineSymbol);
                         screenDisplay.DrawPolyline(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(4);
                         break;
                     case esriGeometryType.esriGeometryPolygon:
-                        ISymbol lineSymbol2 = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 2, lineRgbColor);
-                        ISymbol fillSymbol = GraphicalUtils.CreateSimpleFillSymbol(esriSimpleFillStyle.esriSFSSolid, fillRgbColor, lineSymbol2);
+                        ISymbol outlineSymbol = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 2, lineRgbColor);
+                        ISymbol fillSymbol = GraphicalUtils.CreateSimpleFillSymbol(esriSimpleFillStyle.esriSFSSolid, fillRgbColor, outlineSymbol);
                         screenDisplay.SetSymbol(fillSymbol);
                         screenDisplay.DrawPolygon(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(2);
@@ -729,45 +729,45 @@ namespace FOG.Common
                     // created once and reused. The margin is the largest one needed by any member.
                     // Empty members and members of other types are skipped.
                     case esriGeometryType.esriGeometryBag:
-                        ISymbol pointSymbol1 = null, lineSymbol1 = null, drawingFillSymbol = null;
+                        ISymbol memberPointSymbol = null, memberLineSymbol = null, drawingFillSymbol = null;
                         IGeometryCollection geomCollection = (IGeometryCollection)geometry;
                         for (int i = 0; i < geomCollection.GeometryCount; i++)
                         {
-                            IGeometry geometry2 = geomCollection.get_Geometry(i);
-                            if (!GeometryUtils.IsNullOrEmpty(geometry2))
+                            IGeometry memberGeometry = geomCollection.get_Geometry(i);
+                            if (!GeometryUtils.IsNullOrEmpty(memberGeometry))
                             {
-                                switch (geometry2.GeometryType)
+                                switch (memberGeometry.GeometryType)
                                 {
                                     case esriGeometryType.esriGeometryPoint:
-                                        if (pointSymbol1 == null)
+                                        if (memberPointSymbol == null)
                                         {
-                                            pointSymbol1 = GraphicalUtils.CreateSimpleMarkerSymbol(
+                                            memberPointSymbol = GraphicalUtils.CreateSimpleMarkerSymbol(
                                                 esriSimpleMarkerStyle.esriSMSCircle, 12, fillRgbColor, lineRgbColor, 1);
                                         }
-                                        screenDisplay.SetSymbol(pointSymbol1);
-                                        screenDisplay.DrawPoint(geometry2);
+                                        screenDisplay.SetSymbol(memberPointSymbol);
+                                        screenDisplay.DrawPoint(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(13));
                                         break;
                                     case esriGeometryType.esriGeometryMultipoint:
-                                        if (pointSymbol1 == null)
+                                        if (memberPointSymbol == null)
                                         {
-                                            pointSymbol1 = GraphicalUtils.CreateSimpleMarkerSymbol(
+                                            memberPointSymbol = GraphicalUtils.CreateSimpleMarkerSymbol(
                                                 esriSimpleMarkerStyle.esriSMSCircle, 12, fillRgbColor, lineRgbColor, 1);
                                         }
-                                        screenDisplay.SetSymbol(pointSymbol1);
-                                        screenDisplay.DrawMultipoint(geometry2);
+                                        screenDisplay.SetSymbol(memberPointSymbol);
+                                        screenDisplay.DrawMultipoint(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(13));
                                         break;
                                     case esriGeometryType.esriGeometryPolyline:
-                                        if (lineSymbol1 == null)
+                                        if (memberLineSymbol == null)
                                         {
-                                            lineSymbol1 = GraphicalUtils.CreateSimpleLineSymbol(
+                                            memberLineSymbol = GraphicalUtils.CreateSimpleLineSymbol(
                                                 esriSimpleLineStyle.esriSLSSolid, 4, fillRgbColor);
                                         }
-                                        screenDisplay.SetSymbol(lineSymbol1);
-                                        screenDisplay.DrawPolyline(geometry2);
+                                        screenDisplay.SetSymbol(memberLineSymbol);
+                                        screenDisplay.DrawPolyline(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(4));
                                         break;
@@ -778,7 +778,7 @@ namespace FOG.Common
                                             drawingFillSymbol = GraphicalUtils.CreateSimpleFillSymbol(esriSimpleFillStyle.esriSFSSolid, fillRgbColor, bagLineSymbol);
                                         }
                                         screenDisplay.SetSymbol(drawingFillSymbol);
-                                        screenDisplay.DrawPolygon(geometry2);
+                                        screenDisplay.DrawPolygon(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(2));
                                         break;
