@@ -202,24 +202,24 @@ namespace FOG.GraphControls
             {
                 return;
             }
-            IPoint2D physicalPoint1 = ScreenToDomainPoint(point);
+            IPoint2D physicalPoint = ScreenToDomainPoint(point);
 
             string id;
             // Which kind of item is edited follows the kind currently selected; when neither
             // manholes nor pipes are selected, manholes are tried.
             if (ProfileDataset.Manholes.IsSelected)
             {
-                id = ProfileDataset.Manholes.FindIntersectingItemId(physicalPoint1);
+                id = ProfileDataset.Manholes.FindIntersectingItemId(physicalPoint);
                 FireOnEditManholeEvent(id);
             }
             else if (ProfileDataset.Pipes.IsSelected)
             {
-                id = ProfileDataset.Pipes.FindIntersectingItemId(physicalPoint1);
+                id = ProfileDataset.Pipes.FindIntersectingItemId(physicalPoint);
                 FireOnEditPipeEvent(id);
             }
             else
             {
-                id = ProfileDataset.Manholes.FindIntersectingItemId(physicalPoint1);
+                id = ProfileDataset.Manholes.FindIntersectingItemId(physicalPoint);
                 FireOnEditManholeEvent(id);
             }
             FireOnSelectObjectsEvent();
@@ -238,9 +238,9 @@ namespace FOG.GraphControls
             {
                 return;
             }
-            IPoint2D physicalPoint1 = ScreenToDomainPoint(point);
+            IPoint2D physicalPoint = ScreenToDomainPoint(point);
 
-            ProfileDataset.SelectManhole(physicalPoint1);
+            ProfileDataset.SelectManhole(physicalPoint);
             FireOnSelectObjectsEvent();
             DrawBitmap();
         }
