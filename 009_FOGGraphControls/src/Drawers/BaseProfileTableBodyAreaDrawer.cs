@@ -78,9 +78,7 @@ namespace FOG.GraphControls.Drawers
             var right = pointsX[cellIndex + 1];
             var width = right - left;
 
-            Rectangle rect = new Rectangle(left, rowTop, width, rowHeight);
-
-            return rect;
+            return new Rectangle(left, rowTop, width, rowHeight);
         }
 
         /// <summary>
@@ -102,9 +100,7 @@ namespace FOG.GraphControls.Drawers
             if (lastManholeLeft + width > MainViewPort.DevicePort.Right)
                 width = Math.Max(0, MainViewPort.DevicePort.Right - lastManholeLeft);
 
-            var newRectangle = new Rectangle(lastManholeLeft, rowTop, width, rowHeight);
-
-            return newRectangle;
+            return new Rectangle(lastManholeLeft, rowTop, width, rowHeight);
         }
 
         protected class RowBodyDrawingContext : RowDrawingContext

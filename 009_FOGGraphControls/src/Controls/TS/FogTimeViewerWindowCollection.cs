@@ -309,9 +309,7 @@ namespace FOG.GraphControls.Controls.TS
                 try
                 {
                     IDockableWindows dockableWindows = (IDockableWindows)m_fogExtension.FogApplication.ExtensionEnvironment;
-                    var retDockableWindow = dockableWindows.GetDockableWindow<IFOGTimeSeriesViewer>(m_project.ConfigurationManager.Application);
-
-                    return retDockableWindow;
+                    return dockableWindows.GetDockableWindow<IFOGTimeSeriesViewer>(m_project.ConfigurationManager.Application);
                 }
                 catch (Exception )
                 {
