@@ -24,24 +24,24 @@ namespace FOG.Project
         /// </summary>
         public int FindNearest(double timeValue)
         {
-            double num = double.MaxValue;
-            int num2 = 0;
+            double nearestDistance = double.MaxValue;
+            int nearestIndex = 0;
             try
             {
                 for (int i = 0; i < this.Count; i++)
                 {
                     double timeInSeconds = this.GetTimeInSeconds(i);
-                    if (Math.Abs((double) (timeInSeconds - timeValue)) < num)
+                    if (Math.Abs((double) (timeInSeconds - timeValue)) < nearestDistance)
                     {
-                        num = Math.Abs((double) (timeInSeconds - timeValue));
-                        num2 = i;
+                        nearestDistance = Math.Abs((double) (timeInSeconds - timeValue));
+                        nearestIndex = i;
                     }
                 }
             }
             catch (Exception)
             {
             }
-            return num2;
+            return nearestIndex;
         }
 
         /// <summary>
@@ -50,21 +50,21 @@ namespace FOG.Project
         /// </summary>
         public bool InterpolateByTemplate(IFOGTable4TimeSeries target)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 for (int i = 0; i < target.RowCount; i++)
                 {
                     double timeInSeconds = target.GetTimeInSeconds(i);
-                    int num3 = this.FindNearest(timeInSeconds);
-                    target.SetData(i, 0, this.GetDataValue(num3));
+                    int nearestIndex = this.FindNearest(timeInSeconds);
+                    target.SetData(i, 0, this.GetDataValue(nearestIndex));
                 }
-                flag = true;
+                succeeded = true;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return succeeded;
         }
 
         protected override IFogTimeInfoConverter MakeConverter()
@@ -95,7 +95,7 @@ namespace FOG.Project
         /// </summary>
         public bool ReduceDurationPattern(double newTimeDuration)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 double timeInSeconds = this.GetMaxTime();
@@ -103,7 +103,7 @@ namespace FOG.Project
                 {
                     return true;
                 }
-                int num = 0;
+                int rowIndex = 0;
                 if (timeInSeconds < newTimeDuration)
                 {
                     // A step of 0 uses the default step of GetNextTime.
@@ -116,25 +116,25 @@ namespace FOG.Project
                 }
                 else
                 {
-                    num = this.Count - 1;
-                    while (num >= 0)
+                    rowIndex = this.Count - 1;
+                    while (rowIndex >= 0)
                     {
                         if (!(this.GetMaxTime() > newTimeDuration))
                         {
                             break;
                         }
-                        this.DeleteRow(num);
-                        num--;
+                        this.DeleteRow(rowIndex);
+                        rowIndex--;
                     }
                 }
                 // The duration is set directly; RecalculateDuration later may replace it.
                 this.TimeDuration = newTimeDuration;
-                flag = true;
+                succeeded = true;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace FOG.Project
         /// </summary>
         public bool ReduceStepPattern(double newTimeStep)
         {
-            bool flag = false;
+            bool succeeded = false;
             IFOGTable4TimeSeries target = new FOGTable4TimeSeries(DefaultConverter);
             double maxTime = this.GetMaxTime();
             if (maxTime < 0.0)
@@ -156,15 +156,15 @@ namespace FOG.Project
                 {
                     target.Add(i, 1.0);
                 }
-                flag = this.InterpolateByTemplate(target);
-                // The table is swapped even if interpolation failed; flag then reports false.
+                succeeded = this.InterpolateByTemplate(target);
+                // The table is swapped even if interpolation failed; succeeded then reports false.
                 this.Table = target;
                 this.TimeStep = newTimeStep;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>

@@ -89,11 +89,11 @@ namespace FOG.Project
         public bool AddDay()
         {
             double nextTime = this.GetNextTime();
-            double[] numArray = this.GenerateDay(nextTime);
-            for (int i = 0; i < numArray.Length; i++)
+            double[] dayTimes = this.GenerateDay(nextTime);
+            for (int i = 0; i < dayTimes.Length; i++)
             {
-                double local1 = numArray[i];
-                this.Add(local1, 1.0);
+                double time = dayTimes[i];
+                this.Add(time, 1.0);
             }
             return true;
         }
@@ -163,32 +163,32 @@ namespace FOG.Project
         /// </summary>
         public bool CopyDay(int dayIndex)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 double nextTime = this.GetNextTime();
-                double num2 = -1.0;
+                double dayStartTime = -1.0;
                 // Count is taken once before the pass, so rows appended here are not visited.
                 int count = this.Count;
                 for (int i = 0; i < count; i++)
                 {
-                    double num3 = this.GetTimeInSeconds(i);
-                    if ((num2 < 0.0) && (this.GetDay(i) == dayIndex))
+                    double rowTime = this.GetTimeInSeconds(i);
+                    if ((dayStartTime < 0.0) && (this.GetDay(i) == dayIndex))
                     {
-                        num2 = num3;
+                        dayStartTime = rowTime;
                     }
-                    if ((num2 >= 0.0) && (this.GetDay(i) == dayIndex))
+                    if ((dayStartTime >= 0.0) && (this.GetDay(i) == dayIndex))
                     {
-                        this.Add(num3 + (nextTime - num2), this.GetDataValue(i));
+                        this.Add(rowTime + (nextTime - dayStartTime), this.GetDataValue(i));
                     }
                 }
                 this.IsUpdated = true;
-                flag = true;
+                succeeded = true;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace FOG.Project
         /// </summary>
         public bool CopyDayFrom(int dayIndex, double startTime, double timeStep)
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 double timeInSeconds = startTime;
@@ -211,23 +211,23 @@ namespace FOG.Project
                     }
                 }
                 this.IsUpdated = true;
-                flag = true;
+                succeeded = true;
             }
             catch (Exception)
             {
             }
-            return flag;
+            return succeeded;
         }
 
         /// <summary>
-        /// Compacts the values of the rows kept toward the front, then trims num rows from the end.
+        /// Compacts the values of the rows kept toward the front, then trims deletedCount rows from the end.
         /// Times stay where they were; only values shift.
         /// </summary>
         public bool DeleteDay(int dayIndex)
         {
             try
             {
-                int num = 0;
+                int deletedCount = 0;
                 int count = this.Count;
                 for (int i = 0; i < count; i++)
                 {
@@ -237,19 +237,19 @@ namespace FOG.Project
                     double timeInSeconds = this.GetTimeInSeconds(rowIndex);
                     if (this.GetDay(rowIndex) == dayIndex)
                     {
-                        num++;
+                        deletedCount++;
                         continue;
                     }
-                    if (num > 0)
+                    if (deletedCount > 0)
                     {
-                        this.m_table.SetData(rowIndex - num, 0, this.GetDataValue(rowIndex));
+                        this.m_table.SetData(rowIndex - deletedCount, 0, this.GetDataValue(rowIndex));
                     }
                 }
-                // Always deletes the index count - num, which after each removal is the new last
+                // Always deletes the index count - deletedCount, which after each removal is the new last
                 // row.
-                for (int j = count - num; j < count; j++)
+                for (int j = count - deletedCount; j < count; j++)
                 {
-                    this.m_table.Delete(count - num);
+                    this.m_table.Delete(count - deletedCount);
                 }
                 // Deleting everything falls back to one default row so the series never stays
                 // empty.
@@ -360,28 +360,28 @@ namespace FOG.Project
                 timeStep = 3600.0;
             }
             List<double> list = new List<double>();
-            double num3 = startTime + 86400.0;
+            double dayEndTime = startTime + 86400.0;
             // In extended editing only times inside the day reached by startTime plus one step are
             // kept, so the day does not run on into the next day.
             if (this.m_typeObject.TypeOfEditing == tsEditingType.tsEditingExtended)
             {
-                long num5;
-                double num6 = startTime;
+                long startDay;
+                double time = startTime;
                 TimeSpan span = TimeSpan.FromSeconds((startTime - timeInSeconds) + timeStep);
-                for (num5 = span.Days; num6 < num3; num6 += timeStep)
+                for (startDay = span.Days; time < dayEndTime; time += timeStep)
                 {
-                    TimeSpan span2 = TimeSpan.FromSeconds(num6 - timeInSeconds);
-                    if (span2.Days == num5)
+                    TimeSpan span2 = TimeSpan.FromSeconds(time - timeInSeconds);
+                    if (span2.Days == startDay)
                     {
-                        list.Add(num6);
+                        list.Add(time);
                     }
                 }
             }
             else
             {
-                for (double num7 = startTime; num7 < num3; num7 += timeStep)
+                for (double time = startTime; time < dayEndTime; time += timeStep)
                 {
-                    list.Add(num7);
+                    list.Add(time);
                 }
             }
             return list.ToArray();
@@ -412,10 +412,10 @@ namespace FOG.Project
 
         protected double GetMaxTime()
         {
-            double num;
-            double num2;
-            this.GetMaxAndMinTimes(out num, out num2);
-            return num;
+            double maxTime;
+            double minTime;
+            this.GetMaxAndMinTimes(out maxTime, out minTime);
+            return maxTime;
         }
 
         protected double GetTimeInSecodsFromString(string timeAsString)

@@ -290,18 +290,18 @@ namespace FOG.Project.Network
 			}
 			dictionary.Clear();
 			IFogNetworkPathPipe pipe;
-			string text2;
+			string pipeId;
 			for (int i = 0; i < pipeIds.Count; i++)
 			{
-				text2 = pipeIds[i];
-				pipe = pathConstructionContext.GetConvertedPipe(text2);
-				if (dictionary.ContainsKey(text2))
+				pipeId = pipeIds[i];
+				pipe = pathConstructionContext.GetConvertedPipe(pipeId);
+				if (dictionary.ContainsKey(pipeId))
 				{
 					pipe = pathConverter.CreatePipeEntryCopy(pipe);
 				}
 				else
 				{
-					dictionary[text2] = text2;
+					dictionary[pipeId] = pipeId;
 				}
 				if (pipe.FromManholeID != manholeIds[i])
 				{
@@ -440,8 +440,8 @@ namespace FOG.Project.Network
 		private static bool IsPipeDigitizedAgainstLogicalDirection(IFeature pipeFeature, IFogNetworkPathPipe convertedPipe, IDictionary<string, IPoint> nodeGeometries)
 		{
 			IPolyline geometry = (IPolyline)pipeFeature.ShapeCopy;
-			bool num = GeometryUtils.IsPolylineDirectionFromTo(geometry, nodeGeometries[convertedPipe.FromManholeID], nodeGeometries[convertedPipe.ToManholeID]);
-			return !num;
+			bool isDirectionFromTo = GeometryUtils.IsPolylineDirectionFromTo(geometry, nodeGeometries[convertedPipe.FromManholeID], nodeGeometries[convertedPipe.ToManholeID]);
+			return !isDirectionFromTo;
 		}
 
 		/// <summary>
@@ -502,24 +502,24 @@ namespace FOG.Project.Network
 			IFogNetworkPathConverter pathConverter = pathConstructionContext.PathConverter;
 			IFogElement pipeElement = pathConstructionContext.PipeElement;
 			IFogElement manholeElement = pathConstructionContext.ManholeElement;
-			Dictionary<IFOGObjectName, IList<IFogNetworkPathStructure>> dictionary = CollectDependentStructures(manholeElement, pathConstructionContext.ManholeObjectNames, pathConverter);
-			foreach (KeyValuePair<IFOGObjectName, IList<IFogNetworkPathStructure>> item in dictionary)
+			Dictionary<IFOGObjectName, IList<IFogNetworkPathStructure>> structuresByManhole = CollectDependentStructures(manholeElement, pathConstructionContext.ManholeObjectNames, pathConverter);
+			foreach (KeyValuePair<IFOGObjectName, IList<IFogNetworkPathStructure>> manholeEntry in structuresByManhole)
 			{
-				IFOGObjectName key = item.Key;
-				IList<IFogNetworkPathStructure> value = item.Value;
-				if (pathConstructionContext.TryGetConvertedNode(key.ID, out IFogNetworkPathManhole node))
+				IFOGObjectName manholeName = manholeEntry.Key;
+				IList<IFogNetworkPathStructure> manholeStructures = manholeEntry.Value;
+				if (pathConstructionContext.TryGetConvertedNode(manholeName.ID, out IFogNetworkPathManhole node))
 				{
-					((List<IFogNetworkPathStructure>)node.Structures).AddRange(value);
+					((List<IFogNetworkPathStructure>)node.Structures).AddRange(manholeStructures);
 				}
 			}
-			Dictionary<IFOGObjectName, IList<IFogNetworkPathStructure>> dictionary2 = CollectDependentStructures(pipeElement, pathConstructionContext.PipeObjectNames, pathConverter);
-			foreach (KeyValuePair<IFOGObjectName, IList<IFogNetworkPathStructure>> item2 in dictionary2)
+			Dictionary<IFOGObjectName, IList<IFogNetworkPathStructure>> structuresByPipe = CollectDependentStructures(pipeElement, pathConstructionContext.PipeObjectNames, pathConverter);
+			foreach (KeyValuePair<IFOGObjectName, IList<IFogNetworkPathStructure>> pipeEntry in structuresByPipe)
 			{
-				IFOGObjectName key2 = item2.Key;
-				IList<IFogNetworkPathStructure> value2 = item2.Value;
-				if (pathConstructionContext.TryGetConvertedPipe(key2.ID, out IFogNetworkPathPipe pipe))
+				IFOGObjectName pipeName = pipeEntry.Key;
+				IList<IFogNetworkPathStructure> pipeStructures = pipeEntry.Value;
+				if (pathConstructionContext.TryGetConvertedPipe(pipeName.ID, out IFogNetworkPathPipe pipe))
 				{
-					((List<IFogNetworkPathStructure>)pipe.Structures).AddRange(value2);
+					((List<IFogNetworkPathStructure>)pipe.Structures).AddRange(pipeStructures);
 				}
 			}
 		}
@@ -613,18 +613,18 @@ namespace FOG.Project.Network
 				}
 				// Fetches all associated structures with one query, then hands them out to their
 				// owners by OID.
-				Dictionary<int, IFogNetworkPathStructure> dictionary2 = ConvertStructuresByNames(result, fogElement, pathConverter);
+				Dictionary<int, IFogNetworkPathStructure> structuresByOid = ConvertStructuresByNames(result, fogElement, pathConverter);
 				foreach (KeyValuePair<IFOGObjectName, IFOGGroupObjectNamesList> item in associatedNamesByInput)
 				{
-					if (!dictionary.TryGetValue(item.Key, out IList<IFogNetworkPathStructure> value2))
+					if (!dictionary.TryGetValue(item.Key, out IList<IFogNetworkPathStructure> structures))
 					{
-						dictionary[item.Key] = value2 = new List<IFogNetworkPathStructure>();
+						dictionary[item.Key] = structures = new List<IFogNetworkPathStructure>();
 					}
-					foreach (IFOGObjectName item2 in item.Value)
+					foreach (IFOGObjectName structureName in item.Value)
 					{
-						if (dictionary2.TryGetValue(item2.OID, out IFogNetworkPathStructure item3))
+						if (structuresByOid.TryGetValue(structureName.OID, out IFogNetworkPathStructure structure))
 						{
-							value2.Add(item3);
+							structures.Add(structure);
 						}
 					}
 				}
@@ -779,12 +779,12 @@ namespace FOG.Project.Network
 			IDictionary<int, IFogNetworkPathManhole> convertedNodesByOid = pathConstructionContext.ConvertedNodesByOid;
 			IDictionary<int, IFogNetworkPathPipe> convertedPipesByOid = pathConstructionContext.ConvertedPipesByOid;
 			IFogRoutingSelectionOids routingSelection = CurrentProject.Structure.ObjectGroupFactory.RoutingSelection;
-			bool num = CanReconstructOldSelection(routingSelection, convertedNodesByOid, convertedPipesByOid);
-			if (!num)
+			bool canReconstruct = CanReconstructOldSelection(routingSelection, convertedNodesByOid, convertedPipesByOid);
+			if (!canReconstruct)
 			{
 				routingSelection.Clear();
 			}
-			return num;
+			return canReconstruct;
 		}
 
 		/// <summary>
@@ -826,10 +826,10 @@ namespace FOG.Project.Network
 			if (node != null)
 			{
 				FogNetworkManholeConnection fogNetworkManholeConnection = nodeConnections[node.ID];
-				string text = fogNetworkManholeConnection.TakeNextConnectedPipeID();
-				if (pathConstructionContext.TryGetConvertedPipe(text, out IFogNetworkPathPipe request) && request != null)
+				string pipeId = fogNetworkManholeConnection.TakeNextConnectedPipeID();
+				if (pathConstructionContext.TryGetConvertedPipe(pipeId, out IFogNetworkPathPipe request) && request != null)
 				{
-					string text2;
+					string farManholeId;
 					if (toStart)
 					{
 						if (request.ToManholeID != node.ID)
@@ -837,7 +837,7 @@ namespace FOG.Project.Network
 							request.InvertOrientation();
 						}
 						resultPipes.Insert(0, request);
-						text2 = request.FromManholeID;
+						farManholeId = request.FromManholeID;
 					}
 					else
 					{
@@ -846,19 +846,19 @@ namespace FOG.Project.Network
 							request.InvertOrientation();
 						}
 						resultPipes.Insert(resultPipes.Count, request);
-						text2 = request.ToManholeID;
+						farManholeId = request.ToManholeID;
 					}
 					// A pipe with both ends on the same manhole leads back to it; the walk carries
 					// on from that node.
-					if (text2 == node.ID)
+					if (farManholeId == node.ID)
 					{
-						text2 = node.ID;
+						farManholeId = node.ID;
 					}
-					fogNetworkManholeConnection = nodeConnections[text2];
+					fogNetworkManholeConnection = nodeConnections[farManholeId];
 					// Removes the pipe from the far node's list so that walking from there cannot
 					// come straight back through it.
-					fogNetworkManholeConnection.RemoveConnectedPipeID(text);
-					if (pathConstructionContext.TryGetConvertedNode(text2, out node) && node != null)
+					fogNetworkManholeConnection.RemoveConnectedPipeID(pipeId);
+					if (pathConstructionContext.TryGetConvertedNode(farManholeId, out node) && node != null)
 					{
 						resultNodes.Insert(toStart ? 0 : resultNodes.Count, node);
 					}

@@ -92,24 +92,24 @@ namespace FOG.Project.ProjectManagement
                 IEnvelope commonEnvelope = GdbUtils.GetCommonEnvelope(set.ESRIFeatureClass);
                 if (!GeometryUtils.IsNullOrEmpty(commonEnvelope))
                 {
-                    IEnvelope envelope2;
-                    foreach (string str in project.Structure.Catchment.FOGCatchmentElementNames)
+                    IEnvelope catchmentEnvelope;
+                    foreach (string catchmentElementName in project.Structure.Catchment.FOGCatchmentElementNames)
                     {
-                        envelope2 = GdbUtils.GetCommonEnvelope(((FOG.Interfaces.IFogDataLayerSet)((IFogDbContext<IFogElement>)project.Structure)[str]).ESRIFeatureClass);
-                        if (!GeometryUtils.IsNullOrEmpty(envelope2))
+                        catchmentEnvelope = GdbUtils.GetCommonEnvelope(((FOG.Interfaces.IFogDataLayerSet)((IFogDbContext<IFogElement>)project.Structure)[catchmentElementName]).ESRIFeatureClass);
+                        if (!GeometryUtils.IsNullOrEmpty(catchmentEnvelope))
                         {
                             // Each catchment extent is projected into the manhole extent's spatial
                             // reference before the union, so envelopes in different systems
                             // combine correctly.
-                            GeometryUtils.Project<IEnvelope>(envelope2, commonEnvelope.SpatialReference);
-                            if (!GeometryUtils.IsNullOrEmpty(envelope2))
+                            GeometryUtils.Project<IEnvelope>(catchmentEnvelope, commonEnvelope.SpatialReference);
+                            if (!GeometryUtils.IsNullOrEmpty(catchmentEnvelope))
                             {
-                                commonEnvelope.Union(envelope2);
+                                commonEnvelope.Union(catchmentEnvelope);
                             }
                         }
                         // Released on every pass, including empty extents, so no COM references
                         // build up across catchment layers.
-                        CommonUtils.ReleaseComObject(envelope2);
+                        CommonUtils.ReleaseComObject(catchmentEnvelope);
                     }
                     // The combined extent is projected into the map's current system, which
                     // UpdateMapBySpatialReference may have just changed.
@@ -189,19 +189,19 @@ namespace FOG.Project.ProjectManagement
             string siteDataPath = constructor.GetSiteDataPath(this.GetHiveDirectoryPath(metadata.SiteStoreType), metadata);
             // Paths are compared without case, as Windows paths are, and an empty built path never
             // replaces the stored one.
-            bool flag = !string.IsNullOrEmpty(siteDataPath) && (metadata.SitePath.ToLower() != siteDataPath.ToLower());
-            if (flag)
+            bool sitePathChanged = !string.IsNullOrEmpty(siteDataPath) && (metadata.SitePath.ToLower() != siteDataPath.ToLower());
+            if (sitePathChanged)
             {
                 metadata.SetValue("Site Path", siteDataPath);
             }
             string computationDataPath = constructor.GetComputationDataPath(this.GetHiveDirectoryPath(metadata.ComputationStoreType), metadata);
-            bool flag2 = !string.IsNullOrEmpty(computationDataPath) && (metadata.ComputationPath.ToLower() != computationDataPath.ToLower());
-            if (flag2)
+            bool computationPathChanged = !string.IsNullOrEmpty(computationDataPath) && (metadata.ComputationPath.ToLower() != computationDataPath.ToLower());
+            if (computationPathChanged)
             {
                 metadata.SetValue("Computation Path", computationDataPath);
             }
             // Metadata is saved only when at least one path has changed.
-            if (flag || flag2)
+            if (sitePathChanged || computationPathChanged)
             {
                 metadata.SaveLastModifiedNow(false);
             }

@@ -75,21 +75,21 @@ namespace FOG.Project.ProjectManagement
             // Reads the whole file and overwrites cached entries with file values, so values set
             // earlier in this session can be replaced by file contents.
             this.LoadFromGlobalSettingsFile();
-            object obj2;
-            this.m_globalProperties.TryGetValue(propertyName, out obj2);
-            return obj2;
+            object value;
+            this.m_globalProperties.TryGetValue(propertyName, out value);
+            return value;
         }
 
         private object LoadValuesExternallyFromRegister(string propertyName)
         {
-            object obj2 = WindowsRegistry.GetValue(RegistryHive.LocalMachine, this.m_registrySubnodePath, propertyName);
-            if (obj2 != null)
+            object value = WindowsRegistry.GetValue(RegistryHive.LocalMachine, this.m_registrySubnodePath, propertyName);
+            if (value != null)
             {
                 // Add cannot collide here because Get only reaches this when the key is not
                 // cached.
-                this.m_globalProperties.Add(propertyName, obj2);
+                this.m_globalProperties.Add(propertyName, value);
             }
-            return obj2;
+            return value;
         }
 
         private void LoadFromGlobalSettingsFile()
