@@ -1029,40 +1029,40 @@ namespace FOG.Project
             var busyIndexes = new List<int>();
             // обойти все объекты и создать список занятых номеров
             try {
-                string s1, s2 = null;
-                int t1, t2;
+                string objectIdText, existingIdText = null;
+                int suffixStart, number;
                 // A number is busy when an ID starts with the prefix (ignoring case) and the text
                 // after it parses as a positive integer. Any suffix from the first "_" on is
                 // dropped first, so "P012_a" with prefix "P" marks 12 as busy. IDs whose remainder
                 // does not parse are ignored.
                 foreach (var aggregation in m_objects.Values)
                 {
-                    s1 = aggregation.ID;
-                    if (s1.StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase))
+                    objectIdText = aggregation.ID;
+                    if (objectIdText.StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        s1 = s1.Substring(prefix.Length);
-                        t1 = s1.IndexOf("_");
-                        if (t1 > 0)
-                            s1 = s1.Substring(0, t1);
-                        if (int.TryParse(s1, out t2) && t2 > 0 && !busyIndexes.Contains(t2))
+                        objectIdText = objectIdText.Substring(prefix.Length);
+                        suffixStart = objectIdText.IndexOf("_");
+                        if (suffixStart > 0)
+                            objectIdText = objectIdText.Substring(0, suffixStart);
+                        if (int.TryParse(objectIdText, out number) && number > 0 && !busyIndexes.Contains(number))
                         {
-                            busyIndexes.Add(t2);
+                            busyIndexes.Add(number);
                         }
                     }
                 }
                 //--- In Proj
-                foreach (string sss in GetExistingIds())
+                foreach (string existingId in GetExistingIds())
                 {
-                    s2 = sss;
-                    if (s2.StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase))
+                    existingIdText = existingId;
+                    if (existingIdText.StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase))
                     {
-                        s2 = s2.Substring(prefix.Length);
-                        t1 = s2.IndexOf("_");
-                        if (t1 > 0)
-                            s2 = s2.Substring(0, t1);
-                        if (int.TryParse(s2, out t2) && t2 > 0 && !busyIndexes.Contains(t2))
+                        existingIdText = existingIdText.Substring(prefix.Length);
+                        suffixStart = existingIdText.IndexOf("_");
+                        if (suffixStart > 0)
+                            existingIdText = existingIdText.Substring(0, suffixStart);
+                        if (int.TryParse(existingIdText, out number) && number > 0 && !busyIndexes.Contains(number))
                         {
-                            busyIndexes.Add(t2);
+                            busyIndexes.Add(number);
                         }
                     }
                 }

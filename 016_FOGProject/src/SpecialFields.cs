@@ -154,12 +154,12 @@ namespace FOG.Project
 				// Displayed values are compared by their underlying Value. The value is converted
 				// to T only when T is not itself a displayed value. The first match returns the
 				// list item itself, not the converted input.
-				var tmp = value is IDisplayedValue ? ((IDisplayedValue)value).Value : value;
-				tmp = !typeof(IDisplayedValue).IsAssignableFrom(typeof(T)) ? System.Convert.ChangeType(tmp, typeof(T)) : tmp;
+				var comparedValue = value is IDisplayedValue ? ((IDisplayedValue)value).Value : value;
+				comparedValue = !typeof(IDisplayedValue).IsAssignableFrom(typeof(T)) ? System.Convert.ChangeType(comparedValue, typeof(T)) : comparedValue;
 				foreach (var item in m_list)
 				{
-					var item2 = item is IDisplayedValue ? ((IDisplayedValue)item).Value : item;
-					if (object.Equals(item2, tmp))
+					var itemValue = item is IDisplayedValue ? ((IDisplayedValue)item).Value : item;
+					if (object.Equals(itemValue, comparedValue))
 					{
 						resultValue = item;
 						return true;

@@ -1277,11 +1277,11 @@ namespace FOG.Project.Objects
         {
             // The parent group and names are taken from the first entry, so every entry is assumed
             // to share that group. An empty list throws.
-            IFogObjectGroup group1 = objectNamesToDelete[0].ParentGroup;
-            IFogObjectGroup group2 = group1.GroupFactory.GetGroup(group1.ParentGroupName);
-            IFOGGroupObjectNamesList list1 = group1.GetAssociatedNames(objectNamesToDelete, group1.ParentGroupName);
+            IFogObjectGroup childGroup = objectNamesToDelete[0].ParentGroup;
+            IFogObjectGroup parentGroup = childGroup.GroupFactory.GetGroup(childGroup.ParentGroupName);
+            IFOGGroupObjectNamesList parentNames = childGroup.GetAssociatedNames(objectNamesToDelete, childGroup.ParentGroupName);
 
-            group2.AssignValuesTo(list1, propertyName, propertyValue);
+            parentGroup.AssignValuesTo(parentNames, propertyName, propertyValue);
         }
 
         protected bool AreParentsOfGroup(IFOGGroupObjectNamesList childrenObjectNames, string groupName)
