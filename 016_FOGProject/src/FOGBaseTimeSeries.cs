@@ -534,8 +534,7 @@ namespace FOG.Project
         {
             get
             {
-                IFOGSetOfTabData2D ed = this.GetEmptySetOfTabData2D();
-                return ed;
+                return this.GetEmptySetOfTabData2D();
             }
         }
 

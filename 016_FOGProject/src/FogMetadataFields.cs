@@ -77,8 +77,7 @@ namespace FOG.Project {
     }
 
     private string ConvertValueToString(object propertyValue) {
-      string val = propertyValue != null ? propertyValue.ToString() : null;
-      return val;
+      return propertyValue != null ? propertyValue.ToString() : null;
     }
 
     private IFogTask MetedataTask {

@@ -124,8 +124,7 @@ namespace FOG.Project
         protected override IFogRowCollection MakeNewCollection()
         {
             // There is no sort field to copy, so the element is all the new collection needs.
-            IFogRowCollection r = new FogRowIdUnsortedListCollection(Element);
-            return r;
+            return new FogRowIdUnsortedListCollection(Element);
         }
 
         /// <summary>

@@ -61,8 +61,7 @@ namespace FOG.Project.Network
 
         protected virtual NetworkExistingPipeBindingCalculator CreateBellowTerrainPipeBinding()
         {
-            var result = new NetworkExistingPipeBindingCalculator();
-            return result;
+            return new NetworkExistingPipeBindingCalculator();
         }
 
         /// <summary>

@@ -50,8 +50,7 @@ namespace FOG.Project.ProjectManagement
             {
                 // A registry value that is missing is not cached, so it is looked up again on the
                 // next call.
-                object obj2 = this.LoadValuesExternally(propertyName);
-                return obj2;
+                return this.LoadValuesExternally(propertyName);
             }
             return this.m_globalProperties[propertyName];
         }

@@ -46,8 +46,7 @@ namespace FOG.Project.ProjectManagement.Update
 
         public IAttributeIndicesUpdater CreateAttributeIndexUpdater()
         {
-            var result = m_legacyProjectUpdaterFactory.CreateAttributeIndexUpdater();
-            return result;
+            return m_legacyProjectUpdaterFactory.CreateAttributeIndexUpdater();
         }
     }
 }
