@@ -31,9 +31,9 @@ namespace FOG.Project
                 for (int i = 0; i < this.Count; i++)
                 {
                     double timeInSeconds = this.GetTimeInSeconds(i);
-                    if (Math.Abs((double) (timeInSeconds - timeValue)) < nearestDistance)
+                    if (Math.Abs(timeInSeconds - timeValue) < nearestDistance)
                     {
-                        nearestDistance = Math.Abs((double) (timeInSeconds - timeValue));
+                        nearestDistance = Math.Abs(timeInSeconds - timeValue);
                         nearestIndex = i;
                     }
                 }
