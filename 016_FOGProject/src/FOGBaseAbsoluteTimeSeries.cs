@@ -29,7 +29,7 @@ namespace FOG.Project
             double timeStep = this.TimeStep;
             if (timeStep <= 0.0)
             {
-                timeStep = 3600.0;
+                timeStep = SECONDS_PER_HOUR;
             }
             double maxTime = this.GetMaxTime();
             if (maxTime < 0.0)

@@ -77,7 +77,7 @@ namespace FOG.Project
             double timeStep = this.TimeStep;
             if (timeStep <= 0.0)
             {
-                timeStep = 3600.0;
+                timeStep = SECONDS_PER_HOUR;
             }
             double maxTime = 0.0;
             double minTime = 0.0;

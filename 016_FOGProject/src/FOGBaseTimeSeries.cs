@@ -27,7 +27,7 @@ namespace FOG.Project
         private string m_guid = "";
         private string m_description = "";
         private IFOGTable4TimeSeries m_table;
-        protected double m_timeStep = 3600.0;
+        protected double m_timeStep = SECONDS_PER_HOUR;
         protected double m_timeDuration = 0.0;
         protected bool m_isRowDeleted = false;
         protected bool m_isUpdated = false;
@@ -357,10 +357,10 @@ namespace FOG.Project
             double timeStep = this.TimeStep;
             if (timeStep <= 0.0)
             {
-                timeStep = 3600.0;
+                timeStep = SECONDS_PER_HOUR;
             }
             List<double> list = new List<double>();
-            double dayEndTime = startTime + 86400.0;
+            double dayEndTime = startTime + SECONDS_PER_DAY;
             // In extended editing only times inside the day reached by startTime plus one step are
             // kept, so the day does not run on into the next day.
             if (this.m_typeObject.TypeOfEditing == tsEditingType.tsEditingExtended)
