@@ -2280,13 +2280,13 @@ namespace FOG.Project
             IExternalPropertyValueSource valueSource = (IExternalPropertyValueSource)property.ValueSource;
             IFogObjectGroup parentGroup = Structure.ObjectGroupFactory.GetGroup(m_parentGroup);
             IAssociatedGroupDescription associatedDescription = Group.AssociatedGroupDescriptions[m_parentGroup];
-            string local = associatedDescription.GetField(0);
+            string linkFieldName = associatedDescription.GetField(0);
             string parentId = null;
             // Saved objects find the parent through the stored link field. New objects use the
             // parent they were created under.
             if (Status == FogObjectStatus.Cached || Status == FogObjectStatus.ToDelete)
             {
-                parentId = (string)GetStoredValue(local);
+                parentId = (string)GetStoredValue(linkFieldName);
             }
             else if (Status == FogObjectStatus.New && Parent != null && Parent.Group.GroupName == m_parentGroup)
             {
