@@ -32,7 +32,7 @@ namespace FOG.Project
         private ParameterDialogForm m_parent;
 
         #region Events
-        private EventHandler act;
+        private EventHandler m_internalControlGotFocus;
 
         /// <summary>
         /// Возникает при получении фокуса одним из контролов строки
@@ -43,27 +43,27 @@ namespace FOG.Project
             // change has replaced the delegate.
             add
             {
-                EventHandler handler2;
-                EventHandler act2 = this.act;
+                EventHandler previous;
+                EventHandler current = this.m_internalControlGotFocus;
                 do
                 {
-                    handler2 = act2;
-                    EventHandler handler3 = (EventHandler)Delegate.Combine(handler2, value);
-                    act2 = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.act, handler3, handler2);
+                    previous = current;
+                    EventHandler updated = (EventHandler)Delegate.Combine(previous, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.m_internalControlGotFocus, updated, previous);
                 }
-                while ((object)act2 != (object)handler2);
+                while ((object)current != (object)previous);
             }
             remove
             {
-                EventHandler handler2;
-                EventHandler act2 = this.act;
+                EventHandler previous;
+                EventHandler current = this.m_internalControlGotFocus;
                 do
                 {
-                    handler2 = act2;
-                    EventHandler handler3 = (EventHandler)Delegate.Remove(handler2, value);
-                    act2 = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.act, handler3, handler2);
+                    previous = current;
+                    EventHandler updated = (EventHandler)Delegate.Remove(previous, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.m_internalControlGotFocus, updated, previous);
                 }
-                while ((object)act2 != (object)handler2);
+                while ((object)current != (object)previous);
             }
         }
 
@@ -132,8 +132,8 @@ namespace FOG.Project
 
         protected void Control_GotFocus(object sender, EventArgs e)
         {
-            if (this.act != null)
-                this.act(sender, e);
+            if (this.m_internalControlGotFocus != null)
+                this.m_internalControlGotFocus(sender, e);
         }
 
         private void DeleteButton_Click(object sender, EventArgs e)

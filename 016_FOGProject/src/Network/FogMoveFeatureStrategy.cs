@@ -165,10 +165,10 @@ namespace FOG.Project.Network
                          var comparableMovingObjects in
                             comparableMovingObjectGeometricallyDependentObjects.Values)
                       {
-                         foreach (var comparableMovingObject1 in comparableMovingObjects)
+                         foreach (var dependentMovingObject in comparableMovingObjects)
                          {
-                            if (movingObject.CompareTo(comparableMovingObject1) == 0)
-                               comparableMovingObject1.Geometry = geometry;
+                            if (movingObject.CompareTo(dependentMovingObject) == 0)
+                               dependentMovingObject.Geometry = geometry;
                          }
                       }
                    }

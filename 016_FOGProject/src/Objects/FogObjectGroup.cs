@@ -1291,9 +1291,9 @@ namespace FOG.Project.Objects
                 return false;
             }
 
-            IFogObjectGroup group1 = childrenObjectNames[0].ParentGroup;
+            IFogObjectGroup childGroup = childrenObjectNames[0].ParentGroup;
 
-            return (group1 != null && group1.ParentGroupName == groupName);
+            return (childGroup != null && childGroup.ParentGroupName == groupName);
         }
         #endregion
 

@@ -614,13 +614,13 @@ namespace FOG.Project.Results
 
 		public virtual void Terminate()
 		{
-			var resultManagerDialogs = CommonUtils.FindOpenedForms<ResultLayersManagerDialog>();
-			foreach (var resultManagerDialog in resultManagerDialogs)
-				resultManagerDialog.Close();
+			var resultLayersManagerDialogs = CommonUtils.FindOpenedForms<ResultLayersManagerDialog>();
+			foreach (var resultLayersManagerDialog in resultLayersManagerDialogs)
+				resultLayersManagerDialog.Close();
 
 			{
-				var resultManagerDialogs2 = CommonUtils.FindOpenedForms<FogResultManagerDialog>();
-				foreach (var resultManagerDialog in resultManagerDialogs2)
+				var resultManagerDialogs = CommonUtils.FindOpenedForms<FogResultManagerDialog>();
+				foreach (var resultManagerDialog in resultManagerDialogs)
 					resultManagerDialog.Close();
 			}
 		}
