@@ -122,7 +122,7 @@ namespace FOG.Project
             IFOGComplexProperties pComplexProperties = pEventsProperty.ComplexProperties;
             for (int i = 0; i < pComplexProperties.Count; i++)
             {
-                IFOGComplexProperty pProperty = (IFOGComplexProperty)pComplexProperties.GetProperty(i);
+                IFOGComplexProperty pProperty = pComplexProperties.GetProperty(i);
                 if (pProperty != null)
                 {
                     object o = (pProperty.SimpleProperties).GetValueByName("type");
@@ -233,7 +233,7 @@ namespace FOG.Project
             IFOGComplexProperties pDependenceProperties = pDependences.ComplexProperties;
             for (int i = 0; i < pDependenceProperties.Count; i++)
             {
-                IFOGComplexProperty pDependenceProperty = (IFOGComplexProperty)pDependenceProperties.GetProperty(i);
+                IFOGComplexProperty pDependenceProperty = pDependenceProperties.GetProperty(i);
                 if (pDependenceProperty != null)
                     AddDependence(pDependenceProperty);
             }

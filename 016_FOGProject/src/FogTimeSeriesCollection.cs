@@ -337,7 +337,7 @@ namespace FOG.Project
     public int Add()
     {
       // Falls back to type 1 when there is no type object.
-      return this.Add(m_typeObject == null ? (short)1 : (short)m_typeObject.Default);
+      return this.Add(m_typeObject == null ? (short)1 : m_typeObject.Default);
     }
 
     public int Add(IFOGTimeSeries obj)

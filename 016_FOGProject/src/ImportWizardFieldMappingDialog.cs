@@ -284,7 +284,7 @@ namespace FOG.Project
       string strValue = e.Value as string;
       if (strValue != null && e.ColumnIndex == columnExternalFields.Index)
       {
-        var cellFogFields = (DataGridViewCell)dgvFieldMapping.Rows[e.RowIndex].Cells[columnFOGFields.Index];
+        var cellFogFields = dgvFieldMapping.Rows[e.RowIndex].Cells[columnFOGFields.Index];
         var fogFieldInfo = (WizardFieldInfo)cellFogFields.Tag;
         var externalFields = (DataGridViewComboBoxCell)dgvFieldMapping.Rows[e.RowIndex].Cells[e.ColumnIndex];
 

@@ -1003,7 +1003,7 @@ namespace FOG.Project
                 // 15 generated.
                 for (int i = 0; i < m_generatedNames.Count; i++)
                 {
-                    res = (string)m_generatedNames[i];
+                    res = m_generatedNames[i];
                     if (!String.IsNullOrEmpty(res)) {
                         m_generatedNames[i] = null;
                         return res;
@@ -1014,7 +1014,7 @@ namespace FOG.Project
             // given out but not yet saved are not treated as busy. The first name is returned and
             // its slot cleared; the other 14 wait in m_generatedNames.
             m_generatedNames = GetFreeIDs(prefix, StartID, 15);
-            res = (string)m_generatedNames[0];
+            res = m_generatedNames[0];
             m_generatedNames[0] = null;
             return res;
         } // end of GetFreeID

@@ -105,7 +105,7 @@ namespace FOG.Project.ExportImport.Results
             // The first stored batch fixes TimeStepsCount for later StoreCurrent calls.
             if (TimeStepsCount == 0)
             {
-                TimeStepsCount = (int)timeStepsCount;
+                TimeStepsCount = timeStepsCount;
             }
             var resultsCount = resultValues.GetLength(0);
             // Experimental strategy of caching results
