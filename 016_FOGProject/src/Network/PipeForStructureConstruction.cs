@@ -19,10 +19,10 @@ namespace FOG.Project.Network
         public override bool Equals(object obj)
         {
             if (obj == null || !(obj is PipeForStructureConstruction)) return false;
-            var b = (PipeForStructureConstruction)obj;
+            var other = (PipeForStructureConstruction)obj;
             // Equality uses ID alone, so duplicate IDs collapse in sets even with different middle
             // points.
-            return this.ID == b.ID;
+            return this.ID == other.ID;
         }
     }
 }

@@ -572,17 +572,17 @@ namespace FOG.Project.Topology.Validators {
                 try {
                     intersectionClass = IntersectionConstructor.CreateIntersection(Participant1.Filter, Participant2.Filter);
                 } catch (COMException) {
-                    var b = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_BETWEEN_LAYERS_TEMPLATE,
+                    var errorMessage = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_BETWEEN_LAYERS_TEMPLATE,
                         Participant1.TopologyClass.FeatureClass.GetFeatureClassName(),
                         Participant2.TopologyClass.FeatureClass.GetFeatureClassName());
-                    string d = Common.Properties.Resources.VALIDATE_AND_REPAIR_GEOMTRY_VIA_TOOLBOX;
-                    throw new FogTopologyWarningException(b + Environment.NewLine + d);
+                    string repairHint = Common.Properties.Resources.VALIDATE_AND_REPAIR_GEOMTRY_VIA_TOOLBOX;
+                    throw new FogTopologyWarningException(errorMessage + Environment.NewLine + repairHint);
                 } catch (FogGeoprocessingException e) {
-                    string f = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_BETWEEN_LAYERS_TEMPLATE,
+                    string errorMessage = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_BETWEEN_LAYERS_TEMPLATE,
                         Participant1.TopologyClass.FeatureClass.GetFeatureClassName(),
                         Participant2.TopologyClass.FeatureClass.GetFeatureClassName());
-                    string i = e.Message;
-                    throw new FogTopologyWarningException(f + Environment.NewLine + i);
+                    string cause = e.Message;
+                    throw new FogTopologyWarningException(errorMessage + Environment.NewLine + cause);
                 }
 
                 var fieldMapping = new QiuckIntersectionFieldMapping(IntersectionConstructor.ContainerClass, IntersectionConstructor.InnerClass);
@@ -651,15 +651,15 @@ namespace FOG.Project.Topology.Validators {
                 try {
                     intersections = IntersectionConstructor.CreateSelfIntersections(Participant.Filter);
                 } catch (COMException) {
-                    var a = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_WITHIN_LAYER_TEMPLATE,
+                    var errorMessage = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_WITHIN_LAYER_TEMPLATE,
                         Participant.TopologyClass.FeatureClass.GetFeatureClassName());
-                    string b = Common.Properties.Resources.VALIDATE_AND_REPAIR_GEOMTRY_VIA_TOOLBOX;
-                    throw new FogTopologyWarningException(a + Environment.NewLine + b);
+                    string repairHint = Common.Properties.Resources.VALIDATE_AND_REPAIR_GEOMTRY_VIA_TOOLBOX;
+                    throw new FogTopologyWarningException(errorMessage + Environment.NewLine + repairHint);
                 } catch (FogGeoprocessingException e) {
-                    string f = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_WITHIN_LAYER_TEMPLATE,
+                    string errorMessage = string.Format(Common.Properties.Resources.ERROR_FINDING_INTERSECTIONS_WITHIN_LAYER_TEMPLATE,
                         Participant.TopologyClass.FeatureClass.GetFeatureClassName());
-                    string g = e.Message;
-                    throw new FogTopologyWarningException(f + Environment.NewLine + g);
+                    string cause = e.Message;
+                    throw new FogTopologyWarningException(errorMessage + Environment.NewLine + cause);
                 }
 
                 var fieldMapping = new QiuckIntersectionFieldMapping(IntersectionConstructor.ContainerClass, IntersectionConstructor.InnerClass);
