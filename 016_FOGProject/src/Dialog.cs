@@ -39,24 +39,24 @@ namespace FOG.Project
             m_iTypeElement = fogDialogTypeElement.fogDialogTypeColumn;
 
             IFOGSimpleProperties pSimpleProperties = pProperty.SimpleProperties;
-            object o = pSimpleProperties.GetValueByName("name");
-            if (o != null && o.ToString().Length > 0)
-                m_name = o.ToString();
+            object propertyValue = pSimpleProperties.GetValueByName("name");
+            if (propertyValue != null && propertyValue.ToString().Length > 0)
+                m_name = propertyValue.ToString();
 
-            o = pSimpleProperties.GetValueByName("caption");
-            if (o != null && o.ToString().Length > 0)
-                m_caption = o.ToString();
+            propertyValue = pSimpleProperties.GetValueByName("caption");
+            if (propertyValue != null && propertyValue.ToString().Length > 0)
+                m_caption = propertyValue.ToString();
 
-            o = pSimpleProperties.GetValueByName("viewtype");
-            m_viewType = CheckViewType(o);
+            propertyValue = pSimpleProperties.GetValueByName("viewtype");
+            m_viewType = CheckViewType(propertyValue);
 
             // The calendar type is read only for Calendar columns, so on any other view type
             // CalendarType is always None.
             if (m_viewType == fogDialogViewType.fogDialogCalendar)
             {
-                o = pSimpleProperties.GetValueByName("calendartype");
-                if (o != null && o.ToString().Length > 0)
-                    m_calType = o.ToString();
+                propertyValue = pSimpleProperties.GetValueByName("calendartype");
+                if (propertyValue != null && propertyValue.ToString().Length > 0)
+                    m_calType = propertyValue.ToString();
             }
 
             if (m_viewType == fogDialogViewType.fogDialogAdvTextBox)
@@ -68,13 +68,13 @@ namespace FOG.Project
 
             // Unlike "visible", these flags are case-sensitive: only the exact lowercase "true"
             // sets them, so "True" leaves the column editable and not a key.
-            o = pSimpleProperties.GetValueByName("keyfield");
-            if (o != null)
-                if (o.ToString() == "true")
+            propertyValue = pSimpleProperties.GetValueByName("keyfield");
+            if (propertyValue != null)
+                if (propertyValue.ToString() == "true")
                     m_IsKeyField = true;
-            o = pSimpleProperties.GetValueByName("readonly");
-            if (o != null)
-                if (o.ToString() == "true")
+            propertyValue = pSimpleProperties.GetValueByName("readonly");
+            if (propertyValue != null)
+                if (propertyValue.ToString() == "true")
                     this.ReadOnly = true;
 
             // Only "true" or "false" in any letter case change visibility. Any other text leaves
@@ -125,14 +125,14 @@ namespace FOG.Project
                 IFOGComplexProperty pProperty = pComplexProperties.GetProperty(i);
                 if (pProperty != null)
                 {
-                    object o = (pProperty.SimpleProperties).GetValueByName("type");
-                    if (o != null)
+                    object propertyValue = (pProperty.SimpleProperties).GetValueByName("type");
+                    if (propertyValue != null)
                     {
-                        if ("Checked" == o.ToString())
+                        if ("Checked" == propertyValue.ToString())
                             m_Events.Add(new FOGDialogEventChecked(pProperty));
-                        else if ("Clicked" == o.ToString())
+                        else if ("Clicked" == propertyValue.ToString())
                             m_Events.Add(new FOGDialogEventClicked(pProperty));
-                        else if ("IndexChanged" == o.ToString())
+                        else if ("IndexChanged" == propertyValue.ToString())
                             m_Events.Add(new FOGDialogEventIndexChanged(pProperty));
                     }
                 }
@@ -198,9 +198,9 @@ namespace FOG.Project
         {
             m_iTypeElement = fogDialogTypeElement.fogDialogTypeField;
             IFOGSimpleProperties pSimpleProperties = pProperty.SimpleProperties;
-            object o = pSimpleProperties.GetValueByName("defaultvalue");
-            if (o != null && o.ToString().Length > 0)
-                m_defaultValue = o.ToString();
+            object propertyValue = pSimpleProperties.GetValueByName("defaultvalue");
+            if (propertyValue != null && propertyValue.ToString().Length > 0)
+                m_defaultValue = propertyValue.ToString();
             IFOGComplexProperties pComplexProperties = pProperty.ComplexProperties;
             // Events are read only for fields, never for plain columns, so a FOGDialogColumn
             // always has an empty Events list.
@@ -241,8 +241,8 @@ namespace FOG.Project
         protected void AddDependence(IFOGComplexProperty pDependence)
         {
             IFOGSimpleProperties pSimpleProperties = pDependence.SimpleProperties;
-            object o = pSimpleProperties.GetValueByName("type");
-            if (o != null && o.ToString() == "Enabled")
+            object propertyValue = pSimpleProperties.GetValueByName("type");
+            if (propertyValue != null && propertyValue.ToString() == "Enabled")
                 m_Dependences.Add(new FOGDialogDependenceEnabled(pDependence));
         }
         public IList<FOGDialogDependence> Dependences { get { return m_Dependences; } }
@@ -295,12 +295,12 @@ namespace FOG.Project
         {
             m_iTypeDependence = fogDialogTypeDependence.fogDialogTypeDependenceEnabled;
             IFOGSimpleProperties pSimpleProperties = pDependence.SimpleProperties;
-            object o = pSimpleProperties.GetValueByName("status");
-            if (o != null)
+            object propertyValue = pSimpleProperties.GetValueByName("status");
+            if (propertyValue != null)
             {
-                if (o.ToString() == "true")
+                if (propertyValue.ToString() == "true")
                     m_Status = true;
-                else if (o.ToString() == "false")
+                else if (propertyValue.ToString() == "false")
                     m_Status = false;
             }
             // A non-empty "domainvalue" that is not an integer makes int.Parse throw and aborts
@@ -308,9 +308,9 @@ namespace FOG.Project
             string value = pSimpleProperties.GetValueByName("domainvalue") ?? "";
             if (value.Length > 0)
                 m_Index = int.Parse(value);
-            o = pSimpleProperties.GetValueByName("fieldname");
-            if (o != null && o.ToString().Length > 0)
-                m_fieldName = o.ToString();
+            propertyValue = pSimpleProperties.GetValueByName("fieldname");
+            if (propertyValue != null && propertyValue.ToString().Length > 0)
+                m_fieldName = propertyValue.ToString();
         }
         public bool EnableStatus { get { return m_Status; } }
         public int Index { get { return m_Index; } }
