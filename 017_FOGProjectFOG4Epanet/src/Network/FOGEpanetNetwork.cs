@@ -46,7 +46,6 @@ namespace FOG.Project.FOG4Epanet.Network
 		{
 			FOG.Project.Network.FogOldStyleValidations oldStyleValidations = new FOG.Project.Network.FogOldStyleValidations();
 			oldStyleValidations.Structure = base.Structure;
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation = oldStyleValidations;
 			string pipesWithNoLevelsMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_WITH_NO_VALUE;
 			// Each definition takes an array of validators; every check here uses one validator at
 			// slot 0.
@@ -55,32 +54,28 @@ namespace FOG.Project.FOG4Epanet.Network
 			FOG.Project.Validation.Layers.FogPipeWithoutLevelsValidator fogPipeWithoutLevelsValidator = new FOG.Project.Validation.Layers.FogPipeWithoutLevelsValidator();
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogPipeWithoutLevelsValidator).Structure = base.Structure;
 			fogPipeWithoutLevelsValidators[pipesWithNoLevelsSlot] = fogPipeWithoutLevelsValidator;
-			fOGOldStyleValidation.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(pipesWithNoLevelsMessage, fogPipeWithoutLevelsValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation1 = oldStyleValidations;
+			oldStyleValidations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(pipesWithNoLevelsMessage, fogPipeWithoutLevelsValidators));
 			string pipesWithNoDimensionsMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_WITH_NO_DIMENSION;
 			FOG.Interfaces.IFogLayerValidator[] epanetPipeWithoutDimensionValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int pipesWithNoDimensionsSlot = 0;
 			FOG.Project.FOG4Epanet.Validation.Layers.EpanetPipeWithoutDimensionValidator epanetPipeWithoutDimensionValidator = new FOG.Project.FOG4Epanet.Validation.Layers.EpanetPipeWithoutDimensionValidator();
 			epanetPipeWithoutDimensionValidator.Structure = base.Structure;
 			epanetPipeWithoutDimensionValidators[pipesWithNoDimensionsSlot] = epanetPipeWithoutDimensionValidator;
-			fOGOldStyleValidation1.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(pipesWithNoDimensionsMessage, epanetPipeWithoutDimensionValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation2 = oldStyleValidations;
+			oldStyleValidations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(pipesWithNoDimensionsMessage, epanetPipeWithoutDimensionValidators));
 			string manholesMissingPipesMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_MANHOLES_MISSING_PIPES;
 			FOG.Interfaces.IFogLayerValidator[] fogManholesMissingPipesValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int manholesMissingPipesSlot = 0;
 			FOG.Project.Validation.Layers.FogManholesMissingPipesValidator fogManholesMissingPipesValidator = new FOG.Project.Validation.Layers.FogManholesMissingPipesValidator();
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogManholesMissingPipesValidator).Structure = base.Structure;
 			fogManholesMissingPipesValidators[manholesMissingPipesSlot] = fogManholesMissingPipesValidator;
-			fOGOldStyleValidation2.Add(new FOG.Project.Validation.FogLayerValidationDefinition(manholesMissingPipesMessage, fogManholesMissingPipesValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation3 = oldStyleValidations;
+			oldStyleValidations.Add(new FOG.Project.Validation.FogLayerValidationDefinition(manholesMissingPipesMessage, fogManholesMissingPipesValidators));
 			string pipesMissingManholesMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_MISSING_MANHOLES;
 			FOG.Interfaces.IFogLayerValidator[] fogPipeMissingManholesValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int pipesMissingManholesSlot = 0;
 			FOG.Project.Validation.Layers.FogPipeMissingManholesValidator fogPipeMissingManholesValidator = new FOG.Project.Validation.Layers.FogPipeMissingManholesValidator();
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogPipeMissingManholesValidator).Structure = base.Structure;
 			fogPipeMissingManholesValidators[pipesMissingManholesSlot] = fogPipeMissingManholesValidator;
-			fOGOldStyleValidation3.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(pipesMissingManholesMessage, fogPipeMissingManholesValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation4 = oldStyleValidations;
+			oldStyleValidations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(pipesMissingManholesMessage, fogPipeMissingManholesValidators));
 			string networkIdNotConnectedNetworkLayerName = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_NOT_CONNECTED_NETWORK_LAYER_NAME;
 			FOG.Interfaces.IFogLayerValidator[] fogNetworkSubnetworksValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int subnetworksSlot = 0;
@@ -90,24 +85,21 @@ namespace FOG.Project.FOG4Epanet.Network
 			// This check gets a separate Title in addition to its layer name message.
 			FOG.Project.Validation.FogLayerValidationDefinition fogLayerValidationDefinition = new FOG.Project.Validation.FogLayerValidationDefinition(networkIdNotConnectedNetworkLayerName, fogNetworkSubnetworksValidators);
 			fogLayerValidationDefinition.Title = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_NOT_CONNECTED_NETWORK_TITLE;
-			fOGOldStyleValidation4.Add(fogLayerValidationDefinition);
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation5 = oldStyleValidations;
+			oldStyleValidations.Add(fogLayerValidationDefinition);
 			string risingFlowMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_RISING_FLOW;
 			FOG.Interfaces.IFogLayerValidator[] fogPipesWithRisingFlowValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int risingFlowSlot = 0;
 			FOG.Project.Validation.Layers.FogPipesWithRisingFlowValidation fogPipesWithRisingFlowValidation = new FOG.Project.Validation.Layers.FogPipesWithRisingFlowValidation();
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogPipesWithRisingFlowValidation).Structure = base.Structure;
 			fogPipesWithRisingFlowValidators[risingFlowSlot] = fogPipesWithRisingFlowValidation;
-			fOGOldStyleValidation5.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(risingFlowMessage, fogPipesWithRisingFlowValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation6 = oldStyleValidations;
+			oldStyleValidations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(risingFlowMessage, fogPipesWithRisingFlowValidators));
 			string overlappingPipesMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_PIPES_OVERLAPPING;
 			FOG.Interfaces.IFogLayerValidator[] fogOverlappingPipesValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int overlappingPipesSlot = 0;
 			FOG.Project.Validation.Layers.FogOverlappingPipesValidator fogOverlappingPipesValidator = new FOG.Project.Validation.Layers.FogOverlappingPipesValidator();
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogOverlappingPipesValidator).Structure = base.Structure;
 			fogOverlappingPipesValidators[overlappingPipesSlot] = fogOverlappingPipesValidator;
-			fOGOldStyleValidation6.Add(new FOG.Project.Validation.FogLayerValidationDefinition(overlappingPipesMessage, fogOverlappingPipesValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation7 = oldStyleValidations;
+			oldStyleValidations.Add(new FOG.Project.Validation.FogLayerValidationDefinition(overlappingPipesMessage, fogOverlappingPipesValidators));
 			// The elevation check takes its message from the Epanet resources; the other checks
 			// use the common resources.
 			string nodesMissingElevationMessage = FOG.Project.FOG4Epanet.Properties.Resources.ERROR_CHECKING_NODES_MISSING_ELEVATION;
@@ -116,8 +108,7 @@ namespace FOG.Project.FOG4Epanet.Network
 			FOG.Project.FOG4Epanet.Validation.Layers.EpanetNodesMissingElevationValidator epanetNodesMissingElevationValidator = new FOG.Project.FOG4Epanet.Validation.Layers.EpanetNodesMissingElevationValidator();
 			epanetNodesMissingElevationValidator.Structure = base.Structure;
 			epanetNodesMissingElevationValidators[nodesMissingElevationSlot] = epanetNodesMissingElevationValidator;
-			fOGOldStyleValidation7.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(nodesMissingElevationMessage, epanetNodesMissingElevationValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation8 = oldStyleValidations;
+			oldStyleValidations.AddNotRecreatable(new FOG.Project.Validation.FogLayerValidationDefinition(nodesMissingElevationMessage, epanetNodesMissingElevationValidators));
 			string notUniqueGlobalIdsMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_NOT_UNIQUE_GLOBAL_IDS;
 			FOG.Interfaces.IFogLayerValidator[] fogNotUniqueGlobalIdValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int notUniqueGlobalIdsSlot = 0;
@@ -125,8 +116,7 @@ namespace FOG.Project.FOG4Epanet.Network
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogNotUniqueGlobalIdValidator).Structure = base.Structure;
 			((FOG.Project.Validation.Layers.FogUniqueIdValidator)fogNotUniqueGlobalIdValidator).Context = this.m_appContext;
 			fogNotUniqueGlobalIdValidators[notUniqueGlobalIdsSlot] = fogNotUniqueGlobalIdValidator;
-			fOGOldStyleValidation8.Add(new FOG.Project.Validation.FogLayerValidationDefinition(notUniqueGlobalIdsMessage, fogNotUniqueGlobalIdValidators));
-			FOG.Project.Network.FogOldStyleValidations fOGOldStyleValidation9 = oldStyleValidations;
+			oldStyleValidations.Add(new FOG.Project.Validation.FogLayerValidationDefinition(notUniqueGlobalIdsMessage, fogNotUniqueGlobalIdValidators));
 			string notUniqueLocalIdsMessage = FOG.Common.Properties.Resources.NETWORK_ERROR_CHECKING_NOT_UNIQUE_LOCAL_IDS;
 			FOG.Interfaces.IFogLayerValidator[] fogNotUniqueLocalIdValidators = new FOG.Interfaces.IFogLayerValidator[1];
 			int notUniqueLocalIdsSlot = 0;
@@ -134,7 +124,7 @@ namespace FOG.Project.FOG4Epanet.Network
 			((FOG.Project.Validation.Layers.FogErrorLayerValidator)fogNotUniqueLocalIdValidator).Structure = base.Structure;
 			((FOG.Project.Validation.Layers.FogUniqueIdValidator)fogNotUniqueLocalIdValidator).Context = this.m_appContext;
 			fogNotUniqueLocalIdValidators[notUniqueLocalIdsSlot] = fogNotUniqueLocalIdValidator;
-			fOGOldStyleValidation9.Add(new FOG.Project.Validation.FogLayerValidationDefinition(notUniqueLocalIdsMessage, fogNotUniqueLocalIdValidators));
+			oldStyleValidations.Add(new FOG.Project.Validation.FogLayerValidationDefinition(notUniqueLocalIdsMessage, fogNotUniqueLocalIdValidators));
 			return oldStyleValidations;
 		}
 
