@@ -75,13 +75,13 @@ namespace FOG.Project.FOG4Epanet
 
             AddProperty(new InternalProperty("DemandBoundary", FogObjectPropertyType.TrueFalse) as IObjectProperty);
 
-            var zone2 = new InternalProperty("PressureZoneID",
+            var pressureZone = new InternalProperty("PressureZoneID",
                                             FogObjectPropertyType.Lookup) as IObjectProperty;
-            zone2.LookupTable = new PropertyLookupTable(
+            pressureZone.LookupTable = new PropertyLookupTable(
             EpanetStructureConstants.PressureZones.ELEMENT_NAME,
                 EpanetStructureConstants.PressureZones.PRESSURE_ZONE_ID)
                 as ILookupTableReference;
-            AddProperty(zone2);
+            AddProperty(pressureZone);
             AddProperty(new InternalProperty("DataOriginSource", FogObjectPropertyType.List) as IObjectProperty);
 
             // Called after all properties are registered so every one is covered.

@@ -290,16 +290,16 @@ namespace FOG.Project.FOG4Epanet
 				double maxDiameter = UpdatePipeElevation(sName, value);
 				if (sName == EpanetStructureConstants.Manholes.ELEVATION)
 				{
-					object value1 = GetValue(EpanetStructureConstants.Manholes.ELEVATION);
+					object elevation = GetValue(EpanetStructureConstants.Manholes.ELEVATION);
 					// With no connected pipe that has an inner diameter, maxDiameter stays NaN and
 					// the bottom level and status are cleared instead.
-					if (value1 != null  && !Double.IsNaN(maxDiameter))
+					if (elevation != null  && !Double.IsNaN(maxDiameter))
 					{						
 						// ELEVATION and the pipe inner diameter differ in unit by a factor of
 						// 1000, so the bottom sits one widest inner diameter below the elevation.
 						// Example: elevation 12.5 and widest inner diameter 300 give a bottom
 						// level of 12.2.
-						SetValue(StructureConstants.Manholes.BOTTOM_LEVEL, (double) value1 - (maxDiameter/1000.0));
+						SetValue(StructureConstants.Manholes.BOTTOM_LEVEL, (double) elevation - (maxDiameter/1000.0));
 						SetValue(StructureConstants.Manholes.BOTTOM_STATUS, (short) fogMeasurementTypes.Absolute);
 					}
 					else

@@ -104,12 +104,12 @@ namespace FOG.Project.FOG4Epanet
 				this.pnResult.FOGObject = fogObject;
 				ICalveNia project = this.m_object.Group.GroupFactory.Project;
 				EpanetSimulationResults results = ((EpanetSimulation)project.Structure.Simulation).Results;
-				int num = this.tbc.TabPages.IndexOf(this.tbpResult);
+				int resultTabIndex = this.tbc.TabPages.IndexOf(this.tbpResult);
 				// IndexOf returns -1 when the results tab was removed, so the tab is selected only
 				// if it still exists and a simulation has produced results.
-				if (num > -1 && results != null)
+				if (resultTabIndex > -1 && results != null)
 				{
-					this.tbc.SelectedIndex = num;
+					this.tbc.SelectedIndex = resultTabIndex;
 				}
 			}
 			try

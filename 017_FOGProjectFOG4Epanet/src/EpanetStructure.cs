@@ -200,10 +200,10 @@ namespace FOG.Project.FOG4Epanet
                     // The default pattern is created only when the set is empty. It has the pattern
                     // type, is given the ID "Pattern_default" and is saved at once so that its
                     // ID can be written into the simulation settings.
-                    var ts1 = TimeSeriesSet.Get(TimeSeriesSet.Add((short) TypeEpanetTimeSeries.Pattern));
-                    ts1.ID = "Pattern_default";
+                    var defaultPattern = TimeSeriesSet.Get(TimeSeriesSet.Add((short) TypeEpanetTimeSeries.Pattern));
+                    defaultPattern.ID = "Pattern_default";
                     TimeSeriesSet.Save();
-                    defaultTimeSeriesId = ts1.ID;
+                    defaultTimeSeriesId = defaultPattern.ID;
                 }
             }
             return defaultTimeSeriesId;

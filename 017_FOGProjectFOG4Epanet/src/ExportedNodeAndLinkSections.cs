@@ -65,9 +65,9 @@ namespace FOG.Project.FOG4Epanet
                             // demand untouched.
                             if (!string.IsNullOrEmpty(zoneID) && coeff.HasValue && coeff.Value != 1)
                             {
-                                for (int index2 = 0; index2 < tableValues.Count; index2++)
+                                for (int tableRowIndex = 0; tableRowIndex < tableValues.Count; tableRowIndex++)
                                 {
-                                    IDictionary<string, string> tableRow = tableValues[index2];
+                                    IDictionary<string, string> tableRow = tableValues[tableRowIndex];
                                     // A node is matched on both the zone ID and the demand type,
                                     // so a zone row only scales nodes of its own type. The string
                                     // comparison here is case-sensitive, unlike the ID list.
@@ -115,9 +115,9 @@ namespace FOG.Project.FOG4Epanet
                             double? coeff = (double?)Common.GdbUtils.GetRowValue(feature, coefIndex);
                             if (!string.IsNullOrEmpty(catchmentDemandZone))
                             {
-                                for (int index2 = 0; index2 < tableValues.Count; index2++)
+                                for (int tableRowIndex = 0; tableRowIndex < tableValues.Count; tableRowIndex++)
                                 {
-                                    IDictionary<string, string> tableRow = tableValues[index2];
+                                    IDictionary<string, string> tableRow = tableValues[tableRowIndex];
                                     if (tableRow != null && tableRow.ContainsKey(EpanetStructureConstants.DemandNodeTable.DEMAND_ZONE_ID) && tableRow[EpanetStructureConstants.DemandNodeTable.DEMAND_ZONE_ID] == catchmentDemandZone &&
                                         tableRow.ContainsKey(EpanetStructureConstants.DemandNodeTable.DEMAND_NODE_ID))
                                     {
@@ -434,16 +434,16 @@ namespace FOG.Project.FOG4Epanet
                     foreach (ESRI.ArcGIS.Geodatabase.IRow row in cursor.Rows)
                     {
                         string pumpfaceID = (string)Common.GdbUtils.GetRowValue(row, faceIDField.ESRIIndex);
-                        for (int index2 = 0; index2 < tableValues.Count; index2++)
+                        for (int tableRowIndex = 0; tableRowIndex < tableValues.Count; tableRowIndex++)
                         {
-                            IDictionary<string, string> tableRow = tableValues[index2];
+                            IDictionary<string, string> tableRow = tableValues[tableRowIndex];
                             string pumpfaceIDCatch = null;
                             if (tableRow != null && tableRow.TryGetValue(faceIDField.InternalName, out pumpfaceIDCatch) &&
                                 string.Equals(pumpfaceID, pumpfaceIDCatch, StringComparison.CurrentCultureIgnoreCase))
                             {
                                 // A missing or unreadable pump type defaults to PumpCurve.
-                                int pumpType1 = Common.FogValuesConverter.ToInteger(Common.GdbUtils.GetRowValue(row, pumpType.ESRIIndex), (int)EpanetPumpType.CurveBased);
-                                switch (pumpType1)
+                                int pumpTypeValue = Common.FogValuesConverter.ToInteger(Common.GdbUtils.GetRowValue(row, pumpType.ESRIIndex), (int)EpanetPumpType.CurveBased);
+                                switch (pumpTypeValue)
                                 {
                                     case (int)EpanetPumpType.CurveBased:
                                         {

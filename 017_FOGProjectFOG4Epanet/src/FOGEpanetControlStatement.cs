@@ -840,11 +840,11 @@ namespace FOG.Project.FOG4Epanet
             }
         }
 
-        private Boolean AreStringsEqual(String str1, String str2)
+        private Boolean AreStringsEqual(String left, String right)
         {
             // Keywords are compared without regard to case, using an ordinal comparison, so "link",
             // "Link" and "LINK" are all accepted.
-            return String.Equals(str1, str2, StringComparison.OrdinalIgnoreCase);
+            return String.Equals(left, right, StringComparison.OrdinalIgnoreCase);
         }
         private void Clear()
         {

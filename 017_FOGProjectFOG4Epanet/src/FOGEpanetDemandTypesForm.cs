@@ -255,13 +255,13 @@ namespace FOG.Project.FOG4Epanet
                         indexIfs = idIndex + 1;
             }
 
-            var demandTypeRow1 = new EpanetDemandTypeRow();
-            demandTypeRow1.DemandTypeID = "DemandType_" + indexIfs;
-            demandTypeRow1.DemandGroup = (sender == bttAddDistributedDemandType) ? EpanetDemandGroup.Distributed : EpanetDemandGroup.User;
-            demandTypeRow1.Comment = String.Empty;
+            var newDemandTypeRow = new EpanetDemandTypeRow();
+            newDemandTypeRow.DemandTypeID = "DemandType_" + indexIfs;
+            newDemandTypeRow.DemandGroup = (sender == bttAddDistributedDemandType) ? EpanetDemandGroup.Distributed : EpanetDemandGroup.User;
+            newDemandTypeRow.Comment = String.Empty;
             // This throws if the form was built without rows and DemandTypeRows was never set.
-            m_demandTypeRows.Add(demandTypeRow1);
-            AddToList(demandTypeRow1);
+            m_demandTypeRows.Add(newDemandTypeRow);
+            AddToList(newDemandTypeRow);
             if (pnRows.Controls.Count > 0)
                 pnRows.ScrollControlIntoView(pnRows.Controls[pnRows.Controls.Count - 1]);
         }

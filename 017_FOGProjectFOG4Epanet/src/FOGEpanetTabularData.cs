@@ -27,14 +27,14 @@ namespace FOG.Project.FOG4Epanet
                 {
                     // Each row gives one point from columns 0 and 1.
                     IList<double[]> values = m_table.GetRowValuesForColumns(0, 1);
-                    IFOGTabData2D curve1 = new FOGTabData2D();
+                    IFOGTabData2D firstCurve = new FOGTabData2D();
                     for (int i = 0; i < values.Count; i++)
                     {
-                        curve1.Add(values[i]);
+                        firstCurve.Add(values[i]);
                     }
 
-                    curve1.Caption = "First curve";
-                    set.Add(curve1);
+                    firstCurve.Caption = "First curve";
+                    set.Add(firstCurve);
                 }
 
                 return set;

@@ -138,15 +138,15 @@ namespace FOG.Project.FOG4Epanet {
         /// <returns>Индекс</returns>
         public int GetNearestIndex(long time) {
             // As in StepCount, a 3600 s step is used when ImpliedStep is 0 or less.
-            double num = (double)(time - StartTime) / (double)(ImpliedStep > 0 ? ImpliedStep : 3600);
-            if (num < 0)
-                num = 0;
-            else if (num > StepCount)
-                num = StepCount;
+            double stepPosition = (double)(time - StartTime) / (double)(ImpliedStep > 0 ? ImpliedStep : 3600);
+            if (stepPosition < 0)
+                stepPosition = 0;
+            else if (stepPosition > StepCount)
+                stepPosition = StepCount;
             else
-                num = Math.Round(num);
+                stepPosition = Math.Round(stepPosition);
             // Casting NaN to int gives an unspecified value.
-            return (int)num;
+            return (int)stepPosition;
         }
 
         /// <summary>

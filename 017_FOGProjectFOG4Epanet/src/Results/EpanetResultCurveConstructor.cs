@@ -105,7 +105,7 @@ namespace FOG.Project.FOG4Epanet.Results
                     }
                 }
                 EpanetNodeResults nodeResult;
-                IFOGManholeCurveResultElement resultCurve2;
+                IFOGManholeCurveResultElement manholeCurve;
                 float statValue;
                 int decimals;
                 for (int i = 0; i < manholeIDs.Length; i++)
@@ -121,7 +121,7 @@ namespace FOG.Project.FOG4Epanet.Results
                             {
                                 // Pairs with no result layer have no curve, so their statistics
                                 // are never read.
-                                if (manholeResultCurves.TryGetValue((int)statisticType | (int)manholeResultType, out resultCurve2))
+                                if (manholeResultCurves.TryGetValue((int)statisticType | (int)manholeResultType, out manholeCurve))
                                 {
                                     statValue = nodeResult.GetStatistics(manholeResultType, statisticType);
                                     // A missing Decimals entry leaves decimals at 0, so values are
@@ -131,11 +131,11 @@ namespace FOG.Project.FOG4Epanet.Results
                                     // precision.
                                     if (decimals >= 0)
                                     {
-                                        resultCurve2.AddResultValue(id, Math.Round(statValue, decimals));
+                                        manholeCurve.AddResultValue(id, Math.Round(statValue, decimals));
                                     }
                                     else
                                     {
-                                        resultCurve2.AddResultValue(id, statValue);
+                                        manholeCurve.AddResultValue(id, statValue);
                                     }
                                 }
                             }

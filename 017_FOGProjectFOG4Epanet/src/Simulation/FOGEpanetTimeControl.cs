@@ -379,20 +379,20 @@ namespace FOG.Project.FOG4Epanet.Simulation
                 return false;
 
             // Empty pieces are dropped, so "01::30" is read as "01:30".
-            string[] array = text.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            if (array.Length > 0)
+            string[] timeParts = text.Split(":".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            if (timeParts.Length > 0)
             {
                 int hour = 0;
                 // A non-numeric hour parses as 0 and is not rejected here; TimeSpan.TryParse still
                 // checks the joined string afterwards.
-                int.TryParse(array[0], out hour);
+                int.TryParse(timeParts[0], out hour);
                 if (hour < 0)
                     return false;
                 // Hours above 23 are rewritten as "days.hours" so TimeSpan can parse them, e.g.
                 // "30:15:00" becomes "1.6:15:00".
                 if (hour > 23)
-                    array[0] = (hour / 24).ToString() + "." + (hour % 24).ToString();
-                return TimeSpan.TryParse(string.Join(":", array), out timeSpan);
+                    timeParts[0] = (hour / 24).ToString() + "." + (hour % 24).ToString();
+                return TimeSpan.TryParse(string.Join(":", timeParts), out timeSpan);
             }
             return false;
         }

@@ -152,12 +152,12 @@ namespace FOG.Project.FOG4Epanet.Catchment.Allocation
     {
       IFogField demandNodeIDField = m_manholeElement.Fields.IDField;
       IFogField manholeCatchmentIDField = m_manholeElement.Fields[EpanetStructureConstants.Manholes.CATCHMENT_ID];
-      IQueryFilter qf2 = GdbUtils.CreateQueryFilter(
+      IQueryFilter demandNodeFilter = GdbUtils.CreateQueryFilter(
         FOGCursor.MakeFieldsList(
         m_manholeElement.Fields.OIDFieldName, demandNodeIDField.ESRIName,
         m_manholeElement.Fields.ShapeFieldName, manholeCatchmentIDField.ESRIName),
         string.Format("{0} IS NOT NULL", demandNodeIDField.ESRIName));
-      using (FOGCursor cursor = FOGCursor.MakeSearchCursor(m_manholeElement.ESRIFeatureClass, qf2, true))
+      using (FOGCursor cursor = FOGCursor.MakeSearchCursor(m_manholeElement.ESRIFeatureClass, demandNodeFilter, true))
       {
         AllocatingDemandNodeData demandNodeData;
         foreach (IFeature feat in cursor.Features)
@@ -174,7 +174,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.Allocation
         }
       }
 
-      CommonUtils.ReleaseComObject(qf2);
+      CommonUtils.ReleaseComObject(demandNodeFilter);
     }
 
     private void UpdateDemandTableRows(IQueryFilter demandNodeTableQueryFilter)

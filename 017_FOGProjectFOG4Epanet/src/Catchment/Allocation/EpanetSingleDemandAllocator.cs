@@ -368,16 +368,16 @@ namespace FOG.Project.FOG4Epanet.Catchment.Allocation
 
 			IDictionary<double, List<string>> nearestNodes = new SortedDictionary<double, List<string>>();
 
-			IQueryFilter filter2;
+			IQueryFilter junctionFilter;
 
 			// Either end may be null; the lookup then finds no row and that end is skipped.
 			foreach (var junctionId in new[] { from, to })
 			{
-				filter2 = GdbUtils.CreateQueryFilter(
+				junctionFilter = GdbUtils.CreateQueryFilter(
 							string.Empty, FogQueryConstructor.FieldEquals(DemandNodeElement,
 							StructureConstants.ConnectionPoints.CONNECTION_POINT_ID, junctionId));
 				using (var continuous =
-								FOGCursor.MakeSearchCursor(DemandNodeElement.ESRIFeatureClass, filter2, true))
+								FOGCursor.MakeSearchCursor(DemandNodeElement.ESRIFeatureClass, junctionFilter, true))
 				{
 					if (continuous.GetNext())
 					{
@@ -392,7 +392,7 @@ namespace FOG.Project.FOG4Epanet.Catchment.Allocation
 						shapeSys.ReleaseComObject();
 					}
 				}
-				filter2.ReleaseComObject();
+				junctionFilter.ReleaseComObject();
 			}
 
 
