@@ -95,7 +95,7 @@ namespace FOG.Project.DorneTia {
             // The handler is attached before Checked is set to true so that m_tryConvertValueTypes
             // picks up the initial value. Setting Checked first would leave the flag false until
             // the user toggles the box.
-            chbConvertValues.CheckedChanged += (param0, param1) =>
+            chbConvertValues.CheckedChanged += (sender, args) =>
             {
                 m_tryConvertValueTypes = chbConvertValues.Checked;
             };

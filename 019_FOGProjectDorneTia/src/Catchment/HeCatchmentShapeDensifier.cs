@@ -117,8 +117,8 @@ namespace FOG.Project.DorneTia.Catchment
                 // Splits without projecting onto the curve and without creating parts, so only a
                 // vertex is added. The returned flag is false when the point does not lie on the
                 // curve.
-                areaToUpdate.SplitAtPoint(requiredBoundaryPoint, true, false, out bool areaUpdated1, out int _, out int _);
-                wasCut |= areaUpdated1;
+                areaToUpdate.SplitAtPoint(requiredBoundaryPoint, true, false, out bool splitHappened, out int _, out int _);
+                wasCut |= splitHappened;
             }
 
             return wasCut;

@@ -697,7 +697,7 @@ namespace FOG.Project.DorneTia.Network
 
       string structureID;
 
-      IQueryFilter statsQueryFilter2  = 
+      IQueryFilter elementQueryFilter  = 
         GdbUtils.CreateQueryFilter(
         FOGCursor.MakeFieldsList(
           element,
@@ -712,7 +712,7 @@ namespace FOG.Project.DorneTia.Network
         FOGCursor cursor
           = FOGCursor.MakeSearchCursor(
             element.ESRIFeatureLayer,
-            statsQueryFilter2,
+            elementQueryFilter,
             true,
             CursorOptions.SelectedOnly
             )
@@ -732,7 +732,7 @@ namespace FOG.Project.DorneTia.Network
       }
 
       CommonUtils.ReleaseComObject(
-        statsQueryFilter2
+        elementQueryFilter
         );
 
       return count;

@@ -272,36 +272,36 @@ namespace FOG.Project.DorneTia.Catchment.Split
 
                 IGeometry newAreaGeometry = splitCatchmentContext.GetNewAreaGeometry(areaId);
 
-                IFogAreaConstructionParameters params1 = splitCatchmentContext.TryGetConstructionParametersForNewArea(areaId);
+                IFogAreaConstructionParameters constructionParameters = splitCatchmentContext.TryGetConstructionParametersForNewArea(areaId);
 
                 // Areas without construction parameters are skipped and no row is created for
                 // them.
-                if (params1 != null)
+                if (constructionParameters != null)
                 {
                     // Cloned so that parts sharing the parent's parameters do not overwrite each
                     // other's connections, ID or parent row.
-                    params1 = (IFogAreaConstructionParameters)params1.Clone();
+                    constructionParameters = (IFogAreaConstructionParameters)constructionParameters.Clone();
 
-                    if (params1.Connections != null)
+                    if (constructionParameters.Connections != null)
                     {
                         // Connections inherited from the split area are re-keyed to the new part's
                         // ID.
-                        params1.Connections = params1.Connections.ChangeAreaId(areaId);
+                        constructionParameters.Connections = constructionParameters.Connections.ChangeAreaId(areaId);
                     }                   
 
-                    if (params1.CustomValues == null)
+                    if (constructionParameters.CustomValues == null)
                     {
-                        params1.CustomValues = new FogPartialRowBuffer(new StringUniqueRowId { Id = areaId });                        
+                        constructionParameters.CustomValues = new FogPartialRowBuffer(new StringUniqueRowId { Id = areaId });                        
                     }
                     // Forces the new part's ID, which InsertNewCatchmentRow then prefers over
                     // generating one.
-                    params1.CustomValues[areaType.Element.Fields.IDField.ESRIIndex] = areaId;
+                    constructionParameters.CustomValues[areaType.Element.Fields.IDField.ESRIIndex] = areaId;
 
                     // Split results are created without user interaction.
-                    params1.ShowDialog = false;
-                    params1.ParentRow = newAreaRow.ParentArea.Row;            
+                    constructionParameters.ShowDialog = false;
+                    constructionParameters.ParentRow = newAreaRow.ParentArea.Row;            
 
-                    CreateSplitResultCatchment(splitCatchmentContext, newAreaGeometry, params1, totalSplitContext);
+                    CreateSplitResultCatchment(splitCatchmentContext, newAreaGeometry, constructionParameters, totalSplitContext);
                 }
             }
         }

@@ -196,11 +196,11 @@ namespace FOG.Project.DorneTia.Validation.Weir
 
             string definitionQuery = FogQueryConstructor.And(new string[]{FogQueryConstructor.FieldIsNotNull(upperManholeTopStatus),
                 FogQueryConstructor.FieldIsNotEqual(upperManholeTopStatus, (int)fogMeasurementTypes.fogMeasTypeNotDefined)});
-            string definitionQuery1 = FogQueryConstructor.And(new string[] {FogQueryConstructor.FieldIsNotNull(upperManholeBottomStatus),
+            string bottomStatusQuery = FogQueryConstructor.And(new string[] {FogQueryConstructor.FieldIsNotNull(upperManholeBottomStatus),
                 FogQueryConstructor.FieldIsNotEqual(upperManholeBottomStatus, (int)fogMeasurementTypes.fogMeasTypeNotDefined)});
-            string definitionQuery2 = FogQueryConstructor.And(new string[]{definitionQuery, definitionQuery1});
+            string bothStatusesQuery = FogQueryConstructor.And(new string[]{definitionQuery, bottomStatusQuery});
 
-            return FogQueryConstructor.And(new string[] { definitionQuery2,
+            return FogQueryConstructor.And(new string[] { bothStatusesQuery,
                GetLevelsQueryPart(upperManholeBottomLevel, upperManholeTopLevel, weirElement.Fields.GetQualifiedESRIName(StructureLevelField))});
         }        
 

@@ -141,7 +141,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
 
             // If every assignment belongs to an excluded OID, the area is left without a
             // description.
-            var oidIdPair = assignmentResult.ConnectionPointAssignmentByOid.FirstOrDefault(oidIdPair1 => !assignmentResult.ExcludedOids.Contains(oidIdPair1.Key));
+            var oidIdPair = assignmentResult.ConnectionPointAssignmentByOid.FirstOrDefault(candidatePair => !assignmentResult.ExcludedOids.Contains(candidatePair.Key));
             if (oidIdPair.Value == null)
             {
                 return;
