@@ -322,8 +322,7 @@ namespace FOG.Project.FOG4Epanet
                         GeometryUtils.CreateCopy(demandNodePoint),
                         demandNodeTableElement.ESRISpatialReference) as IPoint;
                 }
-                IPolyline result = GeometryUtils.CreatePolyline(pointsLine);
-                return result;
+                return GeometryUtils.CreatePolyline(pointsLine);
             }
 
             /// <summary>

@@ -368,8 +368,7 @@ namespace FOG.Project.FOG4Epanet
       {
         return null;
       }
-      string resultFilePath = Path.Combine(outputFolder, resultFileName);
-      return resultFilePath;
+      return Path.Combine(outputFolder, resultFileName);
     }
 
     #endregion

@@ -38,8 +38,7 @@ namespace FOG.Project.FOG4Epanet
         {
             // Equal entries have equal base hashes and equal types, so OR-ing them keeps hashes
             // consistent with Equals.
-            int output = base.GetHashCode() | EntryType.GetHashCode();
-            return output;
+            return base.GetHashCode() | EntryType.GetHashCode();
         }
 
         public override bool Equals(object obj)

@@ -24,8 +24,7 @@ namespace FOG.Project.FOG4Epanet
 		/// <returns>The instantiated project.</returns>
 		public ICalveNia InstantiateProject()
 		{
-			var result = new EpanetProject { Factory = this };
-			return result;
+			return new EpanetProject { Factory = this };
 		}
 
 		/// <summary>
