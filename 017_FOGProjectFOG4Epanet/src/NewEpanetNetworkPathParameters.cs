@@ -40,24 +40,24 @@ namespace FOG.Project.FOG4Epanet
 		{
 			// Each created pipe receives a copy of the path's current values, so changes made
 			// later to these settings do not reach pipes already built.
-			NewEpanetPipeParameters innerDiameter = new NewEpanetPipeParameters()
+			NewEpanetPipeParameters pipeParameters = new NewEpanetPipeParameters()
 			{
 				InnerDiameter = this.InnerDiameter,
 				RoughnessCoefficient = this.RoughnessCoefficient,
 				CatchmentId = this.CatchmentId
 			};
-			return innerDiameter;
+			return pipeParameters;
 		}
 
 		protected override INewManholeParameters InstantiateManholeParameters()
 		{
 			// Nodes share the path's InnerDiameter; roughness is not a node property.
-			NewEpanetManholeParameters innerDiameter = new NewEpanetManholeParameters()
+			NewEpanetManholeParameters manholeParameters = new NewEpanetManholeParameters()
 			{
 				InnerDiameter = this.InnerDiameter,
 				CatchmentId = this.CatchmentId
 			};
-			return innerDiameter;
+			return manholeParameters;
 		}
 
 		/// <summary>
