@@ -173,10 +173,8 @@ namespace FOG.Project.DorneTia
             string definitionQuery = FogQueryConstructor.And(new string[] {FogQueryConstructor.FieldIsNotNull(manholeBottomStatus),
                 FogQueryConstructor.FieldIsNotEqual(manholeBottomStatus, (int)fogMeasurementTypes.fogMeasTypeNotDefined)});
 
-            string definitionQuery3 = FogQueryConstructor.And(new string[] { definitionQuery,
+            return FogQueryConstructor.And(new string[] { definitionQuery,
                 GetLevelsQueryPart(manholeBottomLevel, weirElement.Fields.GetQualifiedESRIName(StructureLevelField))});
-
-            return definitionQuery3;
         }
 
         /// <summary>

@@ -136,8 +136,7 @@ namespace FOG.Project.DorneTia.Catchment.Construction
                 connectionElement,
                 StructureConstants.ConnectionTable.CATCHMENT_ID,
                 runoffSourceIds);
-            var resultingQuery = FogQueryConstructor.And(catchmentQuery, sourceIdInSetQuery);
-            return resultingQuery;
+            return FogQueryConstructor.And(catchmentQuery, sourceIdInSetQuery);
         }
 
         private Dictionary<string, SimplifiedRunoffSource> CollectInvolvedRunoffSourceIds(IFogProgressBar progressBar)
