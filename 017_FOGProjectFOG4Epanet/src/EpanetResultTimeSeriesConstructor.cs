@@ -106,7 +106,7 @@ namespace FOG.Project.FOG4Epanet
                 timeSerie.TimeStep = 0;
             timeSerie.TimeDuration = timingData.EndTime - timingData.StartTime;
 
-            var self = (IFOGTable4TimeSeries)timeSerie.Table;
+            var self = timeSerie.Table;
             // The table is cleared first so that a reused table never keeps points from an earlier
             // fill.
             self.Clear();

@@ -119,7 +119,7 @@ namespace FOG.Project.FOG4Epanet
                 IFogField fogFaceIDField = fogElement.Fields.FaceIDField;
                 // The SQL length function name differs between workspace types, so it is asked
                 // from the workspace rather than written literally.
-                ISQLSyntax syntax = (ISQLSyntax)(IWorkspace)fogElement.Workspace;
+                ISQLSyntax syntax = (ISQLSyntax)fogElement.Workspace;
                 string lengthFunctionName = syntax.GetFunctionName(esriSQLFunctionName.esriSQL_CHARLENGTH);
                 // Only valve rows with a non-empty face ID are read, matching the rows the base
                 // query can return.

@@ -770,7 +770,7 @@ namespace FOG.Project.FOG4Epanet
                     lControlToSet.ValueFieldIndex = valueFieldIndex;
                     // The filter keeps only series whose type field equals the entry's calibration
                     // series type, stored as a short.
-                    lControlToSet.AddSimpleFilter((int)filteringFieldIndex, (short)filteringFieldValue);
+                    lControlToSet.AddSimpleFilter(filteringFieldIndex, (short)filteringFieldValue);
                     lControlToSet.SelectedValue = currentValue;
                 }
             }

@@ -176,7 +176,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                         {
                             // A null demand is stored as null and is later written to the node as
                             // null.
-                            double? demand = (double?)eConsumer.GetNullableRowValue<double>(consumerRow, EpanetStructureConstants.Consumer.DEMAND);
+                            double? demand = eConsumer.GetNullableRowValue<double>(consumerRow, EpanetStructureConstants.Consumer.DEMAND);
                             demandCache.Add(new DemandValueToTransfer()
                             {
                                 ConsumerId = consumerID,

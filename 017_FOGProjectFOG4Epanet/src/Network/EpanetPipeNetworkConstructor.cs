@@ -288,12 +288,12 @@ namespace FOG.Project.FOG4Epanet.Network
                         if ((string)pipeObject.GetValue(StructureConstants.Pipes.FROM_MANHOLE_ID) == upDownManholeObject.ID)
                         {
                             // pipe start end
-                            ((IEpanetPipeObject)pipeObject).UpdateFromElevation((double?)bottomObvert);
+                            ((IEpanetPipeObject)pipeObject).UpdateFromElevation(bottomObvert);
                         }
                         if ((string)pipeObject.GetValue(StructureConstants.Pipes.TO_MANHOLE_ID) == upDownManholeObject.ID)
                         {
                             // pipe end
-                            ((IEpanetPipeObject)pipeObject).UpdateToElevation((double?)bottomObvert);
+                            ((IEpanetPipeObject)pipeObject).UpdateToElevation(bottomObvert);
                         }
                     }
                 }
