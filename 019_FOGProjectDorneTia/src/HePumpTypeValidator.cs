@@ -42,8 +42,8 @@ namespace FOG.Project.DorneTia
                 double? fromLevel = (double?)pipe.GetValue(StructureConstants.Pipes.FROM_LEVEL);
                 double? toLevel = (double?)pipe.GetValue(StructureConstants.Pipes.TO_LEVEL);
 
-                short fromStatus = FogValuesConverter.ToShort((object)pipe.GetValue(StructureConstants.Pipes.FROM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
-                short toStatus = FogValuesConverter.ToShort((object)pipe.GetValue(StructureConstants.Pipes.TO_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
+                short fromStatus = FogValuesConverter.ToShort(pipe.GetValue(StructureConstants.Pipes.FROM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
+                short toStatus = FogValuesConverter.ToShort(pipe.GetValue(StructureConstants.Pipes.TO_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
 
                 IFogObjectGroup manholeGroup;
                 // When both levels and both statuses are set, the manhole at the higher pipe end
@@ -69,9 +69,9 @@ namespace FOG.Project.DorneTia
                     if (manholes.Count == 2)
                     {
                         double? bottomLevel1 = (double?)manholes[0].GetValue(StructureConstants.Manholes.BOTTOM_LEVEL);
-                        short bottomStatus1 = FogValuesConverter.ToShort((object)manholes[0].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
+                        short bottomStatus1 = FogValuesConverter.ToShort(manholes[0].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
                         double? bottomLevel2 = (double?)manholes[1].GetValue(StructureConstants.Manholes.BOTTOM_LEVEL);
-                        short bottomStatus2 = FogValuesConverter.ToShort((object)manholes[1].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
+                        short bottomStatus2 = FogValuesConverter.ToShort(manholes[1].GetValue(StructureConstants.Manholes.BOTTOM_STATUS), (short)fogMeasurementTypes.fogMeasTypeNotDefined);
                         // A manhole with an unknown bottom level or status yields to the other
                         // one, even if the other is unknown too.
                         if (bottomLevel1 == null || bottomStatus1 == (short)fogMeasurementTypes.fogMeasTypeNotDefined)

@@ -58,7 +58,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign {
          // One strategy instance is reused for all layers. Only its progress bar is swapped per
          // layer, and the shared row collection is passed on to it.
          IFogSiteAreaConnectionBreakingStrategy strategy = CreateSiteAreaConnectionBreakingStrategy();
-         ( ( IFogSiteAreaConnectionBreakingStrategy )strategy ).ConnectionTableRows = ConnectionTableRows;
+         strategy.ConnectionTableRows = ConnectionTableRows;
          foreach ( IFogSiteLayer siteLayer in Structure.RunoffDataset.Layers ) {
             using ( IFogProgressBar sharedProgressBar = progressBar.CreateShareCoverer() ) {
                IFogElement siteElement = siteLayer.Element;

@@ -155,7 +155,7 @@ namespace FOG.Project.DorneTia.DataTransfer.Importers
         SetCatchmentValues(catchmentBuffer, pipe, CatchmentElement, perviousArea);
         // The new connection row gets -1 as its row ID; the connection rows are written back in
         // one pass after all inserts.
-        Connections.Add(new HeConnectionVisualizationRow(-1,(string)pipe.ID, CatchmentElement.DBName, freeId, false, true));
+        Connections.Add(new HeConnectionVisualizationRow(-1,pipe.ID, CatchmentElement.DBName, freeId, false, true));
         return catchmentBuffer;
       }
 

@@ -35,7 +35,7 @@ namespace FOG.Project.DorneTia.DataTransfer.WorkspaceFactories
             // The dialog starts out as multiselect but is switched to single selection, so the
             // auxiliary import takes one source only.
             IGxDialog openDialog = CreateMultiselectOpenDialog();
-            ((IGxDialog) openDialog).AllowMultiSelect = false;
+            openDialog.AllowMultiSelect = false;
             var filters = (IGxObjectFilterCollection)openDialog;
             filters.AddFilter(new GxFilterShapefilesClass(), false);
             filters.AddFilter(new GxFilterContainersClass(), false);

@@ -101,7 +101,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
                         catchmentDescription,
                         ownerOid,
                         inletPolygonID,
-                        (IPolygon)((EsriEnginePolygon)polygon.Shape).InternalShape,
+                        ((EsriEnginePolygon)polygon.Shape).InternalShape,
                         assignment);
 
                 AreaDescriptionCollection.Add(newDescription);
@@ -120,7 +120,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Automatic
                     catchmentDescription,
                     -1,
                     newBarePolygonId,
-                    (IPolygon)((EsriEnginePolygon)polygon.Shape).InternalShape,
+                    ((EsriEnginePolygon)polygon.Shape).InternalShape,
                     null);
 
                 AreaDescriptionCollection.Add(newDescription);

@@ -121,7 +121,7 @@ namespace FOG.Project.DorneTia.Catchment.Assign.Manual.Errors
                 sourceGeometriesList,
                 CatchmentElement.ESRIFeatureClass
             );
-            filter.SubFields = ((IFogElement)CatchmentElement).MakeFieldsList(true, true);
+            filter.SubFields = CatchmentElement.MakeFieldsList(true, true);
             using (var featureCursor = FOGCursor.MakeSearchCursor(CatchmentElement.ESRIFeatureClass, filter, true))
             {
                 var reportedIds = new HashSet<string>();
