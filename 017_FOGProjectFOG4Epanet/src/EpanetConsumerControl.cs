@@ -181,10 +181,10 @@ namespace FOG.Project.FOG4Epanet
                 chcDemandPipeIDSelect.Enabled = false;
             }
 
-		    var tmp = objectGroupFactory.Project.Structure[groupName].Fields[EpanetStructureConstants.Consumer.SNAPPING_RADIUS].DefaultValue;
+		    var snappingRadiusDefault = objectGroupFactory.Project.Structure[groupName].Fields[EpanetStructureConstants.Consumer.SNAPPING_RADIUS].DefaultValue;
             // Falls back to 200.0 when the snapping radius field has no default value. The same
             // default is used by AfterInit and Snap when the stored radius is null.
-            m_defaultSnappingRadius = Convert.ToDouble(tmp ?? 200.0);
+            m_defaultSnappingRadius = Convert.ToDouble(snappingRadiusDefault ?? 200.0);
 		    cmbAllocationMethod.SelectedIndexChanged += cmbAllocationMethod_SelectedIndexChanged;
 			// Init runs after the strategies and the allocation method handler are registered, so
 			// loading the object already drives the control state.

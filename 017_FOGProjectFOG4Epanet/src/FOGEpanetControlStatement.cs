@@ -685,12 +685,12 @@ namespace FOG.Project.FOG4Epanet
                             case fogEpanetStatementToken.StatusOrSetting:
                                 {
                                     Double doubleValue;
-                                    Boolean tmpValue = Double.TryParse(trimmedToken, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out doubleValue);
+                                    Boolean tokenParsed = Double.TryParse(trimmedToken, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out doubleValue);
                                     // A numeric token becomes a Double setting. Any other token is
                                     // kept upper-cased and must be OPEN or CLOSED. Numbers use the
                                     // invariant culture, so "0.5" parses the same everywhere.
-                                    StatusOrSetting = tmpValue ? doubleValue : (Object)trimmedToken.ToUpperInvariant();
-                                    IsValidStatement &= tmpValue ? tmpValue : AreStringsEqual(LinkStatusClosed, trimmedToken) || AreStringsEqual(LinkStatusOpen, trimmedToken);
+                                    StatusOrSetting = tokenParsed ? doubleValue : (Object)trimmedToken.ToUpperInvariant();
+                                    IsValidStatement &= tokenParsed ? tokenParsed : AreStringsEqual(LinkStatusClosed, trimmedToken) || AreStringsEqual(LinkStatusOpen, trimmedToken);
                                     break;
                                 }
                             case fogEpanetStatementToken.AtOrIf:
@@ -741,9 +741,9 @@ namespace FOG.Project.FOG4Epanet
                                     else if (AreStringsEqual("time", splitted[i - 1]))
                                     {
                                         Int32 intValue;
-                                        Boolean tmpValue = Int32.TryParse(trimmedToken, out intValue);
-                                        ConditionParameter = tmpValue ? intValue : (Object)null;
-                                        IsValidStatement &= tmpValue;
+                                        Boolean tokenParsed = Int32.TryParse(trimmedToken, out intValue);
+                                        ConditionParameter = tokenParsed ? intValue : (Object)null;
+                                        IsValidStatement &= tokenParsed;
                                     }
                                     else if (AreStringsEqual("clocktime", splitted[i - 1]) && i + 1 < splitted.Length) //Check for out of bounds error
                                     {
@@ -751,11 +751,11 @@ namespace FOG.Project.FOG4Epanet
                                         // DateTime.TryParse uses the invariant culture, so whether a
                                         // clock time is accepted does not depend on the machine's
                                         // regional settings.
-                                        Boolean tmpValue = DateTime.TryParse(trimmedToken + " " + splitted[i + 1].Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime);
+                                        Boolean tokenParsed = DateTime.TryParse(trimmedToken + " " + splitted[i + 1].Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime);
                                         // The clock time is stored in 24-hour form. For example,
                                         // "6 PM" becomes "18:00". The AM/PM token is still kept as
                                         // m_extraParameter, so Statement writes both.
-                                        ConditionParameter = tmpValue ? dateTime.ToString("HH:mm") : null;
+                                        ConditionParameter = tokenParsed ? dateTime.ToString("HH:mm") : null;
                                     }
                                     IsValidStatement &= ConditionParameter is not null;
 
@@ -787,9 +787,9 @@ namespace FOG.Project.FOG4Epanet
                             case fogEpanetStatementToken.LevelValue:
                                 {
                                     Double doubleValue;
-                                    Boolean tmpValue = Double.TryParse(trimmedToken, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out doubleValue);
-                                    m_levelValue = tmpValue ? doubleValue : (Object)null;
-                                    IsValidStatement &= tmpValue;
+                                    Boolean tokenParsed = Double.TryParse(trimmedToken, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out doubleValue);
+                                    m_levelValue = tokenParsed ? doubleValue : (Object)null;
+                                    IsValidStatement &= tokenParsed;
                                     break;
                                 }
                         }

@@ -34,18 +34,18 @@ namespace FOG.Project.FOG4Epanet
             JunctionDemand other = obj as JunctionDemand;
             if (other != null)
             {
-                bool tmpDemand = false;
+                bool demandsEqual = false;
                 if (other.Demand != null && Demand != null)
                 {
-                    tmpDemand = Convert.ToDouble(other.Demand) == Convert.ToDouble(Demand);
+                    demandsEqual = Convert.ToDouble(other.Demand) == Convert.ToDouble(Demand);
                 }
                 else if (other.Demand == null && Demand == null)
                 {
-                    tmpDemand = true;
+                    demandsEqual = true;
                 }
                 return
                     other.JunctionID == JunctionID &&
-                    tmpDemand != false &&
+                    demandsEqual != false &&
                     other.DemandPatternID == DemandPatternID &&
                     other.DemandType == DemandType &&
                     other.DemandZoneID == DemandZoneID;
