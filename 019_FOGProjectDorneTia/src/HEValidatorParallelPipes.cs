@@ -202,23 +202,23 @@ namespace FOG.Project.DorneTia
                 }
             }
 
-            List<string> tmpdictionaryOfmanholesToRemove;
-            List<string> tmpdictionaryOfmanholesToRemoveSecondLevel = new List<string>();
+            List<string> singlePipeNeighboursToRemove;
+            List<string> emptyManholesToRemove = new List<string>();
 
             foreach (KeyValuePair<string, Dictionary<string, int>> mainPair in dictionaryOfmanholes)
             {
-                tmpdictionaryOfmanholesToRemove = new List<string>();
+                singlePipeNeighboursToRemove = new List<string>();
                 foreach (KeyValuePair<string, int> pair in mainPair.Value)
                 {
                     // Pairs joined by only one pipe are not parallel. Keys are gathered first
                     // because a dictionary cannot be changed while it is enumerated.
                     if (pair.Value < 2)
                     {
-                        tmpdictionaryOfmanholesToRemove.Add(pair.Key);
+                        singlePipeNeighboursToRemove.Add(pair.Key);
                     }
                 }
 
-                foreach (string s in tmpdictionaryOfmanholesToRemove)
+                foreach (string s in singlePipeNeighboursToRemove)
                 {
                     mainPair.Value.Remove(s);
                 }
@@ -227,11 +227,11 @@ namespace FOG.Project.DorneTia
                 // has at least one pair with a count of 2 or more.
                 if (mainPair.Value.Count == 0)
                 {
-                    tmpdictionaryOfmanholesToRemoveSecondLevel.Add(mainPair.Key);
+                    emptyManholesToRemove.Add(mainPair.Key);
                 }
             }
 
-            foreach (string s in tmpdictionaryOfmanholesToRemoveSecondLevel)
+            foreach (string s in emptyManholesToRemove)
             {
                 dictionaryOfmanholes.Remove(s);
             }
