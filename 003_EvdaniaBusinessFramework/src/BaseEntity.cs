@@ -207,19 +207,19 @@ namespace Evdania.Business.Framework
 
                             break;
                         case ERecordState.Modified:
-                            DbCommand com1 = db.GetUpdateCommand(tabelle);
-                            ExecuteDbCommand<DBAttributeTyp>(com1);
+                            DbCommand updateCommand = db.GetUpdateCommand(tabelle);
+                            ExecuteDbCommand<DBAttributeTyp>(updateCommand);
                             state = ERecordState.Unchanged;
 
                             break;
                         case ERecordState.Deleted:
-                            DbCommand com2 = db.GetDeleteCommand(tabelle);
-                            if (com2.Parameters.IndexOf("@Original_ID") >= 0)
+                            DbCommand deleteCommand = db.GetDeleteCommand(tabelle);
+                            if (deleteCommand.Parameters.IndexOf("@Original_ID") >= 0)
                             {
-                                com2.Parameters["@Original_ID"].Value = (object)Id;
+                                deleteCommand.Parameters["@Original_ID"].Value = (object)Id;
                             }
 
-                            com2.ExecuteNonQuery();
+                            deleteCommand.ExecuteNonQuery();
 
                             // The state is left at Deleted after the delete, so a second export
                             // with the same state runs the delete command again and lowers the row
@@ -626,8 +626,8 @@ namespace Evdania.Business.Framework
                     {
                         // References are compared by identity; only properties that hold exactly
                         // this instance are cleared.
-                        object obj = (object)pi.GetValue(this, null);
-                        if (obj == be)
+                        object propertyValue = (object)pi.GetValue(this, null);
+                        if (propertyValue == be)
                         {
                             pi.SetValue(this, null, null);
                         }

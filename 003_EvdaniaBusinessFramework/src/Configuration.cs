@@ -37,15 +37,15 @@ namespace Evdania.Business.Framework
 				Directory.CreateDirectory(folderName);
 			}
 			datei = folderName+"\\ProgramConfig.xml";
-            FileInfo fi2 = new FileInfo(datei);
+            FileInfo sharedFile = new FileInfo(datei);
 
 			// The program copy overwrites the shared copy when it is newer, so a newer shipped
 			// file replaces local changes.
-			if(!fi2.Exists || fi.LastWriteTime>fi2.LastWriteTime)
+			if(!sharedFile.Exists || fi.LastWriteTime>sharedFile.LastWriteTime)
 			{
 				try
 				{
-					fi2=null;
+					sharedFile=null;
 					// Copy failures are ignored; loading then uses whatever file is already in the
 					// shared folder.
 					File.Copy(ConfigurationLoadInfo.StartupPath + "\\ProgramConfig.xml", datei,true);

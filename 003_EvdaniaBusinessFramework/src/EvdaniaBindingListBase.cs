@@ -372,9 +372,9 @@ namespace Evdania.Business.Framework
                 {
 
                     filter = c.Value.Trim();
-                    Regex r1 = new Regex(@"^(\w+)\s*(>=|<=|<>|>|<|=|like|is)\s*(\S+)", RegexOptions.IgnoreCase);
-                    Match m1 = r1.Match(filter);
-                    if (m1.Success)
+                    Regex conditionRegex = new Regex(@"^(\w+)\s*(>=|<=|<>|>|<|=|like|is)\s*(\S+)", RegexOptions.IgnoreCase);
+                    Match conditionMatch = conditionRegex.Match(filter);
+                    if (conditionMatch.Success)
                     {
                         if (firstMatch)
                             AppendList(originalList.FindAll(FindFilter));
@@ -383,15 +383,15 @@ namespace Evdania.Business.Framework
                     }
                     else
                     {
-                        Regex r2 = new Regex(@"^(\w+)\s*in\s*\((.*)\)", RegexOptions.IgnoreCase);
-                        Match m2 = r2.Match(filter.Trim());
-                        if (m2.Success)
+                        Regex inRegex = new Regex(@"^(\w+)\s*in\s*\((.*)\)", RegexOptions.IgnoreCase);
+                        Match inMatch = inRegex.Match(filter.Trim());
+                        if (inMatch.Success)
                         {
                              // Match data goes into fields because FindFilter_IN is called without
                              // extra arguments.
-                             matchPropName = m2.Groups[1].Value;
+                             matchPropName = inMatch.Groups[1].Value;
                              matchList = new List<string>();
-                             string sVals = m2.Groups[2].Value;
+                             string sVals = inMatch.Groups[2].Value;
                              string[] vals = sVals.Split(new char[] { ',' });
                              PropertyInfo pInfo = typeof(T).GetProperty(matchPropName);
 

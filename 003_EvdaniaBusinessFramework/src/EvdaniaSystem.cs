@@ -1651,8 +1651,8 @@ namespace Evdania.Business.Framework
                     if (!ignoreIfDBNewerVersion)
                     {
                         string strText = IsGips ? Resources.Fehler_DBhatNeuereVersionUpdateGIPS : Resources.Fehler_DBhatNeuereVersionUpdate;
-                        string msgError3 = string.Format(strText, modelldatenbank.Basename, dbMajorVersionString, majorVersion);
-                        MessageBox.Show(msgError3, Resources.ValidationType_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);;
+                        string msgError = string.Format(strText, modelldatenbank.Basename, dbMajorVersionString, majorVersion);
+                        MessageBox.Show(msgError, Resources.ValidationType_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);;
                         throw new EvdaniaDatabaseException("");
                     }
                 }
@@ -1660,8 +1660,8 @@ namespace Evdania.Business.Framework
                 {
 
                     // DB ist für neuere Patchversion, Warnung
-                    string msgError3 = string.Format(Resources.Warnung_DBhatNeuereVersionPatch, modelldatenbank.Basename, majorVersion);
-                    MessageBox.Show(msgError3, Resources.ValidationType_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    string msgError = string.Format(Resources.Warnung_DBhatNeuereVersionPatch, modelldatenbank.Basename, majorVersion);
+                    MessageBox.Show(msgError, Resources.ValidationType_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }
@@ -2436,30 +2436,30 @@ namespace Evdania.Business.Framework
                     //Soll das Verzeichnis aus der Datei benutzt werden
                     if (!String.IsNullOrEmpty(parDatei))
                     {
-                        FileInfo f1 = new FileInfo(parDatei);
+                        FileInfo referenceFile = new FileInfo(parDatei);
 
                         // Name mit Verzeichnis
-                        name = f1.DirectoryName + @"\" + dateiname;
-                        FileInfo f2 = new FileInfo(name);
+                        name = referenceFile.DirectoryName + @"\" + dateiname;
+                        FileInfo targetFile = new FileInfo(name);
                         // If the sub-path does not exist, only the plain file name is used in that
                         // directory.
-                        if (!f2.Directory.Exists)
+                        if (!targetFile.Directory.Exists)
                         {
                             // Name nur mit Dateiname
-                            name = f1.DirectoryName + @"\" + f.Name;
+                            name = referenceFile.DirectoryName + @"\" + f.Name;
                         }
                     }
                     else if (!String.IsNullOrEmpty(ModelDatabaseName))
                     {
-                        FileInfo f1 = new FileInfo(ModelDatabaseName);
+                        FileInfo referenceFile = new FileInfo(ModelDatabaseName);
 
                         // Name mit Verzeichnis
-                        name = f1.DirectoryName + @"\" + dateiname;
-                        FileInfo f2 = new FileInfo(name);
-                        if (!f2.Directory.Exists)
+                        name = referenceFile.DirectoryName + @"\" + dateiname;
+                        FileInfo targetFile = new FileInfo(name);
+                        if (!targetFile.Directory.Exists)
                         {
                             // Name nur mit Dateiname
-                            name = f1.DirectoryName + @"\" + f.Name;
+                            name = referenceFile.DirectoryName + @"\" + f.Name;
                         }
                     }
                 }

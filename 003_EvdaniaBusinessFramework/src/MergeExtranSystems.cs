@@ -81,8 +81,8 @@ namespace Evdania.Business.Framework
                             // An instance is created only to test whether the type derives from
                             // BusinessEntity; the type therefore needs a public parameterless
                             // constructor.
-                            object _obj = Activator.CreateInstance(type);
-                            if (_obj is BusinessEntity)
+                            object instance = Activator.CreateInstance(type);
+                            if (instance is BusinessEntity)
                             {
                                 List<IBusinessEntity> quelleList = m_sysQuelle.GetList(type.Name);
                                 List<IBusinessEntity> ziellist = m_sysZiel.GetList(type.Name);
@@ -140,15 +140,15 @@ namespace Evdania.Business.Framework
 
                         if (attr.Length > 0)
                         {
-                            object _obj = Activator.CreateInstance(type);
-                            if (_obj is BusinessEntity)
+                            object instance = Activator.CreateInstance(type);
+                            if (instance is BusinessEntity)
                             {
                                 List<IBusinessEntity> quelleList = m_sysQuelle.GetList(type.Name);
                                 if (quelleList.Count > 0)
                                 {
                                     Dictionary<string, IBusinessEntity> ziellist = new Dictionary<string, IBusinessEntity>();
-                                    List<IBusinessEntity> ziellist1 = m_sysZiel.GetList(type.Name);
-                                    foreach (IBusinessEntity b in ziellist1)
+                                    List<IBusinessEntity> zielEntities = m_sysZiel.GetList(type.Name);
+                                    foreach (IBusinessEntity b in zielEntities)
                                     {
                                         ziellist.Add(b.Name, b);
                                     }

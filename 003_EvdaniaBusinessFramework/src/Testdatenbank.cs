@@ -153,8 +153,8 @@ namespace Evdania.Business.Framework
 
                 // A line reads "Feld<op>Wert" or "Feld:Parameter<op>Wert", e.g. "Summe >= 10,5".
                 // The text after the colon is handed to the field's SQL as its parameter.
-                Regex regex1 = new Regex(@"(\w+\s*)(<=|>=|<>|<|>|=)(.+)");
-                Regex regex2 = new Regex(@"(\w+\s*)[:](.+?)(<=|>=|<>|<|>|=)(.+)");
+                Regex comparisonRegex = new Regex(@"(\w+\s*)(<=|>=|<>|<|>|=)(.+)");
+                Regex parameterComparisonRegex = new Regex(@"(\w+\s*)[:](.+?)(<=|>=|<>|<|>|=)(.+)");
 
                 while (p != null)
                 {
@@ -168,7 +168,7 @@ namespace Evdania.Business.Framework
                     // match. An unmatched line leaves feld empty and is skipped below.
                     if (p.Contains(":"))
                     {
-                        match = regex2.Match(p);
+                        match = parameterComparisonRegex.Match(p);
                         if (match.Groups.Count == 5)
                         {
                             feld = match.Groups[1].Value.Trim();
@@ -179,7 +179,7 @@ namespace Evdania.Business.Framework
                     }
                     else
                     {
-                        match = regex1.Match(p);
+                        match = comparisonRegex.Match(p);
                         if (match.Groups.Count == 4)
                         {
                             feld = match.Groups[1].Value.Trim();
@@ -190,22 +190,22 @@ namespace Evdania.Business.Framework
 
                     if (feld.Length > 0)
                     {
-                        object obj = null;
+                        object fieldValue = null;
                         if (op.Length == 0)
                         {
-                            obj = GetField(feld);
+                            fieldValue = GetField(feld);
                         }
                         else
                         {
-                            obj = GetFieldParameter(feld, op);
+                            fieldValue = GetFieldParameter(feld, op);
                         }
 
                         bool stimmt = false;
 
                         // A DBNull result leaves stimmt false, so it is recorded as a failure.
-                        if (obj != DBNull.Value)
+                        if (fieldValue != DBNull.Value)
                         {
-                            double vergleichswert = Convert.ToDouble(obj);
+                            double vergleichswert = Convert.ToDouble(fieldValue);
                             double pseudoWert = double.Parse(vergl);
 
                             // Rundung der Originalwerte auf die Genauigkeit der Vergleichswerte
@@ -266,9 +266,9 @@ namespace Evdania.Business.Framework
                             // The whole configuration line is kept as the description. Wert stays
                             // unset when the field has no SQL entry.
                             fehler.Beschreibung = p;
-                            if (obj != null)
+                            if (fieldValue != null)
                             {
-                                fehler.Wert = obj.ToString();
+                                fehler.Wert = fieldValue.ToString();
                             }
                             fehler.ExportToResultDB(testDB);
                         }
@@ -310,8 +310,8 @@ namespace Evdania.Business.Framework
 
                 // Unlike RunTest, the value part may be empty here, so a line such as "Summe>=" is
                 // filled in with the computed value.
-                Regex regex1 = new Regex(@"(\w+\s*)(<=|>=|<>|<|>|=)(.*)");
-                Regex regex2 = new Regex(@"(\w+\s*)[:](.+?)(<=|>=|<>|<|>|=)(.*)");
+                Regex comparisonRegex = new Regex(@"(\w+\s*)(<=|>=|<>|<|>|=)(.*)");
+                Regex parameterComparisonRegex = new Regex(@"(\w+\s*)[:](.+?)(<=|>=|<>|<|>|=)(.*)");
 
                 while (p != null)
                 {
@@ -322,7 +322,7 @@ namespace Evdania.Business.Framework
 
                     if (p.Contains(":"))
                     {
-                        match = regex2.Match(p);
+                        match = parameterComparisonRegex.Match(p);
                         if (match.Groups.Count >= 4)
                         {
                             feld = match.Groups[1].Value.Trim();
@@ -332,7 +332,7 @@ namespace Evdania.Business.Framework
                     }
                     else
                     {
-                        match = regex1.Match(p);
+                        match = comparisonRegex.Match(p);
                         if (match.Groups.Count >= 3)
                         {
                             feld = match.Groups[1].Value.Trim();
@@ -342,22 +342,22 @@ namespace Evdania.Business.Framework
 
                     if (feld.Length > 0)
                     {
-                        object obj = null;
+                        object fieldValue = null;
                         if (op.Length == 0)
                         {
-                            obj = GetField(feld);
+                            fieldValue = GetField(feld);
                         }
                         else
                         {
-                            obj = GetFieldParameter(feld, op);
+                            fieldValue = GetFieldParameter(feld, op);
                         }
 
                         // Lines without a field, or with a DBNull result, are not written, so they
                         // drop out of the regenerated file.
-                        if (obj != DBNull.Value)
+                        if (fieldValue != DBNull.Value)
                         {
                             // Runden auf 2 Dezimalstellen
-                            double erg = Convert.ToDouble(obj);
+                            double erg = Convert.ToDouble(fieldValue);
                             // When the current culture writes a comma, a later RunTest rounds both
                             // sides to these two places.
                             erg = Math.Round(erg,2);
