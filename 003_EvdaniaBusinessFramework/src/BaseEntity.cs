@@ -626,7 +626,7 @@ namespace Evdania.Business.Framework
                     {
                         // References are compared by identity; only properties that hold exactly
                         // this instance are cleared.
-                        object propertyValue = (object)pi.GetValue(this, null);
+                        object propertyValue = pi.GetValue(this, null);
                         if (propertyValue == be)
                         {
                             pi.SetValue(this, null, null);

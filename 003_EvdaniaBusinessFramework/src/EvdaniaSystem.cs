@@ -2107,9 +2107,7 @@ namespace Evdania.Business.Framework
         ///</summary>
         public string GetProgramVersion()
         {
-            string version = "";
-            version = Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
-            return version;
+            return Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
         }
 
         /// <summary>
@@ -2801,8 +2799,7 @@ namespace Evdania.Business.Framework
 
             // Entity types are only searched in these two assemblies by name, and only among
             // assemblies that are already loaded.
-            List<Assembly> tyList = new List<Assembly>(domainassemblies).FindAll(ass => ass.GetName().Name == "Extran.Data.DataObjects" || ass.GetName().Name == "Evdania.Business.Framework");
-            return tyList;
+            return new List<Assembly>(domainassemblies).FindAll(ass => ass.GetName().Name == "Extran.Data.DataObjects" || ass.GetName().Name == "Evdania.Business.Framework");
         }
 
         #endregion Methods
