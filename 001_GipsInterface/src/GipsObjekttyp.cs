@@ -227,8 +227,7 @@ namespace Gips.Interface
 
             try
             {
-                Gips7Classes result = (Gips7Classes)gipsNo;
-                return result;
+                return (Gips7Classes)gipsNo;
             }
             catch (Exception)
             {
