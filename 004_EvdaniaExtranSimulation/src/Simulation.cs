@@ -442,8 +442,7 @@ namespace Evdania.Extran.Simulation
                 // the one they got. The result is null when the class named by Klasse is not found
                 // in the assembly or does not implement IExtranSimulation. Klasse is read on every
                 // access, so changing it affects the next read.
-                IExtranSimulation simulation = dll.CreateInstance(klassenName) as IExtranSimulation;
-                return simulation;
+                return dll.CreateInstance(klassenName) as IExtranSimulation;
             }
         }
 
