@@ -44,17 +44,17 @@ namespace Fog.HystemExtran.Flooding2D.Extension.Model
                
 
             }
-            catch (OperationAbortedException e1)
+            catch (OperationAbortedException ex)
             {
-                Context.ShowInfoMessage(e1.Message);
+                Context.ShowInfoMessage(ex.Message);
             }
-            catch (NotApplicableDataException e2)
+            catch (NotApplicableDataException ex)
             {
-                Context.ShowInfoMessage(e2.Message);
+                Context.ShowInfoMessage(ex.Message);
             }
-            catch (Exception e3)
+            catch (Exception ex)
             {
-                Context.ShowErrorMessage(e3.ToString());
+                Context.ShowErrorMessage(ex.ToString());
             }
         }
 

@@ -41,17 +41,17 @@ namespace Fog.HystemExtran.Flooding2D.Extension.Model
                 exportManager.Export();
 
             }
-            catch (OperationAbortedException e1)
+            catch (OperationAbortedException ex)
             {
-                Context.ShowInfoMessage(e1.Message);
+                Context.ShowInfoMessage(ex.Message);
             }
-            catch (FogValidationException e2)
+            catch (FogValidationException ex)
             {
-                Context.ShowErrorMessage(e2.Message);
+                Context.ShowErrorMessage(ex.Message);
             }
-            catch (Exception e3)
+            catch (Exception ex)
             {
-                Context.ShowErrorMessage(e3.ToString());
+                Context.ShowErrorMessage(ex.ToString());
             }
         }
     }
