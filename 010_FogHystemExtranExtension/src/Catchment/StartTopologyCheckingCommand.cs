@@ -48,16 +48,15 @@ namespace Fog.HystemExtran.Extension.Catchment
         /// </summary>
         protected override void OnClicked()
         {
-            bool wholeProjectExtent;
+            bool useCurrentExtent;
             using (var typeSelectionWindow = new FogCatchmentTopologyCheckingDialog(CurrentProject))
             {
                 if (typeSelectionWindow.ShowDialog(Context.ApplicationWnd) != DialogResult.OK)
                 {
                     return;
                 }
-                // The dialog's UseCurrentExtent result is stored under the name
-                // wholeProjectExtent; when true the map extent is passed, otherwise null.
-                wholeProjectExtent = typeSelectionWindow.UseCurrentExtent;
+                // When UseCurrentExtent is true the map extent is passed, otherwise null.
+                useCurrentExtent = typeSelectionWindow.UseCurrentExtent;
             }
 
             try
@@ -65,7 +64,7 @@ namespace Fog.HystemExtran.Extension.Catchment
                 var topology = CurrentProject.Structure.Topology;
 
                 // A null extent is passed when the dialog option is off.
-                topology.Validate(wholeProjectExtent ? Context.DefaultMapContext.Extent : null);
+                topology.Validate(useCurrentExtent ? Context.DefaultMapContext.Extent : null);
                 var hasErrors = topology.Errors.HasErrors;
 
                 // An already open viewer is always refreshed, even with no errors, so it does not

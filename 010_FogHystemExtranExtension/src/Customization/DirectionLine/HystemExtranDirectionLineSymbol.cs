@@ -100,11 +100,11 @@ namespace Fog.HystemExtran.Extension.Customization.DirectionLine
     {
       if (other is HystemExtranDirectionLineSymbol)
       {
-        HystemExtranDirectionLineSymbol hy = (HystemExtranDirectionLineSymbol) other;
+        HystemExtranDirectionLineSymbol otherSymbol = (HystemExtranDirectionLineSymbol) other;
 
         return
           base.IsEqual(other)
-            && hy.ShowArrowAtCenter == ShowArrowAtCenter;
+            && otherSymbol.ShowArrowAtCenter == ShowArrowAtCenter;
       }
 
       return false;

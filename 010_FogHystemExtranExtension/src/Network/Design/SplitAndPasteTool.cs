@@ -28,11 +28,11 @@ namespace Fog.HystemExtran.Extension.Network.Design
         protected override void RefreshNetworkLayers()
         {
             base.RefreshNetworkLayers();
-            IFeatureLayer l = CurrentProjectStructure[HeStructureConstants.ConnectionLines.ELEMENT_NAME].ESRIFeatureLayer;
+            IFeatureLayer connectionLinesLayer = CurrentProjectStructure[HeStructureConstants.ConnectionLines.ELEMENT_NAME].ESRIFeatureLayer;
             // The layer can be absent from the map; skip the redraw then.
-            if (l != null)
+            if (connectionLinesLayer != null)
             {
-                Context.DefaultMapContext.Refresh(l, true);
+                Context.DefaultMapContext.Refresh(connectionLinesLayer, true);
             }
         }
     }
