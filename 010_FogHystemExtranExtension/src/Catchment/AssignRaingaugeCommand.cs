@@ -41,7 +41,7 @@ namespace Fog.HystemExtran.Extension.Catchment
     protected override void OnClicked()
     {
       if (CurrentProject.Structure.Catchment != null)
-        ((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment).AssignRaingauges();
+        ((IHe7CatchmentEngine) CurrentProject.Structure.Catchment).AssignRaingauges();
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ namespace Fog.HystemExtran.Extension.Catchment
       {
         if (CurrentProjectStructure == null)
           return null;
-        string name = ((IHe7RunoffDataset) (object) CurrentProjectStructure.RunoffDataset).PointSourceElementName;
+        string name = ((IHe7RunoffDataset) CurrentProjectStructure.RunoffDataset).PointSourceElementName;
         return CurrentProjectStructure[name];
       }
     }
@@ -131,7 +131,7 @@ namespace Fog.HystemExtran.Extension.Catchment
 
     private void InsertConsumer(IPoint point)
     {
-      ((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment).CreateSanitarySite(point);
+      ((IHe7CatchmentEngine) CurrentProject.Structure.Catchment).CreateSanitarySite(point);
     }
   }
 }

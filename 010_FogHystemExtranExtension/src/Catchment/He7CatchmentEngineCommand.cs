@@ -19,7 +19,7 @@ namespace Fog.HystemExtran.Extension.Catchment
       try
       {
         if (CurrentProject.Structure.Catchment != null)
-          Run((IHe7CatchmentEngine) (object) CurrentProject.Structure.Catchment);
+          Run((IHe7CatchmentEngine) CurrentProject.Structure.Catchment);
       }
       catch (global::FOG.Project.NotApplicableDataException exc)
       {
