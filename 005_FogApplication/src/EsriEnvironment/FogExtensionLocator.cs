@@ -49,12 +49,12 @@ namespace Fog.Application.EsriEnvironment
         {
             // The ProgId string is put in a UID, which ArcObjects resolves by program ID as well
             // as by GUID string.
-            UID guid = new UIDClass();
+            UID extensionUid = new UIDClass();
             // ReSharper disable PossiblyMistakenUseOfParamsMethod
-            guid.Value = m_extensionProgId;
+            extensionUid.Value = m_extensionProgId;
             // ReSharper restore PossiblyMistakenUseOfParamsMethod
 
-            return application.FindExtensionByCLSID(guid) as IFogExtension;
+            return application.FindExtensionByCLSID(extensionUid) as IFogExtension;
         }
     }
 }
