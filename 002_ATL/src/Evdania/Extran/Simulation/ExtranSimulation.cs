@@ -200,9 +200,9 @@ namespace Evdania.Extran.Simulation
         /// <summary>
         /// Ausloesung des TimeStepEvent
         /// </summary>
-        /// <param name="value0">Argumentdaten für den Delegaten</param>
+        /// <param name="e">Argumentdaten für den Delegaten</param>
         [System.Runtime.CompilerServices.SpecialName()]
-        protected virtual void raise_TimeStepEvent(ITimeStepEventArgs value0)
+        protected virtual void raise_TimeStepEvent(ITimeStepEventArgs e)
         {
             // Copies the delegate to a local first, so a handler removed on another thread between
             // the null check and the call cannot cause a null call.
@@ -210,7 +210,7 @@ namespace Evdania.Extran.Simulation
             handler = this.TimeStepEvent;
             if (handler != null)
             {
-                handler(value0);
+                handler(e);
             }
         }
 
@@ -222,15 +222,15 @@ namespace Evdania.Extran.Simulation
         /// <summary>
         /// Ausloesung des FinishDryWeatherEvent
         /// </summary>
-        /// <param name="value0">Argumentdaten für den Delegaten</param>
+        /// <param name="e">Argumentdaten für den Delegaten</param>
         [System.Runtime.CompilerServices.SpecialName()]
-        protected virtual void raise_FinishDryWeatherEvent(ITimeStepEventArgs value0)
+        protected virtual void raise_FinishDryWeatherEvent(ITimeStepEventArgs e)
         {
             TimeStepEventHandler handler = null;
             handler = this.FinishDryWeatherEvent;
             if (handler != null)
             {
-                handler(value0);
+                handler(e);
             }
         }
 
@@ -258,15 +258,15 @@ namespace Evdania.Extran.Simulation
         /// <summary>
         /// Ausloesung des FinishEvent
         /// </summary>
-        /// <param name="value0">Argumentdaten für den Delegaten</param>
+        /// <param name="e">Argumentdaten für den Delegaten</param>
         [System.Runtime.CompilerServices.SpecialName()]
-        protected virtual void raise_FinishEvent(ITimeStepEventArgs value0)
+        protected virtual void raise_FinishEvent(ITimeStepEventArgs e)
         {
             TimeStepEventHandler handler = null;
             handler = this.FinishEvent;
             if (handler != null)
             {
-                handler(value0);
+                handler(e);
             }
         }
 
@@ -292,15 +292,15 @@ namespace Evdania.Extran.Simulation
         /// <summary>
         /// Ausloesung des GetInflowEvent
         /// </summary>
-        /// <param name="value0">Argumentdaten für den Delegaten</param>
+        /// <param name="e">Argumentdaten für den Delegaten</param>
         [System.Runtime.CompilerServices.SpecialName()]
-        protected virtual void raise_GetInflowEvent(ITimeStepEventArgs value0)
+        protected virtual void raise_GetInflowEvent(ITimeStepEventArgs e)
         {
             TimeStepEventHandler handler = null;
             handler = this.GetInflowEvent;
             if (handler != null)
             {
-                handler(value0);
+                handler(e);
             }
         }
 
@@ -312,15 +312,15 @@ namespace Evdania.Extran.Simulation
         /// <summary>
         /// Ausloesung des HotStartEvent
         /// </summary>
-        /// <param name="value0">Argumentdaten für den Delegaten</param>
+        /// <param name="e">Argumentdaten für den Delegaten</param>
         [System.Runtime.CompilerServices.SpecialName()]
-        protected virtual void raise_HotStartEvent(ITimeStepEventArgs value0)
+        protected virtual void raise_HotStartEvent(ITimeStepEventArgs e)
         {
             TimeStepEventHandler handler = null;
             handler = this.HotStartEvent;
             if (handler != null)
             {
-                handler(value0);
+                handler(e);
             }
         }
 
@@ -346,15 +346,15 @@ namespace Evdania.Extran.Simulation
         /// <summary>
         /// Ausloesung des ErrorEvent
         /// </summary>
-        /// <param name="value0">Argumentdaten für den Delegaten</param>
+        /// <param name="e">Argumentdaten für den Delegaten</param>
         [System.Runtime.CompilerServices.SpecialName()]
-        protected virtual void raise_ErrorEvent(ITimeStepEventArgs value0)
+        protected virtual void raise_ErrorEvent(ITimeStepEventArgs e)
         {
             TimeStepEventHandler handler = null;
             handler = this.ErrorEvent;
             if (handler != null)
             {
-                handler(value0);
+                handler(e);
             }
         }
 
