@@ -57,8 +57,7 @@ internal partial class Module1
         {
             delete(function);
         }
-        void* result = (void*)function;
-        return result;
+        return function;
     }
     internal static unsafe bool AreStringsEqual(ATL.AtlStringHandle* str1, char* psz2)
     {
@@ -71,8 +70,7 @@ internal partial class Module1
         {
             equal = 0;
         }
-        bool result = equal != 0;
-        return result;
+        return equal != 0;
     }
 
     internal static unsafe ATL.AtlStringHandle* AssignStringBuffer(ATL.AtlStringHandle* str, char* pch, int nLength, ATL.IAtlStringMgr* pStringMgr)
@@ -228,8 +226,7 @@ internal partial class Module1
         {
             delete(routing);
         }
-        void* result = (void*)routing;
-        return result;
+        return routing;
     }
     internal static unsafe void ResetRouting(Routing* routing)
     {
@@ -396,8 +393,7 @@ internal partial class Module1
         {
             delete(premise);
         }
-        void* result = (void*)premise;
-        return result;
+        return premise;
     }
     internal static unsafe void* DeleteRuleAction(RuleAction* action, uint flags)
     {
@@ -406,8 +402,7 @@ internal partial class Module1
         {
             delete(action);
         }
-        void* result = (void*)action;
-        return result;
+        return action;
     }
     internal static unsafe void ReleaseOperandParserString(OperandParser* parser)
     {
@@ -424,14 +419,12 @@ internal partial class Module1
     internal static unsafe ATL.AtlStringHandle* AssignFromString(ATL.AtlStringHandle* target, ATL.br* str)
     {
         AssignStringObject((ATL.br*)target, str);
-        ATL.AtlStringHandle* result = target;
-        return result;
+        return target;
     }
     internal static unsafe ATL.AtlStringHandle* AssignFromBuffer(ATL.AtlStringHandle* target, char* pszSrc)
     {
         AssignStringBuffer((ATL.br*)target, pszSrc);
-        ATL.AtlStringHandle* result = target;
-        return result;
+        return target;
     }
     /// <summary>
     /// Despite the name, this strips leading whitespace. It skips whitespace from the start and
@@ -470,8 +463,7 @@ internal partial class Module1
         {
             empty = 0;
         }
-        bool result = empty != 0;
-        return result;
+        return empty != 0;
     }
     internal static unsafe void ClearKxList(std.kx* list)
     {
@@ -488,8 +480,7 @@ internal partial class Module1
     internal static unsafe ATL.br* AssignStringObject(ATL.br* str, ATL.br* strSrc)
     {
         AppendStringHandle(str, strSrc);
-        ATL.br* result = str;
-        return result;
+        return str;
     }
     /// <summary>
     /// Also appends, like AssignStringObject.
@@ -497,8 +488,7 @@ internal partial class Module1
     internal static unsafe ATL.br* AssignStringBuffer(ATL.br* str, char* pszSrc)
     {
         AppendString(str, pszSrc);
-        ATL.br* result = str;
-        return result;
+        return str;
     }
     internal static unsafe void AppendStringHandle(ATL.br* str, ATL.br* strSrc)
     {
@@ -515,8 +505,7 @@ internal partial class Module1
     }
     internal static int IsWhitespaceChar(char ch)
     {
-        int result = iswspace(ch);
-        return result;
+        return iswspace(ch);
     }
     internal static unsafe int CountLeadingNonMatches(char* pszBlock, char* pszSet)
     {

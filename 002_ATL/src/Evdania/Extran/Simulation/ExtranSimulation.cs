@@ -650,8 +650,7 @@ namespace Evdania.Extran.Simulation
                 // A new DTO is created on every get, sharing the native pointer; it must not be
                 // used after Dispose.
                 bilanz = new BilanzDTO(m_Impl);
-                IBilanzDTO result = bilanz;
-                return result;
+                return bilanz;
             }
         }
         /// <summary>
@@ -663,8 +662,7 @@ namespace Evdania.Extran.Simulation
             {
                 IBilanzZeitschrittDTO bilanz = null;
                 bilanz = new BilanzZeitschrittDTO(m_Impl);
-                IBilanzZeitschrittDTO result = bilanz;
-                return result;
+                return bilanz;
             }
         }
 
