@@ -1204,10 +1204,10 @@ namespace Evdania.Business.Framework
         public virtual List<string> GetPropertyNames(string nameExtension)
         {
             List<string> result = new List<string>();
-            string varIExtension = "I" + nameExtension;
+            string interfaceName = "I" + nameExtension;
             // Looks up the interface from the extension name by adding the "I" prefix. An unknown
             // name gives an empty list.
-            Type typInterface = GetType().GetInterface(varIExtension);
+            Type typInterface = GetType().GetInterface(interfaceName);
 
             if (typInterface is null)
             {
@@ -1235,8 +1235,8 @@ namespace Evdania.Business.Framework
         public virtual List<string> GetPropertyDisplayNames(string nameExtension)
         {
             List<string> result = new List<string>();
-            string varIExtension = "I" + nameExtension;
-            Type typInterface = GetType().GetInterface(varIExtension);
+            string interfaceName = "I" + nameExtension;
+            Type typInterface = GetType().GetInterface(interfaceName);
 
             if (typInterface is null)
             {

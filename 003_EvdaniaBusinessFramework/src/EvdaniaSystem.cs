@@ -475,9 +475,9 @@ namespace Evdania.Business.Framework
             {
                 // This assumes every entity is a BusinessEntity. Any other IBusinessEntity gives a
                 // null reference.
-                BusinessEntity rI = kvp.Value as BusinessEntity;
-                BusinessEntity r = rI.Clone(ziel);
-                ziel.AddNew(r);
+                BusinessEntity original = kvp.Value as BusinessEntity;
+                BusinessEntity copy = original.Clone(ziel);
+                ziel.AddNew(copy);
             }
 
             ziel.ValidateAll();
@@ -1570,16 +1570,16 @@ namespace Evdania.Business.Framework
 
                     if (result == DialogResult.Yes)
                     {
-                        string resi = "";
+                        string backupSuffix = "";
                         if (!String.IsNullOrEmpty(progInfo.Version))
                         {
-                            resi = "_" + progInfo.Version;
+                            backupSuffix = "_" + progInfo.Version;
                         }
-                        resi += ".bak";
+                        backupSuffix += ".bak";
                         // The backup name replaces ".idbf" with "_<old version>.bak", or just
                         // ".bak" when the version is empty. If the name does not contain ".idbf",
                         // the backup path equals the source path.
-                        string datbak = ModelDatabaseName.Replace(".idbf", resi);
+                        string datbak = ModelDatabaseName.Replace(".idbf", backupSuffix);
 
                         try
                         {
