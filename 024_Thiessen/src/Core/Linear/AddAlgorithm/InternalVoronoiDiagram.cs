@@ -571,7 +571,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             Element cElement = null;
             Site Punkt1, Punkt2;
             Element element1, element2;
-            bool flag3 = false;
+            bool startPointCreated = false;
             // A null start site means the nearest site over the whole SiteList is used.
             if (startSite == null)
             {
@@ -582,7 +582,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 element1 = new Element(Punkt1);
                 this.ElementList.Add(element1);
-                flag3 = true;
+                startPointCreated = true;
             }
             else
             {
@@ -594,7 +594,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             // The newly created start point may itself be the nearest site to the end point. In
             // that case the end point is inserted against it instead of the older site.
-            if (flag3 && Punkt1.Distance(endPoint) < endSite.Distance(endPoint))
+            if (startPointCreated && Punkt1.Distance(endPoint) < endSite.Distance(endPoint))
                 endSite = Punkt1;
 
             Punkt2 = this.AddPointToSite(endPoint, endSite, false);
@@ -733,9 +733,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// </summary>
         /// <param name="site1">The first site.</param>
         /// <param name="site2">The second site.</param>
-        /// <param name="flag">if set to <c>true</c> then flag.</param>
+        /// <param name="temporary">if set to <c>true</c>, the segment is inserted temporarily.</param>
         /// <returns></returns>
-        private Element InsertSegment(Site site1, Site site2, Boolean flag)
+        private Element InsertSegment(Site site1, Site site2, Boolean temporary)
         {
             Element cElement;
             // The new segment element refers to the elements of its endpoints where they exist, or
@@ -753,21 +753,21 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             cElement.AddSite(site1);
             cElement.AddSite(site2);
 
-            // flag is forwarded as "temporary". All graph changes below it go to the save and temp
+            // temporary is forwarded as it is. All graph changes below it go to the save and temp
             // lists instead of being final.
-            Boolean flag1 = InsertSegmentToSite(cElement, site1, site2, flag);
+            Boolean success = InsertSegmentToSite(cElement, site1, site2, temporary);
 
             // Each inserted segment gets a fresh group number. Gruppierung merges the endpoint
             // elements into that group.
-            if (flag1 && IsGrupping)
+            if (success && IsGrupping)
             {
                 this.GroupIndex++;
-                cElement.SetGroupIndex(this.GroupIndex, flag);
-                Element.Gruppierung(site1.Archetype, site2.Archetype, cElement, flag);
+                cElement.SetGroupIndex(this.GroupIndex, temporary);
+                Element.Gruppierung(site1.Archetype, site2.Archetype, cElement, temporary);
                 ;
             }
 
-            if (!flag1)
+            if (!success)
                 return null;
             else
                 return cElement;
@@ -792,13 +792,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             Element element1, element2;
             //prepare for inserting a segment, findout if the site and element are the same 
             //for both points
-            bool flag3 = false;
+            bool startPointCreated = false;
             Punkt1 = this.AddPointToSite(startPoint, startSite, false);
             if (startSite != Punkt1)
             {
                 element1 = new Element(Punkt1);
                 this.ElementList.Add(element1);
-                flag3 = true;
+                startPointCreated = true;
             }
             else
             {
@@ -809,7 +809,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             // Same rule as in InsertSegment. The just-created start point takes over if it is
             // nearer to the end point.
-            if (flag3 && Punkt1.Distance(endPoint) < endSite.Distance(endPoint))
+            if (startPointCreated && Punkt1.Distance(endPoint) < endSite.Distance(endPoint))
                 endSite = Punkt1;
 
             Punkt2 = this.AddPointToSite(endPoint, endSite, false);
@@ -853,23 +853,23 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// <summary>
         /// Loescht ein Element und prueft das Voronoigraphmodell falls gewuenscht
         /// </summary>
-        public bool RemoveElement(Element celement, bool flag)
+        public bool RemoveElement(Element celement, bool rebuild)
         {
-            bool flag1 = true;
+            bool success = true;
             // A removal is carried out by rebuilding the whole diagram from ElementList without
-            // the element (flag true).
+            // the element (rebuild true).
             if (celement == null)
-                flag1 = false;
+                success = false;
             else
                 this.ElementList.Remove(celement);
-            if (flag1)
+            if (success)
             {
-                if (flag)
+                if (rebuild)
                 {
-                    flag1 = this.NewConstruction();
+                    success = this.NewConstruction();
                 }
             }
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -895,16 +895,16 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         }
 
         /// <summary>
-        /// flag true keeps all temporary changes; flag false rolls them back. In both cases every
+        /// keep true keeps all temporary changes; keep false rolls them back. In both cases every
         /// temp and save list is emptied, and TempAktiv is false afterwards. Any exception during
         /// the switch leads to a full rebuild. This method reads the temp lists, so it must only be
         /// called after ActivateTemporary.
         /// </summary>
-        public void TemporalEnd(bool flag)
+        public void TemporalEnd(bool keep)
         {
             try
             {
-                if (flag)
+                if (keep)
                 {
 
                     // Keeping: temporary objects become permanent, and the saved originals they
@@ -1012,7 +1012,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
         /// <summary>
         /// Fuegt einen Punkt in eine Site ein.
-        /// Falls flag = true, werden nur temporaere Liste angelegt. Es koennen
+        /// Falls temporary = true, werden nur temporaere Liste angelegt. Es koennen
         /// mehr fuegt der Zeiger auf den Punkt 
         /// Es koennen 
         ///	4 Faelle unterschieden werden :
@@ -1022,7 +1022,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// d) there is Conflict Node
         /// e) there is no Conflict Edge
         /// </summary>
-        private Site AddPointToSite(Point2D point, Site site, bool flag)
+        private Site AddPointToSite(Point2D point, Site site, bool temporary)
         {
             var newSite = true;
             Site newPointSite = null;
@@ -1073,7 +1073,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     ExpirationIndex = 5;
                     // A point lying on a segment site, away from its endpoints, splits that
                     // segment's region in two.
-                    newPointSite = ShareRegion(site, point, flag);
+                    newPointSite = ShareRegion(site, point, temporary);
                     //Fall 2c) untersuche Konflikte mit Knoten
                     //Fall 2d) untersuche Konflitke mit Kanten
 
@@ -1089,7 +1089,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         if (cKante != null)
                         {
                             ExpirationIndex = 5;
-                            newPointSite = CreateNewSite(cKante, point, flag);
+                            newPointSite = CreateNewSite(cKante, point, temporary);
                         }
                         ////Fall 2e) projiziere den Punkt auf die Gerade
                         if (newPointSite == null)
@@ -1097,7 +1097,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             // As a last step, the point is projected onto the site's line and the
                             // segment is split there. This cast assumes the site is a segment.
                             point = ThiessenUtils.GetClosestPointOnLine((Line2D)site.Position, point);
-                            newPointSite = ShareRegion(site, point, flag);
+                            newPointSite = ShareRegion(site, point, temporary);
                         }
                     }
                     ////Dieser Fall ist zu untersuchen ///
@@ -1112,11 +1112,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             DeleteMarking();
                             return null;
                         }
-                        newPointSite = new Site((Element)null, point, flag);
+                        newPointSite = new Site((Element)null, point, temporary);
                         ExpirationIndex = 5;
                         // newSite now holds whether the graph change succeeded, not whether a site
                         // was made.
-                        newSite = this.ChangeGraph(cKnoten, newPointSite, flag);
+                        newSite = this.ChangeGraph(cKnoten, newPointSite, temporary);
                     }
                 }
             }
@@ -1125,7 +1125,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 // An exception in a permanent insert rebuilds the graph, unless a rebuild is
                 // already running. Temporary callers rebuild themselves.
                 Trace.WriteLine("unkontrollierter Abbruch ");
-                if (!flag && !HasCrashed)
+                if (!temporary && !HasCrashed)
                     NewConstruction();
                 return null;
             }
@@ -1136,7 +1136,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             if (newSite)
             {
                 SiteList.Add(newPointSite);
-                if (flag)
+                if (temporary)
                 {
                     TempSites.Add(newPointSite);
                 }
@@ -1251,7 +1251,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// </summary>
         private Edge GetConflictEdge(Point2D point2d, Site csite)
         {
-            bool flag = true;
+            bool noConflict = true;
             Object cobject;
             if (csite.IsPointSite())
             {
@@ -1279,11 +1279,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     // site.
                     if (ThiessenUtils.Distance(cpoint2d2, point2d) < ThiessenUtils.Distance(cpoint2d2, csite.Position))
                     {
-                        flag = false;
+                        noConflict = false;
                     }
 
                 }
-                if (flag)
+                if (noConflict)
                 {
 
                     cKante = cAnfang.GetNextEdge(cKante);
@@ -1294,7 +1294,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     cKnotenAnfang = cAnfang;
                     cAnfang = cKante.GetOppositeNode(cKnotenAnfang);
                 }
-            } while (flag);
+            } while (noConflict);
             return cKante;
         }
 
@@ -1309,7 +1309,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// </summary>
         private bool MarkNodePoint(Node cknoten, Point2D point2d)
         {
-            var flag = true;
+            var success = true;
             // Bounds the recursion depth to the node count, so that a broken cyclic structure ends
             // with false instead of recursing endlessly.
             NodeStackDepth = NodeList.Count;
@@ -1339,23 +1339,23 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             if (edges > 0)
             {
                 cKante = cknoten.FirstEdge();
-                flag = this.MarkPointRecurcievely(cknoten, cKante, point2d);
+                success = this.MarkPointRecurcievely(cknoten, cKante, point2d);
             }
 
-            if (flag && edges > 1)
+            if (success && edges > 1)
             {
 
                 cKante = cknoten.GetNextEdge(cKante);
-                flag = MarkPointRecurcievely(cknoten, cKante, point2d);
+                success = MarkPointRecurcievely(cknoten, cKante, point2d);
 
             }
-            if (flag && edges > 2)
+            if (success && edges > 2)
             {
 
                 cKante = cknoten.GetNextEdge(cKante);
-                flag = MarkPointRecurcievely(cknoten, cKante, point2d);
+                success = MarkPointRecurcievely(cknoten, cKante, point2d);
             }
-            return flag;
+            return success;
         }
 
         /// <summary>
@@ -1376,7 +1376,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 return false;
             }
-            var flag = true;
+            var success = true;
             Node zweiterKnoten = ckante.GetOppositeNode(cknoten);
             if (zweiterKnoten == null)
             {
@@ -1405,22 +1405,22 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 case 2:
                     {
                         Edge ckantenachf = zweiterKnoten.GetNextEdge(ckante);
-                        flag = this.MarkPointRecurcievely(zweiterKnoten, ckantenachf, point2d);
+                        success = this.MarkPointRecurcievely(zweiterKnoten, ckantenachf, point2d);
                     }
                     break;
                 case 3:
                     {
                         Edge ckantenachf1 = zweiterKnoten.GetNextEdge(ckante);
-                        flag = this.MarkPointRecurcievely(zweiterKnoten, ckantenachf1, point2d);
+                        success = this.MarkPointRecurcievely(zweiterKnoten, ckantenachf1, point2d);
                         ckantenachf1 = zweiterKnoten.GetPreviousEdge(ckante);
-                        flag = this.MarkPointRecurcievely(zweiterKnoten, ckantenachf1, point2d);
+                        success = this.MarkPointRecurcievely(zweiterKnoten, ckantenachf1, point2d);
                     }
                     break;
                 default:
-                    flag = false;
+                    success = false;
                     break;
             }
-            return flag;
+            return success;
         }
 
         /// <summary>
@@ -1434,7 +1434,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// allerdings verkleinert wird . Sonst muss die ganze Site fuer diesen
         ///	site unbrauchbar gemacht werden
         /// </summary>
-        private bool InsertSegmentToSite(Element celement, Site csite, Site csite1, bool flag)
+        private bool InsertSegmentToSite(Element celement, Site csite, Site csite1, bool temporary)
         {
             if (csite == null || csite1 == null)
             {
@@ -1453,17 +1453,17 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             List<Site> site2dliste = new List<Site>(100);
             List<Node> cknotenliste = new List<Node>(10);
-            bool flag1 = true;
-            bool flag2 = true;
+            bool success = true;
+            bool segmentRemains = true;
             ExpirationIndex = 2;
             try
             {
                 // The segment is inserted piece by piece. When marking finds a crossing,
                 // siteSchnittBearbeitung shortens csite2 to end there, and the loop goes on from
                 // that crossing until EndSite[1] reaches the original end.
-                while (flag1 && flag2 != false)
+                while (success && segmentRemains != false)
                 {
-                    Site csite2 = new Site(celement, csite, csite1, flag);
+                    Site csite2 = new Site(celement, csite, csite1, temporary);
                     Node cKnote = GetConflictNodeForSegment(csite2);
                     if (cKnote == null)
                     {
@@ -1481,14 +1481,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     if (ExpirationIndex < 3)
                         ExpirationIndex = 3;
                     m_newMarkup = false;
-                    flag1 = markiereKnotenSEGMENT(cKnote, csite2, site2dliste, flag);
+                    success = markiereKnotenSEGMENT(cKnote, csite2, site2dliste, temporary);
                     // markiereKnotenSEGMENT asks for a fresh pass (m_newMarkup) after it changed
                     // the segment's end. Marks are cleared and marking is repeated.
-                    while (!flag1 && m_newMarkup)
+                    while (!success && m_newMarkup)
                     {
                         DeleteMarking();
                         m_newMarkup = false;
-                        flag1 = markiereKnotenSEGMENT(cKnote, csite2, site2dliste, flag);
+                        success = markiereKnotenSEGMENT(cKnote, csite2, site2dliste, temporary);
                     }
                     if (csite2.EndSite[1] != csite1)
                     {
@@ -1496,44 +1496,44 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     }
                     else
                     {
-                        flag2 = false;
+                        segmentRemains = false;
                     }
-                    if (!flag1)
+                    if (!success)
                     {
                         DeleteMarking();
                         return false;
                     }
                     ExpirationIndex = 5;
-                    if (flag1)
+                    if (success)
                     {
                         // Before the graph is changed, point sites touched by the segment are
                         // checked so that they keep a region.
-                        flag1 = sichereRegionen((Line2D)csite2.Position, site2dliste, cknotenliste, flag);
+                        success = sichereRegionen((Line2D)csite2.Position, site2dliste, cknotenliste, temporary);
                     }
-                    if (!flag1)
+                    if (!success)
                     {
                         DeleteMarking();
                         return false;
                     }
-                    if (flag1)
+                    if (success)
                     {
-                        flag1 = ChangeGraph(cKnote, csite2, flag);
+                        success = ChangeGraph(cKnote, csite2, temporary);
                     }
-                    if (!flag1)
+                    if (!success)
                     {
                         // A failed rewrite leaves the graph inconsistent. It is rebuilt unless a
                         // rebuild is already running.
                         if (!HasCrashed)
                         {
-                            flag1 = NewConstruction();
+                            success = NewConstruction();
                         }
 
                         return false;
                     }
-                    if (flag1)
+                    if (success)
                     {
                         SiteList.Add(csite2);
-                        if (flag)
+                        if (temporary)
                         {
                             TempSites.Add(csite2);
                         }
@@ -1548,7 +1548,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 return false;
             }
 
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -1869,13 +1869,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             // Falls nicht gefunden untersuche ob es solche Punkt besteht,
             // welche kleiner als die beiden Punkte funfm eigener Radius ist
-            bool flag1 = true;
+            bool searching = true;
             Point2D geradencsite;
             // Last resort: the first node in NodeList whose circle the segment enters, with no
             // preference.
             foreach (Node current in NodeList)
             {
-                if (!flag1)
+                if (!searching)
                     break;
 
                 Anfang = current;
@@ -1883,10 +1883,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 dKnoten = Math.Sqrt(ThiessenUtils.Distance(geradencsite, (Point2D)Punkt1.Position, (Point2D)Punkt2.Position));
                 if (ThiessenUtils.relativKleiner(dKnoten, Anfang.GetSqrtDistanceToSites()))
                 {
-                    flag1 = false;
+                    searching = false;
                 }
             }
-            if (!flag1)
+            if (!searching)
             {
                 return Anfang;
             }
@@ -1911,9 +1911,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// werden darf, muss dieser site als unbrauchbar gingetragen werden.
         ///	zur Kompatibilitaet mit Macintosh und UNIX gecoded. auch Vector benutzt
         /// </summary>
-        private bool markiereKnotenSEGMENT(Node cknoten, Site csite, List<Site> vector, Boolean flag)
+        private bool markiereKnotenSEGMENT(Node cknoten, Site csite, List<Site> vector, Boolean temporary)
         {
-            var flag1 = true;
+            var success = true;
             Edge cKante = null;
             cknoten.SetDeleted();
             cknoten.SetVisited();
@@ -1921,14 +1921,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             int i;
             for (i = 0; i < 3; i++)
             {
-                if (flag1)
+                if (success)
                 {
                     // Each site of the conflict node is checked for crossing or touching the new
                     // segment, which may shorten the segment.
                     Site csite2 = cknoten.Sites[i];
                     if (csite2 != null)
                     {
-                        siteSchnittBearbeitung(csite2, csite, flag);
+                        siteSchnittBearbeitung(csite2, csite, temporary);
                     }
                 }
             }
@@ -1940,19 +1940,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             if (j > 0)
             {
                 cKante = cknoten.FirstEdge();
-                flag1 = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, flag);
+                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, temporary);
             }
-            if (flag1 && j > 1)
+            if (success && j > 1)
             {
                 cKante = cknoten.GetNextEdge(cKante);
-                flag1 = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, flag);
+                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, temporary);
             }
-            if (flag1 && j > 2)
+            if (success && j > 2)
             {
                 cKante = cknoten.GetNextEdge(cKante);
-                flag1 = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, flag);
+                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, temporary);
             }
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -1960,9 +1960,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// mitberuecksichtigt werden.
         /// </summary>
         private bool markiereRekursivSEGMENT(Node cknoten, Node cknoten1, Edge ckante,
-                                                 Site csite, List<Site> vector, Boolean flag)
+                                                 Site csite, List<Site> vector, Boolean temporary)
         {
-            var flag1 = true;
+            var success = true;
             Line2D geradencsite = (Line2D)csite.Position;
             Node cEnde = ckante.GetOppositeNode(cknoten1);
             if (cEnde == null)
@@ -2049,52 +2049,52 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Site escite = siteDifferenz(cEnde, ckante);
                 // A third site at this node crosses the segment. If the segment's end moved, or
                 // the node is really nearer the shortened segment, marking must start over.
-                bool csite1 = siteSchnittBearbeitung(escite, csite, flag);
+                bool csite1 = siteSchnittBearbeitung(escite, csite, temporary);
                 if (csite1)
                 {
                     if (!cknoten.ContainsSiteReference(csite.EndSite[0]))
                     {
-                        flag1 = false;
+                        success = false;
                         m_newMarkup = true;
                     }
 
                     double abstandpunktSite = ThiessenUtils.SqrtOfDistance(cEnde.Position, (Line2D)csite.Position);
                     if (abstandpunktSite - w > ThiessenUtils.Epsilon)
                     {
-                        flag1 = false;
+                        success = false;
                         m_newMarkup = true;
                     }
                 }
             }
-            if (flag1)
+            if (success)
             {
                 switch (cEnde.TotalEdges())
                 {
                     case 2:
                         {
                             Edge ckantenachf = cEnde.GetNextEdge(ckante);
-                            flag1 = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf, csite, vector, flag);
+                            success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf, csite, vector, temporary);
                         }
                         break;
                     case 3:
                         {
-                            if (flag1)
+                            if (success)
                             {
                                 Edge ckantenachf1 = cEnde.GetNextEdge(ckante);
-                                flag1 = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf1, csite, vector, flag);
+                                success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf1, csite, vector, temporary);
                             }
-                            if (!flag1)
+                            if (!success)
                                 break;
                             Edge ckantenachf2 = cEnde.GetPreviousEdge(ckante);
-                            flag1 = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf2, csite, vector, flag);
+                            success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf2, csite, vector, temporary);
                             break;
                         }
                     default:
-                        flag1 = false;
+                        success = false;
                         break;
                 }
             }
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -2106,15 +2106,15 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         ///	wird ein neuer Punkt eingefuegt
         ///	der Rueckgabewert meldet die Zustaende: true falls gefunden false falls nicht findbar
         /// </summary>
-        private bool siteSchnittBearbeitung(Site csite, Site csite1, bool flag)
+        private bool siteSchnittBearbeitung(Site csite, Site csite1, bool temporary)
         {
 
-            if (flag && csite.Archetype != null)
+            if (temporary && csite.Archetype != null)
             {
                 if (!SchnittElemente.Contains(csite.Archetype))
                     SchnittElemente.Add(csite.Archetype);
             }
-            var flag1 = false;
+            var found = false;
             if (csite.IsPointSite())
             {
                 if ((csite1.EndSite[0] != csite) && (csite1.EndSite[1] != csite))
@@ -2124,7 +2124,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     double abstand = ThiessenUtils.Distance((Point2D)csite.Position, (Line2D)csite1.Position);
                     if (abstand < InternalVoronoiDiagram.MIN_SITE_DISTANCE)
                     {
-                        flag1 = true;
+                        found = true;
                         csite1.ReplaceEndSites(csite1.EndSite[1], csite);
                     }
                 }
@@ -2145,12 +2145,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         // crossing, and that new point becomes the end.
                         if (ThiessenUtils.Distance((Point2D)csite.EndSite[0].Position, geradencsite1) <= ThiessenUtils.Epsilon)
                         {
-                            flag1 = true;
+                            found = true;
                             csite1.ReplaceEndSites(csite1.EndSite[1], csite.EndSite[0]);
                         }
                         else if (ThiessenUtils.Distance((Point2D)csite.EndSite[1].Position, geradencsite1) <= ThiessenUtils.Epsilon)
                         {
-                            flag1 = true;
+                            found = true;
                             csite1.ReplaceEndSites(csite1.EndSite[1], csite.EndSite[1]);
                         }
                         else
@@ -2158,15 +2158,15 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             Point2D cpoint2d = ThiessenUtils.GetIntersectionPoint(geradencsite, geradencsite1);
                             if (cpoint2d != null)
                             {
-                                Site csite2 = ShareRegion(csite, cpoint2d, flag);
+                                Site csite2 = ShareRegion(csite, cpoint2d, temporary);
                                 if (csite2 != null)
                                 {
                                     this.SiteList.Add(csite2);
-                                    if (flag)
+                                    if (temporary)
                                     {
                                         TempSites.Add(csite2);
                                     }
-                                    flag1 = true;
+                                    found = true;
                                     csite1.Archetype.AddSite(csite2);
                                     csite1.ReplaceEndSites(csite1.EndSite[1], csite2);
                                 }
@@ -2175,7 +2175,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     }//end if schneiden sich
                 }//end if geradencsite != geradencsite1
             } //end else(csite ist not point site)
-            return flag1;
+            return found;
         }
 
         /// <summary>
@@ -2183,7 +2183,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// keine andere Site unbrauchbar wird. falls dieser site
         /// allerdings genug Punkte besitzen ==> Konflikt entfernen
         /// </summary>
-        private bool sichereRegionen(Line2D line2d, List<Site> vector, List<Node> vector1, bool flag)
+        private bool sichereRegionen(Line2D line2d, List<Site> vector, List<Node> vector1, bool temporary)
         {
             if (line2d == null)
             {
@@ -2193,16 +2193,16 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 return false;
             }
-            bool flag1 = true;
+            bool success = true;
             foreach (Site cSite in vector)
             {
-                flag1 = sichereRegion(line2d, cSite, vector1, flag);
-                if (!flag1)
+                success = sichereRegion(line2d, cSite, vector1, temporary);
+                if (!success)
                 {
                     break;
                 }
             }
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -2211,19 +2211,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// allerdings genug Punkte besitzen ==> Konflikt
         /// aufhalten dass einen Punkt unrechtmaessige Knoten enthalten
         /// </summary>
-        private bool sichereRegion(Line2D line2d, Site csite, List<Node> vector, bool flag)
+        private bool sichereRegion(Line2D line2d, Site csite, List<Node> vector, bool temporary)
         {
-            bool flag1 = true;
+            bool success = true;
             if (csite == null)
             {
                 return false;
             }
-            flag1 = true;
+            success = true;
             Edge cKante = csite.GetEdge();
             Node cKnoten = csite.GetEdgeNode();
             Edge AnfangsKante = cKante;
             Node AnfangssKnoten = cKnoten;
-            bool flag2 = false;
+            bool found = false;
             do
             {
                 // A site keeps enough region if any unlocked branching node, or an unlocked node
@@ -2232,17 +2232,17 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 {
                     if (cKnoten.TotalEdges() > 2)
                     {
-                        flag2 = true;
+                        found = true;
                     }
                     else
                     {
                         if (!vector.Contains(cKnoten))
                         {
-                            flag2 = true;
+                            found = true;
                         }//end if Vector
                     } //end if Edges
                 }// end if isLocked
-                if (!flag2)
+                if (!found)
                 {
                     cKante = cKnoten.GetNextEdge(cKante);
                     cKnoten = cKante.GetOppositeNode(cKnoten);
@@ -2250,19 +2250,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     // the region, and the check fails.
                     if (!cKante.ContainsSite(csite))
                     {
-                        flag1 = false;
+                        success = false;
                     }
-                }// end if flag2
+                }// end if found
             }
-            while (!flag2 && flag1 && (cKante != AnfangsKante));
-            if (flag1 == false)
+            while (!found && success && (cKante != AnfangsKante));
+            if (success == false)
             {
                 return false;
             }
-            if (flag2 == true)
+            if (found == true)
             {
                 csite.SetUnlocked();
-                return flag1;
+                return success;
             } //end if isLocked
             Point2D geradencsite = null;
 
@@ -2300,7 +2300,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         if (csite1.ContainsAsEndSite(csite))
                         {
                             geradencsite = (Point2D)csite.Position;
-                            flag2 = true;
+                            found = true;
                         }
                         else
                         {
@@ -2311,7 +2311,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             // foothold there.
                             if (ThiessenUtils.Distance(cpoint2d1, csite.Position) <= ThiessenUtils.Distance(cpoint2d1, line2d))
                             {
-                                flag2 = true;
+                                found = true;
                                 geradencsite = cpoint2d1;
                             }
                         }
@@ -2324,7 +2324,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             geradencsite = ((Parabola2D)cKante.Position).GetParabolaSegmentPoint(cpoint2d);
                             if (geradencsite != null)
                             {
-                                flag2 = true;
+                                found = true;
                             }
                         }
                     }
@@ -2333,29 +2333,29 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         return false;
                     }
                 }
-                if (!flag2)
+                if (!found)
                 {
                     cKante = cKnoten.GetNextEdge(cKante);
                     cAnfangsKnoten = cKnoten;
                     cKnoten = cKante.GetOppositeNode(cKnoten);
-                    flag2 = false;
+                    found = false;
                 }
-            } while (!flag2 && (cKante != AnfangsKante));
-            if (flag2)
+            } while (!found && (cKante != AnfangsKante));
+            if (found)
             {
-                Node cknoten = SplitEdge(cKante, geradencsite, flag);
+                Node cknoten = SplitEdge(cKante, geradencsite, temporary);
                 if (cknoten != null)
                 {
                     vector.Add(cknoten);
                 }
                 else
                 {
-                    flag2 = false;
+                    found = false;
                 }
                 csite.SetUnlocked();
-                flag1 = flag2;
+                success = found;
             }
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -2364,7 +2364,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         ///	Sites verlaufen. Falls 1 oder zwei Sites einzelne Punkte sind, muss
         ///	eine rekursive Einbindung der Kanten-Knoten Struktur stattfinden
         /// </summary>
-        private bool ChangeGraph(Node node, Site site, bool flag)
+        private bool ChangeGraph(Node node, Site site, bool temporary)
         {
             if (node == null || site == null)
             {
@@ -2430,7 +2430,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 knoten = edge.GetOppositeNode(node);
                 if (!knoten.GetIsLocked())
                 {
-                    knoten1 = knotenTeilen(node, edge, flag);
+                    knoten1 = knotenTeilen(node, edge, temporary);
                     knoten1.SetVisited();
                     knoten1 = edge.GetOppositeNode(knoten1);
                     knoten1.UnsetVisitedAndDeleted();
@@ -2438,7 +2438,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     secondEdge = node.GetNextEdge(firstEdge);
                 }
             }
-            //Zunaeschst sind die Sites Referenzen zu sichern und umzusetzen flag => Temporaer
+            //Zunaeschst sind die Sites Referenzen zu sichern und umzusetzen
             if (edges > 2)
             {
                 csite = firstEdge.GetFirstSite();
@@ -2460,21 +2460,21 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 csite1 = secondEdge.GetOppositeSite(csite);
             }
             //Markiere rekursiv beide Richtungen
-            bool flag1 = ChangeRecursively(node, firstEdge, site, castbranch, castbranch1, flag);
-            if (flag1)
-                flag1 = ChangeRecursively(node, secondEdge, site, castbranch2, castbranch3, flag);
-            if (flag1 && edges > 2)
+            bool success = ChangeRecursively(node, firstEdge, site, castbranch, castbranch1, temporary);
+            if (success)
+                success = ChangeRecursively(node, secondEdge, site, castbranch2, castbranch3, temporary);
+            if (success && edges > 2)
             {
                 castbranch4 = new Branch();
                 castbranch5 = new Branch();
-                flag1 = ChangeRecursively(node, cedge, site, castbranch4, castbranch5, flag);
+                success = ChangeRecursively(node, cedge, site, castbranch4, castbranch5, temporary);
             }
             //Hier erzeuge den Neuen Graph dazu muss eine rekursive Strategie 
             // und den Neuen Knoten (Button) anlegen .Falls dies nicht gelingt
             // muss NeuAufbau des Diagramms erfolgen.!!!!!!!!!!!!!!!!
-            if (flag1)
+            if (success)
             {
-                flag1 = knotenLoeschen(node, flag);
+                success = knotenLoeschen(node, temporary);
                 // Abbruch wegen soliden Konflikten
                 if (castbranch.Node.TotalEdges() > 2 ||
                     castbranch1.Node.TotalEdges() > 2 || castbranch2.Node.TotalEdges() > 2 ||
@@ -2512,13 +2512,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
                             if (fkribbknt.ContainsSite(csite))
                             {
-                                kanteEinfuegen(castbranch1, castbranch2, csite1, site, flag);
-                                kanteEinfuegen(castbranch3, castbranch, csite, site, flag);
+                                kanteEinfuegen(castbranch1, castbranch2, csite1, site, temporary);
+                                kanteEinfuegen(castbranch3, castbranch, csite, site, temporary);
                             }
                             else
                             {
-                                kanteEinfuegen(castbranch1, castbranch2, csite, site, flag);
-                                kanteEinfuegen(castbranch3, castbranch, csite1, site, flag);
+                                kanteEinfuegen(castbranch1, castbranch2, csite, site, temporary);
+                                kanteEinfuegen(castbranch3, castbranch, csite1, site, temporary);
                                 ;
                             }
                         }
@@ -2526,19 +2526,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         else if (castbranch1.Edge.ContainsSite(csite) &&
                             castbranch2.Edge.ContainsSite(csite))
                         {
-                            kanteEinfuegen(castbranch1, castbranch2, csite, site, flag);
-                            kanteEinfuegen(castbranch3, castbranch, csite1, site, flag);
+                            kanteEinfuegen(castbranch1, castbranch2, csite, site, temporary);
+                            kanteEinfuegen(castbranch3, castbranch, csite1, site, temporary);
                         }
                         else
                         {
-                            kanteEinfuegen(castbranch1, castbranch2, csite1, site, flag);
-                            kanteEinfuegen(castbranch3, castbranch, csite, site, flag);
+                            kanteEinfuegen(castbranch1, castbranch2, csite1, site, temporary);
+                            kanteEinfuegen(castbranch3, castbranch, csite, site, temporary);
                         }
                         break;
                     case 3:
-                        kanteEinfuegen(castbranch1, castbranch2, csite, site, flag);
-                        kanteEinfuegen(castbranch3, castbranch4, csite1, site, flag);
-                        kanteEinfuegen(castbranch5, castbranch, csite2, site, flag);
+                        kanteEinfuegen(castbranch1, castbranch2, csite, site, temporary);
+                        kanteEinfuegen(castbranch3, castbranch4, csite1, site, temporary);
+                        kanteEinfuegen(castbranch5, castbranch, csite2, site, temporary);
                         break;
                     default:
                         //equivalent zu break
@@ -2548,7 +2548,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             // After the rewrite the inserted site may have no region. CheckIfSiteIsEmpty records
             // that.
             Site.CheckIfSiteIsEmpty(site);
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -2561,14 +2561,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// falls kein Site mehr existiert, kann der site geloescht werden.
         /// </summary>
         private bool ChangeRecursively(Node node, Edge edge,
-                                      Site cSite, Branch branch1, Branch branch2, bool flag)
+                                      Site cSite, Branch branch1, Branch branch2, bool temporary)
         {
             if (node == null || edge == null || cSite == null || branch1 == null ||
                 branch2 == null)
             {
                 return false;
             }
-            var flag1 = true;
+            var success = true;
             Node cEnde = edge.GetOppositeNode(node);
             if (cEnde == null)
             {
@@ -2604,13 +2604,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         }
                         cFirstbranch = new Branch();
                         cSecondbranch = new Branch();
-                        flag1 = this.ChangeRecursively(cEnde, cAktuel, cSite, cFirstbranch, cSecondbranch, flag);
+                        success = this.ChangeRecursively(cEnde, cAktuel, cSite, cFirstbranch, cSecondbranch, temporary);
 
-                        this.kanteLoeschen(edge, flag);
-                        this.knotenLoeschen(cEnde, flag);
+                        this.kanteLoeschen(edge, temporary);
+                        this.knotenLoeschen(cEnde, temporary);
                         branch1.Copy(cFirstbranch);
                         branch2.Copy(cSecondbranch);
-                        return flag1;
+                        return success;
                     case 3:
                         //ueberpruefe welcher Vater Knoten soll statt zu l\366schen wird der pfad zwischen cknooten geloescht
                         cAktuel = cEnde.GetNextEdge(edge);
@@ -2628,22 +2628,22 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         cSecondbranch = new Branch();
                         var castbranch1 = new Branch();
                         var castbranch2 = new Branch();
-                        flag1 = this.ChangeRecursively(cEnde, cAktuel, cSite, cFirstbranch, cSecondbranch, flag);
-                        if (flag1)
-                            flag1 = this.ChangeRecursively(cEnde, fixedEdge, cSite, castbranch1, castbranch2, flag);
+                        success = this.ChangeRecursively(cEnde, cAktuel, cSite, cFirstbranch, cSecondbranch, temporary);
+                        if (success)
+                            success = this.ChangeRecursively(cEnde, fixedEdge, cSite, castbranch1, castbranch2, temporary);
                         // A deleted branching node leaves two open ends. They are joined by a new
                         // edge between its surviving site and the new site.
-                        if (flag1)
-                            this.kanteEinfuegen(cSecondbranch, castbranch1, csite, cSite, flag);
-                        this.kanteLoeschen(edge, flag);
-                        this.knotenLoeschen(cEnde, flag);
+                        if (success)
+                            this.kanteEinfuegen(cSecondbranch, castbranch1, csite, cSite, temporary);
+                        this.kanteLoeschen(edge, temporary);
+                        this.knotenLoeschen(cEnde, temporary);
 
                         branch1.Copy(cFirstbranch);
                         branch2.Copy(castbranch2);
                         // Both branches must end at a node, or the rewrite cannot be completed.
                         if (branch2.Node == null)
                             throw new Exception("Null node for other branch");
-                        return flag1;
+                        return success;
                     default:
                         return false;
                 }
@@ -2658,11 +2658,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             // The surviving edge is cut where it is equidistant from its two sites and the new
             // site.
-            Node cNeuerKnoten = CreateNewNode(site1, cSite2, cEnde, edge, cSite, flag);
-            flag1 = IsEdgeModified(edge, node, cNeuerKnoten, flag);
-            // With flag true, IsEdgeModified replaced the edge by a temporary copy. The copy is
+            Node cNeuerKnoten = CreateNewNode(site1, cSite2, cEnde, edge, cSite, temporary);
+            success = IsEdgeModified(edge, node, cNeuerKnoten, temporary);
+            // With temporary true, IsEdgeModified replaced the edge by a temporary copy. The copy is
             // taken from the new node.
-            if (flag)
+            if (temporary)
             {
 
                 edge = cNeuerKnoten.FirstEdge();
@@ -2672,7 +2672,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             branch2.Edge = edge;
             branch2.Node = cNeuerKnoten;
 
-            return flag1;
+            return success;
         }
 
         /// <summary>
@@ -2682,7 +2682,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Gibt den Status wifehlschlatzieder 
         /// Falls die Kante ein Elterelement besitzt
         /// </summary>
-        private Site CreateNewSite(Edge cedge, Point2D cpoint2d, bool flag)
+        private Site CreateNewSite(Edge cedge, Point2D cpoint2d, bool temporary)
         {
             Site cNeuesSite = null;
             bool PunktGefunden = true;
@@ -2705,7 +2705,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             // In a temporary change the original edge is kept for rollback, unless it is itself
             // temporary, and both halves are copies.
-            if (flag)
+            if (temporary)
             {
                 cAlteKante = cedge.Copy();
                 cNeueKante = cedge.Copy();
@@ -2725,12 +2725,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 cNeueKante = cedge.Copy();
             }
 
-            cNeuesSite = new Site((Element)null, cpoint2d, flag);
+            cNeuesSite = new Site((Element)null, cpoint2d, temporary);
             Node cNeuerK1 = new Node(csite, csite1, cNeuesSite, zentren[0],
                                                         ThiessenUtils.SqrtOfDistance(cpoint2d, zentren[0]));
             Node cNeuerK2 = new Node(csite, csite1, cNeuesSite, zentren[1],
                                                          ThiessenUtils.SqrtOfDistance(cpoint2d, zentren[1]));
-            if (flag)
+            if (temporary)
             {
                 cNeuerK1.SetTemporary(TempNodes);
                 cNeuerK2.SetTemporary(TempNodes);
@@ -2757,7 +2757,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Anfang = cedge.GetOppositeNode(Ende);
             }
 
-            if (flag)
+            if (temporary)
             {
                 //Endknoteninformation muss fuer den untergang abgespeichert werden
                 Ende.ReplaceEdgeReferenceTemporary(cedge, cAlteKante);
@@ -2770,20 +2770,20 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             //falls gleiche site: ueberschreiben  cknoten im Endpunkt: c1.EndSite[0],c1.EndSite[1]
             //dabei sind die kanten noch zu erhalten suche alle kante die endpunkte 
-            IsEdgeModified(cAlteKante, Anfang, cNeuerK1, flag);
-            IsEdgeModified(cNeueKante, Ende, cNeuerK2, flag);
+            IsEdgeModified(cAlteKante, Anfang, cNeuerK1, temporary);
+            IsEdgeModified(cNeueKante, Ende, cNeuerK2, temporary);
 
-            kanteEinfuegen(cAlteKante, cNeuerK1, cNeuerK2, cNeueKante, csite, cNeuesSite, flag);
+            kanteEinfuegen(cAlteKante, cNeuerK1, cNeuerK2, cNeueKante, csite, cNeuesSite, temporary);
             if (Ende.TotalEdges() == 3)
             {
                 Edge knkante = Ende.GetNextEdge(cAlteKante);
                 if (knkante.ContainsSite(csite))
                 {
-                    kanteEinfuegen(cAlteKante, cNeuerK1, cNeuerK2, cNeueKante, csite1, cNeuesSite, flag);
+                    kanteEinfuegen(cAlteKante, cNeuerK1, cNeuerK2, cNeueKante, csite1, cNeuesSite, temporary);
                 }
                 else
                 {
-                    kanteEinfuegen(cNeueKante, cNeuerK2, cNeuerK1, cAlteKante, csite1, cNeuesSite, flag);
+                    kanteEinfuegen(cNeueKante, cNeuerK2, cNeuerK1, cAlteKante, csite1, cNeuesSite, temporary);
                 }
             }
             else
@@ -2791,11 +2791,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Edge knkant = Anfang.GetNextEdge(cNeueKante);
                 if (!knkant.ContainsSite(csite))
                 {
-                    kanteEinfuegen(cAlteKante, cNeuerK1, cNeuerK2, cNeueKante, csite1, cNeuesSite, flag);
+                    kanteEinfuegen(cAlteKante, cNeuerK1, cNeuerK2, cNeueKante, csite1, cNeuesSite, temporary);
                 }
                 else
                 {
-                    kanteEinfuegen(cNeueKante, cNeuerK2, cNeuerK1, cAlteKante, csite1, cNeuesSite, flag);
+                    kanteEinfuegen(cNeueKante, cNeuerK2, cNeuerK1, cAlteKante, csite1, cNeuesSite, temporary);
                 }
             }
             if (PunktGefunden == false)
@@ -2817,7 +2817,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// falls site bei zweien Kanten auf der Schnittkante liegt ==> Kreuzung gehe von ihm alle
         /// benoetigte informationen um den site bei Endpunkte verwachsen lassen
         /// </summary>
-        private Site ShareRegion(Site sourceSite, Point2D point2d, bool flag)
+        private Site ShareRegion(Site sourceSite, Point2D point2d, bool temporary)
         {
             // Only segment sites can be split. Points at an endpoint within Epsilon return that
             // endpoint.
@@ -2842,7 +2842,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 return secondEndSite;
             }
 
-            var flag1 = true;
+            var crossed = true;
             Site newSite;
             Edge cStart = null;
             Edge cEnde = null;
@@ -2851,7 +2851,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             Point2D cpoint2d = null;
             Point2D cpoint2d1 = null;
 
-            bool flag3 = true;
+            bool searching = true;
             Line2D geradencsite = ThiessenUtils.GetNormalInPoint((Line2D)sourceSite.Position, point2d);
             HashSet<int> kanteID = new HashSet<int>();
             //hart wird vorausgesetzt, dass es site genug Knoten hat , um einen
@@ -2876,9 +2876,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             Node cEnd = cNode;
             Edge auxEdge = cEnd.GetNextEdge(cEdge);
             Node cStartNode = auxEdge.GetOppositeNode(cEnd);
-            flag3 = true;
+            searching = true;
             int i = 1;
-            while (flag3)
+            while (searching)
             {
                 // Walking forward from the end node, the first boundary point on the normal
                 // through point2d gives the first cut.
@@ -2887,14 +2887,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     Durchgang2 = cStartNode;
                     cStart = auxEdge;
                     cpoint2d = Durchgang2.Position;
-                    flag3 = false;
+                    searching = false;
                 }
-                if (flag3)
+                if (searching)
                 {
                     i = ThiessenUtils.GetPointToSegmentOrientation(cStartNode.Position, geradencsite) *
                         ThiessenUtils.GetPointToSegmentOrientation(cEnd.Position, geradencsite);
                 }
-                if (flag3 && i <= 0)
+                if (searching && i <= 0)
                 {
                     cStart = auxEdge;
                     cpoint2d = ThiessenUtils.GetIntersectionPoint(cStart.Position, geradencsite, point2d);
@@ -2911,10 +2911,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         }
                         ThiessenUtils.Epsilon = eps;
                     }
-                    flag3 = false;
+                    searching = false;
                 }
 
-                if (flag3)
+                if (searching)
                 {
                     cEnd = cStartNode;
                     auxEdge = cEnd.GetNextEdge(auxEdge);
@@ -2925,38 +2925,38 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 // nothing is split.
                 if (auxEdge == cEdge)
                 {
-                    flag1 = false;
-                    flag3 = false;
+                    crossed = false;
+                    searching = false;
                 }
             } // Ende while 
 
 
-            if (flag1 == false)
+            if (crossed == false)
             {
                 return null;
             }
             cEnd = cNode;
             auxEdge = cEdge;
             cStartNode = auxEdge.GetOppositeNode(cEnd);
-            flag3 = true;
+            searching = true;
             i = 1;
             // Second walk in the opposite direction, for the other cut, stopping at the first
             // cut's edge.
-            while (flag3)
+            while (searching)
             {
                 if (ThiessenUtils.abstandPunktGerade(cStartNode.Position, geradencsite) < ThiessenUtils.Epsilon)
                 {
                     Durchgang1 = cStartNode;
                     cEnde = auxEdge;
                     cpoint2d1 = Durchgang1.Position;
-                    flag3 = false;
+                    searching = false;
                 }
-                if (flag3)
+                if (searching)
                 {
                     i = ThiessenUtils.GetPointToSegmentOrientation(cStartNode.Position, geradencsite) *
                         ThiessenUtils.GetPointToSegmentOrientation(cEnd.Position, geradencsite);
                 }
-                if (flag3 && i <= 0)
+                if (searching && i <= 0)
                 {
                     cEnde = auxEdge;
                     cpoint2d1 = ThiessenUtils.GetIntersectionPoint(cEnde.Position, geradencsite, point2d);
@@ -2971,10 +2971,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         }
                         ThiessenUtils.Epsilon = eps;
                     }
-                    flag3 = false;// Statt break;
+                    searching = false;// Statt break;
                 }
 
-                if (flag3)
+                if (searching)
                 {
                     cEnd = cStartNode;
                     auxEdge = cStartNode.GetPreviousEdge(auxEdge);
@@ -2983,26 +2983,26 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
                 if (auxEdge == cStart)
                 {
-                    flag1 = false;
-                    flag3 = false;
+                    crossed = false;
+                    searching = false;
                 }
             } // Ende while 
 
 
-            if (flag1 == false)
+            if (crossed == false)
             {
                 return null;
             }
-            newSite = new Site(sourceSite.Archetype, point2d, flag);
+            newSite = new Site(sourceSite.Archetype, point2d, temporary);
             //Site1 muss in Kaskade teilsegmente der anderen enthalten
             //daher muss vor der ShareRegion gespeichert sein
             //Achtung invarianz beachten
-            Site cNeuesSite2 = new Site(sourceSite.Archetype, newSite, sourceSite.EndSite[1], flag);
-            if (flag)
+            Site cNeuesSite2 = new Site(sourceSite.Archetype, newSite, sourceSite.EndSite[1], temporary);
+            if (temporary)
             {
                 TempSites.Add(cNeuesSite2);
             }
-            if (flag)
+            if (temporary)
             {//01.01.2009 Fehler Insert dann remove wichtig besonders bei temporaeren Fall
                 // In a temporary change the source site's state is saved before it is shortened.
                 sourceSite.SetTemporary(SaveSites, TempSites);
@@ -3026,7 +3026,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             EdgeList.Add(cNeueKante2);
             EdgeList.Add(cNeueKante3);
             EdgeList.Add(cNeueKante4);
-            if (flag)
+            if (temporary)
             {
                 cNeuerK3.SetTemporary(TempNodes);
                 cNeuerK4.SetTemporary(TempNodes);
@@ -3042,7 +3042,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             // the same place instead.
             if (Durchgang2 == null)
             {
-                Durchgang2 = SplitEdge(cStart, cpoint2d, flag);
+                Durchgang2 = SplitEdge(cStart, cpoint2d, temporary);
                 Durchgang2.SetSiteReferences(sourceSite, cNeuesSite2,
                                     cStart.GetOppositeSite(sourceSite));
             }
@@ -3056,7 +3056,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Edge cAlteKante1 = new Edge(sourceSite, cSiteRest, cAlterK1, Durchgang2);
                 NodeList.Add(Durchgang2);
                 EdgeList.Add(cAlteKante1);
-                if (flag)
+                if (temporary)
                 {
                     // Temporary: the cut edge is replaced by a copy, and the original goes to
                     // SaveEdges, or out of TempEdges if it was temporary.
@@ -3098,7 +3098,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             if (Durchgang1 == null)
             {
-                Durchgang1 = SplitEdge(cEnde, cpoint2d1, flag);
+                Durchgang1 = SplitEdge(cEnde, cpoint2d1, temporary);
                 Durchgang1.SetSiteReferences(sourceSite, cNeuesSite2,
                                     cEnde.GetOppositeSite(sourceSite));
             }
@@ -3112,7 +3112,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Edge cAlteKante3 = new Edge(sourceSite, cSiteRest1, cAlterK2, Durchgang1);
                 NodeList.Add(Durchgang1);
                 EdgeList.Add(cAlteKante3);
-                if (flag)
+                if (temporary)
                 {
                     Edge cAlteKante4 = cEnde.Copy();
 
@@ -3153,7 +3153,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             var cNeueKante6 = new Edge(sourceSite, cNeuesSite2, Durchgang1, cNeuerK6);
             EdgeList.Add(cNeueKante5);
             EdgeList.Add(cNeueKante6);
-            if (flag)
+            if (temporary)
             {
                 cNeueKante5.SetTemporary(TempEdges);
                 cNeueKante6.SetTemporary(TempEdges);
@@ -3208,7 +3208,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Fuegt neuen Punkt in dieSite ein. alle Informationen sind beieschafft
         /// </summary>
         private Node CreateNewNode(Site site3, Site site2, Node node,
-                                      Edge edge, Site site1, bool flag)
+                                      Edge edge, Site site1, bool temporary)
         {
             Node cNeuerKnoten = null;
             Point2D point2d1 = null;
@@ -3373,7 +3373,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 }
             }
             NodeList.Add(cNeuerKnoten);
-            if (flag)
+            if (temporary)
             {
                 cNeuerKnoten.SetTemporary(TempNodes);
             }
@@ -3384,7 +3384,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         //Loescht Knoten die nicht mehr referenziert werden, solche Knoten muessen nicht 
         //mehr gesichert werden
         //******************************************************************************
-        private bool knotenLoeschen(Node cknoten, bool flag)
+        private bool knotenLoeschen(Node cknoten, bool temporary)
         {
             // Only nodes with no remaining edges may be removed.
             if (cknoten.TotalEdges() > 0)
@@ -3392,7 +3392,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 return false;
             }
             NodeList.Remove(cknoten);
-            if (flag)
+            if (temporary)
             {
                 // In a temporary change, original nodes are kept for rollback. Temporary ones are
                 // discarded directly.
@@ -3422,7 +3422,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         //Zweier Kanten von den neuen Referenen muessen die sites auch neu sein!! da obere etc
         //******************************************************************************
         private bool kanteEinfuegen(Edge ckante, Node cknoten, Node cknoten1, Edge ckante1,
-            Site csite, Site csite1, bool flag)
+            Site csite, Site csite1, bool temporary)
         {
             if (cknoten == null)
             {
@@ -3440,20 +3440,20 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 return false;
             }
-            bool flag1 = true;
+            bool success = true;
             // Reference equality of positions means both nodes were built on the same point, so a
             // null edge is needed.
             if ((object)cknoten.Position == (object)cknoten1.Position)
             {
-                flag1 = this.kanteEinfuegenNullkante(ckante, cknoten, cknoten1, ckante1,
-                    csite, csite1, flag);
+                success = this.kanteEinfuegenNullkante(ckante, cknoten, cknoten1, ckante1,
+                    csite, csite1, temporary);
             }
             else
             {
                 if (ThiessenUtils.Distance(cknoten.Position, cknoten1.Position) <= ThiessenUtils.Epsilon)
                 {
-                    flag1 = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1,
-                        csite, csite1, flag);
+                    success = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1,
+                        csite, csite1, temporary);
                 }
                 else
                 {
@@ -3462,48 +3462,48 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     // the segment-end variant is used.
                     if (csite.IsPointSite() && csite1.IsPointSite())
                     {
-                        flag1 = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1,
-                            csite, csite1, flag);
+                        success = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1,
+                            csite, csite1, temporary);
                     }
                     else if (csite.IsLineSite() && csite1.IsLineSite())
                     {
-                        flag1 = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1,
-                            csite, csite1, flag);
+                        success = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1,
+                            csite, csite1, temporary);
                     }
                     else if (csite.IsPointSite() && csite1.IsLineSite())
                     {
                         if (csite1.ContainsAsEndSite(csite))
                         {
-                            flag1 = this.kanteEinfuegenSegmentrand(ckante, cknoten, cknoten1, ckante1,
-                                csite, csite1, flag);
+                            success = this.kanteEinfuegenSegmentrand(ckante, cknoten, cknoten1, ckante1,
+                                csite, csite1, temporary);
                         }
                         else
                         {
-                            flag1 = this.InsertParabolicEdge(ckante, cknoten, cknoten1, ckante1, csite, csite1, flag);
+                            success = this.InsertParabolicEdge(ckante, cknoten, cknoten1, ckante1, csite, csite1, temporary);
                         }
                     }
                     else if (csite.IsLineSite() && csite1.IsPointSite())
                     {
                         if (csite.ContainsAsEndSite(csite1))
                         {
-                            flag1 = this.kanteEinfuegenSegmentrand(ckante, cknoten, cknoten1, ckante1,
-                                csite1, csite, flag);
+                            success = this.kanteEinfuegenSegmentrand(ckante, cknoten, cknoten1, ckante1,
+                                csite1, csite, temporary);
                         }
                         else
                         {
-                            flag1 = this.InsertParabolicEdge(ckante, cknoten, cknoten1, ckante1, csite1, csite, flag);
+                            success = this.InsertParabolicEdge(ckante, cknoten, cknoten1, ckante1, csite1, csite, temporary);
                         }
                     }
                     else
                     {
-                        flag1 = false;
+                        success = false;
                     }
                 }
             }
-            return flag1;
+            return success;
         }
 
-        private bool kanteEinfuegen(Branch cast, Branch cast1, Site csite, Site csite1, bool flag)
+        private bool kanteEinfuegen(Branch cast, Branch cast1, Site csite, Site csite1, bool temporary)
         {
             if (cast == null)
             {
@@ -3529,25 +3529,25 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 return false;
             }
-            return this.kanteEinfuegen(cast.Edge, cast.Node, cast1.Node, cast1.Edge, csite, csite1, flag);
+            return this.kanteEinfuegen(cast.Edge, cast.Node, cast1.Node, cast1.Edge, csite, csite1, temporary);
         }
 
         private bool kanteEinfuegenLinie(Edge ckante, Node cknoten,
-            Node cknoten1, Edge ckante1, Site csite, Site csite1, bool flag)
+            Node cknoten1, Edge ckante1, Site csite, Site csite1, bool temporary)
         {
-            bool flag1 = true;
+            bool success = true;
             Edge cNeueKante = new Edge(csite, csite1, cknoten, cknoten1);//new frist creation always outside the if!!
-            flag1 = cNeueKante.SetPosition(new Line2D(cknoten.Position, cknoten1.Position));
-            if (!flag1)
+            success = cNeueKante.SetPosition(new Line2D(cknoten.Position, cknoten1.Position));
+            if (!success)
             {
                 return false;
             }
             EdgeList.Add(cNeueKante);
-            if (flag)
+            if (temporary)
             {
                 cNeueKante.SetTemporary(TempEdges);
             }
-            if (flag)
+            if (temporary)
             {
                 if (ckante == null)
                 {
@@ -3568,7 +3568,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     cknoten1.SetEdgeReferencesTemporary(cNeueKante, ckante1, cknoten1.GetNextEdge(ckante1));
                 }
             }
-            else//(flag)
+            else//(temporary)
             {
                 if (ckante == null)
                 {
@@ -3593,7 +3593,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 if (ckante.ContainsSite(csite) && ckante1.ContainsSite(csite))
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite.SetBranchTemporary(ckante, cknoten);
                     }
@@ -3604,7 +3604,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 }
                 else
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite.SetBranchTemporary(cNeueKante, cknoten);
                     }
@@ -3620,7 +3620,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
                 if (ckante.ContainsSite(csite1) && ckante1.ContainsSite(csite1))
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite1.SetBranchTemporary(ckante, cknoten);
                     }
@@ -3631,7 +3631,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 }
                 else
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite1.SetBranchTemporary(cNeueKante, cknoten);
                     }
@@ -3641,12 +3641,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     }
                 }
             }
-            return flag1;
+            return success;
         }
 
-        private bool InsertParabolicEdge(Edge edge1, Node node1, Node node2, Edge edge2, Site site1, Site site2, bool flag)
+        private bool InsertParabolicEdge(Edge edge1, Node node1, Node node2, Edge edge2, Site site1, Site site2, bool temporary)
         {
-            var flag1 = true;
+            var success = true;
             Parabola2D[] cparabola2d = Parabola2D.CreateSemiParabolas(
                 ((Line2D)site2.Position).Start, ((Line2D)site2.Position).End,
                 (Point2D)site1.Position, node1.Position, node2.Position);
@@ -3657,18 +3657,18 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 case 1:
                     cNeueKante = new Edge(site1, site2, node1, node2);
-                    flag1 = cNeueKante.SetPosition(cparabola2d[0]);
-                    if (!flag1)
+                    success = cNeueKante.SetPosition(cparabola2d[0]);
+                    if (!success)
                     {
                         return false;
                     }
                     EdgeList.Add(cNeueKante);
-                    if (flag)
+                    if (temporary)
                     {
                         cNeueKante.SetTemporary(TempEdges);
                     }
 
-                    if (flag)
+                    if (temporary)
                     {
                         if (edge1 == null)
                         {
@@ -3734,7 +3734,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     EdgeList.Add(cNeueKante);
                     EdgeList.Add(cNeueKante1);
                     NodeList.Add(cZusatzKnoten);
-                    if (flag)
+                    if (temporary)
                     {
                         cNeueKante.SetTemporary(TempEdges);
                         cNeueKante1.SetTemporary(TempEdges);
@@ -3782,14 +3782,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     break;
                 //cparabola2d.Length == 2##
                 default:
-                    flag1 = false;
+                    success = false;
                     break;
             }
             if (site1.IsFreePoint())
             {
                 if (edge1.ContainsSite(site1) && edge2.ContainsSite(site1))
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         site1.SetBranchTemporary(edge1, node1);
                     }
@@ -3798,7 +3798,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         site1.SetBranch(edge1, node1);
                     }
                 }
-                else if (flag)
+                else if (temporary)
                 {
                     site1.SetBranchTemporary(cNeueKante, node1);
                 }
@@ -3807,13 +3807,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     site1.SetBranch(cNeueKante, node1);
                 }
             }
-            return flag1;
+            return success;
         }
 
         private bool kanteEinfuegenSegmentrand(Edge ckante, Node cknoten, Node cknoten1, Edge ckante1,
-            Site csite, Site csite1, bool flag)
+            Site csite, Site csite1, bool temporary)
         {
-            bool flag1 = true;
+            bool success = true;
             // A node on the point site with radius 0 splits the edge at the segment's endpoint.
             Node cNeuerKnoten = new Node(csite, csite1, (Point2D)csite.Position, 0.0);
             Edge cNeueKante = new Edge(csite, csite1, cNeuerKnoten, cknoten);
@@ -3822,31 +3822,31 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             // Pieces shorter than Epsilon get no geometry.
             if (ThiessenUtils.Epsilon < ThiessenUtils.Distance(cNeuerKnoten.Position, cknoten.Position))
             {
-                flag1 = cNeueKante.SetPosition(new Line2D(cNeuerKnoten.Position, cknoten.Position));
+                success = cNeueKante.SetPosition(new Line2D(cNeuerKnoten.Position, cknoten.Position));
             }
             else
             {
-                flag1 = cNeueKante.SetPosition(null);
+                success = cNeueKante.SetPosition(null);
             }
-            if (flag1)
+            if (success)
             {
                 if (ThiessenUtils.Epsilon < ThiessenUtils.Distance(cNeuerKnoten.Position, cknoten1.Position))
                 {
-                    flag1 = cNeueKante1.SetPosition(new Line2D(cNeuerKnoten.Position, cknoten1.Position));
+                    success = cNeueKante1.SetPosition(new Line2D(cNeuerKnoten.Position, cknoten1.Position));
                 }
                 else
                 {
-                    flag1 = cNeueKante1.SetPosition(null);
+                    success = cNeueKante1.SetPosition(null);
                 }
             }
-            if (!flag1)
+            if (!success)
             {
                 return false;
             }
             NodeList.Add(cNeuerKnoten);
             EdgeList.Add(cNeueKante);
             EdgeList.Add(cNeueKante1);
-            if (flag)
+            if (temporary)
             {
                 //Ich habe null verwendet, fuer den abstand zwischen Site und Knoten, da die Elterelemente
                 //
@@ -3903,7 +3903,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             if (ckante.ContainsSite(csite) && ckante1.ContainsSite(csite))
             {
-                if (flag)
+                if (temporary)
                 {
                     csite.SetBranchTemporary(cNeueKante, cNeuerKnoten);
                     csite1.SetBranchTemporary(cNeueKante1, cNeuerKnoten);
@@ -3916,7 +3916,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             else if (ckante.ContainsSite(csite1) && ckante1.ContainsSite(csite1))
             {
-                if (flag)
+                if (temporary)
                 {
                     csite.SetBranchTemporary(cNeueKante1, cNeuerKnoten);
                     csite1.SetBranchTemporary(cNeueKante, cNeuerKnoten);
@@ -3927,7 +3927,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     csite1.SetBranch(cNeueKante, cNeuerKnoten);
                 }
             }
-            return flag1;
+            return success;
         }
 
 
@@ -3937,52 +3937,52 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// ==> 4 Faelle:
         /// </summary>
         private bool kanteEinfuegenNullkante(Edge ckante, Node cknoten, Node cknoten1,
-            Edge ckante1, Site csite, Site csite1, bool flag)
+            Edge ckante1, Site csite, Site csite1, bool temporary)
         {
             // Same position plus a shared endpoint means a crossing at that endpoint. Otherwise a
             // line of zero length is used.
             if (csite.ContainsAsEndSite(csite1))
             {
                 return this.kanteEinfuegenKreuzung(ckante, cknoten, cknoten1, ckante1,
-                    csite1, csite, flag);
+                    csite1, csite, temporary);
             }
             else
             {
                 if (csite1.ContainsAsEndSite(csite))
                 {
                     return this.kanteEinfuegenKreuzung(ckante, cknoten, cknoten1, ckante1,
-                        csite, csite1, flag);
+                        csite, csite1, temporary);
                 }
                 else
                 {
-                    bool flag1 = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1, csite,
-                        csite1, flag);
-                    return flag1;
+                    bool success = this.kanteEinfuegenLinie(ckante, cknoten, cknoten1, ckante1, csite,
+                        csite1, temporary);
+                    return success;
                 }
             }
         }
 
         private bool kanteEinfuegenKreuzung(Edge ckante, Node cknoten, Node cknoten1, Edge ckante1,
-            Site csite, Site csite1, bool flag)
+            Site csite, Site csite1, bool temporary)
         {
-            bool flag1 = true;
+            bool success = true;
             // Both new edges have no geometry and meet at the crossing point.
             Node cNeuerKnoten = new Node(csite, csite1, (Point2D)csite.Position, 0.0);
             Edge cNeueKante = new Edge(csite, csite1, cNeuerKnoten, cknoten);
             Edge cNeueKante1 = new Edge(csite, csite1, cNeuerKnoten, cknoten1);
-            flag1 = cNeueKante.SetPosition(null);
-            if (flag1)
+            success = cNeueKante.SetPosition(null);
+            if (success)
             {
-                flag1 = cNeueKante1.SetPosition(null);
+                success = cNeueKante1.SetPosition(null);
             }
-            if (!flag1)
+            if (!success)
             {
                 return false;
             }
             NodeList.Add(cNeuerKnoten);
             EdgeList.Add(cNeueKante);
             EdgeList.Add(cNeueKante1);
-            if (flag)
+            if (temporary)
             {
                 cNeuerKnoten.SetTemporary(TempNodes);
                 cNeueKante.SetTemporary(TempEdges);
@@ -4001,7 +4001,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 cknoten1.SetEdgeReferences(cNeueKante1, ckante1,
                     cknoten1.GetNextEdge(ckante1));
             }
-            if (flag)
+            if (temporary)
             {
                 if (ckante.ContainsSite(csite) && ckante1.ContainsSite(csite))
                 {
@@ -4031,12 +4031,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
                 }
             }
-            return flag1;
+            return success;
         }
 
-        private bool kanteLoeschen(Edge ckante, bool flag)
+        private bool kanteLoeschen(Edge ckante, bool temporary)
         {
-            bool flag1 = true;
+            bool success = true;
             Node cEndPunkt = ckante.GetEndNode();
             Node cEndPunkt1 = ckante.GetOppositeNode(cEndPunkt);
             if (cEndPunkt == null)
@@ -4053,7 +4053,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             // Temporary deletions only unlink the edge. The original is kept for rollback unless
             // it is temporary.
-            if (flag)
+            if (temporary)
             {
                 cEndPunkt.LockEdgeReferencesTemporary(ckante);
                 cEndPunkt1.LockEdgeReferencesTemporary(ckante);
@@ -4063,10 +4063,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 cEndPunkt.LockEdgeReferences(ckante);
                 cEndPunkt1.LockEdgeReferences(ckante);
             }
-            if (flag1)
+            if (success)
             {
                 EdgeList.Remove(ckante);
-                if (flag)
+                if (temporary)
                 {
                     if (!ckante.IsTemporary())
                     {
@@ -4083,7 +4083,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     ckante.Clear();
                 }
             }
-            return flag1;
+            return success;
         }
 
 
@@ -4093,7 +4093,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// #################
         /// Es wird ein zusaetzlicher Rand eingefuegt, die Referenzkopieren...Minuend
         /// 
-        private Node SplitEdge(Edge edge, Point2D point, bool flag)
+        private Node SplitEdge(Edge edge, Point2D point, bool temporary)
         {
             if (edge == null || point == null)
             {
@@ -4108,8 +4108,8 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             Edge cEdge, castkante;
             // Temporary: the original edge stays unchanged for rollback, and both halves are
             // copies. A parabola is copied so the halves do not share one.
-            if (flag)
-            {///wichtig bei flag muss saves temp kopiert werden!!!!
+            if (temporary)
+            {///wichtig bei temporary muss saves temp kopiert werden!!!!
                 cEdge = edge.Copy();
 
                 //Die alte Kante ist an allem schuld muss einfach removet werden
@@ -4128,7 +4128,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 cEdge = edge;
             }
             castkante = cEdge.Copy();
-            if (flag)
+            if (temporary)
             {
                 cEdge.ReplaceNodeReferences(cSecondbknoten, cKnoteneinfuegen);
                 castkante.ReplaceNodeReferences(node, cKnoteneinfuegen);
@@ -4154,7 +4154,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             // Geometry of each half runs from the cut point to its own end node.
             if (cEdge.IsSegment())
             {
-                if (flag)
+                if (temporary)
                 {
                     cEdge.Position = new Line2D(point, node.Position);
                 }
@@ -4170,7 +4170,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 ((Parabola2D)cEdge.Position).ReplaceEndPoint(cSecondbknoten.Position, point);
                 ((Parabola2D)castkante.Position).ReplaceEndPoint(node.Position, point);
             }
-            if (flag)
+            if (temporary)
             {
                 // A site whose start branch pointed into the removed half is moved to the new
                 // node.
@@ -4183,7 +4183,6 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     cSecondsite.SetBranchTemporary(cEdge, cKnoteneinfuegen);
                 }
             }
-            //flag temporary
             else
             {
                 if (site.GetEdge() == cEdge && site.GetEdgeNode() == cSecondbknoten)
@@ -4197,7 +4196,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             NodeList.Add(cKnoteneinfuegen);
             EdgeList.Add(castkante);
-            if (flag)
+            if (temporary)
             {
                 EdgeList.Remove(edge);
                 if (edge.IsTemporary())
@@ -4214,10 +4213,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// indert oder ersetzt eine Kante....
         /// und den roten Knoten ersetzen...
         /// </summary>
-        private bool IsEdgeModified(Edge ckante, Node cknoten, Node cknoten1, bool flag)
+        private bool IsEdgeModified(Edge ckante, Node cknoten, Node cknoten1, bool temporary)
         {
-            bool flag1 = true;
-            if (flag)
+            bool success = true;
+            if (temporary)
             {
                 //check for is
                 if (!ckante.IsTemporary())
@@ -4238,12 +4237,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             else if (ckante.IsParabola())
             {
-                flag1 = ((Parabola2D)ckante.Position).ReplaceEndPoint(cknoten.Position, cknoten1.Position);
+                success = ((Parabola2D)ckante.Position).ReplaceEndPoint(cknoten.Position, cknoten1.Position);
             }
             else if (ckante.IsSegment())
             {
                 Point2D cpoint2d = ckante.GetOppositeNode(cknoten1).Position;
-                if (flag)
+                if (temporary)
                 {
                     ckante.Position = new Line2D(cpoint2d, cknoten1.Position);
                 }
@@ -4252,9 +4251,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     ((Line2D)ckante.Position).SetLine(cpoint2d, cknoten1.Position);
                 }
             }
-            if (flag1)
+            if (success)
             {
-                if (flag)
+                if (temporary)
                 {
                     cknoten.LockEdgeReferencesTemporary(ckante);
                 }
@@ -4263,26 +4262,26 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     cknoten.LockEdgeReferences(ckante);
                 }
             }
-            if (flag1)
+            if (success)
             {
                 // The new node's edge list is reset to this one edge.
                 cknoten1.SetEdgeReferences(ckante, (Edge)null, (Edge)null);
             }
-            return flag1;
+            return success;
         }
 
-        private Node knotenTeilen(Node cknoten, Edge ckante, bool flag)
+        private Node knotenTeilen(Node cknoten, Edge ckante, bool temporary)
         {
             Node cNeuerK = new Node(ckante.Sites[0], ckante.Sites[1], cknoten.Position);
             Edge cNeueKante = new Edge(ckante.Sites[0], ckante.Sites[1], cknoten, cNeuerK);
             cNeuerK.SetEdgeReferences(ckante, cNeueKante, (Edge)null);
-            // Links the new node between cknoten and ckante. flag makes the change temporary.
-            cknoten.ReplaceEdgeReferences(ckante, cNeueKante, flag);//temporaer auf erstkante und Außenverknüpfung doppelt moeglich
+            // Links the new node between cknoten and ckante, as a temporary change if temporary is set.
+            cknoten.ReplaceEdgeReferences(ckante, cNeueKante, temporary);//temporaer auf erstkante und Außenverknüpfung doppelt moeglich
             ckante.ReplaceNodeReferences(cknoten, cNeuerK);
 
             EdgeList.Add(cNeueKante);
             NodeList.Add(cNeuerK);
-            if (flag)
+            if (temporary)
             {
                 TempEdges.Add(cNeueKante);
                 TempNodes.Add(cNeuerK);
@@ -4294,7 +4293,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 if (csite.GetEdge() == ckante)
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite.SetBranchTemporary(ckante, cNeuerK);
                     }
@@ -4305,7 +4304,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 }
                 else
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite.SetBranchTemporary(cNeueKante, cNeuerK);
                     }
@@ -4320,7 +4319,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             {
                 if (csite.GetEdge() == ckante)
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite.SetBranchTemporary(ckante, cNeuerK);
                     }
@@ -4331,7 +4330,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 }
                 else
                 {
-                    if (flag)
+                    if (temporary)
                     {
                         csite.SetBranchTemporary(cNeueKante, cNeuerK);
                     }
@@ -4522,212 +4521,212 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
         private String StatusString()
         {
-            String str = "";
-            str += "....\n";
-            str += " Status des Voronoi-Diagramms: \n";
-            str += "...\n";
-            str += "Anzahl Elemente: " + this.ElementList.Count + "\n";
-            str += "Anzahl  Sites  : " + this.SiteList.Count + "\n";
-            str += "Anzahl Knoten  : " + NodeList.Count + "\n";
-            str += "Anzahl Kanten  : " + EdgeList.Count + "\n";
-            str += "\n";
-            str += " Die Elemente : \n";
+            String status = "";
+            status += "....\n";
+            status += " Status des Voronoi-Diagramms: \n";
+            status += "...\n";
+            status += "Anzahl Elemente: " + this.ElementList.Count + "\n";
+            status += "Anzahl  Sites  : " + this.SiteList.Count + "\n";
+            status += "Anzahl Knoten  : " + NodeList.Count + "\n";
+            status += "Anzahl Kanten  : " + EdgeList.Count + "\n";
+            status += "\n";
+            status += " Die Elemente : \n";
             for (int i = 0; i < this.ElementList.Count; i++)
             {
                 Element celement = this.ElementList[i];
-                str += Element.toString(celement);
+                status += Element.toString(celement);
             }
-            str += " --------------\n";
-            str += " Die Sites : \n";
+            status += " --------------\n";
+            status += " Die Sites : \n";
             for (int j = 0; j < this.SiteList.Count; j++)
             {
                 Site site = this.SiteList[j];
-                str += Site.ToString(site);
+                status += Site.ToString(site);
             }
-            str += " --------------\n";
-            str += " Die Knoten : \n";
+            status += " --------------\n";
+            status += " Die Knoten : \n";
             for (int k = 0; k < NodeList.Count; k++)
             {
                 Node node = NodeList[k];
-                str += Node.ToString(node);
+                status += Node.ToString(node);
             }
-            str += " --------------\n";
-            str += " Die Kanten : \n";
+            status += " --------------\n";
+            status += " Die Kanten : \n";
             for (int l = 0; l < EdgeList.Count; l++)
             {
                 Edge cedge = EdgeList[l];
-                str += Edge.ToString(cedge);
+                status += Edge.ToString(cedge);
             }
-            str += " =====================\n";
-            str += " Die tempor\\344ren Listen ";
-            str += " ======================\n";
-            str += " -----------------\n";
-            str += " Die tempElemente : ";
+            status += " =====================\n";
+            status += " Die tempor\\344ren Listen ";
+            status += " ======================\n";
+            status += " -----------------\n";
+            status += " Die tempElemente : ";
             if (TempElements != null)
             {
-                str += TempElements.Count + "\n";
-                str += " -----------------\n";
+                status += TempElements.Count + "\n";
+                status += " -----------------\n";
 
                 for (int j = 0; j < TempElements.Count; j++)
                 {
                     Element element1 = TempElements[j];
-                    str += Element.toString(element1);
+                    status += Element.toString(element1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " --------------\n";
-            str += " Die tempSites : ";
+                status += " -------------- \n";
+            status += " --------------\n";
+            status += " Die tempSites : ";
             if (TempSites != null)
             {
-                str += TempSites.Count + "\n";
-                str += " --------------\n";
+                status += TempSites.Count + "\n";
+                status += " --------------\n";
 
                 for (int j = 0; j < TempSites.Count; j++)
                 {
                     Site site1 = TempSites[j];
-                    str += Site.ToString(site1);
+                    status += Site.ToString(site1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " --------------\n";
-            str += " Die tempKnoten : ";
+                status += " -------------- \n";
+            status += " --------------\n";
+            status += " Die tempKnoten : ";
             if (TempNodes != null)
             {
-                str += TempNodes.Count + "\n";
-                str += " --------------\n";
+                status += TempNodes.Count + "\n";
+                status += " --------------\n";
 
                 for (int j = 0; j < TempNodes.Count; j++)
                 {
                     Node node1 = TempNodes[j];
-                    str += Node.ToString(node1);
+                    status += Node.ToString(node1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " --------------\n";
-            str += " Die tempKanten : ";
+                status += " -------------- \n";
+            status += " --------------\n";
+            status += " Die tempKanten : ";
             if (TempEdges != null)
             {
-                str += TempEdges.Count + "\n";
-                str += " --------------\n";
+                status += TempEdges.Count + "\n";
+                status += " --------------\n";
 
                 for (int j = 0; j < TempEdges.Count; j++)
                 {
                     Edge edge = TempEdges[j];
-                    str += Edge.ToString(edge);
+                    status += Edge.ToString(edge);
                 }
             }
             else
-                str += " -------------- \n";
+                status += " -------------- \n";
             /////#################
-            str += " =====================\n";
-            str += " Die Sicherungslisten ";
-            str += " ======================\n";
-            str += " Die SaveSites : ";
+            status += " =====================\n";
+            status += " Die Sicherungslisten ";
+            status += " ======================\n";
+            status += " Die SaveSites : ";
             if (SaveSites != null)
             {
-                str += SaveSites.Count + "\n";
+                status += SaveSites.Count + "\n";
 
                 for (int j = 0; j < SaveSites.Count; j++)
                 {
                     Site site1 = SaveSites[j];
-                    str += Site.ToString(site1);
+                    status += Site.ToString(site1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " --------------\n";
-            str += " Die SaveKnoten : ";
+                status += " -------------- \n";
+            status += " --------------\n";
+            status += " Die SaveKnoten : ";
             if (SaveNodes != null)
             {
-                str += SaveNodes.Count + "\n";
+                status += SaveNodes.Count + "\n";
 
                 for (int j = 0; j < SaveNodes.Count; j++)
                 {
                     Node node1 = SaveNodes[j];
-                    str += Node.ToString(node1);
+                    status += Node.ToString(node1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " --------------\n";
+                status += " -------------- \n";
+            status += " --------------\n";
 
-            str += " Die SaveKanten : ";
+            status += " Die SaveKanten : ";
             if (SaveEdges != null)
             {
-                str += SaveEdges.Count + "\n";
+                status += SaveEdges.Count + "\n";
                 for (int j = 0; j < SaveEdges.Count; j++)
                 {
                     Edge edge = SaveEdges[j];
-                    str += Edge.ToString(edge);
+                    status += Edge.ToString(edge);
                 }
             }
             else
-                str += " -------------- \n";
+                status += " -------------- \n";
 
-            return str;
+            return status;
         }
 
         private void SiteSTATUS()
         {
-            String str = "";
-            str += "....\n";
-            str += " \\334berblick \\374ber die Sites: \\n";
-            str += "...\n";
-            str += "Anzahl Elemente: " + this.ElementList.Count + "\n";
-            str += "Anzahl  Sites  : " + this.SiteList.Count + "\n";
-            str += "Anzahl Knoten  : " + NodeList.Count + "\n";
-            str += "Anzahl Kanten  : " + EdgeList.Count + "\n";
-            str += "\n";
-            str += " --------------\n";
-            str += " Die Sites : \n";
+            String status = "";
+            status += "....\n";
+            status += " \\334berblick \\374ber die Sites: \\n";
+            status += "...\n";
+            status += "Anzahl Elemente: " + this.ElementList.Count + "\n";
+            status += "Anzahl  Sites  : " + this.SiteList.Count + "\n";
+            status += "Anzahl Knoten  : " + NodeList.Count + "\n";
+            status += "Anzahl Kanten  : " + EdgeList.Count + "\n";
+            status += "\n";
+            status += " --------------\n";
+            status += " Die Sites : \n";
             for (int j = 0; j < this.SiteList.Count; j++)
             {
                 Site site = this.SiteList[j];
-                str += Site.ToString(site);
+                status += Site.ToString(site);
             }
-            str += " --------------\n";
-            str += " Die tempSites : ";
+            status += " --------------\n";
+            status += " Die tempSites : ";
             if (TempSites != null)
             {
-                str += TempSites.Count + "\n";
-                str += " --------------\n";
+                status += TempSites.Count + "\n";
+                status += " --------------\n";
 
                 for (int j = 0; j < TempSites.Count; j++)
                 {
                     Site site1 = TempSites[j];
-                    str += Site.ToString(site1);
+                    status += Site.ToString(site1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " -------------- \n";
-            str += " Die Sicherungslisten ";
-            str += " ======================\n";
-            str += " Die SaveSites : ";
+                status += " -------------- \n";
+            status += " -------------- \n";
+            status += " Die Sicherungslisten ";
+            status += " ======================\n";
+            status += " Die SaveSites : ";
             if (SaveSites != null)
             {
-                str += SaveSites.Count + "\n";
+                status += SaveSites.Count + "\n";
 
                 for (int j = 0; j < SaveSites.Count; j++)
                 {
                     Site site1 = SaveSites[j];
-                    str += Site.ToString(site1);
+                    status += Site.ToString(site1);
                 }
 
             }
             else
-                str += " -------------- \n";
-            str += " -------------- \n";
-            Trace.WriteLine(str);
+                status += " -------------- \n";
+            status += " -------------- \n";
+            Trace.WriteLine(status);
         }
     }
 }
