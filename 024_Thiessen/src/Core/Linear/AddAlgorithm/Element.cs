@@ -177,16 +177,16 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         }
         /// <summary>
         /// Spreads the index through all linked elements; the early return on an equal index stops
-        /// the recursion on cycles. With flag set, the value before the first change is kept so
+        /// the recursion on cycles. With temporary set, the value before the first change is kept so
         /// TempBeenden can restore it.
         /// </summary>
-        public void SetGroupIndex(int i, bool flag)
+        public void SetGroupIndex(int i, bool temporary)
         {
             if (this.m_groupIndex == i)
             {
                 return;
             }
-            if (flag && m_indexLock == -1)
+            if (temporary && m_indexLock == -1)
             {
                 m_indexLock = m_groupIndex;
             }
@@ -194,7 +194,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_groupIndex = i;
             foreach (Element component in ComponentElement)
             {
-                component.SetGroupIndex(i, flag);
+                component.SetGroupIndex(i, temporary);
             }
             Sites.SetGroupIndex(this);
 
@@ -265,7 +265,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Gives all three elements the smallest nonzero group index among them, or 0 if all are 0.
         /// Example: indices 0, 5 and 3 become 3.
         /// </summary>
-        public static void Gruppierung(Element celement, Element celement1, Element celement2, bool flag)
+        public static void Gruppierung(Element celement, Element celement1, Element celement2, bool temporary)
         {
             int groupIndex = celement.m_groupIndex;
             if (groupIndex == 0)
@@ -292,15 +292,15 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             if (celement.m_groupIndex != groupIndex)
             {
-                celement.SetGroupIndex(groupIndex, flag);
+                celement.SetGroupIndex(groupIndex, temporary);
             }
             if (celement1.m_groupIndex != groupIndex)
             {
-                celement1.SetGroupIndex(groupIndex, flag);
+                celement1.SetGroupIndex(groupIndex, temporary);
             }
             if (celement2.m_groupIndex != groupIndex)
             {
-                celement2.SetGroupIndex(groupIndex, flag);
+                celement2.SetGroupIndex(groupIndex, temporary);
             }
         }
         public static string toString(Element celement)

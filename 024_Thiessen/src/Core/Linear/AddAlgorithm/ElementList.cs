@@ -39,17 +39,17 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 return null;
             }
             double prevDistance = 0;
-            bool flag = true;
+            bool searching = true;
             Element ce = null;
-            bool flag1 = true;
+            bool first = true;
 
             foreach (Element ce1 in this)
             {
-                if (!flag)
+                if (!searching)
                 {
                     break;
                 }
-                if (flag1)
+                if (first)
                 {
                     ce = ce1;
                     if (ce1.IsPoint())
@@ -60,7 +60,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     {
                         prevDistance = ThiessenUtils.Distance(point2d, ce1.Points[0], ce1.Points[1]);
                     }
-                    flag1 = false;
+                    first = false;
                 }
                 else
                 {
@@ -75,7 +75,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     }
                     if (ce1.IsPoint() && d1 < MINIMAL_POINT_PROXIMITY_DISTANCE)
                     {
-                        flag = false;
+                        searching = false;
                         prevDistance = d1;
                         ce = ce1;
                     }

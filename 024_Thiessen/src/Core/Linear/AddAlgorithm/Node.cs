@@ -341,9 +341,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
         }
 
-        private void LockEdgeReferences(Edge ckante, bool flag)
+        private void LockEdgeReferences(Edge ckante, bool temporary)
         {
-            if (flag)
+            if (temporary)
             {
                 LockEdgeReferencesTemporary(ckante);
             }

@@ -75,7 +75,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             Id = SITE_ID_COUNTER;
         }
 
-        public Site(Element celement, Point2D point2D, bool flag) {
+        public Site(Element celement, Point2D point2D, bool temporary) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -89,7 +89,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             SegmentCount = 0;
             IsEmpty = true;
             IsLocked = false;
-            IsTemporary = flag;
+            IsTemporary = temporary;
             Edge = null;
             Node = null;
             SaveEdge = null;
@@ -130,7 +130,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             Id = SITE_ID_COUNTER;
         }
 
-        public Site(Element celement, Site csite, Site csite1, bool flag) {
+        public Site(Element celement, Site csite, Site csite1, bool temporary) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -147,7 +147,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             csite.SegmentCount++;
             csite1.SegmentCount++;
             IsLocked = false;
-            IsTemporary = flag;
+            IsTemporary = temporary;
             IsEmpty = true;
             Edge = null;
             Node = null;
@@ -237,12 +237,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             CheckIfSiteIsEmpty(this);
         }
 
-        public void SetBranch(Edge edge, Node node, bool flag) {
+        public void SetBranch(Edge edge, Node node, bool isEmpty) {
             if (edge == null) return;
             if (node == null) return;
             Edge = edge;
             Node = node;
-            IsEmpty = flag;
+            IsEmpty = isEmpty;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             if (Count == 0) return null;
             var d = 0D;
             Site site = null;
-            var flag = true;
+            var first = true;
 
             foreach (var csite in this) {
                 if (csite == null) continue;
@@ -23,14 +23,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 var d1 = csite.Distance(point);
                 // Ties keep the earlier site, because only a strictly smaller distance replaces
                 // it.
-                if (d1 < 0.0D || !(flag || d1 < d)) continue;
+                if (d1 < 0.0D || !(first || d1 < d)) continue;
                 // A segment only counts when the point lies in its perpendicular stripe, so it
                 // cannot win by distance to the segment's extension alone.
                 if (!csite.IsPointSite() &&
                     !ThiessenUtils.IsPointInLineStripe(point, (Line2D)csite.Position)) continue;
                 site = csite;
                 d = d1;
-                flag = false;
+                first = false;
             }
             return site;
         }
