@@ -1171,74 +1171,74 @@ namespace Evdania.Viewer.Core
                 {
                     if (column.Aggregate == AggregateEnum.Average) // Average
                     {
-                        float tmp = 0;
+                        float average = 0;
                         for (int displayedRow = 0; displayedRow < displayedRows; displayedRow++)
                         {
                             // Cells are read through the grid indexer and parsed with float.Parse
                             // in the current culture. Any empty or non-numeric cell throws, the
                             // catch logs it, and the footers of the remaining columns are not
                             // updated.
-                            float tmpRow = float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
+                            float rowValue = float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
 
-                            tmp = tmp + tmpRow;
+                            average = average + rowValue;
                         }
 
                         // Guards against division by zero. An empty view shows an average of 0,
                         // for example 3 rows of 1, 2 and 6 give 3.
                         if (displayedRows > 0)
                         {
-                            tmp = tmp / displayedRows;
+                            average = average / displayedRows;
                         }
 
-                        string s = tmp.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
+                        string s = average.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
                         column.FooterText = Evdania.Viewer.Core.Properties.Resources.AggregatDurchschnitt + ":\n" + s; // Durchschnitt
                     }
                     else if (column.Aggregate == AggregateEnum.Max) // Max
                     {
-                        float tmp = 0;
+                        float maximum = 0;
                         for (int displayedRow = 0; displayedRow < displayedRows; displayedRow++)
                         {
-                            float tmpRow = float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
+                            float rowValue = float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
                             // The first row seeds the maximum, so negative-only columns are
                             // handled. With zero displayed rows the footer shows 0.
                             if (displayedRow == 0)
                             {
-                                tmp = tmpRow;
+                                maximum = rowValue;
                             }
-                            else if (tmpRow > tmp)
+                            else if (rowValue > maximum)
                             {
-                                tmp = tmpRow;
+                                maximum = rowValue;
                             }
                         }
-                        string s = tmp.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
+                        string s = maximum.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
                         column.FooterText = Evdania.Viewer.Core.Properties.Resources.AggregatMaximum + ":\n" + s; // Maximum
                     }
                     else if (column.Aggregate == AggregateEnum.Min) // Min
                     {
-                        float tmp = 0;
+                        float minimum = 0;
                         for (int displayedRow = 0; displayedRow < displayedRows; displayedRow++)
                         {
-                            float tmpRow = float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
+                            float rowValue = float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
                             if (displayedRow == 0)
                             {
-                                tmp = tmpRow;
+                                minimum = rowValue;
                             }
-                            else if (tmpRow < tmp)
+                            else if (rowValue < minimum)
                             {
-                                tmp = tmpRow;
+                                minimum = rowValue;
                             }
                         }
-                        string s = tmp.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
+                        string s = minimum.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
                         column.FooterText = Evdania.Viewer.Core.Properties.Resources.AggregatMinimum + ":\n" + s; // Minimum
                     }
                     else if (column.Aggregate == AggregateEnum.Sum) // Summe
                     {
-                        float tmp = 0;
+                        float sum = 0;
                         for (int displayedRow = 0; displayedRow < displayedRows; displayedRow++)
                         {
-                            tmp += float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
+                            sum += float.Parse(tableControl.Grid[displayedRow, tableControl.Grid.Columns.IndexOf(column)].ToString());
                         }
-                        string s = tmp.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
+                        string s = sum.ToString(column.NumberFormat, CultureInfo.CurrentUICulture);
                         column.FooterText = Evdania.Viewer.Core.Properties.Resources.AggregatSumme + ":\n" + s; // Summe 
                     }
                     else if (column.Aggregate == AggregateEnum.Count) // Anzahl

@@ -133,15 +133,15 @@ namespace Evdania.Viewer.Core
                                         // parts.
                                         if (ganglinie.Name.Contains("-"))
                                         {
-                                            string[] array = ganglinie.Name.Split('-');
+                                            string[] nameParts = ganglinie.Name.Split('-');
 
-                                            if (array != null && array.Length >= 2)
+                                            if (nameParts != null && nameParts.Length >= 2)
                                             {
-                                                knotenkante = array[0].TrimEnd();
+                                                knotenkante = nameParts[0].TrimEnd();
                                                 // Each name is passed through SqlWert before
                                                 // substitution so a quote inside an element name
                                                 // does not end the SQL literal.
-                                                sqlCompleteStr = sqlCompleteStr.Replace("@1", SqlWert(array[0].Trim()));
+                                                sqlCompleteStr = sqlCompleteStr.Replace("@1", SqlWert(nameParts[0].Trim()));
 
                                                 // @2 is only filled, and the second element only
                                                 // kept, when the definition's query asks for it;
@@ -149,8 +149,8 @@ namespace Evdania.Viewer.Core
                                                 // element alone.
                                                 if (sqlCompleteStr.Contains("@2"))
                                                 {
-                                                    sqlCompleteStr = sqlCompleteStr.Replace("@2", SqlWert(array[1].TrimStart()));
-                                                    knotenkanteB = array[1].TrimStart();
+                                                    sqlCompleteStr = sqlCompleteStr.Replace("@2", SqlWert(nameParts[1].TrimStart()));
+                                                    knotenkanteB = nameParts[1].TrimStart();
                                                 }
                                             }
                                         }
@@ -179,15 +179,15 @@ namespace Evdania.Viewer.Core
 
                                             if (ganglinie.Name.Contains("-"))
                                             {
-                                                string[] array = ganglinie.Name.Split('-');
+                                                string[] nameParts = ganglinie.Name.Split('-');
 
-                                                if (array != null && array.Length >= 2)
+                                                if (nameParts != null && nameParts.Length >= 2)
                                                 {
-                                                    sqlCompleteStr2 = sqlCompleteStr2.Replace("@1", SqlWert(array[0].Trim()));
+                                                    sqlCompleteStr2 = sqlCompleteStr2.Replace("@1", SqlWert(nameParts[0].Trim()));
 
                                                     if (sqlCompleteStr2.Contains("@2"))
                                                     {
-                                                        sqlCompleteStr2 = sqlCompleteStr2.Replace("@2", SqlWert(array[1].TrimStart()));
+                                                        sqlCompleteStr2 = sqlCompleteStr2.Replace("@2", SqlWert(nameParts[1].TrimStart()));
                                                     }
                                                 }
                                             }

@@ -2451,33 +2451,33 @@ namespace Evdania.Viewer.Core
 
                     double maxX2 = double.MinValue;
                     double minX2 = double.MaxValue;
-                    double temp1;
-                    double temp2;
+                    double x;
+                    double x2;
 
                     foreach (DataRow temprow in table.Rows)
                     {
                         if (temprow[1] != DBNull.Value)
                         {
-                            temp1 = (double)temprow[1];
-                            if (temp1 > maxX)
+                            x = (double)temprow[1];
+                            if (x > maxX)
                             {
-                                maxX = temp1;
+                                maxX = x;
                             }
-                            if (temp1 < minX)
+                            if (x < minX)
                             {
-                                minX = temp1;
+                                minX = x;
                             }
                         }
                         if (temprow[0] != DBNull.Value)
                         {
-                            temp2 = (double)temprow[0];
-                            if (temp2 > maxX2)
+                            x2 = (double)temprow[0];
+                            if (x2 > maxX2)
                             {
-                                maxX2 = temp2;
+                                maxX2 = x2;
                             }
-                            if (temp2 < minX2)
+                            if (x2 < minX2)
                             {
-                                minX2 = temp2;
+                                minX2 = x2;
                             }
                         }
                     }
@@ -2489,17 +2489,17 @@ namespace Evdania.Viewer.Core
                     // dann tauschen mit den Wert davor!
                     if (rc > 2)
                     {
-                        double temp3 = (double)table.Rows[rc - 2][1];
-                        double temp4 = (double)table.Rows[rc - 1][1];
+                        double secondLastX = (double)table.Rows[rc - 2][1];
+                        double lastX = (double)table.Rows[rc - 1][1];
 
-                        double temp5 = (double)table.Rows[rc - 2][0];
-                        double temp6 = (double)table.Rows[rc - 1][0];
+                        double secondLastX2 = (double)table.Rows[rc - 2][0];
+                        double lastX2 = (double)table.Rows[rc - 1][0];
 
 
-                        if (temp3 == 0 && temp5 == 0 && temp4 == maxX && temp6 == 0)
+                        if (secondLastX == 0 && secondLastX2 == 0 && lastX == maxX && lastX2 == 0)
                         {
-                            table.Rows[rc - 2][1] = temp4;
-                            table.Rows[rc - 1][1] = temp3;
+                            table.Rows[rc - 2][1] = lastX;
+                            table.Rows[rc - 1][1] = secondLastX;
                         }
                     }
 

@@ -1290,7 +1290,7 @@ namespace Evdania.Viewer.Core
                             {
                                 reader.GetString(0);
                                 reader.GetString(1);
-                                byte[] array = (byte[])reader.GetValue(2);
+                                byte[] imageData = (byte[])reader.GetValue(2);
                                 double x = reader.GetDouble(3);
                                 double y = reader.GetDouble(4);
                                 double width = reader.GetDouble(5);
@@ -1298,7 +1298,7 @@ namespace Evdania.Viewer.Core
                                 int trans = 0;
                                 try
                                 {
-                                    Regenrasterbild imageTemp = new Regenrasterbild(array, x, y, width, height, trans);
+                                    Regenrasterbild imageTemp = new Regenrasterbild(imageData, x, y, width, height, trans);
                                     if (imageTemp.Image != null)
                                     {
                                         ViewerManager.Manager.AktuelleDatenbank.ListeRegenrasterbild.Add(imageTemp);
