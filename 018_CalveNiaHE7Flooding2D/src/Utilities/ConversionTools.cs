@@ -20,8 +20,7 @@ namespace CalveNia.HE7Flooding2D.Utilities
             {
                 // Convert.ChangeType parses with the current thread culture, so "1.5" may fail or
                 // be read differently on a culture that uses a comma as decimal separator.
-                T value = (T)Convert.ChangeType(valueAsString, typeof(T));
-                return value;
+                return (T)Convert.ChangeType(valueAsString, typeof(T));
             }
             catch
             {

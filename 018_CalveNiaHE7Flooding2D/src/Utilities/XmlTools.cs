@@ -139,8 +139,7 @@ namespace CalveNia.HE7Flooding2D.Utilities
             try
             {
                 // A missing node and a value that cannot be parsed both give null.
-                var  result = node.ValueAsInt;
-                return result;
+                return node.ValueAsInt;
             }
             catch
             {
@@ -163,8 +162,7 @@ namespace CalveNia.HE7Flooding2D.Utilities
             }
             try
             {
-                var result = node.ValueAsDouble;
-                return result;
+                return node.ValueAsDouble;
             }
             catch
             {
@@ -187,8 +185,7 @@ namespace CalveNia.HE7Flooding2D.Utilities
             }
             try
             {
-                var result = node.Value;
-                return result;
+                return node.Value;
             }
             catch
             {
