@@ -1624,9 +1624,7 @@ namespace Evdania.Viewer.Core
                 return DialogResult.None;
 
             graphsForReport = new FrmSelectGraphsForReport(bericht, docConfigFile);
-            DialogResult res = this.graphsForReport.ShowDialog();
-
-            return res;
+            return this.graphsForReport.ShowDialog();
         }
 
         /// <summary>

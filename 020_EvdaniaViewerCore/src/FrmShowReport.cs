@@ -3265,8 +3265,7 @@ namespace Evdania.Viewer.Core
             internal static string CreateTabellenId(string aktuellerAbschnittsName)
             {
                 int rnd = m_randomValue.Next(1, 10000);
-                string ret = aktuellerAbschnittsName + separator_BerAbschnittId + rnd;
-                return ret;
+                return aktuellerAbschnittsName + separator_BerAbschnittId + rnd;
             }
 
             internal static string GetBerichtsAbschnittName(string tabellenId)
@@ -3395,9 +3394,7 @@ namespace Evdania.Viewer.Core
                 rightMargin = document.ConvertUnit(document.PageLayout.PageSettings.BottomMargin.AsUnit, UnitTypeEnum.Cm);
             }
 
-            double ret = pageWidth - leftMargin - rightMargin;
-
-            return ret;
+            return pageWidth - leftMargin - rightMargin;
         }
 
 
