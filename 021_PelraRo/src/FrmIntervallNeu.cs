@@ -52,8 +52,7 @@ namespace PelraRo
 		{
 			get { 
                 // Rounded to two decimals, e.g. 1.236 becomes 1.24.
-                double d = Math.Round(double.Parse(this.txtWert.Text), 2);
-                return d;
+                return Math.Round(double.Parse(this.txtWert.Text), 2);
             }
 		}
 
