@@ -132,8 +132,7 @@ namespace Thiessen.Construction
         {
             var topology = CreateGeneralizedTopology(polygonCollection);
 
-            var result = topology.ResplitOutsideGeometries(RepresentingGeometries, ThiessenLineCollection, resplittingOptions, ForceSimplifiedGeneralization);
-            return result;
+            return topology.ResplitOutsideGeometries(RepresentingGeometries, ThiessenLineCollection, resplittingOptions, ForceSimplifiedGeneralization);
         }
 
         private SimplePolygonTopology CreateGeneralizedTopology(IThiessenResultPolygonsCollection polygonCollection)

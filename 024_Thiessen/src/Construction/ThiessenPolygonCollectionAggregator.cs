@@ -73,8 +73,7 @@ namespace Thiessen.Construction
             var topology = new SimplePolygonTopology();
             topology.BuildTopology(currentPolygons);
             topology.Generalize(0.5 * Tolerance);
-            IThiessenResultPolygonsCollection result = topology.ConstructUpdatedPolygons();
-            return result;
+            return topology.ConstructUpdatedPolygons();
         }
 
         #endregion

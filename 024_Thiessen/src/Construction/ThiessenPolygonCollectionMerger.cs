@@ -45,8 +45,7 @@ namespace Thiessen.Construction
         /// </summary>
         public ThiessenResultPolygonNodes MergePolygonsWithoutArcObjects(VoronoiDiagramAreas voronoiDiagramAreas)
         {
-            ThiessenResultPolygonNodes result = MergePolygonsWithoutArcObjectsViaAsync(voronoiDiagramAreas);
-            return result;
+            return MergePolygonsWithoutArcObjectsViaAsync(voronoiDiagramAreas);
         }
 
         internal ThiessenResultPolygonNodes MergePolygonsWithoutArcObjectsViaSync(VoronoiDiagramAreas voronoiDiagramAreas)

@@ -159,8 +159,7 @@ namespace Thiessen.Core.Classic.Fortune
             // The result of LocateCircleCenterNew is discarded, but its duplicate-point check
             // still throws first.
             LocateCircleCenterNew(a, b, c);
-            var res = LocateCircleCenterOld(a, b, c);
-            return res;
+            return LocateCircleCenterOld(a, b, c);
         }
 
         // Locates the center of the circle defined by the three defining vertices of the circle event.

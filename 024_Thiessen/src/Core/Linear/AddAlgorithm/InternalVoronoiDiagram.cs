@@ -444,15 +444,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         public Element PastePoint(Point2D point2d, Element celement)
         {
             Site csite = celement.Sites.FindNearestSite(point2d);
-            Element celement1 = this.PastePoint(point2d, csite);
-            return celement1;
+            return this.PastePoint(point2d, csite);
         }
 
         public Element PasteTemporaryPoint(Point2D point2d, Element celement)
         {
             Site csite = celement.Sites.FindNearestSite(point2d);
-            Element celement1 = this.PasteTemporaryPoint(point2d, csite);
-            return celement1;
+            return this.PasteTemporaryPoint(point2d, csite);
         }
 
         private Element PastePoint(Point2D point2d, Site csite)

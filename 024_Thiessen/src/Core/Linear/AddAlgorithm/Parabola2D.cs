@@ -851,8 +851,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
             dpcp = Parabola2D.Distance(px, py, p1x, p1y);
             d = 0.25 * dpcp * dpcp / Radius + Radius;
-            var p = new Point2D(p1x + d * rx, p1y + d * ry);
-            return p;
+            return new Point2D(p1x + d * rx, p1y + d * ry);
         }
 
         /// <summary>
@@ -974,8 +973,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         {
             var d = Parabola2D.GetDistanceSquare(lineX, lineY, focusX, focusY);
             var dist = d / (4 * radius);
-            var arr = new double[2] { lineX + dist * radiusX, lineY + dist * radiusY };
-            return arr;
+            return new double[2] { lineX + dist * radiusX, lineY + dist * radiusY };
         }
 
         /// <summary>
