@@ -28,12 +28,12 @@ namespace Thiessen.Definition
             var newPolyline = newThiessenLine.Polyline;
 
             var relationship = new LineRelationship();
-            var lineSegmentsOnly = (bool)lineProperties.ContainsLinesOnly;
+            var lineSegmentsOnly = lineProperties.ContainsLinesOnly;
             // Straight-only lines are compared segment by segment; anything with curves falls back
             // to buffer-based geometry tests.
             if(lineSegmentsOnly && existingThiessenLine.ContainLinesOnly)
             {
-                var isNewLineSegment = (bool) lineProperties.IsSingleLineSegment;
+                var isNewLineSegment = lineProperties.IsSingleLineSegment;
                 if(existingThiessenLine.IsSingleSegmentLine && isNewLineSegment)
                     CheckLineSegmentRelationship(newPolyline.ToSegments().First(), existingPolyline.ToSegments().First(), relationship);
                 else
