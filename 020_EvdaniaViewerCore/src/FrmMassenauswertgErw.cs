@@ -25,7 +25,7 @@ namespace Evdania.Viewer.Core
             if (configFile != null && configFile.Exists)
             {
                 XmlDocument config = DatenbankManager.OpenXMLWithInclude(configFile.Name);
-                foreach (XmlNode t in config?.SelectNodes("/Viewdefinition/Tabelle") ?? (XmlNodeList)new XmlDocument().ChildNodes)
+                foreach (XmlNode t in config?.SelectNodes("/Viewdefinition/Tabelle") ?? new XmlDocument().ChildNodes)
                 {
                     string name = t.Attributes?["Name"]?.Value;
                     if (string.IsNullOrEmpty(name)) continue;
