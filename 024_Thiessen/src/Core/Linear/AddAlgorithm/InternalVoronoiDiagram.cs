@@ -270,19 +270,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// <summary>
         /// Adds to line segment to the Voronoi Diagram
         /// </summary>
-        /// <param name="point2d">start Point</param>
-        /// <param name="point2d1">end Point</param>
+        /// <param name="startPoint">start Point</param>
+        /// <param name="endPoint">end Point</param>
         /// <returns>true if successful, false if not</returns>
-        public bool Add(Point2D point2d, Point2D point2d1)
+        public bool Add(Point2D startPoint, Point2D endPoint)
         {
             // Either endpoint may be null. A segment element is only built when both endpoints
             // were pasted.
-            Element cElement = null;
-            Element cElement1 = null;
-            if (point2d != null)
+            Element startElement = null;
+            Element endElement = null;
+            if (startPoint != null)
             {
-                Double x = point2d.GetX();
-                Double y = point2d.GetY();
+                Double x = startPoint.GetX();
+                Double y = startPoint.GetY();
                 // Each endpoint may grow the box and trigger a rebuild. Both endpoints grow the
                 // box before the start point is pasted, so the start element found here is taken
                 // after every rebuild the segment causes.
@@ -290,32 +290,32 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 {
                     this.neueGrenzen(x, y);
                 }
-                if (point2d1 != null && (this.XMin > point2d1.GetX() || this.XMax < point2d1.GetX() || this.YMin > point2d1.GetY() || this.YMax < point2d1.GetY()))
+                if (endPoint != null && (this.XMin > endPoint.GetX() || this.XMax < endPoint.GetX() || this.YMin > endPoint.GetY() || this.YMax < endPoint.GetY()))
                 {
-                    this.neueGrenzen(point2d1.GetX(), point2d1.GetY());
+                    this.neueGrenzen(endPoint.GetX(), endPoint.GetY());
                 }
-                cElement = this.PastePoint(point2d);
-                if (cElement == null)
+                startElement = this.PastePoint(startPoint);
+                if (startElement == null)
                     return false;
             }
 
-            if (point2d1 != null)
+            if (endPoint != null)
             {
-                Double x = point2d1.GetX();
-                Double y = point2d1.GetY();
+                Double x = endPoint.GetX();
+                Double y = endPoint.GetY();
                 if (this.XMin > x || this.XMax < x || this.YMin > y || this.YMax < y)
                 {
                     this.neueGrenzen(x, y);
                 }
-                cElement1 = this.PastePoint(point2d1);
-                if (cElement1 == null)
+                endElement = this.PastePoint(endPoint);
+                if (endElement == null)
                     return false;
             }
 
-            if (cElement != null && cElement1 != null)
+            if (startElement != null && endElement != null)
             {
-                Element cElement2 = this.AddSegmentElement(point2d, cElement, point2d1, cElement1);
-                if (cElement2 == null)
+                Element segmentElement = this.AddSegmentElement(startPoint, startElement, endPoint, endElement);
+                if (segmentElement == null)
                     return false;
             }
             return true;
@@ -324,46 +324,46 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// <summary>
         /// Adds a temporary to line segment to the Voronoi Diagram
         /// </summary>
-        /// <param name="point2d">start Point</param>
-        /// <param name="point2d1">end Point</param>
+        /// <param name="startPoint">start Point</param>
+        /// <param name="endPoint">end Point</param>
         /// <returns></returns>
-        public bool AddTemporary(Point2D point2d, Point2D point2d1)
+        public bool AddTemporary(Point2D startPoint, Point2D endPoint)
         {
-            Element cElement = null;
-            Element cElement1 = null;
-            if (point2d != null)
+            Element startElement = null;
+            Element endElement = null;
+            if (startPoint != null)
             {
-                Double x = point2d.GetX();
-                Double y = point2d.GetY();
+                Double x = startPoint.GetX();
+                Double y = startPoint.GetY();
                 // Endpoints outside the box are skipped rather than grown. The segment is then not
                 // inserted and the call still returns true.
                 if (x >= this.XMin && x <= this.XMax && y >= this.YMin && y <= this.YMax)
                 {
                     // The endpoints are pasted temporarily, so they belong to the active
                     // temporary phase.
-                    cElement = this.PasteTemporaryPoint(point2d);
-                    if (cElement == null)
+                    startElement = this.PasteTemporaryPoint(startPoint);
+                    if (startElement == null)
                         return false;
                 }
             }
-            if (point2d1 != null)
+            if (endPoint != null)
             {
-                Double x = point2d1.GetX();
-                Double y = point2d1.GetY();
+                Double x = endPoint.GetX();
+                Double y = endPoint.GetY();
                 if (x >= this.XMin && x <= this.XMax && y >= this.YMin && y <= this.YMax)
                 {
-                    cElement1 = this.PasteTemporaryPoint(point2d1);
-                    if (cElement1 == null)
+                    endElement = this.PasteTemporaryPoint(endPoint);
+                    if (endElement == null)
                         return false;
                 }
             }
-            if (cElement != null && cElement1 != null)
+            if (startElement != null && endElement != null)
             {
                 // The temporary segment is inserted again from the raw coordinates. Nearest sites
                 // are looked up anew, and the endpoints pasted just above are found again within
                 // Epsilon.
-                Element cElement2 = this.InsertTemporarySegment(point2d, point2d1);
-                if (cElement2 == null)
+                Element segmentElement = this.InsertTemporarySegment(startPoint, endPoint);
+                if (segmentElement == null)
                     return false;
             }
             return true;
@@ -1909,7 +1909,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// werden darf, muss dieser site als unbrauchbar gingetragen werden.
         ///	zur Kompatibilitaet mit Macintosh und UNIX gecoded. auch Vector benutzt
         /// </summary>
-        private bool markiereKnotenSEGMENT(Node cknoten, Site csite, List<Site> vector, Boolean temporary)
+        private bool markiereKnotenSEGMENT(Node cknoten, Site csite, List<Site> lockedSites, Boolean temporary)
         {
             var success = true;
             Edge cKante = null;
@@ -1938,17 +1938,17 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             if (j > 0)
             {
                 cKante = cknoten.FirstEdge();
-                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, temporary);
+                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, lockedSites, temporary);
             }
             if (success && j > 1)
             {
                 cKante = cknoten.GetNextEdge(cKante);
-                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, temporary);
+                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, lockedSites, temporary);
             }
             if (success && j > 2)
             {
                 cKante = cknoten.GetNextEdge(cKante);
-                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, vector, temporary);
+                success = markiereRekursivSEGMENT(cknoten, cknoten, cKante, csite, lockedSites, temporary);
             }
             return success;
         }
@@ -1958,7 +1958,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// mitberuecksichtigt werden.
         /// </summary>
         private bool markiereRekursivSEGMENT(Node cknoten, Node cknoten1, Edge ckante,
-                                                 Site csite, List<Site> vector, Boolean temporary)
+                                                 Site csite, List<Site> lockedSites, Boolean temporary)
         {
             var success = true;
             Line2D geradencsite = (Line2D)csite.Position;
@@ -1981,7 +1981,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             if (csite1.IsPointSite())
                             {
                                 csite1.SetLocked();
-                                vector.Add(csite1);
+                                lockedSites.Add(csite1);
                             }
                         }
                     }
@@ -1993,7 +1993,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             if (csite1.IsPointSite())
                             {
                                 csite1.SetLocked();
-                                vector.Add(csite1);
+                                lockedSites.Add(csite1);
                             }
                         }
                     }
@@ -2071,7 +2071,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     case 2:
                         {
                             Edge ckantenachf = cEnde.GetNextEdge(ckante);
-                            success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf, csite, vector, temporary);
+                            success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf, csite, lockedSites, temporary);
                         }
                         break;
                     case 3:
@@ -2079,12 +2079,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                             if (success)
                             {
                                 Edge ckantenachf1 = cEnde.GetNextEdge(ckante);
-                                success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf1, csite, vector, temporary);
+                                success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf1, csite, lockedSites, temporary);
                             }
                             if (!success)
                                 break;
                             Edge ckantenachf2 = cEnde.GetPreviousEdge(ckante);
-                            success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf2, csite, vector, temporary);
+                            success = this.markiereRekursivSEGMENT(cknoten, cEnde, ckantenachf2, csite, lockedSites, temporary);
                             break;
                         }
                     default:
@@ -2181,20 +2181,20 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// keine andere Site unbrauchbar wird. falls dieser site
         /// allerdings genug Punkte besitzen ==> Konflikt entfernen
         /// </summary>
-        private bool sichereRegionen(Line2D line2d, List<Site> vector, List<Node> vector1, bool temporary)
+        private bool sichereRegionen(Line2D line2d, List<Site> lockedSites, List<Node> splitNodes, bool temporary)
         {
             if (line2d == null)
             {
                 return false;
             }
-            if (vector == null)
+            if (lockedSites == null)
             {
                 return false;
             }
             bool success = true;
-            foreach (Site cSite in vector)
+            foreach (Site cSite in lockedSites)
             {
-                success = sichereRegion(line2d, cSite, vector1, temporary);
+                success = sichereRegion(line2d, cSite, splitNodes, temporary);
                 if (!success)
                 {
                     break;
@@ -2209,7 +2209,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// allerdings genug Punkte besitzen ==> Konflikt
         /// aufhalten dass einen Punkt unrechtmaessige Knoten enthalten
         /// </summary>
-        private bool sichereRegion(Line2D line2d, Site csite, List<Node> vector, bool temporary)
+        private bool sichereRegion(Line2D line2d, Site csite, List<Node> splitNodes, bool temporary)
         {
             bool success = true;
             if (csite == null)
@@ -2234,7 +2234,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                     }
                     else
                     {
-                        if (!vector.Contains(cKnoten))
+                        if (!splitNodes.Contains(cKnoten))
                         {
                             found = true;
                         }//end if Vector
@@ -2344,7 +2344,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 Node cknoten = SplitEdge(cKante, geradencsite, temporary);
                 if (cknoten != null)
                 {
-                    vector.Add(cknoten);
+                    splitNodes.Add(cknoten);
                 }
                 else
                 {
