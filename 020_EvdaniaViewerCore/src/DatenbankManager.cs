@@ -1512,9 +1512,9 @@ namespace Evdania.Viewer.Core
                             {
                                 datenbank.DeleteIndex(name, tabelle, spalten, isPrimaryKey);
                             }
-                            catch (Exception e1)
+                            catch (Exception ex)
                             {
-                                MessageBox.Show(e1.Message, nameNode.Value);
+                                MessageBox.Show(ex.Message, nameNode.Value);
                             }
                         }
 
@@ -1522,9 +1522,9 @@ namespace Evdania.Viewer.Core
                         {
                             datenbank.CreateIndex(name, tabelle, spalten, isPrimaryKey);
                         }
-                        catch (Exception e2)
+                        catch (Exception ex)
                         {
-                            MessageBox.Show(e2.Message, nameNode.Value);
+                            MessageBox.Show(ex.Message, nameNode.Value);
                         }
                     }
 
@@ -1549,9 +1549,9 @@ namespace Evdania.Viewer.Core
                             // first opened.
                             datenbank.RowCountTable(nameNode.Value.ToUpper());
                         }
-                        catch (Exception e3)
+                        catch (Exception ex)
                         {
-                            MessageBox.Show(e3.Message, nameNode.Value);
+                            MessageBox.Show(ex.Message, nameNode.Value);
                         }
                     }
                 }
@@ -2159,10 +2159,10 @@ namespace Evdania.Viewer.Core
                         ucTreeView1.treeViewControl.SelectedNode = ucTreeView1.treeViewControl.Nodes[ucTreeView1.treeViewControl.Nodes.Count - 1];
                     }
                 }
-                catch (Exception e1)
+                catch (Exception ex)
                 {
-                    Logger.Log.Message(e1);
-                    MessageBox.Show(e1.Message);
+                    Logger.Log.Message(ex);
+                    MessageBox.Show(ex.Message);
                 }
 
 
@@ -2240,10 +2240,10 @@ namespace Evdania.Viewer.Core
                             ViewerManager.Manager.AktuelleDatenbank.ShowTable("MELDUNGEN", Resources.Fehlermeldungen, "Tabelle", null);
                     }
                 }
-                catch (Exception e2)
+                catch (Exception ex)
                 {
-                    Logger.Log.Message(e2);
-                    MessageBox.Show(e2.Message);
+                    Logger.Log.Message(ex);
+                    MessageBox.Show(ex.Message);
                 }
             }
 
@@ -2269,10 +2269,10 @@ namespace Evdania.Viewer.Core
                     if (result)
                         MessageBox.Show(Resources.Fertig);
                 }
-                catch (Exception e3)
+                catch (Exception ex)
                 {
-                    Logger.Log.Message(e3);
-                    MessageBox.Show(e3.Message);
+                    Logger.Log.Message(ex);
+                    MessageBox.Show(ex.Message);
                 }
             }
 
@@ -2305,10 +2305,10 @@ namespace Evdania.Viewer.Core
                         ucShow.PlaceUserControl();
                     }
                 }
-                catch (Exception e4)
+                catch (Exception ex)
                 {
-                    Logger.Log.Message(e4);
-                    MessageBox.Show(e4.Message);
+                    Logger.Log.Message(ex);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -2347,10 +2347,10 @@ namespace Evdania.Viewer.Core
 
                     }
                 }
-                catch (Exception e4)
+                catch (Exception ex)
                 {
-                    Logger.Log.Message(e4);
-                    MessageBox.Show(e4.Message);
+                    Logger.Log.Message(ex);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
