@@ -242,19 +242,19 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Registers the edge in the undo list at most once: an edge already marked temporary is
         /// added only if absent, a new one is added and marked.
         /// </summary>
-        public void SetTemporary(List<Edge> vector)
+        public void SetTemporary(List<Edge> tempEdges)
         {
             if (Temp)
             {
-                if (!vector.Contains(this))
+                if (!tempEdges.Contains(this))
                 {
-                    vector.Add(this);
+                    tempEdges.Add(this);
                     return;
                 }
             }
             else
             {
-                vector.Add(this);
+                tempEdges.Add(this);
                 this.Temp = true;
             }
         }
@@ -312,7 +312,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// A temporary edge is dismantled: its nodes and sites are reverted, the references dropped
         /// and the edge taken out of the list. A permanent edge is instead appended to the list.
         /// </summary>
-        public static void EndTemporary(Edge edge, List<Edge> vector)
+        public static void EndTemporary(Edge edge, List<Edge> edgeList)
         {
             if (edge.Temp)
             {
@@ -337,10 +337,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 }
                 edge.Sites[0] = null;
                 edge.Sites[1] = null;
-                vector.Remove(edge);
+                edgeList.Remove(edge);
                 return;
             }
-            vector.Add(edge);
+            edgeList.Add(edge);
         }
         public bool IsSegment()
         {

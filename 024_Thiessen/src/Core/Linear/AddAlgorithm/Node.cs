@@ -556,11 +556,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// <summary>
         /// Registers the node in the caller's temporary list at most once, guarded by IsTemp.
         /// </summary>
-        public void SetTemporary(List<Node> vector)
+        public void SetTemporary(List<Node> tempNodes)
         {
             if (!this.IsTemp)
             {
-                vector.Add(this);
+                tempNodes.Add(this);
                 this.IsTemp = true;
             }
         }
@@ -586,12 +586,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         }
 
         /// <summary>
-        /// This methods removes or adds Nodes to a vector list depending on the temporary state
+        /// This methods removes or adds Nodes to a node list depending on the temporary state
         /// of the node
         /// </summary>
         /// <param name="cknoten">the node to be adjusted</param>
-        /// <param name="vector">the temporary node list</param>
-        public static void EndTemporary(Node cknoten, List<Node> vector)
+        /// <param name="nodeList">the temporary node list</param>
+        public static void EndTemporary(Node cknoten, List<Node> nodeList)
         {
             // Nodes created during the temporary phase are dismantled and dropped from the list.
             // Afterwards Edges and Sites are null, and most members that index them would throw a
@@ -602,7 +602,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 cknoten.Sites = null;
                 cknoten.SaveEdges = null;
                 cknoten.Position = null;
-                vector.Remove(cknoten);
+                nodeList.Remove(cknoten);
                 return;
             }
             else
@@ -611,7 +611,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 // List.Add does not check for duplicates, so repeated calls add the node again.
                 cknoten.RallbackToSavedEdges();
                 cknoten.UnsetVisitedAndDeleted();
-                vector.Add(cknoten);
+                nodeList.Add(cknoten);
                 return;
             }
         }

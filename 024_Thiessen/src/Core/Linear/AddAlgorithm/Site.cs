@@ -289,11 +289,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
         /// Runs once per site: the first call saves a copy and the original in the two lists, later
         /// calls do nothing until LockTemporary clears the flag.
         /// </summary>
-        public void SetTemporary(List<Site> vector, List<Site> vector1) {
+        public void SetTemporary(List<Site> saveSites, List<Site> tempSites) {
             if (!IsTemporary) {
                 Site csite = Copy();
-                vector.Add(csite);
-                vector1.Add(this);
+                saveSites.Add(csite);
+                tempSites.Add(this);
                 IsTemporary = true;
             }
         }
@@ -328,7 +328,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
         /// Ends a temporary phase: a temporary site is detached from every edge and node around it
         /// and cleared, any other site gets its saved branch back and is attached again.
         /// </summary>
-        public static void EndTemporary(Site csite, List<Site> vector) {
+        public static void EndTemporary(Site csite, List<Site> siteList) {
             if (csite == null) return;
             var ckante = csite.Edge;
             var ckante1 = csite.Edge;
@@ -346,7 +346,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                     }
                     while (ckante1 != ckante);
                 }
-                vector.Remove(csite);
+                siteList.Remove(csite);
                 csite.Clear();
             }
             else {
@@ -368,7 +368,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 }
                 while (ckante1 != ckante);
                 CheckIfSiteIsEmpty(csite);
-                vector.Add(csite);
+                siteList.Add(csite);
             }
             // Registers the site with its element again after either branch; a temporary site was
             // cleared above, so its Archetype is null here and nothing is added.
