@@ -10,50 +10,50 @@ namespace CalveNia.HE7Flooding2D.Utilities
         /// <summary>
         /// Every character above 127 counts as not allowed, so all non-ASCII letters are reported.
         /// </summary>
-        public static List<Char> NonStandardAsciiCharacters(string str)
+        public static List<Char> NonStandardAsciiCharacters(string text)
         {
-            var tinput = str.ToCharArray();
-            return tinput.Where(character => character > 127).ToList();
+            var characters = text.ToCharArray();
+            return characters.Where(character => character > 127).ToList();
         }
 
-        public static List<Char> NotAllowedFilenameCharacters(string str)
+        public static List<Char> NotAllowedFilenameCharacters(string fileName)
         {
-            var tinput = str.ToCharArray();
+            var characters = fileName.ToCharArray();
             // Duplicates are kept: each occurrence of a bad character is listed once per
             // occurrence.
-            return tinput.Where(item => Path.GetInvalidFileNameChars().Contains(item)).ToList();
+            return characters.Where(item => Path.GetInvalidFileNameChars().Contains(item)).ToList();
         }
 
-        public static List<Char> NotAllowedPathCharacters(string str)
+        public static List<Char> NotAllowedPathCharacters(string path)
         {
-            var tinput = str.ToCharArray();
-            return tinput.Where(item => Path.GetInvalidPathChars().Contains(item)).ToList();
+            var characters = path.ToCharArray();
+            return characters.Where(item => Path.GetInvalidPathChars().Contains(item)).ToList();
         }
 
         /// <summary>
         /// The result can list the same character twice when it is both an invalid file-name
         /// character and non-ASCII.
         /// </summary>
-        public static List<char> NotAllowed2dNameCharacters(string str)
+        public static List<char> NotAllowed2dNameCharacters(string name)
         {
-            var tlist = NotAllowedFilenameCharacters(str);
+            var notAllowed = NotAllowedFilenameCharacters(name);
 
-            var tlistonnonstandard = NonStandardAsciiCharacters(str);
+            var nonStandard = NonStandardAsciiCharacters(name);
 
-            tlist.AddRange(tlistonnonstandard);
+            notAllowed.AddRange(nonStandard);
 
-            return tlist;
+            return notAllowed;
         }
 
-        public static List<char> NotAllowed2dPathCharacters(string str)
+        public static List<char> NotAllowed2dPathCharacters(string path)
         {
-            var tlist = NotAllowedPathCharacters(str);
+            var notAllowed = NotAllowedPathCharacters(path);
 
-            var tlistonnonstandard = NonStandardAsciiCharacters(str);
+            var nonStandard = NonStandardAsciiCharacters(path);
 
-            tlist.AddRange(tlistonnonstandard);
+            notAllowed.AddRange(nonStandard);
 
-            return tlist;
+            return notAllowed;
         }
     }
 }
