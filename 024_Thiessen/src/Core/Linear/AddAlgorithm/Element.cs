@@ -45,7 +45,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.Points[0] = point2D;
             this.Points[1] = null;
         }
-        public Element(Point2D point2D, Point2D point2D1)
+        public Element(Point2D startPoint, Point2D endPoint)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -54,14 +54,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            this.Points[0] = point2D;
-            this.Points[1] = point2D1;
+            this.Points[0] = startPoint;
+            this.Points[1] = endPoint;
         }
         /// <summary>
         /// Builds a segment between two point elements and links both ways, so clearing either side
         /// can unlink the other.
         /// </summary>
-        public Element(Element celement, Element celement1)
+        public Element(Element startElement, Element endElement)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -70,14 +70,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            this.Points[0] = celement.Points[0];
-            this.Points[1] = celement1.Points[0];
-            this.ComponentElement.Add(celement);
-            this.ComponentElement.Add(celement1);
-            celement.ComponentElement.Add(this);
-            celement1.ComponentElement.Add(this);
+            this.Points[0] = startElement.Points[0];
+            this.Points[1] = endElement.Points[0];
+            this.ComponentElement.Add(startElement);
+            this.ComponentElement.Add(endElement);
+            startElement.ComponentElement.Add(this);
+            endElement.ComponentElement.Add(this);
         }
-        public Element(Element celement, Point2D point2D)
+        public Element(Element startElement, Point2D endPoint)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -86,10 +86,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            this.Points[0] = celement.Points[0];
-            this.Points[1] = point2D;
-            this.ComponentElement.Add(celement);
-            celement.ComponentElement.Add(this);
+            this.Points[0] = startElement.Points[0];
+            this.Points[1] = endPoint;
+            this.ComponentElement.Add(startElement);
+            startElement.ComponentElement.Add(this);
 
         }
         public Element(Site csite)
@@ -121,7 +121,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Only point positions are copied: if the first site is not a point, Points stays empty,
         /// and if only the second is not, the element is treated as a point.
         /// </summary>
-        public Element(Site csite, Site csite1)
+        public Element(Site startSite, Site endSite)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -130,24 +130,24 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            if (csite.IsPointSite())
+            if (startSite.IsPointSite())
             {
-                this.Points[0] = (Point2D)csite.Position;
-                if (csite1.IsPointSite())
+                this.Points[0] = (Point2D)startSite.Position;
+                if (endSite.IsPointSite())
                 {
-                    this.Points[1] = (Point2D)csite1.Position;
+                    this.Points[1] = (Point2D)endSite.Position;
                 }
             }
-            AddSite(csite);
-            AddSite(csite1);
+            AddSite(startSite);
+            AddSite(endSite);
             // The first element to claim a site keeps it.
-            if (csite.Archetype == null)
+            if (startSite.Archetype == null)
             {
-                csite.Archetype = this;
+                startSite.Archetype = this;
             }
-            if (csite1.Archetype == null)
+            if (endSite.Archetype == null)
             {
-                csite1.Archetype = this;
+                endSite.Archetype = this;
             }
         }
         public void Clear()

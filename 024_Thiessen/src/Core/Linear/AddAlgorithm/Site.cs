@@ -103,7 +103,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
         /// Segment site: each endpoint's SegmentCount goes up by one, which is what IsEndpoint and
         /// IsCrossing read, so an endpoint shared by two segments reaches 2.
         /// </summary>
-        public Site(Element celement, Site csite, Site csite1) {
+        public Site(Element celement, Site startSite, Site endSite) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -112,12 +112,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 GroupIndex = celement.Gruppenindex();
             }
             // Both end sites must already be point sites, otherwise the casts throw.
-            Position = new Line2D((Point2D)csite.Position, (Point2D)csite1.Position);
-            EndSite[0] = csite;
-            EndSite[1] = csite1;
+            Position = new Line2D((Point2D)startSite.Position, (Point2D)endSite.Position);
+            EndSite[0] = startSite;
+            EndSite[1] = endSite;
             SegmentCount = 0;
-            csite.SegmentCount++;
-            csite1.SegmentCount++;
+            startSite.SegmentCount++;
+            endSite.SegmentCount++;
             IsLocked = false;
             IsTemporary = false;
             IsEmpty = true;
@@ -130,7 +130,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             Id = SITE_ID_COUNTER;
         }
 
-        public Site(Element celement, Site csite, Site csite1, bool temporary) {
+        public Site(Element celement, Site startSite, Site endSite, bool temporary) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -139,13 +139,13 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 GroupIndex = celement.Gruppenindex();
             }
             Position = new Line2D(
-                (Point2D) csite.Position, 
-                (Point2D) csite1.Position);
-            EndSite[0] = csite;
-            EndSite[1] = csite1;
+                (Point2D) startSite.Position, 
+                (Point2D) endSite.Position);
+            EndSite[0] = startSite;
+            EndSite[1] = endSite;
             SegmentCount = 0;
-            csite.SegmentCount++;
-            csite1.SegmentCount++;
+            startSite.SegmentCount++;
+            endSite.SegmentCount++;
             IsLocked = false;
             IsTemporary = temporary;
             IsEmpty = true;
