@@ -548,10 +548,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             return cElement;
         }
 
-        private Element InsertTemporarySegment(Site csite, Site csite1)
+        private Element InsertTemporarySegment(Site startSite, Site endSite)
         {
             Element cElement = null;
-            cElement = this.InsertSegment(csite, csite1, true);
+            cElement = this.InsertSegment(startSite, endSite, true);
             if (cElement != null)
             {
                 this.ElementList.Add(cElement);
@@ -1423,29 +1423,29 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
         /// <summary>
         /// Fuegt das Segment in eine Site ein 
-        /// es benoetigt letztendlich csite.position() => Segment
-        /// falls csite kein Segment, darf es aber auch nicht sein. 
-        ///	Site csite unterscheidet in
+        /// es benoetigt letztendlich startSite.position() => Segment
+        /// falls startSite kein Segment, darf es aber auch nicht sein. 
+        ///	Site startSite unterscheidet in
         /// Handelt es sich um ein Element mit 3 oder 4 Punkten/Teilsegment
         /// Es koennen mehrere Konflikte auftreten.
         /// Falls dieser Site endSegmente ist die gleich dem origin Segment
         /// allerdings verkleinert wird . Sonst muss die ganze Site fuer diesen
         ///	site unbrauchbar gemacht werden
         /// </summary>
-        private bool InsertSegmentToSite(Element celement, Site csite, Site csite1, bool temporary)
+        private bool InsertSegmentToSite(Element celement, Site startSite, Site endSite, bool temporary)
         {
-            if (csite == null || csite1 == null)
+            if (startSite == null || endSite == null)
             {
                 return false;
             }
             // Both endpoints must already be registered point sites. Segment sites cannot serve as
             // endpoints.
-            if (!this.SiteList.Contains(csite)
-                || !this.SiteList.Contains(csite1))
+            if (!this.SiteList.Contains(startSite)
+                || !this.SiteList.Contains(endSite))
             {
                 return false;
             }
-            if (csite.IsLineSite() || csite1.IsLineSite())
+            if (startSite.IsLineSite() || endSite.IsLineSite())
             {
                 return false;
             }
@@ -1461,7 +1461,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                 // that crossing until EndSite[1] reaches the original end.
                 while (success && segmentRemains != false)
                 {
-                    Site csite2 = new Site(celement, csite, csite1, temporary);
+                    Site csite2 = new Site(celement, startSite, endSite, temporary);
                     Node cKnote = GetConflictNodeForSegment(csite2);
                     if (cKnote == null)
                     {
@@ -1471,10 +1471,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
 
                     // GetConflictNodeForSegment may swap the endpoints. The working start and end
                     // are updated to match.
-                    if (csite2.EndSite[0] != csite)
+                    if (csite2.EndSite[0] != startSite)
                     {
-                        csite1 = csite;
-                        csite = csite2.EndSite[0];
+                        endSite = startSite;
+                        startSite = csite2.EndSite[0];
                     }
                     if (ExpirationIndex < 3)
                         ExpirationIndex = 3;
@@ -1488,9 +1488,9 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                         m_newMarkup = false;
                         success = markiereKnotenSEGMENT(cKnote, csite2, site2dliste, temporary);
                     }
-                    if (csite2.EndSite[1] != csite1)
+                    if (csite2.EndSite[1] != endSite)
                     {
-                        csite = csite2.EndSite[1];
+                        startSite = csite2.EndSite[1];
                     }
                     else
                     {
@@ -2104,59 +2104,59 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         ///	wird ein neuer Punkt eingefuegt
         ///	der Rueckgabewert meldet die Zustaende: true falls gefunden false falls nicht findbar
         /// </summary>
-        private bool siteSchnittBearbeitung(Site csite, Site csite1, bool temporary)
+        private bool siteSchnittBearbeitung(Site existingSite, Site segmentSite, bool temporary)
         {
 
-            if (temporary && csite.Archetype != null)
+            if (temporary && existingSite.Archetype != null)
             {
-                if (!SchnittElemente.Contains(csite.Archetype))
-                    SchnittElemente.Add(csite.Archetype);
+                if (!SchnittElemente.Contains(existingSite.Archetype))
+                    SchnittElemente.Add(existingSite.Archetype);
             }
             var found = false;
-            if (csite.IsPointSite())
+            if (existingSite.IsPointSite())
             {
-                if ((csite1.EndSite[0] != csite) && (csite1.EndSite[1] != csite))
+                if ((segmentSite.EndSite[0] != existingSite) && (segmentSite.EndSite[1] != existingSite))
                 {
                     // A point site within MIN_SITE_DISTANCE of the new segment becomes its new
                     // end.
-                    double abstand = ThiessenUtils.Distance((Point2D)csite.Position, (Line2D)csite1.Position);
+                    double abstand = ThiessenUtils.Distance((Point2D)existingSite.Position, (Line2D)segmentSite.Position);
                     if (abstand < InternalVoronoiDiagram.MIN_SITE_DISTANCE)
                     {
                         found = true;
-                        csite1.ReplaceEndSites(csite1.EndSite[1], csite);
+                        segmentSite.ReplaceEndSites(segmentSite.EndSite[1], existingSite);
                     }
                 }
-            }//end if csite is point Site
+            }//end if existingSite is point Site
             else
             {
                 // Segments sharing an endpoint are not checked for crossing.
-                if ((csite1.EndSite[0] != csite.EndSite[0]) && (csite1.EndSite[1] != csite.EndSite[0])
-                    && (csite1.EndSite[0] != csite.EndSite[1]) && (csite1.EndSite[1] != csite.EndSite[1]))
+                if ((segmentSite.EndSite[0] != existingSite.EndSite[0]) && (segmentSite.EndSite[1] != existingSite.EndSite[0])
+                    && (segmentSite.EndSite[0] != existingSite.EndSite[1]) && (segmentSite.EndSite[1] != existingSite.EndSite[1]))
                 {
                     //Es geht hier um eine Line2d line
-                    Line2D geradencsite = (Line2D)csite.Position;
-                    Line2D geradencsite1 = (Line2D)csite1.Position;
+                    Line2D geradencsite = (Line2D)existingSite.Position;
+                    Line2D geradencsite1 = (Line2D)segmentSite.Position;
                     if (geradencsite.IntersectsLine(geradencsite1))
                     {
                         // If an endpoint of the existing segment lies on the new one, the new
                         // segment ends there. Otherwise the existing segment is split at the
                         // crossing, and that new point becomes the end.
-                        if (ThiessenUtils.Distance((Point2D)csite.EndSite[0].Position, geradencsite1) <= ThiessenUtils.Epsilon)
+                        if (ThiessenUtils.Distance((Point2D)existingSite.EndSite[0].Position, geradencsite1) <= ThiessenUtils.Epsilon)
                         {
                             found = true;
-                            csite1.ReplaceEndSites(csite1.EndSite[1], csite.EndSite[0]);
+                            segmentSite.ReplaceEndSites(segmentSite.EndSite[1], existingSite.EndSite[0]);
                         }
-                        else if (ThiessenUtils.Distance((Point2D)csite.EndSite[1].Position, geradencsite1) <= ThiessenUtils.Epsilon)
+                        else if (ThiessenUtils.Distance((Point2D)existingSite.EndSite[1].Position, geradencsite1) <= ThiessenUtils.Epsilon)
                         {
                             found = true;
-                            csite1.ReplaceEndSites(csite1.EndSite[1], csite.EndSite[1]);
+                            segmentSite.ReplaceEndSites(segmentSite.EndSite[1], existingSite.EndSite[1]);
                         }
                         else
                         {
                             Point2D cpoint2d = ThiessenUtils.GetIntersectionPoint(geradencsite, geradencsite1);
                             if (cpoint2d != null)
                             {
-                                Site csite2 = ShareRegion(csite, cpoint2d, temporary);
+                                Site csite2 = ShareRegion(existingSite, cpoint2d, temporary);
                                 if (csite2 != null)
                                 {
                                     this.SiteList.Add(csite2);
@@ -2165,14 +2165,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
                                         TempSites.Add(csite2);
                                     }
                                     found = true;
-                                    csite1.Archetype.AddSite(csite2);
-                                    csite1.ReplaceEndSites(csite1.EndSite[1], csite2);
+                                    segmentSite.Archetype.AddSite(csite2);
+                                    segmentSite.ReplaceEndSites(segmentSite.EndSite[1], csite2);
                                 }
                             }//end if  InterSection point
                         }
                     }//end if schneiden sich
                 }//end if geradencsite != geradencsite1
-            } //end else(csite ist not point site)
+            } //end else(existingSite ist not point site)
             return found;
         }
 
