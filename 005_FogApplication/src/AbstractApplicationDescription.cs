@@ -14,12 +14,12 @@ namespace Fog.Application
         /// <summary>
         /// This is application common owner name
         /// </summary>
-        public const string GALROVEL_APPLICATION_CONTACT_NAME = "Galrovel App";
+        public const string GALROVEL_APPLICATION_CONTRACT_NAME = "Galrovel App";
 
         /// <summary>
         /// This is application EVDANIA's owner name
         /// </summary>
-        public const string EVDANIA_APPLICATION_CONTACT_NAME = "Evdania App";
+        public const string EVDANIA_APPLICATION_CONTRACT_NAME = "Evdania App";
 
         /// <summary>
         /// This is the schema version's version for v10 ArcGIS addon

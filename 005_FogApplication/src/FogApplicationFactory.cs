@@ -57,7 +57,7 @@ namespace Fog.Application
                     };
 
             // Only plugins registered under this contract name are loaded.
-            return fogApplicationLoader.LoadByContract(AbstractApplicationDescription.EVDANIA_APPLICATION_CONTACT_NAME);
+            return fogApplicationLoader.LoadByContract(AbstractApplicationDescription.EVDANIA_APPLICATION_CONTRACT_NAME);
         }
 
         #endregion

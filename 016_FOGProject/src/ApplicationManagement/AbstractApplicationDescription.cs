@@ -8,8 +8,8 @@ namespace FOG.Project.ApplicationManagement
   /// </summary>
   public abstract class AbstractApplicationDescription : IFogApplicationDescription
   {
-    public const string GALROVEL_APPLICATION_CONTACT_NAME = "Galrovel App";
-    public const string EVDANIA_APPLICATION_CONTACT_NAME = "Evdania App";
+    public const string GALROVEL_APPLICATION_CONTRACT_NAME = "Galrovel App";
+    public const string EVDANIA_APPLICATION_CONTRACT_NAME = "Evdania App";
 
     public const string ARCGIS_VERSION_10 = "10";
     public const string ARCGIS_VERSION_9_3 = "9.3";
