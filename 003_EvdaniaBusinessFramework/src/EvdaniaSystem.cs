@@ -475,9 +475,9 @@ namespace Evdania.Business.Framework
             {
                 // This assumes every entity is a BusinessEntity. Any other IBusinessEntity gives a
                 // null reference.
-                BusinessEntity rI = kvp.Value as BusinessEntity;
-                BusinessEntity r = rI.Clone(ziel);
-                ziel.AddNew(r);
+                BusinessEntity original = kvp.Value as BusinessEntity;
+                BusinessEntity copy = original.Clone(ziel);
+                ziel.AddNew(copy);
             }
 
             ziel.ValidateAll();
@@ -1570,16 +1570,16 @@ namespace Evdania.Business.Framework
 
                     if (result == DialogResult.Yes)
                     {
-                        string resi = "";
+                        string backupSuffix = "";
                         if (!String.IsNullOrEmpty(progInfo.Version))
                         {
-                            resi = "_" + progInfo.Version;
+                            backupSuffix = "_" + progInfo.Version;
                         }
-                        resi += ".bak";
+                        backupSuffix += ".bak";
                         // The backup name replaces ".idbf" with "_<old version>.bak", or just
                         // ".bak" when the version is empty. If the name does not contain ".idbf",
                         // the backup path equals the source path.
-                        string datbak = ModelDatabaseName.Replace(".idbf", resi);
+                        string datbak = ModelDatabaseName.Replace(".idbf", backupSuffix);
 
                         try
                         {
@@ -1651,8 +1651,8 @@ namespace Evdania.Business.Framework
                     if (!ignoreIfDBNewerVersion)
                     {
                         string strText = IsGips ? Resources.Fehler_DBhatNeuereVersionUpdateGIPS : Resources.Fehler_DBhatNeuereVersionUpdate;
-                        string msgError3 = string.Format(strText, modelldatenbank.Basename, dbMajorVersionString, majorVersion);
-                        MessageBox.Show(msgError3, Resources.ValidationType_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);;
+                        string msgError = string.Format(strText, modelldatenbank.Basename, dbMajorVersionString, majorVersion);
+                        MessageBox.Show(msgError, Resources.ValidationType_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);;
                         throw new EvdaniaDatabaseException("");
                     }
                 }
@@ -1660,8 +1660,8 @@ namespace Evdania.Business.Framework
                 {
 
                     // DB ist für neuere Patchversion, Warnung
-                    string msgError3 = string.Format(Resources.Warnung_DBhatNeuereVersionPatch, modelldatenbank.Basename, majorVersion);
-                    MessageBox.Show(msgError3, Resources.ValidationType_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    string msgError = string.Format(Resources.Warnung_DBhatNeuereVersionPatch, modelldatenbank.Basename, majorVersion);
+                    MessageBox.Show(msgError, Resources.ValidationType_Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }
@@ -2107,9 +2107,7 @@ namespace Evdania.Business.Framework
         ///</summary>
         public string GetProgramVersion()
         {
-            string version = "";
-            version = Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
-            return version;
+            return Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
         }
 
         /// <summary>
@@ -2436,30 +2434,30 @@ namespace Evdania.Business.Framework
                     //Soll das Verzeichnis aus der Datei benutzt werden
                     if (!String.IsNullOrEmpty(parDatei))
                     {
-                        FileInfo f1 = new FileInfo(parDatei);
+                        FileInfo referenceFile = new FileInfo(parDatei);
 
                         // Name mit Verzeichnis
-                        name = f1.DirectoryName + @"\" + dateiname;
-                        FileInfo f2 = new FileInfo(name);
+                        name = referenceFile.DirectoryName + @"\" + dateiname;
+                        FileInfo targetFile = new FileInfo(name);
                         // If the sub-path does not exist, only the plain file name is used in that
                         // directory.
-                        if (!f2.Directory.Exists)
+                        if (!targetFile.Directory.Exists)
                         {
                             // Name nur mit Dateiname
-                            name = f1.DirectoryName + @"\" + f.Name;
+                            name = referenceFile.DirectoryName + @"\" + f.Name;
                         }
                     }
                     else if (!String.IsNullOrEmpty(ModelDatabaseName))
                     {
-                        FileInfo f1 = new FileInfo(ModelDatabaseName);
+                        FileInfo referenceFile = new FileInfo(ModelDatabaseName);
 
                         // Name mit Verzeichnis
-                        name = f1.DirectoryName + @"\" + dateiname;
-                        FileInfo f2 = new FileInfo(name);
-                        if (!f2.Directory.Exists)
+                        name = referenceFile.DirectoryName + @"\" + dateiname;
+                        FileInfo targetFile = new FileInfo(name);
+                        if (!targetFile.Directory.Exists)
                         {
                             // Name nur mit Dateiname
-                            name = f1.DirectoryName + @"\" + f.Name;
+                            name = referenceFile.DirectoryName + @"\" + f.Name;
                         }
                     }
                 }
@@ -2801,8 +2799,7 @@ namespace Evdania.Business.Framework
 
             // Entity types are only searched in these two assemblies by name, and only among
             // assemblies that are already loaded.
-            List<Assembly> tyList = new List<Assembly>(domainassemblies).FindAll(ass => ass.GetName().Name == "Extran.Data.DataObjects" || ass.GetName().Name == "Evdania.Business.Framework");
-            return tyList;
+            return new List<Assembly>(domainassemblies).FindAll(ass => ass.GetName().Name == "Extran.Data.DataObjects" || ass.GetName().Name == "Evdania.Business.Framework");
         }
 
         #endregion Methods

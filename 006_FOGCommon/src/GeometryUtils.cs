@@ -86,8 +86,7 @@ namespace FOG.Common
         /// <returns>The instance of the geometry environment</returns>
         public static IGeometryEnvironment GetGeometryEnvironment()
         {
-            var fact = (IGeometryEnvironment)new GeometryEnvironmentClass();
-            return fact;
+            return (IGeometryEnvironment)new GeometryEnvironmentClass();
         }
 
         /// <summary>
@@ -719,8 +718,8 @@ namespace FOG.Common
                 // instead of throwing.
                 if (Enum.IsDefined(typeof(esriGeometryType), geometryType))
                 {
-                    var factory1 = (IGeometryFactory3)Environment.Instance;
-                    factory1.CreateEmptyGeometryByType(geometryType, out newGeometry);
+                    var geometryFactory = (IGeometryFactory3)Environment.Instance;
+                    geometryFactory.CreateEmptyGeometryByType(geometryType, out newGeometry);
                     // A null reference leaves the new geometry without one, because Project does
                     // nothing on null.
                     GeometryUtils.Project(newGeometry, sr);
@@ -2399,8 +2398,7 @@ namespace FOG.Common
         /// </returns>
         public static ISpatialReferenceFactory GetSpatialReferenceFactory()
         {
-            var fact = (ISpatialReferenceFactory)new SpatialReferenceEnvironmentClass();
-            return fact;
+            return (ISpatialReferenceFactory)new SpatialReferenceEnvironmentClass();
         }
 
         /// <summary>
@@ -3269,7 +3267,7 @@ namespace FOG.Common
             for (int i = 0; i < exteriorRings.GeometryCount; ++i)
             {
                 IGeometry ring = exteriorRings.get_Geometry(i);
-                IGeometryBag innerRings = (IGeometryBag)polygon.get_InteriorRingBag((IRing)ring);
+                IGeometryBag innerRings = polygon.get_InteriorRingBag((IRing)ring);
                 IGeometryCollection innerRingCollection = innerRings as IGeometryCollection;
 
                 interiorRings.AddGeometryCollection(innerRingCollection);

@@ -336,34 +336,34 @@ namespace FOG.Common
             screenDisplay.SetSymbol(symbol);
             foreach (IGeometry geom in geometries)
             {
-                IGeometry geom2 = geom;
+                IGeometry drawnGeometry = geom;
                 // In an unknown coordinate system no projection can reconcile units, so the
                 // coordinates are rescaled around the origin by the inverse of the
                 // map-unit-to-meter factor. A copy is scaled, so the caller's geometry stays
                 // unchanged.
-                if (geom2.SpatialReference is IUnknownCoordinateSystem && Units != esriUnits.esriMeters)
+                if (drawnGeometry.SpatialReference is IUnknownCoordinateSystem && Units != esriUnits.esriMeters)
                 {
-                    geom2 = GeometryUtils.CreateCopy(geom2);
+                    drawnGeometry = GeometryUtils.CreateCopy(drawnGeometry);
                     // Значения координат геометрии необходимо отобразить так, будто карта в метрах (так, как задумал разработчик).
                     double factor = 1 / CommonUtils.ConvertUnit(1, Units, esriUnits.esriMeters);
-                    ((ITransform2D)geom2).Scale(GeometryUtils.CreatePoint(0, 0, geom2.SpatialReference), factor, factor);
+                    ((ITransform2D)drawnGeometry).Scale(GeometryUtils.CreatePoint(0, 0, drawnGeometry.SpatialReference), factor, factor);
                 }
-                switch (geom2.GeometryType)
+                switch (drawnGeometry.GeometryType)
                 {
                     case esriGeometryType.esriGeometryEnvelope:
-                        screenDisplay.DrawRectangle((IEnvelope)geom2);
+                        screenDisplay.DrawRectangle((IEnvelope)drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryMultipoint:
-                        screenDisplay.DrawMultipoint(geom2);
+                        screenDisplay.DrawMultipoint(drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryPoint:
-                        screenDisplay.DrawPoint(geom2);
+                        screenDisplay.DrawPoint(drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryPolygon:
-                        screenDisplay.DrawPolygon(geom2);
+                        screenDisplay.DrawPolygon(drawnGeometry);
                         break;
                     case esriGeometryType.esriGeometryPolyline:
-                        screenDisplay.DrawPolyline(geom2);
+                        screenDisplay.DrawPolyline(drawnGeometry);
                         break;
                 }
             }
@@ -455,22 +455,19 @@ namespace FOG.Common
         public bool ExistElements()
         {
             // Stops at the first element, so this does not walk the whole container.
-            bool result = GetElements().Any();
-            return result;
+            return GetElements().Any();
         }
 
         public bool ExistElements(string type)
         {
             // Only elements that implement IElementProperties can match a type. The comparison is
             // ordinal and case-sensitive.
-            bool result = GetElements().OfType<IElementProperties>().Any(elementProperties => elementProperties.Type == type);
-            return result;
+            return GetElements().OfType<IElementProperties>().Any(elementProperties => elementProperties.Type == type);
         }
 
         public int GetElementCount()
         {
-            int result = GetElements().Count();
-            return result;
+            return GetElements().Count();
         }
 
         public int GetElementCount(string type)
@@ -531,8 +528,7 @@ namespace FOG.Common
             }
             int x, y;
             ActiveView.ScreenDisplay.DisplayTransformation.FromMapPoint(point, out x, out y);
-            var result = new System.Drawing.Point(x, y);
-            return result;
+            return new System.Drawing.Point(x, y);
         }
 
         /// <summary>
@@ -701,30 +697,30 @@ namespace FOG.Common
                 switch (geomType)
                 {
                     case esriGeometryType.esriGeometryPoint:
-                        ISymbol symbol1 =
+                        ISymbol pointSymbol =
                             GraphicalUtils.CreateSimpleMarkerSymbol(esriSimpleMarkerStyle.esriSMSCircle, 12,
                                 fillRgbColor, lineRgbColor, 1);
-                        screenDisplay.SetSymbol(symbol1);
+                        screenDisplay.SetSymbol(pointSymbol);
                         screenDisplay.DrawPoint(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(13);
                         break;
                     case esriGeometryType.esriGeometryMultipoint:
-                        ISymbol symbol2 =
+                        ISymbol multipointSymbol =
                             GraphicalUtils.CreateSimpleMarkerSymbol(esriSimpleMarkerStyle.esriSMSCircle, 12,
                                 fillRgbColor, lineRgbColor, 1);
-                        screenDisplay.SetSymbol(symbol2);
+                        screenDisplay.SetSymbol(multipointSymbol);
                         screenDisplay.DrawMultipoint(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(13);
                         break;
                     case esriGeometryType.esriGeometryPolyline:
-                        ISymbol symbol3 = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 4, fillRgbColor);
-                        screenDisplay.SetSymbol(symbol3);
+                        ISymbol lineSymbol = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 4, fillRgbColor);
+                        screenDisplay.SetSymbol(lineSymbol);
                         screenDisplay.DrawPolyline(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(4);
                         break;
                     case esriGeometryType.esriGeometryPolygon:
-                        ISymbol lineSymbol2 = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 2, lineRgbColor);
-                        ISymbol fillSymbol = GraphicalUtils.CreateSimpleFillSymbol(esriSimpleFillStyle.esriSFSSolid, fillRgbColor, lineSymbol2);
+                        ISymbol outlineSymbol = GraphicalUtils.CreateSimpleLineSymbol(esriSimpleLineStyle.esriSLSSolid, 2, lineRgbColor);
+                        ISymbol fillSymbol = GraphicalUtils.CreateSimpleFillSymbol(esriSimpleFillStyle.esriSFSSolid, fillRgbColor, outlineSymbol);
                         screenDisplay.SetSymbol(fillSymbol);
                         screenDisplay.DrawPolygon(geometry);
                         cacheOffset = screenDisplay.DisplayTransformation.FromPoints(2);
@@ -733,45 +729,45 @@ namespace FOG.Common
                     // created once and reused. The margin is the largest one needed by any member.
                     // Empty members and members of other types are skipped.
                     case esriGeometryType.esriGeometryBag:
-                        ISymbol pointSymbol1 = null, lineSymbol1 = null, drawingFillSymbol = null;
+                        ISymbol memberPointSymbol = null, memberLineSymbol = null, drawingFillSymbol = null;
                         IGeometryCollection geomCollection = (IGeometryCollection)geometry;
                         for (int i = 0; i < geomCollection.GeometryCount; i++)
                         {
-                            IGeometry geometry2 = geomCollection.get_Geometry(i);
-                            if (!GeometryUtils.IsNullOrEmpty(geometry2))
+                            IGeometry memberGeometry = geomCollection.get_Geometry(i);
+                            if (!GeometryUtils.IsNullOrEmpty(memberGeometry))
                             {
-                                switch (geometry2.GeometryType)
+                                switch (memberGeometry.GeometryType)
                                 {
                                     case esriGeometryType.esriGeometryPoint:
-                                        if (pointSymbol1 == null)
+                                        if (memberPointSymbol == null)
                                         {
-                                            pointSymbol1 = GraphicalUtils.CreateSimpleMarkerSymbol(
+                                            memberPointSymbol = GraphicalUtils.CreateSimpleMarkerSymbol(
                                                 esriSimpleMarkerStyle.esriSMSCircle, 12, fillRgbColor, lineRgbColor, 1);
                                         }
-                                        screenDisplay.SetSymbol(pointSymbol1);
-                                        screenDisplay.DrawPoint(geometry2);
+                                        screenDisplay.SetSymbol(memberPointSymbol);
+                                        screenDisplay.DrawPoint(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(13));
                                         break;
                                     case esriGeometryType.esriGeometryMultipoint:
-                                        if (pointSymbol1 == null)
+                                        if (memberPointSymbol == null)
                                         {
-                                            pointSymbol1 = GraphicalUtils.CreateSimpleMarkerSymbol(
+                                            memberPointSymbol = GraphicalUtils.CreateSimpleMarkerSymbol(
                                                 esriSimpleMarkerStyle.esriSMSCircle, 12, fillRgbColor, lineRgbColor, 1);
                                         }
-                                        screenDisplay.SetSymbol(pointSymbol1);
-                                        screenDisplay.DrawMultipoint(geometry2);
+                                        screenDisplay.SetSymbol(memberPointSymbol);
+                                        screenDisplay.DrawMultipoint(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(13));
                                         break;
                                     case esriGeometryType.esriGeometryPolyline:
-                                        if (lineSymbol1 == null)
+                                        if (memberLineSymbol == null)
                                         {
-                                            lineSymbol1 = GraphicalUtils.CreateSimpleLineSymbol(
+                                            memberLineSymbol = GraphicalUtils.CreateSimpleLineSymbol(
                                                 esriSimpleLineStyle.esriSLSSolid, 4, fillRgbColor);
                                         }
-                                        screenDisplay.SetSymbol(lineSymbol1);
-                                        screenDisplay.DrawPolyline(geometry2);
+                                        screenDisplay.SetSymbol(memberLineSymbol);
+                                        screenDisplay.DrawPolyline(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(4));
                                         break;
@@ -782,7 +778,7 @@ namespace FOG.Common
                                             drawingFillSymbol = GraphicalUtils.CreateSimpleFillSymbol(esriSimpleFillStyle.esriSFSSolid, fillRgbColor, bagLineSymbol);
                                         }
                                         screenDisplay.SetSymbol(drawingFillSymbol);
-                                        screenDisplay.DrawPolygon(geometry2);
+                                        screenDisplay.DrawPolygon(memberGeometry);
                                         cacheOffset = Math.Max(cacheOffset,
                                             screenDisplay.DisplayTransformation.FromPoints(2));
                                         break;
@@ -868,8 +864,7 @@ namespace FOG.Common
             {
                 throw new ArgumentNullException("featureLayer");
             }
-            bool result = ((IEditLayers)m_appContext.Editor).IsEditable(featureLayer);
-            return result;
+            return ((IEditLayers)m_appContext.Editor).IsEditable(featureLayer);
         }
 
         public IList<IWorkspace> GetWorkspaces(IWorkspace workspaceToExclude)

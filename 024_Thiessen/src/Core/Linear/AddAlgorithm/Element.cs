@@ -45,7 +45,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.Points[0] = point2D;
             this.Points[1] = null;
         }
-        public Element(Point2D point2D, Point2D point2D1)
+        public Element(Point2D startPoint, Point2D endPoint)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -54,14 +54,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            this.Points[0] = point2D;
-            this.Points[1] = point2D1;
+            this.Points[0] = startPoint;
+            this.Points[1] = endPoint;
         }
         /// <summary>
         /// Builds a segment between two point elements and links both ways, so clearing either side
         /// can unlink the other.
         /// </summary>
-        public Element(Element celement, Element celement1)
+        public Element(Element startElement, Element endElement)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -70,14 +70,14 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            this.Points[0] = celement.Points[0];
-            this.Points[1] = celement1.Points[0];
-            this.ComponentElement.Add(celement);
-            this.ComponentElement.Add(celement1);
-            celement.ComponentElement.Add(this);
-            celement1.ComponentElement.Add(this);
+            this.Points[0] = startElement.Points[0];
+            this.Points[1] = endElement.Points[0];
+            this.ComponentElement.Add(startElement);
+            this.ComponentElement.Add(endElement);
+            startElement.ComponentElement.Add(this);
+            endElement.ComponentElement.Add(this);
         }
-        public Element(Element celement, Point2D point2D)
+        public Element(Element startElement, Point2D endPoint)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -86,10 +86,10 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            this.Points[0] = celement.Points[0];
-            this.Points[1] = point2D;
-            this.ComponentElement.Add(celement);
-            celement.ComponentElement.Add(this);
+            this.Points[0] = startElement.Points[0];
+            this.Points[1] = endPoint;
+            this.ComponentElement.Add(startElement);
+            startElement.ComponentElement.Add(this);
 
         }
         public Element(Site csite)
@@ -121,7 +121,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Only point positions are copied: if the first site is not a point, Points stays empty,
         /// and if only the second is not, the element is treated as a point.
         /// </summary>
-        public Element(Site csite, Site csite1)
+        public Element(Site startSite, Site endSite)
         {
             this.Points = new Point2D[2];
             this.Sites = new SiteList(7);
@@ -130,24 +130,24 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_indexLock = -1;
             Element.ELEMENT_ID_COUNTER++;
             this.Id = ELEMENT_ID_COUNTER;
-            if (csite.IsPointSite())
+            if (startSite.IsPointSite())
             {
-                this.Points[0] = (Point2D)csite.Position;
-                if (csite1.IsPointSite())
+                this.Points[0] = (Point2D)startSite.Position;
+                if (endSite.IsPointSite())
                 {
-                    this.Points[1] = (Point2D)csite1.Position;
+                    this.Points[1] = (Point2D)endSite.Position;
                 }
             }
-            AddSite(csite);
-            AddSite(csite1);
+            AddSite(startSite);
+            AddSite(endSite);
             // The first element to claim a site keeps it.
-            if (csite.Archetype == null)
+            if (startSite.Archetype == null)
             {
-                csite.Archetype = this;
+                startSite.Archetype = this;
             }
-            if (csite1.Archetype == null)
+            if (endSite.Archetype == null)
             {
-                csite1.Archetype = this;
+                endSite.Archetype = this;
             }
         }
         public void Clear()
@@ -177,16 +177,16 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         }
         /// <summary>
         /// Spreads the index through all linked elements; the early return on an equal index stops
-        /// the recursion on cycles. With flag set, the value before the first change is kept so
+        /// the recursion on cycles. With temporary set, the value before the first change is kept so
         /// TempBeenden can restore it.
         /// </summary>
-        public void SetGroupIndex(int i, bool flag)
+        public void SetGroupIndex(int i, bool temporary)
         {
             if (this.m_groupIndex == i)
             {
                 return;
             }
-            if (flag && m_indexLock == -1)
+            if (temporary && m_indexLock == -1)
             {
                 m_indexLock = m_groupIndex;
             }
@@ -194,7 +194,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             this.m_groupIndex = i;
             foreach (Element component in ComponentElement)
             {
-                component.SetGroupIndex(i, flag);
+                component.SetGroupIndex(i, temporary);
             }
             Sites.SetGroupIndex(this);
 
@@ -265,7 +265,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm
         /// Gives all three elements the smallest nonzero group index among them, or 0 if all are 0.
         /// Example: indices 0, 5 and 3 become 3.
         /// </summary>
-        public static void Gruppierung(Element celement, Element celement1, Element celement2, bool flag)
+        public static void Gruppierung(Element celement, Element celement1, Element celement2, bool temporary)
         {
             int groupIndex = celement.m_groupIndex;
             if (groupIndex == 0)
@@ -292,15 +292,15 @@ namespace Thiessen.Core.Linear.AddAlgorithm
             }
             if (celement.m_groupIndex != groupIndex)
             {
-                celement.SetGroupIndex(groupIndex, flag);
+                celement.SetGroupIndex(groupIndex, temporary);
             }
             if (celement1.m_groupIndex != groupIndex)
             {
-                celement1.SetGroupIndex(groupIndex, flag);
+                celement1.SetGroupIndex(groupIndex, temporary);
             }
             if (celement2.m_groupIndex != groupIndex)
             {
-                celement2.SetGroupIndex(groupIndex, flag);
+                celement2.SetGroupIndex(groupIndex, temporary);
             }
         }
         public static string toString(Element celement)

@@ -75,7 +75,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             Id = SITE_ID_COUNTER;
         }
 
-        public Site(Element celement, Point2D point2D, bool flag) {
+        public Site(Element celement, Point2D point2D, bool temporary) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -89,7 +89,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             SegmentCount = 0;
             IsEmpty = true;
             IsLocked = false;
-            IsTemporary = flag;
+            IsTemporary = temporary;
             Edge = null;
             Node = null;
             SaveEdge = null;
@@ -103,7 +103,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
         /// Segment site: each endpoint's SegmentCount goes up by one, which is what IsEndpoint and
         /// IsCrossing read, so an endpoint shared by two segments reaches 2.
         /// </summary>
-        public Site(Element celement, Site csite, Site csite1) {
+        public Site(Element celement, Site startSite, Site endSite) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -112,12 +112,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 GroupIndex = celement.Gruppenindex();
             }
             // Both end sites must already be point sites, otherwise the casts throw.
-            Position = new Line2D((Point2D)csite.Position, (Point2D)csite1.Position);
-            EndSite[0] = csite;
-            EndSite[1] = csite1;
+            Position = new Line2D((Point2D)startSite.Position, (Point2D)endSite.Position);
+            EndSite[0] = startSite;
+            EndSite[1] = endSite;
             SegmentCount = 0;
-            csite.SegmentCount++;
-            csite1.SegmentCount++;
+            startSite.SegmentCount++;
+            endSite.SegmentCount++;
             IsLocked = false;
             IsTemporary = false;
             IsEmpty = true;
@@ -130,7 +130,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             Id = SITE_ID_COUNTER;
         }
 
-        public Site(Element celement, Site csite, Site csite1, bool flag) {
+        public Site(Element celement, Site startSite, Site endSite, bool temporary) {
             Archetype = null;
             GroupIndex = 0;
             EndSite = new Site[2];
@@ -139,15 +139,15 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 GroupIndex = celement.Gruppenindex();
             }
             Position = new Line2D(
-                (Point2D) csite.Position, 
-                (Point2D) csite1.Position);
-            EndSite[0] = csite;
-            EndSite[1] = csite1;
+                (Point2D) startSite.Position, 
+                (Point2D) endSite.Position);
+            EndSite[0] = startSite;
+            EndSite[1] = endSite;
             SegmentCount = 0;
-            csite.SegmentCount++;
-            csite1.SegmentCount++;
+            startSite.SegmentCount++;
+            endSite.SegmentCount++;
             IsLocked = false;
-            IsTemporary = flag;
+            IsTemporary = temporary;
             IsEmpty = true;
             Edge = null;
             Node = null;
@@ -237,12 +237,12 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
             CheckIfSiteIsEmpty(this);
         }
 
-        public void SetBranch(Edge edge, Node node, bool flag) {
+        public void SetBranch(Edge edge, Node node, bool isEmpty) {
             if (edge == null) return;
             if (node == null) return;
             Edge = edge;
             Node = node;
-            IsEmpty = flag;
+            IsEmpty = isEmpty;
         }
 
         /// <summary>
@@ -289,11 +289,11 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
         /// Runs once per site: the first call saves a copy and the original in the two lists, later
         /// calls do nothing until LockTemporary clears the flag.
         /// </summary>
-        public void SetTemporary(List<Site> vector, List<Site> vector1) {
+        public void SetTemporary(List<Site> saveSites, List<Site> tempSites) {
             if (!IsTemporary) {
                 Site csite = Copy();
-                vector.Add(csite);
-                vector1.Add(this);
+                saveSites.Add(csite);
+                tempSites.Add(this);
                 IsTemporary = true;
             }
         }
@@ -328,7 +328,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
         /// Ends a temporary phase: a temporary site is detached from every edge and node around it
         /// and cleared, any other site gets its saved branch back and is attached again.
         /// </summary>
-        public static void EndTemporary(Site csite, List<Site> vector) {
+        public static void EndTemporary(Site csite, List<Site> siteList) {
             if (csite == null) return;
             var ckante = csite.Edge;
             var ckante1 = csite.Edge;
@@ -346,7 +346,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                     }
                     while (ckante1 != ckante);
                 }
-                vector.Remove(csite);
+                siteList.Remove(csite);
                 csite.Clear();
             }
             else {
@@ -368,7 +368,7 @@ namespace Thiessen.Core.Linear.AddAlgorithm {
                 }
                 while (ckante1 != ckante);
                 CheckIfSiteIsEmpty(csite);
-                vector.Add(csite);
+                siteList.Add(csite);
             }
             // Registers the site with its element again after either branch; a temporary site was
             // cleared above, so its Archetype is null here and nothing is added.
