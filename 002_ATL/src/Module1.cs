@@ -127,8 +127,8 @@ internal partial class Module1
     }
     /// <summary>
     /// Advances a concentration by one step under first-order loss plus flushing. With no
-    /// noticeable volume the result is 0; with a negligible or very large exponent the input is
-    /// returned unchanged.
+    /// noticeable volume the result is 0; with a negligible exponent the input is returned
+    /// unchanged.
     /// </summary>
     internal static double ComputeConcentrationDecay(double c, double v, double wIn, double qIn, double kDecay, double tStep)
     {
@@ -139,9 +139,9 @@ internal partial class Module1
         // Example: qIn / v = 0.1 and kDecay = 0.05 with tStep = 10 give exponent 1.5 and factor
         // exp(-1.5) of about 0.223.
         double exponent = (qIn / v + kDecay) * tStep;
-        // Above 15 the factor falls below about 3e-7; at that point c is returned unchanged rather
-        // than decayed.
-        if (exponent <= od || exponent > 15.0)
+        // A very large exponent gives a factor near 0: c decays fully toward the inflow
+        // concentration.
+        if (exponent <= od)
         {
             return c;
         }
