@@ -270,10 +270,10 @@ namespace FOG.Common
 				catch (Exception)
 				{
 				}
-				// The flag is cleared before resyncing, so the resync raises only
-				// ActivationStateChanged, not CheckedChanged.
-				m_userClick = false;
+				// The flag is cleared after resyncing, so a state the click changed also raises
+				// CheckedChanged.
 				((CheckBox) this).Checked = m_fogMxCommand.Checked;
+				m_userClick = false;
 			}
 		}
 
