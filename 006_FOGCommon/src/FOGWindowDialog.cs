@@ -90,13 +90,13 @@ namespace FOG.Common
 		private void FOGWindowDialog_FormClosing( object sender, FormClosingEventArgs e )
 		{
 			System.ComponentModel.CancelEventHandler handler = WindowClosing;
+			// Cancel is cleared before the handlers run, so only a subscriber can keep the form
+			// open.
+			e.Cancel = false;
 			if ( handler != null )
 			{
 				handler( sender, e );
 			}
-			// Cancel is forced back to false after the handlers run, so a subscriber can never
-			// keep the form open.
-			e.Cancel = false;
 		}
 
 		private void FOGWindowDialog_Resize( object sender, EventArgs e )
