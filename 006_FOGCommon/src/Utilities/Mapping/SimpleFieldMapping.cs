@@ -69,7 +69,7 @@ namespace FOG.Common.Utilities.Mapping
                           {MissingFieldName = sourceFieldNames.First(n => Source.FindField(n) < 0)};
             }
 
-            m_mappingsByTargetIndex.Add(targetIndex, new TargetFieldMapping(targetIndex) {SourceIndices = sourceIndices});
+            m_mappingsByTargetIndex[targetIndex] = new TargetFieldMapping(targetIndex) {SourceIndices = sourceIndices};
         }
 
         public void MapIndices(int targetIndex, params int[] sourceIndices)
@@ -83,8 +83,8 @@ namespace FOG.Common.Utilities.Mapping
                 throw new ArgumentOutOfRangeException("sourceIndices");
             }
 
-            m_mappingsByTargetIndex.Add(targetIndex,
-                                        new TargetFieldMapping(targetIndex) {SourceIndices = sourceIndices});
+            m_mappingsByTargetIndex[targetIndex] =
+                                        new TargetFieldMapping(targetIndex) {SourceIndices = sourceIndices};
         }
 
         public FogSourceFieldMappingException TryMapWithPossiblyNoSource(string targetFieldName,
@@ -104,8 +104,8 @@ namespace FOG.Common.Utilities.Mapping
                            {MissingFieldName = sourceFieldNames.First(n => Source.FindField(n) < 0)};
             }
 
-            m_mappingsByTargetIndex.Add(targetIndex,
-                                        new TargetFieldMapping(targetIndex) {SourceIndices = sourceIndices});
+            m_mappingsByTargetIndex[targetIndex] =
+                                        new TargetFieldMapping(targetIndex) {SourceIndices = sourceIndices};
             return null;
         }
 
