@@ -5,5 +5,8 @@ Namespace ESRI.ArcGIS.esriSystem
     Public Interface IXMLSerializeData
         Sub AddBoolean(Name As String, b As Boolean)
         Function GetBoolean(Index As Integer) As Boolean
+        Sub AddObject(Name As String, obj As Object)
+        Function Find(Name As String) As Integer
+        Function GetObject(Index As Integer, NamespaceURI As String, Type As String) As Object
     End Interface
 End Namespace

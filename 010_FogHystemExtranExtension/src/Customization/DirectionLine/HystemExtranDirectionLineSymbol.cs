@@ -119,23 +119,23 @@ namespace Fog.HystemExtran.Extension.Customization.DirectionLine
     }
 
     /// <summary>
-    /// Reads by index, so the two flags must remain the first two values written by Serialize,
-    /// followed by arrow symbol then base symbol.
+    /// Reads the flags by index, so they must remain the first two values written by Serialize;
+    /// the arrow and base symbols are objects of their own, found by name.
     /// </summary>
     public override void Deserialize(IXMLSerializeData data)
     {
       FromToDirection = data.GetBoolean(0);
       ShowArrowAtCenter = data.GetBoolean(1);
-      ((IXMLSerialize) ArrowSymbol).Deserialize(data);
-      ((IXMLSerialize) m_baseSymbol).Deserialize(data);
+      ArrowSymbol = (IMarkerSymbol) data.GetObject(data.Find("ArrowSymbol"), "", "");
+      m_baseSymbol = (ILineSymbol) data.GetObject(data.Find("BaseSymbol"), "", "");
     }
 
     public override void Serialize(IXMLSerializeData data)
     {
       data.AddBoolean("DirectionFromTo", FromToDirection);
       data.AddBoolean("ShowArrowAtCenter", ShowArrowAtCenter);
-      ((IXMLSerialize) ArrowSymbol).Serialize(data);
-      ((IXMLSerialize) m_baseSymbol).Serialize(data);
+      data.AddObject("ArrowSymbol", ArrowSymbol);
+      data.AddObject("BaseSymbol", m_baseSymbol);
     }
   }
 }

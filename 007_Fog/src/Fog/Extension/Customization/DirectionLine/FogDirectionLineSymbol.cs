@@ -269,15 +269,19 @@ namespace Fog.Extension.Customization.DirectionLine
             // The boolean is read by index 0 but written by name, so Serialize must keep it as the
             // first value added.
             FromToDirection = data.GetBoolean(0);
-            ((IXMLSerialize)ArrowSymbol).Deserialize(data);
-            ((IXMLSerialize)m_baseSymbol).Deserialize(data);
+            ArrowSymbol = (IMarkerSymbol)data.GetObject(data.Find("ArrowSymbol"), "", "");
+            m_baseSymbol = (ILineSymbol)data.GetObject(data.Find("BaseSymbol"), "", "");
         }
 
+        /// <summary>
+        /// The arrow and base symbols are written as objects of their own, so their properties of
+        /// the same names do not mix.
+        /// </summary>
         public virtual void Serialize(IXMLSerializeData data)
         {
             data.AddBoolean("DirectionFromTo", FromToDirection);
-            ((IXMLSerialize)ArrowSymbol).Serialize(data);
-            ((IXMLSerialize)m_baseSymbol).Serialize(data);
+            data.AddObject("ArrowSymbol", ArrowSymbol);
+            data.AddObject("BaseSymbol", m_baseSymbol);
         }
 
         #endregion
