@@ -31,10 +31,10 @@ namespace FOG.Extension.Network.AssignValues
 		#region implementing abstract members
 		public override void ResetCaptionMessageTooltip()
 		{
-			// Simulation projects show an elevation caption, other types the lowest-level caption.
+			// EPANET projects show an elevation caption, other types the lowest-level caption.
 			SetCaptionMessageTooltip(ProjectTypes.Unknown,
 				Resources.LOWEST_LEVEL_FROM_TERRAIN_COMMAND);			
-            SetCaptionMessageTooltip(ProjectTypes.Simulation,
+            SetCaptionMessageTooltip(ProjectTypes.EPANET,
                 Resources.ELEVATION_FROM_TERRAIN_COMMAND);			
 		}
 		#endregion
