@@ -148,8 +148,8 @@ namespace FOG.GraphControls
 
 		public void DrawVerticalString(Point location, string text, IFOGTextSetting setting)
 		{
-			// Angles are passed to the symbol unchanged, as Math.PI * 0.5.
-			DrawStringWithCustomAngle(location, text, setting, (float)Math.PI * 0.5f);
+			// The text symbol's angle is in degrees.
+			DrawStringWithCustomAngle(location, text, setting, 90);
 		}
 
 		public void DrawHorizontalString(Point location, string text, IFOGTextSetting setting)
