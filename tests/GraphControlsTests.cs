@@ -66,6 +66,23 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ALevelEditedInTheProfileAndSetBackKeepsItsCommittedValue()
+        {
+            var manhole = new ManholeObject(1, "M1") { TopLevel = 103, BottomLevel = 100, TopLevelStatus = Measured, BottomLevelStatus = Measured };
+            var pipe = new PipeObject(1, "P1") { Length = 100, Height = 0.5, FromLevel = 100, ToLevel = 99, FromLevelStatus = Measured, ToLevelStatus = Measured };
+
+            manhole.ChangedTopLevel = 104;
+            manhole.ChangedTopLevel = 103;
+            pipe.FromLevelChanged = 101;
+            pipe.FromLevelChanged = 100;
+            manhole.AcceptChanges();
+            pipe.AcceptChanges();
+
+            Assert.Equal(103.0, manhole.TopLevel);
+            Assert.Equal(100.0, pipe.FromLevel);
+        }
+
+        [Fact]
         public void ATimeSeriesShownInTheViewerChartGetsItsOwnUnitAxisTimeLabelsAndTheFirstColour()
         {
             var series = new Series { Caption = "Q", Unit = "m3/s" };

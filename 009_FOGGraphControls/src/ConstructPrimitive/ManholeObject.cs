@@ -245,11 +245,11 @@ namespace FOG.GraphControls.ConstructPrimitive
             }
             set
             {
-                // A value equal to the committed one is ignored, so it does not flag a change.
-                // Setting a different value back does not clear the flag.
+                // A value equal to the committed one is taken but does not flag a change. Setting
+                // it back after an edit does not clear the flag.
+                m_changedTopLevel = value;
                 if (m_topLevel != value)
                 {
-                    m_changedTopLevel = value;
                     m_isChanged = true;
                 }
             }
@@ -266,9 +266,9 @@ namespace FOG.GraphControls.ConstructPrimitive
             }
             set
             {
+                m_changedBottomLevel = value;
                 if (m_bottomLevel != value)
                 {
-                    m_changedBottomLevel = value;
                     m_isChanged = true;
                 }
             }
@@ -285,9 +285,9 @@ namespace FOG.GraphControls.ConstructPrimitive
             }
             set
             {
+                m_changedTopLevelStatus = value;
                 if (m_topLevelStatus != value)
                 {
-                    m_changedTopLevelStatus = value;
                     m_isChanged = true;
                 }
             }
@@ -304,9 +304,9 @@ namespace FOG.GraphControls.ConstructPrimitive
             }
             set
             {
+                m_changedBottomLevelStatus = value;
                 if (m_bottomLevelStatus != value)
                 {
-                    m_changedBottomLevelStatus = value;
                     m_isChanged = true;
                 }
             }

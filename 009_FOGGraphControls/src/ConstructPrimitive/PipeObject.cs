@@ -227,8 +227,8 @@ namespace FOG.GraphControls.ConstructPrimitive
         }
 
         /// <summary>
-        /// Assigning a value equal to the committed height does nothing. In particular it neither
-        /// clears an earlier pending height nor resets IsChanged.
+        /// Assigning a value equal to the committed height replaces an earlier pending height but
+        /// does not reset IsChanged.
         /// </summary>
         public double HeightChanged
         {
@@ -236,9 +236,9 @@ namespace FOG.GraphControls.ConstructPrimitive
 
             set
             {
+                m_heightChanged = value;
                 if (m_height != value)
                 {
-                    m_heightChanged = value;
                     m_isChanged = true;
                 }
             }
@@ -255,11 +255,10 @@ namespace FOG.GraphControls.ConstructPrimitive
             set
             {
                 // The comparison is against the committed level, not the current pending one. So
-                // restoring the original value after an edit leaves the old pending value and the
-                // flag in place.
+                // restoring the original value after an edit leaves the flag in place.
+                m_fromLevelChanged = value;
                 if (m_fromLevel != value)
                 {
-                    m_fromLevelChanged = value;
                     m_isChanged = true;
                 }
             }
@@ -274,9 +273,9 @@ namespace FOG.GraphControls.ConstructPrimitive
 
             set
             {
+                m_fromLevelStatusChanged = value;
                 if (m_fromLevelStatus != value)
                 {
-                    m_fromLevelStatusChanged = value;
                     m_isChanged = true;
                 }
             }
@@ -288,9 +287,9 @@ namespace FOG.GraphControls.ConstructPrimitive
 
             set
             {
+                m_toLevelChanged = value;
                 if (m_toLevel != value)
                 {
-                    m_toLevelChanged = value;
                     m_isChanged = true;
                 }
             }
@@ -302,9 +301,9 @@ namespace FOG.GraphControls.ConstructPrimitive
 
             set
             {
+                m_toLevelStatusChanged = value;
                 if (m_toLevelStatus != value)
                 {
-                    m_toLevelStatusChanged = value;
                     m_isChanged = true;
                 }
             }
