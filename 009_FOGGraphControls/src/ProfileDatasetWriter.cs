@@ -252,12 +252,12 @@ namespace FOG.GraphControls
                      IFOGAdvancedValidation pipeObject = (IFOGAdvancedValidation)pipesGroup.GetObject(id);
                      IPipeObject profilePipe = profileDataset.Pipes.FindFirstById(id);
 
-                     // Pipe statuses are passed under the network's from/to names, regardless of
-                     // the profile's orientation.
+                     // Pipe statuses are passed under the network's from/to names, swapped back
+                     // to network direction for a reversed pipe as SavePipes stores them.
                      IFOGValuesDictionary currentValues =
                         new FOGValuesDictionary(
-                           StructureConstants.Pipes.FROM_STATUS, profilePipe.FromLevelStatusChanged,
-                           StructureConstants.Pipes.TO_STATUS, profilePipe.ToLevelStatusChanged);
+                           StructureConstants.Pipes.FROM_STATUS, profilePipe.IsReverseOrientation ? profilePipe.ToLevelStatusChanged : profilePipe.FromLevelStatusChanged,
+                           StructureConstants.Pipes.TO_STATUS, profilePipe.IsReverseOrientation ? profilePipe.FromLevelStatusChanged : profilePipe.ToLevelStatusChanged);
 
                      IFogValidationResult validationResult;
                      // A pipe flipped for the profile holds its levels in profile direction. The
