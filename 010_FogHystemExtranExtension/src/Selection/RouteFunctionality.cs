@@ -282,8 +282,8 @@ namespace Fog.HystemExtran.Extension.Selection {
 
             double nextManholeDistance;
             IPointCollection candidatePipeShape = (IPointCollection)candidateToSelect.PipeShape;
-            // For a pipe with bends, the distance is measured to the vertex next to the far
-            // manhole, not to the manhole itself.
+            // For a pipe with bends, the distance is measured to the vertex next to the last
+            // manhole, not to the far manhole.
             if (candidatePipeShape.PointCount > 2) {
                 IPoint middlePoint;
                 if (GeometryUtils.Equals(candidatePipeShape.Point[0], candidateToSelect.ManholeShape)) {
