@@ -25,9 +25,14 @@ namespace FOG.Project.DataTransfer.PrefixManagement
 			foreach (var dependentSynonym in m_fieldDependentSynonymRules)
 			{
 				string initialValue = fogElement.GetRowValue<string>(featureBuffer, dependentSynonym.FieldName);
-				// The lookup table is picked by the current value of the master field, so a master
-				// value with no entry in Synonyms makes the indexer throw.
-				initialValue = dependentSynonym.Synonyms[fogElement.GetRowValue<string>(featureBuffer, dependentSynonym.MasterFieldName)].GetByTypeSynonym(initialValue);
+				// The lookup table is picked by the current value of the master field; an empty
+				// master value or one with no entry in Synonyms leaves the field unchanged.
+				FOGStringSynonymDictionary<string> synonyms;
+				if (!dependentSynonym.Synonyms.TryGetValue(fogElement.GetRowValue<string>(featureBuffer, dependentSynonym.MasterFieldName) ?? string.Empty, out synonyms))
+				{
+					continue;
+				}
+				initialValue = synonyms.GetByTypeSynonym(initialValue);
 				if (!string.IsNullOrEmpty(initialValue))
 				{
 					fogElement.SetRowValue(featureBuffer, dependentSynonym.FieldName, initialValue);
