@@ -44,9 +44,12 @@ namespace FOG.Project
             sb.AppendLine("(");
             foreach (DatabaseColumn col in table.Columns)
             {
-                // Only the name and the column size are written, so the size in parentheses is the
-                // whole column definition; GetMSAccessType is not used here.
-                sb.AppendFormat("[{0}] ({1})", QuoteName(col.ColumnName), col.ColumnSize);
+                // Each column after the first is separated from the one before by a comma.
+                if (table.Columns.IndexOf(col) > 0)
+                {
+                    sb.Append(",");
+                }
+                sb.AppendFormat("[{0}] {1}({2})", QuoteName(col.ColumnName), GetMSAccessType(col.DataType), col.ColumnSize);
                 if (col.IsUnique)
                 {
                     sb.Append(" UNIQUE");
