@@ -183,14 +183,14 @@ namespace FOG.Project.Network
 		/// </summary>
 		public IFogNetworkPath RestoreExistingNetworkPath(IFogNetworkPathConverter pathConverter, IList<string> manholeIds, IList<string> pipeIds, bool collectStructures)
 		{
-			// The context reads the pipe and manhole elements from CurrentProject before that is
-			// checked for null.
-			NetworkPathConstructionContext pathConstructionContext = new NetworkPathConstructionContext(pathConverter, CurrentProject);
 			IFogNetworkPath result = new FogNetworkPath();
 			if (CurrentProject == null || Structure.ObjectGroupFactory == null)
 			{
 				return result;
 			}
+			// The context reads the pipe and manhole elements from CurrentProject, so it is made
+			// once that is known to be there.
+			NetworkPathConstructionContext pathConstructionContext = new NetworkPathConstructionContext(pathConverter, CurrentProject);
 			// Manholes go first because pipe conversion checks that both of its end manholes are
 			// already present.
 			ConvertPathManholes(pathConstructionContext, manholeIds);
