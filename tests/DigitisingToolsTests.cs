@@ -195,7 +195,9 @@ namespace FOG.Tests
                     He7Environment.AddFeature(pipes.ESRIFeatureClass, He7Environment.Line(1000, 2000, 1100, 2000),
                         pipes.Fields.FindESRIName(StructureConstants.Pipes.PIPE_ID), "P1",
                         pipes.Fields.FindESRIName(StructureConstants.Pipes.FROM_MANHOLE_ID), "M1",
-                        pipes.Fields.FindESRIName(StructureConstants.Pipes.TO_MANHOLE_ID), "M2");
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.TO_MANHOLE_ID), "M2",
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.TO_LEVEL), 9.0,
+                        pipes.Fields.FindESRIName(StructureConstants.Pipes.TO_STATUS), (short)fogMeasurementTypes.Measured);
                 });
                 var tool = new SplitPipeByNewManholeTool();
                 var messages = new List<string>();
@@ -217,6 +219,10 @@ namespace FOG.Tests
                 var parts = Features(pipes).Select(pipe => string.Join(" ", pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.FROM_MANHOLE_ID),
                     pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.TO_MANHOLE_ID), Math.Round(((IPolyline)pipe.Shape).Length))).OrderBy(part => part);
                 Assert.Equal(new[] { "M1 " + id + " " + Math.Round(placed.X - 1000), id + " M2 " + Math.Round(1100 - placed.X) }.OrderBy(part => part), parts);
+                // the part ending at M2 keeps the measured level of the pipe's end there
+                IFeature second = Features(pipes).Single(pipe => pipes.GetRowValue<string>(pipe, StructureConstants.Pipes.TO_MANHOLE_ID) == "M2");
+                Assert.Equal(9.0, Convert.ToDouble(pipes.GetRowValue(second, StructureConstants.Pipes.TO_LEVEL)), 6);
+                Assert.Equal(fogMeasurementTypes.Measured, (fogMeasurementTypes)Convert.ToInt16(pipes.GetRowValue(second, StructureConstants.Pipes.TO_STATUS)));
             }
         }
 

@@ -193,11 +193,11 @@ namespace FOG.Project.Network
             string firstPipeId = originalPipeId + "_A";
             string secondPipeId = originalPipeId + "_B";
 
-            // Reads the far end of section2 before SetPipeLevel overwrites it. The second pipe
-            // uses this value for its outer end. Reading it after the call would return the split
-            // level.
+            // Reads the far end of section2, level and status, before SetPipeLevel overwrites it.
+            // The second pipe uses these values for its outer end. Reading them after the call
+            // would return the split level and its status.
             double? fromLevelOfOriginalPipe = GetPipeLevel(m_pipeToSplitObject, !isFromToDirection);
-            fogMeasurementTypes fromStatusOfOriginalPipe = fogMeasurementTypes.Missing;
+            fogMeasurementTypes fromStatusOfOriginalPipe = FogValuesConverter.ToMeasurementType(m_pipeToSplitObject.GetValue(isFromToDirection ? StructureConstants.Pipes.TO_STATUS : StructureConstants.Pipes.FROM_STATUS));
 
             //Set new level to the FROM level or TO level of the original pipe. Other level will also update to new level for the secondary pipe created
             SetPipeLevel(m_pipeToSplitObject, splitPipeLevelAtIntersection, !isFromToDirection);
@@ -207,13 +207,11 @@ namespace FOG.Project.Network
             // Otherwise it is the new pipe.
             if (isFromToDirection)
             {
-                fromStatusOfOriginalPipe = FogValuesConverter.ToMeasurementType(m_pipeToSplitObject.GetValue(StructureConstants.Pipes.TO_STATUS));
                 m_pipeToSplitObject.SetValueNoValidation(StructureConstants.Pipes.TO_MANHOLE_ID, m_splittingManholeObject.ID);
                 m_pipeToSplitObject.SetValueNoValidation(StructureConstants.Pipes.PIPE_ID, firstPipeId);
             }
             else
             {
-                fromStatusOfOriginalPipe = FogValuesConverter.ToMeasurementType(m_pipeToSplitObject.GetValue(StructureConstants.Pipes.FROM_STATUS));
                 m_pipeToSplitObject.SetValueNoValidation(StructureConstants.Pipes.FROM_MANHOLE_ID, m_splittingManholeObject.ID);
                 m_pipeToSplitObject.SetValueNoValidation(StructureConstants.Pipes.PIPE_ID, secondPipeId);
             }
