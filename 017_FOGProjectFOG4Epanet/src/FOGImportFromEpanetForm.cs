@@ -88,11 +88,13 @@ namespace FOG.Project.FOG4Epanet
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            // Path.GetFullPath throws on some malformed paths before the checks below run.
-            string fileName = Path.GetFullPath(this.txtBFileName.Text);
+            // The typed text is checked for invalid characters before Path.GetFullPath, which
+            // throws on them.
+            string fileName = this.txtBFileName.Text;
             bool mustInvalid = true;
             if (fileName.IndexOfAny(Path.GetInvalidPathChars()) < 0)
             {
+                fileName = Path.GetFullPath(fileName);
                 string realFileName = Path.GetFileName(fileName);
                 if (FileSystemContext.Default.IsFileNameValid(realFileName))
                 {
