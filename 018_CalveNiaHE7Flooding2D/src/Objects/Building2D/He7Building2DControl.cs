@@ -43,7 +43,7 @@ namespace CalveNia.HE7Flooding2D.Objects.Building2D {
             // The combobox holds a SegmentClass ID taken from the parameter element.
             var bTypeLookup = new FogControlLookupSource(Flooding2DStructureConstants.SegmentClass.ELEMENT_NAME);
             AddControlStrategy(new FogDataControlStrategy(
-                Flooding2DStructureConstants.Boundaries.SEGMENT_CLASS,
+                Flooding2DStructureConstants.Buildings.SEGMENT_CLASS,
                 FogObjectPropertyType.IntegerLookup, cmbSegmentclass) { 
                     Lookup = bTypeLookup
                 });        
