@@ -45,7 +45,7 @@ namespace FOG.Project.DorneTia.Catchment
                                                                                                     StructureConstants.ConnectionPoints.CONNECTION_POINT_ID,
                                                                                                     HeStructureConstants.ConnectionPoints.TYPE),
                                                     FOG.Common.ArcGisSystem.FogQueryConstructor.IdFieldInList(
-                                                                                                   connectionPoints.Fields.IDField.ESRIName,
+                                                                                                   connectionPoints.Fields[StructureConstants.ConnectionPoints.CONNECTION_POINT_ID].ESRIName,
                                                                                                    parentsDict.Keys));
             using (var cursor = connectionPoints.Update(filter))
             {
@@ -53,9 +53,7 @@ namespace FOG.Project.DorneTia.Catchment
                 {
                     var connectionPointId = connectionPoints.GetRowValue<string>(connectionPoint, StructureConstants.ConnectionPoints.CONNECTION_POINT_ID);
 
-                    // The indexer throws if a returned point's connection point id has no parent.
-                    // The filter matches on the object id field but the lookup uses
-                    // CONNECTION_POINT_ID, so the two values must agree.
+                    // The filter matches on CONNECTION_POINT_ID, so every returned point has a parent.
                     var parent = parentsDict[connectionPointId];
 
                     connectionPoints.SetRowValue(connectionPoint, HeStructureConstants.ConnectionPoints.TYPE, parent.SewerType);
