@@ -511,12 +511,8 @@ namespace FOG.Project.DorneTia.Network
               faceIdField.ESRIIndex
               );
 
-            // Add throws on a duplicate key. A face ID shared by two selected pipes would end the
-            // statistics with an exception.
-            pipesIds.Add(
-              pipeId,
-              null
-              );
+            // A face ID shared by two selected pipes is kept once.
+            pipesIds[pipeId] = null;
           }
         }
 
@@ -530,22 +526,22 @@ namespace FOG.Project.DorneTia.Network
             in m_areasNumberGroupItemsMapping
           )
         {
-          // The indexer result is used without a null check. Every key in
-          // m_areasNumberGroupItemsMapping must resolve to an element here, unlike the
-          // non-selection branch, which checks for null.
+          // A missing element keeps its index but gets no name, so its count stays 0, as in the
+          // non-selection branch.
           IFogElement element =
             Structure[statisticItem.Key];
 
           // DBName is the key because the connection table identifies the area dataset by name.
           // Two mapping entries with the same DBName would throw here.
-          areaNameIndexMapping.Add(
-            element.DBName, globalIndex
-            );
+          if (element != null)
+            areaNameIndexMapping.Add(
+              element.DBName, globalIndex
+              );
 
           globalIndex++;
         }
 
-        double[] featureCounts = new double[areaNameIndexMapping.Count];
+        double[] featureCounts = new double[m_areasNumberGroupItemsMapping.Count];
 
         using (
           FOGCursor areaCursor
