@@ -243,7 +243,7 @@ namespace Evdania.Viewer.Core
 
         private void btnStep_Click(object sender, EventArgs e)
         {
-            animation.Step();
+            if (!animation.Step()) return;
             IncrementTrackbar();
             SetZeitpunkt();
         }
@@ -297,8 +297,8 @@ namespace Evdania.Viewer.Core
         private void txtTimer_TextChanged(object sender, EventArgs e)
         {
             int timer;
-            // Text that does not parse as an integer leaves the interval unchanged.
-            if (int.TryParse(txtTimer.Text, out timer))
+            // Text that does not parse as a positive integer leaves the interval unchanged.
+            if (int.TryParse(txtTimer.Text, out timer) && timer > 0)
                 timer1.Interval = timer;
         }
 
