@@ -215,8 +215,8 @@ private DatenbankManager dbManager = null;
                                               this.colsVisibility, this.colsIndex,
                                               this.cboxVerglArt.Text);
                 // The view definition is searched for a MasterDetail entry whose InternerName
-                // matches the table name. Only a table without such an entry takes the plain path
-                // in the else branch.
+                // matches the table name. Every table that does not take the merged path below
+                // takes the plain path after it.
                 string path = string.Format("/Viewdefinition/MasterDetail[@InternerName=\"{0}\"]", tableName);
                 XmlNode awb = this.viewmode.Config.SelectSingleNode(path);
                 if (awb != null)
@@ -245,7 +245,6 @@ private DatenbankManager dbManager = null;
                         return;
                     }
                 }
-                else
                 {
                 FrmShowTableVergleich frm =
                     new FrmShowTableVergleich(this.dbManager, wrapper, 
