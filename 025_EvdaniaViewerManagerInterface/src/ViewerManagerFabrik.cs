@@ -24,12 +24,12 @@ namespace Evdania.Viewer.ManagerInterface
 
         private static T GetInterface<T>(string dllName, string klassenName)
         {
-            Assembly asm = GetDll(dllName);
             T intf = default(T);
             try
             {
-                // Uses the parameterless constructor; any failure, including a failed cast to T,
-                // yields default(T) instead of an exception.
+                // Uses the parameterless constructor; any failure, including a missing core
+                // assembly or a failed cast to T, yields default(T) instead of an exception.
+                Assembly asm = GetDll(dllName);
                 intf = (T)asm.CreateInstance(klassenName);
             }
             catch (Exception)
@@ -49,12 +49,13 @@ namespace Evdania.Viewer.ManagerInterface
         /// <returns>Schnittstelle vom Typ = T</returns>
         private static T GetInterface<T>(string dllName, string klassenName, object[] constructorArgs)
         {
-            Assembly asm = GetDll(dllName);
             T intf = default(T);
             try
             {
                 // Case-insensitive type lookup; the arguments must match a public constructor of
-                // the class, or null is returned.
+                // the class, or null is returned. A core assembly that cannot be loaded also
+                // gives null.
+                Assembly asm = GetDll(dllName);
                 intf = (T)asm.CreateInstance(klassenName, true,
                     BindingFlags.Default, null, constructorArgs, null, null);
             }
@@ -95,7 +96,7 @@ namespace Evdania.Viewer.ManagerInterface
                 catch (Exception)
                 {
                     // Fallback resolves the bare name against the working directory; a failure
-                    // here is not caught and escapes to the caller.
+                    // here escapes to GetInterface, which returns default(T).
                     asm = System.Reflection.Assembly.LoadFrom(dllName);
                 }
             }
