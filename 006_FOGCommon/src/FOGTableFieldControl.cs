@@ -86,8 +86,8 @@ namespace FOG.Common
         public void FillValues()
         {
             // The whole reload is wrapped so that any failure, including one thrown by a filter or
-            // the sort, leaves the list with whatever items were added before the failure and
-            // still ends the update.
+            // the sort, is shown as an error message, leaves the list with whatever items were
+            // added before the failure and still ends the update.
             BeginUpdate();
             try
             {
@@ -128,8 +128,8 @@ namespace FOG.Common
                         tSort.Fields = tSortField;
                         tSort.set_Ascending(tSortField, true);
                         // TableSortCallback throws ArgumentNullException on a null comparer; that
-                        // exception is swallowed by the catch below, leaving the list with only
-                        // the null entry, if any.
+                        // exception is shown by the catch below, leaving the list with only the
+                        // null entry, if any.
                         tSort.Compare = new TableSortCallback(this.Comparer);
                         tSort.QueryFilter = filter;
                         tSort.Table = this.Table;
@@ -178,8 +178,9 @@ namespace FOG.Common
                 // exists, otherwise falls back to the null entry or no selection.
                 this.SelectedOID = selectedOid;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CommonUtils.ShowErrorMessage(this, ex.Message);
             }
             this.EndUpdate();
         }
