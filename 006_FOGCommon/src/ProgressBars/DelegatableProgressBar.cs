@@ -105,7 +105,7 @@ namespace FOG.Common.ProgressBars
         /// Parent
         /// </summary>
         protected readonly IFogProgressBar m_parent;
-        private readonly double m_share;
+        protected double m_share;
 
         #endregion
     }

@@ -22,7 +22,7 @@ namespace FOG.Common.ProgressBars
         public DelegatableTrackCancelProgressBar(IFogProgressBar parent, ITrackCancel externalCancelTracker)
             : base(parent, 1)
         {
-            // Share is fixed at 1.
+            // Initialize and Update set the share to the maximum they give the parent.
             m_externalCancelTracker = externalCancelTracker;
         }
 
@@ -57,6 +57,7 @@ namespace FOG.Common.ProgressBars
         public override void Initialize(string message, double max)
         {
             base.Initialize(message, max);
+            m_share = max;
             // The parent is reset after the base call. Resetting Current to 0 steps the parent,
             // and that step is overwritten here.
             m_parent.Initialize(message, max);
@@ -66,6 +67,7 @@ namespace FOG.Common.ProgressBars
         public override void Update(string message, double max)
         {
             base.Update(message, max);
+            m_share = max;
             // The parent gets Initialize, not Update, so its position goes back to 0 as well.
             m_parent.Initialize(message, max);
         }
