@@ -178,6 +178,15 @@ namespace FOG.Tests
                     Color drawn = bitmap.GetPixel(40, 40);
                     Assert.True(drawn.R > 200 && drawn.G < 80 && drawn.B < 80, drawn.ToString());
                     Assert.Equal(13, drawer.ConvertFromPointsToUnits(10));
+
+                    // the profile's background area blits its buffer at 0.3: the red shows faded over the white
+                    graphics.Clear(Color.White);
+                    using (drawer.ApplyTransparency(0.3f))
+                    {
+                        drawer.DrawViaBuffer(inner => ((SimpleGraphicsDrawer)inner).Graphics.FillRectangle(Brushes.Red, 20, 20, 40, 40), buffer, true, new Rectangle(0, 0, 100, 100));
+                    }
+                    drawn = bitmap.GetPixel(40, 40);
+                    Assert.True(drawn.R > 240 && drawn.G > 150 && drawn.G < 215 && drawn.B > 150 && drawn.B < 215, drawn.ToString());
                 }
             }
             buffer.Dispose();

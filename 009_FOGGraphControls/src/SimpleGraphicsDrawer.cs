@@ -834,10 +834,8 @@ namespace FOG.GraphControls
         }
         
         /// <summary>
-        /// A Transparency other than 1 routes the bitmap through a colour matrix that zeroes the
-        /// source colour channels, adds a constant 0.5 to each of red, green and blue, and keeps
-        /// alpha. The result is the buffer's shape drawn as flat mid grey. The coefficient's value
-        /// only selects this path; it does not scale anything.
+        /// A Transparency other than 1 routes the bitmap through a colour matrix that keeps the
+        /// source colours and scales alpha by the coefficient (1 opaque, 0 fully transparent).
         /// </summary>
         private void DrawFromBufferBitmap(Rectangle rectangle, IFogBitmap bufferBitmap)
         {
@@ -846,12 +844,12 @@ namespace FOG.GraphControls
                 if (Transparency != 1.0)
                 {
                     ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
-                    const float T = 0.5f;
-                    float[][] matrixItems = {new float[] {0, 0, 0, 0, 0},
-                                             new float[] {0, 0, 0, 0, 0},
-                                             new float[] {0, 0, 0, 0, 0},
-                                             new float[] {0, 0, 0, 1, 0},
-                                             new float[] {T, T, T, 0, 1}};
+                    float T = Transparency;
+                    float[][] matrixItems = {new float[] {1, 0, 0, 0, 0},
+                                             new float[] {0, 1, 0, 0, 0},
+                                             new float[] {0, 0, 1, 0, 0},
+                                             new float[] {0, 0, 0, T, 0},
+                                             new float[] {0, 0, 0, 0, 1}};
                     
                     var colorMatrix = new System.Drawing.Imaging.ColorMatrix(matrixItems);
                     
