@@ -69,7 +69,7 @@ namespace FOG.Extension.Network.Interpolate
 
 		/// <summary>
 		/// Both lists get their first entry preselected. If fromArray is empty, setting
-		/// SelectedIndex throws and the catch ends filling, so the To list stays empty as well.
+		/// SelectedIndex throws and the catch passes it on, so the dialog is not built.
 		/// </summary>
 		private void InitComboBox(IList<IObjectWrapper> fromArray, IList<IObjectWrapper> toArray)
 		{
@@ -94,7 +94,7 @@ namespace FOG.Extension.Network.Interpolate
 				comboBoxTo.SelectedIndex = 0;
 
 			}
-			catch(Exception e) { }
+			catch(Exception e) { throw; }
 		}
 
 		/// <summary>

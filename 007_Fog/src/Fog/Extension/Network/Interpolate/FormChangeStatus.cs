@@ -80,8 +80,8 @@ namespace Fog.Extension.Network.Interpolate
 
     private void InitComboBox(IList<IObjectWrapper> fromArray, IList<IObjectWrapper> toArray)
 		{
-			// An empty list makes SelectedIndex = 0 throw. The catch then stops the filling, so an
-			// empty from list also leaves the to box unfilled.
+			// An empty list makes SelectedIndex = 0 throw. The catch passes it on, so the dialog is
+			// not built and the command reports the error.
 			try
 			{
 				// Copy the "from" values, each in its own item
@@ -112,7 +112,7 @@ namespace Fog.Extension.Network.Interpolate
 			}
 			catch(Exception)
 			{
-				// Done nothing
+				throw;
 			}
 		}
 
