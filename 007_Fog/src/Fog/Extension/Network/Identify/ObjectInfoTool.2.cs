@@ -198,9 +198,9 @@ namespace FOG.Extension.Network.Identify
                                 continue;
                             var fogElement = CurrentProject.Structure[objectGroupName];
                             var sqlSyntax = (ISQLSyntax)CurrentProject.Structure.Workspace;
-                            var substringFunctionName = sqlSyntax.GetFunctionName(esriSQLFunctionName.esriSQL_SUBSTRING);
+                            var substringFunctionName = sqlSyntax.GetFunctionName(esriSQLFunctionName.esriSQL_UPPER);
                             // This matches rows whose face ID field, after the workspace's
-                            // SUBSTRING function, equals "MAINDD".
+                            // UPPER function, equals "MAIND".
                             var queryFilter = GdbUtils.CreateQueryFilter(
                                 FOGCursor.MakeFieldsList(fogElement, true, false, fogElement.Fields.FaceIDFieldName),
                                 string.Format("{0}({1})='{2}'", substringFunctionName,
