@@ -383,9 +383,12 @@ namespace FOG.GraphControls
                   }
                   else
                   {
-                     // Only the rejected end is rolled back. The other end keeps its write if it
-                     // passed.
-                     profilePipe.RallbackFromLevel();
+                     // Only the rejected end is rolled back, at the profile end it was read from.
+                     // The other end keeps its write if it passed.
+                     if (profilePipe.IsReverseOrientation)
+                        profilePipe.RallbackToLevel();
+                     else
+                        profilePipe.RallbackFromLevel();
                   }
 
                   //Entwaesserungsguete Unten
@@ -405,7 +408,10 @@ namespace FOG.GraphControls
                   }
                   else
                   {
-                     profilePipe.RallbackToLevel();
+                     if (profilePipe.IsReverseOrientation)
+                        profilePipe.RallbackFromLevel();
+                     else
+                        profilePipe.RallbackToLevel();
                   }
 
                   //inner diameter
