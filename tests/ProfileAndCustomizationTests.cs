@@ -76,6 +76,19 @@ namespace FOG.Tests
                     window.LoadData(profile);
                 }
                 Assert.Equal(new[] { 0.0, 100.0, 150.0 }, profile.Manholes.Select(m => m.FixUpX));
+
+                // a pipe back from M3 to M1 closes the route to a ring: the path ends on the manhole it starts from
+                edit.StartEditing(false);
+                Add(pipes, HystemExtranTests.He7Environment.Line(1150, 2000, 1000, 2000), StructureConstants.Pipes.PIPE_ID, "P3",
+                    StructureConstants.Pipes.FROM_MANHOLE_ID, "M3", StructureConstants.Pipes.TO_MANHOLE_ID, "M1");
+                edit.StopEditing(true);
+                SelectAll(manholes);
+                SelectAll(pipes);
+                var ring = converter.ConvertMapSelectionToProfile();
+                var ringManholes = ring.Manholes.Select(m => m.ID).ToList();
+                Assert.Equal(4, ringManholes.Count);
+                Assert.Equal(ringManholes.First(), ringManholes.Last());
+                Assert.Equal(new[] { "P1", "P2", "P3" }, ring.Pipes.Select(p => p.ID).OrderBy(id => id));
             }
         }
 

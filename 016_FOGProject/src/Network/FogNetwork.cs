@@ -259,7 +259,9 @@ namespace FOG.Project.Network
 			}
 			// Every selected manhole and pipe must end up in the single walked path. Leftovers,
 			// such as a branch or a second piece, mean the selection is not one continuous line.
-			if (result.Manholes.Count != pathConstructionContext.ConvertedNodesByOid.Count || result.Pipes.Count != pathConstructionContext.ConvertedPipesByOid.Count)
+			// A ring ends on the manhole it starts from, so the path holds that manhole twice.
+			bool closesRing = result.Manholes.Count > 1 && result.Manholes[0].ID == result.Manholes[result.Manholes.Count - 1].ID;
+			if (result.Manholes.Count - (closesRing ? 1 : 0) != pathConstructionContext.ConvertedNodesByOid.Count || result.Pipes.Count != pathConstructionContext.ConvertedPipesByOid.Count)
 			{
 				throw new ArgumentException(Resources.PATH_IS_NOT_CONTINOUS);
 			}
