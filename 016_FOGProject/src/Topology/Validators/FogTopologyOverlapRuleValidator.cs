@@ -81,8 +81,7 @@ namespace FOG.Project.Topology.Validators {
             var foundErrors = new List<FogTopologyError>();
 
             // These settings are kept across every pair. OverlapBetweenTwoClassesFinder calls
-            // ResetToDefault on the shared constructor, so the constructor's state differs between
-            // calls.
+            // ResetToDefault on the shared constructor and then puts them back.
             IntersectionConstructor.AttributeJoiningPolicy = QuickIntersectionAttributes.SmallClassAttributes;
             IntersectionConstructor.OutputGeometryType = QuickIntersectionOutputGeometry.PolygonType;
             var overlapFinder = new FlexibleOverlapFinder {
@@ -562,7 +561,11 @@ namespace FOG.Project.Topology.Validators {
             public List<FogTopologyError> CheckForOverlappingsBetweenClasses() {
                 var errors = new List<FogTopologyError>();
 
+                QuickIntersectionAttributes attributeJoiningPolicy = IntersectionConstructor.AttributeJoiningPolicy;
+                QuickIntersectionOutputGeometry outputGeometryType = IntersectionConstructor.OutputGeometryType;
                 IntersectionConstructor.ResetToDefault();
+                IntersectionConstructor.AttributeJoiningPolicy = attributeJoiningPolicy;
+                IntersectionConstructor.OutputGeometryType = outputGeometryType;
                 IntersectionConstructor.ContainerClass = Participant1.TopologyClass.FeatureClass;
                 IntersectionConstructor.InnerClass = Participant2.TopologyClass.FeatureClass;
                 // The tolerance comes from the container class's spatial reference only.
