@@ -48,9 +48,14 @@ namespace FOG.Project
 
         public override long Stepped()
         {
-            // Any returned error text is discarded, and nothing here checks for abort or
-            // cancellation.
-            ChangeWorkspaceProjection(m_geodatabaseFolders[m_directoryIndex].FullName, m_newSpatialReference, m_fromCoordinateSystemCode, m_recommendedGridSize, null);
+            // Returned error text marks the process as failed and is shown; nothing here checks
+            // for abort or cancellation.
+            string errorMessages = ChangeWorkspaceProjection(m_geodatabaseFolders[m_directoryIndex].FullName, m_newSpatialReference, m_fromCoordinateSystemCode, m_recommendedGridSize, null);
+            if (errorMessages.Length > 0)
+            {
+                m_errorOccured = true;
+                new FOGException(errorMessages, null, true);
+            }
 
             m_directoryIndex++;
             if (m_directoryIndex >= m_geodatabaseFolders.Length)
