@@ -192,9 +192,10 @@ namespace FOG.Project
       }
       catch (Exception)
       {
-        // Any failure in either check clears both flags.
-        m_myPCProjectExists = false;
-        m_serverProjectExists = false;
+        // A failure in either check leaves the name unchecked, so both flags are set and OK
+        // stays disabled.
+        m_myPCProjectExists = true;
+        m_serverProjectExists = true;
       }
       
       //информирования пользователя (подсказки и закраска)
