@@ -101,8 +101,8 @@ namespace FOG.Project.FOG4Epanet {
 			//geting connectionpoints' pipefactors
 			Dictionary<string, double?> connectionPoints = new Dictionary<string, double?>(StringComparer.CurrentCultureIgnoreCase);
 			{
-				// Connection points decide which junctions are exported at all. If this read
-				// fails, no demand lines are written.
+				// Connection points decide which junctions are exported at all, so a failure of
+				// this read is passed on to the caller.
 				try {
 					IFogElement connections = m_calveNia.Structure[StructureConstants.ConnectionPoints.ELEMENT_NAME];
 					string fields = FOGCursor.MakeFieldsList(connections, true, false, new string[] {
@@ -121,8 +121,8 @@ namespace FOG.Project.FOG4Epanet {
 					}
 					CommonUtils.ReleaseComObject(qf);
 					qf = null;
-				} catch (Exception Ex) {
-					Ex.GetType();
+				} catch (Exception) {
+					throw;
 				}
 			}
 			StringBuilder sbResult = new StringBuilder();
