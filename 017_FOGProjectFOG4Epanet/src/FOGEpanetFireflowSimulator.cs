@@ -686,7 +686,7 @@ namespace FOG.Project.FOG4Epanet
                 var errorMessage = new StringBuilder(80);
                 FOGEpanetUtils.GetError(errorCode, errorMessage, errorMessage.Capacity);
                 CommonUtils.ShowErrorMessage(m_project.OwnerHWnd, errorMessage.ToString());
-                throw new Exception(errorMessage.ToString());
+                throw new EpanetEngineException(errorMessage.ToString());
             }
         }
     }
