@@ -88,6 +88,27 @@ namespace FOG.Tests
             // J4 back in the file's coordinates, to the millimetre (the junction layer keeps degrees)
             string[] j4 = sections["COORDINATES"].Single(tokens => tokens[0] == "J4");
             Assert.Equal(new[] { 2500.0, 1000.0 }, new[] { Math.Round(double.Parse(j4[1]), 3), Math.Round(double.Parse(j4[2]), 3) });
+
+            // at a pattern step of 3 hours the 6-hourly pattern is resampled the same way when its own step was never stored
+            IFogElement simulation = m_project.Structure[EpanetStructureConstants.Simulation.ELEMENT_NAME];
+            IFogElement patterns = m_project.Structure[StructureConstants.TimeSeries.ELEMENT_NAME];
+            DigitisingToolsTests.Session(m_environment, m_project.Structure, () =>
+            {
+                IRow options = simulation.ESRITable.Search(null, false).NextRow();
+                simulation.SetRowValue(options, EpanetStructureConstants.Simulation.PATTERN_TIME_STEP, 10800.0);
+                options.Store();
+            });
+            new EpanetInpFileUtils(null, m_project).Export(exported);
+            string[] resampled = Lines(ReadSections(exported)["PATTERNS"]);
+            Assert.StartsWith("DAY 0.8 0.9 1 1.1", resampled.Single());
+            DigitisingToolsTests.Session(m_environment, m_project.Structure, () =>
+            {
+                IFeature day = Row(patterns, StructureConstants.TimeSeries.TIME_SERIES_ID, "DAY");
+                patterns.SetRowValue(day, StructureConstants.TimeSeries.TIME_STEP, null);
+                day.Store();
+            });
+            new EpanetInpFileUtils(null, m_project).Export(exported);
+            Assert.Equal(resampled, Lines(ReadSections(exported)["PATTERNS"]));
         }
 
         [Fact]

@@ -145,7 +145,8 @@ namespace FOG.Project.FOG4Epanet
 
             // pattern time step (if the pattern time step coincides with the required step, use directly the pattern); 
             // otherwise perform interpolation
-            double patternStep = TimeStep.GetValueOrDefault();
+            // A pattern whose step was never set takes it from the spacing of its points.
+            double patternStep = TimeStep > 0 || m_times.Count < 2 ? TimeStep.GetValueOrDefault() : m_times[1] - m_times[0];
             // A pattern already at the requested step is left as it is.
             if (patternStep == patternTimeStep)
             {
