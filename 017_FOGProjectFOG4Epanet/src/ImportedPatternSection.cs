@@ -349,7 +349,7 @@ namespace FOG.Project.FOG4Epanet
 					}
 					patternFc.UpdateFeatureClassExtent();
 				}
-				catch (System.Exception) { }// allowed to fail silently
+				catch (System.Exception) { throw; }
 			}
 		}
 
