@@ -76,7 +76,7 @@ namespace FOG.Project.FOG4Epanet
 
         /// <summary>
         /// Writes parsed options onto the first row of the simulation table only; any failure is
-        /// swallowed and the row is left as it was.
+        /// passed on to the caller.
         /// </summary>
         public override void ImportSection()
         {
@@ -131,6 +131,7 @@ namespace FOG.Project.FOG4Epanet
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
@@ -388,6 +389,7 @@ namespace FOG.Project.FOG4Epanet
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
@@ -470,7 +472,8 @@ namespace FOG.Project.FOG4Epanet
         }
 
         /// <summary>
-        /// Leaves the row unchanged when the report table has no rows; errors are swallowed.
+        /// Leaves the row unchanged when the report table has no rows; errors are passed on to the
+        /// caller.
         /// </summary>
         public override void ImportSection()
         {
@@ -531,6 +534,7 @@ namespace FOG.Project.FOG4Epanet
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
