@@ -178,7 +178,9 @@ namespace FOG.Project
                         int contentIndex = sections.Fields.FindESRIIndex(StructureConstants.LongitudinalSections.CONTENT);
 						int showRefIndex = sections.Fields.FindESRIIndex(StructureConstants.LongitudinalSections.SHOW_REFERENCE_HEIGHT);
 						int refIndex = sections.Fields.FindESRIIndex(StructureConstants.LongitudinalSections.REFERENCE_HEIGHT);
-						
+						// Sections written in this session with the OID each keeps; their flags are
+						// cleared only once the session is stopped.
+						List<KeyValuePair<IFOGLongitudinalSection, int>> saved = new List<KeyValuePair<IFOGLongitudinalSection, int>>();
 						
 						// delete
 						List<IFOGLongitudinalSection> temp = this.m_sections.FindAll(delegate(IFOGLongitudinalSection item) {
@@ -201,10 +203,9 @@ namespace FOG.Project
 										if(row.OID == section.OID)
 										{
 											cursor.DeleteCurrent();
-											// Removing from m_sections is safe here because the
-											// loop walks temp, not m_sections; the break then
-											// moves on to the next row.
-											this.m_sections.Remove(section);
+											// The section leaves m_sections once the session is
+											// stopped; the break then moves on to the next row.
+											saved.Add(new KeyValuePair<IFOGLongitudinalSection, int>(section, section.OID));
 											// The counter was already lowered by Remove.
 											break;
 										}
@@ -218,7 +219,7 @@ namespace FOG.Project
 						                               	// Only rows already stored are updated; a section
 						                               	// that is both added and updated is written by the
 						                               	// insert pass instead.
-						                               	return (item != null && (item.IsUpdated && item.OID > -1));
+						                               	return (item != null && (item.IsUpdated && !item.IsDeleted && item.OID > -1));
 						                               });
 						
 						if(temp.Count > 0)
@@ -243,9 +244,7 @@ namespace FOG.Project
 											
 											cursor.UpdateCurrent();
 											
-											// Clears all flags so the next Save does not write
-											// this section again.
-											section.IsAdded = section.IsDeleted = section.IsUpdated = false;
+											saved.Add(new KeyValuePair<IFOGLongitudinalSection, int>(section, section.OID));
 										}
 									}
 								}
@@ -279,11 +278,9 @@ namespace FOG.Project
 									GdbUtils.SetRowValue(rowBuffer, showRefIndex, section.ShowReferenceHeight);
 									GdbUtils.SetRowValue(rowBuffer, refIndex, section.ReferenceHeight);
 									
-									// Stores the new row's OID so later edits and deletes find
+									// Keeps the new row's OID so later edits and deletes find
 									// this row.
-									section.OID = cursor.InsertRow(rowBuffer);
-									
-									section.IsAdded = section.IsDeleted = section.IsUpdated = false;
+									saved.Add(new KeyValuePair<IFOGLongitudinalSection, int>(section, cursor.InsertRow(rowBuffer)));
 								}
 								
 								CommonUtils.ReleaseComObject(rowBuffer);
@@ -291,12 +288,21 @@ namespace FOG.Project
 						}
 						
 						operation.StopEditing("Longitudinal sections updating");
+						// Clears all flags so the next Save does not write these sections again.
+						foreach(KeyValuePair<IFOGLongitudinalSection, int> pair in saved)
+						{
+							pair.Key.OID = pair.Value;
+							if(pair.Key.IsDeleted)
+								this.m_sections.Remove(pair.Key);
+							else
+								pair.Key.IsAdded = pair.Key.IsUpdated = false;
+						}
 						result = true;
 					}
 					catch(Exception)
 					{
-						// Any failure rolls back the whole session, but flags already cleared in
-						// memory stay cleared.
+						// Any failure rolls back the whole session; the sections keep their flags
+						// so the next Save writes them again.
 						operation.AbortEditing();
 					}
 				}
