@@ -226,8 +226,10 @@ namespace FOG.Tests
                 Assert.True(sections.Save());
                 sections.Load();
 
-                // the stored section removed and a new one added and removed again before the save
-                sections.Remove(sections.Single());
+                // the stored section removed twice and a new one added and removed again before the save
+                IFOGLongitudinalSection stored = sections.Single();
+                sections.Remove(stored);
+                Assert.False(sections.Remove(stored));
                 sections.Remove(sections.Add());
                 Assert.True(sections.Save());
                 Assert.Equal(0, sections.Count);

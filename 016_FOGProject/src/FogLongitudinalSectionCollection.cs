@@ -381,15 +381,15 @@ namespace FOG.Project
 		}
 
 		/// <summary>
-		/// Marks the section deleted instead of removing it; calling it again for the same item
-		/// lowers the count once more.
+		/// Marks the section deleted instead of removing it; a section already deleted is not
+		/// removed again.
 		/// </summary>
 		public bool Remove(IFOGLongitudinalSection item)
 		{
 			if(item != null)
 			{
 				int index = this.m_sections.IndexOf(item);
-				if(index > -1) {
+				if(index > -1 && !this.m_sections[index].IsDeleted) {
 					this.m_sections[index].IsDeleted = true;
 					this.m_count--;
 					return true;
