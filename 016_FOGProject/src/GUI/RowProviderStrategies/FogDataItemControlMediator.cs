@@ -234,12 +234,12 @@ namespace FOG.Project.GUI.RowProviderStrategies
 					b.Dispose();
 
 				GC.SuppressFinalize(this);
-			}
 
-			// Clearing before the item is reset means setting CurrentItem to null notifies no
-			// bindings, but CurrentItemChanged still fires.
-			m_controlBindings.Clear();
-			CurrentItem = null;
+				// Clearing before the item is reset means setting CurrentItem to null notifies no
+				// bindings, but CurrentItemChanged still fires.
+				m_controlBindings.Clear();
+				CurrentItem = null;
+			}
 		}
 		#endregion
 	}
