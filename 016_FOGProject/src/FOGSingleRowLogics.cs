@@ -112,8 +112,10 @@ namespace FOG.Project
       {
         m_row = value;
         // Setting Row reloads every bound control at once; a null row leaves the controls
-        // unchanged.
-        UpdateControlsForCurrentSelection();
+        // unchanged. The change events this raises do not write back into the row.
+        m_loadingRow = true;
+        try { UpdateControlsForCurrentSelection(); }
+        finally { m_loadingRow = false; }
       }
     }
 
@@ -326,7 +328,7 @@ namespace FOG.Project
     void ProcessOrdinaryValueChange(Control senderControl)
     {
       // Unlike SaveControlsToRow, these indexers do not skip a negative field index.
-      if (CurrentRow != null)
+      if (CurrentRow != null && !m_loadingRow)
       {
         var currentRow = CurrentRow;
         ControlBinding controlBinding = new ControlBinding(senderControl.Name);
@@ -376,5 +378,7 @@ namespace FOG.Project
     readonly IDictionary<ControlBinding, List<ControlBinding>> m_dependentControlsByOther = new Dictionary<ControlBinding, List<ControlBinding>>();
 
     protected IFogRow m_row;
+
+    bool m_loadingRow;
   }
 }
