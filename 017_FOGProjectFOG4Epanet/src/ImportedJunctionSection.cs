@@ -234,7 +234,7 @@ namespace FOG.Project.FOG4Epanet
                         }
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
             }
         }
 
