@@ -318,6 +318,36 @@ namespace FOG.Tests
         }
 
         [Fact]
+        public void ALeakIsSpreadOverTheZonesJunctionsAndTwoJunctionsOfOneIdFailTheSpread()
+        {
+            var engine = (EpanetCatchmentEngine)m_project.Structure.Catchment;
+            engine.AutomaticAssign(new EpanetAssignmentParameters { ReassignFeaturesToDemandZones = true, Reassign = new ReassignFeaturesToDemandZoneParameters() });
+            IFogElement junctions = m_project.Structure[StructureConstants.Manholes.ELEMENT_NAME];
+            var leak = new List<EpanetDemandZoneTableRow> { new EpanetDemandZoneTableRow { DemandZoneID = "MainD", DemandType = "Leak", Demand = 12, DistributedDemandMethod = EpanetDemandDistributionMethod.Evenly } };
+            int count = 0;
+            DigitisingToolsTests.Session(m_environment, m_project.Structure, () =>
+            {
+                foreach (int oid in Enumerable.Range(1, junctions.RowCount))
+                {
+                    IFeature junction = junctions.ESRIFeatureClass.GetFeature(oid);
+                    junctions.SetRowValue(junction, EpanetStructureConstants.Manholes.DEMAND_ALLOWED, 1);
+                    junction.Store();
+                }
+                count = engine.DistributeDemands("MainD", leak);
+            });
+            Assert.Equal(junctions.RowCount, count);
+
+            // J2 renamed J1: the spread fails instead of reporting its nodes with the old leak rows gone
+            DigitisingToolsTests.Session(m_environment, m_project.Structure, () =>
+            {
+                IFeature j2 = Row(junctions, StructureConstants.Manholes.MANHOLE_ID, "J2");
+                junctions.SetRowValue(j2, StructureConstants.Manholes.MANHOLE_ID, "J1");
+                j2.Store();
+                Assert.ThrowsAny<Exception>(() => engine.DistributeDemands("MainD", leak));
+            });
+        }
+
+        [Fact]
         public void ConsumerIsAllocatedToTheNearestDemandNodeWithinTheRadius()
         {
             IFogElement population = m_project.Structure[EpanetStructureConstants.Populations.ELEMENT_NAME];

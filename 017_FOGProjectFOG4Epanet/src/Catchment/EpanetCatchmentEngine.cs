@@ -2467,8 +2467,8 @@ namespace FOG.Project.FOG4Epanet.Catchment
                     {
                         string manholeId = (string)GdbUtils.GetRowValue(feature, manholeIdIndex);
                         allocatedConnPointsIds.Add(manholeId);
-                        // Add throws on a duplicate manhole id, and the catch below would then end
-                        // the distribution with nothing inserted.
+                        // Add throws on a duplicate manhole id, which ends the distribution with
+                        // nothing inserted and is passed on to the caller.
                         nominalDemandsByConnPoint.Add(manholeId, 0.0);
                         demandFactorsByConnectionPointId.Add(manholeId, 0.0);
                         pipeVolumesByConnectionPointId.Add(manholeId, 0.0);
@@ -2625,7 +2625,7 @@ namespace FOG.Project.FOG4Epanet.Catchment
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
 
             return count;
         }
