@@ -514,6 +514,7 @@ namespace FOG.Project.FOG4Epanet
                             if (statements is not null && statements.Length != 0)
                             {
                                 statementsBuilder = new StringBuilder();
+                                GdbUtils.SetRowValue(rowBuffer, linkIDIndex, null);
                                 foreach (FOGEpanetControlStatement statement in statements)
                                 {
                                     if (statement.IsValidStatement)
