@@ -418,7 +418,7 @@ namespace FOG.GraphControls.Controls.Layout.Base
         }
 
         /// <summary>
-        /// Throws if the element has never had a geometry, since the extent is read unchecked.
+        /// An element without a geometry writes an empty extent.
         /// </summary>
         public virtual void Save(IVariantStream stream)
         {
@@ -426,10 +426,10 @@ namespace FOG.GraphControls.Controls.Layout.Base
             stream.Write(Type);
             stream.Write(m_locked);
             stream.Write(FixedAspectRatio);
-            stream.Write(m_extent.XMin);
-            stream.Write(m_extent.YMin);
-            stream.Write(m_extent.XMax);
-            stream.Write(m_extent.YMax);
+            stream.Write(m_extent?.XMin ?? double.NaN);
+            stream.Write(m_extent?.YMin ?? double.NaN);
+            stream.Write(m_extent?.XMax ?? double.NaN);
+            stream.Write(m_extent?.YMax ?? double.NaN);
         }
 
         #endregion
